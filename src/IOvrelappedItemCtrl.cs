@@ -1,0 +1,11 @@
+using UnityEngine;
+using PrideLor.Client.Common;
+using PrideLor.Client.Data.Items;
+
+/// <summary>
+/// Receives page changes from an overlapped item grid.
+/// </summary>
+public abstract class IOvrelappedItemCtrl : MonoBehaviour
+{
+	public abstract void OnUpdatePage (int curPage, int totalPage);
+}

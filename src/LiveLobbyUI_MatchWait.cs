@@ -1,0 +1,71 @@
+using UnityEngine;
+
+using PrideLor.Client.Data;
+using PrideLor.Client.Data.Tips;
+using PrideLor.Client.Common;
+using PrideLor.Client.Network.Pea;
+using PrideLor.Client.Network.Lantern;
+using PrideLor.Client.Logic.ClientState;
+using PrideLor.Client.Logic.ClientState.UserCtrl;
+using PrideLor.Client.Logic.Tips;
+using PrideLor.Client.Logic.System;
+using PrideLor.Client.Network;
+using PrideLor.Client.Network.Seagull;
+using PrideLor.Client.Logic.ClientState.LiveCtrl;
+
+/// <summary>
+/// Match-wait panel that counts up while matching and cancels the match once the wait passes 300
+/// seconds.
+/// </summary>
+public class LiveLobbyUI_MatchWait : MonoBehaviour
+{
+	[SerializeField]
+	private LiveLobbyUI_Ctrl m_LiveLobbyCtrl;
+
+	[SerializeField]
+	private UILabel m_MinuteLabel;
+	[SerializeField]
+	private UILabel m_SecondLabel;
+
+	void Update ()
+	{
+		m_fWaitTime += Time.deltaTime;
+		// Seconds are truncated, then split into minutes and seconds; 125.7 seconds shows as
+		// 02:05.
+		int nWaitSec = (int)m_fWaitTime;
+		int nWaitMin = nWaitSec / 60;
+		nWaitSec = nWaitSec % 60;
+
+		m_MinuteLabel.text = nWaitMin.ToString("D2");
+		m_SecondLabel.text = nWaitSec.ToString("D2");
+
+		// This check runs every frame while the wait stays above 300 seconds, until
+		// ProcCancelClick closes the panel and resets the time.
+		if (m_fWaitTime > 300)
+		{
+			TipsBoxControl.ShowOKTipsBox(SystemTips.GetTipsContent("MatchWait_TimeOut"), ProcCancelClick);
+		}
+	}
+
+	void OnCancelClick(GameObject obj)
+	{
+		ProcCancelClick();
+	}
+
+	void ProcCancelClick()
+	{
+		m_LiveLobbyCtrl.RequestCancelMatch();
+		CloseUI();
+	}
+
+	public void CloseUI()
+	{
+		// Resetting the time and labels here means the next opening starts from 00:00.
+		m_fWaitTime = 0.0f;
+		m_MinuteLabel.text = "00";
+		m_SecondLabel.text = "00";
+		gameObject.SetActive(false);
+	}
+
+	private float m_fWaitTime = 0.0f;
+}

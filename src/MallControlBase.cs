@@ -1,0 +1,20 @@
+using UnityEngine;
+using PrideLor.Client.Network.Item;
+using PrideLor.Client.Data.Item;
+using PrideLor.Client.Network.Pet;
+using PrideLor.Client.Data.Pet;
+using PrideLor.Client.Data.StaticData;
+using PrideLor.Client.Logic.Loading;
+using PrideLor.Client.Network.Task;
+using PrideLor.Client.Network;
+using PrideLor.Client.Loader;
+using PrideLor.Client.Common;
+using PrideLor.Client.Network.Mall;
+
+/// <summary>
+/// Empty MonoBehaviour base.
+/// </summary>
+public class MallControlBase : MonoBehaviour
+{
+
+}

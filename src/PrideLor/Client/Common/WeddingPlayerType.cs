@@ -1,0 +1,19 @@
+namespace PrideLor.Client.Common
+{
+	/// <summary>
+	/// 婚礼玩家类型
+	/// </summary>
+	public enum WeddingPlayerType : byte
+	{
+		/// <summary>
+		/// Zero means no role; the roles run from Groom at 1 to Guest at 6.
+		/// </summary>
+		None = 0,
+		Groom = 1,
+		Bride = 2,
+		BestMan = 3,
+		BridesMaid = 4,
+		Minister = 5,
+		Guest = 6,
+	}
+}

@@ -1,0 +1,27 @@
+using PrideLor.Client.Common;
+
+namespace PrideLor.Client.Data.Studio
+{
+	public class CStudioSingleActionInfo
+	{
+		public uint m_ID;
+
+		public string m_Name = string.Empty;
+
+		public string m_AnimationName = string.Empty;
+
+		/// <summary>
+		/// Names are read with ReadString2, unlike the ReadString used by the background table.
+		/// </summary>
+		public bool Load(ref XQFileStream file)
+		{
+			file.ReadUInt(ref this.m_ID);
+			ushort strLen = 0;
+			file.ReadUShort(ref strLen);
+			file.ReadString2(ref this.m_Name, (int)strLen);
+			file.ReadUShort(ref strLen);
+			file.ReadString2(ref this.m_AnimationName, (int)strLen);
+			return true;
+		}
+	}
+}

@@ -1,0 +1,24 @@
+using PrideLor.Client.Common;
+using PrideLor.Client.ProtoType;
+using PBMessage;
+using PrideLor.Client.Network;
+using PrideLor.Client.Network.Builder;
+using PrideLor.Client.Log;
+using PrideLor.Client.Data;
+using PrideLor.Client.Data.Player;
+
+namespace PrideLor.Client.Logic.Mail
+{
+    /// <summary>
+    /// Only 0 is success; CannotSend is pinned at 37, so a received result may fall on a number
+    /// this enum does not name.
+    /// </summary>
+    public enum SendMailResult : byte
+    {        
+        /// <summary>
+        /// 发送邮件成功
+        /// </summary>
+        SendMailSuc = 0,
+		CannotSend = 37,
+    }
+}

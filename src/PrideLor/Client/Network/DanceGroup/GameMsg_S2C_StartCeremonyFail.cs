@@ -1,0 +1,23 @@
+using UnityEngine;
+
+namespace PrideLor.Client.Network.DanceGroup
+{
+	public class GameMsg_S2C_StartCeremonyFail : GameMsgBase
+	{
+		public GameMsg_S2C_StartCeremonyFail() : base(GameMsgType.MSG_S2C_StartCeremonyFail) { }
+	
+		public byte								m_nErrorType;
+		
+		public override bool doDecode(NetReadBuffer DataIn)
+		{
+			// The body is one error byte.
+			m_nErrorType = DataIn.GetByte();
+			return true;
+		}
+
+		public static GameMsgBase CreateMsg()
+		{
+			return new GameMsg_S2C_StartCeremonyFail();
+		}
+	}
+}

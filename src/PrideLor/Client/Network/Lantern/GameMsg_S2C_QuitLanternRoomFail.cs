@@ -1,0 +1,25 @@
+namespace PrideLor.Client.Network.Lantern
+{
+    public class GameMsg_S2C_QuitLanternRoomFail : GameMsgBase
+    {
+        public GameMsg_S2C_QuitLanternRoomFail()
+            :base(GameMsgType.MSG_S2C_QuitLanternRoomFail)
+        {
+            
+        }
+        
+        public byte m_nErrorType;
+
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            // The body is a single error byte.
+            m_nErrorType = DataIn.GetByte();
+            return true;
+        }	
+        
+        static public GameMsgBase CreateMsg()
+        {
+            return new GameMsg_S2C_QuitLanternRoomFail();
+        }
+    }
+}

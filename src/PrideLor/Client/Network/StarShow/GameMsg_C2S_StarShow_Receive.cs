@@ -1,0 +1,17 @@
+namespace PrideLor.Client.Network.StarShow
+{
+	public class GameMsg_C2S_StarShow_Receive : GameMsgBase
+	{
+		public uint m_FriendId;
+		public GameMsg_C2S_StarShow_Receive()
+			: base(GameMsgType.MSG_C2S_StarShow_Receive)
+		{
+		}
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			// The body is the friend ID alone, as an unsigned 32-bit value.
+			DataOut.PutUInt(this.m_FriendId);
+			return true;
+		}
+	}
+}

@@ -1,0 +1,61 @@
+using UnityEngine;
+using PrideLor.Client.Network.StarShow;
+using PrideLor.Client.Network;
+using PrideLor.Client.Common;
+using PrideLor.Client.Logic.Item;
+/// <summary>
+/// One reward cell: item, bound coin or money, with a mark for rare rewards.
+/// </summary>
+public class StarShowAnnounceReward : MonoBehaviour {
+    [SerializeField]
+    private GlobUI_GoodsItem m_GoodsItem;
+    [SerializeField]
+    private GameObject m_GoRate;
+	public void ShowItem(StarShowReward reward)
+    {
+        if (reward != null)
+        {
+            RefreshReward(reward.m_Item);
+            RefreshBg(reward.m_Type);
+        }
+    }
+
+    void RefreshReward(RewardItemOrMoney itemOrMoney)
+    {
+        // Order matters: an item wins over bound coin, bound coin over money, and zero amounts
+        // leave the cell untouched.
+        if (itemOrMoney != null)
+        {
+            RewardItemElem reward = itemOrMoney.m_RewardItem;
+            if (reward != null)
+            {
+                if (m_GoodsItem != null)
+                {
+                    // The counts are cast down to the widget's int and sbyte parameters.
+                    m_GoodsItem.InitGlobItem(reward.m_nItemID, (int)reward.m_nCount, (sbyte)reward.m_nMatune);
+                }
+            }
+            else if (itemOrMoney.m_nBindMCoin > 0)
+            {
+                if (m_GoodsItem != null)
+                {
+                    m_GoodsItem.InitMbindcoin((int)itemOrMoney.m_nBindMCoin);
+                }
+            }
+            else if (itemOrMoney.m_nMoney > 0)
+            {
+                if (m_GoodsItem != null)
+                {
+                    m_GoodsItem.InitMoney((int)itemOrMoney.m_nMoney);
+                }
+            }
+        }
+    }
+    void RefreshBg(StarShowRewardType type)
+    {
+        if (m_GoRate != null)
+        {
+            m_GoRate.SetActive(type == StarShowRewardType.Rare);
+        }
+    }
+}
