@@ -1,5 +1,5 @@
 using PrideLor.Client.Common;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Logic.Activity;
 using PrideLor.Client.Logic.Medal;

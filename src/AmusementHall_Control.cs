@@ -11,7 +11,7 @@ using PrideLor.Client.Logic;
 using PrideLor.Client.Logic.Item;
 using PrideLor.Client.Logic.Loading;
 using PrideLor.Client.Data;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Restriction;
 
 /// <summary>

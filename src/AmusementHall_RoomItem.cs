@@ -9,7 +9,7 @@ using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Data;
 using PrideLor.Client.Data.Amusement;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Transform;
 
 /// <summary>

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using PrideLor.Client.Data;
 using PrideLor.Client.Data.Amusement;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Logic.ThemeCheck;
 using PrideLor.Client.Common;
 

@@ -3,7 +3,7 @@ using HutongGames.PlayMaker;
 using PrideLor.Client.Common;
 using PrideLor.Client.Common.Messengers;
 using PrideLor.Client.Data.Pose;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Data.Transform;
 using PrideLor.Client.Logic;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Common;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Logic.Announcement;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Activity;

@@ -3,7 +3,7 @@ using System.Collections;
 using UnityEngine;
 using PrideLor.Client.Common;
 using PrideLor.Client.Loader;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Setting;
 
 using PrideLor.Client.Data.Item;

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using PrideLor.Client.Common;
 using PrideLor.Client.Loader;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Logic.Announcement;
 using PrideLor.Client.Data.Item;
 using PrideLor.Client.Logic;

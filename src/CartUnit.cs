@@ -11,7 +11,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using PrideLor.Client.Logic.Experience;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 
 public class CartUnit :MonoBehaviour
 {

@@ -4,7 +4,7 @@ using PrideLor.Client.Network.DanceGroup;
 using PrideLor.Client.Logic.DanceGroup;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Data.GeneEffect;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Network.SeasonSystem;
 using PrideLor.Client.Common;
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using PrideLor.Client.Common;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Logic.Chat;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Chat;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Data;

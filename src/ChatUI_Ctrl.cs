@@ -20,7 +20,7 @@ using PrideLor.Client.Logic.CommonAmusement;
 using PrideLor.Client.Network.Wedding;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Network.SystemSetting;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Chat;
 using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Logic.Loading;

@@ -4,7 +4,7 @@ using PrideLor.Client.Logic.Chat;
 using PrideLor.Client.Logic.Language;
 using PrideLor.Client.Logic.GameController;
 using PrideLor.Client.Network;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Tips;
 
 /// <summary>

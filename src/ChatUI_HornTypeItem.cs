@@ -11,7 +11,7 @@ using PrideLor.Client.Logic.Bag;
 using PrideLor.Client.Logic.GameController;
 using PrideLor.Client.Data.EffectElement;
 using PrideLor.Client.Network;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.GeneEffect;
 using PrideLor.Client.Data.Tips;
 

@@ -1,5 +1,5 @@
 using UnityEngine;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 
 /// <summary>
 /// 聊天界面的表情控制器 包含表情组和表情

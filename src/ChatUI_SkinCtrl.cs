@@ -5,7 +5,7 @@ using PrideLor.Client.Common;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Chat;
 using PrideLor.Client.Logic.Tips;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 
 /// <summary>
 /// Lets the player pick a chat-bubble skin for one channel; the change only takes effect after the

@@ -4,7 +4,7 @@ using UnityEngine;
 using PrideLor.Client.Logic.Chat;
 using PrideLor.Client.Data.Chat;
 using PrideLor.Client.Common;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.GeneEffect;
 
 /// <summary>

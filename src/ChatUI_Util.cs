@@ -1,6 +1,6 @@
 using PrideLor.Client.Common;
 using PrideLor.Client.Data.Chat;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Title;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Logic;

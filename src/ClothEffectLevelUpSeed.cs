@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using PrideLor.Client.Data;
 using PrideLor.Client.Data.Cloth;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Common;
 using PrideLor.Client.Logic.Role;
 using PrideLor.Client.Network.Item;

@@ -2,7 +2,7 @@ using PrideLor.Client;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data;
 using PrideLor.Client.Data.Cloth;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Logic.Cloth;

@@ -2,7 +2,7 @@ using PrideLor.Client.Common;
 using PrideLor.Client.Data;
 using PrideLor.Client.Data.Cloth;
 using PrideLor.Client.Data.Item;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Network.Item;
 using UnityEngine;

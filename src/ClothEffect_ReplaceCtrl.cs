@@ -19,7 +19,7 @@ using PrideLor.Client.Logic.Mall;
 using PrideLor.Client.Logic.Guide;
 using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Data.Tips;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 
 
 public class ClothEffect_ReplaceCtrl : NetMonoBehaviour, IClothEffectPickItemListener

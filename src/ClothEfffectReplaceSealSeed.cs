@@ -6,7 +6,7 @@ using PrideLor.Client.Network.Item;
 using PrideLor.Client.UI;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data.Cloth;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 
 /// <summary>
 /// Supplies the seals that could add or replace the effect on one slot. It offers no outfit pieces

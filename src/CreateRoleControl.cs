@@ -7,7 +7,7 @@ using PrideLor.Client.Loader;
 using PrideLor.Client.Logic.Loading;
 using PrideLor.Client.Common;
 using PrideLor.Client.Logic.Tips;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Tips;
 using System.Collections.Generic;
 

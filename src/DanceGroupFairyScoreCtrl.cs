@@ -5,7 +5,7 @@ using UnityEngine;
 using PrideLor.Client.Common;
 using PrideLor.Client.Common.Messengers;
 using PrideLor.Client.Data.Model;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Logic;

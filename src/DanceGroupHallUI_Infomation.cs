@@ -2,7 +2,7 @@ using System.Collections;
 using PrideLor.Client.Common;
 using PrideLor.Client.Common.Messengers;
 using PrideLor.Client.Data.GeneEffect;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Logic.DanceGroup;
 using PrideLor.Client.Logic.Loading;

@@ -2,7 +2,7 @@ using UnityEngine;
 
 using PrideLor.Client.Logic.DanceGroup;
 using PrideLor.Client.Data.Tips;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Model;
 
 /// <summary>

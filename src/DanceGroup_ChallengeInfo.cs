@@ -1,5 +1,5 @@
 using PrideLor.Client.Data.Model;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Logic.DanceGroup;

@@ -11,7 +11,7 @@ using PrideLor.Client.Network.Mall;
 using PrideLor.Client.Logic.Loading;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Network;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Data.Item;
 

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Logic.Divorce;
 using UnityEngine;
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data;
 using PrideLor.Client.Data.Item;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Logic.Divorce;

@@ -1,11 +1,11 @@
 using System.Collections.Generic;
-using PrideLor.Client.Data.StaticData.EffectInfo;
+using PrideLor.Client.Data;
 using PrideLor.Client.Network.Item;
 using PrideLor.Client.Data.GeneEffect;
 using PrideLor.Client.Common;
 using PrideLor.Client.Logic.EditMode.CreateRole;
 using PrideLor.Client.UI;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Network.Mall;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Logic.EditMode.RoleInfo;

@@ -1,6 +1,6 @@
 using UEInput = UnityEngine.Input;
 using UnityEngine;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using MiniJSON;
 
 /// <summary>

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using PrideLor.Client.Common;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 
 public class GlobOptionMgr : MonoBehaviour  {
 

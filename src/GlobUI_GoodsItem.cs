@@ -1,5 +1,5 @@
 using UnityEngine;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data.Item;
 using PrideLor.Client.Loader;

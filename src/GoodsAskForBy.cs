@@ -5,7 +5,7 @@ using PrideLor.Client.Common;
 using PrideLor.Client.Network.Mall;
 using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Data.Tips;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Logic.Loading;
 using PrideLor.Client.Network;
 

@@ -15,7 +15,7 @@ using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Logic.EditMode.CreateRole;
 using PrideLor.Client.Network.Friend;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.UI.ChatSystem;
 using PrideLor.Client.Network.Chat;
 using PrideLor.Client.Logic.Activity;

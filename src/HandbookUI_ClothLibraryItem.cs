@@ -5,7 +5,7 @@ using PrideLor.Client.Common;
 using PrideLor.Client.Data;
 using PrideLor.Client.Data.Item;
 using PrideLor.Client.Data.Handbook;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Logic.Handbook;
 

@@ -14,7 +14,7 @@ using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Logic.Handbook;
 using PrideLor.Client.Logic.ObjectPosition;
 using PrideLor.Client.Logic.Tips;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 
 /// <summary>
 /// Detail panel for one handbook entry. It owns the preview model, the ring effect and the pose

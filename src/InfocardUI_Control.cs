@@ -9,7 +9,7 @@ using PrideLor.Client.Data;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Friend;
 using PrideLor.Client.Network.Mall;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Item;
 using PrideLor.Client.Network.SystemSetting;
 using PrideLor.Client.Logic;

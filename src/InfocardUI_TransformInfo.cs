@@ -2,7 +2,7 @@ using UnityEngine;
 using PrideLor.Client.Data.Transform;
 using PrideLor.Client.Common;
 using PrideLor.Client.Network.Item;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 
 /// <summary>
 /// Shows transform outfits. When both players are transformed, each goes to the slot for their

@@ -6,7 +6,7 @@ using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Data.Item;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Logic.Loading;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 
 /// <summary>
 /// Popup for using several of one item at once: the player sets a count between 1 and the owned

@@ -8,7 +8,7 @@ using PrideLor.Client.Common;
 using PrideLor.Client.Common.Messengers;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Item;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Logic.CatWalk;
 using PrideLor.Client.Logic.Cloth;

@@ -9,7 +9,7 @@ using PrideLor.Client.Network.Lantern;
 using PrideLor.Client.Network.Player;
 using PrideLor.Client.Common;
 using UnityEngine;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 
 /// <summary>
 /// 奇幻孔明灯碎片结构信息

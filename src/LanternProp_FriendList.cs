@@ -7,7 +7,7 @@ using PrideLor.Client.Logic.Friend;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Logic.Lantern;
 using PrideLor.Client.Logic;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 
 public class LanternProp_FriendList : MonoBehaviour {
 

@@ -1,5 +1,5 @@
 using UnityEngine;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Logic.Lantern;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Network.Lantern;

@@ -9,7 +9,7 @@ using PrideLor.Client.Data.Player;
 using PrideLor.Client.Data.Role;
 using PrideLor.Client.Data.Room;
 using PrideLor.Client.Data.Scene;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Structs;
 using PrideLor.Client.Data.Structs.Role;
 using PrideLor.Client.Data.Tips;

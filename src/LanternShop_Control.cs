@@ -13,7 +13,7 @@ using PrideLor.Client.Network.Mall;
 using PrideLor.Client.Data.Item;
 using PrideLor.Client.Logic.Player;
 using PrideLor.Client.Network.Item;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Logic.Charactor;
 using PrideLor.Client.Data.Charactor;
 using PrideLor.Client.Logic.Charactor.Appearance;

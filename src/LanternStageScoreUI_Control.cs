@@ -7,7 +7,7 @@ using PrideLor.Client.Logic.Lantern;
 using PrideLor.Client.Logic.FashionValue;
 using PrideLor.Client.Network.Lantern;
 using PrideLor.Client.Logic.Role;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Item;
 using PrideLor.Client.Logic.Scene;
 using PrideLor.Client.Common;

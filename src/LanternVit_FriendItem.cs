@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using PrideLor.Client.Common;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Logic.Audio;
 using PrideLor.Client.Network.Lantern;

@@ -4,7 +4,7 @@ using PrideLor.Client.Data;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data.Tips;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Network.Pea;
 using PrideLor.Client.Network.Lantern;
 using PrideLor.Client.Logic.ClientState;

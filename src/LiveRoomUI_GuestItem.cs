@@ -7,7 +7,7 @@ using PrideLor.Client.Common;
 using PrideLor.Client.Network.Receive;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Network.SystemSetting;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Item;
 using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Network;

@@ -7,7 +7,7 @@ using PrideLor.Client.Network;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Network.SystemSetting;
 using PrideLor.Client.Data.Item;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 
 /// <summary>
 /// Dialog for spending vote cards on one dancer.

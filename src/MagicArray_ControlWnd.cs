@@ -9,7 +9,7 @@ using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Logic.MagicArray;
 using PrideLor.Client.Logic.Prefab;
 using PrideLor.Client.Logic.Guide;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Item;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Data.Setting;

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using PrideLor.Client.Network;
 using PrideLor.Client.Logic;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Network.MagicArray;

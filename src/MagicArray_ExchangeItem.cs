@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using PrideLor.Client.Network.MagicArray;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Network;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Logic.Tips;

@@ -1,5 +1,5 @@
 using UnityEngine;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 
 /// <summary>
 /// Two-position slider choosing between the gold and premium circles by button or by swipe.

@@ -4,7 +4,7 @@ using PrideLor.Client.Common;
 using PrideLor.Client.Data.CommonData;
 using PrideLor.Client.Data.Item;
 using PrideLor.Client.Data.Shop;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.MagicArray;

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 using PrideLor.Client.Network;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 
 
 /// <summary>

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using PrideLor.Client.Data.CommonData;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Network;
 
 /// <summary>

@@ -3,7 +3,7 @@ using UnityEngine;
 
 
 using PrideLor.Client.Network;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.CommonData;
 
 /// <summary>

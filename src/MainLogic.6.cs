@@ -31,7 +31,7 @@ using PrideLor.Client.Data.Scene;
 using PrideLor.Client.Data.Setting;
 using PrideLor.Client.Data.Share;
 using PrideLor.Client.Data.SigninPopMsg;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.StarShow;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Data.VIP;

@@ -5,7 +5,7 @@ using PrideLor.Client.Data.Item;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Data.GeneEffect;
 
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.UI;
 
 

@@ -10,7 +10,7 @@ using PrideLor.Client.Network.Item;
 using PrideLor.Client.Network.Task;
 using PrideLor.Client.Network.Mall;
 using PrideLor.Client.Network;
-using PrideLor.Client.Send.Data.StaticData;
+using PrideLor.Client.Data;
 using PrideLor.Client.UI;
 using PrideLor.Client.Network.Chat;
 using PrideLor.Client.Data.GeneEffect;

@@ -3,7 +3,7 @@ using PrideLor.Client.Network.Item;
 using PrideLor.Client.Data.Item;
 using PrideLor.Client.Network.Pet;
 using PrideLor.Client.Data.Pet;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Logic.Loading;
 using PrideLor.Client.Network.Task;
 using PrideLor.Client.Network;

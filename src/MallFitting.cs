@@ -6,7 +6,7 @@ using PrideLor.Client.Common;
 using PrideLor.Client.Data.Item;
 using PrideLor.Client.Data.Role;
 using PrideLor.Client.Data.Vehicle;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Logic.Mall;
 using PrideLor.Client.Logic.Loading;
 using PrideLor.Client.Network.Item;

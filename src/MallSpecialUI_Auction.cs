@@ -8,7 +8,7 @@ using PrideLor.Client.Logic;
 using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Logic.Mall;
 using PrideLor.Client.Data;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Tips;
 
 /// <summary>

@@ -9,7 +9,7 @@ using PrideLor.Client.Network;
 using PrideLor.Client.Network.Mall;
 using PrideLor.Client.Network.SystemSetting;
 using PrideLor.Client.Loader;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Data.Setting;
 

@@ -4,7 +4,7 @@ using PrideLor.Client.Logic;
 using PrideLor.Client.Data;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Data.Item;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Network.Mall;
 using PrideLor.Client.Network;
 using PrideLor.Client.Logic.Tips;

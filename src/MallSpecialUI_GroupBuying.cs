@@ -13,7 +13,7 @@ using PrideLor.Client.Network.Mall;
 using PrideLor.Client.Network.SystemSetting;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Logic.Mall;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Tips;
 
 /// <summary>

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using PrideLor.Client.Logic.Map.Scene;
 using PrideLor.Client.Data;
 using PrideLor.Client.Data.Tips;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Common;
 using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Logic;

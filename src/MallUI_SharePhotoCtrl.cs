@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data.Staff;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 
 using PrideLor.Client.Loader;
 

@@ -8,7 +8,7 @@ using PrideLor.Client.Common;
 using PrideLor.Client.Data;
 using PrideLor.Client.Data.Item;
 using PrideLor.Client.Data.Tips;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Mall;
 using PrideLor.Client.UI.Mall;

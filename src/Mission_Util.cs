@@ -4,7 +4,7 @@ using System.Text;
 using PrideLor.Client.Data.Quest;
 using PrideLor.Client.Network.Item;
 
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Logic.Friend;
 

@@ -3,7 +3,7 @@ using PrideLor.Client.Common;
 using PrideLor.Client.Common.Messengers;
 using PrideLor.Client.Data.Model;
 using PrideLor.Client.Data.Scene;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Music;
 using PrideLor.Client.Network.Room;

@@ -6,7 +6,7 @@ using PrideLor.Client.Common;
 using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Data.GeneEffect;
 using PrideLor.Client.Data.Tips;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 
 /// <summary>
 /// Panel for changing the group emblem (type 1) and emblem effect (type 2); it keeps the last

@@ -5,7 +5,7 @@ using PrideLor.Client.Common;
 using PrideLor.Client.Data;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Data.GeneEffect;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Linkage;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Logic.DanceGroup;

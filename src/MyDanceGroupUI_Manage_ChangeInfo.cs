@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data.GeneEffect;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Logic.DanceGroup;
 using PrideLor.Client.Logic.Tips;

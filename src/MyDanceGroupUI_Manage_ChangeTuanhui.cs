@@ -1,5 +1,5 @@
 using UnityEngine;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 
 public class MyDanceGroupUI_Manage_ChangeTuanhui : MonoBehaviour
 {

@@ -409,7 +409,8 @@ public enum RhythmBallType : byte
     SlideByArc = 7,
     Batter = 8,
 
-    End = 9
+    End = 9,
+    Null = Begin, INVALID = Begin, Arc = LongPress, Max = End, ENUM_COUNT = End
 }
 
 /// <summary>
@@ -432,7 +433,8 @@ public enum RhythmClickEffect : byte
     Click = 0,
     Circle = 1,
     Trail = 2,  
-    End = 3
+    End = 3,
+    Max = End, ENUM_COUNT = End
 }
 
 /// <summary>

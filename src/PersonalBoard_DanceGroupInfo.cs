@@ -6,7 +6,7 @@ using PrideLor.Client.Logic.Loading;
 
 using System.Collections;
 using PrideLor.Client.Data.GeneEffect;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using UnityEngine;
 
 public class PersonalBoard_DanceGroupInfo : MonoBehaviour

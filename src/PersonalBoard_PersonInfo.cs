@@ -7,7 +7,7 @@ using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Logic.Third;
 using PrideLor.Client.Data.Setting;
 using PrideLor.Client.Loader;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Transform;
 using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Logic.VIP;

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Item;
 using PrideLor.Client.Common;
 

@@ -4,7 +4,7 @@ using PrideLor.Client.Common;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Logic.PlayerBuff;
 using PrideLor.Client.Data.Item;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Network;
 using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Data.Tips;

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data;
 using PrideLor.Client.Data.Title;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.GeneEffect;
 using PrideLor.Client.Logic.VIP;
 using PrideLor.Client.Loader;

@@ -5,7 +5,7 @@ using PrideLor.Client.Logic.Puzzle;
 using PrideLor.Client.Network;
 using PrideLor.Client.Data.Item;
 using PrideLor.Client.Logic.Tips;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Logic.Reward;
 using PrideLor.Client.Common;

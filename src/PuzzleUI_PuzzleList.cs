@@ -10,7 +10,7 @@ using PrideLor.Client.Common;
 using PrideLor.Client.Logic.Reward;
 using PrideLor.Client.Data.Tips;
 
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Item;
 
 public class PuzzleUI_PuzzleList : MonoBehaviour

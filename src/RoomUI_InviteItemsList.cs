@@ -8,7 +8,7 @@ using PrideLor.Client.Logic.Friend;
 using PrideLor.Client.Logic.Room;
 using PrideLor.Client.Dance.Data;
 using PrideLor.Client.Network;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Dance;
 using PrideLor.Client.Data.Furniture;
 using PrideLor.Client.Data.Gift;

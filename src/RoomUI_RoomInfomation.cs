@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 using PrideLor.Client.Common;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.GeneEffect;
 using PrideLor.Client.Loader;
 

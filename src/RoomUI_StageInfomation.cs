@@ -1,7 +1,7 @@
 using UnityEngine;
 using PrideLor.Client.Network.Room;
 using PrideLor.Client.Common;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Data.Model;
 using PrideLor.Client.Dance.Data;

@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data.Item;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Logic.DanceGroup;
 using PrideLor.Client.Logic.Lantern;

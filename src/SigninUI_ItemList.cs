@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using PrideLor.Client.Data;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Logic.Loading;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data.Item;

@@ -5,7 +5,7 @@ using PrideLor.Client;
 using PrideLor.Client.Common;
 using System.Collections.Generic;
 using PrideLor.Client.Network.Entertainment;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Logic.Pose;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Data.Pose;

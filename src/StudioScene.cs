@@ -4,7 +4,7 @@ using PrideLor.Client;
 using PrideLor.Client.Common;
 using System.Collections.Generic;
 using PrideLor.Client.Data.Studio;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Butterfly;
 using PrideLor.Client.Logic.Studio;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 using PrideLor.Client.Logic;
 using PrideLor.Client.Loader;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Assets;
 using PrideLor.Client.Network.Studio;
 

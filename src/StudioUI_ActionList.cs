@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 using PrideLor.Client.Loader;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data.Studio;

@@ -6,7 +6,7 @@ using PrideLor.Client.Loader;
 using System.Collections.Generic;
 using PrideLor.Client.Logic.Prefab;
 using PrideLor.Client.Logic.Loading;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Logic.Guide;
 using PrideLor.Client.Logic;
 

@@ -3,7 +3,7 @@ using UnityEngine;
 
 using PrideLor.Client.Logic.Loading;
 using PrideLor.Client.Logic;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Data.Studio;
 using PrideLor.Client.Network.Studio;

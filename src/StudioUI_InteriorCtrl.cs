@@ -12,7 +12,7 @@ using PrideLor.Client.Network.Friend;
 using PrideLor.Client.Logic.Friend;
 using PrideLor.Client.Logic.Studio;
 using PrideLor.Client.Logic.Share;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Common.Messengers;
 using PrideLor.Client.Logic.MediaPlayer;
 using PrideLor.Client.Data.Item;

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using PrideLor.Client.Network.Mall;
 using PrideLor.Client.Logic.Mall;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Item;
 using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Network.Present;

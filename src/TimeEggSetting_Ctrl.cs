@@ -13,7 +13,7 @@ using PrideLor.Client.Network.Present;
 using PrideLor.Client.Logic.TimeEgg;
 using PrideLor.Client.Network.SystemSetting;
 using PrideLor.Client.Data.Setting;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Network.Amusement;
 using PrideLor.Client.Logic.Amusement;
 

@@ -250,7 +250,7 @@ public class TipsBoxControl : MonoBehaviour
         Messenger.RemoveListener("TIPBOX_Hide", HideAllTipsBox);
     }
     //--------------------public--------------------
-    public static void ShowOKTipsBox(string strTips, CallBKNoData okCallback)
+    public static void ShowOKTipsBox(string strTips, CallBKNoData okCallback = null)
     {
         if (s_TipsBoxControl != null)
         {
@@ -283,7 +283,7 @@ public class TipsBoxControl : MonoBehaviour
         }
     }
 
-    public static void ShowYesNoTipsBox(string strTips, CallBKNoData yesCallback, CallBKNoData noCallback)
+    public static void ShowYesNoTipsBox(string strTips, CallBKNoData yesCallback, CallBKNoData noCallback = null)
     {
         if (s_TipsBoxControl != null)
         {

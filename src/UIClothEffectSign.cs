@@ -4,7 +4,7 @@ using PrideLor.Client.Common;
 using PrideLor.Client.Data.Cloth;
 using PrideLor.Client.Data.Item;
 using PrideLor.Client.Network.Item;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Loader;
 using PrideLor.Client.HTTP.Image;
 using PrideLor.Client.Network.User;

@@ -6,7 +6,7 @@ using PrideLor.Client.Common.Messengers;
 using PrideLor.Client.Data;
 using PrideLor.Client.Data.Item;
 using PrideLor.Client.Data.Setting;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Logic.Activity;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using PrideLor.Client.Network;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Network.Player;
 using PrideLor.Client.Logic.Prefab;
 using PrideLor.Client.Data.Title;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using PrideLor.Client.Data.Transform;
 using PrideLor.Client.Logic.ThemeCheck;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Network.Player;
 
 /// <summary>

@@ -7,7 +7,7 @@ using PrideLor.Client.Data.Item;
 using PrideLor.Client.Logic.ObjectPosition;
 using PrideLor.Client.Logic.Loading;
 using PrideLor.Client.Logic;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Common;
 
 public class UITransform_PreviewCtrl : MonoBehaviour

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data.Item;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Logic.Mall;
 using PrideLor.Client.Logic.Role;
 using PrideLor.Client.Logic.Tips;

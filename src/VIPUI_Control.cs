@@ -6,7 +6,7 @@ using PrideLor.Client.Network.VIP;
 using PrideLor.Client.Logic.VIP;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data.Tips;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Common.Messengers;
 
 /// <summary>

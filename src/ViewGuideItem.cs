@@ -1,7 +1,7 @@
 using PrideLor.Client.Common;
 using PrideLor.Client.Common.Messengers;
 using PrideLor.Client.Data.Model;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Logic.Guide;
 using PrideLor.Client.Logic.Prefab;

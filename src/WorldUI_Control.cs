@@ -27,7 +27,7 @@ using PrideLor.Client.Logic.SwitchLine;
 using PrideLor.Client.Logic.CatTreasure;
 using PrideLor.Client.Logic.Role;
 using PrideLor.Client.Data.Setting;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.UnlockFunction;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Network;

@@ -24,6 +24,9 @@ namespace PrideLor.Client.Data
         public static PrideLor.Client.Data.Exp.ExpDataInfoMgr ExpDataMgr { get { return s_ExpMgr; } }
         private static PrideLor.Client.Data.Chat.CChatMotionMgr s_ChatDataMgr = new PrideLor.Client.Data.Chat.CChatMotionMgr();
         public static PrideLor.Client.Data.Chat.CChatMotionMgr ChatDataMgr { get { return s_ChatDataMgr; } }
+        public static PrideLor.Client.Data.Chat.CChatMotionMgr ChatMotionMgr { get { return s_ChatDataMgr; } }
+        private static PrideLor.Client.Data.Studio.CStudioInfoManager s_StudioInfoMgr = new PrideLor.Client.Data.Studio.CStudioInfoManager();
+        public static PrideLor.Client.Data.Studio.CStudioInfoManager StudioInfoMgr { get { return s_StudioInfoMgr; } }
         private static PrideLor.Client.Data.Couple.CoupleIntimacyDataInfoMgr s_CoupleIntiMgr = new PrideLor.Client.Data.Couple.CoupleIntimacyDataInfoMgr();
         public static PrideLor.Client.Data.Couple.CoupleIntimacyDataInfoMgr CoupleIntiMgr { get { return s_CoupleIntiMgr; } }
         private static PrideLor.Client.Data.Couple.WeddingRoomDataInfoMgr s_WeddingRoomMgr = new PrideLor.Client.Data.Couple.WeddingRoomDataInfoMgr();

@@ -6,6 +6,11 @@ namespace PrideLor.Client.Common.Messengers
         /// DONT_REQUIRE_LISTENER is 0, so an unset mode does not require a listener.
         /// </summary>
         DONT_REQUIRE_LISTENER,
-        REQUIRE_LISTENER
+        REQUIRE_LISTENER,
+        DONT_CHECK_INVOKING = DONT_REQUIRE_LISTENER,
+        DONT_CHECK_INVOCATION = DONT_REQUIRE_LISTENER,
+        DONT_CHECK_INVALID_TYPE = DONT_REQUIRE_LISTENER,
+        DONT_CHECK_LAST_INVOKER = DONT_REQUIRE_LISTENER,
+        NOT_REQUIRE_LISTENER = DONT_REQUIRE_LISTENER
     }
 }

@@ -1,6 +1,6 @@
 using PrideLor.Client.Common;
 using PrideLor.Client.Network;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 
 namespace PrideLor.Client.Data.Quest
 {

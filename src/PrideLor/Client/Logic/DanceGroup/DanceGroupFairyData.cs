@@ -520,7 +520,7 @@ namespace PrideLor.Client.Logic.DanceGroup
                 string strUnit = SystemTips.GetTipsContent(CommonFunc.GetMoneyName(m_BuyChallengeCostType));
                 strMesg = SystemTips.GetTipsContent("Fairy_AddCount_Tips", null, m_BuyChallengeCost.ToString(),
                     strUnit, m_nUsedBuyTimes.ToString(), strMaxTimes);
-                TipsBoxMgr.ShowYesNoTipsBox(strMesg, JudgeBuyChallengeTimes, requestCharge);
+                TipsBoxMgr.ShowYesNoTipsBox(strMesg, JudgeBuyChallengeTimes, requestCharge != null ? new CallBKNoData(requestCharge) : null);
             }
             else
             {

@@ -1455,7 +1455,7 @@ namespace PrideLor.Client.Logic.DanceGroup
 			NetworkMgr.SendMsg( msg );
 			// The waiting state is tied to the activity info result message type, the reply
 			// handled by SerializeDanceGroupActivityInfo.
-			MsgWaitMgr.StartWaiting( (GameMsgType)GameMsgS2C.MSG_DANCEGROUPACTIVITY_GETINFOR_RESULT );
+			MsgWaitMgr.StartWaiting( (GameMsgType)GameMsgType.MSG_S2C_DanceGroupActivityStarGetInfoResult );
 		}
 	}
 }

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using PrideLor.Client.Data.Handbook;
 using PrideLor.Client.Data.Item;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Common;
 
 namespace PrideLor.Client.Logic.Handbook

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using PrideLor.Client.Data.Handbook;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 
 namespace PrideLor.Client.Logic.Handbook
 {

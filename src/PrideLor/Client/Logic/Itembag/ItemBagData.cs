@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Logic.Cloth;
 using PrideLor.Client.Logic.Player;

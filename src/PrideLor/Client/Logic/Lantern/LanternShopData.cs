@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using PrideLor.Client.Common;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Logic.Mall;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Item;

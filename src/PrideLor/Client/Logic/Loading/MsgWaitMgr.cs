@@ -22,7 +22,7 @@ namespace PrideLor.Client.Logic.Loading
             StartWaiting(new GameMsgType[] { msgWaiting }, timeOutCB);
         }
 
-        public static void StartWaiting(GameMsgType[] msgWaiting)
+        public static void StartWaiting(params GameMsgType[] msgWaiting)
         {
             StartWaiting(msgWaiting, null);
         }

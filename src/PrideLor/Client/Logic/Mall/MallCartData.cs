@@ -4,7 +4,7 @@ using PrideLor.Client.Network.Mall;
 using PrideLor.Client.Data.Item;
 using UnityEngine;
 using PrideLor.Client.Network;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Tips;
 
 namespace PrideLor.Client.Logic.Mall

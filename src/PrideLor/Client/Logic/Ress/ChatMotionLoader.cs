@@ -20,7 +20,7 @@ namespace PrideLor.Client.Logic.Ress
 
                 // Runs even when Open was skipped, so the manager parses whatever the stream
                 // holds; failure is only logged.
-                bool bRet = kMotionDataMgr.LoadMotion(gtStream);
+                bool bRet = kMotionDataMgr.Load(gtStream);
                 if (!bRet)
                 {
                     Debug.LogError("ChatMotionLoader load data failed!");

@@ -5,7 +5,7 @@ using PrideLor.Client.Network;
 using PrideLor.Client.Framework;
 
 using PrideLor.Client.Logic.Gift;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Player;
 using PrideLor.Client.Common;
 using PrideLor.Client.Network.StarShow;

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data.Item;
 using PrideLor.Client.Data.Player;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Network.GiftStore;
 using PrideLor.Client.Framework.Pattern;
 using PrideLor.Client.Network.Item;

@@ -8,7 +8,7 @@ using PrideLor.Client.Network;
 using PrideLor.Client.Network.Studio;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Logic.Loading;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Logic.Chat;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Logic.Couple;

@@ -3,7 +3,7 @@ using UnityEngine;
 
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Studio;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Assets;
 using PrideLor.Client.Loader;

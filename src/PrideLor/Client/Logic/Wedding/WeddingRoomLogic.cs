@@ -7,7 +7,7 @@ using PrideLor.Client.Data.Items;
 using PrideLor.Client.Data.Mall;
 using PrideLor.Client.Data.MissAndMr;
 using PrideLor.Client.Data.Stars;
-using PrideLor.Client.Data.StaticData;
+using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Data.Tips.ConquerTips;
 using PrideLor.Client.Data.Tips.WorldTips;

@@ -1,0 +1,67 @@
+using System.Collections.Generic;
+using UnityEngine;
+using PrideLor.Client.Common;
+using PrideLor.Client.Logic;
+
+/// <summary>
+/// The scene behaviour of the scene loaded last; Current is set when it wakes and cleared when it
+/// is destroyed. The camera can follow a target (CameraInFocus) or stay where it is (CameraFixed).
+/// </summary>
+public class CSceneBehaviour : SceneBehaviourBase
+{
+    public static CSceneBehaviour Current { get; private set; }
+
+    [SerializeField]
+    private GameObject m_DanceEffect;
+
+    private Transform m_FocusTarget;
+    private bool m_CameraFixed;
+
+    public GameObject DanceEffect
+    {
+        get { return m_DanceEffect; }
+    }
+
+    public Transform FocusTarget
+    {
+        get { return m_FocusTarget; }
+    }
+
+    public bool IsCameraFixed
+    {
+        get { return m_CameraFixed; }
+    }
+
+    void Awake()
+    {
+        Current = this;
+        CommonLogicData.CurrentSceneBehaviour = this;
+    }
+
+    void OnDestroy()
+    {
+        if (Current == this)
+        {
+            Current = null;
+        }
+        if (CommonLogicData.CurrentSceneBehaviour == this)
+        {
+            CommonLogicData.CurrentSceneBehaviour = null;
+        }
+    }
+
+    public void CameraInFocus(Transform target)
+    {
+        m_FocusTarget = target;
+    }
+
+    public void CameraNoFocus()
+    {
+        m_FocusTarget = null;
+    }
+
+    public void CameraFixed(bool fix)
+    {
+        m_CameraFixed = fix;
+    }
+}

@@ -1,0 +1,15 @@
+namespace PrideLor.Client.Logic.Lantern
+{
+    /// <summary>
+    /// How the lantern zone window opens: the stage played, the next stage, the stars got, how it
+    /// was entered (a LanternWndOpenType) and whether the next stage starts by itself.
+    /// </summary>
+    public class LanternZoneWndParam
+    {
+        public int m_CurStage;
+        public int m_NextStage;
+        public int m_StarCount;
+        public byte m_EnterZoneType;
+        public bool m_AutoStart;
+    }
+}

@@ -1,0 +1,451 @@
+// Stand-in for the game server: answers the client's messages on 127.0.0.1 from a small in-memory state.
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using PrideLor.Client.Network;
+using PrideLor.Client.Network.HeartBeat;
+using PrideLor.Client.Network.Login;
+using PrideLor.Client.Network.SwitchLine;
+
+namespace GameServer
+{
+    public class Role
+    {
+        public uint m_nRoleID;
+        public string m_strName = string.Empty;
+        public byte m_nSex;
+        public byte m_nSkin;
+        public int m_nLineID = 1;
+    }
+
+    public class Account
+    {
+        public uint m_nAccountID;
+        public string m_strName = string.Empty;
+        public string m_strPwd = string.Empty;
+        public Role m_Role;
+    }
+
+    /// <summary>
+    /// One client connection: reads its frames on a thread of its own and answers through Send.
+    /// </summary>
+    public class Session
+    {
+        private TcpClient m_Client;
+        private NetworkStream m_Stream;
+        private readonly object m_SendLock = new object();
+
+        public Account m_Account;
+        public DateTime m_LastHeartBeat = DateTime.MinValue;
+
+        public Session(TcpClient client)
+        {
+            m_Client = client;
+            m_Stream = client.GetStream();
+        }
+
+        public NetworkStream Stream
+        {
+            get { return m_Stream; }
+        }
+
+        public void Send(GameMsgBase msg)
+        {
+            byte[] frame = msg.EncodeFrame();
+            lock (m_SendLock)
+            {
+                try
+                {
+                    m_Stream.Write(frame, 0, frame.Length);
+                }
+                catch (Exception)
+                {
+                    Close();
+                }
+            }
+        }
+
+        public void Close()
+        {
+            try
+            {
+                m_Client.Close();
+            }
+            catch (Exception)
+            {
+            }
+        }
+    }
+
+    public delegate void RequestHandler(Session session, GameMsgType msgType, byte[] body);
+
+    /// <summary>
+    /// Listens on 127.0.0.1 and answers each request with the messages the client waits for, in
+    /// the order its doDecode reads them. Feature answers are added with Register.
+    /// </summary>
+    public class GameServer
+    {
+        public const int DefaultPort = 7750;
+        public const string LineNameFormat = "Line {0}";
+
+        private TcpListener m_Listener;
+        private Thread m_AcceptThread;
+        private Timer m_HeartBeatTimer;
+        private volatile bool m_bRunning;
+        private readonly object m_Lock = new object();
+        private List<Session> m_Sessions = new List<Session>();
+        private Dictionary<GameMsgType, RequestHandler> m_Handlers = new Dictionary<GameMsgType, RequestHandler>();
+        private Dictionary<string, Account> m_Accounts = new Dictionary<string, Account>();
+        private uint m_nNextAccountID = 1000;
+        private uint m_nNextRoleID = 10000;
+        private int m_nLineCount = 2;
+
+        /// <summary>
+        /// Every handled request, as the game's own class read it.
+        /// </summary>
+        public event Action<Session, GameMsgBase> RequestReceived;
+
+        public GameServer()
+        {
+            Register(GameMsgType.MSG_C2S_Login, OnLogin);
+            Register(GameMsgType.MSG_ACCOUNT_CreateAccount, OnCreateAccount);
+            Register(GameMsgType.MSG_C2S_CreateRole, OnCreateRole);
+            Register(GameMsgType.MSG_ACCOUNT_HeartBeatResponse, OnHeartBeatResponse);
+            Register(GameMsgType.MSG_Account_C2S_GetGameServersInfo, OnGetGameServersInfo);
+            Register(GameMsgType.MSG_C2S_SwitchLine, OnSwitchLine);
+            Register(GameMsgType.MSG_C2S_PlayerLogout, OnLogout);
+        }
+
+        public int Port { get; private set; }
+
+        /// <summary>
+        /// Seconds between heartbeat requests to logged-in clients; 0 sends none.
+        /// </summary>
+        public int HeartBeatSeconds = 30;
+
+        public void Register(GameMsgType msgType, RequestHandler handler)
+        {
+            m_Handlers[msgType] = handler;
+        }
+
+        /// <summary>
+        /// Starts listening; port 0 takes a free one (see Port).
+        /// </summary>
+        public void Start(int port)
+        {
+            m_Listener = new TcpListener(IPAddress.Loopback, port);
+            m_Listener.Start();
+            Port = ((IPEndPoint)m_Listener.LocalEndpoint).Port;
+            m_bRunning = true;
+            m_AcceptThread = new Thread(AcceptLoop);
+            m_AcceptThread.IsBackground = true;
+            m_AcceptThread.Start();
+            if (HeartBeatSeconds > 0)
+            {
+                m_HeartBeatTimer = new Timer(state => SendHeartBeatRequest(), null, HeartBeatSeconds * 1000, HeartBeatSeconds * 1000);
+            }
+        }
+
+        public void Stop()
+        {
+            m_bRunning = false;
+            if (m_HeartBeatTimer != null)
+            {
+                m_HeartBeatTimer.Dispose();
+                m_HeartBeatTimer = null;
+            }
+            if (m_Listener != null)
+            {
+                m_Listener.Stop();
+            }
+            foreach (Session session in Sessions)
+            {
+                session.Close();
+            }
+        }
+
+        public List<Session> Sessions
+        {
+            get
+            {
+                lock (m_Lock)
+                {
+                    return new List<Session>(m_Sessions);
+                }
+            }
+        }
+
+        public void SendHeartBeatRequest()
+        {
+            foreach (Session session in Sessions)
+            {
+                if (session.m_Account != null)
+                {
+                    session.Send(new GameMsg_HeartBeatRequest());
+                }
+            }
+        }
+
+        private void AcceptLoop()
+        {
+            while (m_bRunning)
+            {
+                TcpClient client;
+                try
+                {
+                    client = m_Listener.AcceptTcpClient();
+                }
+                catch (Exception)
+                {
+                    return;
+                }
+                client.NoDelay = true;
+                Session session = new Session(client);
+                lock (m_Lock)
+                {
+                    m_Sessions.Add(session);
+                }
+                Thread thread = new Thread(() => ReadLoop(session));
+                thread.IsBackground = true;
+                thread.Start();
+            }
+        }
+
+        private void ReadLoop(Session session)
+        {
+            NetFrameReader reader = new NetFrameReader();
+            byte[] buf = new byte[8192];
+            try
+            {
+                while (true)
+                {
+                    int n = session.Stream.Read(buf, 0, buf.Length);
+                    if (n <= 0)
+                    {
+                        break;
+                    }
+                    reader.Append(buf, n);
+                    GameMsgType msgType;
+                    byte[] body;
+                    while (reader.TryGetFrame(out msgType, out body))
+                    {
+                        Handle(session, msgType, body);
+                    }
+                }
+            }
+            catch (Exception)
+            {
+            }
+            session.Close();
+            lock (m_Lock)
+            {
+                m_Sessions.Remove(session);
+            }
+        }
+
+        private void Handle(Session session, GameMsgType msgType, byte[] body)
+        {
+            RequestHandler handler;
+            lock (m_Lock)
+            {
+                if (!m_Handlers.TryGetValue(msgType, out handler))
+                {
+                    handler = null;
+                }
+                if (handler != null)
+                {
+                    handler(session, msgType, body);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Reads a request with the game's class for it; null when the body does not decode.
+        /// </summary>
+        public T Read<T>(Session session, byte[] body) where T : GameMsgBase, new()
+        {
+            T msg = new T();
+            if (!msg.Decode(body))
+            {
+                return null;
+            }
+            if (RequestReceived != null)
+            {
+                RequestReceived(session, msg);
+            }
+            return msg;
+        }
+
+        private void OnLogin(Session session, GameMsgType msgType, byte[] body)
+        {
+            GameMsg_C2S_Login req = Read<GameMsg_C2S_Login>(session, body);
+            if (req == null)
+            {
+                return;
+            }
+            // Platform logins (no account name) sign in by their platform user id.
+            string name = req.m_strAccountName.Length > 0 ? req.m_strAccountName : "pid" + req.m_nPID + "_" + req.m_nPUID;
+            Account account;
+            if (!m_Accounts.TryGetValue(name, out account))
+            {
+                if (req.m_strAccountName.Length > 0)
+                {
+                    session.Send(new GameMsg_LoginResult() { nResult = (byte)LoginResult.Result_Failed, m_strError = "Login_AccountNotExist" });
+                    return;
+                }
+                account = AddAccount(name, req.m_arPwd);
+            }
+            else if (account.m_strPwd != req.m_arPwd)
+            {
+                session.Send(new GameMsg_LoginResult() { nResult = (byte)LoginResult.Result_Failed, m_strError = "Login_WrongPassword" });
+                return;
+            }
+            EnterAccount(session, account);
+        }
+
+        private void OnCreateAccount(Session session, GameMsgType msgType, byte[] body)
+        {
+            GameMsg_C2S_CreateAccount req = Read<GameMsg_C2S_CreateAccount>(session, body);
+            if (req == null)
+            {
+                return;
+            }
+            if (req.m_strAccount.Length == 0 || req.m_arPwd.Length == 0)
+            {
+                session.Send(new GameMsg_S2C_CreateAccountRes() { m_nRes = (byte)CreateAccountRes.INVALID_NAME_OR_PASSWORD, m_strError = "Login_RegInvalidAccount" });
+                return;
+            }
+            if (m_Accounts.ContainsKey(req.m_strAccount))
+            {
+                session.Send(new GameMsg_S2C_CreateAccountRes() { m_nRes = (byte)CreateAccountRes.DUPLICATED_ACCOUNT_NAME, m_strError = "Login_RegDuplicatedAccount" });
+                return;
+            }
+            Account account = AddAccount(req.m_strAccount, req.m_arPwd);
+            session.Send(new GameMsg_S2C_CreateAccountRes() { m_nRes = (byte)CreateAccountRes.CREATE_SUCCESS });
+            EnterAccount(session, account);
+        }
+
+        private Account AddAccount(string name, string pwd)
+        {
+            Account account = new Account() { m_nAccountID = ++m_nNextAccountID, m_strName = name, m_strPwd = pwd };
+            m_Accounts[name] = account;
+            return account;
+        }
+
+        /// <summary>
+        /// A logged-in account gets the login result, then either the role-creation request or its
+        /// role.
+        /// </summary>
+        private void EnterAccount(Session session, Account account)
+        {
+            session.m_Account = account;
+            session.Send(new GameMsg_LoginResult() { nResult = (byte)LoginResult.Result_Succeed });
+            if (account.m_Role == null)
+            {
+                session.Send(new GameMsg_S2C_RequireCreateRole());
+            }
+            else
+            {
+                session.Send(MakeRoleMsg(account));
+            }
+        }
+
+        private void OnCreateRole(Session session, GameMsgType msgType, byte[] body)
+        {
+            GameMsg_C2S_CreateRole req = Read<GameMsg_C2S_CreateRole>(session, body);
+            if (req == null || session.m_Account == null)
+            {
+                return;
+            }
+            string name = req.m_strName.Trim();
+            if (session.m_Account.m_Role != null)
+            {
+                session.Send(new GameMsg_S2C_CreateRoleFail() { m_strError = "CreateRole_HasRole" });
+                return;
+            }
+            if (name.Length == 0)
+            {
+                session.Send(new GameMsg_S2C_CreateRoleFail() { m_strError = "CreateRole_EmptyNick" });
+                return;
+            }
+            foreach (Account other in m_Accounts.Values)
+            {
+                if (other.m_Role != null && other.m_Role.m_strName == name)
+                {
+                    session.Send(new GameMsg_S2C_CreateRoleFail() { m_strError = "CreateRole_DuplicatedNick" });
+                    return;
+                }
+            }
+            session.m_Account.m_Role = new Role() { m_nRoleID = ++m_nNextRoleID, m_strName = name, m_nSex = (byte)req.m_nSex, m_nSkin = req.m_nSkin };
+            session.Send(MakeRoleMsg(session.m_Account));
+        }
+
+        /// <summary>
+        /// Writers of the named role data blocks the client's modules read on entering the world.
+        /// </summary>
+        public List<Action<Account, GameMsg_S2C_CreateRoleSuc>> RolePacketWriters = new List<Action<Account, GameMsg_S2C_CreateRoleSuc>>();
+
+        private GameMsg_S2C_CreateRoleSuc MakeRoleMsg(Account account)
+        {
+            GameMsg_S2C_CreateRoleSuc msg = new GameMsg_S2C_CreateRoleSuc();
+            msg.m_strPayment = account.m_nAccountID + "_" + account.m_Role.m_nLineID;
+            foreach (Action<Account, GameMsg_S2C_CreateRoleSuc> writer in RolePacketWriters)
+            {
+                writer(account, msg);
+            }
+            return msg;
+        }
+
+        private void OnHeartBeatResponse(Session session, GameMsgType msgType, byte[] body)
+        {
+            if (Read<GameMsg_HeartBeatResponse>(session, body) != null)
+            {
+                session.m_LastHeartBeat = DateTime.UtcNow;
+            }
+        }
+
+        private void OnGetGameServersInfo(Session session, GameMsgType msgType, byte[] body)
+        {
+            GameMsg_Account_S2C_GetGameServersInfoRes res = new GameMsg_Account_S2C_GetGameServersInfoRes();
+            for (int line = 1; line <= m_nLineCount; line++)
+            {
+                int online = 0;
+                foreach (Session other in m_Sessions)
+                {
+                    if (other.m_Account != null && other.m_Account.m_Role != null && other.m_Account.m_Role.m_nLineID == line)
+                    {
+                        online++;
+                    }
+                }
+                res.m_ServerList.Add(new CGameServerInfo() { m_nServerType = (byte)ServerType.All, m_nLineId = line, m_strServerName = string.Format(LineNameFormat, line), m_nOnlinePlayersNum = online, m_nLimitNum = 1000, m_bIsAuditionLine = line == 1 });
+            }
+            session.Send(res);
+        }
+
+        private void OnSwitchLine(Session session, GameMsgType msgType, byte[] body)
+        {
+            GameMsg_C2S_SwitchLine req = Read<GameMsg_C2S_SwitchLine>(session, body);
+            if (req == null || session.m_Account == null || session.m_Account.m_Role == null)
+            {
+                return;
+            }
+            if (req.m_LineId < 1 || req.m_LineId > m_nLineCount)
+            {
+                session.Send(new GameMsg_S2C_SwitchLineRes() { m_Res = (byte)SwitchLineErrorType.NO_EXIST });
+                return;
+            }
+            session.m_Account.m_Role.m_nLineID = req.m_LineId;
+            session.Send(new GameMsg_S2C_SwitchLineRes() { m_Res = (byte)SwitchLineErrorType.SWITCH_SUCC });
+            session.Send(MakeRoleMsg(session.m_Account));
+        }
+
+        private void OnLogout(Session session, GameMsgType msgType, byte[] body)
+        {
+            Read<GameMsg_C2S_PlayerLogout>(session, body);
+            session.m_Account = null;
+            session.Close();
+        }
+    }
+}

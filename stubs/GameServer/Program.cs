@@ -1,0 +1,27 @@
+// Stand-in game server program: runs GameServer on 127.0.0.1 until Ctrl+C.
+using System;
+using System.Threading;
+
+namespace GameServer
+{
+    public class Program
+    {
+        public static int Main(string[] args)
+        {
+            int port = GameServer.DefaultPort;
+            if (args.Length > 0 && !int.TryParse(args[0], out port))
+            {
+                Console.Error.WriteLine("usage: GameServer [port]");
+                return 1;
+            }
+            GameServer server = new GameServer();
+            server.Start(port);
+            Console.WriteLine("GameServer listening on 127.0.0.1:" + server.Port);
+            ManualResetEvent quit = new ManualResetEvent(false);
+            Console.CancelKeyPress += (sender, e) => { e.Cancel = true; quit.Set(); };
+            quit.WaitOne();
+            server.Stop();
+            return 0;
+        }
+    }
+}
