@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using PrideLor.Client.Common;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Logic.Activity;
-using PrideLor.Client.Data.Mall;
-using PrideLor.Client.Data.Activity;
 
 /// <summary>
 /// 活动图片滚动列表

@@ -3,11 +3,8 @@ using UnityEngine;
 using PrideLor.Client.Common;
 using PrideLor.Client.Network;
 using PrideLor.Client.Data;
-using PrideLor.Client.Data.Mall;
 using PrideLor.Client.Network.Activity;
-using PrideLor.Client.Logic.Descript;
 using PrideLor.Client.Logic.Activity;
-using PrideLor.Client.Logic.Message;
 
 
 public class ActivityUI_PlainTextControl : MonoBehaviour

@@ -6,8 +6,6 @@ using PrideLor.Client.Network;
 using PrideLor.Client.Network.Activity;
 using PrideLor.Client.Network.SystemSetting;
 using PrideLor.Client.Data;
-using PrideLor.Client.Data.Activity;
-using PrideLor.Client.Data.Mall;
 using PrideLor.Client.Data.Setting;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Logic;

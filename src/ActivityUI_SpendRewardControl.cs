@@ -4,9 +4,7 @@ using PrideLor.Client.Logic;
 using PrideLor.Client.Common;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Activity;
-using PrideLor.Client.Logic.Descript;
 using PrideLor.Client.Logic.Activity;
-using PrideLor.Client.Logic.Message;
 using PrideLor.Client.Data.Tips;
 
 public class ActivityUI_SpendRewardControl : MonoBehaviour

@@ -1,6 +1,5 @@
 using UnityEngine;
 using PrideLor.Client.Logic.Invitee;
-using PrideLor.Client.Data.Role;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Data.Amusement;
 using PrideLor.Client.Common;

@@ -1,4 +1,3 @@
-using PrideLor.Client.Logic.Player;
 using PrideLor.Client.Logic.Room;
 using UnityEngine;
 

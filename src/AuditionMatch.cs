@@ -1,6 +1,4 @@
 using PrideLor.Client.Common;
-using PrideLor.Client.Data.Leader;
-using PrideLor.Client.Guide;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Logic.Room;
 using PrideLor.Client.Logic.Tips;

@@ -1,13 +1,9 @@
 using UnityEngine;
 using System.Collections.Generic;
 using PrideLor.Client.Logic.Room;
-using PrideLor.Client.Logic.Player;
-using PrideLor.Client.Logic.Task;
-using PrideLor.Client.Logic.GameLevel.OuterGame;
 using PrideLor.Client.Common;
 using PrideLor.Client.Network.SystemSetting;
 using PrideLor.Client.Network.Room;
-using PrideLor.Client.Network.Game;
 
 /// <summary>
 /// Drives one traditional round of the heartbeat match: builds the 6x2 ball grid, turns each

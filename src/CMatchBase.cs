@@ -31,6 +31,7 @@ public class CMatchBase : NetMonoBehaviour
     private float m_fCurrentTime = 0f;
     private float m_fDeltaTime = 0f;
     private bool m_bAdjustTimeNextFrame = false;
+    private bool m_bStageParsed = false;
     private float m_fDanceTime = 0f;
     private float m_fDanceSpeed = 1f;
 
@@ -192,18 +193,23 @@ public class CMatchBase : NetMonoBehaviour
         m_fCurrentTime = 0f;
 
         CMatchStageInfo stageInfo = StageInfo;
-        if (stageInfo != null)
+        if (stageInfo != null && !m_bStageParsed)
         {
-            byte[] stage = RoomData.byteStage;
-            if (stage == null || stage.Length == 0)
+            // The window (UIMgr.LoadMatch) may have read the stage already.
+            if (!stageInfo.HasRead)
             {
-                stage = StageFile.Load(RoomData.PlaySongMode);
-            }
-            if (stage != null && stage.Length > 0)
-            {
-                stageInfo.LoadStageInfo(stage);
+                byte[] stage = RoomData.byteStage;
+                if (stage == null || stage.Length == 0)
+                {
+                    stage = StageFile.Load(RoomData.PlaySongMode);
+                }
+                if (stage != null && stage.Length > 0)
+                {
+                    stageInfo.LoadStageInfo(stage);
+                }
             }
             stageInfo.ParseStageInfo();
+            m_bStageParsed = true;
         }
         yield return null;
 

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using PrideLor.Client.Logic.Room;
-using PrideLor.Client.Logic.Common;
-using PrideLor.Client.Logic.Prefab;
 using PrideLor.Client.Common;
 
 /// <summary>

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using PrideLor.Client.Common;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Logic.Room;
-using PrideLor.Client.Logic.Network;
 using PrideLor.Client.Logic.Prefab;
 
 /// <summary>

@@ -39,6 +39,16 @@ public class CMatchStageInfo
 
     private bool mHasOffset2 = false;
     private bool mHasDanceTime = false;
+    private bool mHasRead = false;
+
+    /// <summary>
+    /// True once a reader has read lines into this stage (the match window may read it before
+    /// the match starts; a stage is read once).
+    /// </summary>
+    public bool HasRead
+    {
+        get { return mHasRead; }
+    }
 
     /// <summary>
     /// Seconds per beat.
@@ -76,6 +86,7 @@ public class CMatchStageInfo
     /// </summary>
     public virtual void SetMatchValue(string key, string value)
     {
+        mHasRead = true;
         if (key == null || value == null)
         {
             return;
@@ -136,6 +147,7 @@ public class CMatchStageInfo
     /// </summary>
     protected bool BeginWithFlag(string line, char flag)
     {
+        mHasRead = true;
         return !string.IsNullOrEmpty(line) && line[0] == flag;
     }
 
@@ -144,6 +156,7 @@ public class CMatchStageInfo
     /// </summary>
     protected bool BeginWithNum(string line)
     {
+        mHasRead = true;
         if (string.IsNullOrEmpty(line))
         {
             return false;
@@ -161,6 +174,7 @@ public class CMatchStageInfo
     /// </summary>
     protected bool IsComment(string line)
     {
+        mHasRead = true;
         return string.IsNullOrEmpty(line) || line.StartsWith("//", StringComparison.Ordinal);
     }
 

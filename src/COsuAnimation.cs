@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using PrideLor.Client.Logic.Match;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Common;
 using PrideLor.Client.Logic.Room;

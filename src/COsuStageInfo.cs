@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using PrideLor.Client.Common;
-using PrideLor.Client.Wrapper;
 
 /// <summary>
 /// Parses chart text into an ordered operator list, one round tag closing each round, and

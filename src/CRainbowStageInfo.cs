@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using PrideLor.Client.Common;
-using PrideLor.Client.Wrapper;
 
 public class CRainbowShowTime
 {

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 
-using Logic.Common;
 
 [Serializable]
 class CameraPath {

@@ -4,11 +4,6 @@ using PrideLor.Client.Common;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Logic.Room;
 using PrideLor.Client.Data;
-using PrideLor.Client.Data.Origin;
-using PrideLor.Client.Data.Compress;
-using PrideLor.Client.Data.DR.Common;
-using PrideLor.Client.Data.DR;
-using PrideLor.Client.Data.DR.Item;
 
 public class CTranditionalAnimation : MonoBehaviour
 {

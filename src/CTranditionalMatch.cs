@@ -7,7 +7,6 @@ using UnityEngine;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Common;
 using PrideLor.Client.Logic;
-using PrideLor.Client.Logic.CommonDataMana;
 using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Network.DanceGroup;
 using PrideLor.Client.Logic.Scene;

@@ -1,14 +1,11 @@
 using UnityEngine;
 
-using BahamutCommon;
 
 using PrideLor.Client.Common;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Room;
 using PrideLor.Client.Logic.Room;
-using PrideLor.Client.Logic.CommonDataMana;
 
-using SpReader;
 
 
 /// <summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data.Tips;
-using PrideLor.Client.Data.GameRes;
 using PrideLor.Client.Network.CatTreasure;
 
 /// <summary>

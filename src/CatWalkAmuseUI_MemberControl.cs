@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using PrideLor.Client.Common;
-using PrideLor.Client.Data.GameRes;
 using PrideLor.Client.Network.CatWalk;
 using PrideLor.Client.Network.Amusement;
 

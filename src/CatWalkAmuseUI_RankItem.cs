@@ -1,7 +1,6 @@
 using UnityEngine;
 using PrideLor.Client.Common;
 using PrideLor.Client.Network.CatWalk;
-using PrideLor.Client.Data.GameRes;
 
 /// <summary>
 /// One rank row: the rank number, the name and an addition percentage.

@@ -5,7 +5,6 @@ using PrideLor.Client.Network;
 using PrideLor.Client.Network.CatWalk;
 using PrideLor.Client.Common;
 using PrideLor.Client.Network.Item;
-using ALNOTOCodec;
 using PrideLor.Client.Logic.CatWalk;
 using PrideLor.Client.Logic;
 

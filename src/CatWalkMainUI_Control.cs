@@ -12,8 +12,6 @@ using PrideLor.Client.Logic.Login;
 using PrideLor.Client.Logic.Loading;
 using PrideLor.Client.Logic.Scene;
 using PrideLor.Client.Logic.Tips;
-using PrideLor.Client.Logic.Tray;
-using PrideLor.Client.Logic.Waiting;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.CatWalk;
 

@@ -1,9 +1,6 @@
 using UnityEngine;
 using PrideLor.Client.Common;
-using PrideLor.Client.Network.SeasonSystem;
-using PrideLor.Client.Part.DisplayUnit;
 using PrideLor.Client.Network;
-using PrideLor.Client.Part.ScoreGrow;
 using PrideLor.Client.Logic.CatWalk;
 using PrideLor.Client.Network.CatWalk;
 

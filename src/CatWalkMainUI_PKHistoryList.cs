@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using PrideLor.Client.Network.SeasonSystem;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.CatWalk;
 using PrideLor.Client.Logic.CatWalk;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using PrideLor.Client.Network.SeasonSystem;
 using System.Collections.Generic;
 using PrideLor.Client.Logic.CatWalk;
 using PrideLor.Client.Network.CatWalk;

@@ -4,7 +4,6 @@ using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Network.CatWalk;
 using PrideLor.Client.Logic.CatWalk;
 using PrideLor.Client.Common;
-using PrideLor.Client.Logic.SceneLogic.Base;
 
 /// <summary>
 /// Shows the four contest stages in order and highlights the one matching the current time stage,

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using PrideLor.Client.Common;
 using PrideLor.Client.Network;
 using PrideLor.Client.Logic;
-using PrideLor.Client.Network.Common;
 using PrideLor.Client.Logic.CatWalk;
 
 	/// <summary>

@@ -4,7 +4,6 @@ using System.Collections;
 using PrideLor.Client.Network;
 using PrideLor.Client.Common;
 using PrideLor.Client.Network.CatWalk;
-using PrideLor.Client.Utility.MessageBox;
 using PrideLor.Client.Logic.CatWalk;
 using PrideLor.Client.Logic.DanceGroup;
 

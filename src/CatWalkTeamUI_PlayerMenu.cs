@@ -1,9 +1,7 @@
 using UnityEngine;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Logic.Chat;
-using PrideLor.Client.Logic.WorldMap;
 using PrideLor.Client.Common;
-using PrideLor.Client.Logic.GameController;
 using PrideLor.Client.Logic.Friend;
 using PrideLor.Client.Network;
 using PrideLor.Client.Logic.Loading;

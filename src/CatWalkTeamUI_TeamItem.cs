@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using PrideLor.Client.Logic.Language;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Logic.Loading;

@@ -1,8 +1,6 @@
 using UnityEngine;
 using PrideLor.Client.Common;
 using PrideLor.Client.Logic.Chat;
-using PrideLor.Client.Logic.Language;
-using PrideLor.Client.Logic.GameController;
 using PrideLor.Client.Network;
 using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Tips;

@@ -1,5 +1,6 @@
 using PrideLor.Client;
 using PrideLor.Client.Common;
+using PrideLor.Client.Logic;
 using PrideLor.Client.Data;
 using PrideLor.Client.Data.Cloth;
 using static PrideLor.Client.Data.StaticData;

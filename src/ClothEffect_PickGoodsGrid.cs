@@ -5,10 +5,8 @@ using PrideLor.Client.Common;
 using UnityEngine;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Network;
-using PrideLor.Client.UI.Logic;
 using PrideLor.Client.Logic.Cloth;
 using PrideLor.Client.Network.Item;
-using PrideLor.Client.Utility;
 
 /// <summary>
 /// 道具装备列表

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System;
 using System.Collections.Generic;
-using ClientCommon;
 
 /// <summary>
 /// Unlike the item caches, released components go onto a stack and come back last-in first-out,

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 using PrideLor.Client.Common;
 using PrideLor.Client.Data;
-using PrideLor.Client.Base;
 using PrideLor.Client.Network.Item;
 using PrideLor.Client.Data.Transform;
 using PrideLor.Client.Data.Couple;

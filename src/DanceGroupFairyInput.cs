@@ -4,7 +4,6 @@ using PrideLor.Client.Common;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Item;
-using PrideLor.Client.Network.ActionDeclare;
 using PrideLor.Client.Network.DanceGroup;
 
 

@@ -1,14 +1,10 @@
 using UnityEngine;
 
 using PrideLor.Client.Common.Messengers;
-using PrideLor.Client.Common.Timers;
 using PrideLor.Client.Data;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Logic.Prefab;
-using PrideLor.Client.Logic.UI;
-using PrideLor.Client.Logic.Dialog;
 using PrideLor.Client.Logic.Guide;
-using PrideLor.Client.Logic.Item;
 using PrideLor.Client.Logic.DanceGroup;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Network;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Logic;
-using PrideLor.Client.Logic.Item;
 using PrideLor.Client.Logic.Role;
 using PrideLor.Client.Logic.Tips;
 

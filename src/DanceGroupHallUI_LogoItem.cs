@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using PrideLor.Client.Loader;
-using PrideLor.Client.UI.Common;
 using UnityEngine;
 
 /// <summary>

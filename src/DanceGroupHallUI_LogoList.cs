@@ -1,6 +1,5 @@
 using PrideLor.Client.Loader;
 using PrideLor.Client.Logic.DanceGroup;
-using PrideLor.Client.UI.Common;
 using UnityEngine;
 
 /// <summary>

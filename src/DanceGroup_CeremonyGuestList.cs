@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using PrideLor.Client.UI;
 using PrideLor.Client.Network.DanceGroup;
 using PrideLor.Client.Common;
 using PrideLor.Client.Logic.DanceGroup;

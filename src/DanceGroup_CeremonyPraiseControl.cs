@@ -5,8 +5,6 @@ using PrideLor.Client.Logic;
 using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Logic.VIP;
 using PrideLor.Client.Logic.Mall;
-using PrideLor.Client.Config;
-using PrideLor.Client.Config.Mall;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.DanceGroup;
 using PrideLor.Client.Network.SystemSetting;

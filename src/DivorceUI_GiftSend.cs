@@ -6,7 +6,6 @@ using PrideLor.Client.Data.Item;
 using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Logic;
-using PrideLor.Client.Logic.Divorce;
 using PrideLor.Client.Logic.Loading;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Divorce;

@@ -6,7 +6,6 @@ using PrideLor.Client.Common;
 using PrideLor.Client.Common.Messengers;
 using PrideLor.Client.Network;
 using PrideLor.Client.Data;
-using PrideLor.Client.Data.Language;
 using PrideLor.Client.Data.Tips;
 
 public class ExchangeSeal_Ctrl : UIWnd {

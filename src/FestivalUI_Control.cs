@@ -6,7 +6,6 @@ using PrideLor.Client.Network;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Common;
 using PrideLor.Client.Logic.Activity;
-using PrideLor.Client.Data.PlayerModel;
 using PrideLor.Client.Logic.Reward;
 using PrideLor.Client.Network.Activity;
 

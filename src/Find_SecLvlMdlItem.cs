@@ -1,6 +1,5 @@
 using UnityEngine;
 using PrideLor.Client.Common;
-using PrideLor.Client.Common.Net;
 using PrideLor.Client.Data;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Logic;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using PrideLor.Client.Common;
 using PrideLor.Client.Common.Messengers;
-using PrideLor.Client.Common.Net;
 using PrideLor.Client.Data;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Logic;

@@ -3,12 +3,9 @@ using PrideLor.Client.Data;
 using PrideLor.Client.Network.Item;
 using PrideLor.Client.Data.GeneEffect;
 using PrideLor.Client.Common;
-using PrideLor.Client.Logic.EditMode.CreateRole;
-using PrideLor.Client.UI;
 using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Network.Mall;
 using PrideLor.Client.Loader;
-using PrideLor.Client.Logic.EditMode.RoleInfo;
 
 /// <summary>
 /// Try-on record for a player: worn item type per cloth slot (0 means empty), badges, and vehicle.

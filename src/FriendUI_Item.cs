@@ -4,12 +4,10 @@ using System.Collections.Generic;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Friend;
 using PrideLor.Client.Logic;
-using PrideLor.Client.Network.InformationCenter;
 using PrideLor.Client.Common;
 using PrideLor.Client.Logic.VIP;
 using PrideLor.Client.Logic.Friend;
 using PrideLor.Client.Logic.Tips;
-using PrideLor.Client.Data.Friend;
 using PrideLor.Client.Data.Tips;
 public class FriendUI_Item : MonoBehaviour
 {

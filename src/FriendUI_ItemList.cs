@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using PrideLor.Client.Network.Friend;
 using PrideLor.Client.Network;
 using PrideLor.Client.Logic.Friend;
-using PrideLor.Client.Data.Name;
-using PrideLor.Client.Data.Friend;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Common;
 

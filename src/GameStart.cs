@@ -1,7 +1,6 @@
 using UEInput = UnityEngine.Input;
 using UnityEngine;
 using static PrideLor.Client.Data.StaticData;
-using MiniJSON;
 
 /// <summary>
 /// 挂载需要在游戏启动时执行的脚本

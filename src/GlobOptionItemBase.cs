@@ -1,7 +1,6 @@
 using PrideLor.Client.Common;
 using PrideLor.Client.Data;
 using PrideLor.Client.Logic;
-using PrideLor.Client.Logic.Jazz;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using PrideLor.Client.Data.Map;
 using PrideLor.Client.Common;
 
 public class GuideAuditionUI_Ctrl : UIWnd 

@@ -4,15 +4,11 @@ using PrideLor.Client;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data;
 using PrideLor.Client.Data.Handbook;
-using PrideLor.Client.Data.HttpStructure;
 using PrideLor.Client.Data.Item;
 using PrideLor.Client.Network;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Logic.Handbook;
-using PrideLor.Client.Logic.Item;
 using PrideLor.Client.Logic.Mall;
-using PrideLor.Client.Network.HttpCommand;
-using PrideLor.Client.Network.MessageCenter.Messages;
 using PrideLor.Client.Network.SystemSetting;
 
 [System.Serializable]

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using PrideLor.Client.Common;
 using PrideLor.Client.Logic.Room;
-using PrideLor.Client.Network.Common;
 using PrideLor.Client.Network.Room;
 
 using UnityEngine;

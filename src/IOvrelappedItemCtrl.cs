@@ -1,6 +1,5 @@
 using UnityEngine;
 using PrideLor.Client.Common;
-using PrideLor.Client.Data.Items;
 
 /// <summary>
 /// Receives page changes from an overlapped item grid.

@@ -6,7 +6,6 @@ using PrideLor.Client.Logic;
 using PrideLor.Client.Network.Item;
 using PrideLor.Client.Logic.Loading;
 using PrideLor.Client.Logic.Role;
-using PrideLor.Client.Vehicle;
 
 /// <summary>
 /// Preview state for the bag's fitting model. It keeps one entry per cloth slot, 0 to 20, and each

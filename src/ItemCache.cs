@@ -1,5 +1,4 @@
 using UnityEngine;
-using ClientCommon;
 using System.Collections.Generic;
 
 //不要再有任何脚本依赖这个脚本了

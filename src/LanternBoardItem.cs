@@ -1,4 +1,3 @@
-using Common.Utils;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Logic.Lantern;
 using PrideLor.Client.Network.Lantern;

@@ -3,16 +3,11 @@ using UnityEngine;
 using PrideLor.Client.Common;
 using PrideLor.Client.Logic.Lantern;
 using PrideLor.Client.Network;
-using PrideLor.Client.Network.Role;
 using PrideLor.Client.Network.Lantern;
-using PrideLor.Client.Network.Role.Package;
 using PrideLor.Client.Logic.Role;
 using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Logic.Loading;
-using PrideLor.Client.Logic.Role.Package;
 using PrideLor.Client.Data.Tips;
-using PrideLor.Client.Data.Excel.Gameplay;
-using PrideLor.Client.Data.Role.Achievement;
 
 /// <summary>
 /// Pre-stage picker: help items first if the stage offers any, then a friend.

@@ -4,7 +4,6 @@ using PrideLor.Client.Logic.Friend;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Logic.VIP;
 using PrideLor.Client.Logic.Couple;
-using PrideLor.Client.Logic.ServerTime;
 
 /// <summary>
 /// One selectable row in the lantern invite list; checking or unchecking it reports the role ID to

@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using PrideLor.Client.Common;
-using PrideLor.Client.Data.Game;
 using PrideLor.Client.Data.Setting;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Logic;

@@ -6,7 +6,6 @@ using PrideLor.Client.Logic.Lantern;
 using PrideLor.Client.Logic.Loading;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Lantern;
-using PrideLor.Client.UI;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 
-using PrideLor.Client.Logic.Messengers;
 using System;
 using UnityEngine;
 using PrideLor.Client.Common.Messengers;

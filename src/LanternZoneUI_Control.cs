@@ -6,7 +6,6 @@ using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Logic.Lantern;
 using PrideLor.Client.Logic.Loading;
 using PrideLor.Client.Logic.Tips;
-using PrideLor.Client.Logic.User;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Lantern;
 

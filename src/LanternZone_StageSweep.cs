@@ -9,7 +9,6 @@ using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Logic.Loading;
 using PrideLor.Client.Network.VIP;
 using PrideLor.Client.Logic.VIP;
-using PrideLor.Client.Logic.Item;
 using PrideLor.Client.Logic.Room;
 
 /// <summary>

@@ -344,7 +344,7 @@ public class LiveLobbyUI_Ctrl : UIWnd
         {
             yield return null;
         }
-        MediaPlayer.MediaPlayerMgr.StopMusic();
+        PrideLor.Client.Logic.MediaPlayer.MediaPlayerMgr.StopMusic();
         itor = UIMgr.DestoryAllUIAsync();
         while (itor.MoveNext())
         {

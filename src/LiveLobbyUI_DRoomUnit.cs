@@ -5,33 +5,11 @@ using PrideLor.Client.Logic;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data.Tips;
 using static PrideLor.Client.Data.StaticData;
-using PrideLor.Client.Network.Pea;
 using PrideLor.Client.Network.Lantern;
-using PrideLor.Client.Logic.ClientState;
 using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Logic.Room;
-using PrideLor.Client.Logic.Protocol;
-using PrideLor.Client.Logic.Stage;
-using PrideLor.Client.Logic.Stage.StageProcess;
-using PrideLor.Client.Logic.Net;
-using PrideLor.Client.Logic.Stage.Entity;
 using PrideLor.Client.Network;
-using PrideLor.Client.Network.Seagull;
-using PrideLor.Client.Logic.ClientState.LiveCtrl;
-using PrideLor.Client.Logic.Stage.Presentation;
-using PrideLor.Client.Logic.ClientState.LiveCtrl.StateHandler;
-using PrideLor.Client.Logic.ClientState.LiveCtrl.Handler;
-using PrideLor.Client.Logic.ClientState.UserCtrl;
-using PrideLor.Client.Logic.Stage.MusicInfo;
-using PrideLor.Client.Logic.Stage.StageUI;
-using PrideLor.Client.Logic.System;
-using PrideLor.Client.Logic.Audio;
 using PrideLor.Client.Logic.Role;
-using PrideLor.Client.Logic.Role.RoleState;
-using PrideLor.Client.Logic.Stage.Video;
-using PrideLor.Client.Common.PropertyConfiger;
-using PrideLor.Client.Network.Seagull.Command;
-using PrideLor.Client.Network.Seagull.StudioCommand;
 
 [RequireComponent(typeof(UISimpleGrid))]
 public class LiveLobbyUI_DRoomUnit : UIOverlappedCell

@@ -3,15 +3,9 @@ using UnityEngine;
 using PrideLor.Client.Data;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Common;
-using PrideLor.Client.Network.Pea;
 using PrideLor.Client.Network.Lantern;
-using PrideLor.Client.Logic.ClientState;
-using PrideLor.Client.Logic.ClientState.UserCtrl;
 using PrideLor.Client.Logic.Tips;
-using PrideLor.Client.Logic.System;
 using PrideLor.Client.Network;
-using PrideLor.Client.Network.Seagull;
-using PrideLor.Client.Logic.ClientState.LiveCtrl;
 
 /// <summary>
 /// Match-wait panel that counts up while matching and cancels the match once the wait passes 300

@@ -2,11 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 
 using PrideLor.Client.Common;
-using PrideLor.Client.Logic.Channel;
-using PrideLor.Client.Logic.Common;
-using PrideLor.Client.Logic.Control;
-using PrideLor.Client.Logic.LiveRoomScore;
-using PrideLor.Client.Logic.Social;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Network.Room;
 

@@ -4,7 +4,6 @@ using PrideLor.Client.Logic.VIP;
 using PrideLor.Client.Logic.Room;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Common;
-using PrideLor.Client.Network.Receive;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Network.SystemSetting;
 using static PrideLor.Client.Data.StaticData;

@@ -2,7 +2,6 @@ using UnityEngine;
 using PrideLor.Client.Logic.Room;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Common;
-using PrideLor.Client.Network.Receive;
 using PrideLor.Client.Logic.Tips;
 
 /// <summary>

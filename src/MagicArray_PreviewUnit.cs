@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-using PrideLor.Client.Data.CommonData;
 using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Network;
 

@@ -4,7 +4,6 @@ using UnityEngine;
 
 using PrideLor.Client.Network;
 using static PrideLor.Client.Data.StaticData;
-using PrideLor.Client.Data.CommonData;
 
 /// <summary>
 /// One page of the Advance tier grid. It mirrors MagicArray_PreviewUnit but also passes the icon

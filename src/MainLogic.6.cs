@@ -16,7 +16,6 @@ using PrideLor.Client.Data.Guide;
 using PrideLor.Client.Data.Handbook;
 using PrideLor.Client.Data.Item;
 using PrideLor.Client.Data.Lantern;
-using PrideLor.Client.Data.MediaPlayerData;
 using PrideLor.Client.Data.Medal;
 using PrideLor.Client.Data.Mail;
 using PrideLor.Client.Data.Mall;

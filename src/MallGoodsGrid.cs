@@ -1,8 +1,3 @@
-using Common;
-using Common.UI;
-using Common.Utils;
-using Loader;
-using Localization;
 using PrideLor.Client.Common;
 using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Tips;

@@ -1,6 +1,3 @@
-using Common;
-using Common.UI;
-using Loader;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data.Item;
 using PrideLor.Client.Loader;

@@ -2,9 +2,7 @@ using UnityEngine;
 
 using PrideLor.Client.Logic;
 using PrideLor.Client.Logic.Mall;
-using PrideLor.Client.Logic.Task;
 using static PrideLor.Client.Data.StaticData;
-using PrideLor.Client.Data.Items;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data.Tips;
 

@@ -3,8 +3,6 @@ using PrideLor.Client.Logic.Room;
 using PrideLor.Client.Data.Setting;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Network.Room;
-using PrideLor.Client.Logic.Sync.Msg;
-using PrideLor.Client.Logic.Sync;
 
 /// <summary>
 /// Hit-count panel: my own marks, plus one other player chosen for comparison.

@@ -1,8 +1,5 @@
 using UnityEngine;
-using PrideLor.Client.ControlParse;
 using PrideLor.Client.Data;
-using PrideLor.Client.Data.Music;
-using PrideLor.Client.Logic.Music;
 using PrideLor.Client.Common;
 
 public class MusicChooseUI_Briefing : MonoBehaviour

@@ -1,5 +1,4 @@
 using PrideLor.Client.Common;
-using PrideLor.Client.Network.Call;
 using UnityEngine;
 
 /// <summary>

@@ -1,11 +1,7 @@
 using System.Collections.Generic;
-using PrideLor.Client.Logic.NetMsg;
 using UnityEngine;
-using PrideLor.Client.Common.Cache;
 using PrideLor.Client.Logic;
-using PrideLor.Client.Data.Goods;
 using PrideLor.Client.Common;
-using PrideLor.Client.Guild;
 using PrideLor.Client.Loader;
 
 /// <summary>

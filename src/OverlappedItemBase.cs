@@ -1,4 +1,3 @@
-using PrideLor.Client.Logic.NetMsg;
 using UnityEngine;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Common;

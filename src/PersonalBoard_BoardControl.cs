@@ -1,11 +1,7 @@
 using PrideLor.Client.Common;
 using PrideLor.Client.Logic.DanceGroup;
-using PrideLor.Client.Logic.CommonBehaviour;
 using System.Collections.Generic;
 using PrideLor.Client.Logic;
-using PrideLor.Client.Utils;
-using PrideLor.Client.Network.Card.Overlayer;
-using PrideLor.Client.Network.Decor;
 using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Data.Tips;
 using UnityEngine;

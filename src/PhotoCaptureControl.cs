@@ -173,7 +173,7 @@ public class PhotoCaptureControl : NetMonoBehaviour
         m_Blocking.gameObject.SetActive(false);
         m_PhotoCapturePanel.gameObject.SetActive(false);
 
-        PrideLor.Client.Logic.GlobalFunc.SetFont(gameObject);
+        GlobalFunc.SetFont(gameObject);
 
         // The resting position and scale are captured here. Dettach restores them, and
         // OnStartPhotoCallback moves the panel back to this position to get it out of the shot.
@@ -192,7 +192,7 @@ public class PhotoCaptureControl : NetMonoBehaviour
         if (PCommonLogic.PlatformID == Platform_Type.KUGOU)
         {
             m_GameLogo.spriteName = "logo_jietu_1";
-            PrideLor.Client.Logic.GlobalFunc.SpriteScale(m_GameLogo.atlas, "logo_jietu_1");
+            GlobalFunc.SpriteScale(m_GameLogo.atlas, "logo_jietu_1");
         }
         // Both share replies are routed to the same handler, and each one refreshes the bound-coin
         // reward display.

@@ -35,6 +35,16 @@ public class PlayerAnimation
         }
     }
 
+    public AnimationState AddClip(AnimationClip clip, string name)
+    {
+        return AddClip(clip, name, WrapMode.Once, 0, 1f, 1f);
+    }
+
+    public AnimationState AddClip(AnimationClip clip, string name, WrapMode mode, int layer)
+    {
+        return AddClip(clip, name, mode, layer, 1f, 1f);
+    }
+
     public AnimationState AddClip(AnimationClip clip, string name, WrapMode mode, int layer, float weight)
     {
         return AddClip(clip, name, mode, layer, weight, 1f);
@@ -90,6 +100,17 @@ public class PlayerAnimation
         if (ani != null && ani.GetClip(name) != null)
         {
             ani.CrossFade(name);
+            CurrentAnimation = name;
+            m_Queue.Clear();
+        }
+    }
+
+    public void CrossFade(string name, float fadeLength, PlayMode mode)
+    {
+        Animation ani = Ani;
+        if (ani != null && ani.GetClip(name) != null)
+        {
+            ani.CrossFade(name, fadeLength, mode);
             CurrentAnimation = name;
             m_Queue.Clear();
         }

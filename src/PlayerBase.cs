@@ -11,7 +11,7 @@ using PrideLor.Client.Network.Item;
 /// placeholder where no model file exists), what it wears per cloth slot, its style (how it acts
 /// in the current scene), its clips, layer and visibility.
 /// </summary>
-public class PlayerBase : MonoBehaviour
+public partial class PlayerBase : MonoBehaviour
 {
     private static readonly Dictionary<PlayerStyleType, Type> s_StyleTypes = new Dictionary<PlayerStyleType, Type>
     {
@@ -26,6 +26,9 @@ public class PlayerBase : MonoBehaviour
         { PlayerStyleType.Handbook, typeof(PlayerHandbookStyle) },
         { PlayerStyleType.BigMamaPlayer, typeof(PlayerBigMamaPlayerStyle) },
         { PlayerStyleType.BigMamaNpc, typeof(PlayerBigMamaNpcStyle) },
+        { PlayerStyleType.StarShowHeadline, typeof(PrideLor.Client.Logic.Role.PlayerStarShowHeadlineStyle) },
+        { PlayerStyleType.StarShowAgent, typeof(PrideLor.Client.Logic.Role.PlayerStarShowAgentStyle) },
+        { PlayerStyleType.Studio, typeof(PlayerStudioStyle) },
     };
 
     private PlayerAttr m_RoleAttr = new PlayerAttr();
@@ -44,6 +47,9 @@ public class PlayerBase : MonoBehaviour
     private Dictionary<ItemCloth_Type, uint> m_ClothEffects = new Dictionary<ItemCloth_Type, uint>();
     private uint m_VehicleID = 0;
     private bool m_ShowVehicle = true;
+    private bool m_HasMoveType = false;
+    private PlayerMoveType m_PlayerMoveType = PlayerMoveType.Walk;
+    private PlayerMovementMotor m_MovementMotor = null;
 
     public GameLayer m_CurrentPlayerLayer = GameLayer.Player;
 
@@ -77,9 +83,17 @@ public class PlayerBase : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Setting a body (one made elsewhere) gives it a new clip set.
+    /// </summary>
     public GameObject RoleBody
     {
         get { return m_RoleBody; }
+        set
+        {
+            m_RoleBody = value;
+            m_RoleAni = value != null ? new PlayerAnimation(value) : null;
+        }
     }
 
     public PlayerAnimation RoleAni
@@ -124,14 +138,37 @@ public class PlayerBase : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// How the player moves (walk, run, ...): what was set, else what its style uses.
+    /// </summary>
     public PlayerMoveType PlayerMoveType
     {
-        get { return m_RoleStyle != null ? m_RoleStyle.StyleMoveType : PlayerMoveType.Walk; }
+        get
+        {
+            if (m_HasMoveType)
+            {
+                return m_PlayerMoveType;
+            }
+            return m_RoleStyle != null ? m_RoleStyle.StyleMoveType : PlayerMoveType.Walk;
+        }
+        set
+        {
+            m_PlayerMoveType = value;
+            m_HasMoveType = true;
+        }
     }
 
     public PlayerMovementMotor MovementMotor
     {
-        get { return GetComponent<PlayerMovementMotor>(); }
+        get
+        {
+            if (m_MovementMotor == null)
+            {
+                m_MovementMotor = GetComponent<PlayerMovementMotor>();
+            }
+            return m_MovementMotor;
+        }
+        set { m_MovementMotor = value; }
     }
 
     public PlayerTitle RoleTitle
@@ -188,6 +225,11 @@ public class PlayerBase : MonoBehaviour
     /// Builds the body (a blank model where no file exists) with the clothes the role wears, then
     /// lets the style add its clips.
     /// </summary>
+    public IEnumerator CreatePhysics()
+    {
+        return CreatePhysics(false);
+    }
+
     public IEnumerator CreatePhysics(bool isMainPlayer)
     {
         if (m_RoleBody == null)
@@ -218,6 +260,11 @@ public class PlayerBase : MonoBehaviour
     /// <summary>
     /// Puts a cloth on a slot of the body; what the slot showed before is replaced.
     /// </summary>
+    public IEnumerator LoadBodyPartAsync(uint itemType, ItemCloth_Type clothType, string resName)
+    {
+        return LoadBodyPartAsync(itemType, clothType, resName, null, true);
+    }
+
     public IEnumerator LoadBodyPartAsync(uint itemType, ItemCloth_Type clothType, string resName, List<ItemCloth_Type> excludeTypes)
     {
         return LoadBodyPartAsync(itemType, clothType, resName, excludeTypes, true);
@@ -267,6 +314,11 @@ public class PlayerBase : MonoBehaviour
     /// <summary>
     /// Dresses the body in what the role wears again, dropping what was only tried on.
     /// </summary>
+    public IEnumerator RevertBodyAsync()
+    {
+        return RevertBodyAsync(true);
+    }
+
     public IEnumerator RevertBodyAsync(bool refresh)
     {
         m_BodyParts.Clear();
@@ -299,6 +351,11 @@ public class PlayerBase : MonoBehaviour
         m_BodyPartShown[clothType] = show;
     }
 
+    public IEnumerator LoadClothEffect(uint effectId, ItemCloth_Type clothType)
+    {
+        return LoadClothEffect(effectId, clothType, 0);
+    }
+
     public IEnumerator LoadClothEffect(uint effectId, ItemCloth_Type clothType, byte clothColor)
     {
         if (effectId != 0)
@@ -312,9 +369,10 @@ public class PlayerBase : MonoBehaviour
         yield return null;
     }
 
-    public void UnloadClothEffect(ItemCloth_Type clothType)
+    public IEnumerator UnloadClothEffect(ItemCloth_Type clothType)
     {
         m_ClothEffects.Remove(clothType);
+        yield return null;
     }
 
     public uint GetClothEffect(ItemCloth_Type clothType)
@@ -401,13 +459,17 @@ public class PlayerBase : MonoBehaviour
         }
     }
 
-    public void DestroyPlayer()
+    /// <summary>
+    /// Takes the player out of the scene; its object is gone when the coroutine has run.
+    /// </summary>
+    public IEnumerator DestroyPlayer()
     {
         if (m_RoleStyle != null)
         {
             m_RoleStyle.BeRemoved();
         }
         Destroy(gameObject);
+        yield return null;
     }
 
     public void DestroyPlayerImmediate()

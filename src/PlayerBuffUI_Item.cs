@@ -1,6 +1,7 @@
 using UnityEngine;
 using PrideLor.Client.Network.Item;
 using PrideLor.Client.Common;
+using PrideLor.Client.Logic;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Logic.PlayerBuff;
 using PrideLor.Client.Data.Item;

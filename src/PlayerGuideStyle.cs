@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Common;
 using PrideLor.Client.Loader;
-using PrideLor.Client.Common.Data;
 
 /// <summary>
 /// Tutorial guide style. It plays a start dance, greets, reacts to misses, queues a show dance, and

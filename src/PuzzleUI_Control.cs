@@ -9,6 +9,7 @@ using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Logic.Reward;
 using PrideLor.Client.Common;
+using PrideLor.Client.Logic;
 using PrideLor.Client.Network.Item;
 using PrideLor.Client.Loader;
 

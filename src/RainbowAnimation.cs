@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using PrideLor.Client.Common;
 using PrideLor.Client.Logic.Room;
-using PrideLor.Client.Logic.FashionValue;
 
 /// <summary>
 /// Drives the drum lane. It moves the ball carrier from match time, pools balls, round bars and

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Common;
-using PrideLor.Client.Data.Config;
 using PrideLor.Client.Logic.Activity;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Activity;

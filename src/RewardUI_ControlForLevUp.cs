@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 
 using PrideLor.Client.Common;
-using PrideLor.Client.Data.Items;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Logic.LevelUp;

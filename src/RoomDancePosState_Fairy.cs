@@ -1,5 +1,5 @@
 using PrideLor.Client.Common;
-using PrideLor.Client.Logic.CommonLogicData;
+using PrideLor.Client.Logic;
 using UnityEngine;
 
 /// <summary>

@@ -3,7 +3,6 @@ using PrideLor.Client.Common;
 using System.Collections.Generic;
 using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Data.Tips;
-using PrideLor.Client.Dance.Data;
 using PrideLor.Client.Network.Friend;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Room;

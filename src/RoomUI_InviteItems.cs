@@ -5,7 +5,6 @@ using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Network.Room;
 using PrideLor.Client.Logic.Friend;
 using PrideLor.Client.Logic.Room;
-using PrideLor.Client.Dance.Data;
 using PrideLor.Client.Network;
 using PrideLor.Client.Logic.VIP;
 

@@ -7,7 +7,6 @@ using PrideLor.Client.Logic.Friend;
 using PrideLor.Client.Network.SystemSetting;
 using PrideLor.Client.Network.Couple;
 using PrideLor.Client.Logic;
-using PrideLor.Client.Dance.Data;
 using PrideLor.Client.Logic.DanceGroup;
 using PrideLor.Client.Network.DanceGroup;
 using PrideLor.Client.Logic.VIP;

@@ -4,7 +4,6 @@ using PrideLor.Client.Common;
 using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Data.Model;
-using PrideLor.Client.Dance.Data;
 using PrideLor.Client.Logic.Room;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using PrideLor.Client.Common.Messengers;
-using PrideLor.Client.Utility;
 
 public class Room_Modify_Test : MonoBehaviour {
 

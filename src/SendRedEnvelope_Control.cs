@@ -7,7 +7,6 @@ using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Network.Wedding;
-using PrideLor.Client.Network.Role;
 using PrideLor.Client.Network.SystemSetting;
 using PrideLor.Client.Logic.Loading;
 

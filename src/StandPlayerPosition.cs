@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Logic.Common;
 using PrideLor.Client.Common;
 
 [Serializable]

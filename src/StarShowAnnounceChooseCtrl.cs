@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using PrideLor.Client.GameConfig;
 using PrideLor.Client.Common;
 using PrideLor.Client.Network;
 using PrideLor.Client.Logic.StarShow;

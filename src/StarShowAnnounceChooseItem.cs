@@ -3,16 +3,10 @@ using System.Collections.Generic;
 using UnityEngine;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Network.Friend;
-using PrideLor.Client.GameConfig;
 using PrideLor.Client.Common;
 using PrideLor.Client.Network;
 using PrideLor.Client.Logic.StarShow;
 using PrideLor.Client.Logic.Tips;
-using PrideLor.Client.Network.ShowtimeDress;
-using PrideLor.Client.Network.Character;
-using PrideLor.Client.Logic.Character;
-using PrideLor.Client.Logic.Camera;
-using PrideLor.Client.Network.AnimAction;
 using PrideLor.Client.Logic.Friend;
 using PrideLor.Client.Data.Tips;
 

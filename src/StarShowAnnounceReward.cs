@@ -2,7 +2,6 @@ using UnityEngine;
 using PrideLor.Client.Network.StarShow;
 using PrideLor.Client.Network;
 using PrideLor.Client.Common;
-using PrideLor.Client.Logic.Item;
 /// <summary>
 /// One reward cell: item, bound coin or money, with a mark for rare rewards.
 /// </summary>

@@ -7,7 +7,6 @@ using PrideLor.Client.Common;
 using PrideLor.Client.Data;
 using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Data.Tips;
-using PrideLor.Common.TableConfig;
 
 /// <summary>
 /// Context menu for one friend row; option ids map to handlers and to show and enable checks in

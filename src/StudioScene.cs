@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using PrideLor.Client.Data.Studio;
 using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Loader;
-using PrideLor.Client.Butterfly;
 using PrideLor.Client.Logic.Studio;
 using PrideLor.Client.Logic.Scene;
 

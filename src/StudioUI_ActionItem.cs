@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Loader;
 using static PrideLor.Client.Data.StaticData;
-using PrideLor.Client.Assets;
 using PrideLor.Client.Network.Studio;
 
 using PrideLor.Client.Logic.Tips;

@@ -16,16 +16,13 @@ using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Common.Messengers;
 using PrideLor.Client.Logic.MediaPlayer;
 using PrideLor.Client.Data.Item;
-using PrideLor.Client.Logic.HawkStudio;
 using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Data.Studio;
 using PrideLor.Client.Logic.Couple;
 using PrideLor.Client.Logic.Chat;
 using PrideLor.Client.Logic.Prefab;
-using PrideLor.Client.Logic.SigninFlow;
 using PrideLor.Client.Logic.Guide;
-using PrideLor.Client.Data.Activity;
 
 /// <summary>
 /// 演舞场内UI

@@ -2,7 +2,6 @@ using UnityEngine;
 
 using PrideLor.Client;
 using PrideLor.Client.Common;
-using PrideLor.Client.Animation;
 
 /// <summary>
 /// Holds the UI screens that a switch goes from and to.

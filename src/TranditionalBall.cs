@@ -2,7 +2,6 @@ using System;
 
 using UnityEngine;
 
-using BahamutCommon;
 using PrideLor.Client.Common;
 using HutongGames.PlayMaker;
 

@@ -1,10 +1,7 @@
 using UnityEngine;
 
-using BahamutCommon;
 
 using PrideLor.Client.Common;
-using PrideLor.Client.Logic.CommonDataMana;
-using PrideLor.Data.SongList;
 
 /// <summary>
 /// Combo counter: digits and the perfect label are picked from texture atlases by UV offset.

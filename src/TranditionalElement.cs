@@ -1,4 +1,3 @@
-using HutongGames.Utility;
 using PrideLor.Client.Common;
 using UnityEngine;
 

@@ -6,8 +6,6 @@ using PrideLor.Client.Data.Item;
 using PrideLor.Client.Network.Item;
 using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Loader;
-using PrideLor.Client.HTTP.Image;
-using PrideLor.Client.Network.User;
 
 /// <summary>
 /// 服饰特效标记

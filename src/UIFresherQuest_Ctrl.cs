@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using PrideLor.Client.Common.Messengers;
 using PrideLor.Client.Data.Quest;
-using PrideLor.Client.Data.Guide.Profession;
 using PrideLor.Client.Logic.Reward;
 using PrideLor.Client.Logic.Scene;
 using PrideLor.Client.Logic.Loading;

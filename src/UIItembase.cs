@@ -1,5 +1,4 @@
 using PrideLor.Client.Common;
-using PrideLor.Client.Data.Mall;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Logic.Mall;
 using PrideLor.Client.Network.Item;

@@ -7,7 +7,6 @@ using PrideLor.Client.Logic.Role;
 using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Network.Item;
 using PrideLor.Client.Network.Mall;
-using PrideLor.Client.Network.Role;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using PrideLor.Client.Common;
 using PrideLor.Client.Data;
-using PrideLor.Client.Exception;
 using PrideLor.Client.Data.Scene;
 using UnityEngine;
 

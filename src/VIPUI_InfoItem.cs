@@ -4,7 +4,6 @@ using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.VIP;
 using PrideLor.Client.Logic.Reward;
-using PrideLor.Client.Logic.Shop;
 using UnityEngine;
 
 /// <summary>

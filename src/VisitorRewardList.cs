@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using PrideLor.Client.Network;
-using PrideLor.Client.Data.Player;
 using PrideLor.Client.Data.Item;
-using PrideLor.Client.Data.Item.Equipment;
 
 /// <summary>
 /// Fills a draggable grid with reward items, then one money cell and one bind-coin cell.

@@ -7,7 +7,6 @@ using PrideLor.Client.Network;
 using PrideLor.Client.Network.Wedding;
 
 using PrideLor.Client.Logic.Tips;
-using PrideLor.Client.Logic.Layer;
 using PrideLor.Client.Logic.Loading;
 using PrideLor.Client.Logic.Couple;
 using PrideLor.Client.Network.SystemSetting;

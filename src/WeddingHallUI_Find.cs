@@ -1,8 +1,6 @@
 using UnityEngine;
 
-using PrideLor.Client.Data.Config;
 using PrideLor.Client.Logic.Tips;
-using PrideLor.Client.Logic.TencentAPI;
 
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Wedding;

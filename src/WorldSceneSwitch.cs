@@ -10,7 +10,6 @@ using PrideLor.Client.Logic.Scene;
 using PrideLor.Client.Logic.Lantern;
 using PrideLor.Client.Logic.Prefab;
 using PrideLor.Client.Logic.Tips;
-using PrideLor.Client.Logic.UI;
 using PrideLor.Client.Loader;
 
 /// <summary>

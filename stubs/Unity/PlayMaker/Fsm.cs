@@ -185,11 +185,3 @@ namespace HutongGames.PlayMaker
         public Type Type0 { get; private set; }
     }
 }
-
-namespace HutongGames.Utility
-{
-    /// <summary>Text helpers of the plug-in's utility namespace.</summary>
-    public static class StringUtils
-    {
-    }
-}

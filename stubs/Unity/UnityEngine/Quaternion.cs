@@ -85,7 +85,7 @@ namespace UnityEngine
             {
                 a = 0f;
             }
-            return a;
+            return a + 0f;
         }
 
         public static Quaternion AngleAxis(float angle, Vector3 axis)

@@ -49,11 +49,19 @@ namespace UnityEngine
                 return null;
             }
             Object o;
-            try
+            if (type == typeof(Texture2D) || type == typeof(Texture))
+            {
+                o = new Texture2D(2, 2);
+            }
+            else if (type == typeof(Material))
+            {
+                o = new Material((Shader)null);
+            }
+            else if (type.GetConstructor(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
             {
                 o = (Object)Activator.CreateInstance(type, true);
             }
-            catch (MissingMethodException)
+            else
             {
                 return null;
             }

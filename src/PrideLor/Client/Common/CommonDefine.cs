@@ -81,6 +81,9 @@ namespace PrideLor.Client.Common
 		NPCDancePartner,
 		NPCLantern,
 		NPCBigMama,
+		// The kinds the callers also name (collider shapes and uses of the body).
+		DEFAULT, None, Normal, Body, Box, Capsule, Sphear, Quad, SmallTrigger, FAKE, Eyes,
+		NoConvert, FromRef, PLAYER, BIGMAMANPC, Lanternstroy, Type_Hallway, isFullBody, HighPhysics,
 	}
 
 	public enum VehicleType : byte

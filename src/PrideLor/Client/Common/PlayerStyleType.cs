@@ -24,5 +24,6 @@ namespace PrideLor.Client.Common
 		Transform = 16,	// 变身者
 		StarShowHeadline = 17,	// 星秀男头模型
 		StarShowAgent = 18,		// 星秀经纪人
+		Studio = 19,
 	};
 }

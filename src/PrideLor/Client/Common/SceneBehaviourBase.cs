@@ -13,7 +13,7 @@ namespace PrideLor.Client.Common
         [SerializeField]
         protected CSceneCamera m_CameraControl;
         [SerializeField]
-        protected StandPlayerPosition m_StandPlayerPosition = new StandPlayerPosition();
+        protected StandPlayerPosition[] m_StandPlayerPosition = new StandPlayerPosition[0];
 
         protected Dictionary<int, ISceneItem> m_SceneItems = new Dictionary<int, ISceneItem>();
         protected Dictionary<byte, ISceneEventItem> m_SceneEventItems = new Dictionary<byte, ISceneEventItem>();
@@ -32,7 +32,10 @@ namespace PrideLor.Client.Common
             }
         }
 
-        public IStandPlayerPosition StandPlayerPosition
+        /// <summary>
+        /// The scene's stand groups; each holds the stand points of one use (seats, spawn points, ...).
+        /// </summary>
+        public IStandPlayerPosition[] StandPlayerPosition
         {
             get { return m_StandPlayerPosition; }
         }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using PrideLor.Client.Common;
-using PrideLor.Client.Event;
 
 namespace PrideLor.Client.Data.Item
 {

@@ -1,5 +1,4 @@
 using System;
-using LoveDace.Client;
 using PrideLor.Client.Common;
 namespace PrideLor.Client.Data.Quest
 {

@@ -1,6 +1,5 @@
 using PrideLor.Client.Common;
 using static PrideLor.Client.Data.StaticData;
-using PrideLor.Client.Logic.Common;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

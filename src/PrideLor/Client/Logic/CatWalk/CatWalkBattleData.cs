@@ -1,18 +1,12 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using PrideLor.Client.Logic.PlayerRole;
 using PrideLor.Client.Network.CatWalk;
 using PrideLor.Client.Logic.Loading;
 using PrideLor.Client.Network;
-using PrideLor.Client.UI;
 using PrideLor.Client.Common;
-using PrideLor.Client.Logic.Lobby;
 using PrideLor.Client.Logic.Cloth;
 using PrideLor.Client.Logic.DanceGroup;
-using PrideLor.Client.Logic.VoiceNetwork;
-using PrideLor.Client.Logic.TS;
-using PrideLor.Client.Logic.Pose;
 
 namespace PrideLor.Client.Logic.CatWalk
 {

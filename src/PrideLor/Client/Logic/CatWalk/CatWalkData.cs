@@ -2,13 +2,11 @@ using System;
 
 using UnityEngine;
 
-using PrideLor.Client.Logic.PlayerRole;
 using PrideLor.Client.Network.CatWalk;
 using PrideLor.Client.Common;
 using PrideLor.Client.Common.Messengers;
 using PrideLor.Client.Logic.Loading;
 using PrideLor.Client.Network;
-using PrideLor.Client.UI;
 
 namespace PrideLor.Client.Logic.CatWalk
 {

@@ -2,13 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using PrideLor.Client.Logic.DanceGroup;
 using PrideLor.Client.Network.CatWalk;
-using PrideLor.Client.Logic.Lobby;
 using PrideLor.Client.Common;
-using PrideLor.Client.ShowBiz;
-using PrideLor.Client.Logic.TS;
-using PrideLor.Client.Logic.Preload;
 using PrideLor.Client.Network;
-using PrideLor.Client.UI;
 
 
 namespace PrideLor.Client.Logic.CatWalk

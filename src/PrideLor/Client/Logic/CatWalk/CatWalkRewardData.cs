@@ -5,7 +5,6 @@ using PrideLor.Client.Logic.DanceGroup;
 using PrideLor.Client.Network.CatWalk;
 using PrideLor.Client.Common;
 using PrideLor.Client.Common.Messengers;
-using PrideLor.Client.UI;
 using PrideLor.Client.Network;
 
 namespace PrideLor.Client.Logic.CatWalk

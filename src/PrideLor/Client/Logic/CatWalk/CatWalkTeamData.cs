@@ -6,7 +6,6 @@ using PrideLor.Client.Logic.Scene;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data.CatWalk;
 using UnityEngine;
-using PrideLor.Client.Logic.Tip;
 using PrideLor.Client.Logic.Loading;
 using PrideLor.Client.Data;
 

@@ -6,7 +6,6 @@ using PrideLor.Client.Logic.Loading;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Common;
 using PrideLor.Client.Logic.Room;
-using PrideLor.Client.Logic.MediaPlayer;
 
 namespace PrideLor.Client.Logic.DanceGroup
 {

@@ -1,6 +1,5 @@
 using PrideLor.Client.Common;
 using PrideLor.Client.Data;
-using PrideLor.Client.Data.Player;
 
 namespace PrideLor.Client.Logic.Friend
 {

@@ -6,6 +6,7 @@ namespace PrideLor.Client.Logic.Guide
     public enum FunctionGuideShowType : byte
     {
         Dialog,
+        DialogNormal = Dialog,
         DialogWithArrow,
         DialogWithFinger,
         DialogWithLongPress

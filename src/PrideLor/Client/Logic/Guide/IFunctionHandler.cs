@@ -1,4 +1,3 @@
-using PrideLor.Client.Logic.FunctionGuide;
 
 namespace PrideLor.Client.Logic.Guide
 {

@@ -1,15 +1,7 @@
 using PrideLor.Client.Common;
-using PrideLor.Client.Asset;
-using PrideLor.Client.Log;
-using PrideLor.Client.ProtoType;
-using PBMessage;
 using PrideLor.Client.Network;
 using PrideLor.Client.Data;
-using PrideLor.Client.Data.Player;
 using PrideLor.Client.Data.Handbook;
-using PrideLor.Client.Logic.Item;
-using PrideLor.Client.AI;
-using PrideLor.Client.Language;
 using PrideLor.Client.Logic.Cloth;
 
 namespace PrideLor.Client.Logic.Handbook

@@ -1,10 +1,8 @@
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Logic.Cloth;
-using PrideLor.Client.Logic.Player;
 using PrideLor.Client.Logic.Prefab;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Item;
-using PrideLor.Client.Service;
 
 namespace PrideLor.Client.Logic.Itembag
 {

@@ -1,11 +1,6 @@
 using PrideLor.Client.Common;
-using PrideLor.Client.ProtoType;
-using PBMessage;
 using PrideLor.Client.Network;
-using PrideLor.Client.Network.Builder;
-using PrideLor.Client.Log;
 using PrideLor.Client.Data;
-using PrideLor.Client.Data.Player;
 
 namespace PrideLor.Client.Logic.Mail
 {

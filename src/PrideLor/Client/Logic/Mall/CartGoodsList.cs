@@ -1,4 +1,3 @@
-using PrideLor.Client.Common.Utility;
 using PrideLor.Client.Network.Mall;
 using System.Collections.Generic;
 using UnityEngine;

@@ -5,6 +5,7 @@ using PrideLor.Client.Data;
 using PrideLor.Client.Data.Item;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Item;
+using PrideLor.Client.Network.Player;
 
 namespace PrideLor.Client.Logic.Role
 {
@@ -17,7 +18,43 @@ namespace PrideLor.Client.Logic.Role
         private Dictionary<ushort, SortedDictionary<ushort, CItemBase>> m_Columns = new Dictionary<ushort, SortedDictionary<ushort, CItemBase>>();
         private Dictionary<ItemCloth_Type, CEquipItem> m_DefaultEquips = new Dictionary<ItemCloth_Type, CEquipItem>();
 
+        private Dictionary<uint, ClothEffectHandbookProgress> m_HandbookProgress = new Dictionary<uint, ClothEffectHandbookProgress>();
+        private Dictionary<uint, ClothEffectSevenColorProgress> m_SevenColorProgress = new Dictionary<uint, ClothEffectSevenColorProgress>();
+
         public bool NeedArrangeItem { get; set; }
+
+        /// <summary>
+        /// The role's handbook progress of a cloth effect suit (null while it has none).
+        /// </summary>
+        public ClothEffectHandbookProgress GetClothEffectHandbookcProgress(uint suitID)
+        {
+            ClothEffectHandbookProgress progress;
+            m_HandbookProgress.TryGetValue(suitID, out progress);
+            return progress;
+        }
+
+        public void SetClothEffectHandbookProgress(ClothEffectHandbookProgress progress)
+        {
+            if (progress != null)
+            {
+                m_HandbookProgress[progress.m_SuitID] = progress;
+            }
+        }
+
+        public ClothEffectSevenColorProgress GetClothEffectSevenColorProgress(uint suitID)
+        {
+            ClothEffectSevenColorProgress progress;
+            m_SevenColorProgress.TryGetValue(suitID, out progress);
+            return progress;
+        }
+
+        public void SetClothEffectSevenColorProgress(ClothEffectSevenColorProgress progress)
+        {
+            if (progress != null)
+            {
+                m_SevenColorProgress[progress.m_SuitId] = progress;
+            }
+        }
 
         private SortedDictionary<ushort, CItemBase> GetColumn(Item_Column column)
         {
@@ -178,6 +215,21 @@ namespace PrideLor.Client.Logic.Role
                 index++;
             }
             return index;
+        }
+
+        /// <summary>
+        /// The first item of a type in one column.
+        /// </summary>
+        public CItemBase GetItemByType(Item_Column column, uint itemType)
+        {
+            foreach (CItemBase item in GetColumn(column).Values)
+            {
+                if (item != null && item.ItemInfo != null && item.ItemInfo.m_nType == itemType)
+                {
+                    return item;
+                }
+            }
+            return null;
         }
 
         /// <summary>

@@ -1,10 +1,6 @@
 using PrideLor.Client.Common;
 using PrideLor.Client.Data;
-using PrideLor.Client.ProtoType;
-using PBMessage;
 using PrideLor.Client.Network;
-using PrideLor.Client.Network.Builder;
-using PrideLor.Client.Log;
 
 namespace PrideLor.Client.Logic.Room
 {

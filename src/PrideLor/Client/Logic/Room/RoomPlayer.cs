@@ -40,6 +40,29 @@ namespace PrideLor.Client.Logic.Room
         /// </summary>
         public LanternRoomPlayerInfo m_LanternInfo;
 
+        /// <summary>
+        /// The vehicle the player rides in the room, whose it is and the seat on it (0: none).
+        /// </summary>
+        public uint m_nCurVehicleID = 0;
+        public uint m_nCurVehicleOwnerID = 0;
+        public int m_nCurVehiclePos = 0;
+
+        /// <summary>
+        /// Set when a pet skill of the player took effect in the last match; the result screen
+        /// reads it once and clears it.
+        /// </summary>
+        public bool m_bHasPetSkill = false;
+
+        public bool CheckHasPetSkill()
+        {
+            return m_bHasPetSkill;
+        }
+
+        public void ClearPetSkill()
+        {
+            m_bHasPetSkill = false;
+        }
+
         public RoomPlayer()
         {
             RoleName = string.Empty;

@@ -7,13 +7,9 @@ using PrideLor.Client.Data;
 using PrideLor.Client.Data.CatWalk;
 using PrideLor.Client.Data.Scene;
 using PrideLor.Client.Logic.CatWalk;
-using PrideLor.Client.Logic.Matchs;
 using PrideLor.Client.Logic.Ress;
-using PrideLor.Client.Logic.Ress.BundleLoader;
 using PrideLor.Client.Logic.Studio;
-using PrideLor.Client.Map;
 using PrideLor.Client.Network;
-using PrideLor.Client.Shop;
 
 namespace PrideLor.Client.Logic.Scene
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using PrideLor.Client.Network;
-using PrideLor.Client.Network.Task;
 using PrideLor.Client.Common;
 using PrideLor.Client.Logic.Reward;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Common;
 
 namespace PrideLor.Client.Network.Achieve
 {

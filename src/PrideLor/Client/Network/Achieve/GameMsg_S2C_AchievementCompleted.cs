@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Common;
 
 namespace PrideLor.Client.Network.Achieve
 {

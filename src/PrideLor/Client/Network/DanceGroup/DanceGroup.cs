@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using GamePlayer;
 using PrideLor.Client.Network.Room;
 using PrideLor.Client.Network.Mall;
 

@@ -1,5 +1,4 @@
 using System;
-using PrideLor.Common.DataDefine;
 
 namespace PrideLor.Client.Network.DanceGroup
 {

@@ -1,6 +1,4 @@
 using System;
-using PrideLor.Common.Network;
-using Network;
 using UnityEngine;
 using System.Collections.Generic;
 

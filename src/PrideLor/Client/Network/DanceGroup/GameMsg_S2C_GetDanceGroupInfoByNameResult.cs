@@ -5,7 +5,6 @@ namespace PrideLor.Client.Network.DanceGroup
     using UnityEngine;
 
     using Network;
-    using PrideLor.Common.DataDefine;
 
     //服务器返回搜索舞团结果
     public class GameMsg_S2C_GetDanceGroupInfoByNameResult : GameMsgBase

@@ -5,7 +5,6 @@ namespace PrideLor.Client.Network.DanceGroup
     using UnityEngine;
 
     using Network;
-    using PrideLor.Common.DataDefine;
 
     /**
      * @brief 服务器本次发给客户端的舞团列表

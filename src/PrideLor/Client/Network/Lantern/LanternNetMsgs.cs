@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using AppFrame;
-using App.Network;
-using PrideLor.Client.Gameplay.Component;
 using PrideLor.Client.Network.Room;
 
 namespace PrideLor.Client.Network.Lantern

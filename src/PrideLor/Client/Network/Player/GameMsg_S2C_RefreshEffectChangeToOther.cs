@@ -1,5 +1,4 @@
 using PrideLor.Client.Common;
-using PrideLor.Client.Data.Player;
 namespace PrideLor.Client.Network.Player
 {
     public class GameMsg_S2C_RefreshEffectChangeToOther : GameMsgBase

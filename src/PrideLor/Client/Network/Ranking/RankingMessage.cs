@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using PrideLor.Client.Network.Pet;
-using PrideLor.Client.Network.UI.Item;
 using UnityEngine;
 
 namespace PrideLor.Client.Network.Ranking

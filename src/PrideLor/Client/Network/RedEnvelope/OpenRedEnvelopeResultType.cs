@@ -1,4 +1,3 @@
-using Logger;
 namespace PrideLor.Client.Network.RedEnvelope
 {
     /// <summary>

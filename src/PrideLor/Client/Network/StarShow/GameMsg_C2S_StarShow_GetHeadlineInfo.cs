@@ -1,6 +1,5 @@
 namespace PrideLor.Client.Network.StarShow
 {
-    using Common.StarShow;
 
     public class GameMsg_C2S_StarShow_GetHeadlineInfo : GameMsgBase
     {

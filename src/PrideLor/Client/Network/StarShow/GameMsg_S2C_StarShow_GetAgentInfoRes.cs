@@ -1,6 +1,5 @@
 namespace PrideLor.Client.Network.StarShow
 {
-    using PrideLor.Client.Common.StarShow;
 
     public class GameMsg_S2C_StarShow_GetAgentInfoRes : GameMsgBase
     {

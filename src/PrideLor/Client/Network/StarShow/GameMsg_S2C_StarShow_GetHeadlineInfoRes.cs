@@ -1,6 +1,5 @@
 namespace PrideLor.Client.Network.StarShow
 {
-    using Common.StarShow;
 
     public class GameMsg_S2C_StarShow_GetHeadlineInfoRes : GameMsgBase
     {

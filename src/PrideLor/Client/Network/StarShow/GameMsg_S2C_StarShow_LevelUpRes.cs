@@ -1,7 +1,6 @@
 namespace PrideLor.Client.Network.StarShow
 {
     using PrideLor.Client.Common;
-    using PrideLor.Client.Common.StarShow;
 
     public class GameMsg_S2C_StarShow_LevelUpRes : GameMsgBase
     {

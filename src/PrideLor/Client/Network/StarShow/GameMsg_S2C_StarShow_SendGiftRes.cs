@@ -1,7 +1,6 @@
 namespace PrideLor.Client.Network.StarShow
 {
     using PrideLor.Client.Common;
-    using PrideLor.Client.Common.StarShow;
     using System.Collections.Generic;
 
     public class GameMsg_S2C_StarShow_SendGiftRes : GameMsgBase

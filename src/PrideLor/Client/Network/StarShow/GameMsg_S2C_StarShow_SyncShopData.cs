@@ -1,7 +1,6 @@
 namespace PrideLor.Client.Network.StarShow
 {
     using System.Collections.Generic;
-    using Common.StarShow;
     using Item;
 
     public class GameMsg_S2C_StarShow_SyncShopData : GameMsgBase
