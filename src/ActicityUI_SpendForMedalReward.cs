@@ -8,8 +8,6 @@ using PrideLor.Client.Network.Activity;
 using PrideLor.Client.Network.Medal;
 using PrideLor.Client.Data.Tips;
 using UnityEngine;
-using PrideLor.Client.Logic.MallGoods;
-using PrideLor.Client.Logic.MallGoods.GoodsUseResult;
 
 /// <summary>
 /// The spend-for-medal event panel. Only the first reward tier is shown, with its medals taken from

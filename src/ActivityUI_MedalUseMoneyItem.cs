@@ -1,14 +1,10 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using PrideLor.Client.Data.Config.AppConfig;
 using PrideLor.Client.Data.Tips;
-using PrideLor.Client.Data.Config.UIConfig;
 using PrideLor.Client.Logic.Loading;
 using PrideLor.Client.Logic.Tips;
-using PrideLor.Client.Pay;
 using PrideLor.Client.Network;
-using PrideLor.Client.Network.VipRecharge;
 using PrideLor.Client.Network.Activity;
 using PrideLor.Client.Network.Medal;
 using PrideLor.Client.Logic.Activity;

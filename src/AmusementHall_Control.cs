@@ -8,11 +8,9 @@ using PrideLor.Client.Network;
 using PrideLor.Client.Network.Amusement;
 using PrideLor.Client.Network.Room;
 using PrideLor.Client.Logic;
-using PrideLor.Client.Logic.Item;
 using PrideLor.Client.Logic.Loading;
 using PrideLor.Client.Data;
 using static PrideLor.Client.Data.StaticData;
-using PrideLor.Client.Data.Restriction;
 
 /// <summary>
 /// The lobby window that lists, creates, finds and joins rooms through server requests and their

@@ -2,7 +2,6 @@ using UnityEngine;
 using PrideLor.Client.Network.Amusement;
 using PrideLor.Client.Data;
 using PrideLor.Client.Data.Amusement;
-using PrideLor.Client.Data.Role;
 using PrideLor.Client.Data.Tips;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using PrideLor.Client.Network.Amusement;
-using PrideLor.Client.Data.Role;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Network;
 using PrideLor.Client.Logic;

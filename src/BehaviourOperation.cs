@@ -43,6 +43,16 @@ public class BehaviourOperation : MonoBehaviour, IBehaviourOperation
         return String.Empty;
     }
 
+    public virtual String GetBoyCoupleAnimation(byte relationType, byte actionState)
+    {
+        return GetBoyCoupleAnimation(relationType);
+    }
+
+    public virtual String GetGirlCoupleAnimation(byte relationType, byte actionState)
+    {
+        return GetGirlCoupleAnimation(relationType);
+    }
+
     public virtual ParticleSystem GetExpressLoveEffect()
     {
         return null;

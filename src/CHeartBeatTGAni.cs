@@ -1,12 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using PrideLor.Client.Net;
 using PrideLor.Client.Logic.Room;
-using PrideLor.Client.AssetBundle;
-using PrideLor.Client.Scene;
-using PrideLor.Client.Account;
-using PrideLor.Client.Utility;
 using PrideLor.Client.Data;
 
 public class CHeartBeatTGAni : MonoBehaviour {

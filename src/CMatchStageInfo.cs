@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.IO;
 
 using PrideLor.Client.Common;
 
@@ -67,10 +68,34 @@ public class CMatchStageInfo
     }
 
     /// <summary>
-    /// Reads a stage file's bytes. Each mode reads its own layout.
+    /// Reads a stage file's bytes. Each mode reads its own layout; this base reads only the
+    /// shared "KEY:value" lines (modes whose rounds come from ParseStageInfo).
     /// </summary>
     public virtual void LoadStageInfo(byte[] stageInfo)
     {
+        if (stageInfo == null)
+        {
+            return;
+        }
+        using (MemoryStream ms = new MemoryStream(stageInfo))
+        {
+            using (StreamReader sr = new StreamReader(ms, CommonFunc.GetCharsetEncoding()))
+            {
+                string line = null;
+                while ((line = sr.ReadLine()) != null)
+                {
+                    line = line.Trim();
+                    if (IsComment(line) || BeginWithFlag(line, '#') || BeginWithFlag(line, '@'))
+                    {
+                        continue;
+                    }
+                    string key = string.Empty;
+                    string value = string.Empty;
+                    SeparateString(line, ':', ref key, ref value);
+                    SetMatchValue(key.ToUpper(), value);
+                }
+            }
+        }
     }
 
     /// <summary>

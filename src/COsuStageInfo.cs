@@ -40,6 +40,7 @@ public class COsuStageInfo : CMatchStageInfo
     private bool m_IsRoundEnd = true;                                       //表示当前局是否结束
 
     public int[] mShowtimeRound;                                            //显示drama的局数
+    public OsuMatchType MatchType = OsuMatchType.NormalOsu;
 
     public COsuStageInfo()
     {

@@ -12,12 +12,12 @@ public class CSceneBehaviour : SceneBehaviourBase
     public static CSceneBehaviour Current { get; private set; }
 
     [SerializeField]
-    private GameObject m_DanceEffect;
+    private PlayMakerFSM[] m_DanceEffect = new PlayMakerFSM[0];
 
     private Transform m_FocusTarget;
     private bool m_CameraFixed;
 
-    public GameObject DanceEffect
+    public PlayMakerFSM[] DanceEffect
     {
         get { return m_DanceEffect; }
     }

@@ -3,11 +3,8 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using BahamutCommon;
 
-using PrideLor.Data.SongList;
 using PrideLor.Client.Common;
-using PrideLor.Client.Logic.CommonDataMana;
 using HutongGames.PlayMaker;
 using PrideLor.Client.Logic.Room;
 
@@ -33,6 +30,13 @@ public class CTranditionalStageInfo : CMatchStageInfo
     public Dictionary<int, TranditionalRoundInfo> RoundInfoMap
     {
         get { return RoundInfo; }
+    }
+
+    public TranditionalRoundInfo GetRoundInfoByIndex(int nIndex)
+    {
+        TranditionalRoundInfo info = null;
+        RoundInfo.TryGetValue(nIndex, out info);
+        return info;
     }
 
     /// <summary>

@@ -5,7 +5,6 @@ using PrideLor.Client.Logic.DanceGroup;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Data.GeneEffect;
 using static PrideLor.Client.Data.StaticData;
-using PrideLor.Client.Network.SeasonSystem;
 using PrideLor.Client.Common;
 
 /// <summary>

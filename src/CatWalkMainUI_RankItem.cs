@@ -6,7 +6,6 @@ using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Logic.DanceGroup;
 using PrideLor.Client.Logic.Login;
-using PrideLor.Client.Logic.User;
 using PrideLor.Client.Network.CatWalk;
 
 /// <summary>

@@ -6,7 +6,6 @@ using PrideLor.Client.Data.Item;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Logic.CatWalk;
 using PrideLor.Client.Logic.Loading;
-using PrideLor.Client.Logic.SceneLogic.Base;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.CatWalk;
 using PrideLor.Client.Network.DanceGroup;

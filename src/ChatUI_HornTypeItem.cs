@@ -1,15 +1,7 @@
 using UnityEngine;
-using PrideLor.Client.Logic.Task;
-using PrideLor.Client.Logic.Language;
-using PrideLor.Client.Logic.TransScene;
-using PrideLor.Client.Logic.WorldMap;
 using PrideLor.Client.Common;
 using System;
-using PrideLor.Client.Logic.Actor;
 using PrideLor.Client.Logic.Chat;
-using PrideLor.Client.Logic.Bag;
-using PrideLor.Client.Logic.GameController;
-using PrideLor.Client.Data.EffectElement;
 using PrideLor.Client.Network;
 using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.GeneEffect;

@@ -2,6 +2,7 @@ using UnityEngine;
 using PrideLor.Client.Data;
 using PrideLor.Client.Data.Chat;
 using PrideLor.Client.Loader;
+using static PrideLor.Client.Data.StaticData;
 
 /// <summary>
 /// 聊天界面的表情列表项

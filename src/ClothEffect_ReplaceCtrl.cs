@@ -11,7 +11,6 @@ using PrideLor.Client.Network.Mall;
 using PrideLor.Client.Logic.Cloth;
 using PrideLor.Client.Data;
 using PrideLor.Client.Data.Item;
-using PrideLor.Client.Data.Mall;
 using PrideLor.Client.Data.Cloth;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Data.Handbook;

@@ -3,7 +3,6 @@ using UnityEngine;
 using System;
 
 using PrideLor.Client.Network.Item;
-using PrideLor.Client.UI;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data.Cloth;
 using static PrideLor.Client.Data.StaticData;

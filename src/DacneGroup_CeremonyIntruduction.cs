@@ -6,7 +6,6 @@ using PrideLor.Client.Common;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Logic.VIP;
 using PrideLor.Client.Logic.DanceGroup;
-using PrideLor.Client.Logic.CommonView;
 using PrideLor.Client.Data;
 using PrideLor.Client.Data.Chat;
 using PrideLor.Client.Loader;

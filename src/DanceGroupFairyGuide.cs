@@ -6,7 +6,6 @@ using PrideLor.Client.Network.Item;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Common;
 using PrideLor.Client.Network;
-using PrideLor.Client.Network.ActionDeclare;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Common.Messengers;
 using PrideLor.Client.Logic.Guide;

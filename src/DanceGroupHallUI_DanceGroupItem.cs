@@ -1,9 +1,7 @@
 using System.Collections.Generic;
-using PrideLor.Client.Data.GlobalConfig;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Logic.DanceGroup;
 using PrideLor.Client.Network;
-using PrideLor.Client.UI.Common;
 using UnityEngine;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Logic.DanceGroup;
-using PrideLor.Client.UI.Common;
 using UnityEngine;
 
 /// <summary>

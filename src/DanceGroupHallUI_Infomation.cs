@@ -8,7 +8,6 @@ using PrideLor.Client.Logic.DanceGroup;
 using PrideLor.Client.Logic.Loading;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.DanceGroup;
-using PrideLor.Client.UI.Common;
 using UnityEngine;
 
 /// <summary>

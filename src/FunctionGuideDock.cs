@@ -20,7 +20,7 @@ public class FunctionGuideDock : MonoBehaviour {
 	public Vector3 m_Offset = Vector3.zero;  //偏移量
 	public bool m_UseOwnOffset = false;      //使用自身指定的偏移量
 	
-	public void ShowGuide (string tips, bool canStop, IFunctionHandler handler, string addTxt)
+	public void ShowGuide (string tips, bool canStop, IFunctionHandler handler = null, string addTxt = null)
 	{
 		
 		if (m_GuideDockType == FunctionGuideShowType.DialogNormal)

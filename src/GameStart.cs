@@ -1,6 +1,5 @@
 using UEInput = UnityEngine.Input;
 using UnityEngine;
-using static PrideLor.Client.Data.StaticData;
 
 /// <summary>
 /// 挂载需要在游戏启动时执行的脚本

@@ -7,20 +7,14 @@ using PrideLor.Client.Network;
 using PrideLor.Client.Network.Item;
 using PrideLor.Client.Network.Mall;
 using PrideLor.Client.Common;
-using PrideLor.Client.UI;
-using PrideLor.Client.Network.Task;
 
 using PrideLor.Client.Logic.Loading;
 using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Data.Tips;
-using PrideLor.Client.Logic.EditMode.CreateRole;
 using PrideLor.Client.Network.Friend;
 using static PrideLor.Client.Data.StaticData;
-using PrideLor.Client.UI.ChatSystem;
 using PrideLor.Client.Network.Chat;
 using PrideLor.Client.Logic.Activity;
-using PrideLor.Client.Logic.Activity.TimeLimitGift;
-using PrideLor.Client.Send;
 
 using PrideLor.Client.Logic;
 using PrideLor.Client.Data.Chat;

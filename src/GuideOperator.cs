@@ -358,7 +358,7 @@ public class GuideMultiOp : GuideOperator
         if (bPress)
         {
             // Only a press on the first element, and only when it is a ball, starts the chain.
-            if (mElemStep == -1 && e == mOpElements[0] && e.Type == EGuideElement.BALL)
+            if (mElemStep == -1 && e == mOpElements[0] && e.Type == GuideElement.ElemType.Ball)
             {
                 mElemStep = 0;
             }

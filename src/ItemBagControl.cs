@@ -493,7 +493,7 @@ public class ItemBagControl : UIMenuWnd , IUISearchHandler
         }
         else if (PreWndID == UIFlag.ui_amusementroom)
         {
-            AmusementMgr.RequestStopPose();
+            PrideLor.Client.Logic.Amusement.AmusementMgr.RequestStopPose();
         }
 
         m_bHasRevert = false;

@@ -4,7 +4,6 @@ using UnityEngine;
 using PrideLor.Client.Common;
 using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Tips;
-using PrideLor.Client.Logic.Audio;
 using PrideLor.Client.Network.Lantern;
 
 /// <summary>

@@ -6,10 +6,8 @@ using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Logic.Lantern;
 using PrideLor.Client.Logic.Loading;
-using PrideLor.Client.Logic.Messengers;
 using PrideLor.Client.Logic.Room;
 using PrideLor.Client.Logic.Tips;
-using PrideLor.Client.Logic.User;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Lantern;
 

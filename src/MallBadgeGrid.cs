@@ -6,7 +6,6 @@ using PrideLor.Client.Loader;
 using PrideLor.Client.Data.GeneEffect;
 
 using static PrideLor.Client.Data.StaticData;
-using PrideLor.Client.UI;
 
 
 /// <summary>

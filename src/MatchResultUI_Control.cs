@@ -3,14 +3,10 @@ using UnityEngine;
 using PrideLor.Client.Common;
 using PrideLor.Client.Network.Room;
 using PrideLor.Client.Logic.Room;
-using PrideLor.Client.Logic.WndVoice;
-using PrideLor.Client.Set;
 using PrideLor.Client.Network;
 using PrideLor.Client.Logic.Scene;
 using PrideLor.Client.Logic.Lantern;
 using PrideLor.Client.Logic.Reward;
-using PrideLor.Client.Logic.Notify;
-using PrideLor.Client.Logic.Sync.Msg;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Data.Setting;
 

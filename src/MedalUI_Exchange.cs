@@ -6,7 +6,6 @@ using PrideLor.Client.Network;
 using PrideLor.Client.Network.Medal;
 using PrideLor.Client.Logic.Loading;
 using PrideLor.Client.Logic.Medal;
-using PrideLor.Client.Data.Medal;
 using PrideLor.Client.Data.Tips;
 
 /// <summary>

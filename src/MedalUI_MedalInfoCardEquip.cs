@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using PrideLor.Client.Logic.Medal;
-using PrideLor.Client.Data.Game;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Network;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using PrideLor.Client.GameData;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Logic.Quest;
 using PrideLor.Client.Data.Quest;
@@ -225,7 +224,7 @@ public class Mission_RewardList : NetMonoBehaviour
 	/// <summary>
 	/// IDs of 0 or below and unknown medals add nothing. The last valid ID stays in m_nMedalID.
 	/// </summary>
-	public void Create_Medal(int nMedalID, bool isVip)
+	public void Create_Medal(int nMedalID, bool isVip = false)
 	{
 		if (nMedalID > 0)
 		{

@@ -6,24 +6,19 @@ using PrideLor.Client.Data;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Data.GeneEffect;
 using static PrideLor.Client.Data.StaticData;
-using PrideLor.Client.Linkage;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Logic.DanceGroup;
 using PrideLor.Client.Logic.Loading;
-using PrideLor.Client.Logic.Network;
-using PrideLor.Client.Logic.MainPlayer;
 using PrideLor.Client.Logic.Room;
 using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.DanceGroup;
-using PrideLor.Client.Network.RoomList;
 using PrideLor.Client.Logic.Amusement;
 using PrideLor.Client.Network.Wedding;
 using PrideLor.Client.Logic.Wedding;
 using PrideLor.Client.Network.SwitchLine;
 using PrideLor.Client.Network.SystemSetting;
-using PrideLor.Client.Network.FairyLand;
 
 public class MyDanceGroupUI_Control : UIMenuWnd
 {

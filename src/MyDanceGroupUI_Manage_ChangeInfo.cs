@@ -7,7 +7,6 @@ using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Logic.DanceGroup;
 using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Loader;
-using PrideLor.Client.Util;
 using PrideLor.Client.Network.DanceGroup;
 
 public class MyDanceGroupUI_Manage_ChangeInfo : MonoBehaviour

@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using PrideLor.Client.Common;
-using PrideLor.Client.Logic.NetMsg;
 using UnityEngine;
-using PrideLor.Client.Common.Cache;
-using PrideLor.Client.Data.NetCache;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Logic.Loading;
 using PrideLor.Client.Network.Guide;

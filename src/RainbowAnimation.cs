@@ -111,7 +111,7 @@ public class RainbowAnimation : MonoBehaviour
         {
             if (type != RainbowBallType.None && type != RainbowBallType.Max)
             {
-                m_dicBallStorage.Add(type, new Queue<RainbowDrumBall>());
+                m_dicBallStorage[type] = new Queue<RainbowDrumBall>();
             }
         }
         // Every rank from Miss up to Max gets a queue, because GetResultRank indexes this

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using PrideLor.Client.Network;
-using PrideLor.Client.Logic.Item;
 using PrideLor.Client.Common;
 using PrideLor.Client.Logic.Medal;
 using PrideLor.Client.Network.Medal;

@@ -47,7 +47,7 @@ public class TimeEggState_Ctrl : UIWnd
 
     private void Init(TimeEggData.TimeEggLocation uiType)
     {
-        if(uiType == TimeEggData.TimeEggLocation.Location_Room)
+        if(uiType == TimeEggData.TimeEggLocation.Room)
         {
             m_RoomPanel.gameObject.SetActive(true);
             m_WorldPanel.gameObject.SetActive(false);

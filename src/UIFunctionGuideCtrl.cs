@@ -4,8 +4,6 @@ using System.Text;
 using PrideLor.Client.Common.Messengers;
 using PrideLor.Client.Common;
 using PrideLor.Client.Logic.Guide;
-using PrideLor.Client.Logic.Avatar;
-using PrideLor.Client.Core.Camera;
 using PrideLor.Client.Data.Chat;
 
 /// <summary>

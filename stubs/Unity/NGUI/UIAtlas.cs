@@ -54,6 +54,12 @@ public class UIFont : MonoBehaviour
         return EstimateSize(encoding ? NGUITools.StripSymbols(text) : text);
     }
 
+    /// <summary>Printed size of the text as written, with no symbol or colour-code processing.</summary>
+    public Vector2 CalculatePrintedSize(string text)
+    {
+        return EstimateSize(text);
+    }
+
     public static void ClearDynamicFontImmediate() { }
 
     internal static Vector2 EstimateSize(string text)

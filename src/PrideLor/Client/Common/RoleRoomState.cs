@@ -18,6 +18,7 @@ namespace PrideLor.Client.Common
 		Dancer = 1,	// 演奏者/游戏玩家/舞者
 		Audience = 2,	// 观众
 		Max = 3,
+		Operator = Max,	// live room operator
 	}
 
 	public enum RoleRoomState : byte
@@ -32,6 +33,7 @@ namespace PrideLor.Client.Common
 		ToStart = 4,
 		Start = 5,
 		ToEnd = 6,
-		End = 7
+		End = 7,
+		Empty = None
 	}
 }

@@ -6,6 +6,7 @@ namespace PrideLor.Client.Common
 		/// SINGLE is 0, so an unset mode reads as single.
 		/// </summary>
 		SINGLE = 0,
-		TEAM
+		TEAM,
+		NORMAL = SINGLE
 	}
 }

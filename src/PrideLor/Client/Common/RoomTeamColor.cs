@@ -8,6 +8,8 @@ namespace PrideLor.Client.Common
 		NONE = 0,
 		RED,
 		BLUE,
-		MAX
+		MAX,
+		NULL = NONE,
+		NULLTEAM = NONE
 	}
 }

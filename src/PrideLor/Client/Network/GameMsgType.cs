@@ -206,6 +206,11 @@ namespace PrideLor.Client.Network
         MSG_S2C_SendQuestStaticBinData = 0x061A,
         MSG_S2C_UnRewardFresherQuest = 0x061B,
         MSG_S2C_UnRewardQuest = 0x061C,
+        MSG_C2S_CompleteDanceAni = 0x061D,
+        MSG_C2S_CompleteTeachGuide = 0x061E,
+        MSG_C2S_ExperienceCardInfo = 0x061F,
+        MSG_C2S_ReceiveGuideExperienceCard = 0x0620,
+        MSG_C2S_SelectFace = 0x0621,
 
         // NetMsgTypeDef.MSG_TYPE_FRIEND = 0x0900
         MSG_C2S_AcceptApplication = 0x0901,
@@ -945,6 +950,11 @@ namespace PrideLor.Client.Network
         MSG_S2C_QuitAmuseRoomSuc = 0x1D1D,
         MSG_S2C_SwitchToRoomResult = 0x1D1E,
         MSG_S2C_SwitchToRoomTimeBegin = 0x1D1F,
+        MSG_C2S_GetAmuseRoomList = 0x1D20,
+        MSG_C2S_CreateAmuseRoom = 0x1D21,
+        MSG_C2S_TryEnterAmuseRoom = 0x1D22,
+        MSG_C2S_EnterAmuseRoom = 0x1D23,
+        MSG_C2S_QuitAmuseRoom = 0x1D24,
 
         // NetMsgTypeDef.MSG_TYPE_LANTERN = 0x2000
         MSF_S2C_GetStarRewardFail = 0x2001,
@@ -1167,6 +1177,14 @@ namespace PrideLor.Client.Network
         MSG_S2C_MEDALSCORE_DESCRIBE = 0x250E,
         MSG_S2C_SyncMedalInfoToOthersNew = 0x250F,
         S2C_GetMedalInfo = 0x2510,
+        MSG_C2S_GetMedalConditionInfo = 0x2511,
+        MSG_C2S_MedalHandBook = 0x2512,
+        MSG_C2S_MedalExchangeInfo = 0x2513,
+        MSG_C2S_SetMedalShow = 0x2514,
+        MSG_C2S_MedalExchange = 0x2515,
+        MSG_C2S_GetMedalConditionReward = 0x2516,
+        MSG_C2S_GetMedalScore = 0x2517,
+        MSG_C2S_MedalScoreDescribe = 0x2518,
 
         // NetMsgTypeDef.MSG_TYPE_HANDBOOK = 0x2600
         MSG_S2C_RequestClothEffectPersonalInfo = 0x2601,

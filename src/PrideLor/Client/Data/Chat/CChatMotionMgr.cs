@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using PrideLor.Client.Common;
 using UnityEngine;
-using PrideLor.Client.Data.Package;
 namespace PrideLor.Client.Data.Chat
 {
 	/// <summary>

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using PrideLor.Client.Common;
-using PrideLor.Client.Manager;
 
 
 namespace PrideLor.Client.Data.Handbook

@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using PrideLor.Client.Common;
+
 namespace PrideLor.Client.Data.Item
 {
 /// <summary>
@@ -9,5 +12,12 @@ public class GeneInfo
     public int m_nParam1; //参数1
     public int m_nParam2; //参数2
     public string m_strParam = string.Empty; //参数3
+    public int m_nGeneType; //基因类别 (GeneType)
+    public List<int> m_listValue = new List<int>(); //基因数值
+    public Dictionary<string, string> Body = new Dictionary<string, string>(); //部位参数, 键为部位名
+    public uint m_GeneItemID; //徽章基因的物品
+    public uint m_GeneEffectID; //徽章基因的特效
+    public ItemCloth_Type m_BodyPart; //特效所在部位
+    public byte m_ClothColor; //特效颜色
 }
 }

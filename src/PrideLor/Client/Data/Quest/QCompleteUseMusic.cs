@@ -126,5 +126,20 @@ namespace PrideLor.Client.Data.Quest
                 }
             }
         }
+
+        /// <summary>
+        /// Writes the record in Load's order.
+        /// </summary>
+        public void Save(XQFileStream xFs)
+        {
+            xFs.WriteUShort(m_MusicID);
+            xFs.WriteUShort(m_Count);
+            xFs.WriteUShort((ushort)m_MusicQuest.Count);
+            foreach (KeyValuePair<Quest_Complete_Type, IQuestComplete> item in m_MusicQuest)
+            {
+                xFs.WriteUShort((ushort)item.Key);
+                item.Value.Save(xFs);
+            }
+        }
     }
 }

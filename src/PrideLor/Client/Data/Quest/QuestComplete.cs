@@ -182,6 +182,13 @@ namespace PrideLor.Client.Data.Quest
         }
 
         /// <summary>
+        /// Writes the payload in Load's layout; the default writes nothing.
+        /// </summary>
+        public virtual void Save(XQFileStream xFs)
+        {
+        }
+
+        /// <summary>
         /// Every subclass that does not override Value throws when Value is read or written.
         /// </summary>
         public virtual object Value

@@ -6,6 +6,7 @@ namespace PrideLor.Client.Data.Quest
 	public enum CompleteUseFunction : byte
 	{
 		UF_None					= 0,
+		UF_Null					= UF_None,
 		UF_ChangeName			= 1,
 		UF_ChangeDescribe		= 2,
 		UF_ChangeTitle			= 3,
@@ -217,7 +218,13 @@ namespace PrideLor.Client.Data.Quest
 		Quest_Reward_Medal,    // 勋章
 		Quest_VipReward_Medal, //VIP的勋章奖励
 
-		Quest_Reward_MAX 
+		Quest_Reward_MAX,
+
+		// Names of the plain and VIP numeric ranges, first and last member of each.
+		Coin_NoVip = Quest_Reward_Exp,
+		EP_NoVip = Quest_Reward_BindMCoin,
+		Coin_Vip = Quest_VipReward_Exp,
+		EP_Vip = Quest_VipReward_BindMCoin,
 	}
 
 	public enum QUESTSTARTTYPE : byte
@@ -247,6 +254,12 @@ namespace PrideLor.Client.Data.Quest
 
 		UnAward,			// 未领取
 		HaveAward,			// 已领取
+
+		// Other names of the same states.
+		UnAccept = UnRead,
+		QuestState_Active = Doing,
+		QuestState_Claimable = UnAward,
+		QuestState_Claimed = HaveAward,
 	}
 
 	/// <summary>

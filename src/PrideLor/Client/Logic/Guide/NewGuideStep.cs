@@ -21,6 +21,8 @@ namespace PrideLor.Client.Logic.Guide
         GuideViewGuideTradition,
         GuideTradition,
         GuideNewFunction,
-        GuideGoodBye
+        GuideGoodBye,
+        // No guide step to follow, as callers name it.
+        NeedNot = None
     }
 }

@@ -7,8 +7,6 @@ using PrideLor.Client.Network.Mall;
 using PrideLor.Client.Common;
 using PrideLor.Client.Network;
 using PrideLor.Client.Logic.Cloth;
-using PrideLor.Client.Logic.User;
-using PrideLor.Client.Data.Character;
 
 namespace PrideLor.Client.Logic.Mall
 {

@@ -8,6 +8,10 @@ namespace PrideLor.Client.Logic.Medal
     public enum MedalKindEnum : byte
     {
         /// <summary>
+        /// 全部类别
+        /// </summary>
+        AllKind = 0,
+        /// <summary>
         /// VIP勋章
         /// </summary>
         VIP = 1,

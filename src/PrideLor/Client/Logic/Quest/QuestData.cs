@@ -9,7 +9,6 @@ using PrideLor.Client.Network;
 using PrideLor.Client.Logic.Guide;
 using PrideLor.Client.Network.Quest;
 using UnityEngine;
-using PrideLor.Client.Logic.Cache;
 using PrideLor.Client.Common.Messengers;
 
 namespace PrideLor.Client.Logic.Quest
@@ -413,7 +412,7 @@ namespace PrideLor.Client.Logic.Quest
         /// </summary>
         /// <param name="nMissionID"></param>
         /// <param name="isVip"></param>
-        public static int GetMissionReward_Medal(ushort nMissionID, bool isVip)
+        public static int GetMissionReward_Medal(ushort nMissionID, bool isVip = true)
         {
             int nReward = 0;
             CQuestDocNew csDoc = GetLocalDataByID(nMissionID);

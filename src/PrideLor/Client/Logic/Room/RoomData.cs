@@ -58,7 +58,7 @@ namespace PrideLor.Client.Logic.Room
         public static RewardWndParam RoomEndReward { get; set; }
 
         // lantern rooms
-        public static bool IsTenTimes { get; private set; }
+        public static bool IsTenTimes { get; set; }
         public static uint TargetScore { get; set; }
         public static ushort CrystalNeed { get; private set; }
         public static byte CurZoneID { get; private set; }
@@ -104,7 +104,18 @@ namespace PrideLor.Client.Logic.Room
             {
                 uint myID = MyRoleID;
                 RoomPlayerData data = GetPlayerByID(myID);
-                return data != null ? data.mRoomPlayer : null;
+                if (data != null)
+                {
+                    return data.mRoomPlayer;
+                }
+                for (int i = 0; i < s_Operators.Count; ++i)
+                {
+                    if (s_Operators[i].RoleID == myID)
+                    {
+                        return s_Operators[i];
+                    }
+                }
+                return null;
             }
         }
 
@@ -193,9 +204,11 @@ namespace PrideLor.Client.Logic.Room
             AddPlayers(roomInfo.m_lstAudience, RoleRoomType.Audience);
             for (int i = 0; i < roomInfo.m_lstOperator.Count; ++i)
             {
-                s_Operators.Add(new RoomPlayer(roomInfo.m_lstOperator[i]));
+                RoomPlayer op = new RoomPlayer(roomInfo.m_lstOperator[i]);
+                op.RoleType = RoleRoomType.Operator;
+                s_Operators.Add(op);
             }
-            SelfRoomType = roomInfo.m_bIsOperator ? RoleRoomType.Audience : RoleRoomType.Dancer;
+            SelfRoomType = roomInfo.m_bIsOperator ? RoleRoomType.Operator : RoleRoomType.Audience;
             RoomPlayer me = Me;
             if (me != null)
             {

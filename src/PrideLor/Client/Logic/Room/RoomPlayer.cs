@@ -82,14 +82,15 @@ namespace PrideLor.Client.Logic.Room
             RoleName = info.m_strRoleName ?? string.Empty;
             RoleSex = info.m_bIsBoy ? Sex_Type.Male : Sex_Type.Female;
             RoleKind = info.m_nRoleType;
-            RoleType = info.m_nRoleType == (byte)RoleRoomType.Audience ? RoleRoomType.Audience : RoleRoomType.Dancer;
+            RoleType = info.m_nRoleType == (byte)RoleRoomType.Audience || info.m_nRoleType == (byte)RoleRoomType.Operator
+                ? (RoleRoomType)info.m_nRoleType : RoleRoomType.Dancer;
             RolePos = info.m_nRolePos;
             RoleState = (RoleRoomState)info.m_nRoleState;
             IsHost = info.m_bIsHost;
             IsVIP = info.m_bIsVIP;
             VIPLevel = info.m_nVIPLevel;
             IsBoss = info.m_bIsBoss;
-            TeamColor = (RoomTeamColor)info.m_nTeamColor;
+            TeamColor = (RoomTeamColor)info.m_nRoleTeamColor;
             HBTeam = (HeartBeatTeam)info.m_nHeartBeatTeam;
         }
     }

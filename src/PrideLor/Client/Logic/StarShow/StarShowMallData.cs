@@ -4,10 +4,7 @@ using System.Collections.Generic;
 
 using PrideLor.Client.Common;
 using PrideLor.Client.Data.Item;
-using PrideLor.Client.Data.Player;
 using static PrideLor.Client.Data.StaticData;
-using PrideLor.Client.Network.GiftStore;
-using PrideLor.Client.Framework.Pattern;
 using PrideLor.Client.Network.Item;
 
 using PrideLor.Client.Network;

@@ -55,6 +55,28 @@ namespace PrideLor.Client.Network.Amusement
             return player;
         }
 
+        /// <summary>
+        /// What the avatar is built from. A vehicle is carried only by its owner (driver).
+        /// </summary>
+        public PrideLor.Client.Common.BriefAttr GetBriefAttr()
+        {
+            PrideLor.Client.Common.BriefAttr briefAttr = new PrideLor.Client.Common.BriefAttr();
+            briefAttr.m_nRoleID = m_RoleId;
+            briefAttr.m_strRoleName = m_RoleName;
+            briefAttr.m_bIsBoy = m_RoleSex == 1;
+            briefAttr.m_nSkinColor = (int)m_RoleSkin;
+            briefAttr.m_strDanceGroup = m_DanceGroupName;
+            briefAttr.m_nDanceGroupPos = (int)m_DanceGroupPos;
+            briefAttr.m_nBadgeId = (byte)m_DanceGroupBadge;
+            briefAttr.m_nEffectId = (byte)m_DanceGroupEffect;
+            briefAttr.m_bIsVIP = m_IsVIP;
+            briefAttr.m_nVIPLevel = m_VIPLevel;
+            briefAttr.m_nTransformId = m_TransformId;
+            briefAttr.m_nVehicleID = m_nCurVehicleOwnerID == m_RoleId ? m_nCurVehicleID : 0;
+            briefAttr.m_nVehiclePos = m_nCurVehiclePos;
+            return briefAttr;
+        }
+
         public void DoDecode(NetReadBuffer DataIn)
         {
             m_RoleId = DataIn.GetUInt();

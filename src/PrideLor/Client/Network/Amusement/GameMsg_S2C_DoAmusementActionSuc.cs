@@ -54,6 +54,26 @@ namespace PrideLor.Client.Network.Amusement
 				paramResponse.DoDecode(DataIn);
 				m_Param = paramResponse;
 			}
+			else if ((int)AmusementActionType.CommitTimeEggInfo == m_ActionType)
+			{
+				m_Param = new AmusementActionParam_CommitTimeEggInfo();
+				m_Param.DoDecode(DataIn);
+			}
+			else if ((int)AmusementActionType.CreateEgg == m_ActionType)
+			{
+				m_Param = new AmusementActionParam_CreateEgg();
+				m_Param.DoDecode(DataIn);
+			}
+			else if ((int)AmusementActionType.OpenTimeEgg == m_ActionType)
+			{
+				m_Param = new AmusementActionParam_OpenTimeEgg();
+				m_Param.DoDecode(DataIn);
+			}
+			else if ((int)AmusementActionType.GetTimeEggGiftList == m_ActionType)
+			{
+				m_Param = new AmusementActionParam_GetTimeEggGiftList();
+				m_Param.DoDecode(DataIn);
+			}
 			return true;
 		}
 		

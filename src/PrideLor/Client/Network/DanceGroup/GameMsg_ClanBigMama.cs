@@ -4,14 +4,10 @@ using System.Collections.Generic;
 
 using PrideLor.Client.Network;
 using PrideLor.Client.Common;
-using PrideLor.Client.Config;
 using PrideLor.Client.Network.Pet;
 using PrideLor.Client.Network.Room;
 using PrideLor.Client.Network.Currency;
 using PrideLor.Client.Network.Medal;
-using PrideLor.Client.Network.Team;
-using PrideLor.Client.Network.PetDragon;
-using PrideLor.Client.Network.PetPartner;
 
 namespace PrideLor.Client.Network.DanceGroup
 {

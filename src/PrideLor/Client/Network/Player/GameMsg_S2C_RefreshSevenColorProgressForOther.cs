@@ -1,5 +1,4 @@
 using PrideLor.Client.Common;
-using PrideLor.Client.Data.Player;
 namespace PrideLor.Client.Network.Player
 {
     /// <summary>

@@ -28,7 +28,7 @@ namespace PrideLor.Client.Network.Room
         /// <summary>
         /// RoomTeamColor.
         /// </summary>
-        public byte m_nTeamColor;
+        public byte m_nRoleTeamColor;
         /// <summary>
         /// HeartBeatTeam.
         /// </summary>
@@ -54,7 +54,7 @@ namespace PrideLor.Client.Network.Room
             m_bIsHost = DataIn.GetBool();
             m_bIsVIP = DataIn.GetBool();
             m_nVIPLevel = DataIn.GetUShort();
-            m_nTeamColor = DataIn.GetByte();
+            m_nRoleTeamColor = DataIn.GetByte();
             m_nHeartBeatTeam = DataIn.GetByte();
         }
 
@@ -72,7 +72,7 @@ namespace PrideLor.Client.Network.Room
             DataOut.PutBool(m_bIsHost);
             DataOut.PutBool(m_bIsVIP);
             DataOut.PutUShort(m_nVIPLevel);
-            DataOut.PutByte(m_nTeamColor);
+            DataOut.PutByte(m_nRoleTeamColor);
             DataOut.PutByte(m_nHeartBeatTeam);
         }
 

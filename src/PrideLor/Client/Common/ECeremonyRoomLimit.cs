@@ -1,0 +1,10 @@
+namespace PrideLor.Client.Common
+{
+    /// <summary>
+    /// The ceremony room limits.
+    /// </summary>
+    public enum ECeremonyRoomLimit
+    {
+        RookieNumMax = 4
+    }
+}

@@ -1,0 +1,26 @@
+namespace PrideLor.Client.Network.Amusement
+{
+    public class GameMsg_S2C_InviteAmusementPlayerFail : GameMsgBase
+    {
+        public string m_strError = string.Empty;
+
+        public GameMsg_S2C_InviteAmusementPlayerFail()
+            : base(GameMsgType.MSG_S2C_AmuseInvitePlayerFail)
+        {
+        }
+
+        /// <summary>
+        /// Only the tip key of the error.
+        /// </summary>
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_strError = DataIn.GetPerfixString();
+            return true;
+        }
+
+        public static GameMsgBase CreateMsg()
+        {
+            return new GameMsg_S2C_InviteAmusementPlayerFail();
+        }
+    }
+}

@@ -1,0 +1,26 @@
+namespace PrideLor.Client.Network.Amusement
+{
+    /// <summary>
+    /// The room tried is locked; the client asks for its password.
+    /// </summary>
+    public class GameMsg_S2C_RequestAmusementRoomPwd : GameMsgBase
+    {
+        public uint m_RoomId = 0;
+
+        public GameMsg_S2C_RequestAmusementRoomPwd()
+            : base(GameMsgType.MSG_S2C_AmuseRoomRequirePwd)
+        {
+        }
+
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_RoomId = DataIn.GetUInt();
+            return true;
+        }
+
+        public static GameMsgBase CreateMsg()
+        {
+            return new GameMsg_S2C_RequestAmusementRoomPwd();
+        }
+    }
+}
