@@ -9,14 +9,11 @@
 using UnityEngine;
 using PrideLor.Client;
 using System.Collections.Generic;
-using HeartbeatServerData;
 using PrideLor.Client.Common;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Logic.Room;
-using PrideLor.Client.UI;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Room;
-using Protocol_BaseData;
 using PrideLor.Client.Data;
 using PrideLor.Client.Data.Setting;
 

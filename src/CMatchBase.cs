@@ -20,6 +20,13 @@ public class CMatchBase : NetMonoBehaviour
 {
     [SerializeField]
     protected CMatchMarkBoard m_MarkBoard = null;
+    /// <summary>
+    /// The cheers the main player hears at the end: won or lost.
+    /// </summary>
+    [SerializeField]
+    protected AudioClip WinClip = null;
+    [SerializeField]
+    protected AudioClip LoseClip = null;
 
     protected bool m_bIsDancer = true;
     protected bool mMatchOpen = false;
@@ -385,17 +392,49 @@ public class CMatchBase : NetMonoBehaviour
         mMatchOpen = false;
         m_bEnd = true;
 
+        ClearMusic();
         if (RoomData.HasQuit)
         {
-            BackToWorldData backData = new BackToWorldData();
-            backData.m_strTips = RoomData.QuitTips();
-            RoomData.DestroyRoom();
-            SceneSwitchMgr.TrySwitch(new WorldSceneSwitch(UIFlag.ui_lobby, backData));
+            BackToLobby();
             return;
         }
+        ShowSettleDown(true);
+    }
 
-        List<RoomPlayer> result = RoomData.GetRoomDancers();
-        UIMgr.ShowUISync(UIFlag.ui_score, result, WndID);
+    /// <summary>
+    /// The results of the dancers (their RoomData marks) show, or hide.
+    /// </summary>
+    protected void ShowSettleDown(bool show)
+    {
+        if (show)
+        {
+            List<RoomPlayer> result = RoomData.GetRoomDancers();
+            UIMgr.ShowUISync(UIFlag.ui_score, result, WndID);
+        }
+        else
+        {
+            UIMgr.HideUI(UIFlag.ui_score);
+        }
+    }
+
+    /// <summary>
+    /// The match's music stops: the clock is no longer driven.
+    /// </summary>
+    protected void ClearMusic()
+    {
+        m_bStart = false;
+        m_bAdjustTimeNextFrame = false;
+    }
+
+    /// <summary>
+    /// The player who left during the match goes back to the lobby, told why.
+    /// </summary>
+    protected void BackToLobby()
+    {
+        BackToWorldData backData = new BackToWorldData();
+        backData.m_strTips = RoomData.QuitTips();
+        RoomData.DestroyRoom();
+        SceneSwitchMgr.TrySwitch(new WorldSceneSwitch(UIFlag.ui_lobby, backData));
     }
 
     /// <summary>

@@ -1,14 +1,11 @@
 using UnityEngine;
 using System.Collections;
-using ClientCommon;
 using System.Collections.Generic;
 using PrideLor.Client.Network.CatTreasure;
 using PrideLor.Client.Network;
 using PrideLor.Client.Logic.CatTreasure;
-using GlobInterface;
 using PrideLor.Client.Common;
 using PrideLor.Client.Logic.Tips;
-using PrideLor.Client.Logic.Char;
 using PrideLor.Client.Logic;
 
 public class CatTreasureRewardCtrl : MonoBehaviour 

@@ -10,14 +10,11 @@ using PrideLor.Client.Data;
 using PrideLor.Client.Logic.VIP;
 using PrideLor.Client.Network.Chat;
 using PrideLor.Client.Network.Gene;
-using PrideLor.Client.Data.Gene;
-using PrideLor.Client.Event.Net;
 using PrideLor.Client.Data.Chat;
 using PrideLor.Client.Data.GeneEffect;
 using PrideLor.Client.Logic.Role;
 using PrideLor.Client.Logic.Friend;
 using PrideLor.Client.Logic.Scene;
-using PrideLor.Client.Network.OLShowPK;
 using PrideLor.Client.Network.CatWalk;
 
 /// <summary>

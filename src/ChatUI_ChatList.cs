@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using PrideLor.Client.Common;
 using PrideLor.Client.Logic.Chat;
-using PrideLor.Client.Logic.UI;
 using UnityEngine;
 
 /// <summary>

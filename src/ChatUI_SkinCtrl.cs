@@ -6,6 +6,7 @@ using PrideLor.Client.Network;
 using PrideLor.Client.Network.Chat;
 using PrideLor.Client.Logic.Tips;
 using static PrideLor.Client.Data.StaticData;
+using PrideLor.Client.Data;
 
 /// <summary>
 /// Lets the player pick a chat-bubble skin for one channel; the change only takes effect after the

@@ -5,6 +5,7 @@ using PrideLor.Client.Logic.Chat;
 using PrideLor.Client.Data.Chat;
 using PrideLor.Client.Common;
 using static PrideLor.Client.Data.StaticData;
+using PrideLor.Client.Data;
 using PrideLor.Client.Data.GeneEffect;
 
 /// <summary>

@@ -393,7 +393,7 @@ public class ClothEffect_DetailPreview : NetMonoBehaviour
         // there.
         foreach (ItemCloth_Type clothType in dic.Keys)
         {
-            Data.Item.CItemInfo itemInfo = StaticData.ItemDataMgr.GetByID(dic[clothType]);
+            PrideLor.Client.Data.Item.CItemInfo itemInfo = StaticData.ItemDataMgr.GetByID(dic[clothType]);
             if (itemInfo != null && m_Player != null)
             {
                 string partResName = itemInfo.m_strAtlas + ".clh";

@@ -13,7 +13,6 @@ using PrideLor.Client.Network;
 using PrideLor.Client.Data.Cloth;
 using PrideLor.Client.Network.Item;
 using PrideLor.Client.Network.Player;
-using PrideLor.Client.Data.Player;
 
 /// <summary>
 /// Screen controller for upgrading the effect on one worn clothing piece. Show starts loading, Hide

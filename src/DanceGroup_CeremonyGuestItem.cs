@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using PrideLor.Client.UI;
 using PrideLor.Client.Network.DanceGroup;
 using PrideLor.Client.Common;
 using PrideLor.Client.Logic;

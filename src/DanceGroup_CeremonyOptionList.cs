@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using PrideLor.Client.UI;
 using PrideLor.Client.Network.DanceGroup;
 using PrideLor.Client.Logic.Friend;
 using PrideLor.Client.Common;

@@ -1,9 +1,7 @@
 using UnityEngine;
-using DanceVideoPlayback;
 
 using PrideLor.Client.Common;
 using PrideLor.Client.Logic.Divorce;
-using PrideLor.Client.Core;
 
   /// <summary>
   /// Window for the separation animation. It docks the photo capture control while shown and hides

@@ -3,6 +3,7 @@ public enum HeartBeatRoundType : byte
     None = 0,
     HB_Tranditional,
     HB_Taigu,
+    Traditional = HB_Tranditional,
 };
 public enum CameraRectPart : byte
 {

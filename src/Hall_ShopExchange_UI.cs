@@ -5,8 +5,6 @@ using PrideLor.Client.Common;
 using PrideLor.Client.Logic.DanceGroup;
 using UnityEngine;
 using PrideLor.Client.Logic.Player;
-using PrideLor.Client.Logic.Shot;
-using PrideLor.Client.Network.Shop;
 
 /// <summary>
 /// One exchangeable item cell; reused from a cache, so every state set in init is undone in

@@ -5,21 +5,13 @@ using System.Collections.Generic;
 
 using PrideLor.Client.Logic;
 using PrideLor.Client.Common;
-using PrideLor.Client.Data.Staff;
 using static PrideLor.Client.Data.StaticData;
 
 using PrideLor.Client.Loader;
 
 using PrideLor.Client.Network.Item;
-using PrideLor.Client.Network.Garden;
-using PrideLor.Client.Network.Inventory;
 
-using PrideLor.Client.Logic.Equip;
-using PrideLor.Client.Logic.Inventory;
-using PrideLor.Client.Network.InteractCommand;
-using PrideLor.Client.Network.Transformers.GlobalStatus;
 
-using PrideLor.Client.Logic.Shop;
 
 public class MallUI_SharePhotoCtrl : MonoBehaviour
 {

@@ -100,7 +100,7 @@ public class MsgBoxUI_SnsList : NetMonoBehaviour
             // Items are not built here; the page is expected to be refreshed after the awaited
             // reply.
             NetworkMgr.SendMsg(new GameMsg_C2S_InfoCenterGetIDRes() { m_listIDs = requestList });
-            MsgWaitMgr.StartWaiting(GameMsgType.S2C_RES_INFOCENTER_GETINFO);
+            MsgWaitMgr.StartWaiting(GameMsgType.Msg_S2C_InfoCenterGetIDRes);
         }
     }
 

@@ -492,7 +492,8 @@ public enum AuditionBallType : byte
     Down,
     Left,
     Right,
-    End
+    End,
+    Max = End
 }
 
 /// <summary>

@@ -1,4 +1,3 @@
-using PrideLor.Client.Basic;
 using PrideLor.Client.Common;
 using PrideLor.Client.Common.Messengers;
 using PrideLor.Client.Logic;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using DownloadObject = ResCenter.DownloadObject;
 using PrideLor.Client.Common;
 using PrideLor.Client.Loader;
 

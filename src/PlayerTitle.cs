@@ -12,9 +12,7 @@ using System;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Logic.Loading;
 using PrideLor.Client.Logic.Medal;
-using PrideLor.Client.Modules;
 using PrideLor.Client.Network.Player;
-using PrideLor.Client.Logic.Wing;
 
 /// <summary>
 /// Nameplate shown above a player's or NPC's avatar. Effects and textures it loads are released

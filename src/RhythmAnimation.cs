@@ -615,10 +615,10 @@ public class RhythmAnimation : MonoBehaviour
         }
 
         // 当前这拍的rank
-        OnBeatResult(m_RhythmResult.LatestBeatRank.Value);
+        OnBeatResult((BeatResultRank)m_RhythmResult.LatestBeatRank.Value);
 
         // 声音 
-        m_Sound.OnBeatResult(m_RhythmResult.LatestBeatRank.Value, ball.BallType);
+        m_Sound.OnBeatResult((BeatResultRank)m_RhythmResult.LatestBeatRank.Value, ball.BallType);
 
         // 当前的combo数量
         OnBeatCombo(m_RhythmResult.ComnoCount.Value);

@@ -8,7 +8,6 @@ using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Logic.Guide;
 using PrideLor.Client.Network;
 using PrideLor.Client.Common;
-using PrideLor.Client.Logic.Windows;
 using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Network.SignIn;
 using PrideLor.Client.Logic.Prefab;

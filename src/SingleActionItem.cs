@@ -4,7 +4,6 @@ using PrideLor.Client.Logic.Amusement;
 using PrideLor.Client;
 using PrideLor.Client.Common;
 using System.Collections.Generic;
-using PrideLor.Client.Network.Entertainment;
 using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Logic.Pose;
 using PrideLor.Client.Loader;
@@ -13,7 +12,6 @@ using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Data.Item;
 using PrideLor.Client.Logic;
-using PrideLor.Client.Logic.Item;
 
 /// <summary>
 /// One pose in the overlapped pose list: shows lock state, unlock kind, count, icon and a

@@ -1,5 +1,4 @@
 using UnityEngine;
-using PrideLor.Client.Network.Entertainment;
 using System.Collections.Generic;
 using PrideLor.Client.Logic.Pose;
 using PrideLor.Client.Data.Pose;

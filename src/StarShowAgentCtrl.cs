@@ -1,5 +1,4 @@
 using UnityEngine;
-using PrideLor.Client.MessageHelper;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data;
 using PrideLor.Client.Logic;
@@ -137,7 +136,7 @@ public class StarShowAgentCtrl : StarShowTableBase, IStarShowGreetHandle {
         var msg = Msg as GameMsg_S2C_StarShow_SendGiftRes;
         if (msg != null) {
             StarShowGiftRes result = (StarShowGiftRes)msg.m_Res;
-            if (result == StarShowGiftRes.Suc) {
+            if (result == StarShowGiftRes.Success) {
                 // Example: favour 45 plus 12 gives 57, so p is 1, one pass is toasted and favour
                 // becomes 7.
                 m_Favor += msg.m_nAddFavor;
@@ -249,7 +248,7 @@ public class StarShowAgentCtrl : StarShowTableBase, IStarShowGreetHandle {
     private void OnModelUpgradeRes(GameMsgBase Msg) {
         var msg = Msg as GameMsg_S2C_StarShow_LevelUpRes;
         // Only the level labels change on success; favour and passes are left as they are.
-        if (msg != null && msg.m_nResult == ModelUpgradRes.E_ModelUpgradeRes_Success) {
+        if (msg != null && msg.m_nResult == StarShowLevelUpRes.Success) {
             RefreshLevel(StarShowData.CurModelLevel);
         }
     }

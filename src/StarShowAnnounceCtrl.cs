@@ -113,7 +113,7 @@ public class StarShowAnnounceCtrl : StarShowTableBase
         GameMsg_S2C_StarShow_GetAnnRewardsRes msg = Msg as GameMsg_S2C_StarShow_GetAnnRewardsRes;
         if (msg != null)
         {
-            if (msg.m_AnnRewardsRes == StarShowGetAnnRewardsFailed.Succeed)
+            if (msg.m_AnnRewardsRes == StarShowGetAnnRewardsRes.Success)
             {
                 OnTabMy();
             }
@@ -128,7 +128,7 @@ public class StarShowAnnounceCtrl : StarShowTableBase
         GameMsg_S2C_StarShow_QuickFinishRes msg = Msg as GameMsg_S2C_StarShow_QuickFinishRes;
         if (msg != null)
         {
-            if (msg.m_QuickFinishRes == StarShowQuickFinishFailed.Succeed)
+            if (msg.m_QuickFinishRes == StarShowQuickFinishRes.Success)
             {
                 OnTabMy();
             }
@@ -143,7 +143,7 @@ public class StarShowAnnounceCtrl : StarShowTableBase
         GameMsg_S2C_StarShow_ExecuteRes msg = Msg as GameMsg_S2C_StarShow_ExecuteRes;
         if (msg != null)
         {
-            if (msg.m_ExecuteRes == StarShowExecuteFailed.Succeed)
+            if (msg.m_ExecuteRes == StarShowExecuteRes.Success)
             {
                 ExecuteAnnSuc();
             }

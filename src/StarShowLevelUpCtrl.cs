@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using PrideLor.Client.MessageHelper;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data;
 using PrideLor.Client.Data.StarShow;
@@ -74,7 +73,7 @@ public class StarShowLevelUpCtrl : NetMonoBehaviour {
     void OnModelUpgradeRes(GameMsgBase Msg) {
         var msg = Msg as GameMsg_S2C_StarShow_LevelUpRes;
         if (msg != null) {
-            if (msg.m_nResult == ModelUpgradRes.E_ModelUpgradeRes_Success) {
+            if (msg.m_nResult == StarShowLevelUpRes.Success) {
                 RewardWndParam param = new RewardWndParam();
                 param.m_type = RewardWndType.StarShowLevelUpSuc;
 

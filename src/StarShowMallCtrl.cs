@@ -5,7 +5,6 @@ using PrideLor.Client.Common.Messengers;
 using PrideLor.Client.Data;
 using PrideLor.Client.Data.Item;
 using PrideLor.Client.Logic;
-using PrideLor.Client.Logic.Messengers;
 using PrideLor.Client.Logic.Mall;
 using PrideLor.Client.Logic.StarShow;
 using PrideLor.Client.Logic.Tips;
@@ -14,7 +13,6 @@ using PrideLor.Client.Network.StarShow;
 using UnityEngine;
 using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Tips;
-using PrideLor.Client.Network.Message;
 
 
 /// <summary>

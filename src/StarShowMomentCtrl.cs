@@ -182,7 +182,7 @@ public class StarShowMomentCtrl : StarShowTableBase
         GameMsg_S2C_StarShow_TerminateRes msg = Msg as GameMsg_S2C_StarShow_TerminateRes;
         if (null != msg)
         {
-            if (msg.m_TerminateRes != STARSHOW_TERMINATE_RESULT.STARSHOW_TERMINATE_RESULT_OK)
+            if (msg.m_TerminateRes != StarShowTerminateRes.Success)
             {
                 // The failure key is built from the enum name, so every non-OK result needs a
                 // matching tip entry.
@@ -200,7 +200,7 @@ public class StarShowMomentCtrl : StarShowTableBase
         GameMsg_S2C_StarShow_InviteAcceptedRes msg = Msg as GameMsg_S2C_StarShow_InviteAcceptedRes;
         if (null != msg)
         {
-            if (msg.m_nAcceptedRes != STARSHOW_ACCEPTED_RESULT.STARSHOW_ACCEPTED_RESULT_OK)
+            if (msg.m_nAcceptedRes != StarShowInviteAcceptedRes.Success)
             {
                 TipsBoxMgr.ShowOKTipsBox(SystemTips.GetTipsContent("StarShow_AcceptedFail_" + msg.m_nAcceptedRes));
             }
@@ -216,7 +216,7 @@ public class StarShowMomentCtrl : StarShowTableBase
         GameMsg_S2C_StarShow_InviteRes msg = Msg as GameMsg_S2C_StarShow_InviteRes;
         if (null != msg)
         {
-            if (msg.m_InviteRes != STARSHOW_INVITE_RESULT.STARSHOW_INVITE_RESULT_OK)
+            if (msg.m_InviteRes != StarShowInviteRes.Success)
             {
                 TipsBoxMgr.ShowOKTipsBox(SystemTips.GetTipsContent("StarShow_InviteFail_" + msg.m_InviteRes));
             }
@@ -234,7 +234,7 @@ public class StarShowMomentCtrl : StarShowTableBase
         {
             // On success the receive button is re-read before the toast, so a last reward also
             // turns the button off.
-            if (msg.m_ReceiveRes != STARSHOW_RECEIVE_RESULT.STARSHOW_RECEIVE_RESULT_OK)
+            if (msg.m_ReceiveRes != StarShowReceiveRes.Success)
             {
                 TipsBoxMgr.ShowOKTipsBox(SystemTips.GetTipsContent("StarShow_ReceiveFail_" + msg.m_ReceiveRes));
             }
@@ -252,7 +252,7 @@ public class StarShowMomentCtrl : StarShowTableBase
         GameMsg_S2C_StarShow_GuestRes msg = Msg as GameMsg_S2C_StarShow_GuestRes;
         if (null != msg)
         {
-            if (msg.m_nGuestRes != STARSHOW_GUEST_RESULT.STARSHOW_GUEST_RESULT_OK)
+            if (msg.m_nGuestRes != StarShowGuestRes.Success)
             {
                 TipsBoxMgr.ShowOKTipsBox(SystemTips.GetTipsContent("StarShow_GuestFail_" + msg.m_nGuestRes));
             }

@@ -9,7 +9,6 @@ using PrideLor.Client.Data.StarShow;
 using PrideLor.Client.Data;
 using PrideLor.Client.Data.Item;
 using PrideLor.Client.Network.StarShow;
-using PrideLor.Client.Data.GeneralConfig;
 using PrideLor.Client.Data.Setting;
 using PrideLor.Client.Network;
 using PrideLor.Client.Data.Tips;
@@ -117,7 +116,7 @@ public class StarShowScene : IScenceType
     private void OnSendGiftRes(GameMsgBase Msg)
     {
         GameMsg_S2C_StarShow_SendGiftRes rsp = Msg as GameMsg_S2C_StarShow_SendGiftRes;
-        if (rsp != null && rsp.m_Res == SendGift_Res.Success)
+        if (rsp != null && rsp.m_Res == StarShowGiftRes.Success)
         {
             var id = dataMgr.GetGreedIdBySendPresent(rsp.m_ItemList);
             // Started by string name so SwitchTab can stop it by name with

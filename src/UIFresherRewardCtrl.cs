@@ -8,7 +8,6 @@ using UnityEngine;
 using PrideLor.Client.Logic.Loading;
 using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Common;
-using PrideLor.Client.Logic.Sound;
 using PrideLor.Client.Logic.Guide;
 using PrideLor.Client.Logic.Prefab;
 using PrideLor.Client.Logic.Activity;

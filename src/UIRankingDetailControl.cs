@@ -7,7 +7,6 @@ using PrideLor.Client.Common.Messengers;
 using PrideLor.Client.Common;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Ranking;
-using PrideLor.Client.Network.Building;
 using PrideLor.Client.Logic.Rank;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Logic.Loading;

@@ -146,6 +146,11 @@ public class UITransform_Item : OverlappedItemBase
 		return result;
 	}
 
+	public override void SetOverlappedItemCtrl(object ctrl, UISimpleGrid grid)
+	{
+		this.m_Ctrl = (ctrl as UITransformItemCtrl);
+	}
+
 	public void SetTransformCtrl(IOvrelappedItemCtrl ctrl)
 	{
 		this.m_Ctrl = (ctrl as UITransformItemCtrl);

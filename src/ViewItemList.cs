@@ -33,7 +33,7 @@ public class ViewItemList : MonoBehaviour
         }
         m_ItemCache.ResetCache();
         Vector3 zero = Vector3.zero;
-        ViewGuideInfo item = null;
+        ViewGuideInfo item = default(ViewGuideInfo);
         for (int i = 0; i < itemList.Count; i++)
         {
             ViewGuideItem target = m_ItemCache.OccupyItem();

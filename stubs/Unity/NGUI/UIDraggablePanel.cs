@@ -46,6 +46,12 @@ public class UIDraggablePanel : MonoBehaviour
         mStartClip = panel != null ? panel.clipRange : Vector4.zero;
     }
 
+    /// <summary>The same move; the flag is the caller's "instant" choice, and this stand-in always moves at once.</summary>
+    public void MoveRelative(Vector3 relative, bool instant)
+    {
+        MoveRelative(relative);
+    }
+
     /// <summary>Moves the contents; the clip area moves the other way, so the view scrolls.</summary>
     public void MoveRelative(Vector3 relative)
     {

@@ -35,6 +35,11 @@ namespace PrideLor.Client.Common
             UpdateTime(seconds);
         }
 
+        public GameTime(float seconds)
+            : this((long)seconds)
+        {
+        }
+
         /// <summary>
         /// Splits the span again; a negative span counts as zero.
         /// </summary>

@@ -10,6 +10,15 @@ namespace PrideLor.Client.Common
 		/// </summary>
 		None = 0,
         Male = 1,	// 男
-        Female = 2  // 女
+        Female = 2, // 女
+        // Other spellings the callers use for the same values; None on an item means either sex.
+        Sex_Both = None,
+        Any = None,
+        Sex_Male = Male,
+        Sex_Female = Female,
+        Sex_male = Male,
+        Sex_female = Female,
+        SEX_MALE = Male,
+        SEX_FAMALE = Female
 	}
 }

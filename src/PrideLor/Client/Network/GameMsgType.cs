@@ -176,6 +176,8 @@ namespace PrideLor.Client.Network
         MSG_S2C_ValidChargeDevice = 0x057C,
         MSG_S2G_EqualizeResult = 0x057D,
         S2C_GetRechargeRewardsRulesSuc = 0x057E,
+        MSG_C2S_UnlockPose = 0x05E0,
+        MSG_C2S_ChangeTitle = 0x05E1,
 
         // NetMsgTypeDef.MSG_TYPE_QUEST = 0x0600
         MSG_C2S_AcceptQuest = 0x0601,
@@ -674,6 +676,7 @@ namespace PrideLor.Client.Network
         MSG_S2C_UpdateGiftInfo = 0x1A83,
         MSG_S2C_UpdateOnlineRewardInfo = 0x1A84,
         MSG_S2C_UpgradeInstanller = 0x1A85,
+        MSG_C2S_RequestBuyItemGotMedalReward = 0x1A86,
 
         // NetMsgTypeDef.MSG_TYPE_DANCEGROUP = 0x1B00
         C2S_RequestMyDanceGroup = 0x1B01,
@@ -1193,6 +1196,12 @@ namespace PrideLor.Client.Network
         MSG_S2C_RequestMyCollectHandbook = 0x2604,
         MSG_S2C_RequestSetClothEffectState = 0x2605,
         MSG_S2C_RequestSetCostumeState = 0x2606,
+        MSG_C2S_RequestClothEffectPersonalInfo = 0x2611,
+        MSG_C2S_RequestCostumePersonalInfo = 0x2612,
+        MSG_C2S_RequestHandbookCostumeInfo = 0x2613,
+        MSG_C2S_RequestMyCollectHandbook = 0x2614,
+        MSG_C2S_RequestSetClothEffectState = 0x2615,
+        MSG_C2S_RequestSetCostumeState = 0x2616,
 
         // NetMsgTypeDef.MSG_TYPE_VEHICLE = 0x2700
         MSG_C2S_ReplyCarpoolVehicle = 0x2701,

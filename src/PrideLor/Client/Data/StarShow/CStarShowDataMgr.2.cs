@@ -293,7 +293,7 @@ namespace PrideLor.Client.Data.StarShow
                 // fails to load, the whole row fails.
                 if (info.Load(file))
                 {
-                    m_RewardInfo.Add(Sex_Type.SEX_MALE, info);
+                    m_RewardInfo.Add(Sex_Type.Male, info);
                 }
                 else
                 {
@@ -302,7 +302,7 @@ namespace PrideLor.Client.Data.StarShow
                 info = new CRewardInfo();
                 if (info.Load(file))
                 {
-                    m_RewardInfo.Add(Sex_Type.SEX_FAMALE, info);
+                    m_RewardInfo.Add(Sex_Type.Female, info);
                 }
                 else
                 {

@@ -10,6 +10,12 @@ namespace PrideLor.Client.Logic.Cloth
         Pant,
         Shoes,
         Suit,
-        Seal
+        Seal,
+
+        // Names by garment for the same filters: short top, skirt, socks and dress.
+        Duanshang = Coat,
+        Skirt = Pant,
+        Socks = Shoes,
+        Dress = Suit,
     }
 }

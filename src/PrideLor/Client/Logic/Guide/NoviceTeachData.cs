@@ -39,12 +39,12 @@ namespace PrideLor.Client.Logic.Guide
         /// </summary>
         public static IEnumerator ReplacePlayer(PlayerBase player, GameObject targetGO, PhysicsType pType)
         {
-            if (player == null || targetGO == null || CommonLogicData.UnityLogic == null)
+            if (player == null || targetGO == null)
             {
                 yield break;
             }
 
-            PlayerBase newPlayer = CommonLogicData.UnityLogic.CopyLogic(player, targetGO);
+            PlayerBase newPlayer = PlayerManager.CopyLogic(player, targetGO);
             if (newPlayer == null)
             {
                 yield break;

@@ -33,6 +33,7 @@ namespace PrideLor.Client.Logic.Mall
 			InfoCard,
 			Chat,
 			ItemBag,
+			CARTTYPE_DIVORCE,
 		}
 
 		/// <summary>

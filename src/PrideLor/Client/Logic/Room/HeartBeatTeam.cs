@@ -11,6 +11,8 @@ namespace PrideLor.Client.Logic.Room
         NONE = 0,
         LEFT = 1,
         RIGHT = 2,
-        MAX
+        MAX,
+        TEAM_1 = LEFT,
+        TEAM_2 = RIGHT
     }
 }

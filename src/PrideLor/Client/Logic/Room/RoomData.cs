@@ -910,6 +910,11 @@ namespace PrideLor.Client.Logic.Room
         /// <summary>
         /// The team with the higher heart-beat team mark wins; a tie has no winner.
         /// </summary>
+        public static bool IsHeartBeatWinner(HeartBeatTeam team)
+        {
+            return IsHeartBeatWinner((byte)team);
+        }
+
         public static bool IsHeartBeatWinner(byte team)
         {
             HeartBeatMarkInfo mine = GetHeartBeatMark(team);

@@ -4,7 +4,6 @@ using PrideLor.Client.Network;
 using PrideLor.Client.Network.StarShow;
 using PrideLor.Client.Common;
 using PrideLor.Client.Logic.Scene;
-using PrideLor.Client.UI;
 using PrideLor.Client.Logic.Loading;
 using PrideLor.Client.Logic.Mall;
 using PrideLor.Client.Logic.Friend;
@@ -13,25 +12,11 @@ using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Logic.VIP;
 using PrideLor.Client.Logic.Reward;
 using PrideLor.Client.Logic.ObjectPosition;
-using PrideLor.Client.Logic.Scene.SceneLogic;
-using PrideLor.Client.Network.Geography;
-using PrideLor.Client.Network.Common;
-using PrideLor.Client.Network.Magic;
 using PrideLor.Client.Network.Friend;
-using PrideLor.Client.Network.Task;
-using PrideLor.Client.Data.XmlData;
-using PrideLor.Client.UI.Loading;
-using PrideLor.Client.Logic.Loading.Handler;
 using PrideLor.Client.Data;
 using PrideLor.Client.Data.StarShow;
 using PrideLor.Client.Network.VIP;
-using PrideLor.Client.Logic.Magic;
-using PrideLor.Client.UI.StickerMenu;
-using PrideLor.Client.UI.PlayerDisplay;
-using PrideLor.Client.Data.Log;
-using PrideLor.Client.Network.Entry;
 using PrideLor.Client.Data.Tips;
-using PrideLor.Client.UI.World;
 
 namespace PrideLor.Client.Logic.StarShow
 {

@@ -2,11 +2,8 @@ using UnityEngine;
 
 using PrideLor.Client;
 using PrideLor.Client.Network;
-using PrideLor.Client.Framework;
 
-using PrideLor.Client.Logic.Gift;
 using static PrideLor.Client.Data.StaticData;
-using PrideLor.Client.Data.Player;
 using PrideLor.Client.Common;
 using PrideLor.Client.Network.StarShow;
 using PrideLor.Client.Network.Item;
@@ -113,7 +110,7 @@ namespace PrideLor.Client.Logic.StarShow {
             {
                 // Only a successful acceptance updates data. Failed results are dropped with no
                 // tip shown to the player.
-                if (acceptRes.m_nAcceptedRes == SSInviteRes.Invite_Success)
+                if (acceptRes.m_nAcceptedRes == StarShowInviteAcceptedRes.Success)
                 {
                     StarShowData.SerializeInviteAccepted(acceptRes.m_nFriendID);
                 }
@@ -126,7 +123,7 @@ namespace PrideLor.Client.Logic.StarShow {
             if (inviteRes != null)
             {
                 // A failed invite leaves the friend's invite state and time unchanged.
-                if (inviteRes.m_InviteRes == SSInviteRes.Invite_Success)
+                if (inviteRes.m_InviteRes == StarShowInviteRes.Success)
                 {
                     StarShowData.SerializeInvite(inviteRes.m_nFriendID, inviteRes.m_nInviteTime);
                 }
@@ -148,7 +145,7 @@ namespace PrideLor.Client.Logic.StarShow {
             if (receiveRes != null)
             {
                 // Only a successful claim is applied. Other results change nothing on the client.
-                if (receiveRes.m_ReceiveRes == SSReceiveRes.Receive_Success)
+                if (receiveRes.m_ReceiveRes == StarShowReceiveRes.Success)
                 {
                     StarShowData.SerializeReceive(receiveRes.m_Info);
                 }
@@ -160,7 +157,7 @@ namespace PrideLor.Client.Logic.StarShow {
             GameMsg_S2C_StarShow_GuestRes guestRes = Msg as GameMsg_S2C_StarShow_GuestRes;
             if (guestRes != null)
             {
-                if (guestRes.m_nGuestRes == SSGuestRes.Guest_Success)
+                if (guestRes.m_nGuestRes == StarShowGuestRes.Success)
                 {
                     StarShowData.SerializeGuest(guestRes.m_FriendId);
                 }
@@ -202,7 +199,7 @@ namespace PrideLor.Client.Logic.StarShow {
             {
                 // The announcement is identified by its string id. It is finished locally only on
                 // a successful quick-finish result.
-                if (quickFini.m_QuickFinishRes == SSQuickFinishRes.QuickFinish_Success)
+                if (quickFini.m_QuickFinishRes == StarShowQuickFinishRes.Success)
                 {
                     StarShowData.QuickFinishAnnounce(quickFini.m_StrId);
                 }
@@ -230,7 +227,7 @@ namespace PrideLor.Client.Logic.StarShow {
             GameMsg_S2C_StarShow_GetAnnRewardsRes rewardsRes = Msg as GameMsg_S2C_StarShow_GetAnnRewardsRes;
             if (rewardsRes != null)
             {
-                if (rewardsRes.m_AnnRewardsRes == SSGetAnnRewardsRes.GetRewards_Success)
+                if (rewardsRes.m_AnnRewardsRes == StarShowGetAnnRewardsRes.Success)
                 {
                     StarShowData.SerializeAnnRewards(rewardsRes.m_StrId, rewardsRes.m_FriendArr);
                 }
@@ -242,7 +239,7 @@ namespace PrideLor.Client.Logic.StarShow {
             GameMsg_S2C_StarShow_ExecuteRes executeRes = Msg as GameMsg_S2C_StarShow_ExecuteRes;
             if (executeRes != null)
             {
-                if (executeRes.m_ExecuteRes == SSExecuteRes.Execute_Success)
+                if (executeRes.m_ExecuteRes == StarShowExecuteRes.Success)
                 {
                     // The index and per-friend counts are applied together only when execution
                     // succeeded.
@@ -269,7 +266,7 @@ namespace PrideLor.Client.Logic.StarShow {
 				// On success only the new level is stored. Any other result becomes a tip key
 				// formed from the enum name, for example "StarShow_LevelUpFail_" plus the result's
 				// name, so each failure value needs a matching tips entry.
-				if(levelUpRes == StarShowLevelUpRes.Player_Evolution_Success)
+				if(levelUpRes == StarShowLevelUpRes.Success)
 				{
                     StarShowData.SerializeLevel(levelUp.m_nCurLevel);
 				}

@@ -14,7 +14,7 @@ namespace PrideLor.Client.Logic.Tips
             Messenger<string, CallBKNoData>.Broadcast("TIPBOX_SHOW_OK_PARAM2", strTips, okCallback);
         }
 
-        public static void ShowOKTipsBox(string strTips, string strOK, CallBKNoData okCallback)
+        public static void ShowOKTipsBox(string strTips, string strOK, CallBKNoData okCallback = null)
         {
             Messenger<string, string, CallBKNoData>.Broadcast("TIPBOX_SHOW_OK_PARAM2_2", strTips, strOK, okCallback);
         }
@@ -34,17 +34,17 @@ namespace PrideLor.Client.Logic.Tips
             Messenger<string, CallBKNoData, CallBKNoData>.Broadcast("TIPBOX_SHOW_YRSNO_PARAM3", strTips, yesCallback, noCallback);
         }
 
-        public static void ShowYesNoTipsBox(string strTips, string strYes, CallBKNoData yesCallback, CallBKNoData noCallback)
+        public static void ShowYesNoTipsBox(string strTips, string strYes, CallBKNoData yesCallback, CallBKNoData noCallback = null)
         {
             Messenger<string, string, CallBKNoData, CallBKNoData>.Broadcast("TIPBOX_SHOW_YRSNO_PARAM4", strTips, strYes, yesCallback, noCallback);
         }
 
-        public static void ShowYesNoTipsBox(string strTips, CallBKWithData yesCallback, object yesData, CallBKWithData noCallback, object noData)
+        public static void ShowYesNoTipsBox(string strTips, CallBKWithData yesCallback, object yesData, CallBKWithData noCallback = null, object noData = null)
         {
             Messenger<string, CallBKWithData, object, CallBKWithData, object>.Broadcast("TIPBOX_SHOW_YRSNO_PARAM5", strTips, yesCallback, yesData, noCallback, noData);
         }
 
-        public static void ShowYesNoTipsBox(string strTips, string strYes, CallBKWithData yesCallback, object yesData, CallBKWithData noCallback, object noData)
+        public static void ShowYesNoTipsBox(string strTips, string strYes, CallBKWithData yesCallback, object yesData, CallBKWithData noCallback = null, object noData = null)
         {
             Messenger<string, string, CallBKWithData, object, CallBKWithData, object>.Broadcast("TIPBOX_SHOW_YRSNO_PARAM6", strTips, strYes, yesCallback, yesData, noCallback, noData);
         }

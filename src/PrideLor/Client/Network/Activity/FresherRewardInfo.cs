@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Common;
 using PrideLor.Client.Common;
 
 namespace  PrideLor.Client.Network.Activity

@@ -48,7 +48,7 @@ namespace PrideLor.Client.Network.StarShow
                 headline.doDecode(DataIn);
                 headlineList.Add(headline);
             }
-            m_HeadLineRoleDic.Add(Sex_Type.Sex_male, headlineList);
+            m_HeadLineRoleDic.Add(Sex_Type.Male, headlineList);
             // 女报头名单
             headlineList = new System.Collections.Generic.List<StarShowHeadlineRole>();
             count = DataIn.GetUShort();
@@ -59,7 +59,7 @@ namespace PrideLor.Client.Network.StarShow
                 headline.doDecode(DataIn);
                 headlineList.Add(headline);
             }
-            m_HeadLineRoleDic.Add(Sex_Type.Sex_female, headlineList);
+            m_HeadLineRoleDic.Add(Sex_Type.Female, headlineList);
         }
     }
 

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// An empty behaviour that only hosts the download coroutines of PhotoLoaderHelper.
+/// </summary>
+public class DownLoadCoroutine : MonoBehaviour
+{
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Scene contract for the divorce replay scene.
+/// </summary>
+public abstract class IDivorceScene : PrideLor.Client.Logic.IScenceType
+{
+    public abstract void ReleaseAllAnimation();
+}

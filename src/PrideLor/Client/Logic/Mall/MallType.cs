@@ -1,0 +1,12 @@
+namespace PrideLor.Client.Logic.Mall
+{
+    /// <summary>
+    /// The shop an exchange detail belongs to; it picks the exchange request to send.
+    /// </summary>
+    public enum MallType : byte
+    {
+        DanceGroupMall,
+        LanternMall,
+        StarShow,
+    }
+}
