@@ -159,11 +159,13 @@ public class CatWalkMainUI_TimeTable : NetMonoBehaviour {
 
     void OnMsgGetMatchResult(GameMsgBase msg)
     {
+        CatWalkData.SetEnemyName(msg as GameMsg_S2C_TShow_RequestEnemyName);
         RefreshCatWalkStageChange(CatWalkTimeStage.Matching);
     }
 
     void OnMsgGetEntryResult(GameMsgBase msg)
     {
+        CatWalkData.SetEquipCount(msg as GameMsg_S2C_TShow_RequestClothCountRes);
         RefreshCatWalkStageChange(CatWalkTimeStage.Entering);
     }
 

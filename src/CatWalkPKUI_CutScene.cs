@@ -1,4 +1,5 @@
 using PrideLor.Client.Logic.CatWalk;
+using CatWalkBattlePlayerInfo = PrideLor.Client.Logic.CatWalk.CatWalkBattlePlayerInfo;
 using PrideLor.Client.Network.CatWalk;
 using UnityEngine;
 

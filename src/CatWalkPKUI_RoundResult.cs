@@ -1,6 +1,7 @@
 using PrideLor.Client.Loader;
 using UnityEngine;
 using PrideLor.Client.Logic.CatWalk;
+using CatWalkBattlePlayerInfo = PrideLor.Client.Logic.CatWalk.CatWalkBattlePlayerInfo;
 using PrideLor.Client.Network.CatWalk;
 using PrideLor.Client.Common;
 using PrideLor.Client.Logic;

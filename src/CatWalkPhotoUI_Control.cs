@@ -5,6 +5,7 @@ using PrideLor.Client.Data;
 using PrideLor.Client.Data.Item;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Logic.CatWalk;
+using CatWalkBattlePlayerInfo = PrideLor.Client.Network.CatWalk.CatWalkBattlePlayerInfo;
 using PrideLor.Client.Logic.Loading;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.CatWalk;

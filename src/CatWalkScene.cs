@@ -8,6 +8,7 @@ using PrideLor.Client.Data.Item;
 using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Logic.CatWalk;
+using CatWalkBattlePlayerInfo = PrideLor.Client.Logic.CatWalk.CatWalkBattlePlayerInfo;
 using PrideLor.Client.Logic.MediaPlayer;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Logic.Role;

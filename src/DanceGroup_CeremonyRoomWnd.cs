@@ -794,7 +794,7 @@ public class DanceGroup_CeremonyRoomWnd : UIWnd
 		string strContent = SystemTips.GetTipsContent("Ceremony_Invite", string.Empty, strLineName);
 	    GameMsg_C2S_Chat chat = new GameMsg_C2S_Chat();
 		// The invitation, naming my current line, is posted to guild chat as an ordinary message.
-		chat.SetInfo((uint)PlayerChatSourceType.CHAT_SOURCE_TYPE_DANCEGROUP, (int)PlayerChatContentType.CHAT_CONTENT_TYPE_COMMON, 
+		chat.SetInfo(0, (byte)ChatChannel.DanceGroup, 
 			strContent, false, false);
 	    NetworkMgr.SendMsg(chat);
 	}

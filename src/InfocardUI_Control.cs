@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using PrideLor.Client.Data.Staff;
 using PrideLor.Client.Common.Messengers;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Common;

@@ -8,6 +8,7 @@ using PrideLor.Client.Logic;
 using PrideLor.Client.Data;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Logic.Studio;
+using PrideLor.Client.Data.Studio;
 
 public class PlayerStudioStyle : PlayerStyle
 {
@@ -376,7 +377,7 @@ public class PlayerStudioStyle : PlayerStyle
         playerDrag.transform.parent = rolePlayer.transform;
         playerDrag.transform.localPosition = Vector3.zero;
         playerDrag.transform.localScale = Vector3.one;
-        playerDrag.layer = (int)DefLayer.Player;
+        playerDrag.layer = (int)GameLayer.Player;
 
         // Upright capsule (direction 1 is the Y axis) 2.2 tall centred 1 unit up, covering the
         // body for drag picking on the player layer.

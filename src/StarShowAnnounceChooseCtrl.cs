@@ -243,7 +243,7 @@ public class StarShowAnnounceChooseCtrl : NetMonoBehaviour
             List<FriendInfo> friends = StarShowData.GetFilteredFriend(m_Ctrl.CurInfo);
             if (m_FriendGrid!=null)
             {
-                m_FriendGrid.RefreshGrid<FriendInfo>(friends, this);
+                m_FriendGrid.RefreshGrid<FriendInfo>(friends, this, null);
             }
         }
     }

@@ -204,7 +204,7 @@ public class StarShowLevelUpCtrl : NetMonoBehaviour {
 
         // Walks every condition type from Fashion up to MaxCount; types missing from the table
         // leave their rows as they were.
-        for (StarShowConditionType type = StarShowConditionType.Fashion; type < StarShowConditionType.MaxCount; type++) {
+        for (StarShowConditionType type = StarShowConditionType.Fashion; type < StarShowConditionType.Max; type++) {
             if (conditionDic != null && conditionDic.ContainsKey(type)) {
                 needValue = conditionDic[type];
                 cond = GetConditionItemByType(type);

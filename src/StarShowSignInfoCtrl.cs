@@ -304,7 +304,7 @@ public class StarShowSignInfoCtrl : NetMonoBehaviour
 
 		// Sign-up is sent only after the outfit has saved without error; any other result sends
 		// nothing.
-		if (res.m_nSaveClothRes == StarShowResultType.StarShow_NoError)
+		if (res.m_nSaveClothRes == StarShowSaveClothRes.Success)
 		{
 			//发送参赛报名请求
 			StarShowData.SendSignUpMsg();

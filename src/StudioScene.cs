@@ -33,7 +33,13 @@ public class StudioScene : IStudioScene
         }
 	}
 
-    public override void PlayerEnterScene( bool bNewStyle )
+    public override IEnumerator IEPlayerEnterScene( bool bNewStyle )
+    {
+        PlayerEnterScene( bNewStyle );
+        yield return null;
+    }
+
+    public void PlayerEnterScene( bool bNewStyle )
     {
         // The cached room players are created before the player list is read, so they get
         // positions too.

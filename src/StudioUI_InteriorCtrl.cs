@@ -865,7 +865,7 @@ public class StudioUI_InteriorCtrl :  UIWnd
             // other state sends 0.
             StudioPlayerState state = (StudioPlayerState)StudioData.m_Me.m_State;
             GameMsg_C2S_StudioChangePlayerState msg = new GameMsg_C2S_StudioChangePlayerState();
-            if (state == StudioPlayerState.Init)   // 准备状态
+            if (state == StudioPlayerState.Free)   // 准备状态
             {
                 msg.m_State = 1;
             }

@@ -78,7 +78,7 @@ public class StudioUI_PlayerOptions : MonoBehaviour
         GameObject obj = null;
         // Walks every value from Scan up to NUM, so new operation types need a case in GetObject
         // or they never appear.
-        for (StudioOperateType item = StudioOperateType.Scan; item < StudioOperateType.NUM; item++)
+        for (StudioOperateType item = StudioOperateType.Scan; item < StudioOperateType.Max; item++)
         {
             obj = GetObject(item);
             if (obj != null)

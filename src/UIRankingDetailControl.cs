@@ -10,6 +10,7 @@ using PrideLor.Client.Network.Ranking;
 using PrideLor.Client.Logic.Rank;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Logic.Loading;
+using ObjectPosition = PrideLor.Client.Logic.ObjectPosition;
 
 /// <summary>
 /// Detail panel of the ranking UI: requests one page of a ranking type and period, shows the

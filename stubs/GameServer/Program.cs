@@ -15,6 +15,7 @@ namespace GameServer
                 return 1;
             }
             GameServer server = new GameServer();
+            RoomAnswers.Attach(server);
             server.Start(port);
             Console.WriteLine("GameServer listening on 127.0.0.1:" + server.Port);
             ManualResetEvent quit = new ManualResetEvent(false);

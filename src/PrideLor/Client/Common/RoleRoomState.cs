@@ -34,6 +34,7 @@ namespace PrideLor.Client.Common
 		Start = 5,
 		ToEnd = 6,
 		End = 7,
-		Empty = None
+		Empty = None,
+		Offline = 8	// no player at the position
 	}
 }

@@ -14,7 +14,8 @@ namespace PrideLor.Client.Common
 		Audition = 6,	// Audition
 		Rainbow = 7,	// Rainbow
 		SuperOsu = 8,	// SuperOsu
-		Max = 9
+		Max = 9,
+		RandomMode = None	// the room leaves the mode to chance
 	}
 
 	public enum SongLevel : byte

@@ -201,6 +201,14 @@ namespace PrideLor.Client.Common
 		GotoMallTab,		// 前往化妆室
 
 		Max,
+
+		// Steps of the tutorial order kept by StarShowData.SortedGuideStep; they come after Max
+		// so the values above (also set on guide docks in the scenes) stay as they are.
+		HideRedPoint1,
+		Guider, Star, DialogStar1, FriendCardReward1, RareRate, DialogStar2, DialogStar3, Present, DialogGift,
+		SwitchClub, OfficeAnnTime, OfficeAnnCost, OfficeAnnReward, OfficeAnnGo, DialogAnn3, DialogAnn4, DialogAnn5,
+		MyAnnStatus, OfficeAnnAccept, MyAnnFriend, MyAnnQuick, MyAnnReward,
+		DialogGuide1, DialogGuide2, DialogGuide3, DialogGuide4, DialogItemMall,
 	}
 
 	public enum StarShowOptionType : byte

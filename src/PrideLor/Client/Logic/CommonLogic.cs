@@ -52,14 +52,14 @@ namespace PrideLor.Client.Logic
             return new PayInfo(attr.Pt, attr.Money, attr.PtBind);
         }
 
-        public static int GetAllItemTotalCount(uint itemType)
+        public static uint GetAllItemTotalCount(uint itemType)
         {
             PlayerBase player = CommonLogicData.MainPlayer;
             if (player == null || player.RoleItem == null)
             {
                 return 0;
             }
-            return (int)player.RoleItem.GetAllItemTotalCount(itemType);
+            return player.RoleItem.GetAllItemTotalCount(itemType);
         }
 
         public static bool ItemExistChecking(uint itemType)

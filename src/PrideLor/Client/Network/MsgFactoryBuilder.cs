@@ -848,6 +848,8 @@ namespace PrideLor.Client.Network
             MsgFactory.AddProductLine(PrideLor.Client.Network.CatWalk.GameMsg_S2C_GroupAmuse_PosedSuc.CreateMsg, GameMsgType.MSG_S2C_GroupAmuse_PosedSuc);
             MsgFactory.AddProductLine(PrideLor.Client.Network.CatWalk.GameMsg_S2C_GroupAmuse_PosedFail.CreateMsg, GameMsgType.MSG_S2C_GroupAmuse_PosedFail);
             MsgFactory.AddProductLine(PrideLor.Client.Network.CatWalk.GameMsg_S2C_TShow_GetPhotoInfoRes.CreateMsg, GameMsgType.MSG_S2C_TShow_GetPhotoInfoRes);
+            MsgFactory.AddProductLine(PrideLor.Client.Network.CatWalk.GameMsg_S2C_TShow_RequestEnemyName.CreateMsg, GameMsgType.MSG_S2C_TShow_RequestEnemyNameRes);
+            MsgFactory.AddProductLine(PrideLor.Client.Network.CatWalk.GameMsg_S2C_TShow_RequestClothCountRes.CreateMsg, GameMsgType.MSG_S2C_TShow_RequestClothCountRes);
             // Fairy classes in the DanceGroup namespace answer to FAIRYLAND, FAIRYLand or
             // FairyLand members. The class names and the enum member names differ for most of
             // these lines.

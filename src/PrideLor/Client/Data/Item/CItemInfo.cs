@@ -30,7 +30,7 @@ namespace PrideLor.Client.Data.Item
         public string m_strIcon = string.Empty;
         public string m_strAtlas = string.Empty;
         public string m_strIntro = string.Empty;
-        public byte m_SexNeed = 0;
+        public Sex_Type m_SexNeed = Sex_Type.None;
         public ushort m_nLevel = 0;
         public int m_nMatune = 0;
         public ushort m_nMaxStackCount = 1;
@@ -89,7 +89,7 @@ namespace PrideLor.Client.Data.Item
 
         public byte m_nSex
         {
-            get { return m_SexNeed; }
+            get { return (byte)m_SexNeed; }
         }
 
         public uint ID
@@ -108,7 +108,7 @@ namespace PrideLor.Client.Data.Item
             m_strIcon = file.ReadString();
             m_strAtlas = file.ReadString();
             m_strIntro = file.ReadString();
-            file.ReadByte(ref m_SexNeed);
+            m_SexNeed = (Sex_Type)file.ReadByte();
             file.ReadUShort(ref m_nLevel);
             file.ReadInt(ref m_nMatune);
             file.ReadUShort(ref m_nMaxStackCount);

@@ -33,6 +33,11 @@ namespace PrideLor.Client.Logic.CatWalk
         private static byte m_nClothAttr = 0;
 
         private static bool m_hasSignUp = false;
+        private static bool m_hasEnemy = false;
+        private static string m_strEnemyName = string.Empty;
+        private static short m_nOurEquipCount = 0;
+        private static short m_nEnemyEquipCount = 0;
+        private static System.Collections.Generic.Dictionary<CatWalkTimeStage, long> m_StageTimeTicks = new System.Collections.Generic.Dictionary<CatWalkTimeStage, long>();
 
         private static float m_nRunTime = 0.0f;
         private static float m_nStageTime = 0.0f;
@@ -44,6 +49,67 @@ namespace PrideLor.Client.Logic.CatWalk
             get { return m_hasSignUp; }
             set { m_hasSignUp = value; }
         }
+        public static bool IsAlreadySignUp
+        {
+            get { return m_hasSignUp; }
+        }
+
+        /// <summary>
+        /// The enemy team, from the enemy-name reply (GameMsg_S2C_TShow_RequestEnemyName).
+        /// </summary>
+        public static bool HasEnemy
+        {
+            get { return m_hasEnemy; }
+        }
+        public static string StrEnemyName
+        {
+            get { return m_strEnemyName; }
+        }
+
+        /// <summary>
+        /// Both teams' cloth counts, from the cloth-count reply (GameMsg_S2C_TShow_RequestClothCountRes).
+        /// </summary>
+        public static short OurEquipCount
+        {
+            get { return m_nOurEquipCount; }
+        }
+        public static short EnemyEquipCount
+        {
+            get { return m_nEnemyEquipCount; }
+        }
+
+        public static void SetEnemyName(GameMsg_S2C_TShow_RequestEnemyName msg)
+        {
+            if (msg != null)
+            {
+                m_hasEnemy = msg.m_eResult == ETShowRequestEnemyNameRes.ETShowRequestEnemyNameRes_Success;
+                m_strEnemyName = m_hasEnemy ? msg.m_strEnemyName : string.Empty;
+            }
+        }
+
+        public static void SetEquipCount(GameMsg_S2C_TShow_RequestClothCountRes msg)
+        {
+            if (msg != null && msg.m_nResult == ETShowRequestClothCountRes.ETShowRequestClothCountRes_Success)
+            {
+                m_nOurEquipCount = msg.m_nOurCount;
+                m_nEnemyEquipCount = msg.m_nEnemyCount;
+            }
+        }
+
+        /// <summary>
+        /// The start of a stage as DateTime ticks, known once a stage update named it as the next
+        /// stage; 0 when not known.
+        /// </summary>
+        public static long GetStageTimeTick(CatWalkTimeStage stage)
+        {
+            long ticks;
+            if (m_StageTimeTicks.TryGetValue(stage, out ticks))
+            {
+                return ticks;
+            }
+            return 0;
+        }
+
         public static bool IsFighting
         {
             get { return m_isFighting; }
@@ -161,6 +227,14 @@ namespace PrideLor.Client.Logic.CatWalk
             m_nNextStageTimeTicks = CommonFunc.ConvertSecondToDateTime(nTimePos).Ticks;
             m_nClientTimeTicks = LocalTime;
             m_nServerTimeTicks = CommonFunc.ConvertSecondToDateTime(nServerTime).Ticks;
+            if (nState != CatWalkTimeStage.None && !m_StageTimeTicks.ContainsKey(nState))
+            {
+                m_StageTimeTicks[nState] = m_nServerTimeTicks;
+            }
+            if (nState < CatWalkTimeStage.End)
+            {
+                m_StageTimeTicks[NextStage(nState)] = m_nNextStageTimeTicks;
+            }
             BeginTimeCountDown();
         }
 
@@ -178,12 +252,30 @@ namespace PrideLor.Client.Logic.CatWalk
             m_nPeriod = 0;
             m_nClothAttr = 0;
             m_hasSignUp = false;
+            m_hasEnemy = false;
+            m_strEnemyName = string.Empty;
+            m_nOurEquipCount = 0;
+            m_nEnemyEquipCount = 0;
+            m_StageTimeTicks.Clear();
             m_isFighting = true;
             m_nRunTime = 0.0f;
             m_nStageTime = 0.0f;
             m_isRunCountDown = false;
             m_isNeedWaitMsg = false;
         }
+        /// <summary>
+        /// The timetable row after a stage; the photo backstage runs alongside the fight, so both
+        /// are followed by End.
+        /// </summary>
+        private static CatWalkTimeStage NextStage(CatWalkTimeStage stage)
+        {
+            if (stage == CatWalkTimeStage.Fighting || stage == CatWalkTimeStage.BackstagePhoto)
+            {
+                return CatWalkTimeStage.End;
+            }
+            return (CatWalkTimeStage)((byte)stage + 1);
+        }
+
         private static void BeginTimeCountDown()
         {
             if (m_CatWalkTimeStage == CatWalkTimeStage.None)

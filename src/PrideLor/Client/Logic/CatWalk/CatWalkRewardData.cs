@@ -114,6 +114,46 @@ namespace PrideLor.Client.Logic.CatWalk
             return null;
         }
 
+        /// <summary>
+        /// The reward window shown on the timetable's End row, as DateTime ticks. No message
+        /// carries it: it stays 0 until some code sets it.
+        /// </summary>
+        public static long BeginTime = 0;
+        public static long EndTime = 0;
+
+        /// <summary>
+        /// The previous period's rewards, listed before the current ones. No message carries them:
+        /// they stay empty until SetLastRewardList is called.
+        /// </summary>
+        private static List<CatWalkRewardInfo> m_listLastRewards = null;
+
+        public static int LastRewardsCount
+        {
+            get { return m_listLastRewards != null ? m_listLastRewards.Count : 0; }
+        }
+
+        public static void SetLastRewardList(List<CatWalkRewardInfo> listLastRewards)
+        {
+            m_listLastRewards = listLastRewards;
+        }
+
+        /// <summary>
+        /// Same cut as GetCurrRewardsListRange, over the previous period's rewards.
+        /// </summary>
+        public static List<CatWalkRewardInfo> GetLastRewardsListRange(int nBegin, int nCount)
+        {
+            if (nBegin < 0 || m_listLastRewards == null || nBegin >= m_listLastRewards.Count)
+            {
+                return null;
+            }
+            int nRealCount = nCount;
+            if (nBegin + nCount > m_listLastRewards.Count)
+            {
+                nRealCount = m_listLastRewards.Count - nBegin;
+            }
+            return m_listLastRewards.GetRange(nBegin, nRealCount);
+        }
+
         public static List<CatWalkRewardInfo> GetSeasonRewardsListRange(int nBegin, int nCount)
         {
             if (m_listSeasonRewardInfo != null)

@@ -3,6 +3,7 @@ using PrideLor.Client.Common;
 using PrideLor.Client.Logic.Mall;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.DanceGroup;
+using PrideLor.Client.Network.Item;
 using static PrideLor.Client.Data.StaticData;
 
 namespace PrideLor.Client.Logic.DanceGroup
@@ -120,7 +121,7 @@ namespace PrideLor.Client.Logic.DanceGroup
             {
                 DanceGroupShopExchangeInfo info = m_ListExchangeList[i];
                 Data.Item.CItemInfo itemInfo = ItemDataMgr.GetByID(info.m_ExchangeItem.m_nItemID);
-                if (itemInfo != null && itemInfo.m_strName != null && MallGenderFilter.IsCurrentSexGood(itemInfo.m_SexNeed) && itemInfo.m_strName.Contains(searchName))
+                if (itemInfo != null && itemInfo.m_strName != null && MallGenderFilter.IsCurrentSexGood((Sex_Type)itemInfo.m_SexNeed) && itemInfo.m_strName.Contains(searchName))
                 {
                     m_ListDefaultSortList.Add(info);
                 }

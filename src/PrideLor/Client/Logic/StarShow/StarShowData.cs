@@ -686,7 +686,7 @@ namespace PrideLor.Client.Logic.StarShow
             StarShowConditionType type = StarShowConditionType.Announce1;
             for (ushort i = 0; i < arr.Length; i++)
             {
-                if (type < StarShowConditionType.MaxAnnounce)
+                if (type <= StarShowConditionType.AnnounceMax)
                 {
                     value = arr[i];
                     AddConditionValue(type, CommonFunc.Int2UInt(value));

@@ -44,7 +44,7 @@ namespace PrideLor.Client.Logic.Tips
             Messenger<string, CallBKWithData, object, CallBKWithData, object>.Broadcast("TIPBOX_SHOW_YRSNO_PARAM5", strTips, yesCallback, yesData, noCallback, noData);
         }
 
-        public static void ShowYesNoTipsBox(string strTips, string strYes, CallBKWithData yesCallback, object yesData, CallBKWithData noCallback = null, object noData = null)
+        public static void ShowYesNoTipsBox(string strTips, string strYes, CallBKWithData yesCallback, object yesData = null, CallBKWithData noCallback = null, object noData = null)
         {
             Messenger<string, string, CallBKWithData, object, CallBKWithData, object>.Broadcast("TIPBOX_SHOW_YRSNO_PARAM6", strTips, strYes, yesCallback, yesData, noCallback, noData);
         }
