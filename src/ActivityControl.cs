@@ -1,6 +1,5 @@
 using PrideLor.Client.Common;
 using PrideLor.Client.Common.Messengers;
-using PrideLor.Client.Data.Common;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Logic;
@@ -12,7 +11,6 @@ using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Activity;
 using PrideLor.Client.Network.SystemSetting;
-using PrideLor.Client.WndData;
 using UnityEngine;
 
 /// <summary>

@@ -7,7 +7,6 @@ using PrideLor.Client.Network;
 using PrideLor.Client.Network.Activity;
 using PrideLor.Client.Common.Messengers;
 using PrideLor.Client.Network.Activity;
-using PrideLor.Client.Common.DataStruct;
 using PrideLor.Client.Data.Setting;
 
 using PrideLor.Client.Data;

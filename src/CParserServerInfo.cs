@@ -5,7 +5,7 @@ using PrideLor.Client.Common.Json;
 /// <summary>
 /// The server list that the login screen shows, read from a JSON object:
 /// {"version":"1.0.0","upload":{"ip":..,"port":..},"download":{"ip":..,"port":..},
-///  "servers":[{"id":1,"name":"..","ip":"..","port":9100,"state":101,"sign":0,"des":".."}]}.
+///  "servers":[{"id":1,"name":"..","ip":"..","port":7750,"state":101,"sign":0,"des":".."}]}.
 /// Missing keys keep their defaults.
 /// </summary>
 public class CParserServerInfo

@@ -9,7 +9,7 @@ public class CSceneCamera : MonoBehaviour, ISceneCamera
     [SerializeField]
     private Camera m_TargetCamera;
 
-    private SceneSpringControl m_SpringControl = new SceneSpringControl();
+    private SpringCameraControl m_SpringControl;
 
     public Camera TargetCamera
     {
@@ -28,16 +28,22 @@ public class CSceneCamera : MonoBehaviour, ISceneCamera
         get { return transform; }
     }
 
-    public SceneSpringControl SpringControl
+    /// <summary>
+    /// The trailing component on the camera object, added on first use when the scene has none.
+    /// </summary>
+    public SpringCameraControl SpringControl
     {
-        get { return m_SpringControl; }
+        get
+        {
+            if (m_SpringControl == null)
+            {
+                m_SpringControl = GetComponent<SpringCameraControl>();
+                if (m_SpringControl == null)
+                {
+                    m_SpringControl = gameObject.AddComponent<SpringCameraControl>();
+                }
+            }
+            return m_SpringControl;
+        }
     }
-}
-
-/// <summary>
-/// The player that a scene camera trails; null stops the trailing.
-/// </summary>
-public class SceneSpringControl
-{
-    public Transform PlayerTran { get; set; }
 }

@@ -3,7 +3,6 @@ using PrideLor.Client.Data.Item;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Logic.Tips;
-using PrideLor.Client.Logic.ViewTips;
 using PrideLor.Client.Network.Mall;
 using PrideLor.Client.Network.SystemSetting;
 using PrideLor.Client.Data.Tips;

@@ -6,17 +6,13 @@ using PrideLor.Client.Common;
 using PrideLor.Client.Network;
 using PrideLor.Client.Common.Messengers;
 using PrideLor.Client.Logic.Chat;
-using PrideLor.Client.UI;
 using PrideLor.Client.Network.Chat;
 using PrideLor.Client.Logic.Prefab;
 using PrideLor.Client.Logic.Friend;
-using ClickAsButtonForNGUI;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Network.Friend;
 using PrideLor.Client.Logic.Guide;
 using PrideLor.Client.Network.Lantern;
-using PrideLor.Client.Logic.SchLantern;
-using PrideLor.Client.Logic.CommonAmusement;
 using PrideLor.Client.Network.Wedding;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Network.SystemSetting;
@@ -24,7 +20,6 @@ using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Chat;
 using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Logic.Loading;
-using PrideLor.Client.Logic.SysSeting;
 using PrideLor.Client.Network.Amusement;
 using PrideLor.Client.Logic.MediaPlayer;
 
@@ -1432,7 +1427,7 @@ public class ChatUI_Ctrl : UIWnd
     {
         // Auto speech is read from file only on the first open, when its state is None, and is
         // then paused if available.
-        if (ChatData.CurrentState == AutoState.None)
+        if (ChatData.CurrentState == AutoSpeechState.Stop)
         {
             PlayerBase p = CommonLogicData.MainPlayer;
             if (p != null && p.RoleAttr != null)

@@ -65,7 +65,7 @@ public class ChatUI_SkinCtrl : NetMonoBehaviour {
         // nothing.
         m_ChoosedId = ChatData.GetCurSkin(curChannel);
         if (m_OverlappedGrid != null)
-            m_OverlappedGrid.RefreshGrid<CChatSkinInfo>(StaticData.ChatDataMgr.GetSkinListByChannel(curChannel),  this);
+            m_OverlappedGrid.RefreshGrid<CChatSkinInfo>(StaticData.ChatDataMgr.GetSkinListByChannel(curChannel), this, null);
     }
 
     /// <summary>

@@ -441,7 +441,7 @@ public class DanceGroupFairyCtrl : UIMenuWnd
     {
         // Challenge data is cleared before the scene switch, so the next visit starts fresh.
         DanceGroupFairyData.ClearFairyData();
-        SceneSwitchMgr.TrySwitch(new WorldSceneSwitch(UIFlag.ui_world));
+        SceneSwitchMgr.TrySwitch(new WorldSceneSwitch(UIFlag.ui_world, null));
     }
 
     void OnClickLevelItem(int levelId)

@@ -4,7 +4,6 @@ using PrideLor.Client.Common.Messengers;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.DanceGroup;
 using PrideLor.Client.Network.Item;
-using PrideLor.Client.Modules;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Logic.DanceGroup;

@@ -35,7 +35,7 @@ public class DanceGroupHallUI_OptionList : MonoBehaviour
     /// The data type must match the menu type: DanceGroupInfo for the hall, DanceGroupMember for
     /// member management, none for applications.
     /// </summary>
-    public void ShowOptionList(Transform targetTran, OptionListType type, object data)
+    public void ShowOptionList(Transform targetTran, OptionListType type, object data = null)
     {
         if (type == OptionListType.DanceGroupHall)
         {

@@ -10,7 +10,7 @@ using PrideLor.Client.Network;
 using PrideLor.Client.Network.DanceGroup;
 
 //舞社典礼-祝词拍-祝词拍记录栏
-public class DanceGroup_CeremonyRecordUnit : PrideLor.Client.Common.UIOverlappedCell
+public class DanceGroup_CeremonyRecordUnit : UIOverlappedCell
 {
     //记录item准备
     private DragpanelItemCache<DanceGroup_CeremonyRecordItem> m_ItemCache;

@@ -79,7 +79,7 @@ public class DanceGroup_ChallengeGetReward : NetMonoBehaviour
 					tipsContent = SystemTips.GetTipsContent("Challenge_GetReward", string.Empty, storeyDes);
 				}
 				
-				byte bCurrency = (byte)EMoneyType.Cash;
+				byte bCurrency = (byte)Money_Type.MB;
 				
 				RewardWithVipWndParam param = new RewardWithVipWndParam(tipsTitle, tipsContent, bCurrency);
 				

@@ -155,8 +155,8 @@ public class DanceGroup_ChallengeInfo : MonoBehaviour
             {
                 m_BtnInspire.isEnabled = false;
                 m_BtnChance.isEnabled = false;
-                if (MyDanceGroupData.m_MyPosition == (byte)DanceGroupPosition.LEADER
-                    || MyDanceGroupData.m_MyPosition == (byte)DanceGroupPosition.VICELEADER)
+                if (MyDanceGroupData.m_MyPosition == (byte)PrideLor.Client.Common.PositionLev.Leader
+                    || MyDanceGroupData.m_MyPosition == (byte)PrideLor.Client.Common.PositionLev.ViceLeader)
                 {
                     m_BtnOpen.gameObject.SetActive(true);
                     m_GoActiveValue.SetActive(true);

@@ -3,12 +3,6 @@ using PrideLor.Client.Common;
 /// <summary>
 /// 检查更新、下载弹出框
 /// </summary>
-public enum DownLoadTipsBoxType
-{
-	Update,      //检查更新
-	DownLoad,    //下载资源
-}
-
 public class DownLoadTipsBoxControl : MonoBehaviour {
 
 	[SerializeField]

@@ -2,13 +2,6 @@ using UnityEngine;
 using PrideLor.Client.Common;
 using PrideLor.Client.Network.Friend;
 
-public enum FriendRecommendOptionType
-{
-    ViewCard = 0,
-    AddFriend,
-    AddBlack,
-}
-
 /// <summary>
 /// Popup for a recommended player, placed beside the clicked row and kept inside the
 /// TopLeft/BottonRight bounds.

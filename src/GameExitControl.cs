@@ -1,12 +1,6 @@
 using UnityEngine;
 using PrideLor.Client.Common;
 
-public enum GameExitBoxType
-{
-	Default,
-	NetDownLoad,
-	NetUpdate,
-}
 //游戏退出
 public class GameExitControl : MonoBehaviour 
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using PrideLor.Client.Common;
 using PrideLor.Client.Loader;
-using PrideLor.Client.Logic.UI;
 using PrideLor.Client.Network;
 using PrideLor.Client.Logic.Room;
 using PrideLor.Client.Logic.Scene;

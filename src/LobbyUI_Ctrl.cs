@@ -14,6 +14,7 @@ using PrideLor.Client.Logic.Lantern;
 using PrideLor.Client.Logic.Room;
 using System.Collections;
 using PrideLor.Client.Logic.StarShow;
+using Messengers = PrideLor.Client.Common.Messengers;
 
 public class LobbyUI_Ctrl : UIMenuWnd
 {

@@ -1,13 +1,14 @@
 using PrideLor.Client.Common;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Logic;
-using PrideLor.Client.Logic.CosEffects;
+using ThemeCheck = PrideLor.Client.Logic.ThemeCheck;
 using PrideLor.Client.Logic.Guide;
 using PrideLor.Client.Logic.Prefab;
 using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Lantern;
 using UnityEngine;
+using Messengers = PrideLor.Client.Common.Messengers;
 
 /// <summary>
 /// Dialog for creating a room; PrepareCreate must run before it is shown, since m_RoomType decides

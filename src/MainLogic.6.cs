@@ -1,43 +1,25 @@
-using DataCenter;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data.Activity;
 using PrideLor.Client.Data.Amusement;
-using PrideLor.Client.Data.Beauty;
 using PrideLor.Client.Data.CatWalk;
 using PrideLor.Client.Data.Cloth;
 using PrideLor.Client.Data.Couple;
 using PrideLor.Client.Data.DanceGroup;
-using PrideLor.Client.Data.Experience;
-using PrideLor.Client.Data.Friend;
-using PrideLor.Client.Data.GameSetting;
-using PrideLor.Client.Data.Guide;
 using PrideLor.Client.Data.Handbook;
 using PrideLor.Client.Data.Item;
 using PrideLor.Client.Data.Lantern;
-using PrideLor.Client.Data.Mail;
 using PrideLor.Client.Data.Mall;
-using PrideLor.Client.Data.ObjectPosition;
 using PrideLor.Client.Data.Pose;
-using PrideLor.Client.Data.Puzzle;
 using PrideLor.Client.Data.Quest;
-using PrideLor.Client.Data.Rank;
-using PrideLor.Client.Data.Resource;
-using PrideLor.Client.Data.Room;
 using PrideLor.Client.Data.Scene;
 using PrideLor.Client.Data.Setting;
-using PrideLor.Client.Data.Share;
-using PrideLor.Client.Data.SigninPopMsg;
 using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.StarShow;
 using PrideLor.Client.Data.Tips;
-using PrideLor.Client.Data.VIP;
-using PrideLor.Client.Data.Visitor;
-using PrideLor.Client.Data.Wedding;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Logic.Activeness;
 using PrideLor.Client.Logic.Activity;
 using PrideLor.Client.Logic.Amusement;
-using PrideLor.Client.Logic.Beauty;
 using PrideLor.Client.Logic.CatWalk;
 using PrideLor.Client.Logic.Charge;
 using PrideLor.Client.Logic.Chat;
@@ -57,9 +39,7 @@ using PrideLor.Client.Logic.MediaPlayer;
 using PrideLor.Client.Logic.Medal;
 using PrideLor.Client.Logic.Mail;
 using PrideLor.Client.Logic.Mall;
-using PrideLor.Client.Logic.MiniGame;
 using PrideLor.Client.Logic.MsgBox;
-using PrideLor.Client.Logic.NativeSDK;
 using PrideLor.Client.Logic.ObjectPosition;
 using PrideLor.Client.Logic.Pose;
 using PrideLor.Client.Logic.Puzzle;
@@ -74,41 +54,28 @@ using PrideLor.Client.Logic.Share;
 using PrideLor.Client.Logic.Signin;
 using PrideLor.Client.Logic.StarShow;
 using PrideLor.Client.Logic.Third;
-using PrideLor.Client.Logic.Time;
 using PrideLor.Client.Logic.Tips;
-using PrideLor.Client.Logic.TutorialSystem;
-using PrideLor.Client.Logic.UCenter;
-using PrideLor.Client.Logic.Utils;
 using PrideLor.Client.Logic.VIP;
 using PrideLor.Client.Logic.Visitor;
 using PrideLor.Client.Logic.Wedding;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Activity;
 using PrideLor.Client.Network.Amusement;
-using PrideLor.Client.Network.Beauty;
 using PrideLor.Client.Network.CatWalk;
 using PrideLor.Client.Network.Couple;
 using PrideLor.Client.Network.DanceGroup;
-using PrideLor.Client.Network.DTO.STATICDATA;
 using PrideLor.Client.Network.Item;
 using PrideLor.Client.Network.Message;
 using PrideLor.Client.Network.Medal;
 using PrideLor.Client.Network.Mall;
 using PrideLor.Client.Network.Music;
-using PrideLor.Client.Network.Noun;
-using PrideLor.Client.Network.ObjectPosition;
-using PrideLor.Client.Network.Photo;
 using PrideLor.Client.Network.Pose;
-using PrideLor.Client.Network.PrivateRoom;
 using PrideLor.Client.Network.Quest;
 using PrideLor.Client.Network.Room;
-using PrideLor.Client.Network.RoomCeremony;
 using PrideLor.Client.Network.StarShow;
 using PrideLor.Client.Network.SystemSetting;
 using PrideLor.Client.Network.VIP;
 using PrideLor.Client.Network.Wedding;
-using PrideLor.Client.Network.WorldMap;
-using PrideLor.Client.Usercenter.UCenter.AnotherSmartCenter;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -318,7 +285,7 @@ public partial class MainLogic : NetMonoBehaviour
     }
     #endregion
 
-    public void ShowBindUserReward()
+    public void ShowBindUserReward(GameMsgBase msg = null)
     {
         // ResultType 0 means success; any other value picks the tip key by number, e.g. 3 gives
         // "VistiorTips_RewardError_3". Both paths pass EnterOpenCallBack only when NeedCallBack is

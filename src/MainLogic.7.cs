@@ -11,7 +11,6 @@ using PrideLor.Client.Common;
 
 using PrideLor.Client.Network;
 
-using PrideLor.Client.Network.Sing;
 
 using PrideLor.Client.Network.Player;
 
@@ -19,9 +18,7 @@ using PrideLor.Client.Logic.Loading;
 
 using PrideLor.Client.Logic.MsgBox;
 
-using PrideLor.Client.Intl;
 
-using PrideLor.Client.Component.LobbyManager;
 
 using PrideLor.Client.Logic.Scene;
 
@@ -35,7 +32,6 @@ using PrideLor.Client.Logic.Room;
 
 using PrideLor.Client.Data.Tips;
 
-using PrideLor.Client.Logic.Result;
 
 using PrideLor.Client.Loader;
 
@@ -51,7 +47,6 @@ using PrideLor.Client.Network.Room;
 
 using PrideLor.Client.Network.Charge;
 
-using PrideLor.Client.Network.SystemMail;
 
 using PrideLor.Client.Network.Activity;
 
@@ -62,9 +57,7 @@ using PrideLor.Client.Logic.Reward;
 
 
 
-using PrideLor.Client.Logic.Leaderboard;
 
-using PrideLor.Client.Data.InitData;
 
 
 using Common;

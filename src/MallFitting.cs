@@ -4,8 +4,6 @@ using System.Collections.Generic;
 
 using PrideLor.Client.Common;
 using PrideLor.Client.Data.Item;
-using PrideLor.Client.Data.Role;
-using PrideLor.Client.Data.Vehicle;
 using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Logic.Mall;
 using PrideLor.Client.Logic.Loading;
@@ -312,10 +310,10 @@ public class MallFitting
                 while (dicEnumerator.MoveNext())
                 {
                     GeneInfo tmpGene= dicEnumerator.Current.Value;
-                    itemInfo        = ItemInfoMgr.GetItemInfo(tmpGene.m_GeneItemID);
+                    itemInfo        = ItemDataMgr.GetByID(tmpGene.m_GeneItemID);
                     if (itemInfo != null)
                     {
-                        itor        = ownerPlayer.LoadBodyPartAsync(itemType, (ItemCloth_Type)itemInfo.GetClothPos(), itemInfo.m_strAtlas + ConstDefineManager.RESOURCES_PKG_FILE_EXT);
+                        itor        = ownerPlayer.LoadBodyPartAsync(itemType, (ItemCloth_Type)itemInfo.GetClothPos(), itemInfo.m_strAtlas + CommonDef.RES_CLOTH_EXTENSION);
                         while (itor.MoveNext())
                         {
                             yield return null;
@@ -447,7 +445,7 @@ public class MallFitting
             uint usBadgeType            = CurrentFittingBadges[badgePos];
             if (usBadgeType > 0)
             {
-                CItemInfo itemInfo      = ItemInfoMgr.GetItemInfo(usBadgeType);
+                CItemInfo itemInfo      = ItemDataMgr.GetByID(usBadgeType);
                 if (itemInfo != null)
                 {
                     Dictionary<ushort, GeneInfo> allGeneInfo = CurrentPlayer.RoleStyle.GetBadgeGeneInfo(usBadgeType);

@@ -64,6 +64,15 @@ public class MyDanceGroupUI_ChangeTuanhui:MonoBehaviour
         SelectType_PerDayConsume //每天消费
     }
 
+    /// <summary>
+    /// The two tabs as the control names them; the values are those of m_nType.
+    /// </summary>
+    public enum TuanhuiAreaType : ushort
+    {
+        BadgePart = 1,
+        EffectPart = 2
+    }
+
     //Unity 方法，初始化
     void Start()
     {
@@ -315,6 +324,11 @@ public class MyDanceGroupUI_ChangeTuanhui:MonoBehaviour
     /// bDefault is true only on first entry: it resets the tab buttons, fills in ids still at zero,
     /// and starts the preview before the list is filled.
     /// </summary>
+    public void ShowTuanhuiInfo(TuanhuiAreaType type, bool bDefault)
+    {
+        ShowTuanhuiInfo((ushort)type, bDefault);
+    }
+
     public void ShowTuanhuiInfo(ushort nType, bool bDefault)
     {
         if (bDefault)

@@ -191,7 +191,7 @@ public class MyDanceGroupUI_Manage : UnityEngine.MonoBehaviour
 		}
 	}
 
-	public void UpdateRecordList(bool bAdd, DanceGroupRecordInfo info)
+	public void UpdateRecordList(bool bAdd, DanceGroupRecordInfo info = null)
 	{
 		// Records are also skipped while this whole page is hidden, not only while the record
 		// panel is.

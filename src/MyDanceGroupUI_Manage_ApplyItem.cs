@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using PrideLor.Client.Common;
 using PrideLor.Client.Loader;
-using PrideLor.Client.Logic.CommonLogic;
+using static PrideLor.Client.Logic.CommonLogic;
 using PrideLor.Client.Logic.DanceGroup;
 using PrideLor.Client.Logic.VIP;
 using PrideLor.Client.Network.DanceGroup;

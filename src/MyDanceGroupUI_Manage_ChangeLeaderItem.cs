@@ -1,5 +1,5 @@
 using UnityEngine;
-using PrideLor.Client.Logic.CommonLogic;
+using static PrideLor.Client.Logic.CommonLogic;
 using PrideLor.Client.Network.DanceGroup;
 
 

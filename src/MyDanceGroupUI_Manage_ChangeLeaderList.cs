@@ -1,7 +1,7 @@
 using UnityEngine;
 using PrideLor.Client.Common;
 using PrideLor.Client.Logic;
-using PrideLor.Client.Logic.CommonLogic;
+using static PrideLor.Client.Logic.CommonLogic;
 using PrideLor.Client.Logic.DanceGroup;
 using PrideLor.Client.Network.DanceGroup;
 using PrideLor.Client.Network.SystemSetting;

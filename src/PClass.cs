@@ -562,6 +562,7 @@ public enum RecordPageType : byte
     RecordPageType_Yes = 2,
     RecordPageType_BefYe = 3,
     Max,
+    RecordPageType_End = Max,
 }
 #endregion recordList
 
@@ -625,6 +626,7 @@ public enum LanternTweenAlphaType : byte
 	MainCoverUI,                        //区域图片和星团UI
 	SectionUI,                          //关卡名称
 	SectionList,                        //两侧关卡名称列表
+	NULL = None,
 }
 
 #region EWelfareType
@@ -708,6 +710,7 @@ public enum OptionListType : byte
     DanceGroupHallOption,
     ManageDanceGroupMember,
     ManageApplication,
+    DanceGroupHall = DanceGroupHallOption,
 };
 public enum OptionType : byte
 {

@@ -197,9 +197,9 @@ public class PersonalBoard_DanceGroupInfo : MonoBehaviour
                 effectBase.EffectMain.transform.position = ele.Pos;
 
                 Vector3 tempScale = Vector3.one;
-                tempScale = effectBase.EffectMain.gameObject.GetRootScale();
+                tempScale = CommonFunc.GetRootScale(effectBase.EffectMain.gameObject);
                 effectBase.EffectMain.transform.localScale = tempScale;
-                effectBase.EffectMain.SetLayer(GameLayer.UI, true, GameLayer.NONE);
+                CommonFunc.SetLayer(effectBase.EffectMain, GameLayer.UI, true, GameLayer.NONE);
                 //--------下载完成-----------
             }
         }

@@ -90,13 +90,13 @@ public class PhotoCaptureControl : NetMonoBehaviour
         PhotoCaptureControl.AttachPhotoCapture(parentNode, hideUI, startCB, finishCB, shareUIFlag);
     }
 
-    public static void AttachPhotoCapture(Transform parentNode, bool hideUI, StartPhotoCallback startCB, FinishPhotoCallback finishCB, ShareUIFlag shareUIFlag)
+    public static void AttachPhotoCapture(Transform parentNode, bool hideUI = false, StartPhotoCallback startCB = null, FinishPhotoCallback finishCB = null, ShareUIFlag shareUIFlag = ShareUIFlag.None)
     {
         s_PhotoCapture.m_ShareUIFlag = shareUIFlag;
         s_PhotoCapture.Attach(parentNode, hideUI, startCB, finishCB);
     }
 
-    public static void AttachPhotoCapture(Transform parentNode, Vector3 scale, bool hideUI, StartPhotoCallback startCB, FinishPhotoCallback finishCB, ShareUIFlag shareUIFlag)
+    public static void AttachPhotoCapture(Transform parentNode, Vector3 scale, bool hideUI, StartPhotoCallback startCB, FinishPhotoCallback finishCB, ShareUIFlag shareUIFlag = ShareUIFlag.None)
     {
         s_PhotoCapture.m_ShareUIFlag = shareUIFlag;
         s_PhotoCapture.Attach(parentNode, scale, hideUI, startCB, finishCB);

@@ -635,6 +635,8 @@ public class AmuseAniEventParam
     public float m_Duration = 0.0f;
     public WrapMode m_WrapMode = WrapMode.Default;
     public string m_AniName = string.Empty;
+    public SceneBehaviourParam.OnFinished m_Finish = null;
+    public object m_FinishData = null;
     public AmuseAniEventParam()
     { }
 }

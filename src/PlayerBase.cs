@@ -294,6 +294,30 @@ public partial class PlayerBase : MonoBehaviour
     }
 
     /// <summary>
+    /// Takes off every slot that shows the given item (a badge fills several), each showing the
+    /// role's default cloth again.
+    /// </summary>
+    public IEnumerator UnloadBodyPartAsync(uint itemType)
+    {
+        List<ItemCloth_Type> parts = new List<ItemCloth_Type>();
+        foreach (KeyValuePair<ItemCloth_Type, uint> kv in m_BodyParts)
+        {
+            if (kv.Value == itemType)
+            {
+                parts.Add(kv.Key);
+            }
+        }
+        for (int i = 0; i < parts.Count; i++)
+        {
+            IEnumerator itor = UnloadBodyPartAsync(parts[i], true, true);
+            while (itor.MoveNext())
+            {
+                yield return itor.Current;
+            }
+        }
+    }
+
+    /// <summary>
     /// Takes a cloth off the body; with loadDefault the slot shows the role's default cloth.
     /// </summary>
     public IEnumerator UnloadBodyPartAsync(ItemCloth_Type clothType, bool loadDefault, bool refresh)

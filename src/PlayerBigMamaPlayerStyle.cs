@@ -1,5 +1,4 @@
 using UnityEngine;
-using PrideLor.Client.Manager;
 using PrideLor.Client.Common;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Loader;
@@ -71,7 +70,7 @@ public class PlayerBigMamaPlayerStyle : PlayerStyle
             {
                 GameObject.Destroy(aniCtrl);
             }
-            PrideLor.Client.Manager.PlayerMovementMotor moveMotor = go.GetComponent<PrideLor.Client.Manager.PlayerMovementMotor>();
+            PlayerMovementMotor moveMotor = go.GetComponent<PlayerMovementMotor>();
             if (moveMotor != null)
             {
                 GameObject.Destroy(moveMotor);

@@ -2,8 +2,6 @@ using UnityEngine;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Common;
 using PrideLor.Client.Logic;
-using PrideLor.Client.Manager;
-using PrideLor.Client.Common.Data;
 
 /// <summary>
 /// Walking style for the ceremony exit scene. It adds the physics and movement components, and it
@@ -74,7 +72,7 @@ public class PlayerCeremonyOutStyle : PlayerStyle
             {
                 GameObject.Destroy(aniCtrl);
             }
-            PrideLor.Client.Manager.PlayerMovementMotor moveMotor = go.GetComponent<PrideLor.Client.Manager.PlayerMovementMotor>();
+            PlayerMovementMotor moveMotor = go.GetComponent<PlayerMovementMotor>();
             if (moveMotor != null)
             {
                 GameObject.Destroy(moveMotor);

@@ -84,6 +84,7 @@ public class PlayerManager
         PlayerBase player = go.AddComponent<NewPlayer>();
         player.RoleAttr.SerializeAttr(msg.GetPacketBuffer("RoleAttr"));
         go.name = "Player_" + player.RoleAttr.RoleID;
+        player.RoleItem = new MainPlayerItem();
         player.RoleItem.SerializeItem(msg.GetPacketBuffer("Item"));
         player.RoleGene = new PlayerGene();
         player.RoleGene.SerializeGene(msg.GetPacketBuffer("Gene"));

@@ -974,7 +974,7 @@ public class PlayerTitle : MonoBehaviour,PlayerTitleBase
             m_HasShowSevenColorEffect = true;
             if (m_SevenColor == null)
             {
-                IEnumerator itor = PrefabLoader.LoadPrefabSync(m_SevenColorPrefabRes, showLoading: false);
+                IEnumerator itor = PrefabLoader.LoadPrefabSync(m_SevenColorPrefabRes, false);
                 while (itor.MoveNext())
                 {
                     yield return null;

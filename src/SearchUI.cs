@@ -1,4 +1,5 @@
 using PrideLor.Client.Common.Messengers;
+using PrideLor.Client.Common;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Network.SystemSetting;
 using System.Collections.Generic;

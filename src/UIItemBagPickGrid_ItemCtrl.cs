@@ -13,7 +13,6 @@ using PrideLor.Client.Logic.Role;
 using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Network.Item;
 using PrideLor.Client.Network.Mall;
-using PrideLor.Client.UI.UIData;
 using UnityEngine;
 
 /// <summary>

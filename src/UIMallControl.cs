@@ -10,7 +10,6 @@ using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Logic.Activity;
-using PrideLor.Client.Logic.AutoUpdate;
 using PrideLor.Client.Logic.Couple;
 using PrideLor.Client.Logic.Guide;
 using PrideLor.Client.Logic.Loading;

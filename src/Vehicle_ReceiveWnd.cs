@@ -12,11 +12,8 @@ using PrideLor.Client.Logic.Amusement;
 using PrideLor.Client.Logic.Vehicle;
 
 using PrideLor.Client.Network.Vehicle;
-using PrideLor.Client.Network.Role;
 using PrideLor.Client.Data.Tips;
-using PrideLor.Client.Data.EventPackData;
 
-using PrideLor.Client.Data.Scene.Area;
 
 
 /// <summary>

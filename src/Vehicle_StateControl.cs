@@ -1,6 +1,4 @@
 using UnityEngine;
-using PrideLor.Client.Data.Map;
-using PrideLor.Client.Network.Role;
 using PrideLor.Client.Data.Scene;
 using PrideLor.Client.Logic;
 
@@ -8,7 +6,6 @@ using PrideLor.Client.Network;
 using PrideLor.Client.Common;
 using PrideLor.Client.Network.Vehicle;
 using PrideLor.Client.Logic.Vehicle;
-using PrideLor.Client.Data.Scene.Area;
 using PrideLor.Client.Logic.Amusement;
 
 /// <summary>

@@ -5,7 +5,6 @@ using PrideLor.Client.Network;
 using PrideLor.Client.Common;
 using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Data.Tips;
-using PrideLor.Client.Logic.PUser;
 using System.Collections.Generic;
 using PrideLor.Client.Logic.Visitor;
 

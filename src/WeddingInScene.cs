@@ -15,6 +15,7 @@ using System.Collections.Generic;
 using System.Collections;
 
 using UnityEngine;
+using BoothType = PrideLor.Client.Common.WeddingPlayerType;
 
 /// <summary>
 /// 婚宴/ 婚礼场景脚本

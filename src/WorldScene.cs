@@ -73,6 +73,10 @@ public class WorldScene : IScenceType
         StartCoroutine(EnterGracefully(goID, hideIds));
     }
 
+    public void LeaveBuilding(UIFlag goID) {
+        StartCoroutine(UIMgr.ShowUIAsync(UIFlag.ui_world, null, goID));
+    }
+
     //载入场景UI
     public IEnumerator InBuilding(UIFlag uiGo)
     {

@@ -116,6 +116,17 @@ namespace UnityEngine
             AddState(clip, newName);
         }
 
+        public void AddClip(AnimationClip clip, string newName, WrapMode wrapMode, int layer)
+        {
+            AddClip(clip, newName);
+            AnimationState s = Find(newName);
+            if (s != null)
+            {
+                s.wrapMode = wrapMode;
+                s.layer = layer;
+            }
+        }
+
         public void AddClip(AnimationClip clip, string newName, int firstFrame, int lastFrame)
         {
             AddClip(clip, newName);

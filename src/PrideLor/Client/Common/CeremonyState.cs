@@ -1,12 +1,12 @@
 namespace PrideLor.Client.Common
 {
     /// <summary>
-    /// Whether the dance group ceremony is open.
+    /// Whether the dance group ceremony is open; byte values, compared with the state byte as is.
     /// </summary>
-    public enum CeremonyState : byte
+    public static class CeremonyState
     {
-        CeremonyState_NoOpen = 0,
-        CeremonyState_Open = 1,
-        CeremonyState_Finish = 2
+        public const byte CeremonyState_NoOpen = 0;
+        public const byte CeremonyState_Open = 1;
+        public const byte CeremonyState_Finish = 2;
     }
 }

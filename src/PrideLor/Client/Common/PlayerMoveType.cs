@@ -7,6 +7,7 @@ namespace PrideLor.Client.Common
 		/// </summary>
 		None = 0,
 		Walk = 1,
-		Fly = 2
+		Fly = 2,
+		Peaceful = Walk
 	}
 }

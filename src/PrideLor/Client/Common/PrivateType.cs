@@ -10,5 +10,6 @@ namespace PrideLor.Client.Common
 		/// </summary>
 		Other = 0,
 		Me = 1,	 // 自己的私密
+		Self = Me,
 	}
 }

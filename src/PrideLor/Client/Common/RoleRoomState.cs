@@ -19,6 +19,7 @@ namespace PrideLor.Client.Common
 		Audience = 2,	// 观众
 		Max = 3,
 		Operator = Max,	// live room operator
+		RJT_PLAYER = Dancer,
 	}
 
 	public enum RoleRoomState : byte
@@ -35,6 +36,7 @@ namespace PrideLor.Client.Common
 		ToEnd = 6,
 		End = 7,
 		Empty = None,
-		Offline = 8	// no player at the position
+		Offline = 8,	// no player at the position
+		RunningBack = Equip,	// dressing in the mall or bag from the room
 	}
 }

@@ -11,6 +11,9 @@ namespace PrideLor.Client.Common
           None = 0,
         Mall = 1,
         Studio = 2,
-        Max = 3
+        Max = 3,
+        // Other names callers give the no-share window.
+        eShareUI_None = None,
+        buqq = None
       }
 }

@@ -15,5 +15,15 @@ namespace PrideLor.Client.Common
 		BridesMaid = 4,
 		Minister = 5,
 		Guest = 6,
+
+		// Other names the scene and the room data use for the same roles.
+		Bridegroom = Groom,
+		Best_Man = BestMan,
+		Matron = BridesMaid,
+		NPC_Minister = Minister,
+		WEDDING_POSITION_GROOM = Groom,
+		WEDDING_POSITION_BRIDE = Bride,
+		WEDDING_POSITION_MINISTER = Minister,
+		WEDDING_POSITION_GUEST = Guest,
 	}
 }

@@ -74,7 +74,7 @@ namespace PrideLor.Client.Loader
             }
         }
 
-        public static void ReleaseEffect(string strEffectName, Common.Callback<string> callBack)
+        public static void ReleaseEffect(string strEffectName, Common.Callback<string> callBack = null)
         {
             effectloader.ReleaseEffectAsset(strEffectName, callBack);
         }

@@ -126,6 +126,8 @@ namespace PrideLor.Client.Network
         MSG_S2C_PlayerMotion = 0x054A,
         MSG_S2C_PlayerMoveTo = 0x054B,
         MSG_S2C_PlayerMoveType = 0x054C,
+        MSG_C2S_PlayerMoveTo = 0x05F0,
+        MSG_C2S_PlayerMoveType = 0x05F1,
         MSG_S2C_PlayMakerBroadcast = 0x054D,
         MSG_S2C_PushRatingNotification = 0x054E,
         MSG_S2C_QuotaRecharge = 0x054F,
@@ -434,6 +436,8 @@ namespace PrideLor.Client.Network
         MSG_C2S_SwitchToOtherRoom = 0x146C,
         MSG_C2S_TryEnterLanternRoom = 0x146D,
         MSG_C2S_TryEnterRoom = 0x146E,
+        MSG_C2S_InEquip = 0x146F,
+        MSG_C2S_OutEquip = 0x1470,
 
         // NetMsgTypeDef.MSG_TYPE_COUPLE = 0x1500
         MSG_C2S_AcceptCoupleApply = 0x1501,
@@ -708,6 +712,7 @@ namespace PrideLor.Client.Network
         MSG_S2C_UpdateOnlineRewardInfo = 0x1A84,
         MSG_S2C_UpgradeInstanller = 0x1A85,
         MSG_C2S_RequestBuyItemGotMedalReward = 0x1A86,
+        MSG_C2S_RequestGetDailyRechargeSpendReward = 0x1A87,
 
         // NetMsgTypeDef.MSG_TYPE_DANCEGROUP = 0x1B00
         C2S_RequestMyDanceGroup = 0x1B01,
@@ -1242,6 +1247,9 @@ namespace PrideLor.Client.Network
         MSG_S2C_RequestCancelVehicleRes = 0x2705,
         MSG_S2C_RequestUseVehicleRes = 0x2706,
         MSG_S2C_SYNC_HorseDataNew = 0x2707,
+        MSG_C2S_RequestUseVehicle = 0x2708,
+        MSG_C2S_RequestCancelVehicle = 0x2709,
+        MSG_C2S_InviteCarpoolVehicle = 0x270A,
 
         // NetMsgTypeDef.MSG_TYPE_FAIRYLAND = 0x2900
         MSG_C2S_CreateFairyLandGuideRoom = 0x2901,

@@ -23,6 +23,11 @@ namespace PrideLor.Client.Data.Item
         public const byte Expendable_Box = 2;
         public const byte Expendable_Horn = 3;
         public const byte Expendable_EffectSeal = 4;
+        public const byte Expendable_DynamicBox = 5;
+        public const byte Expendable_Trigger = 6;
+        public const byte Expendable_Transform = 7;
+        public const byte Expendable_PetEgg = 8;
+        public const byte Expendable_PetItem = 9;
 
         public uint m_nType = 0;
         public byte[] m_anType = new byte[3];
@@ -39,6 +44,12 @@ namespace PrideLor.Client.Data.Item
         public bool m_bIsOldEffectCloth = false;
         /// <summary>Set while the item is newly got and not yet looked at in the bag.</summary>
         public bool m_bIsNew = false;
+        /// <summary>The item a trigger item needs to be used (the key of a box); 0 for none.</summary>
+        public uint m_nTriggerType = 0;
+        /// <summary>Items with the same tag share one cool down after use.</summary>
+        public ushort m_nCoolDownTag = 0;
+        /// <summary>The whole cool down of the tag, in seconds.</summary>
+        public int m_nCooldownTime = 0;
 
         public CItemInfo()
         {
@@ -250,6 +261,64 @@ namespace PrideLor.Client.Data.Item
         public bool IsItemCloth_Type_Facial_Content()
         {
             return IsClothPos(ItemCloth_Type.ItemCloth_Type_Facial_Content);
+        }
+
+        public bool IsItemCloth_Type_Suit()
+        {
+            return IsClothPos(ItemCloth_Type.ItemCloth_Type_Suit);
+        }
+
+        public bool IsPacketExpandable()
+        {
+            return IsExpendable() && m_anType[1] == Expendable_Packet;
+        }
+
+        public bool IsBoxExpandable()
+        {
+            return IsExpendable() && m_anType[1] == Expendable_Box;
+        }
+
+        public bool IsDynamicBoxExpandable()
+        {
+            return IsExpendable() && m_anType[1] == Expendable_DynamicBox;
+        }
+
+        public bool IsTriggerExpandable()
+        {
+            return IsExpendable() && m_anType[1] == Expendable_Trigger;
+        }
+
+        public bool IsTransformExpandable()
+        {
+            return IsExpendable() && m_anType[1] == Expendable_Transform;
+        }
+
+        public bool IsPetEggExpandable()
+        {
+            return IsExpendable() && m_anType[1] == Expendable_PetEgg;
+        }
+
+        public bool IsPetItemExpandable()
+        {
+            return IsExpendable() && m_anType[1] == Expendable_PetItem;
+        }
+
+        /// <summary>
+        /// The body slots this cloth covers besides its own, taken off when it is put on: a suit
+        /// covers the body and the legs.
+        /// </summary>
+        public List<ItemCloth_Type> ExcludeItems
+        {
+            get
+            {
+                List<ItemCloth_Type> list = new List<ItemCloth_Type>();
+                if (IsItemCloth_Type_Suit())
+                {
+                    list.Add(ItemCloth_Type.ItemCloth_Type_Body);
+                    list.Add(ItemCloth_Type.ItemCloth_Type_Leg);
+                }
+                return list;
+            }
         }
 
         private bool IsClothPos(ItemCloth_Type type)

@@ -43,13 +43,13 @@ namespace PrideLor.Client.Data.RoleName
         }
 
         /// <summary>
-        /// A surname and a given name for the sex (1 boy, otherwise girl), different from the
+        /// A surname and a given name for the sex (Male boy, otherwise girl), different from the
         /// current name when possible and no longer than nMaxCount characters; the current name
         /// when there is no data.
         /// </summary>
-        public string GetRandomName(int nSex, string strCurName, int nMaxCount)
+        public string GetRandomName(Sex_Type nSex, string strCurName, int nMaxCount)
         {
-            List<string> names = nSex == 1 ? m_BoyNames : m_GirlNames;
+            List<string> names = nSex == Sex_Type.Male ? m_BoyNames : m_GirlNames;
             if (!HasData || names.Count == 0)
             {
                 return strCurName;

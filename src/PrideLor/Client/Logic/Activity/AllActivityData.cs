@@ -3,7 +3,7 @@ using PrideLor.Client.Common;
 using UnityEngine;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Activity;
-using ActType = PrideLor.Client.Network.Activity.GameMsg_S2C_GetAllActivitiesInfoSuc.ActivityType;
+using ActType = PrideLor.Client.Network.Activity.ActivityType;
 using PrideLor.Client.Logic.Announcement;
 
 namespace PrideLor.Client.Logic.Activity

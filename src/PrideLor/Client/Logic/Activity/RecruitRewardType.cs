@@ -6,6 +6,7 @@ namespace PrideLor.Client.Logic.Activity
     public enum RecruitRewardType : byte
     {
         Acclumulate,
-        Cycle
+        Cycle,
+        Amount = Acclumulate,
     }
 }

@@ -10,7 +10,6 @@ using PrideLor.Client.Logic.Reward;
 using PrideLor.Client.Logic.Room;
 using PrideLor.Client.Logic.Loading;
 using PrideLor.Client.Logic.Role;
-using PrideLor.Client.Common.Convert;
 using PrideLor.Client.Network.Mall;
 using PrideLor.Client.Network.Room;
 using PrideLor.Client.Network.VIP;

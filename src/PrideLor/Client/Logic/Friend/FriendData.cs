@@ -5,6 +5,7 @@ using PrideLor.Client.Common;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Friend;
+using PrideLor.Client.Network.Lantern;
 using PrideLor.Client.Network.Room;
 
 namespace PrideLor.Client.Logic.Friend

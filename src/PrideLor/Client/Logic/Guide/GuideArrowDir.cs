@@ -28,6 +28,7 @@ namespace PrideLor.Client.Logic.Guide
         DOWN = T2B,
         DIR_DOWN = T2B,
         ARR_DIR_DOWN = T2B,
-        Dir_ThrowDown = T2B
+        Dir_ThrowDown = T2B,
+        ARROW_UL_Dune = T2B
     }
 }

@@ -22,6 +22,8 @@ namespace PrideLor.Client.Logic.Guide
         GuideTradition,
         GuideNewFunction,
         GuideGoodBye,
+        /// <summary>The studio photo guide, after the plaza guide.</summary>
+        GuidePhoto,
         // No guide step to follow, as callers name it.
         NeedNot = None
     }

@@ -5,7 +5,6 @@ using PrideLor.Client.Logic.Cloth;
 using PrideLor.Client.Logic.Player;
 using PrideLor.Client.Logic.Prefab;
 using PrideLor.Client.Network.Item;
-using PrideLor.Client.Service;
 using PrideLor.Client.Common;
 
 namespace PrideLor.Client.Logic.Itembag

@@ -1400,7 +1400,7 @@ namespace PrideLor.Client.Logic.Lantern
             GameMsg_C2S_CreateLanternRoom msg = new GameMsg_C2S_CreateLanternRoom();
             msg.m_strRoomName = Data.Tips.SystemTips.GetTipsContent("CreateRoom_DefaultName");
             msg.m_strRoomPwd = string.Empty;
-            msg.m_nRoomType = (byte)RoomType.eRoom_Lantern; 
+            msg.m_nRoomType = (byte)CreateRoomType.Lantern; 
             msg.m_nPhoneOS = (byte)CommonValue.PhoneOS;
             NetworkMgr.SendMsg(msg);
         }

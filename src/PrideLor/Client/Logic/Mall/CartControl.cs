@@ -34,6 +34,11 @@ namespace PrideLor.Client.Logic.Mall
 			Chat,
 			ItemBag,
 			CARTTYPE_DIVORCE,
+			CARD,
+			Mall_ItemDetail,
+			UseToChat,
+			Prop,
+			Property = Prop,
 		}
 
 		/// <summary>
@@ -681,7 +686,7 @@ namespace PrideLor.Client.Logic.Mall
 			// cart, as of the last Calculate.
 			if (m_ExperienceCount > 0)
 			{
-				RoleExperienceCardInfo info = ExperienceData.m_ExperienceCardInfo;
+				PrideLor.Client.Network.Experience.ExperienceCardInfo info = ExperienceData.m_ExperienceCardInfo;
 				// For example, 2 used and 2 in the cart against a maximum of 3 gives 4, which
 				// exceeds the maximum and blocks payment.
 				if (info.m_HasUsedTime + m_ExperienceCount > SystemManager.SysMgr.m_ExperienceMaxUsedTime)

@@ -5,6 +5,14 @@ namespace PrideLor.Client.Logic.Mall
     /// </summary>
     public class MallSpecialData
     {
+        /// <summary>Pay types of the special mall goods (as the group buying rows show them).</summary>
+        public enum SpecialGoodsUnit : byte
+        {
+            PayByM = 1,
+            PayByGold = 3,
+            PayByBM = 4,
+        }
+
         public static byte m_GroupBuyingState = 0; // 团购活动状态
         public static string m_GroupBuyingTitle = string.Empty; // 团购标题
         public static float m_GroupBuyingCD = 0; // 团购倒计时

@@ -40,5 +40,9 @@ namespace PrideLor.Client.Logic.Mall
         /// SortType_End is 5, one past Fashion_Down, so Begin to End-1 covers every real sort.
         /// </summary>
         SortType_End,
+
+        // Other names callers give the default order.
+        SortType_Normal = SortType_Default,
+        SortType_Defalut = SortType_Default,
     }
 }

@@ -11,6 +11,7 @@ namespace PrideLor.Client.Logic.PlayerBuff
         Exp,			// 玩家经验加成
         Transform,		// 玩家变身
         Other,			// 玩家其它
+        Max,
     }
 
     // Buff来源
@@ -20,5 +21,7 @@ namespace PrideLor.Client.Logic.PlayerBuff
         Gene,			// 基因
         VIP,			// VIP 系统 
         Activity,		// 活动
+        QQ_VIP = VIP,
+        SERVER_ACTIVITY = Activity,
     }
 }

@@ -197,7 +197,7 @@ namespace PrideLor.Client.Logic.Wedding
         public static WeddingRoomPlayer CreateNPCMinister()
         {
             WeddingRoomPlayer guest = new WeddingRoomPlayer();
-            guest.m_PlayerType		= WeddingPlayerType.WEDDING_POSITION_MINISTER;
+            guest.m_PlayerType		= (byte)WeddingPlayerType.WEDDING_POSITION_MINISTER;
             guest.m_RoleSex			= 1;
             guest.m_RoleName		= SystemTips.GetTipsContent("Wedding_MinisterName");
             m_GuestList.Add(guest);
@@ -516,7 +516,7 @@ namespace PrideLor.Client.Logic.Wedding
                 WeddingRoomPlayer guest = m_GuestList[i];
                 if (guest != null)
                 {
-                    SetWeddingPlayerType(guest.m_RoleId, WeddingPlayerType.WEDDING_POSITION_GUEST);
+                    SetWeddingPlayerType(guest.m_RoleId, (byte)WeddingPlayerType.WEDDING_POSITION_GUEST);
                 }
                 else
                 {
@@ -721,9 +721,9 @@ namespace PrideLor.Client.Logic.Wedding
                 // The couple and the minister are stripped of hand, shoulder, wing and hip items,
                 // gene effects and vehicle, and reset to body scale 1, so that the ceremony shows
                 // them plainly.
-                if (guest.m_PlayerType == WeddingPlayerType.WEDDING_POSITION_BRIDE
-                    || guest.m_PlayerType == WeddingPlayerType.WEDDING_POSITION_GROOM
-                    || guest.m_PlayerType == WeddingPlayerType.WEDDING_POSITION_MINISTER)
+                if (guest.m_PlayerType == (byte)WeddingPlayerType.WEDDING_POSITION_BRIDE
+                    || guest.m_PlayerType == (byte)WeddingPlayerType.WEDDING_POSITION_GROOM
+                    || guest.m_PlayerType == (byte)WeddingPlayerType.WEDDING_POSITION_MINISTER)
                 {
                     itor = player.UnloadBodyPartAsync(ItemCloth_Type.ItemCloth_Type_LeftHand, true, false);
                     while (itor.MoveNext())

@@ -10,5 +10,6 @@ namespace PrideLor.Client.Network.CatWalk
 		ETShowRequestTeamClothGroupRes_NotSignedUp,
 		ETShowRequestTeamClothGroupRes_NotPreparingStage,
 		ETShowRequestTeamClothGroupRes_NewMember,
+		RequestTeamClothGroupRes_Success = ETShowRequestTeamClothGroupRes_Success,
 	}
 }

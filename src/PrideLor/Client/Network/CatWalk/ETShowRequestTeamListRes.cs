@@ -9,6 +9,7 @@ namespace PrideLor.Client.Network.CatWalk
 		ETShowRequestTeamListRes_NoGroup,
 		ETShowRequestTeamListRes_NotSignedUp,
 		ETShowRequestTeamListRes_NotPreparingStage,
-		ETShowRequestTeamListRes_NewMember
+		ETShowRequestTeamListRes_NewMember,
+		RequestTeamListRes_Success = ETShowRequestTeamListRes_Success,
 	}
 }

@@ -54,6 +54,33 @@ namespace PrideLor.Client.Network.CatWalk
 				}				
 			}	
 		}
+
+		/// <summary>
+		/// Writes the same layout doDecode reads; a null list or map is written as a zero count.
+		/// </summary>
+		public void DoEncode(NetWriteBuffer DataOut)
+		{
+			DataOut.PutUShort((UInt16)(m_listClothes != null ? m_listClothes.Count : 0));
+			if (m_listClothes != null)
+			{
+				for (int i = 0; i < m_listClothes.Count; ++i)
+				{
+					m_listClothes[i].DoEncode(DataOut);
+				}
+			}
+
+			DataOut.PutShort(m_nPercentScore);
+
+			DataOut.PutUShort((UInt16)(m_effectTypeToID != null ? m_effectTypeToID.Count : 0));
+			if (m_effectTypeToID != null)
+			{
+				foreach (KeyValuePair<uint, uint> pair in m_effectTypeToID)
+				{
+					DataOut.PutUInt(pair.Key);
+					DataOut.PutUInt(pair.Value);
+				}
+			}
+		}
 	}
 
 	public class CatWalkBattleGroupInfo

@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using PrideLor.Client.Common;
-using PrideLor.Client.Network.Turntable;
-using PrideLor.Client.Network.Role;
 using PrideLor.Client.Network.Gene;
-using PrideLor.Client.Smelting;
 
 namespace PrideLor.Client.Network.CatWalk
 {

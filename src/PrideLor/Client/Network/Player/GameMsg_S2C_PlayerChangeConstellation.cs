@@ -31,6 +31,11 @@ namespace PrideLor.Client.Network.Player
 	
 	public class GameMsg_S2C_ChangeConstellationRes : GameMsgBase
 	{
+		public enum ChangeConstellationResault : byte
+		{
+			Success = 0,
+		}
+
 		public byte m_nRes;
 		public string m_birthday;
 		public byte m_constellation;
