@@ -89,7 +89,7 @@ public class AllSettingUI_Control : UIWnd
         // Paired with RemoveListener in OnHideWnd, so each show adds exactly one listener as long
         // as show and hide alternate.
         Messenger<bool>.AddListener("Feedback", ShowFeedbackMark);
-        m_FeedBack.gameObject.SetActive(GameSetting.GameSettingData.IsShowFeedback);
+        m_FeedBack.gameObject.SetActive(PrideLor.Client.Logic.GameSetting.GameSettingData.IsShowFeedback);
         // Set before the guide arrow is attached, so the window counts as ready even if no tab
         // handler ran.
         ReadyShow = true;
@@ -194,7 +194,7 @@ public class AllSettingUI_Control : UIWnd
     private void OnClick_Feedback()
     {
         PFeedbackLogic.ShowFeedback(ThirdData.m_AccountId, ThirdData.m_ServerId);
-        GameSetting.GameSettingData.SetShowData(false);
+        PrideLor.Client.Logic.GameSetting.GameSettingData.SetShowData(false);
         UIMgr.CloseUI(this);
     }
     private void OnClick_AccountMgr()

@@ -432,7 +432,7 @@ public partial class MainLogic : NetMonoBehaviour {
                 PlayerAttr attribute = me.RoleAttr;
                 if (attribute != null)
                 {
-                    attribute.Change = pPackage.nChange;
+                    attribute.ChangeValue = pPackage.nChange;
                 }
             }
             else

@@ -3,7 +3,7 @@ using UnityEngine;
 using System.Text;
 using System.Collections.Generic;
 using PrideLor.Client.Network;
-using PrideLor.Client.Logic.Sound;
+using PrideLor.Client.Data.Quest;
 using PrideLor.Client.Common;
 using PrideLor.Client.Logic.Player;
 using PrideLor.Client.Logic;

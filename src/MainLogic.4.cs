@@ -170,7 +170,7 @@ public partial class MainLogic : NetMonoBehaviour
                 string[] param1 = { null, MyDanceGroupData.m_MyGroupInfo.m_strGroupName };
                 string strContent =SystemTips.GetTipsContent("DanceGroup_EnterGroup", param1);
 
-                ChatData.AddChatHint((byte)ChatChannel.Guild, strContent);
+                ChatData.AddChatHint(ChatChannel.Guild, strContent);
             }
 
             // A direct cast throws if MainPlayer is some other PlayerBase type; only a null player
@@ -178,7 +178,7 @@ public partial class MainLogic : NetMonoBehaviour
             NewPlayer playerbase = (NewPlayer)CommonLogicData.MainPlayer;
             if (playerbase != null)
             {
-                RoleTitleComponent _com = playerbase.RoleTitle;
+                PlayerTitle _com = playerbase.RoleTitle;
                 if (_com != null)
                 {
                     _com.SetDanceGroup(MyDanceGroupData.m_MyGroupInfo.m_strGroupName, MyDanceGroupData.m_MyPosition, (byte)MyDanceGroupData.m_MyGroupInfo.m_nBadge, (byte)MyDanceGroupData.m_MyGroupInfo.m_nEffect);
@@ -220,7 +220,7 @@ public partial class MainLogic : NetMonoBehaviour
                 DanceGroupBigMamaData.ClearBigMamaInfo();
 
                 string strContent = SystemTips.GetTipsContent("DanceGroup_QuitAlready");
-                ChatData.AddChatHint((byte)ChatChannel.Guild, strContent);
+                ChatData.AddChatHint(ChatChannel.Guild, strContent);
             }
         }
     }
@@ -231,7 +231,7 @@ public partial class MainLogic : NetMonoBehaviour
         // clears.
         string[] param1 = { null, MyDanceGroupData.m_MyGroupInfo.m_strGroupName };
         string strContent = SystemTips.GetTipsContent("DanceGroup_BeKickOut", param1);
-        ChatData.AddChatHint((byte)ChatChannel.Guild, strContent);
+        ChatData.AddChatHint(ChatChannel.Guild, strContent);
 
         MyDanceGroupData.RemoveGroupInfo();
         DanceGroupBigMamaData.ClearBigMamaInfo();
@@ -245,7 +245,7 @@ public partial class MainLogic : NetMonoBehaviour
         // Unlike being kicked, this message does not name the group, so clearing data first does
         // no harm here.
         string strContent = SystemTips.GetTipsContent("DanceGroup_BeDismissed");
-        ChatData.AddChatHint((byte)ChatChannel.Guild, strContent);
+        ChatData.AddChatHint(ChatChannel.Guild, strContent);
     }
 
     void UpdateMyDanceGroupInfo(GameMsgBase msg)
@@ -291,7 +291,7 @@ public partial class MainLogic : NetMonoBehaviour
                     string[] param1 = { null, MyDanceGroupData.GetMemberNameById(rsp.m_MemberInfo.m_nRoleId) };
                     string strContent = SystemTips.GetTipsContent("DanceGroup_MemberEnter", param1);
 
-                    ChatData.AddChatHint((byte)ChatChannel.Group, strContent);
+                    ChatData.AddChatHint(ChatChannel.Group, strContent);
                 }
             }
         }
@@ -329,7 +329,7 @@ public partial class MainLogic : NetMonoBehaviour
                         string[] param1 = { null, MyDanceGroupData.GetMemberNameById(list[nIndex]) };
                         string strContent = SystemTips.GetTipsContent("DanceGroup_MemberQuit", param1);
 
-                        ChatData.AddChatHint((byte)ChatChannel.Group, strContent);
+                        ChatData.AddChatHint(ChatChannel.Group, strContent);
                     }
 
                     MyDanceGroupData.RemoveMemberInfo(list[nIndex]);

@@ -60,7 +60,6 @@ using PrideLor.Client.Logic.Reward;
 
 
 
-using Common;
 
 using PrideLor.Client.Logic.Lantern;
 

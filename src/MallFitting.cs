@@ -4,6 +4,7 @@ using System.Collections.Generic;
 
 using PrideLor.Client.Common;
 using PrideLor.Client.Data.Item;
+using PrideLor.Client.Data.Vehicle;
 using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Logic.Mall;
 using PrideLor.Client.Logic.Loading;

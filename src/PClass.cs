@@ -608,6 +608,7 @@ public enum LanternStroyType : byte
 	ZoneEnter,                          //区域提示
 	StageStart,                         //关卡开场
 	StageEnd,                           //关卡结束
+	ResultStory = StageEnd,             // the story after a stage's result
 }
 
 public enum LanternEnterZoneType : byte

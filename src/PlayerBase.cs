@@ -24,6 +24,7 @@ public partial class PlayerBase : MonoBehaviour
         { PlayerStyleType.Divorce, typeof(PlayerDivorceStyle) },
         { PlayerStyleType.CeremonyOut, typeof(PlayerCeremonyOutStyle) },
         { PlayerStyleType.Handbook, typeof(PlayerHandbookStyle) },
+        { PlayerStyleType.Create, typeof(PlayerCreateStyle) },
         { PlayerStyleType.BigMamaPlayer, typeof(PlayerBigMamaPlayerStyle) },
         { PlayerStyleType.BigMamaNpc, typeof(PlayerBigMamaNpcStyle) },
         { PlayerStyleType.StarShowHeadline, typeof(PrideLor.Client.Logic.Role.PlayerStarShowHeadlineStyle) },

@@ -7,6 +7,7 @@ namespace PrideLor.Client.Common
 		/// </summary>
 		None,
 		Finish,
+		FINISH = Finish,
 		World_ToEnterLobby,
 		Lobby_ToCreateRoom,
 		Lobby_ToConfirmRoom,

@@ -13,5 +13,6 @@ namespace PrideLor.Client.Common
         BigMama,		//BigMama场景
         GroupAmuseRoom,		//团队舞会房间
         CatWalkBackStage,		//猫步后台
+        WeddingHall = WeddingOut,	// the wedding room players walk in
 	}
 }

@@ -15,7 +15,8 @@ namespace PrideLor.Client.Common
 		Rainbow = 7,	// Rainbow
 		SuperOsu = 8,	// SuperOsu
 		Max = 9,
-		RandomMode = None	// the room leaves the mode to chance
+		RandomMode = None,	// the room leaves the mode to chance
+		TeacherClassRoom = Tradition	// the teaching guide of a new role
 	}
 
 	public enum SongLevel : byte

@@ -266,6 +266,7 @@ namespace PrideLor.Client.Network
         MSG_S2C_SendFriendDesireFail = 0x092F,
         MSG_S2C_SendFriendDesireSec = 0x0930,
         MSG_S2C_UpdateFriendInfo = 0x0931,
+        MSG_C2S_UpdateLBSPositon = 0x0932,
 
         // NetMsgTypeDef.MSG_TYPE_MAIL = 0x1200
         MSG_C2S_DELETEMAIL = 0x1201,

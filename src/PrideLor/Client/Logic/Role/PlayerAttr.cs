@@ -21,6 +21,8 @@ namespace PrideLor.Client.Logic.Role
         public uint Money { get; set; }
         public uint Pt { get; set; }
         public uint PtBind { get; set; }
+        // The role's small change, set whole by MSG_S2C_RefreshChange.
+        public uint ChangeValue { get; set; }
         public bool IsVIP { get; set; }
         public ushort VIPLevel { get; set; }
         public ushort TransformID { get; set; }

@@ -11,6 +11,12 @@ namespace PrideLor.Client.Logic.Visitor
     /// </summary>
     public class VisitorRewardData
     {
+        public class VisitorResultType
+        {
+            // 0 is a received reward; this one means no answer has come yet.
+            public const byte E_NO_RESULT = 0xFF;
+        }
+
         private static List<RewardItemElem> m_ItemList = null;
         private static int m_nMoney = 0;
         private static int m_nBindMB = 0;

@@ -4,20 +4,7 @@ using PrideLor.Client.Common;
 
 namespace PrideLor.Client.Network.Visitor
 {
-	public class GameMsg_C2S_GuestSignInfo : GameMsgBase {
-
-		public byte m_UserType;
-		
-		public GameMsg_C2S_GuestSignInfo() : base(GameMsgType.MSG_C2S_TouristSignInfo)
-		{
-		}
-
-		public override bool doEncode(NetWriteBuffer DataOut)
-		{
-			DataOut.PutByte(m_UserType);
-			return true;
-		}
-	}
+	// GameMsg_C2S_GuestSignInfo is the one in PrideLor.Client.Network.Login.
 
 	public class GameMsg_C2S_RequestTouristReward : GameMsgBase {
 
