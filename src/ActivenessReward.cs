@@ -1,6 +1,7 @@
 using UnityEngine;
 using PrideLor.Client;
 using PrideLor.Client.Common;
+using Common = PrideLor.Client.Common;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Activity;
 using PrideLor.Client.Logic.Activeness;

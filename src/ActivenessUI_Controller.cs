@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using PrideLor.Client.Network;
 using PrideLor.Client;
 using PrideLor.Client.Common;
+using Common = PrideLor.Client.Common;
 using PrideLor.Client.Network.Activity;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Logic.Loading;

@@ -8,7 +8,6 @@ using PrideLor.Client.Loader;
 using PrideLor.Client.Common;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Lantern;
-using PrideLor.Client.Network.UIEvent;
 
 public class BackToLanternZoneSceneSwitch : SceneSwitchBase
 {
@@ -79,7 +78,7 @@ public class BackToLanternZoneSceneSwitch : SceneSwitchBase
             LanternData.m_TempParam = m_Param;
 
             GameMsg_C2S_RequestLanternStory msg = new GameMsg_C2S_RequestLanternStory();
-            msg.m_StoryType = (int)LanternStoryType.LST_STAGE_END;
+            msg.m_StoryType = (int)LanternStroyType.StageEnd;
             msg.m_IsMainStage = LanternData.m_IsChooseMainPlot;
             if (LanternData.m_CurZoneInfo != null)
             {

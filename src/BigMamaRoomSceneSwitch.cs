@@ -4,6 +4,7 @@ using PrideLor.Client.Logic.Scene;
 using PrideLor.Client.Logic.Room;
 using PrideLor.Client.Logic.DanceGroup;
 using PrideLor.Client.Loader;
+using PrideLor.Client.Common;
 
 public class BigMamaRoomSceneSwitch : SceneSwitchBase
 {

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using PrideLor.Client.Logic;
+using PrideLor.Client.Common;
 using PrideLor.Client.Logic.DanceGroup;
 
 /// <summary>

@@ -3,7 +3,6 @@ using UnityEngine;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Logic.CatWalk;
 using PrideLor.Client.Network.CatWalk;
-using PrideLor.Client.Data.GameRes;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data.Tips;
 

@@ -5,7 +5,6 @@ using PrideLor.Client.Network;
 using PrideLor.Client.Network.CatWalk;
 using PrideLor.Client.Network.Item;
 using PrideLor.Client.Common;
-using ALNOTOCodec;
 using PrideLor.Client.Logic.Loading;
 using PrideLor.Client.Logic.CatWalk;
 using PrideLor.Client.Logic.Role;
@@ -81,7 +80,7 @@ public class CatWalkClothSetting_Control : UIWnd
     private void OnCatWalkDeleteClothGroup(GameMsgBase msg)
     {
         GameMsg_S2C_TShow_DeleteClothGroupRes msg_dr = (GameMsg_S2C_TShow_DeleteClothGroupRes)msg;
-        if (msg_dr.m_eResult == MsgErrorCode_Type.MSG_SUCCESS)
+        if (msg_dr.m_eResult == ETShowDeleteClothGroupRes.ETShowDeleteClothGroupRes_Success)
         {
             // Rebuilds the list after a successful delete; on failure the list is left as it was.
             base.StartCoroutine("CreateAllItem");

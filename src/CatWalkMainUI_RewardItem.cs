@@ -96,6 +96,26 @@ public class CatWalkMainUI_RewardItem : MonoBehaviour
         InitItem(rewardInfo, 0);
     }
 
+    /// <summary>
+    /// A period reward row: laid out like the current tab; EnableReceiveRewardBtn then decides
+    /// whether it can be claimed.
+    /// </summary>
+    public void InitItem(CatWalkRewardInfo rewardInfo)
+    {
+        InitItem(rewardInfo, CatWalkRewardTabType.Current);
+    }
+
+    /// <summary>
+    /// The button stays shown; it can only be pressed when allowed and the reward has a key.
+    /// </summary>
+    public void EnableReceiveRewardBtn(bool bEnable)
+    {
+        if (m_btnGet != null)
+        {
+            m_btnGet.isEnabled = bEnable && m_rewardInfo != null && !string.IsNullOrEmpty(m_rewardInfo.m_strRewardKey);
+        }
+    }
+
     private void InitItem(CatWalkRewardInfo rewardInfo, int nIndex)
     {
         // Every goods node is hidden and the cursor is reset first, so the goods from the previous

@@ -50,7 +50,7 @@ public class CatWalkPKUI_Result : MonoBehaviour {
             CatWalkScene gtCatWalkScene = CSceneBehaviour.Current.gameObject.GetComponent<CatWalkScene>();
             if(null != gtCatWalkScene)
             {
-                gtCatWalkScene.ReleaseCatWalkScene();
+                gtCatWalkScene.OnReleaseScene();
             }
             else
             {

@@ -16,7 +16,6 @@ using PrideLor.Client.Network;
 using PrideLor.Client.Network.CatWalk;
 using PrideLor.Client.Network.Gene;
 using PrideLor.Client.Network.Item;
-using PrideLor.Common;
 using UnityEngine;
 
 public class CatWalkScene : ICatWalkScene
@@ -1057,7 +1056,7 @@ public class CatWalkScene : ICatWalkScene
                 {
                     playerObj.SetActive(true);
 
-                    player = CommonLogicData.UnityLogic.CreateRoleLogic(playerObj, attr, true, null, null);
+                    player = CommonLogicData.UnityLogic.CreateRoleLogic(playerObj, attr, true, null, null, false);
                     player.RoleBody = playerObj;
                     player.RoleGene = new PlayerGene();
 

@@ -122,7 +122,7 @@ public class CatWalkTeamUI_Control : UIWnd
     void OnMsgCreateTeamRes(GameMsgBase msg)
     {
         GameMsg_S2C_TShow_CreateTeamRes mgsCreateTeam = (GameMsg_S2C_TShow_CreateTeamRes)msg;
-        if (mgsCreateTeam.m_eResult == GameMsg_S2C_TShow_CreateTeamRes.ReturnType.success)
+        if (mgsCreateTeam.m_eResult == ETShowCreateTeamRes.ETShowCreateTeamRes_Success)
         {
             if (m_btnCreateTeam != null)
             {
@@ -137,7 +137,7 @@ public class CatWalkTeamUI_Control : UIWnd
     void OnCatWalkTeamEnter(GameMsgBase msg)
     {
         GameMsg_S2C_TShow_EnterTeamRes enterTeam = (GameMsg_S2C_TShow_EnterTeamRes)msg;
-        if (enterTeam.m_eResult == GameMsg_S2C_TShow_EnterTeamRes.ReturnType.success)
+        if (enterTeam.m_eResult == ETShowEnterTeamRes.ETShowEnterTeamRes_Success)
         {
             MathMaxPage();
             int pageIndex = (CatWalkTeamData.IndexMyPos + ItemCount) / ItemCount;
@@ -148,7 +148,7 @@ public class CatWalkTeamUI_Control : UIWnd
     void OnCatWalkTeamExit(GameMsgBase msg)
     {
         GameMsg_S2C_TShow_ExitTeamRes exitTeam = (GameMsg_S2C_TShow_ExitTeamRes)msg;
-        if (exitTeam.m_eResult == GameMsg_S2C_TShow_ExitTeamRes.ReturnType.success)
+        if (exitTeam.m_eResult == ETShowExitTeamRes.ETShowExitTeamRes_Success)
         {
             MathMaxPage();
             // After leaving a team the list always reopens at page 0.
@@ -159,7 +159,7 @@ public class CatWalkTeamUI_Control : UIWnd
     void OnCatWalkTeamKick(GameMsgBase msg)
     {
         GameMsg_S2C_TShow_KickTeamMemberRes kickTeam = (GameMsg_S2C_TShow_KickTeamMemberRes)msg;
-        if (kickTeam.m_eResult == GameMsg_S2C_TShow_KickTeamMemberRes.ReturnType.success)
+        if (kickTeam.m_eResult == ETShowKickTeamMemberRes.ETShowKickTeamMemberRes_Success)
         {
             MathMaxPage();
             int pageIndex = (CatWalkTeamData.IndexMyPos + ItemCount) / ItemCount;

@@ -169,7 +169,7 @@ public class CatWalkTeamUI_List : NetMonoBehaviour
     void OnCatWalkTeamClothGroup(GameMsgBase msg)
     {
         GameMsg_S2C_TShow_RequestTeamClothGroupRes rptClothGroup = (GameMsg_S2C_TShow_RequestTeamClothGroupRes)msg;
-        if(rptClothGroup.m_eResult == GameMsg_S2C_TShow_RequestTeamClothGroupRes.ReturnType.success)
+        if(rptClothGroup.m_eResult == ETShowRequestTeamClothGroupRes.ETShowRequestTeamClothGroupRes_Success)
         {
             RefreshTeamList();
         }

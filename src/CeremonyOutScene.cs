@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using PrideLor.Client.Common;
 using PrideLor.Client.Logic.DanceGroup;
 using PrideLor.Client.Network.DanceGroup;
 

@@ -441,7 +441,7 @@ public class ChatUINormalItem : ChatUIItemBase
         {
             var transLabel = m_LblContent.cachedTransform;
             if (transLabel != null)
-                m_HornUIParam.MovePos(transLabel.parent, transLabel.localPosition + chatItemTransformTitle.Offset + m_HornUIParam.Width / 2 * Vector3.right);
+                m_HornUIParam.MovePos(transLabel.parent, transLabel.localPosition + (Vector3)chatItemTransformTitle.Offset + m_HornUIParam.Width / 2 * Vector3.right);
         }
     }
 
@@ -493,7 +493,7 @@ public class ChatUINormalItem : ChatUIItemBase
                 scale *= 49 / scale.x;
                 scale.z = 1;
                 m_SprVip.cachedTransform.localScale = scale;
-                CommonFunc.SetTransOffset(m_SprVip.cachedTransform, m_LblContent.cachedTransform.parent, m_LblContent.cachedTransform.localPosition + vipInfo.Offset);
+                CommonFunc.SetTransOffset(m_SprVip.cachedTransform, m_LblContent.cachedTransform.parent, m_LblContent.cachedTransform.localPosition + (Vector3)vipInfo.Offset);
             }
             else
             {

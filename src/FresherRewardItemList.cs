@@ -103,7 +103,7 @@ public class FresherRewardItemList : MonoBehaviour
         // For example, with MaxPerLine 3, index 7 gives indexH 1 and indexV 2.
         int indexH = index % m_DragGrid.MaxPerLine;
         int indexV = index / m_DragGrid.MaxPerLine;
-        if (m_DragGrid.GridMode == UIDraggableGrid.Grid_Mode.Vertical)
+        if (m_DragGrid.GridMode == UIDraggableGrid.DragMode.Vertical)
         {
             result = new Vector3 (indexV * m_DragGrid.CellWidth, -(indexH * m_DragGrid.CellHeight), 0);
         }

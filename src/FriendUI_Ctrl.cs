@@ -19,6 +19,8 @@ using PrideLor.Client.Network.VIP;
 using PrideLor.Client.Network.Wedding;
 using UnityEngine;
 using Object = UnityEngine.Object;
+using Sex = PrideLor.Client.Common.Sex_Type;
+using SomeSysSettingType = GameSettingType;
 
 /// <summary>
 /// Social window with tabs for friends, blacklist, playmates, chat mates, player search and nearby

@@ -178,7 +178,7 @@ public class LanternInfomation : NetMonoBehaviour
 			if (LanternData.m_StarDustStroy)
 			{
 				GameMsg_C2S_RequestLanternStory storyMsg = new GameMsg_C2S_RequestLanternStory();
-				storyMsg.m_StoryType = (int)StroyType.STARDUST_RUB;
+				storyMsg.m_StoryType = (int)LanternStroyType.StarDust;
 				NetworkMgr.SendMsg(storyMsg);
 
 				MsgWaitMgr.StartWaiting(new GameMsgType[] {

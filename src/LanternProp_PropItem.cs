@@ -37,7 +37,7 @@ public class LanternProp_PropItem : DragpanelItem {
         if (info != null && player != null && player.RoleItem != null) {
             m_ItemCount = player.RoleItem.GetAllItemTotalCount(itemid);
             // Counts above 65535 wrap in the displayed quantity.
-            m_Item.InitGlobItem(itemid, (ushort)m_ItemCount);
+            m_Item.InitGlobItem(itemid, (ushort)m_ItemCount, 0);
 
             m_ItemTips.text = info.m_strIntro;
 

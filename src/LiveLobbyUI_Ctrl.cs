@@ -9,6 +9,8 @@ using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Logic.Room;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Loader;
+using SwitchLine = PrideLor.Client.Logic.SwitchLine;
+using Loading = PrideLor.Client.Logic.Loading;
 
 
 /*****************************************

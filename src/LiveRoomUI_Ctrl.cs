@@ -2,13 +2,10 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using PrideLor.Client.Audio;
-using PrideLor.Client.Logic.Video;
 using PrideLor.Client.Logic.MediaPlayer;
 using PrideLor.Client.Logic.Room;
 using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Data.Tips;
-using PrideLor.Client.Logic.PhotoCapture;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Common;
 using PrideLor.Client.Network;

@@ -450,6 +450,12 @@ public class MallSpecialUI_Control : UIWnd
     }
     #endregion
 
+    // Back button of the entrance panel: leaves the special mall as the close button does.
+    public void QuitSpecialMall()
+    {
+        OnClickCloseBtn();
+    }
+
     //关闭窗口
     private void OnClickCloseBtn()
     {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using PrideLor.Client.Logic.Map.Scene;
 using PrideLor.Client.Data;
 using PrideLor.Client.Data.Tips;
 using static PrideLor.Client.Data.StaticData;

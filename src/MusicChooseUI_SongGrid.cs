@@ -5,7 +5,6 @@ using PrideLor.Client.Common;
 using PrideLor.Client.Logic.Room;
 using PrideLor.Client.Logic.Guide;
 using PrideLor.Client.Network.Music;
-using PrideLor.Client.Data.Star;
 using PrideLor.Client.Data.Tips;
 
 /// <summary>
@@ -211,7 +210,7 @@ public class MusicChooseUI_SongGrid : MonoBehaviour
 
         int row = index % m_SongGrid.MaxPerLine;
         int column = index / m_SongGrid.MaxPerLine;
-        if (m_SongGrid.GridMode == Easings.Orientation.Vertical)
+        if (m_SongGrid.GridMode == UIDraggableGrid.DragMode.Vertical)
         {
             pos = new Vector3(column * m_SongGrid.CellWidth, 0f - row * m_SongGrid.CellHeight, 0f);
         }

@@ -627,6 +627,15 @@ public enum LanternTweenAlphaType : byte
 	MainCoverUI,                        //区域图片和星团UI
 	SectionUI,                          //关卡名称
 	SectionList,                        //两侧关卡名称列表
+	Alpha_Director,
+	Alpha_Book,
+	Alpha_ExistBtn,
+	Alpha_Portrait,
+	Alpha_Section,
+	LanternControl,
+	Back,
+	Star,
+	CurrentZone,
 	NULL = None,
 }
 

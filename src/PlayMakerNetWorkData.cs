@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using PrideLor.Client.Network;
-using Common.DateStruct;
 using Stage.Enum;
 using HutongGames.PlayMaker;
 using System;

@@ -2,7 +2,6 @@ using UnityEngine;
 using HutongGames.PlayMaker;
 using PrideLor.Client.Network.PlayMakerExtend;
 using PrideLor.Client.Network;
-using Common.DateStruct;
 using Stage.Enum;
 
 public class PlayMakerNetWorkManger : NetMonoBehaviour

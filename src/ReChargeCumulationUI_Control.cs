@@ -11,10 +11,8 @@ using PrideLor.Client.Logic;
 using PrideLor.Client.Logic.Charge;
 using PrideLor.Client.Logic.Loading;
 using PrideLor.Client.Logic.Tips;
-using PrideLor.Client.Logic.World;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Charge;
-using PrideLor.Client.Network.OSSActivity;
 using PrideLor.Client.Network.SystemSetting;
 
 /// <summary>
@@ -414,31 +412,27 @@ public class ReChargeCumulationUI_Control : UIWnd
     {
         PlayerBase player = m_ModelPlayer;
 
-        // A model already in scene play is kept as it is; otherwise any previous model is
-        // destroyed before a new one is made.
-        if (player == null || !player.RoleAttr.BScenePlay)
+        // The preview dummy is never in scene play, so any previous model is destroyed before a
+        // new one is made.
         {
             DestroyPlayerModel();
 
             if (rewardList != null && rewardList.Count != 0)
             {
-                CPlayerAttr attr = new CPlayerAttr();
-                attr.Init(0);
-                m_ModelPlayer = PlayerManager.CreatePlayer(attr, PlayerType.PT_DUMMY);
+                BriefAttr attr = new BriefAttr();
+                attr.m_strRoleName = MODEL_PLAYER_NAME;
+                attr.m_bIsBoy = CommonLogicData.MainPlayer != null && CommonLogicData.MainPlayer.RoleAttr.IsBoy;
+                m_ModelPlayer = PlayerManager.CreateLogic(attr, true, null, null, false);
 
-                m_ModelPlayer.Character.transform.parent = transform;
-                m_ModelPlayer.Character.transform.localScale = Vector3.one;
+                m_ModelPlayer.cachedTransform.parent = transform;
+                m_ModelPlayer.cachedTransform.localScale = Vector3.one;
                 Vector3 vec = m_DockTL.localPosition;
                 // Pushes the model 300 units deeper along z than the top-left dock anchor.
                 vec.z += 300;
-                m_ModelPlayer.ShowWeapon = false;
-                m_ModelPlayer.Character.transform.localPosition = vec;
-                m_ModelPlayer.IgnorShadowLayer = true;
-                NewbieGuideMgr.RegisterGuideCG(m_ModelPlayer);
+                m_ModelPlayer.cachedTransform.localPosition = vec;
 
-                m_ModelPlayer.CreateRoleComplete();
-
-                while (!m_ModelPlayer.Character.Loaded)
+                IEnumerator itor = m_ModelPlayer.CreatePhysics(false, PhysicsType.FromRef);
+                while (itor.MoveNext())
                 {
                     yield return null;
                 }
@@ -453,35 +447,14 @@ public class ReChargeCumulationUI_Control : UIWnd
 
                         if (info != null)
                         {
-                            bool bPutWeapon = false;
-
-                            if (info.ItemID == ItemDefine.ITEMID_WEAPON_SUPERLONGBOW_POLARBEAR ||
-                                info.ItemID == ItemDefine.ITEMID_WEAPON_FAIRY_SWORD_POLARBEAR)
+                            // Only clothes are worn by the preview; other rewards are not shown on it.
+                            if (info.IsCloth())
                             {
-                                bPutWeapon = true;
-                            }
-
-                            m_ModelPlayer.Character.ChangeEquip(TalentData.GetEquipTypeByItem(info), info, false, true, false, bPutWeapon);
-
-                            while (!m_ModelPlayer.Character.Root.CheckAndDoLoadClip())
-                            {
-                                yield return null;
-                            }
-
-                            // Equipment loading is waited on for at most about 11 frames and stops
-                            // early on a frame shorter than MIN_ANIMATION_TIME, so a slow item
-                            // cannot hang the preview.
-                            int ctr = 0;
-
-                            while (!m_ModelPlayer.Character.Equipments.EquipmentLoadOver)
-                            {
-                                //时间和fps数保证有数据加载到
-                                if (ctr++ > 10 || Time.deltaTime < PrideLorConst.MIN_ANIMATION_TIME)
+                                itor = m_ModelPlayer.LoadBodyPartAsync(info.m_nType, (ItemCloth_Type)info.GetClothPos(), info.m_strAtlas + CommonDef.RES_CLOTH_EXTENSION);
+                                while (itor.MoveNext())
                                 {
-                                    break;
+                                    yield return null;
                                 }
-
-                                yield return null;
                             }
                         }
                         else
@@ -495,24 +468,9 @@ public class ReChargeCumulationUI_Control : UIWnd
                     }
                 }
 
-                PlayerAnimationAgent anim = m_ModelPlayer.PlayerAnimation;
-                if (anim != null)
-                {
-                    anim.Play(GameConst.WAIT_ANIMATION_HASH_0, GameConst.CROSS_FADE_FASTER_ANIMATION_TIME, true, true);
-                }
-                else
-                {
-                    Debug.LogError("ReChargeCumulationUI_Control, CreateModelPlayer, PlayerAnimation of ModelPlayer miss, please check");
-                }
+                m_ModelPlayer.CreateUIRoleCamera(m_DockTL.position, m_DockBR.position, m_DockCamera);
 
-                m_ModelPlayer.SetMainPlayer();
-                m_ModelPlayer.CacheNotRefresh = true;
-
-                m_ModelPlayer.AddUIRoleCameraIfNot(m_DockCamera, m_DockTL, m_DockBR);
-
-                m_PlayerScrutinizeCtrl.BindingPlayer = m_ModelPlayer;
-
-                m_ModelPlayer.MarkVideoLock(true);
+                m_PlayerScrutinizeCtrl.TargetPlayer = m_ModelPlayer;
             }
             else
             {

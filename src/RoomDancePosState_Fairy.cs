@@ -24,7 +24,7 @@ public class RoomDancePosState_Fairy : RoomDancePosStateBase
         // Init must run before any state change so that OnAniEnd is hooked to the clip. m_OpenAni
         // and its clip must be assigned.
         string strClip = m_OpenAni.clip.name;
-        UnityLogic.AddAnimationEvent(strClip, m_OpenAni, m_OpenAni.gameObject, gameObject, "OnAniEnd");
+        CommonLogicData.UnityLogic.AddAnimationEvent(strClip, m_OpenAni, m_OpenAni.gameObject, gameObject, "OnAniEnd");
     }  
 
     void OnAniEnd(AnimationEvent e)

@@ -22,7 +22,7 @@ public class RoomDancePosState_Normal : RoomDancePosStateBase
     public override void Init()
     {
         string strClip = m_OpenAni.clip.name;
-        UnityLogic.AddAnimationEvent(strClip, m_OpenAni, m_OpenAni.gameObject, gameObject, "OnAniEnd");
+        CommonLogicData.UnityLogic.AddAnimationEvent(strClip, m_OpenAni, m_OpenAni.gameObject, gameObject, "OnAniEnd");
     }
 
     void OnAniEnd(AnimationEvent e)

@@ -27,9 +27,9 @@ public class RoomDancePosState_Transition : RoomDancePosStateBase
     public override void Init()
     {
         string strClip = m_AniOpen.clip.name;
-        UnityLogic.AddAnimationEvent(strClip, m_AniOpen, m_AniOpen.gameObject, gameObject, "OnAniOpenEnd");
+        CommonLogicData.UnityLogic.AddAnimationEvent(strClip, m_AniOpen, m_AniOpen.gameObject, gameObject, "OnAniOpenEnd");
         strClip = m_AniClose.clip.name;
-        UnityLogic.AddAnimationEvent(strClip, m_AniClose, m_AniClose.gameObject, gameObject, "OnAniCloseEnd");
+        CommonLogicData.UnityLogic.AddAnimationEvent(strClip, m_AniClose, m_AniClose.gameObject, gameObject, "OnAniCloseEnd");
     }
 
     

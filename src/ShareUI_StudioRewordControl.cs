@@ -136,7 +136,7 @@ public class ShareUI_StudioRewordControl : MonoBehaviour {
 				rewardLevItem.transform.parent = m_Parent;
 				rewardLevItem.transform.localPosition = m_StudioRewardPos;
 				rewardLevItem.transform.localScale = new Vector3(1,1,1);
-				rewardLevItem.SetRewardLevItem(StudioShareInfo.m_StudioShareInfo.m_RewordList[i], this);
+				rewardLevItem.SetRewardLevItem((RewardItemStudio)StudioShareInfo.m_StudioShareInfo.m_RewordList[i], this);
 			}
 			else {
 				Debug.LogError("Init studio share reward failed.No data can be used.");

@@ -56,6 +56,6 @@ public class SingleActionList : MonoBehaviour
         List<PoseInfo> list = PrideLor.Client.Logic.Pose.PoseData.GetMainPlayerPoseList();
 
         if (null != list)
-            m_ItemGrid.RefreshGrid(list, this);
+            m_ItemGrid.RefreshGrid(list, this, null);
     }
 }

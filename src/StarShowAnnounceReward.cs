@@ -30,8 +30,8 @@ public class StarShowAnnounceReward : MonoBehaviour {
             {
                 if (m_GoodsItem != null)
                 {
-                    // The counts are cast down to the widget's int and sbyte parameters.
-                    m_GoodsItem.InitGlobItem(reward.m_nItemID, (int)reward.m_nCount, (sbyte)reward.m_nMatune);
+                    // The count and the time go to the widget as they are.
+                    m_GoodsItem.InitGlobItem(reward.m_nItemID, reward.m_nCount, reward.m_nMatune);
                 }
             }
             else if (itemOrMoney.m_nBindMCoin > 0)

@@ -29,7 +29,7 @@ public class TeamMatchResultUI_Control : MonoBehaviour
 
     public void ShowTeamInfo()
     {
-        if (PrideLor.Client.Logic.Room.RoomData.DanceMode == PrideLor.Client.Common.DanceMode.Single)
+        if (PrideLor.Client.Logic.Room.RoomData.DanceMode == PrideLor.Client.Common.RoomDanceMode.SINGLE)
         {
             gameObject.SetActive(false);
         }

@@ -4,12 +4,10 @@ using PrideLor.Client.Network;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Data.Item;
 using PrideLor.Client.Logic;
-using PrideLor.Client.Logic.UI;
 using PrideLor.Client.Common;
 using PrideLor.Client.Network.Mall;
 using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Logic.Mall;
-using PrideLor.Client.Network.Present;
 using PrideLor.Client.Logic.TimeEgg;
 using PrideLor.Client.Network.SystemSetting;
 using PrideLor.Client.Data.Setting;
@@ -308,7 +306,7 @@ public class TimeEggSetting_Ctrl : UIWnd {
 
 	private void OnGotoMallCart(object idObj) {
 		uint itemId = (uint)(idObj);
-		int bar = (int)YYCartType.Measure;
+		int bar = (int)CartControl.CartType.Default;
 		List<uint> dummyList = new List<uint>();
 		dummyList.Add(itemId);
 		CartControl.CallMallCart((CartControl.CartType)(byte)bar, dummyList);

@@ -248,7 +248,7 @@ public class VIPUI_Control : UIWnd
                 param.m_str = string.Empty;
                 param.AddMoney(PrideLor.Client.Common.Money_Type.MBbind, (uint)revMsg.m_nBindMB);
                 param.SetReward(revMsg.m_RewardList);
-                ShowRewardsManage.RegistUI(UIFlag.ui_reward, FunctionType.VIP, param);
+                ShowRewardsManage.RegistUI(UIFlag.ui_reward, FunctionType.VIP, param, false, PrideLor.Client.Logic.MsgBox.MsgBoxInfoType.None, string.Empty);
             }
             else if (revMsg.m_nDailyExpBonus > 0)
             {

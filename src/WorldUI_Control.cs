@@ -33,12 +33,12 @@ using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Player;
 using PrideLor.Client.Network.VIP;
-using PrideLor.Client.Network.Link;
 using PrideLor.Client.Network.SystemSetting;
 using PrideLor.Client.Network.Activity;
 using PrideLor.Client.Network.Charge;
 using PrideLor.Client.Network.SignIn;
 using PrideLor.Client.Network.Friend;
+using SignInState = PrideLor.Client.Common.SigninState;
 
 public class WorldUI_Control : UIMenuWnd
 {

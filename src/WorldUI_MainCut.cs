@@ -254,7 +254,7 @@ public class WorldUI_MainCut : NetMonoBehaviour
     {
         // The owning window's UIID is passed with the request. m_BelongWnd is not null-checked, so
         // it must be assigned.
-        this.UIMgr.ShowUISync(flag, exData, this.m_BelongWnd.UIID);
+        UIMgr.ShowUISync(flag, exData, this.m_BelongWnd.UIID);
     }
 
 }

@@ -165,6 +165,17 @@ public abstract class UITweener : IgnoreTimeScale
         enabled = true;
     }
 
+    /// <summary>Starts from the beginning of the direction as if offset seconds had already run (the delay counts as passed).</summary>
+    public void Play(bool forward, float offset)
+    {
+        Play(forward);
+        mStarted = true;
+        mDelayLeft = 0f;
+        float start = offset * Mathf.Abs(amountPerDelta);
+        mFactor = forward ? start : 1f - start;
+        Sample(mFactor, false);
+    }
+
     /// <summary>Back to the start of the current direction, waiting for the delay again.</summary>
     public void Reset()
     {

@@ -248,6 +248,7 @@ namespace PrideLor.Client.Common
 		public ChatChannel m_Channel;
 		public bool m_NeedFixedChannel;
 		public UInt32 m_ClothEffectTransfromId;
+		public byte m_HornType;
     }
 
 	public class ChatParam

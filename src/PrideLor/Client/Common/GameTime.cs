@@ -40,6 +40,11 @@ namespace PrideLor.Client.Common
         {
         }
 
+        public void UpdateTime(float seconds)
+        {
+            UpdateTime((long)seconds);
+        }
+
         /// <summary>
         /// Splits the span again; a negative span counts as zero.
         /// </summary>

@@ -66,7 +66,8 @@ namespace PrideLor.Client.Common
         Waiting = 2,//房间已打开，等待参赛方匹配
         Playing = 3,//正在进行比赛
         Ending = 4,//比赛已结束
-        End = 5//房间已关闭
+        End = 5,//房间已关闭
+        SongReady = Playing//the song is set and the match starts
 	}
 }
 

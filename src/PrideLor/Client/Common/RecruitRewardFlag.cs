@@ -11,6 +11,7 @@ namespace PrideLor.Client.Common
 		UnReward,       // 无奖励可领
 		HaveReward,     // 有奖励可领
 		UnRecivied,		// 未领取
+		Recivable = HaveReward,
 	}
 
 	/// <summary>

@@ -14,5 +14,6 @@ namespace PrideLor.Client.Common
         GroupAmuseRoom,		//团队舞会房间
         CatWalkBackStage,		//猫步后台
         WeddingHall = WeddingOut,	// the wedding room players walk in
+        Wedding = WeddingOut,	// the wedding scene
 	}
 }

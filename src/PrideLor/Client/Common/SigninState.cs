@@ -12,5 +12,7 @@ namespace PrideLor.Client.Common
 		PartSign,		// 但未全部签到，显示领取剩余单元格界面；
 		NotYet,       // 由UI程序设置成：圆表示，签到成功！　------状态不存在
 		None = 9,		// 不存在
+		CanSign = NeedSign,
+		unSignIn = NeedSign,
 	}
 }

@@ -16,7 +16,9 @@ namespace PrideLor.Client.Common
 		SuperOsu = 8,	// SuperOsu
 		Max = 9,
 		RandomMode = None,	// the room leaves the mode to chance
-		TeacherClassRoom = Tradition	// the teaching guide of a new role
+		TeacherClassRoom = Tradition,	// the teaching guide of a new role
+		ModeAll = None,	// every mode may be played
+		Teaching = TeacherClassRoom	// the teaching guide of a new role
 	}
 
 	public enum SongLevel : byte

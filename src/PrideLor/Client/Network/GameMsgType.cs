@@ -267,6 +267,8 @@ namespace PrideLor.Client.Network
         MSG_S2C_SendFriendDesireSec = 0x0930,
         MSG_S2C_UpdateFriendInfo = 0x0931,
         MSG_C2S_UpdateLBSPositon = 0x0932,
+        MSG_C2S_GetRecommendFriends = 0x0933,
+        MSG_C2S_GetNearbyPlayers = 0x0934,
 
         // NetMsgTypeDef.MSG_TYPE_MAIL = 0x1200
         MSG_C2S_DELETEMAIL = 0x1201,
@@ -325,6 +327,11 @@ namespace PrideLor.Client.Network
         MSG_S2C_RequestLimitedEditionBuyItemRes = 0x1325,
         MSG_S2C_RequestLimitedEditionListRes = 0x1326,
         MSG_S2C_RequestSpecialMallStateRes = 0x1327,
+        MSG_C2S_RequestGroupBuyingBuyItem = 0x1328,
+        MSG_C2S_RequestLimitedEditionList = 0x1329,
+        MSG_C2S_RequestLimitedEditionBuyItem = 0x132A,
+        MSG_C2S_RequestAuctionList = 0x132B,
+        MSG_C2S_RequestAuctionBid = 0x132C,
 
         // NetMsgTypeDef.MSG_TYPE_ROOM = 0x1400
         GameMsgS2CBeganPlay = 0x1401,
@@ -439,6 +446,7 @@ namespace PrideLor.Client.Network
         MSG_C2S_TryEnterRoom = 0x146E,
         MSG_C2S_InEquip = 0x146F,
         MSG_C2S_OutEquip = 0x1470,
+        MSG_C2S_ChangeMusicInfo = 0x1471,
 
         // NetMsgTypeDef.MSG_TYPE_COUPLE = 0x1500
         MSG_C2S_AcceptCoupleApply = 0x1501,
@@ -569,6 +577,12 @@ namespace PrideLor.Client.Network
         MSG_S2C_NotifyRoleVIPInfoChangedNew = 0x180C,
         MSG_S2C_RequestBuyVipRes = 0x180D,
         MSG_S2C_UpdateVIPInfo = 0x180E,
+        MSG_C2S_GetUCVIPRewardStatue = 0x180F,
+        MSG_C2S_GetUCVIPRewardDetail = 0x1810,
+        MSG_C2S_GainUCVIPReward = 0x1811,
+        MSG_C2S_SendOpenVipFrom = 0x1812,
+        MSG_C2S_GetVIPExpReward = 0x1813,
+        MSG_C2S_RequestBuyVip = 0x1814,
 
         // NetMsgTypeDef.MSG_TYPE_CHECKIN = 0x1900
         MSG_C2S_Check = 0x1901,

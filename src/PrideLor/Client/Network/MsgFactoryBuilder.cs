@@ -653,6 +653,7 @@ namespace PrideLor.Client.Network
             MsgFactory.AddProductLine(PrideLor.Client.Network.Mall.GameMsg_S2C_RequestAuctionBidRes.CreateMsg, GameMsgType.MSG_S2C_RequestAuctionBidRes);
             MsgFactory.AddProductLine(PrideLor.Client.Network.Mall.GameMsg_S2C_NoticeAuctionBidSurpassed.CreateMsg, GameMsgType.MSG_S2C_NoticeAuctionBidSurpassed);
             MsgFactory.AddProductLine(PrideLor.Client.Network.Mall.GameMsg_S2C_NoticeAuctionBidSuccess.CreateMsg, GameMsgType.MSG_S2C_NoticeAuctionBidSuccess);
+            MsgFactory.AddProductLine(PrideLor.Client.Network.Mall.GameMsg_S2C_RequestSpecialMallStateRes.CreateMsg, GameMsgType.MSG_S2C_RequestSpecialMallStateRes);
             // Divorce messages are split across two namespaces. Requesting, receiving and being
             // told of a divorce are read by Couple classes, and cancelling, compulsory divorce,
             // agreeing and the rest are read by Divorce classes.

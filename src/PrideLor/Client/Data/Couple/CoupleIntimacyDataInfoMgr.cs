@@ -31,10 +31,10 @@ namespace PrideLor.Client.Data.Couple
         /// <summary>
         /// 0 for a level with no row.
         /// </summary>
-        public int GetTotleIntimacyByLev(byte nLevel)
+        public uint GetTotleIntimacyByLev(byte nLevel)
         {
             int total;
-            return m_TotalByLevel.TryGetValue(nLevel, out total) ? total : 0;
+            return m_TotalByLevel.TryGetValue(nLevel, out total) ? (uint)total : 0;
         }
     }
 }

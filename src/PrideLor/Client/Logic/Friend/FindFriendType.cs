@@ -7,6 +7,7 @@ namespace PrideLor.Client.Logic.Friend
     {
         ID,
         Name,
-        Max
+        Max,
+        RoleId = ID
     }
 }

@@ -6,9 +6,9 @@ namespace PrideLor.Client.Logic.Lantern
     /// </summary>
     public class LanternZoneWndParam
     {
-        public int m_CurStage;
-        public int m_NextStage;
-        public int m_StarCount;
+        public byte m_CurStage;
+        public byte m_NextStage;
+        public byte m_StarCount;
         public byte m_EnterZoneType;
         public bool m_AutoStart;
     }

@@ -39,6 +39,23 @@ namespace PrideLor.Client.Logic.Mall
 			UseToChat,
 			Prop,
 			Property = Prop,
+			ECart_TogetherGoods,
+			FontEffect,
+			ctGift,
+			Special,
+			Vehicle,
+			Marriage,
+			LanternPanel,
+			ItemTimeLimit,
+			NEW_DANCER_GROUP,
+			TYPE_CHANGE_GROUP_NAME,
+			CartType_Studio,
+			StudioMultiAction,
+			Normal = Default,
+			Bag = ItemBag,
+			Another = ItemBag,
+			PLAYER = ItemBag,
+			Buy_Wish = MyWish,
 		}
 
 		/// <summary>

@@ -41,7 +41,7 @@ namespace PrideLor.Client.Logic.Room
         public static string RoomPwd { get; private set; }
         public static bool HasPwd { get; private set; }
         public static CreateRoomType RoomType { get; private set; }
-        public static byte RoomColor { get; private set; }
+        public static byte RoomColor { get; set; }
         public static LiveRoomStatus RoomStatus { get; private set; }
         public static RoomDanceMode DanceMode { get; private set; }
         public static RoleRoomType SelfRoomType { get; private set; }

@@ -10,6 +10,7 @@ namespace PrideLor.Client.Network.CatWalk
 		ETShowRequestRoleClothGroupsRes_NotSignedUp,
 		ETShowRequestRoleClothGroupsRes_NotPreparingStage,
 		ETShowRequestRoleClothGroupsRes_NewMember,
-		ETShowRequestRoleClothGroupsRes_NotInTeam
+		ETShowRequestRoleClothGroupsRes_NotInTeam,
+		ESUCCESS = ETShowRequestRoleClothGroupsRes_Success
 	}
 }

@@ -32,9 +32,11 @@ namespace PrideLor.Client.Network.Share
     // 演艺馆活动分享
     public class ActivityStudioShareData : CActivitySocialShareDataBase
     {
+        public byte m_StudioType;
         public int m_PlayerConut;
         public override void doEncode(NetWriteBuffer DataOut)
         {
+            DataOut.PutByte(m_StudioType);
             DataOut.PutInt(m_PlayerConut);
         }
     }

@@ -35,6 +35,8 @@ namespace PrideLor.Client.Network.VIP
 		public string m_strEnterRoomViewEffe = string.Empty;//进入房间动画
 		public int m_nStorageCapacity; // 1件物品格子数量
 		public int m_nClothGroupCount; // 套装组个数
+		// The catwalk outfit sets use the same VIP bonus as the cloth groups.
+		public int m_nMaxCatWalkClothCount { get { return m_nClothGroupCount; } }
 		public uint m_nMaxCrystalAdd; //兑换水晶每日最大增加量
 		//物品信息列表
 		public List<RewardItemElem> m_DailyRewards = new List<RewardItemElem>();

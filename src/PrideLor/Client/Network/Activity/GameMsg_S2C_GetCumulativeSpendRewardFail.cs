@@ -1,0 +1,25 @@
+namespace PrideLor.Client.Network.Activity
+{
+    /// <summary>
+    /// A cumulative spend reward could not be claimed; the reason text.
+    /// </summary>
+    public class GameMsg_S2C_GetCumulativeSpendRewardFail : GameMsgBase
+    {
+        public string m_strError = string.Empty;
+
+        public GameMsg_S2C_GetCumulativeSpendRewardFail() : base(GameMsgType.MSG_S2C_GetCumulativeSpendRewardFail)
+        {
+        }
+
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_strError = DataIn.GetPerfixString();
+            return true;
+        }
+
+        public static GameMsgBase CreateMsg()
+        {
+            return new GameMsg_S2C_GetCumulativeSpendRewardFail();
+        }
+    }
+}

@@ -1,0 +1,31 @@
+namespace PrideLor.Client.Network.Mall
+{
+    /// <summary>
+    /// Result of a limited-edition buy. m_ErrorType 0 is success; the screen picks its tip by the value.
+    /// </summary>
+    public class GameMsg_S2C_RequestLimitedEditionBuyItemRes : GameMsgBase
+    {
+        public byte m_ErrorType;
+        public RewardItemElem m_Item = new RewardItemElem();
+
+        public GameMsg_S2C_RequestLimitedEditionBuyItemRes() : base(GameMsgType.MSG_S2C_RequestLimitedEditionBuyItemRes)
+        {
+        }
+
+        /// <summary>
+        /// Wire order: error type, item.
+        /// </summary>
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_ErrorType = DataIn.GetByte();
+            m_Item = new RewardItemElem();
+            m_Item.doDecode(DataIn);
+            return true;
+        }
+
+        public static GameMsgBase CreateMsg()
+        {
+            return new GameMsg_S2C_RequestLimitedEditionBuyItemRes();
+        }
+    }
+}
