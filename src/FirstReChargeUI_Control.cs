@@ -111,35 +111,30 @@ public class FirstReChargeUI_Control : UIWnd {
     /// </summary>
     IEnumerator CreateModelPlayer(List<RewardItemElem> rewardList) {
         foreach (var item in rewardList) {
-            CItemInfo info = GameItemMgr.GetItemInfo(item.m_nItemID) as CItemInfo;
+            CItemInfo info = PrideLor.Client.Data.StaticData.ItemDataMgr.GetByID(item.m_nItemID);
             if (info != null) {
-                int nSex = (MainLogic.GetRoleSex() == eSex.SEX_MALE) ? CDefine.ITEM_SEX_MAN : CDefine.ITEM_SEX_WOMAN;
+                PlayerBase mainPlayer = PrideLor.Client.Logic.CommonLogicData.MainPlayer;
+                int nSex = (mainPlayer == null || mainPlayer.RoleAttr.IsBoy) ? CDefine.ITEM_SEX_MAN : CDefine.ITEM_SEX_WOMAN;
                 // Only head parts for the role's sex, or unisex ones, start the base model.
                 if (info.m_nItemType == CDefine.FUSHI_PART_HEAD && (info.m_nSex == nSex || info.m_nSex == CDefine.ITEM_SEX_NONE)) {
-                    yield return StartCoroutine(PlayerLoader_RT.Instance.CreatePremodelPlayerRT(GameLogicAPI.GetRoleSex(), item.m_nItemID, ePlatform.Platform_Local, OnCreatPlayerModelRT));
-                }
-                // Each gene entry may carry an item ID under a key built from this item's type,
-                // e.g. key prefix plus type 5; a value of 0 or less means no linked item.
-                string sKey = PlayerMode.PART_ITEM_TYPE_KEY + info.m_nItemType;
-                IDictionaryEnumerator IDicEnumerator = info.m_cTItemInfoDictionary.GetEnumerator();
-                DictionaryEntry kv;
-                GeneInfo gene;
-                while (IDicEnumerator.MoveNext()) {
-                    kv = (DictionaryEntry)IDicEnumerator.Current;
-                    gene = kv.Value as GeneInfo;
-                    if (gene == null || !gene.Body.ContainsKey(sKey)) {
-                        continue;
-                    }
-                    // int.Parse throws on a non-numeric value, which ends the coroutine.
-                    int nItemID = int.Parse(gene.Body[sKey]);
-                    if (nItemID > 0) {
-                        IEnumerator e = PlayerLoader_RT.Instance.CreatePremodelPlayerRT(GameLogicAPI.GetRoleSex(), nItemID, ePlatform.Platform_Local, OnCreatPlayerModelRT);
+                    if (mModelPlayer == null) {
+                        PrideLor.Client.Common.BriefAttr attr = new PrideLor.Client.Common.BriefAttr();
+                        attr.m_strRoleName = string.Empty;
+                        attr.m_bIsBoy = nSex == CDefine.ITEM_SEX_MAN;
+                        PlayerBase player = PlayerManager.CreateLogic(attr, true, null, null, false);
+                        IEnumerator e = player.CreatePhysics(false, PrideLor.Client.Common.PhysicsType.FromRef);
                         // Steps the nested coroutine by hand so each of its yields passes through
                         // this one.
                         while (e.MoveNext()) {
                             yield return e.Current;
                         }
-
+                        OnCreatPlayerModelRT(player);
+                    }
+                    if (mModelPlayer != null && info.IsCloth()) {
+                        IEnumerator e = mModelPlayer.LoadBodyPartAsync(info.m_nType, (PrideLor.Client.Common.ItemCloth_Type)info.GetClothPos(), info.m_strAtlas + PrideLor.Client.Common.CommonDef.RES_CLOTH_EXTENSION);
+                        while (e.MoveNext()) {
+                            yield return e.Current;
+                        }
                     }
                 }
             }
@@ -147,11 +142,9 @@ public class FirstReChargeUI_Control : UIWnd {
         // No matching head or linked item means no model, so the preview stays disabled.
         if (mModelPlayer == null)
             yield break;
-        // Animator state is action ID times 3 plus 1, e.g. IDLE as 0 gives state 1.
-        mModelPlayer.Animator.SetInteger(AnimatorKeys.State, (int)ACTION_ID.IDLE * 3 + 1);
+        mModelPlayer.CreateUIRoleCamera(m_DockTL.position, m_DockBR.position, m_DockCamera);
         if (m_PlayerScrutinizeCtrl != null) {
-            m_PlayerScrutinizeCtrl.ModelPlayerObj = mModelPlayer.PlayerObj;
-            m_PlayerScrutinizeCtrl.ModelPlayerCamera = mModelPlayer.UICamera;
+            m_PlayerScrutinizeCtrl.TargetPlayer = mModelPlayer;
             m_PlayerScrutinizeCtrl.enabled = true;
         }
     }
@@ -159,10 +152,8 @@ public class FirstReChargeUI_Control : UIWnd {
     void OnCreatPlayerModelRT(PlayerBase player) {
         if (mModelPlayer == null) {
             mModelPlayer = player;
-            player.SetPlayerPrivate(true);
-            player.PlayerObj.transform.localPosition = Vector3.zero;
-            player.ChangePlayerLayer(CDefine.PLAYER_LAYER_UI);
-            player.ChangeUILightTo(LightProfile.UIPreviewLight);
+            player.cachedTransform.localPosition = Vector3.zero;
+            player.ChangeCurrentLayer((PrideLor.Client.Common.GameLayer)CDefine.PLAYER_LAYER_UI, PrideLor.Client.Common.GameLayer.NONE);
             // The window was hidden while this model loaded, so it is thrown away at once.
             if (m_bNeedDestroyModel) {
                 player.DestroyUIRoleCamera();
@@ -173,8 +164,6 @@ public class FirstReChargeUI_Control : UIWnd {
         else {
             if (player == null)
                 return;
-            // Later models hand their parts to the existing preview camera before being destroyed.
-            player.SetUIRoleCamera(mModelPlayer.UICamera.gameObject);
             player.DestroyPlayerImmediate();
         }
     }

@@ -23,6 +23,14 @@ public class GlobUI_GoodsItemInMail : MonoBehaviour
 	{
 		m_GoodsItem.InitMoney(money);
 	}
+	
+	/// <summary>
+	/// A mail attachment: item type id, count and time limit.
+	/// </summary>
+	public void InitData(uint itemType, ushort itemCount, int validTime)
+	{
+		m_GoodsItem.InitGlobItem(itemType, itemCount, validTime);
+	}
 
 	private void LoadTransformTitle (string assetName) 
 	{

@@ -437,21 +437,11 @@ public class HandbookUI_DetailCtrl : NetMonoBehaviour
 
             if (info != null)
             {
-                string clothName = ItemLoader.GetClothDataByItem(CItemBase.Create(info, 0, CommGeneData.DefaultValue));
-                CClothData clothData = PlayerAssembleInfo.GetClothDataByName(clothName);
-
-                if (clothData != null)
+                // The model was created with its sex, so the part loads as the item gives it.
+                IEnumerator itor = mPlayer.LoadBodyPartAsync(info.m_nType, (ItemCloth_Type)(int)info.GetClothPos(), info.m_strAtlas + ".clh", info.ExcludeItems);
+                while (itor.MoveNext())
                 {
-                    PlayerAssembleInfo.ChangeItemClothData(clothData, mPlayer);
-                    // The sex is set after ChangeItemClothData and before LoadCloth, so the mesh
-                    // matches the model's sex.
-                    clothData.enSex = mIsBoy ? Sex_Type.Male : Sex_Type.Female;
-
-                    IEnumerator itor = mPlayer.LoadCloth(clothData);
-                    while (itor.MoveNext())
-                    {
-                        yield return null;
-                    }
+                    yield return null;
                 }
             }
         }

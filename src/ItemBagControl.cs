@@ -578,6 +578,34 @@ public class ItemBagControl : UIMenuWnd , IUISearchHandler
         RefreshGrid(clothItem);
     }
 
+    /// <summary>
+    /// A click on a bag slot: a slot still cooling down shows its time left, cloth goes on or off
+    /// the preview, and an item that can be used asks to be used (its intro is the question).
+    /// </summary>
+    public void OnClickItem(ItemBag_Item bagItem)
+    {
+        CItemBase itemBase = bagItem.BagUnitItem;
+        if (itemBase == null || itemBase.ItemInfo == null)
+        {
+            return;
+        }
+
+        if (bagItem.InCoolDown)
+        {
+            bagItem.ShowCoolDownTips();
+        }
+        else if (itemBase.IsEquip() && itemBase.IsCloth())
+        {
+            CEquipItem clothItem = (CEquipItem)itemBase;
+            IEnumerator itor = m_ItemBagFitting.IsOnCloth(clothItem) ? m_ItemBagFitting.TryOffCloth(clothItem) : m_ItemBagFitting.TryOnCloth(clothItem);
+            MainCoroutine.mainCoroutine.StartCoroutine(itor);
+        }
+        else if (itemBase.IsExpandable())
+        {
+            UseItem(itemBase.ItemInfo.m_strIntro, itemBase);
+        }
+    }
+
     // 刷新单个物品的格子状态
     public void RefreshGrid(CItemBase itemBase)
     {
@@ -1205,7 +1233,7 @@ public class ItemBagControl : UIMenuWnd , IUISearchHandler
     private void RefreshBadgeCount()
     {
         int goods = 0;
-        byte capacity = 0;
+        ushort capacity = 0;
         if (null != m_OwnerPlayer)
         {
             PlayerItem playerItem = m_OwnerPlayer.RoleItem;

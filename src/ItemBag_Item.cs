@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using PrideLor.Client.Network.TypeDefine;
 using PrideLor.Client.Network.Item;
 using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Common;

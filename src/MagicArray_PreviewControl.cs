@@ -8,7 +8,6 @@ using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Data.Vehicle;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Logic;
-using PrideLor.Client.Logic.CommonMgr;
 using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.MagicArray;
@@ -382,38 +381,23 @@ public class MagicArray_PreviewControl : NetMonoBehaviour
             while (itor.MoveNext())
             { yield return null; }
 
-            m_PlayerModel.RoleAttr.EquipInfo.OnDress(itemInfo, ItemTabType.Avatar);
+            if (itemInfo.IsCloth())
+            {
+                itor = m_PlayerModel.LoadBodyPartAsync(itemInfo.m_nType, (ItemCloth_Type)itemInfo.GetClothPos(), itemInfo.m_strAtlas + CommonDef.RES_CLOTH_EXTENSION);
+                while (itor.MoveNext())
+                { yield return null; }
+            }
             // The vehicle is cleared before genes apply; a vehicle is only mounted again below
             // when the item is a vehicle.
             m_PlayerModel.RoleAttr.VehicleID = 0;
 
-            IDictionaryEnumerator itor2 = itemInfo.m_mapGenes.GetEnumerator();
-            while (itor2.MoveNext())
-            {
-                DictionaryEntry tempItem = (DictionaryEntry)itor2.Current;
-                GeneInfo tempGeneInfo = (GeneInfo)tempItem.Value;
-  
-                if (tempGeneInfo != null)
-                {
-                    switch(tempGeneInfo.m_nGeneType)
-                    {
-                        //只用显示服装就行了
-                        case (int)GeneType.APPEARANCE:
-                            // Only the appearance gene is applied, using the first value in its
-                            // list.
-                            m_PlayerModel.RoleAttr.Appearance = tempGeneInfo.m_listValue[0];
-                            break;
-                    }
-                }
-            }
-
             if (itemInfo.IsVehicle())
             {
                 VehicleInfo vehicleInfo = null;
-                vehicleInfo = itemInfo.m_kVehicleInfo;
+                vehicleInfo = PrideLor.Client.Data.StaticData.VehicleMgr.GetVehicleInfoByItemType(itemInfo.m_nType);
                 if (vehicleInfo != null)
                 {
-                    itor = VehicleLogic.PreparePlayerRideVehicle(m_PlayerModel, vehicleInfo.m_sVehicleModelName);
+                    itor = m_PlayerModel.LoadVehicleAsync(vehicleInfo.m_nVehicleID, false);
                     while (itor.MoveNext())
                     { yield return null; }
                 }

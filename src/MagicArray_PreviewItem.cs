@@ -3,7 +3,6 @@ using UnityEngine;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data.CommonData;
 using PrideLor.Client.Data.Item;
-using PrideLor.Client.Data.Shop;
 using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Network;

@@ -233,6 +233,7 @@ public partial class MainLogic : NetMonoBehaviour
     public static void OnMessageBindUser(string userType)
     {
         ThirdData.SetUserType(userType);
+        RaiseZalmeviaBindSuccess();
         VisitorRewardData.NeedShowReward = true;
         PlayerBase player = CommonLogicData.MainPlayer;
         // The reward is requested right away only when role creation is not under way and the

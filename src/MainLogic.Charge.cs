@@ -1,5 +1,8 @@
+using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Logic.Charge;
+using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Network;
+using PrideLor.Client.Network.Charge;
 using PrideLor.Client.Network.Currency;
 
 public partial class MainLogic : NetMonoBehaviour
@@ -13,6 +16,19 @@ public partial class MainLogic : NetMonoBehaviour
         if (m != null)
         {
             ChargeData.RechargeBlacklist = m.m_RechargeBlacklist;
+        }
+    }
+
+    /// <summary>
+    /// The day's recharge quota: when a recharge earned its extra bind coins, the player is told
+    /// how many.
+    /// </summary>
+    private void OnRefreshQuota(GameMsgBase msg)
+    {
+        GameMSG_S2C_QuotaRecharge m = msg as GameMSG_S2C_QuotaRecharge;
+        if (m != null && m.m_bQuotaOpenFlag && m.m_bIsSucceedReturn && m.m_nGiftToPtBind > 0)
+        {
+            TipsBoxMgr.ShowOKTipsBox(SystemTips.GetTipsContent("QuotaRecharge_GiftPtBind", string.Empty, m.m_nGiftToPtBind.ToString()));
         }
     }
 }

@@ -17,6 +17,7 @@ using PrideLor.Client.Logic.Prefab;
 using PrideLor.Client.Logic.Loading;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Common;
+using EGuideStep = PrideLor.Client.Logic.Guide.NewGuideStep;
 
 // 任务系统
 /// <summary>

@@ -445,6 +445,8 @@ public static class UIMgr
         {
             wnd = go.AddComponent(t) as UIWnd;
         }
+        // A new window waits hidden until ShowUISync shows it with its data.
+        go.SetActive(false);
         s_Wnds[flag] = wnd;
         return wnd;
     }

@@ -90,6 +90,14 @@ namespace UnityEngine
 
         public static void Reset()
         {
+            // As at the end of a run: every live object is disabled and destroyed first.
+            foreach (GameObject go in s_Objects.ToArray())
+            {
+                if (!go.m_Destroyed && go.transform.parent == null)
+                {
+                    DestroyNow(go);
+                }
+            }
             foreach (GameObject go in s_Objects)
             {
                 go.m_Destroyed = true;

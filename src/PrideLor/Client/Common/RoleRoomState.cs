@@ -38,5 +38,6 @@ namespace PrideLor.Client.Common
 		Empty = None,
 		Offline = 8,	// no player at the position
 		RunningBack = Equip,	// dressing in the mall or bag from the room
+		Watch = 9,	// in a fairy room but away in the bag, only looking on
 	}
 }

@@ -30,7 +30,7 @@ namespace PrideLor.Client.Loader
         public static GameObject GetWnd(string wndName)
         {
             GameObject prefab;
-            if (!s_Wnds.TryGetValue(wndName, out prefab))
+            if (!s_Wnds.TryGetValue(wndName, out prefab) || prefab == null)
             {
                 prefab = Resources.Load<GameObject>(WND_DIR + wndName);
                 s_Wnds[wndName] = prefab;

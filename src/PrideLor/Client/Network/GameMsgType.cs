@@ -180,6 +180,7 @@ namespace PrideLor.Client.Network
         S2C_GetRechargeRewardsRulesSuc = 0x057E,
         MSG_C2S_UnlockPose = 0x05E0,
         MSG_C2S_ChangeTitle = 0x05E1,
+        MSG_C2S_OptionSetting = 0x05E2,
 
         // NetMsgTypeDef.MSG_TYPE_QUEST = 0x0600
         MSG_C2S_AcceptQuest = 0x0601,

@@ -260,6 +260,7 @@ namespace PrideLor.Client.Data.Quest
 		QuestState_Active = Doing,
 		QuestState_Claimable = UnAward,
 		QuestState_Claimed = HaveAward,
+		FINISHED = HaveAward,	// the reward is taken, the quest is over
 	}
 
 	/// <summary>

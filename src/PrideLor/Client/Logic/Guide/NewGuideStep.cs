@@ -25,6 +25,7 @@ namespace PrideLor.Client.Logic.Guide
         /// <summary>The studio photo guide, after the plaza guide.</summary>
         GuidePhoto,
         // No guide step to follow, as callers name it.
-        NeedNot = None
+        NeedNot = None,
+        EGUIDE_STEP_NONE = None
     }
 }
