@@ -110,6 +110,11 @@ namespace PrideLor.Client.Logic.CatWalk
         private static CatWalkBattlePlayerInfo m_LeftPlayerInfo = null;
         private static CatWalkBattlePlayerInfo m_RightPlayerInfo = null;
 
+        // replay: the recorded teams (role ids) and each role's panel with its outfit
+        private static List<uint> m_listTeamA = null;
+        private static List<uint> m_listTeamB = null;
+        private static Dictionary<uint, CatWalkBattlePlayerInfo> m_dicPlayerInfo = null;
+
         public static long LastLikeTime
         {
             set { m_nLastLikeTime = value; }
@@ -351,6 +356,29 @@ namespace PrideLor.Client.Logic.CatWalk
             {
                 m_nLastCalledTime = CommonFunc.ConvertSecondToDateTime(nLastCalledTime).Ticks;
             }
+            m_nMyRound = nMyRound;
+        }
+        /// <summary>
+        /// Replay form: a recorded PK has no live scores, likes or calls. Group A goes left and
+        /// group B right (the live layout when the local group is A); names and badges are not in
+        /// the record, so only the IDs are set. The teams and the round outfits are kept as given.
+        /// </summary>
+        public static void InitCatWalkRuntimePK(byte nMyRound, uint nGroupAID, List<uint> listTeamA, uint nGroupBID, List<uint> listTeamB,
+            Dictionary<uint, CatWalkBattlePlayerInfo> dicCurrentRoundCloth)
+        {
+            m_LeftDanceGroupInfo = new CatWalkBattleGroupInfo();
+            m_RightDanceGroupInfo = new CatWalkBattleGroupInfo();
+            m_LeftDanceGroupInfo.m_nID = nGroupAID;
+            m_RightDanceGroupInfo.m_nID = nGroupBID;
+
+            m_listTeamA = listTeamA;
+            m_listTeamB = listTeamB;
+            m_dicPlayerInfo = dicCurrentRoundCloth;
+
+            m_nLikedCount = 0;
+            m_nMaxLikeNum = 0;
+            m_nLastLikeTime = 0;
+            m_nLastCalledTime = 0;
             m_nMyRound = nMyRound;
         }
         /// <summary>
