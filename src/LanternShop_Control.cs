@@ -15,12 +15,8 @@ using PrideLor.Client.Data.Item;
 using PrideLor.Client.Logic.Player;
 using PrideLor.Client.Network.Item;
 using static PrideLor.Client.Data.StaticData;
-using PrideLor.Client.Logic.Charactor;
-using PrideLor.Client.Data.Charactor;
-using PrideLor.Client.Logic.Charactor.Appearance;
 using PrideLor.Client.Logic.Lantern;
 using PrideLor.Client.Data.Vehicle;
-using PrideLor.Client.Logic.Mall.MallItemInfo;
 using PrideLor.Client.Common.Messengers;
 
 public class LanternShop_Control:UIMenuWnd,IUISearchHandler
@@ -83,6 +79,7 @@ public class LanternShop_Control:UIMenuWnd,IUISearchHandler
     private LanternShop_Unit m_ExchangeUnit;
     private bool m_bIsPerparePlayer = false;
     private PlayerBase m_Player;
+    private MallFitting m_Fitting = new MallFitting();
     private CItemInfo m_LastItemInfo;
     private MallSwitchControl m_SwitchControl;
     private string m_FSMEventsName = "OnClick";
@@ -375,6 +372,7 @@ public class LanternShop_Control:UIMenuWnd,IUISearchHandler
             // destroy finds a half-destroyed character.
             PlayerBase tempPlayer = m_Player;
             m_Player = null;
+            m_Fitting.EndFitting(tempPlayer);
             tempPlayer.DestroyPlayerImmediate();
         }
     }
@@ -481,6 +479,7 @@ public class LanternShop_Control:UIMenuWnd,IUISearchHandler
             // A copy of the main player's dress is used, so trying items on never changes the real
             // player.
             m_Player = PlayerManager.CopyLogicDress(CommonLogicData.MainPlayer, true);
+            m_Fitting.BeginFitting(m_Player);
             itor = m_Player.CreatePhysics(false, PhysicsType.Normal);
             while (itor.MoveNext())
             {
@@ -516,7 +515,7 @@ public class LanternShop_Control:UIMenuWnd,IUISearchHandler
     {
         if (m_Player != null)
         {
-            IEnumerator itor = m_Player.ReverBodyToNormalImageAsync();
+            IEnumerator itor = m_Fitting.RevertCurrentPlayer(false);
             while (itor.MoveNext())
             {
                 yield return null;
@@ -544,38 +543,8 @@ public class LanternShop_Control:UIMenuWnd,IUISearchHandler
 
     IEnumerator ProcDressPlayer(CItemInfo itemInfo)
     {
-        EquipCell tempEquipCell = new EquipCell();
-        tempEquipCell.ItemId = itemInfo.m_nID;
-        tempEquipCell.ClothType = ItemLogic.GetClothType(itemInfo);
-        tempEquipCell.ColorIndex = 0;
+        ItemCloth_Type tempCurType = (ItemCloth_Type)itemInfo.GetClothPos();
 
-        ItemCloth_Type tempCurType = tempEquipCell.ClothType;
-        // Read before merging the new cloth. A Frock item put on while the current cloth type is
-        // Rocket skips the gene and body-suit change and is passed to the vehicle revert.
-        ItemCloth_Type tempLastClothType = m_Player.LogicCloth.ClothType;
-        bool isFrocket2Rocket = false;
-        if (itemInfo.IsClothes() && tempCurType == ItemCloth_Type.Frock && tempLastClothType == ItemCloth_Type.Rocket)
-        {
-            isFrocket2Rocket = true;
-        }
-
-        // do restore actions
-        if (tempEquipCell.ClothType == ItemCloth_Type.MagicChange)
-        {
-            IEnumerator itor = m_Player.RevertClothEffectAsync();
-            while (itor.MoveNext())
-            {
-                yield return null;
-            }
-
-            m_Player.LogicCloth.MergeFrom(tempEquipCell);
-            itor = m_Player.ResetDefaultBadge();
-            while (itor.MoveNext())
-            {
-                yield return null;
-            }
-        }
-        else
         {
             // first revert player to the first state
             IEnumerator itor = RevertPlayer();
@@ -584,61 +553,23 @@ public class LanternShop_Control:UIMenuWnd,IUISearchHandler
                 yield return null;
             }
 
-            if (!isFrocket2Rocket && itemInfo.IsCloth())
+            if (itemInfo.IsCloth())
             {
-                CGene tempGene = new CGene();
-                BodySuit_Gene tempData = null;
-                // tempData is used without a null check, so every cloth item here needs a BodySuit
-                // gene entry.
-                BodySuitData.FindGene(itemInfo.m_nID, out tempData);
-
-                tempGene.GeneId = itemInfo.m_extraGeneId;
-                tempGene.FaceChange(new int[] { tempData.RoundFace, tempData.LongFace, tempData.V_Mouth, tempData.Bow });
-                tempGene.BodyChange(new int[] { tempData.BreastBigSmall,tempData.HeadBigSmall,tempData.Height,tempData.CervicalVertebraFront,
-                    tempData.LumbarVertebraFront,tempData.ThighThinThick,tempData.LegLong,tempData.LegFat,tempData.CalfFat,tempData.CalfFrontBackThinThick,
-                    tempData.AnkleThinThick,tempData.ArmFat,tempData.ArmFrontBackThinThick,tempData.ArmLong,tempData.WaistBulge,tempData.WaistBig,
-                    tempData.ArmShoulderInOut,tempData.ShoulderSlope,tempData.ChestBulge,tempData.BackUpAndDown});
-
-                m_Player.ChangeXMLBody(tempGene);
-                itor = m_Player.ChangeBodySuitRoute(tempEquipCell.ItemId);
-                while (itor.MoveNext())
-                {
-                    yield return null;
-                }
-            }
-
-            m_Player.LogicCloth.MergeFrom(tempEquipCell);
-            // do body change actions
-            if (itemInfo.IsCloth()
-                || m_Player.StateType == PlayerStateType.Frock
-                || m_Player.StateType == PlayerStateType.MagicGril
-                || m_Player.StateType == PlayerStateType.MagicBoy
-                || m_Player.StateType == PlayerStateType.Fairy
-                || m_Player.StateType == PlayerStateType.Devil
-                || m_Player.StateType == PlayerStateType.Mimi
-                || m_Player.StateType == PlayerStateType.Vampire)
-            {
-                // Waits a single 0.1-second step if the body or its weapon is still loading. The
+                // Waits a single 0.1-second step if the body is still loading. The
                 // state is not checked again afterwards.
-                if (m_Player.IsLoadingBody() || m_Player.IsCreatingBodyWeapon())
+                if (!m_Player.BodyCreated)
                 {
                     yield return new WaitForSeconds(0.1f);
                 }
 
-                itor = m_Player.ChangeBodyToForceActualAsync(m_Player.LogicCloth.ClothType, false);
+                itor = m_Fitting.TryOnCloth(itemInfo);
                 while (itor.MoveNext())
                 {
                     yield return null;
                 }
             }
 
-            itor = m_Player.ChangeMagicChangeEquipAsync(tempEquipCell.ClothType, itemInfo.GetMagicChangeSerial());
-            while (itor.MoveNext())
-            {
-                yield return null;
-            }
-
-            itor = m_Player.ChangeBadgeEquipAsync(tempEquipCell.ClothType, itemInfo.GetBadgeType(), tempEquipCell.ItemId);
+            itor = m_Fitting.TryOnBadge(itemInfo.IsBadge() ? itemInfo.m_nType : 0);
             while (itor.MoveNext())
             {
                 yield return null;
@@ -646,26 +577,26 @@ public class LanternShop_Control:UIMenuWnd,IUISearchHandler
         }
 
         // The vehicle and effect steps run only for items with a gender limit.
-        if (itemInfo.m_GenderLimitSet != GenderLimitType.Both)
+        if (itemInfo.m_SexNeed != Sex_Type.None)
         {
-            IEnumerator vehicleItor = m_Player.RevertVehicleAsync(false, isFrocket2Rocket);
+            IEnumerator vehicleItor = m_Player.RevertVehicleAsync(false);
             while (vehicleItor.MoveNext()) yield return null;
 
-            uint vehicleId = ItemLogic.GetVehicleIDFromCloth(itemInfo);
+            uint vehicleId = itemInfo.IsVehicle() ? itemInfo.m_nType : 0;
 
             if (vehicleId != 0)
             {
-                vehicleItor = m_Player.ChangeVehicleAsync(vehicleId);
+                vehicleItor = m_Fitting.TryOnVehicle(vehicleId);
                 while (vehicleItor.MoveNext()) yield return null;
             }
             
-            vehicleItor = m_Player.ChangeEffectToAsync(EffectType.Normal);
+            vehicleItor = m_Player.RevertEffectAsync(false);
             while (vehicleItor.MoveNext()) yield return null;
 
-            uint[] effectIds = ItemLogic.GetEffectIdFromItem(itemInfo);
-            if (effectIds.Length > 0)
+            uint effectId = itemInfo.m_nClothEffect;
+            if (effectId > 0)
             {
-                vehicleItor = m_Player.ChangeEffectToAsync(EffectType.Hero);
+                vehicleItor = m_Player.LoadClothEffect(effectId, tempCurType, itemInfo.m_ClothColor);
                 while (vehicleItor.MoveNext()) yield return null;
             }
             else
@@ -674,27 +605,7 @@ public class LanternShop_Control:UIMenuWnd,IUISearchHandler
                 while (vehicleItor.MoveNext()) yield return null;
             }
 
-            vehicleItor = m_Player.ChangeClothEffectAsync();
-            while (vehicleItor.MoveNext()) yield return null;
-        }
-
-        // Note: must do do restore actions
-        if (tempEquipCell.ClothType == ItemCloth_Type.MagicChange)
-        {
-            m_Player.RestoreClothChange(tempCurType, tempCurType);
-            IEnumerator itor = m_Player.ChangeToMagicChangeAsync(tempCurType);
-            while (itor.MoveNext()) 
-            {
-                yield return null;
-            }
-        }
-        else if (tempEquipCell.ClothType != ItemCloth_Type.MagicChange && m_Player.LogicCloth.IsInMagicChange())
-        {
-            IEnumerator itor = m_Player.RevertClothEffectAsync();
-            while (itor.MoveNext())
-            {
-                yield return null;
-            }
+            m_Player.ChangeClothEffect();
         }
     }
         

@@ -39,6 +39,7 @@ public partial class MainLogic : NetMonoBehaviour
     void Awake()
     {
         DontDestroyOnLoad(gameObject);
+        MsgFactoryBuilder.BuilderFactory();
         _RegNetMsg();
     }
 

@@ -11,7 +11,8 @@ using UnityEngine;
 static class Program
 {
     const string StartScene = "GameStart";
-    static readonly string[] s_StartScripts = { "MainCoroutine", "GameStart", "MainGame", "MainLogic", "LoginUI_Control" };
+    static readonly string[] s_StartScripts = { "MainCoroutine", "GameStart", "MainGame", "MainLogic", "LoginUI_Control",
+        "MsgWaitControl", "TipsBoxControl", "GameExitControl", "LoadingControl", "GuideBlockControl", "CommonUI" };
 
     static int Main(string[] args)
     {

@@ -1,4 +1,7 @@
+using System;
+using System.IO;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
@@ -7,6 +10,26 @@ using Xunit;
 
 namespace Game.Tests
 {
+    static class TestSetup
+    {
+        /// <summary>
+        /// The program runs from the repository root, where its data folder StreamingAssets is.
+        /// </summary>
+        [ModuleInitializer]
+        internal static void RunFromRepositoryRoot()
+        {
+            DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory);
+            while (dir != null && !File.Exists(Path.Combine(dir.FullName, "Game.sln")))
+            {
+                dir = dir.Parent;
+            }
+            if (dir != null)
+            {
+                Directory.SetCurrentDirectory(dir.FullName);
+            }
+        }
+    }
+
     [Collection("Engine")]
     public class StartTests
     {
@@ -24,7 +47,7 @@ namespace Game.Tests
             object exit = main.Invoke(null, new object[] { new string[] { "3" } });
             Assert.Equal(0, exit);
             Assert.NotNull(GlobalValue.s_UIFont);
-            Assert.NotNull(Object.FindObjectOfType<MainGame>());
+            Assert.NotNull(UnityEngine.Object.FindObjectOfType<MainGame>());
             EngineLoop.Reset();
         }
     }

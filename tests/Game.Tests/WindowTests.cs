@@ -72,18 +72,26 @@ public class WindowTests : IDisposable
         UIMgr.ShowUISync(UIFlag.ui_mailwriter, null);
         UIWnd wnd = UIMgr.GetUIWnd(UIFlag.ui_mailwriter);
         EngineLoop.RunFrame();
-        Assert.NotNull(wnd.NetObserver);
+        PrideLor.Client.Network.NetMsgObserver observer = wnd.NetObserver;
+        int received = 0;
+        observer.AddNetMsgProcessor(PrideLor.Client.Network.GameMsgType.MSG_SYSTEM_Connect, msg => received++);
+        PrideLor.Client.Network.NetMsgObserver.Dispatch(new PrideLor.Client.Network.Login.GAMEMSG_SYSTEM_connect());
+        Assert.Equal(1, received);
 
         UIMgr.CloseUI(wnd);
         EngineLoop.RunFrame();
+        PrideLor.Client.Network.NetMsgObserver.Dispatch(new PrideLor.Client.Network.Login.GAMEMSG_SYSTEM_connect());
+        Assert.Equal(1, received);
         Assert.Null(wnd.NetObserver);
     }
 
     [Fact]
     public void TipArgumentsAreFilledIn()
     {
-        string text = SystemTips.GetTipsContent("Test_NoSuchKey {1} and {2}", string.Empty, "one", "two");
-        Assert.Equal("Test_NoSuchKey one and two", text);
+        string text = SystemTips.GetTipsContent("DanceGroup_EnterGroup", "Ann");
+        Assert.Contains("Ann", text);
+        Assert.DoesNotContain("{0}", text);
+        Assert.NotEqual("DanceGroup_EnterGroup", SystemTips.GetTipsContent("DanceGroup_EnterGroup"));
     }
 
     [Fact]

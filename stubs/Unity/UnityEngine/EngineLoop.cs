@@ -1034,10 +1034,30 @@ namespace UnityEngine
             return f.IsPublic || f.IsDefined(typeof(SerializeField), false);
         }
 
+        // A prefab's part refers back to the project script that owns it (a list to its window): a field of a
+        // project script type that a parent already holds is that one, not a second copy.
+        static Component ProjectComponentAbove(GameObject go, Type ft)
+        {
+            for (Transform t = go.m_Transform.m_Parent; t != null && ft.Assembly != typeof(EngineLoop).Assembly; t = t.m_Parent)
+            {
+                Component c = HasComponent(t.m_GameObject, ft);
+                if (c != null)
+                {
+                    return c;
+                }
+            }
+            return null;
+        }
+
         internal static void FillPlaceholderFields(Component c)
         {
-            GameObject go = c.m_GameObject;
-            if (go.PlaceholderDepth >= MaxPlaceholderDepth)
+            FillPlaceholderFields(c, c.m_GameObject, 0);
+        }
+
+        // c: the component, or a plain [Serializable] object held in one of its fields (depth > 0).
+        static void FillPlaceholderFields(object c, GameObject go, int depth)
+        {
+            if (go.PlaceholderDepth >= MaxPlaceholderDepth || depth > 2)
             {
                 return;
             }
@@ -1061,7 +1081,13 @@ namespace UnityEngine
                     }
                     else if (CanAdd(ft))
                     {
-                        value = AddComponent(NewPlaceholderChild(go, f.Name), ft);
+                        value = ProjectComponentAbove(go, ft) ?? AddComponent(NewPlaceholderChild(go, f.Name), ft);
+                    }
+                    else if (ft.IsClass && !ft.IsAbstract && !ft.IsGenericType && ft.IsSerializable && ft.Assembly != typeof(EngineLoop).Assembly && ft.Assembly != typeof(object).Assembly && !typeof(Object).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
+                    {
+                        // The engine makes a serialized plain object of a [Serializable] class; its own references are filled alike.
+                        value = Activator.CreateInstance(ft);
+                        FillPlaceholderFields(value, go, depth + 1);
                     }
                     else if (ft.IsArray && ft.GetArrayRank() == 1 && (ft.GetElementType() == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft.GetElementType())))
                     {

@@ -66,6 +66,7 @@ namespace PrideLor.Client.Logic.Ress
             if (!s_bRequiredLoaded)
             {
                 s_bRequiredLoaded = true;
+                Directory.CreateDirectory(CommonValue.ConfDir);
                 foreach (KeyValuePair<string, Func<XQFileStream, bool>> table in RequiredTables())
                 {
                     LoadTable(table.Key, table.Value);
