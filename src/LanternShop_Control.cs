@@ -545,6 +545,22 @@ public class LanternShop_Control:UIMenuWnd,IUISearchHandler
     {
         ItemCloth_Type tempCurType = (ItemCloth_Type)itemInfo.GetClothPos();
 
+        // do restore actions
+        if (tempCurType == ItemCloth_Type.ItemCloth_Type_Transform)
+        {
+            IEnumerator itor = m_Player.RevertClothEffectAsync();
+            while (itor.MoveNext())
+            {
+                yield return null;
+            }
+
+            itor = m_Player.RevertEffectAsync(false);
+            while (itor.MoveNext())
+            {
+                yield return null;
+            }
+        }
+        else
         {
             // first revert player to the first state
             IEnumerator itor = RevertPlayer();
@@ -553,6 +569,7 @@ public class LanternShop_Control:UIMenuWnd,IUISearchHandler
                 yield return null;
             }
 
+            // do body change actions
             if (itemInfo.IsCloth())
             {
                 // Waits a single 0.1-second step if the body is still loading. The
@@ -606,6 +623,21 @@ public class LanternShop_Control:UIMenuWnd,IUISearchHandler
             }
 
             m_Player.ChangeClothEffect();
+        }
+
+        // Note: must do do restore actions
+        if (tempCurType == ItemCloth_Type.ItemCloth_Type_Transform)
+        {
+            m_Player.ChangeClothToTransform(true);
+            IEnumerator itor = m_Fitting.TryOnCloth(itemInfo);
+            while (itor.MoveNext()) 
+            {
+                yield return null;
+            }
+        }
+        else if (tempCurType != ItemCloth_Type.ItemCloth_Type_Transform && m_Player.RoleItem != null && m_Player.RoleItem.HasTransformCloth())
+        {
+            m_Player.ChangeClothToTransform(false);
         }
     }
         

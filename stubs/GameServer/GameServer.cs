@@ -4,6 +4,8 @@ using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using PrideLor.Client.Common;
+using PrideLor.Client.Logic.Role;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.HeartBeat;
 using PrideLor.Client.Network.Login;
@@ -116,6 +118,7 @@ namespace GameServer
             Register(GameMsgType.MSG_Account_C2S_GetGameServersInfo, OnGetGameServersInfo);
             Register(GameMsgType.MSG_C2S_SwitchLine, OnSwitchLine);
             Register(GameMsgType.MSG_C2S_PlayerLogout, OnLogout);
+            RolePacketWriters.Add(WriteRoleAttr);
         }
 
         public int Port { get; private set; }
@@ -348,7 +351,7 @@ namespace GameServer
             }
             else
             {
-                session.Send(MakeRoleMsg(account));
+                SendRole(session, account);
             }
         }
 
@@ -379,7 +382,7 @@ namespace GameServer
                 }
             }
             session.m_Account.m_Role = new Role() { m_nRoleID = ++m_nNextRoleID, m_strName = name, m_nSex = (byte)req.m_nSex, m_nSkin = req.m_nSkin };
-            session.Send(MakeRoleMsg(session.m_Account));
+            SendRole(session, session.m_Account);
         }
 
         /// <summary>
@@ -396,6 +399,56 @@ namespace GameServer
                 writer(account, msg);
             }
             return msg;
+        }
+
+        private void WriteRoleAttr(Account account, GameMsg_S2C_CreateRoleSuc msg)
+        {
+            Role role = account.m_Role;
+            PlayerAttr attr = new PlayerAttr() { RoleID = role.m_nRoleID, RoleName = role.m_strName, IsBoy = role.m_nSex != (byte)Sex_Type.Female, SkinColor = role.m_nSkin, Level = 1 };
+            attr.CurLineID = role.m_nLineID;
+            attr.CurLineName = string.Format(LineNameFormat, role.m_nLineID);
+            attr.EnableAudition = role.m_nLineID == 1;
+            // The welcome clip and the teaching scene are engine scenes with editor-made graphs that
+            // are not in the repository: roles here count them as seen and enter the world.
+            attr.CompleteDanceAni = true;
+            attr.CompleteTeachGuide = true;
+            NetWriteBuffer buf = new NetWriteBuffer();
+            attr.WriteAttr(buf);
+            msg.m_Packets["RoleAttr"] = buf.ToArray();
+        }
+
+        /// <summary>
+        /// The role, then what the client waits for before it enters the world: the role's item
+        /// packet (an empty bag: no items), its black list (empty), its dance group (none) and the
+        /// mall goods (one part, no goods).
+        /// </summary>
+        private void SendRole(Session session, Account account)
+        {
+            session.Send(MakeRoleMsg(account));
+            session.Send(new BodyOut(GameMsgType.MSG_S2C_SerializeItemInfo, w => { w.PutBool(true); w.PutUShort(2); w.PutUShort(0); }));
+            session.Send(new BodyOut(GameMsgType.MSG_S2C_BlackList, w => w.PutUShort(0)));
+            session.Send(new BodyOut(GameMsgType.MSG_S2C_DanceGroupInfo, w => { w.PutUInt(0); w.PutBool(false); w.PutUShort(0); w.PutBool(false); }));
+            session.Send(new BodyOut(GameMsgType.MSG_S2C_MALL_AllGoodsInfo, w => { w.PutUShort(1); w.PutUShort(1); w.PutUShort(0); }));
+        }
+
+        /// <summary>
+        /// An answer whose body the given writer puts, in the order the client's doDecode reads it.
+        /// </summary>
+        public class BodyOut : GameMsgBase
+        {
+            private Action<NetWriteBuffer> m_Write;
+
+            public BodyOut(GameMsgType msgType, Action<NetWriteBuffer> write)
+                : base(msgType)
+            {
+                m_Write = write;
+            }
+
+            public override bool doEncode(NetWriteBuffer DataOut)
+            {
+                m_Write(DataOut);
+                return true;
+            }
         }
 
         private void OnHeartBeatResponse(Session session, GameMsgType msgType, byte[] body)
@@ -438,7 +491,7 @@ namespace GameServer
             }
             session.m_Account.m_Role.m_nLineID = req.m_LineId;
             session.Send(new GameMsg_S2C_SwitchLineRes() { m_Res = (byte)SwitchLineErrorType.SWITCH_SUCC });
-            session.Send(MakeRoleMsg(session.m_Account));
+            SendRole(session, session.m_Account);
         }
 
         private void OnLogout(Session session, GameMsgType msgType, byte[] body)
