@@ -121,7 +121,7 @@ public class SwitchLineUI_LineItem : DragpanelItem
         }
 
         // Turns on one icon per level, so m_StateIcon needs at least 7 non-null entries.
-        for (int i = 0; i < m_LineStateLev; i++)
+        for (int i = 0; i < m_LineStateLev && i < m_StateIcon.Length; i++)
         {
             m_StateIcon[i].gameObject.SetActive(true);
             m_StateIcon[i].spriteName = iconName;

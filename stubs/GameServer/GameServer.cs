@@ -390,6 +390,11 @@ namespace GameServer
         /// </summary>
         public List<Action<Account, GameMsg_S2C_CreateRoleSuc>> RolePacketWriters = new List<Action<Account, GameMsg_S2C_CreateRoleSuc>>();
 
+        /// <summary>
+        /// Writes the role's item packet (PlayerItem.SerializeItem's layout); null: an empty bag.
+        /// </summary>
+        public Func<Account, byte[]> ItemPacketWriter;
+
         private GameMsg_S2C_CreateRoleSuc MakeRoleMsg(Account account)
         {
             GameMsg_S2C_CreateRoleSuc msg = new GameMsg_S2C_CreateRoleSuc();
@@ -419,13 +424,14 @@ namespace GameServer
 
         /// <summary>
         /// The role, then what the client waits for before it enters the world: the role's item
-        /// packet (an empty bag: no items), its black list (empty), its dance group (none) and the
+        /// packet (see ItemPacketWriter), its black list (empty), its dance group (none) and the
         /// mall goods (one part, no goods).
         /// </summary>
         private void SendRole(Session session, Account account)
         {
             session.Send(MakeRoleMsg(account));
-            session.Send(new BodyOut(GameMsgType.MSG_S2C_SerializeItemInfo, w => { w.PutBool(true); w.PutUShort(2); w.PutUShort(0); }));
+            byte[] items = ItemPacketWriter != null ? ItemPacketWriter(account) : new byte[2];
+            session.Send(new BodyOut(GameMsgType.MSG_S2C_SerializeItemInfo, w => { w.PutBool(true); w.PutUShort((ushort)items.Length); foreach (byte b in items) { w.PutByte(b); } }));
             session.Send(new BodyOut(GameMsgType.MSG_S2C_BlackList, w => w.PutUShort(0)));
             session.Send(new BodyOut(GameMsgType.MSG_S2C_DanceGroupInfo, w => { w.PutUInt(0); w.PutBool(false); w.PutUShort(0); w.PutBool(false); }));
             session.Send(new BodyOut(GameMsgType.MSG_S2C_MALL_AllGoodsInfo, w => { w.PutUShort(1); w.PutUShort(1); w.PutUShort(0); }));

@@ -16,6 +16,7 @@ namespace GameServer
             }
             GameServer server = new GameServer();
             RoomAnswers.Attach(server);
+            ItemAnswers.Attach(server);
             server.Start(port);
             Console.WriteLine("GameServer listening on 127.0.0.1:" + server.Port);
             ManualResetEvent quit = new ManualResetEvent(false);

@@ -54,6 +54,9 @@ namespace GameServer
             server.Register(GameMsgType.MSG_C2S_StartRoom, rooms.OnStartRoom);
             server.Register(GameMsgType.MSG_C2S_ReportRoundMark, rooms.OnReportRoundMark);
             server.Register(GameMsgType.MSG_C2S_EndRoom, rooms.OnEndRoom);
+            server.Register(GameMsgType.MSG_C2S_GetRoomList, rooms.OnGetRoomList);
+            server.Register(GameMsgType.MSG_C2S_CreateRoom, rooms.OnLobbyCreateRoom);
+            server.Register(GameMsgType.MSG_C2S_ChangeMusicInfo, rooms.OnChangeMusicInfo);
             return rooms;
         }
 
@@ -79,21 +82,83 @@ namespace GameServer
             }
             lock (m_Lock)
             {
-                LeaveRoom(session, RoomQuitType.Active);
-                ServerRoom room = new ServerRoom();
-                room.m_nRoomID = m_nNextRoomID++;
-                room.m_Info.m_nRoomID = room.m_nRoomID;
-                room.m_Info.m_strRoomName = req.m_StrRoomName ?? string.Empty;
-                room.m_Info.m_strRoomPwd = req.m_StrRoomPwd ?? string.Empty;
-                room.m_Info.m_bHasPwd = room.m_Info.m_strRoomPwd.Length > 0;
-                room.m_Info.m_nRoomType = req.m_nRoomType != 0 ? req.m_nRoomType : (byte)CreateRoomType.Normal;
-                room.m_Info.m_nScene = 1;
-                room.m_Info.m_nMusic = 1;
-                room.m_Info.m_nMode = (byte)SongMode.Rhythm;
-                room.m_Info.m_nLevel = (byte)SongLevel.Easy;
-                m_Rooms[room.m_nRoomID] = room;
-                AddPlayer(room, session, RoleRoomType.Dancer, true);
+                ServerRoom room = NewRoom(session, req.m_StrRoomName, req.m_StrRoomPwd, req.m_nRoomType);
                 session.Send(new RoomSucOut(room.m_Info.m_nRoomType, Snapshot(room)));
+            }
+        }
+
+        /// <summary>
+        /// The lobby's page of rooms (6 to a page) of the asked mode (None: all); with m_bAll
+        /// false only the rooms not playing.
+        /// </summary>
+        private void OnGetRoomList(Session session, GameMsgType msgType, byte[] body)
+        {
+            GameMsg_C2S_GetRoomList req = m_Server.Read<GameMsg_C2S_GetRoomList>(session, body);
+            if (req == null)
+            {
+                return;
+            }
+            lock (m_Lock)
+            {
+                List<ServerRoom> found = new List<ServerRoom>();
+                foreach (ServerRoom room in m_Rooms.Values)
+                {
+                    if ((req.m_nMode == (byte)SongMode.None || req.m_nMode == room.m_Info.m_nMode) && (req.m_bAll || !Started(room)))
+                    {
+                        found.Add(room);
+                    }
+                }
+                RoomListOut res = new RoomListOut();
+                res.m_nCurPage = req.m_nPage;
+                res.m_nTotalCount = (ushort)found.Count;
+                for (int i = req.m_nPage * PageSize; i < found.Count && i < (req.m_nPage + 1) * PageSize; ++i)
+                {
+                    res.m_RoomInfoList.Add(Brief(found[i]));
+                }
+                session.Send(res);
+            }
+        }
+
+        private void OnLobbyCreateRoom(Session session, GameMsgType msgType, byte[] body)
+        {
+            GameMsg_C2S_CreateRoom req = m_Server.Read<GameMsg_C2S_CreateRoom>(session, body);
+            if (req == null)
+            {
+                return;
+            }
+            lock (m_Lock)
+            {
+                ServerRoom room = NewRoom(session, req.m_strRoomName, req.m_strRoomPwd, req.m_nRoomType);
+                session.Send(new GameMsg_S2C_CreateRoomSuc() { m_RoomInfo = Snapshot(room) });
+            }
+        }
+
+        /// <summary>
+        /// The host's choice of scene, music, mode and level, passed to everyone in the room.
+        /// </summary>
+        private void OnChangeMusicInfo(Session session, GameMsgType msgType, byte[] body)
+        {
+            GameMsg_C2S_ChangeMusicInfo req = m_Server.Read<GameMsg_C2S_ChangeMusicInfo>(session, body);
+            if (req == null)
+            {
+                return;
+            }
+            lock (m_Lock)
+            {
+                ServerRoom room = RoomOf(session);
+                if (room == null || !room.m_Players[session].m_bIsHost)
+                {
+                    return;
+                }
+                room.m_Info.m_nScene = req.m_nScene;
+                room.m_Info.m_nMusic = req.m_nMusic;
+                room.m_Info.m_nMode = req.m_nMode;
+                room.m_Info.m_nLevel = req.m_nLevel;
+                MusicInfoOut res = new MusicInfoOut(room.m_Info);
+                foreach (Session player in room.m_Players.Keys)
+                {
+                    player.Send(res);
+                }
             }
         }
 
@@ -239,6 +304,61 @@ namespace GameServer
         #endregion
 
         #region rooms
+
+        public const int PageSize = 6;
+
+        /// <summary>
+        /// Opens a room hosted by the player (who leaves any room first): rhythm, easy, scene and
+        /// music 1.
+        /// </summary>
+        private ServerRoom NewRoom(Session session, string name, string pwd, byte roomType)
+        {
+            LeaveRoom(session, RoomQuitType.Active);
+            ServerRoom room = new ServerRoom();
+            room.m_nRoomID = m_nNextRoomID++;
+            room.m_Info.m_nRoomID = room.m_nRoomID;
+            room.m_Info.m_strRoomName = name ?? string.Empty;
+            room.m_Info.m_strRoomPwd = pwd ?? string.Empty;
+            room.m_Info.m_bHasPwd = room.m_Info.m_strRoomPwd.Length > 0;
+            room.m_Info.m_nRoomType = roomType != 0 ? roomType : (byte)CreateRoomType.Normal;
+            room.m_Info.m_nScene = 1;
+            room.m_Info.m_nMusic = 1;
+            room.m_Info.m_nMode = (byte)SongMode.Rhythm;
+            room.m_Info.m_nLevel = (byte)SongLevel.Easy;
+            m_Rooms[room.m_nRoomID] = room;
+            AddPlayer(room, session, RoleRoomType.Dancer, true);
+            return room;
+        }
+
+        private static bool Started(ServerRoom room)
+        {
+            foreach (RoomPlayerInfo info in room.m_Players.Values)
+            {
+                if (info.m_nRoleState == (byte)RoleRoomState.Start)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        private static RoomBriefInfo Brief(ServerRoom room)
+        {
+            RoomBriefInfo brief = new RoomBriefInfo();
+            brief.m_nRoomID = room.m_nRoomID;
+            brief.m_strRoomName = room.m_Info.m_strRoomName;
+            brief.m_bHasPwd = room.m_Info.m_bHasPwd;
+            brief.m_bHasStart = Started(room);
+            brief.m_nModeID = room.m_Info.m_nMode;
+            foreach (RoomPlayerInfo info in room.m_Players.Values)
+            {
+                if (info.m_nRoleType == (byte)RoleRoomType.Dancer && info.m_nRolePos < MaxPos)
+                {
+                    brief.m_szPlayerSex[info.m_nRolePos] = (byte)(info.m_bIsBoy ? Sex_Type.Male : Sex_Type.Female);
+                }
+            }
+            return brief;
+        }
 
         /// <summary>
         /// Places ranked by mark (highest first); the grade follows the place.
@@ -426,6 +546,52 @@ namespace GameServer
                 m_StrRoomPwd = DataIn.GetPerfixString();
                 m_nRoomType = DataIn.GetByte();
                 m_nPhoneOS = DataIn.GetByte();
+                return true;
+            }
+        }
+
+        public class RoomListOut : GameMsg_S2C_GetRoomListRes
+        {
+            public override bool doEncode(NetWriteBuffer DataOut)
+            {
+                DataOut.PutUShort(m_nCurPage);
+                DataOut.PutUShort(m_nTotalCount);
+                DataOut.PutUShort((ushort)m_RoomInfoList.Count);
+                foreach (RoomBriefInfo info in m_RoomInfoList)
+                {
+                    DataOut.PutUInt(info.m_nRoomID);
+                    DataOut.PutString(info.m_strRoomName);
+                    DataOut.PutBool(info.m_bHasPwd);
+                    DataOut.PutBool(info.m_bHasStart);
+                    DataOut.PutBool(info.m_bTop);
+                    DataOut.PutByte(info.m_nModeID);
+                    DataOut.PutByte(info.m_nRoomColor);
+                    DataOut.PutByte(info.m_nRoomCapacity);
+                    for (int i = 0; i < info.m_szPlayerSex.Length; ++i)
+                    {
+                        DataOut.PutByte(info.m_szPlayerSex[i]);
+                    }
+                }
+                return true;
+            }
+        }
+
+        public class MusicInfoOut : GameMsg_S2C_ChangeMusicInfoSuc
+        {
+            public MusicInfoOut(RoomWholeInfo room)
+            {
+                m_nScene = room.m_nScene;
+                m_nMusic = room.m_nMusic;
+                m_nMode = room.m_nMode;
+                m_nLevel = room.m_nLevel;
+            }
+
+            public override bool doEncode(NetWriteBuffer DataOut)
+            {
+                DataOut.PutByte(m_nScene);
+                DataOut.PutShort(m_nMusic);
+                DataOut.PutByte(m_nMode);
+                DataOut.PutByte(m_nLevel);
                 return true;
             }
         }

@@ -20,7 +20,7 @@ namespace UnityEngine
         public static float FrameDeltaTime = 1f / 30f;
         public static bool QuitRequested { get; internal set; }
 
-        const int MaxPlaceholderDepth = 4;
+        const int MaxPlaceholderDepth = 6;
         const BindingFlags AllInstance = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
         static List<GameObject> s_Objects = new List<GameObject>();

@@ -48,6 +48,9 @@ namespace PrideLor.Client.Logic.Ress
             tables.Add("coupleanimation", StaticData.CoupleAnimationMgr.Load);
             tables.Add("amusement", StaticData.AmusementMgr.Load);
             tables.Add("dancegroup", StaticData.DanceGroupMgr.Load);
+            tables.Add("title", StaticData.TitleDataMgr.Load);
+            tables.Add("vehicle", StaticData.VehicleMgr.LoadVehicleDataInfo);
+            tables.Add("pose", StaticData.PoseMgr.Load);
             return tables;
         }
 

@@ -4,7 +4,8 @@ using PrideLor.Client.Network.Item;
 namespace PrideLor.Client.Logic.Role
 {
     /// <summary>
-    /// Gathers the main role's item packet into RoleData.
+    /// Gathers the main role's item packet into RoleData, and keeps the main role's items up to
+    /// date with the server's refreshes of item places.
     /// </summary>
     public class RoleLogic : BaseLogic
     {
@@ -22,6 +23,32 @@ namespace PrideLor.Client.Logic.Role
         {
             base.RegistNetMessage();
             NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_SerializeItemInfo, OnSerializeItemInfo);
+            NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_RefreshItem, OnRefreshItem);
+            NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_BatchRefreshItem, OnBatchRefreshItem);
+        }
+
+        private void OnRefreshItem(GameMsgBase msg)
+        {
+            GameMsg_S2C_RefreshItem m = msg as GameMsg_S2C_RefreshItem;
+            if (m != null && CommonLogicData.MainPlayer != null)
+            {
+                foreach (System.Collections.Generic.KeyValuePair<ushort, CItemBase> kv in m.nDicItems)
+                {
+                    CommonLogicData.MainPlayer.RoleItem.SetItem((PrideLor.Client.Common.Item_Column)m.nColumn, kv.Key, kv.Value);
+                }
+            }
+        }
+
+        private void OnBatchRefreshItem(GameMsgBase msg)
+        {
+            GameMsg_S2C_BatchRefreshItem m = msg as GameMsg_S2C_BatchRefreshItem;
+            if (m != null && CommonLogicData.MainPlayer != null)
+            {
+                foreach (RefreshItemInfo info in m.m_ListRefreshItemInfo)
+                {
+                    CommonLogicData.MainPlayer.RoleItem.SetItem((PrideLor.Client.Common.Item_Column)info.m_nColumn, info.m_nIndex, info.m_ItemBase);
+                }
+            }
         }
 
         private void OnSerializeItemInfo(GameMsgBase msg)
