@@ -421,7 +421,7 @@ public class PersonalBoard_PersonInfo : MonoBehaviour {
 			}
         }
 		
-		bool[] bArr = new bool[m_SpriteBuff.Length];
+		bool[] bArr = new bool[Mathf.Max(3, m_SpriteBuff.Length)];
 		// Slots 0 to 2 are always written, so m_SpriteBuff must hold at least three sprites or
 		// this throws. Any sprites after the third stay hidden.
 		bArr[0] = bActiveExtraExp;

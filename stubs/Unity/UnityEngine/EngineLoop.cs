@@ -1089,8 +1089,9 @@ namespace UnityEngine
                         value = Activator.CreateInstance(ft);
                         FillPlaceholderFields(value, go, depth + 1);
                     }
-                    else if (ft.IsArray && ft.GetArrayRank() == 1 && (ft.GetElementType() == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft.GetElementType())))
+                    else if (ft.IsArray && ft.GetArrayRank() == 1)
                     {
+                        // A serialized array is never null in the engine: a missing prefab's is empty.
                         value = Array.CreateInstance(ft.GetElementType(), 0);
                     }
                     else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
@@ -1136,6 +1137,27 @@ namespace UnityEngine
                 if (sc != null && !(sc is Transform))
                 {
                     CopyFields(sc, (Component)p.Value, map);
+                }
+            }
+            if (src.IsPlaceholder)
+            {
+                // A copy of a blank object is a prefab instance of its own: placeholder depth counts from it again, and what the original left unfilled is filled.
+                int depth = src.PlaceholderDepth;
+                List<object> copies = new List<object>(map.Values);
+                foreach (object v in copies)
+                {
+                    if (v is GameObject)
+                    {
+                        ((GameObject)v).PlaceholderDepth = Math.Max(0, ((GameObject)v).PlaceholderDepth - depth);
+                    }
+                }
+                foreach (object v in copies)
+                {
+                    Component c = v as Component;
+                    if (c != null && !(c is Transform) && c.m_GameObject.IsPlaceholder)
+                    {
+                        FillPlaceholderFields(c);
+                    }
                 }
             }
             root.name = src.name + "(Clone)";
