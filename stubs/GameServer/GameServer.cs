@@ -395,6 +395,11 @@ namespace GameServer
         /// </summary>
         public Func<Account, byte[]> ItemPacketWriter;
 
+        /// <summary>
+        /// Writes the mall goods sent on entering the world (MSG_S2C_MALL_AllGoodsInfo); null: one part, no goods.
+        /// </summary>
+        public Action<Account, NetWriteBuffer> MallGoodsWriter;
+
         private GameMsg_S2C_CreateRoleSuc MakeRoleMsg(Account account)
         {
             GameMsg_S2C_CreateRoleSuc msg = new GameMsg_S2C_CreateRoleSuc();
@@ -425,7 +430,7 @@ namespace GameServer
         /// <summary>
         /// The role, then what the client waits for before it enters the world: the role's item
         /// packet (see ItemPacketWriter), its black list (empty), its dance group (none) and the
-        /// mall goods (one part, no goods).
+        /// mall goods (MallGoodsWriter).
         /// </summary>
         private void SendRole(Session session, Account account)
         {
@@ -434,7 +439,7 @@ namespace GameServer
             session.Send(new BodyOut(GameMsgType.MSG_S2C_SerializeItemInfo, w => { w.PutBool(true); w.PutUShort((ushort)items.Length); foreach (byte b in items) { w.PutByte(b); } }));
             session.Send(new BodyOut(GameMsgType.MSG_S2C_BlackList, w => w.PutUShort(0)));
             session.Send(new BodyOut(GameMsgType.MSG_S2C_DanceGroupInfo, w => { w.PutUInt(0); w.PutBool(false); w.PutUShort(0); w.PutBool(false); }));
-            session.Send(new BodyOut(GameMsgType.MSG_S2C_MALL_AllGoodsInfo, w => { w.PutUShort(1); w.PutUShort(1); w.PutUShort(0); }));
+            session.Send(new BodyOut(GameMsgType.MSG_S2C_MALL_AllGoodsInfo, w => { if (MallGoodsWriter != null) { MallGoodsWriter(account, w); } else { w.PutUShort(1); w.PutUShort(1); w.PutUShort(0); } }));
         }
 
         /// <summary>

@@ -16,7 +16,9 @@ namespace GameServer
             }
             GameServer server = new GameServer();
             RoomAnswers.Attach(server);
-            ItemAnswers.Attach(server);
+            ProfileAnswers.Attach(server);
+            ItemAnswers items = ItemAnswers.Attach(server);
+            MallAnswers.Attach(server, items);
             server.Start(port);
             Console.WriteLine("GameServer listening on 127.0.0.1:" + server.Port);
             ManualResetEvent quit = new ManualResetEvent(false);

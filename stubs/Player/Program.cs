@@ -12,7 +12,7 @@ static class Program
 {
     const string StartScene = "GameStart";
     static readonly string[] s_StartScripts = { "MainCoroutine", "GameStart", "MainGame", "MainLogic", "LoginUI_Control",
-        "MsgWaitControl", "TipsBoxControl", "GameExitControl", "LoadingControl", "GuideBlockControl", "CommonUI" };
+        "MsgWaitControl", "TipsBoxControl", "GameExitControl", "LoadingControl", "GuideBlockControl", "CommonUI", "PhotoCaptureControl" };
 
     static int Main(string[] args)
     {

@@ -1091,8 +1091,16 @@ namespace UnityEngine
                     }
                     else if (ft.IsArray && ft.GetArrayRank() == 1)
                     {
-                        // A serialized array is never null in the engine: a missing prefab's is empty.
-                        value = Array.CreateInstance(ft.GetElementType(), 0);
+                        // A serialized array is never null in the engine; a missing prefab's array of objects holds one placeholder.
+                        Type et = ft.GetElementType();
+                        bool one = et == typeof(GameObject) || et == typeof(Transform) || CanAdd(et);
+                        Array a = Array.CreateInstance(et, one ? 1 : 0);
+                        if (one)
+                        {
+                            GameObject child = NewPlaceholderChild(go, f.Name);
+                            a.SetValue(et == typeof(GameObject) ? (object)child : et == typeof(Transform) ? (object)child.m_Transform : AddComponent(child, et), 0);
+                        }
+                        value = a;
                     }
                     else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
                     {
