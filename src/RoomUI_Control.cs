@@ -1589,7 +1589,7 @@ public class RoomUI_Control : UIMenuWnd
 
                     PlayerBase SceneRoomPlayer = RoomData.GetRoomPlayerByPos(i);
                     RoomPlayer InfoRoomPlayer = RoomData.GetPlayerInfoByPos((RoleRoomType)RoleRoomType.Dancer, i);
-                    if (InfoRoomPlayer != null && SceneRoomPlayer != null && SceneRoomPlayer.RoleTitle != null)
+                    if (InfoRoomPlayer != null && SceneRoomPlayer != null)
                     {
                         bAddProgressBar = true;
                     }
@@ -1635,7 +1635,7 @@ public class RoomUI_Control : UIMenuWnd
                     // slot 7. RoomData is queried with the unshifted seat index.
                     PlayerBase SceneRoomPlayer = RoomData.GetRoomPlayerByPos(i+4);
                     RoomPlayer InfoRoomPlayer = RoomData.GetPlayerInfoByPos((RoleRoomType)RoleRoomType.Audience, i);
-                    if (InfoRoomPlayer != null && SceneRoomPlayer != null && SceneRoomPlayer.RoleTitle != null)
+                    if (InfoRoomPlayer != null && SceneRoomPlayer != null)
                     {
                         bAddProgressBar = true;
                     }

@@ -21,6 +21,9 @@ namespace UnityEngine
         public static bool QuitRequested { get; internal set; }
 
         const int MaxPlaceholderDepth = 6;
+        // Elements in a missing prefab's serialized array of objects: the largest fixed index the screens read
+        // from such an array is 3 (UIFunctionGuideCtrl.m_arrPos[3]), so four.
+        const int PlaceholderArrayLength = 4;
         const BindingFlags AllInstance = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
         static List<GameObject> s_Objects = new List<GameObject>();
@@ -1091,14 +1094,15 @@ namespace UnityEngine
                     }
                     else if (ft.IsArray && ft.GetArrayRank() == 1)
                     {
-                        // A serialized array is never null in the engine; a missing prefab's array of objects holds one placeholder.
+                        // A serialized array is never null in the engine; a missing prefab's array of objects holds
+                        // PlaceholderArrayLength placeholders, enough for the fixed indexes the screens read.
                         Type et = ft.GetElementType();
-                        bool one = et == typeof(GameObject) || et == typeof(Transform) || CanAdd(et);
-                        Array a = Array.CreateInstance(et, one ? 1 : 0);
-                        if (one)
+                        bool fill = et == typeof(GameObject) || et == typeof(Transform) || CanAdd(et);
+                        Array a = Array.CreateInstance(et, fill ? PlaceholderArrayLength : 0);
+                        for (int i = 0; fill && i < PlaceholderArrayLength; i++)
                         {
                             GameObject child = NewPlaceholderChild(go, f.Name);
-                            a.SetValue(et == typeof(GameObject) ? (object)child : et == typeof(Transform) ? (object)child.m_Transform : AddComponent(child, et), 0);
+                            a.SetValue(et == typeof(GameObject) ? (object)child : et == typeof(Transform) ? (object)child.m_Transform : AddComponent(child, et), i);
                         }
                         value = a;
                     }
