@@ -42,6 +42,26 @@ public class StaticDataTests
     }
 
     [Fact]
+    public void ClientTablesLoadFromTheirShippedFilesAndAnswerById()
+    {
+        Assert.True(ClientResourcesMgr.LoadTable("achieve", StaticData.AchieveInfoMgr.Load));
+        Assert.True(ClientResourcesMgr.LoadTable("levelunlock", StaticData.ExpDataMgr.Load));
+        Assert.True(ClientResourcesMgr.LoadTable("coupleintimacy", StaticData.CoupleIntiMgr.Load));
+        Assert.True(ClientResourcesMgr.LoadTable("weddingroom", StaticData.WeddingRoomMgr.Load));
+        Assert.True(ClientResourcesMgr.LoadTable("weddingring", StaticData.WeddingRingMgr.Load));
+        Assert.True(ClientResourcesMgr.LoadTable("coupleanimation", StaticData.CoupleAnimationMgr.Load));
+        Assert.True(ClientResourcesMgr.LoadTable("amusement", StaticData.AmusementMgr.Load));
+        Assert.True(ClientResourcesMgr.LoadTable("dancegroup", StaticData.DanceGroupMgr.Load));
+        Assert.True(ClientResourcesMgr.LoadTable("title", StaticData.TitleDataMgr.Load));
+        Assert.True(ClientResourcesMgr.LoadTable("vehicle", StaticData.VehicleMgr.LoadVehicleDataInfo));
+        Assert.True(ClientResourcesMgr.LoadTable("pose", StaticData.PoseMgr.Load));
+        Assert.NotNull(StaticData.AchieveInfoMgr.GetByID(1));
+        Assert.NotNull(StaticData.TitleDataMgr.GetTitleInfoByID(1));
+        Assert.Null(StaticData.TitleDataMgr.GetTitleInfoByID(999));
+        Assert.False(ClientResourcesMgr.LoadTable("no_such_table", StaticData.AchieveInfoMgr.Load));
+    }
+
+    [Fact]
     public void MusicSceneModelAndNameTablesLoadAndAnswerById()
     {
         StaticDataLoader music = new StaticDataLoader(CMusicInfoManager.MusicDataMgr.Load);
