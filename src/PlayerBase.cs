@@ -246,6 +246,15 @@ public partial class PlayerBase : MonoBehaviour
             yield return null;
         }
         m_RoleBody.SetActive(m_IsToShow);
+        if (RoleTitle == null && CommonUI.PlayerTitle != null)
+        {
+            // The name title over the body is a copy of the common title prefab, owned by this player.
+            GameObject titleObj = (GameObject)Instantiate(CommonUI.PlayerTitle.gameObject);
+            titleObj.transform.parent = cachedTransform;
+            PlayerTitle title = titleObj.GetComponent<PlayerTitle>();
+            title.OwnPlayer = this;
+            title.SetPlayerName(m_RoleAttr.RoleName, isMainPlayer);
+        }
         if (m_RoleStyle != null)
         {
             m_RoleStyle.OnBodyCreated();

@@ -424,6 +424,44 @@ public static class UIMgr
     }
     #endregion
 
+    /// <summary>
+    /// The match class of each match window.
+    /// </summary>
+    private static readonly Dictionary<UIFlag, Type> s_MatchTypes = new Dictionary<UIFlag, Type>
+    {
+        { UIFlag.ui_rhythm, typeof(CRhythmMatch) },
+        { UIFlag.ui_osu, typeof(COsuMatch) },
+        { UIFlag.ui_superosu, typeof(CSuperOsuMatch) },
+        { UIFlag.ui_tranditional, typeof(CTranditionalMatch) },
+        { UIFlag.ui_rainbow, typeof(RainbowMatch) },
+        { UIFlag.ui_audition, typeof(AuditionMatch) },
+        { UIFlag.ui_heartbeat, typeof(CHeartBeatMatch) },
+    };
+
+    /// <summary>
+    /// The match part of a match window whose prefab is missing, as the prefab holds it: the mode's
+    /// match on the m_MatchBase child. For the rhythm mode, note prefab slot i is the note of ball
+    /// type i + 1 (the slots follow the RhythmBallType order), and the notes start a track of
+    /// BeatCountMax ball widths right of the check mark.
+    /// </summary>
+    private static void BuildMissingMatch(GameObject go, Type matchType)
+    {
+        Component match = go.transform.Find("m_MatchBase").gameObject.AddComponent(matchType);
+        RhythmAnimation ani = match.GetComponentInChildren<RhythmAnimation>(true);
+        if (matchType == typeof(CRhythmMatch) && ani != null)
+        {
+            BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
+            GameObject[] balls = (GameObject[])typeof(RhythmAnimation).GetField("m_arrBallPrefab", flags).GetValue(ani);
+            FieldInfo ballType = typeof(RhythmBall).GetField("m_BallType", flags);
+            for (int i = 0; i < balls.Length; i++)
+            {
+                ballType.SetValue(balls[i].GetComponent<RhythmBall>(), (RhythmBallType)(i + 1));
+            }
+            Transform check = ani.transform.Find("m_BallCheckPos");
+            ani.transform.Find("m_BallBeginPos").position = check.position + new Vector3(CRhythmMode.BallDiameter * CRhythmMode.BeatCountMax, 0f, 0f);
+        }
+    }
+
     private static UIWnd GetOrCreateWnd(UIFlag flag)
     {
         UIWnd wnd = GetUIWnd(flag);
@@ -440,6 +478,11 @@ public static class UIMgr
         GameObject prefab = UIWndLoader.GetWnd(flag.ToString());
         GameObject go = prefab != null ? (GameObject)UnityEngine.Object.Instantiate(prefab) : new GameObject();
         go.name = flag.ToString();
+        Type matchType;
+        if (s_MatchTypes.TryGetValue(flag, out matchType) && go.GetComponentsInChildren<CMatchBase>(true).Length == 0)
+        {
+            BuildMissingMatch(go, matchType);
+        }
         wnd = go.GetComponent(t) as UIWnd;
         if (wnd == null)
         {

@@ -396,6 +396,11 @@ namespace GameServer
         public Func<Account, byte[]> ItemPacketWriter;
 
         /// <summary>
+        /// Writes the role's dance group sent on entering the world (MSG_S2C_DanceGroupInfo); null: none.
+        /// </summary>
+        public Action<Account, NetWriteBuffer> DanceGroupWriter;
+
+        /// <summary>
         /// Writes the mall goods sent on entering the world (MSG_S2C_MALL_AllGoodsInfo); null: one part, no goods.
         /// </summary>
         public Action<Account, NetWriteBuffer> MallGoodsWriter;
@@ -438,9 +443,19 @@ namespace GameServer
             byte[] items = ItemPacketWriter != null ? ItemPacketWriter(account) : new byte[2];
             session.Send(new BodyOut(GameMsgType.MSG_S2C_SerializeItemInfo, w => { w.PutBool(true); w.PutUShort((ushort)items.Length); foreach (byte b in items) { w.PutByte(b); } }));
             session.Send(new BodyOut(GameMsgType.MSG_S2C_BlackList, w => w.PutUShort(0)));
-            session.Send(new BodyOut(GameMsgType.MSG_S2C_DanceGroupInfo, w => { w.PutUInt(0); w.PutBool(false); w.PutUShort(0); w.PutBool(false); }));
+            session.Send(new BodyOut(GameMsgType.MSG_S2C_DanceGroupInfo, w => { if (DanceGroupWriter != null) { DanceGroupWriter(account, w); } else { w.PutUInt(0); w.PutBool(false); w.PutUShort(0); w.PutBool(false); } }));
             session.Send(new BodyOut(GameMsgType.MSG_S2C_MALL_AllGoodsInfo, w => { if (MallGoodsWriter != null) { MallGoodsWriter(account, w); } else { w.PutUShort(1); w.PutUShort(1); w.PutUShort(0); } }));
+            foreach (Action<Session, Account> entered in RoleEntered)
+            {
+                entered(session, account);
+            }
         }
+
+        /// <summary>
+        /// What a role hears after its role data (which clears the client's earlier data), each
+        /// time it enters the world.
+        /// </summary>
+        public List<Action<Session, Account>> RoleEntered = new List<Action<Session, Account>>();
 
         /// <summary>
         /// An answer whose body the given writer puts, in the order the client's doDecode reads it.

@@ -19,6 +19,13 @@ namespace GameServer
             ProfileAnswers.Attach(server);
             ItemAnswers items = ItemAnswers.Attach(server);
             MallAnswers.Attach(server, items);
+            FriendAnswers friends = FriendAnswers.Attach(server);
+            MailAnswers.Attach(server, friends);
+            AmusementAnswers.Attach(server);
+            SocialAnswers.Attach(server);
+            ActivityAnswers.Attach(server);
+            DanceGroupAnswers groups = DanceGroupAnswers.Attach(server, items);
+            ChatAnswers.Attach(server, groups.GroupOf);
             server.Start(port);
             Console.WriteLine("GameServer listening on 127.0.0.1:" + server.Port);
             ManualResetEvent quit = new ManualResetEvent(false);

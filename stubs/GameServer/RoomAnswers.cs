@@ -57,6 +57,7 @@ namespace GameServer
             server.Register(GameMsgType.MSG_C2S_GetRoomList, rooms.OnGetRoomList);
             server.Register(GameMsgType.MSG_C2S_CreateRoom, rooms.OnLobbyCreateRoom);
             server.Register(GameMsgType.MSG_C2S_ChangeMusicInfo, rooms.OnChangeMusicInfo);
+            server.Register(GameMsgType.MSG_C2S_LoadingStartRoomProgress, rooms.OnLoadingProgress);
             return rooms;
         }
 
@@ -236,6 +237,33 @@ namespace GameServer
                 foreach (Session player in room.m_Players.Keys)
                 {
                     player.Send(new GameMsg_S2C_StartRoomSuc());
+                }
+            }
+        }
+
+        /// <summary>
+        /// A player's loading progress of the match goes to everyone in the room, with its role.
+        /// </summary>
+        private void OnLoadingProgress(Session session, GameMsgType msgType, byte[] body)
+        {
+            GameMsg_C2S_LoadingStartRoomProgress req = m_Server.Read<GameMsg_C2S_LoadingStartRoomProgress>(session, body);
+            if (req == null)
+            {
+                return;
+            }
+            lock (m_Lock)
+            {
+                ServerRoom room = RoomOf(session);
+                if (room == null)
+                {
+                    return;
+                }
+                GameMsg_S2C_LoadingStartRoomProgress res = new GameMsg_S2C_LoadingStartRoomProgress();
+                res.m_nRoleID = room.m_Players[session].m_nRoleID;
+                res.m_nRate = req.m_nRate;
+                foreach (Session player in room.m_Players.Keys)
+                {
+                    player.Send(res);
                 }
             }
         }

@@ -21,9 +21,10 @@ namespace UnityEngine
         public static bool QuitRequested { get; internal set; }
 
         const int MaxPlaceholderDepth = 6;
-        // Elements in a missing prefab's serialized array of objects: the largest fixed index the screens read
-        // from such an array is 3 (UIFunctionGuideCtrl.m_arrPos[3]), so four.
-        const int PlaceholderArrayLength = 4;
+        // Elements in a missing prefab's serialized array of objects, enough for the fixed indexes the screens
+        // read: UIFunctionGuideCtrl.m_arrPos[3], and RhythmAnimation.m_arrBallPrefab is read at ball type - 1
+        // for the eight rhythm ball types (Click 1 .. Batter 8), so eight.
+        const int PlaceholderArrayLength = 8;
         const BindingFlags AllInstance = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
         static List<GameObject> s_Objects = new List<GameObject>();
@@ -1052,6 +1053,20 @@ namespace UnityEngine
             return null;
         }
 
+        // A child already set up under the field's name (the code put the prefab's part there) that holds the type.
+        static Component NamedChildComponent(GameObject go, string name, Type ft)
+        {
+            foreach (Transform t in go.m_Transform.m_Children)
+            {
+                Component c = t.m_GameObject.name == name && !t.m_Destroyed ? HasComponent(t.m_GameObject, ft) : null;
+                if (c != null)
+                {
+                    return c;
+                }
+            }
+            return null;
+        }
+
         internal static void FillPlaceholderFields(Component c)
         {
             FillPlaceholderFields(c, c.m_GameObject, 0);
@@ -1084,7 +1099,7 @@ namespace UnityEngine
                     }
                     else if (CanAdd(ft))
                     {
-                        value = ProjectComponentAbove(go, ft) ?? AddComponent(NewPlaceholderChild(go, f.Name), ft);
+                        value = ProjectComponentAbove(go, ft) ?? NamedChildComponent(go, f.Name, ft) ?? AddComponent(NewPlaceholderChild(go, f.Name), ft);
                     }
                     else if (ft.IsClass && !ft.IsAbstract && !ft.IsGenericType && ft.IsSerializable && ft.Assembly != typeof(EngineLoop).Assembly && ft.Assembly != typeof(object).Assembly && !typeof(Object).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
                     {

@@ -13,7 +13,7 @@ namespace PrideLor.Client.Common
         [SerializeField]
         protected CSceneCamera m_CameraControl;
         [SerializeField]
-        protected StandPlayerPosition[] m_StandPlayerPosition = new StandPlayerPosition[0];
+        protected StandPlayerPosition[] m_StandPlayerPosition;
 
         protected Dictionary<int, ISceneItem> m_SceneItems = new Dictionary<int, ISceneItem>();
         protected Dictionary<byte, ISceneEventItem> m_SceneEventItems = new Dictionary<byte, ISceneEventItem>();

@@ -1,0 +1,513 @@
+// Stand-in for the game server's activity centre, sign-in, activeness, fresher quest and reward, and month card requests.
+using System;
+using System.Collections.Generic;
+using PrideLor.Client.Common;
+using PrideLor.Client.Data.Quest;
+using PrideLor.Client.Network;
+using PrideLor.Client.Network.Activity;
+using PrideLor.Client.Network.MonthCard;
+using PrideLor.Client.Network.Quest;
+using PrideLor.Client.Network.SignIn;
+
+namespace GameServer
+{
+    /// <summary>
+    /// The activity state of each role: the days it signed in, its fresher-reward days and fresher
+    /// quests, and the activeness rewards it took. The activity centre lists one announcement and a
+    /// recharge reward that counts only paid recharges (none here: payment stays unpaid); the month
+    /// card is never opened.
+    /// </summary>
+    public class ActivityAnswers
+    {
+        public const int SignDays = 7;
+        public const int SignMoney = 100;
+        public const int FresherDays = 7;
+        public const int FresherDayMoney = 50;
+        public const uint CheckInFailAlreadySigned = 1;
+        public const uint ActivenessPerCheckIn = 20;
+        public static readonly uint[] ActivenessTiers = { 20, 60 };
+        public static readonly uint[] ChargeTiers = { 100, 500 };
+
+        private class FresherQuest
+        {
+            public ushort m_nID;
+            public byte m_nDay;
+            public byte m_nTargetType;
+            public int m_nRequire;
+            public int m_nMoney;
+            public string m_strDes;
+        }
+
+        /// <summary>
+        /// Fresher quests: the first (sign in once) is done by signing in.
+        /// </summary>
+        private static readonly FresherQuest[] s_FresherQuests =
+        {
+            new FresherQuest() { m_nID = 1, m_nDay = 1, m_nTargetType = (byte)EActivenessCondition.CheckIn, m_nRequire = 1, m_nMoney = 100, m_strDes = "Sign in once" },
+            new FresherQuest() { m_nID = 2, m_nDay = 1, m_nTargetType = (byte)EActivenessCondition.MatchMusic, m_nRequire = 3, m_nMoney = 200, m_strDes = "Finish 3 dances" },
+            new FresherQuest() { m_nID = 3, m_nDay = 2, m_nTargetType = (byte)EActivenessCondition.DiffModeMusic, m_nRequire = 2, m_nMoney = 300, m_strDes = "Dance in 2 modes" },
+        };
+
+        public class RoleActivity
+        {
+            public DateTime m_Created = DateTime.Now;
+            public int m_nSigned;
+            public DateTime m_LastSign = DateTime.MinValue;
+            public HashSet<int> m_FresherTaken = new HashSet<int>();
+            public HashSet<ushort> m_QuestsTaken = new HashSet<ushort>();
+            public HashSet<ushort> m_ActivenessTaken = new HashSet<ushort>();
+            public uint m_nPaidRecharge;
+
+            public bool SignedToday
+            {
+                get { return m_LastSign.Date == DateTime.Now.Date; }
+            }
+        }
+
+        private readonly GameServer m_Server;
+        private readonly Dictionary<uint, RoleActivity> m_Roles = new Dictionary<uint, RoleActivity>();
+
+        public ActivityAnswers(GameServer server)
+        {
+            m_Server = server;
+        }
+
+        public static ActivityAnswers Attach(GameServer server)
+        {
+            ActivityAnswers a = new ActivityAnswers(server);
+            server.Register(GameMsgType.MSG_C2S_GetAllActivitiesInfo, a.OnGetAllActivities);
+            server.Register(GameMsgType.MSG_C2S_GetFresherReward, a.OnGetFresherReward);
+            server.Register(GameMsgType.MSG_C2S_GetCheckInInfo, a.OnGetCheckInInfo);
+            server.Register(GameMsgType.MSG_C2S_Check, a.OnCheck);
+            server.Register(GameMsgType.MSG_C2S_GetActivenessData, a.OnGetActiveness);
+            server.Register(GameMsgType.MSG_C2S_GetActivenessReward, a.OnGetActivenessReward);
+            server.Register(GameMsgType.MSG_C2S_SendFresherQuest, a.OnSendFresherQuest);
+            server.Register(GameMsgType.MSG_C2S_GetFresherQuestReward, a.OnGetFresherQuestReward);
+            server.Register(GameMsgType.MSG_C2S_RequestMonthCard, a.OnRequestMonthCard);
+            return a;
+        }
+
+        /// <summary>
+        /// The state of the session's role; null before a role is entered.
+        /// </summary>
+        public RoleActivity Of(Session session)
+        {
+            if (session.m_Account == null || session.m_Account.m_Role == null)
+            {
+                return null;
+            }
+            RoleActivity role;
+            if (!m_Roles.TryGetValue(session.m_Account.m_Role.m_nRoleID, out role))
+            {
+                role = new RoleActivity();
+                m_Roles[session.m_Account.m_Role.m_nRoleID] = role;
+            }
+            return role;
+        }
+
+        private static uint Now()
+        {
+            return (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+        }
+
+        /// <summary>
+        /// A RewardItemAndMoney with money only (no items, reward type 0).
+        /// </summary>
+        private static void PutMoneyReward(NetWriteBuffer w, int money)
+        {
+            w.PutUShort(0);
+            w.PutInt(money);
+            w.PutInt(0);
+            w.PutByte(0);
+        }
+
+        private static void PutCommonHeader(NetWriteBuffer w, ActivityType type, int weight)
+        {
+            w.PutByte((byte)type);
+            w.PutBool(false);
+            w.PutBool(false);
+            w.PutInt(weight);
+            w.PutString(string.Empty);
+            w.PutString(string.Empty);
+        }
+
+        private static void PutShareClosed(NetWriteBuffer w, ActivityType type)
+        {
+            w.PutByte((byte)type);
+            w.PutBool(false);
+            w.PutBool(false);
+            w.PutInt(0);
+            w.PutUInt(0);
+            w.PutUInt(0);
+            for (int i = 0; i < 5; i++)
+            {
+                w.PutString(string.Empty);
+            }
+            w.PutUShort(0);
+            w.PutBool(false);
+            w.PutBool(false);
+            w.PutBool(false);
+            if (type == ActivityType.GoldMallClothShare)
+            {
+                w.PutString(string.Empty);
+                w.PutUShort(0);
+            }
+        }
+
+        /// <summary>
+        /// Fresher reward day (1-based) state: days after the role's current day cannot be taken yet.
+        /// </summary>
+        private static FresherRewardState FresherState(RoleActivity role, int day)
+        {
+            if (role.m_FresherTaken.Contains(day))
+            {
+                return FresherRewardState.Received;
+            }
+            return day <= FresherDay(role) ? FresherRewardState.UnReceived : FresherRewardState.CannotReceive;
+        }
+
+        private static int FresherDay(RoleActivity role)
+        {
+            return Math.Min(FresherDays, (DateTime.Now.Date - role.m_Created.Date).Days + 1);
+        }
+
+        /// <summary>
+        /// The sections in the order GameMsg_S2C_GetAllActivitiesInfoSuc.doDecode reads them.
+        /// </summary>
+        private void OnGetAllActivities(Session session, GameMsgType msgType, byte[] body)
+        {
+            RoleActivity role = Of(session);
+            if (m_Server.Read<GameMsg_C2S_GetAllActivitiesInfo>(session, body) == null || role == null)
+            {
+                return;
+            }
+            uint now = Now();
+            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_GetAllActivitiesInfoSuc, w =>
+            {
+                // Recharge reward: tiers are reached by paid recharges only.
+                PutCommonHeader(w, ActivityType.ChargeRewardActivity, 10);
+                w.PutUInt(now - 86400);
+                w.PutUInt(now + 7 * 86400);
+                w.PutString("Recharge reward");
+                w.PutString("Recharge to reach a tier and take its reward.");
+                w.PutInt((int)role.m_nPaidRecharge);
+                w.PutUShort((ushort)ChargeTiers.Length);
+                for (int i = 0; i < ChargeTiers.Length; i++)
+                {
+                    w.PutByte((byte)i);
+                    w.PutInt((int)ChargeTiers[i]);
+                    w.PutUShort(0);
+                    w.PutInt((int)ChargeTiers[i] / 10);
+                    w.PutInt(0);
+                    w.PutBool(false);
+                }
+                w.PutByte(0);   // item reward: closed
+                w.PutByte(0);   // hourly online: closed
+                // Announcement.
+                PutCommonHeader(w, ActivityType.PlainTextActivity, 5);
+                w.PutString("Welcome");
+                w.PutString("Welcome to the stand-in server.");
+                w.PutUShort(0);
+                w.PutByte(0);   // online time reward: closed
+                // Fresher sign reward.
+                w.PutBool(true);
+                w.PutByte((byte)FresherDay(role));
+                w.PutString("Fresher rewards");
+                w.PutString("A reward for each of your first days.");
+                w.PutInt(0);
+                w.PutUShort(FresherDays);
+                for (int day = 1; day <= FresherDays; day++)
+                {
+                    w.PutByte((byte)day);
+                    w.PutByte((byte)FresherState(role, day));
+                    w.PutUShort(1);
+                    PutMoneyReward(w, FresherDayMoney * day);
+                }
+                w.PutByte(0);   // spend reward: closed
+                PutShareClosed(w, ActivityType.GoldMallClothShare);
+                PutShareClosed(w, ActivityType.StudioShare);
+                w.PutByte(0);   // spend for medal: closed
+                w.PutByte(0);   // buy item got medal: closed
+                w.PutByte(0);   // proprietary: closed
+                w.PutByte(0);   // red envelope: closed
+                w.PutByte(0);   // exchange seal: closed
+                w.PutByte(0);   // expense and recharge day: closed
+            }));
+        }
+
+        private void OnGetFresherReward(Session session, GameMsgType msgType, byte[] body)
+        {
+            FresherRewardIn req = m_Server.Read<FresherRewardIn>(session, body);
+            RoleActivity role = Of(session);
+            if (req == null || role == null)
+            {
+                return;
+            }
+            if (req.m_nID < 1 || req.m_nID > FresherDays || FresherState(role, req.m_nID) != FresherRewardState.UnReceived)
+            {
+                return;
+            }
+            role.m_FresherTaken.Add(req.m_nID);
+            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_GetFresherRewardSuc, w => w.PutByte(req.m_nID)));
+        }
+
+        private void OnGetCheckInInfo(Session session, GameMsgType msgType, byte[] body)
+        {
+            RoleActivity role = Of(session);
+            if (m_Server.Read<GameMsg_C2S_GetCheckInfo>(session, body) == null || role == null)
+            {
+                return;
+            }
+            uint last = role.m_LastSign == DateTime.MinValue ? 0 : (uint)new DateTimeOffset(role.m_LastSign).ToUnixTimeSeconds();
+            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_GetCheckInInfoResult, w =>
+            {
+                w.PutString("Sign in once a day to take that day's reward.");
+                w.PutUInt(Now());
+                w.PutUInt((uint)role.m_nSigned);
+                w.PutUInt(last);
+                w.PutUShort(SignDays);
+                for (int day = 0; day < SignDays; day++)
+                {
+                    w.PutUInt((uint)day);
+                    w.PutUInt(0);
+                    w.PutUShort(0);
+                    w.PutInt(0);
+                    w.PutUInt((uint)(SignMoney * (day + 1)));
+                    w.PutUInt(0);
+                    w.PutUInt(0);
+                    w.PutUInt(0);
+                }
+            }));
+        }
+
+        /// <summary>
+        /// Only the next day may be signed, once a calendar day.
+        /// </summary>
+        private void OnCheck(Session session, GameMsgType msgType, byte[] body)
+        {
+            CheckIn req = m_Server.Read<CheckIn>(session, body);
+            RoleActivity role = Of(session);
+            if (req == null || role == null)
+            {
+                return;
+            }
+            if (role.SignedToday || req.m_nDayId != role.m_nSigned || role.m_nSigned >= SignDays)
+            {
+                session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_CheckInFail, w => w.PutUInt(CheckInFailAlreadySigned)));
+                return;
+            }
+            role.m_nSigned++;
+            role.m_LastSign = DateTime.Now;
+            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_CheckInSuc, w =>
+            {
+                w.PutUInt(req.m_nDayId);
+                w.PutUInt(0);
+                w.PutUShort(0);
+                w.PutInt(0);
+                w.PutUInt((uint)(SignMoney * (req.m_nDayId + 1)));
+                w.PutUInt(0);
+            }));
+        }
+
+        private uint DayActiveness(RoleActivity role)
+        {
+            return role.SignedToday ? ActivenessPerCheckIn : 0;
+        }
+
+        private void OnGetActiveness(Session session, GameMsgType msgType, byte[] body)
+        {
+            RoleActivity role = Of(session);
+            if (m_Server.Read<GameMsg_C2S_GetActivenessData>(session, body) == null || role == null)
+            {
+                return;
+            }
+            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_GetActivenessDataRes, w =>
+            {
+                w.PutUShort((ushort)DayActiveness(role));
+                w.PutUShort((ushort)ActivenessTiers.Length);
+                for (int i = 0; i < ActivenessTiers.Length; i++)
+                {
+                    w.PutUShort((ushort)i);
+                    w.PutUInt(ActivenessTiers[i]);
+                    w.PutBool(role.m_ActivenessTaken.Contains((ushort)i));
+                    w.PutUShort(0);
+                    w.PutUInt(0);
+                    w.PutUInt(ActivenessTiers[i] * 5);
+                }
+                w.PutUShort(1);
+                w.PutByte((byte)EActivenessCondition.CheckIn);
+                w.PutUInt(1);
+                w.PutUInt(role.SignedToday ? 1u : 0u);
+                w.PutUInt(ActivenessPerCheckIn);
+                w.PutString("Sign in");
+            }));
+        }
+
+        private void OnGetActivenessReward(Session session, GameMsgType msgType, byte[] body)
+        {
+            ActivenessRewardIn req = m_Server.Read<ActivenessRewardIn>(session, body);
+            RoleActivity role = Of(session);
+            if (req == null || role == null)
+            {
+                return;
+            }
+            bool ok = req.Index < ActivenessTiers.Length && !role.m_ActivenessTaken.Contains(req.Index) && DayActiveness(role) >= ActivenessTiers[req.Index];
+            if (ok)
+            {
+                role.m_ActivenessTaken.Add(req.Index);
+            }
+            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_GetActivenessRewardRes, w =>
+            {
+                w.PutUShort(req.Index);
+                w.PutBool(ok);
+                w.PutString(ok ? string.Empty : "Activeness_RewardNotReached");
+            }));
+        }
+
+        private QuestState FresherQuestState(RoleActivity role, FresherQuest quest, out int done)
+        {
+            done = quest.m_nTargetType == (byte)EActivenessCondition.CheckIn ? Math.Min(role.m_nSigned, quest.m_nRequire) : 0;
+            if (role.m_QuestsTaken.Contains(quest.m_nID))
+            {
+                return QuestState.HaveAward;
+            }
+            return done >= quest.m_nRequire ? QuestState.UnAward : QuestState.Doing;
+        }
+
+        /// <summary>
+        /// The quest states (one target each), then the quest descriptions.
+        /// </summary>
+        private void OnSendFresherQuest(Session session, GameMsgType msgType, byte[] body)
+        {
+            RoleActivity role = Of(session);
+            if (m_Server.Read<GameMsg_C2S_SendFresherQuest>(session, body) == null || role == null)
+            {
+                return;
+            }
+            ushort current = 0;
+            foreach (FresherQuest q in s_FresherQuests)
+            {
+                int done;
+                if (current == 0 && FresherQuestState(role, q, out done) != QuestState.HaveAward)
+                {
+                    current = q.m_nID;
+                }
+            }
+            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_SendFresherQuest, w =>
+            {
+                w.PutBool(true);
+                w.PutString(string.Empty);
+                w.PutUShort(current);
+                w.PutUShort((ushort)s_FresherQuests.Length);
+                foreach (FresherQuest q in s_FresherQuests)
+                {
+                    int done;
+                    QuestState state = FresherQuestState(role, q, out done);
+                    w.PutUShort(q.m_nID);
+                    w.PutByte((byte)state);
+                    w.PutByte(1);
+                    w.PutByte(q.m_nTargetType);
+                    w.PutUInt(0);
+                    w.PutUInt((uint)q.m_nRequire);
+                    w.PutUInt((uint)done);
+                    w.PutString(string.Empty);
+                }
+                w.PutUShort((ushort)s_FresherQuests.Length);
+                foreach (FresherQuest q in s_FresherQuests)
+                {
+                    w.PutByte(q.m_nDay);
+                    w.PutUShort(q.m_nID);
+                    w.PutByte(q.m_nTargetType);
+                    w.PutInt(q.m_nRequire);
+                    w.PutString(q.m_strDes);
+                    PutMoneyReward(w, q.m_nMoney);
+                    PutMoneyReward(w, q.m_nMoney * 2);
+                }
+            }));
+        }
+
+        private void OnGetFresherQuestReward(Session session, GameMsgType msgType, byte[] body)
+        {
+            FresherQuestRewardIn req = m_Server.Read<FresherQuestRewardIn>(session, body);
+            RoleActivity role = Of(session);
+            if (req == null || role == null)
+            {
+                return;
+            }
+            foreach (FresherQuest q in s_FresherQuests)
+            {
+                int done;
+                if (q.m_nID == req.m_nQuestID && FresherQuestState(role, q, out done) == QuestState.UnAward)
+                {
+                    role.m_QuestsTaken.Add(q.m_nID);
+                    session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_GetFresherQuestRewardSuc, w => w.PutUShort(q.m_nID)));
+                    return;
+                }
+            }
+            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_GetFresherQuestRewardFail, w => w.PutString("FresherQuest_NotComplete")));
+        }
+
+        /// <summary>
+        /// The card is not opened (state 0): opening it is a payment, which stays unpaid.
+        /// </summary>
+        private void OnRequestMonthCard(Session session, GameMsgType msgType, byte[] body)
+        {
+            if (m_Server.Read<GameMsg_C2S_RequestMonthCard>(session, body) == null || Of(session) == null)
+            {
+                return;
+            }
+            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_RequestMonthCardRes, w =>
+            {
+                w.PutByte(0);
+                w.PutInt(0);
+                w.PutInt(0);
+                w.PutByte(0);
+                w.PutUShort(0);
+                w.PutInt(0);
+                w.PutInt(0);
+                w.PutString("Open the month card to take a gift each day.");
+                w.PutInt(300);
+                w.PutInt(0);
+            }));
+        }
+        #region the requests as the server reads them
+
+        public class FresherRewardIn : GameMsg_C2S_GetFresherReward
+        {
+            public override bool doDecode(NetReadBuffer DataIn)
+            {
+                m_nID = DataIn.GetByte();
+                return true;
+            }
+        }
+
+        public class CheckIn : GameMsg_C2S_Check
+        {
+            public override bool doDecode(NetReadBuffer DataIn)
+            {
+                m_nDayId = DataIn.GetUInt();
+                return true;
+            }
+        }
+
+        public class ActivenessRewardIn : GameMsg_C2S_GetActivenessReward
+        {
+            public override bool doDecode(NetReadBuffer DataIn)
+            {
+                Index = DataIn.GetUShort();
+                return true;
+            }
+        }
+
+        public class FresherQuestRewardIn : GameMsg_C2S_GetFresherQuestReward
+        {
+            public override bool doDecode(NetReadBuffer DataIn)
+            {
+                m_nQuestID = DataIn.GetUShort();
+                return true;
+            }
+        }
+
+        #endregion
+    }
+}

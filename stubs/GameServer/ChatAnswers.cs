@@ -1,0 +1,107 @@
+// Stand-in for the game server's chat: a line said on a public channel goes to every role that hears it.
+using System;
+using System.Collections.Generic;
+using PrideLor.Client.Common;
+using PrideLor.Client.Network;
+using PrideLor.Client.Network.Chat;
+
+namespace GameServer
+{
+    /// <summary>
+    /// Public chat: a line on the current or world channel reaches every role in the sender's
+    /// line, a line on the global channel every role in the world, a dance group line every
+    /// member of the sender's group (see GroupOf), the sender included each time, as the client's
+    /// GameMsg_S2C_Chat reads it.
+    /// </summary>
+    public class ChatAnswers
+    {
+        private readonly GameServer m_Server;
+
+        /// <summary>
+        /// The dance group a role belongs to (0: none); null: no dance groups.
+        /// </summary>
+        public Func<uint, uint> GroupOf;
+
+        public ChatAnswers(GameServer server)
+        {
+            m_Server = server;
+        }
+
+        public static ChatAnswers Attach(GameServer server, Func<uint, uint> groupOf)
+        {
+            ChatAnswers chat = new ChatAnswers(server) { GroupOf = groupOf };
+            server.Register(GameMsgType.MSG_C2S_CHAT, chat.OnChat);
+            return chat;
+        }
+
+        private void OnChat(Session session, GameMsgType msgType, byte[] body)
+        {
+            ChatIn req = m_Server.Read<ChatIn>(session, body);
+            Role sender = session.m_Account != null ? session.m_Account.m_Role : null;
+            if (req == null || sender == null || req.m_strText.Length == 0)
+            {
+                return;
+            }
+            ChatChannel channel = (ChatChannel)req.m_nChannel;
+            uint group = GroupOf != null ? GroupOf(sender.m_nRoleID) : 0;
+            foreach (Session other in m_Server.Sessions)
+            {
+                Role role = other.m_Account != null ? other.m_Account.m_Role : null;
+                if (role == null)
+                {
+                    continue;
+                }
+                bool hears;
+                switch (channel)
+                {
+                    case ChatChannel.Current:
+                    case ChatChannel.World:
+                        hears = role.m_nLineID == sender.m_nLineID;
+                        break;
+                    case ChatChannel.Global:
+                        hears = true;
+                        break;
+                    case ChatChannel.DanceGroup:
+                        hears = group != 0 && GroupOf(role.m_nRoleID) == group;
+                        break;
+                    default:
+                        hears = false;
+                        break;
+                }
+                if (hears)
+                {
+                    other.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_CHAT, w =>
+                    {
+                        w.PutString(sender.m_strName);
+                        w.PutUInt(sender.m_nRoleID);
+                        w.PutByte(sender.m_nSex);
+                        w.PutBool(false);
+                        w.PutUShort(0);
+                        w.PutUShort(0);
+                        w.PutShort(0);
+                        w.PutByte((byte)channel);
+                        w.PutString(req.m_strText);
+                        w.PutByte((byte)((req.m_nFlag & (byte)ChatRequestFlag.CHAT_REQUEST_ISVOICE) != 0 ? ChatReceiveFlag.CHAT_RECEIVE_ISVOICE : ChatReceiveFlag.CHAT_RECEIVE_NONE));
+                    }));
+                }
+            }
+        }
+
+        /// <summary>
+        /// The chat request as the server reads it: receiver, channel, text, flags.
+        /// </summary>
+        public class ChatIn : GameMsg_C2S_Chat
+        {
+            public byte m_nFlag;
+
+            public override bool doDecode(NetReadBuffer DataIn)
+            {
+                m_nReceiverRoleID = DataIn.GetUInt();
+                m_nChannel = DataIn.GetByte();
+                m_strText = DataIn.GetPerfixString();
+                m_nFlag = DataIn.GetByte();
+                return true;
+            }
+        }
+    }
+}
