@@ -440,9 +440,9 @@ public static class UIMgr
 
     /// <summary>
     /// The match part of a match window whose prefab is missing, as the prefab holds it: the mode's
-    /// match on the m_MatchBase child. For the rhythm mode, note prefab slot i is the note of ball
-    /// type i + 1 (the slots follow the RhythmBallType order), and the notes start a track of
-    /// BeatCountMax ball widths right of the check mark.
+    /// match on the m_MatchBase child. For the rhythm mode, the note and rank prefab slots follow
+    /// their enums (slot i is the note of RhythmBallType i + 1, the effect of BeatResultRank i + 1),
+    /// and the notes start a track of BeatCountMax ball widths right of the check mark.
     /// </summary>
     private static void BuildMissingMatch(GameObject go, Type matchType)
     {
@@ -450,15 +450,24 @@ public static class UIMgr
         RhythmAnimation ani = match.GetComponentInChildren<RhythmAnimation>(true);
         if (matchType == typeof(CRhythmMatch) && ani != null)
         {
-            BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
-            GameObject[] balls = (GameObject[])typeof(RhythmAnimation).GetField("m_arrBallPrefab", flags).GetValue(ani);
-            FieldInfo ballType = typeof(RhythmBall).GetField("m_BallType", flags);
-            for (int i = 0; i < balls.Length; i++)
-            {
-                ballType.SetValue(balls[i].GetComponent<RhythmBall>(), (RhythmBallType)(i + 1));
-            }
+            NumberSlots(ani, "m_arrBallPrefab", typeof(RhythmBall), "m_BallType");
+            NumberSlots(ani, "m_arrRankPrefab", typeof(RhythmRankFx), "m_ResultRank");
             Transform check = ani.transform.Find("m_BallCheckPos");
             ani.transform.Find("m_BallBeginPos").position = check.position + new Vector3(CRhythmMode.BallDiameter * CRhythmMode.BeatCountMax, 0f, 0f);
+        }
+    }
+
+    /// <summary>
+    /// Gives the component on each prefab slot of a window's array its enum value: slot i holds i + 1.
+    /// </summary>
+    private static void NumberSlots(Component owner, string arrayField, Type compType, string enumField)
+    {
+        BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
+        GameObject[] slots = (GameObject[])owner.GetType().GetField(arrayField, flags).GetValue(owner);
+        FieldInfo value = compType.GetField(enumField, flags);
+        for (int i = 0; i < slots.Length; i++)
+        {
+            value.SetValue(slots[i].GetComponent(compType), Enum.ToObject(value.FieldType, i + 1));
         }
     }
 

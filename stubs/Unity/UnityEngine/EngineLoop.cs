@@ -292,6 +292,10 @@ namespace UnityEngine
             {
                 FillPlaceholderFields(c);
             }
+            else
+            {
+                EmptySerializedArrays(c);
+            }
             if (go.activeInHierarchy)
             {
                 Awake(c);
@@ -1065,6 +1069,30 @@ namespace UnityEngine
                 }
             }
             return null;
+        }
+
+        // As the engine's serializer does for a script added at run time: a serialized array or list is empty, never null.
+        static void EmptySerializedArrays(Component c)
+        {
+            for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(AllInstance))
+                {
+                    if (f.DeclaringType != t || !IsSerializedField(f) || f.GetValue(c) != null)
+                    {
+                        continue;
+                    }
+                    Type ft = f.FieldType;
+                    if (ft.IsArray && ft.GetArrayRank() == 1)
+                    {
+                        f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
+                    }
+                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
+                    {
+                        f.SetValue(c, Activator.CreateInstance(ft));
+                    }
+                }
+            }
         }
 
         internal static void FillPlaceholderFields(Component c)
