@@ -447,9 +447,9 @@ public static class UIMgr
     private static void BuildMissingMatch(GameObject go, Type matchType)
     {
         Component match = go.transform.Find("m_MatchBase").gameObject.AddComponent(matchType);
-        RhythmAnimation ani = match.GetComponentInChildren<RhythmAnimation>(true);
-        if (matchType == typeof(CRhythmMatch) && ani != null)
+        if (matchType == typeof(CRhythmMatch))
         {
+            RhythmAnimation ani = match.GetComponentInChildren<RhythmAnimation>(true);
             NumberSlots(ani, "m_arrBallPrefab", typeof(RhythmBall), "m_BallType");
             NumberSlots(ani, "m_arrRankPrefab", typeof(RhythmRankFx), "m_ResultRank");
             Transform check = ani.transform.Find("m_BallCheckPos");
