@@ -41,6 +41,7 @@ public partial class MainLogic : NetMonoBehaviour
         DontDestroyOnLoad(gameObject);
         MsgFactoryBuilder.BuilderFactory();
         _RegNetMsg();
+        PrideLor.Client.Logic.CommonLogicData.UnityLogic = new UnityLogic();
     }
 
     /// <summary>

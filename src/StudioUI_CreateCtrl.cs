@@ -26,6 +26,7 @@ using PrideLor.Client.Common;
 /// </summary>
 public class  StudioUI_CreateCtrl : UIWnd
 {
+    public override UIFlag UIID { get { return UIFlag.ui_studio_create; } }
 	[SerializeField]
 	StudioUI_CreateItem[] m_CreateItems;
 	[SerializeField]

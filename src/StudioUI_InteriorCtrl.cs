@@ -29,6 +29,7 @@ using PrideLor.Client.Logic.Guide;
 /// </summary>
 public class StudioUI_InteriorCtrl :  UIWnd
 {
+    public override UIFlag UIID { get { return UIFlag.ui_studio_interior; } }
 
     /// <summary>
     /// 演舞场名称
