@@ -112,6 +112,7 @@ public partial class MainLogic : NetMonoBehaviour
         PoseLogic.CreateLogic(NetObserver).RegistNetMessage();
         CatTreasureLogic.CreateLogic(NetObserver).RegistNetMessage();
         VisitorLogic.CreateLogic(NetObserver).RegistNetMessage();
+        PrideLor.Client.Logic.Studio.StudioLogic.CreateLogic(NetObserver).RegistNetMessage();
         ChatLogic.CreateLogic( NetObserver ).RegistNetMessage();
         // These connection messages are system messages rather than server-to-client (S2C) game
         // messages. They are registered on the same observer as the game messages.

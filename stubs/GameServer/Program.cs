@@ -27,6 +27,7 @@ namespace GameServer
             DanceGroupAnswers groups = DanceGroupAnswers.Attach(server, items);
             ChatAnswers.Attach(server, groups.GroupOf);
             LanternAnswers.Attach(server);
+            ShowAnswers.Attach(server);
             server.Start(port);
             Console.WriteLine("GameServer listening on 127.0.0.1:" + server.Port);
             ManualResetEvent quit = new ManualResetEvent(false);

@@ -977,6 +977,11 @@ namespace PrideLor.Client.Network
             MsgFactory.AddProductLine(PrideLor.Client.Network.Player.GameMsg_S2C_ChangeTitleResult.CreateMsg, GameMsgType.MSG_S2C_ChangeTitleResult);
             MsgFactory.AddProductLine(PrideLor.Client.Network.Player.GameMsg_S2C_SyncTitleInfo.CreateMsg, GameMsgType.MSG_S2C_SyncTitleInfo);
             MsgFactory.AddProductLine(PrideLor.Client.Network.Player.GameMsg_S2C_SyncTitleToOthers.CreateMsg, GameMsgType.MSG_S2C_SyncTitleToOthers);
+            MsgFactory.AddProductLine(PrideLor.Client.Network.Studio.GameMsg_S2C_GetMyStudioInfoSuc.CreateMsg, GameMsgType.MSG_S2C_GetMyStudioInfoSuc);
+            MsgFactory.AddProductLine(PrideLor.Client.Network.Studio.GameMsg_S2C_GetMyStudioInfoFail.CreateMsg, GameMsgType.MSG_S2C_GetMyStudioInfoFail);
+            MsgFactory.AddProductLine(PrideLor.Client.Network.Studio.GameMsg_S2C_CreateStudioFail.CreateMsg, GameMsgType.MSG_S2C_CreateStudioFail);
+            MsgFactory.AddProductLine(PrideLor.Client.Network.Studio.GameMsg_S2C_TryEnterMyStudioFail.CreateMsg, GameMsgType.MSG_S2C_TryEnterMyStudioFail);
+            MsgFactory.AddProductLine(PrideLor.Client.Network.Studio.GameMsg_S2C_EnterStudioSuc.CreateMsg, GameMsgType.MSG_S2C_EnterStudioSuc);
         }
     }
 }

@@ -51,6 +51,7 @@ namespace PrideLor.Client.Logic.Ress
             tables.Add("title", StaticData.TitleDataMgr.Load);
             tables.Add("vehicle", StaticData.VehicleMgr.LoadVehicleDataInfo);
             tables.Add("pose", StaticData.PoseMgr.Load);
+            tables.Add("studio", StaticData.StudioInfoMgr.LoadStudioInfo);
             return tables;
         }
 
