@@ -169,20 +169,7 @@ public class ItemBagStoreGrid : MonoBehaviour
     /// </summary>
     private List<CItemBase> GetNameItems(string itemName)
     {
-        List<CItemBase> result = new List<CItemBase>();
-        if (!string.IsNullOrEmpty(itemName))
-        {
-            List<CItemBase> all = GetStoreItems(ItemBagFilter.ALL);
-            for (int i = 0; i < all.Count; i++)
-            {
-                string name = all[i].ItemInfo.m_strName;
-                if (name != null && name.Contains(itemName))
-                {
-                    result.Add(all[i]);
-                }
-            }
-        }
-        return result;
+        return string.IsNullOrEmpty(itemName) ? new List<CItemBase>() : ItemBagGrid.ItemsNamed(GetStoreItems(ItemBagFilter.ALL), itemName);
     }
 
     private List<CItemBase> GetAttrItems(ItemBagFilter filter, byte nAttr)

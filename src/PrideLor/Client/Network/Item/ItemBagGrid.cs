@@ -269,17 +269,21 @@ namespace PrideLor.Client.Network.Item
         /// </summary>
         private List<CItemBase> GetNameItems(string itemName)
         {
+            return string.IsNullOrEmpty(itemName) ? new List<CItemBase>() : ItemsNamed(GetFilterItems(ItemBagFilter.ALL), itemName);
+        }
+
+        /// <summary>
+        /// The items whose name holds the text (ordinal, case-sensitive); the storage grid searches the same way.
+        /// </summary>
+        public static List<CItemBase> ItemsNamed(List<CItemBase> all, string itemName)
+        {
             List<CItemBase> result = new List<CItemBase>();
-            if (!string.IsNullOrEmpty(itemName))
+            for (int i = 0; i < all.Count; i++)
             {
-                List<CItemBase> all = GetFilterItems(ItemBagFilter.ALL);
-                for (int i = 0; i < all.Count; i++)
+                string name = all[i].ItemInfo.m_strName;
+                if (name != null && name.Contains(itemName))
                 {
-                    string name = all[i].ItemInfo.m_strName;
-                    if (name != null && name.Contains(itemName))
-                    {
-                        result.Add(all[i]);
-                    }
+                    result.Add(all[i]);
                 }
             }
             return result;
