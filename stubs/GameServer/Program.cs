@@ -6,14 +6,11 @@ namespace GameServer
 {
     public class Program
     {
-        public static int Main(string[] args)
+        /// <summary>
+        /// The server with every feature's answers attached, not yet started.
+        /// </summary>
+        public static GameServer CreateServer()
         {
-            int port = GameServer.DefaultPort;
-            if (args.Length > 0 && !int.TryParse(args[0], out port))
-            {
-                Console.Error.WriteLine("usage: GameServer [port]");
-                return 1;
-            }
             GameServer server = new GameServer();
             RoomAnswers.Attach(server);
             ProfileAnswers.Attach(server);
@@ -28,6 +25,18 @@ namespace GameServer
             ChatAnswers.Attach(server, groups.GroupOf);
             LanternAnswers.Attach(server);
             ShowAnswers.Attach(server);
+            return server;
+        }
+
+        public static int Main(string[] args)
+        {
+            int port = GameServer.DefaultPort;
+            if (args.Length > 0 && !int.TryParse(args[0], out port))
+            {
+                Console.Error.WriteLine("usage: GameServer [port]");
+                return 1;
+            }
+            GameServer server = CreateServer();
             server.Start(port);
             Console.WriteLine("GameServer listening on 127.0.0.1:" + server.Port);
             ManualResetEvent quit = new ManualResetEvent(false);

@@ -118,6 +118,8 @@ namespace Game.Tests
         /// </summary>
         internal static void EnterWorld(string account)
         {
+            // A program that starts anew keeps no login request of an earlier run to send on connecting.
+            typeof(PrideLor.Client.Network.NetworkMgr).GetField("s_LoginMsg", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
             MethodInfo build = Assembly.Load("Player").GetType("Program").GetMethod("BuildScene", BindingFlags.Static | BindingFlags.NonPublic);
             Assembly game = typeof(MainLogic).Assembly;
             EngineLoop.SceneBuilder = name => build.Invoke(null, new object[] { game, name });
@@ -162,8 +164,14 @@ namespace Game.Tests
                 }
                 else if (step == 3 && UIMgr.IsUIShowing(UIFlag.ui_activity))
                 {
-                    // A new role's first entry shows the activity screen over the world.
+                    // A new role's first entry shows the activity screen over the world, or the sign-in
+                    // screen when a day is due to sign.
                     UIMgr.GetUIWnd(UIFlag.ui_activity).gameObject.SendMessage("OnClickReturn");
+                    step = 4;
+                }
+                else if (step == 3 && UIMgr.IsUIShowing(UIFlag.ui_signin))
+                {
+                    UIMgr.GetUIWnd(UIFlag.ui_signin).gameObject.SendMessage("OnClickCloseBtn");
                     step = 4;
                 }
                 if (step >= 3 && UIMgr.IsUIShowing(UIFlag.ui_world))

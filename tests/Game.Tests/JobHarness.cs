@@ -1,0 +1,196 @@
+using System;
+using System.Collections.Generic;
+using System.Net.Sockets;
+using System.Threading;
+using PrideLor.Client.Common;
+using PrideLor.Client.Logic.Role;
+using PrideLor.Client.Network;
+using PrideLor.Client.Network.Login;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// One login for the job tests of an area (a class fixture): the whole stand-in server in-process,
+    /// and a new account's new role in the world, entered from the start scene.
+    /// </summary>
+    public class WorldFixture : IDisposable
+    {
+        public global::GameServer.GameServer Server;
+        public string Account;
+
+        public WorldFixture()
+        {
+            EngineLoop.Reset();
+            Server = global::GameServer.Program.CreateServer();
+            Server.Start(global::GameServer.GameServer.DefaultPort);
+            Account = "w" + Environment.TickCount;
+            try
+            {
+                LoginJobTests.EnterWorld(Account);
+            }
+            catch (Exception)
+            {
+                Dispose();
+                throw;
+            }
+        }
+
+        public void Dispose()
+        {
+            UIMgr.SetMainUI(UIFlag.none);
+            NetworkMgr.Disconnect();
+            Server.Stop();
+            EngineLoop.Reset();
+        }
+    }
+
+    /// <summary>
+    /// Steps of a job test: frames run at the loop's pace until a condition holds, and the screens'
+    /// own handlers called as their buttons call them.
+    /// </summary>
+    public static class Job
+    {
+        /// <summary>
+        /// Runs frames until done holds (checked after each frame); false when maxFrames ran first.
+        /// </summary>
+        public static bool RunUntil(Func<bool> done, int maxFrames = 600)
+        {
+            for (int frame = 0; frame < maxFrames; frame++)
+            {
+                EngineLoop.RunFrame();
+                Thread.Sleep(5);
+                if (done())
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        public static void Frames(int count)
+        {
+            RunUntil(() => false, count);
+        }
+
+        /// <summary>
+        /// The window of the flag once it shows (the test fails when it does not).
+        /// </summary>
+        public static T Shown<T>(UIFlag flag, int maxFrames = 600) where T : UIWnd
+        {
+            Assert.True(RunUntil(() => UIMgr.IsUIShowing(flag), maxFrames), flag + " did not show");
+            Frames(5);
+            return (T)UIMgr.GetUIWnd(flag);
+        }
+
+        /// <summary>
+        /// Calls the handler as the button wired to it does (SendMessage to the object).
+        /// </summary>
+        public static void Click(Component target, string handler, object arg = null)
+        {
+            target.gameObject.SendMessage(handler, arg, SendMessageOptions.RequireReceiver);
+        }
+
+        public static object Field(object o, string name)
+        {
+            return LoginJobTests.Field(o, name);
+        }
+    }
+
+    /// <summary>
+    /// A second role on its own connection to the stand-in server, speaking the game's own message
+    /// classes: requests are the game's C2S classes, replies are read by the classes MsgFactory names.
+    /// </summary>
+    public class SecondClient : IDisposable
+    {
+        private TcpClient m_Client;
+        private NetworkStream m_Stream;
+        private Thread m_Reader;
+        private readonly List<GameMsgBase> m_Received = new List<GameMsgBase>();
+
+        public PlayerAttr Role;
+
+        /// <summary>
+        /// Registers the account and creates its role, as the login and create-role screens do.
+        /// </summary>
+        public SecondClient(string account, string roleName, int port = global::GameServer.GameServer.DefaultPort)
+        {
+            m_Client = new TcpClient("127.0.0.1", port);
+            m_Client.NoDelay = true;
+            m_Stream = m_Client.GetStream();
+            m_Reader = new Thread(ReadLoop);
+            m_Reader.IsBackground = true;
+            m_Reader.Start();
+            Send(new GameMsg_C2S_CreateAccount() { m_strAccount = account, m_arPwd = "secret1" });
+            WaitFor<GameMsg_S2C_RequireCreateRole>(GameMsgType.MSG_S2C_RequireCreateRole);
+            Send(new GameMsg_C2S_CreateRole() { m_strName = roleName, m_nSex = Sex_Type.Female });
+            GameMsg_S2C_CreateRoleSuc role = WaitFor<GameMsg_S2C_CreateRoleSuc>(GameMsgType.MSG_S2C_CreateRoleSuc);
+            Role = new PlayerAttr();
+            Role.SerializeAttr(role.GetPacketBuffer("RoleAttr"));
+        }
+
+        public void Send(GameMsgBase msg)
+        {
+            byte[] frame = msg.EncodeFrame();
+            m_Stream.Write(frame, 0, frame.Length);
+        }
+
+        /// <summary>
+        /// The first message of the type not taken yet (the test fails when none comes in time).
+        /// </summary>
+        public T WaitFor<T>(GameMsgType msgType, int timeoutMs = 5000) where T : GameMsgBase
+        {
+            DateTime end = DateTime.UtcNow.AddMilliseconds(timeoutMs);
+            while (true)
+            {
+                lock (m_Received)
+                {
+                    GameMsgBase msg = m_Received.Find(m => m.MsgType == msgType);
+                    if (msg != null)
+                    {
+                        m_Received.Remove(msg);
+                        return (T)msg;
+                    }
+                }
+                Assert.True(DateTime.UtcNow < end, "no " + msgType + " came");
+                Thread.Sleep(10);
+            }
+        }
+
+        private void ReadLoop()
+        {
+            NetFrameReader reader = new NetFrameReader();
+            byte[] buf = new byte[8192];
+            try
+            {
+                int n;
+                while ((n = m_Stream.Read(buf, 0, buf.Length)) > 0)
+                {
+                    reader.Append(buf, n);
+                    GameMsgType msgType;
+                    byte[] body;
+                    while (reader.TryGetFrame(out msgType, out body))
+                    {
+                        GameMsgBase msg = MsgFactory.CreateMsg(msgType);
+                        if (msg != null && msg.Decode(body))
+                        {
+                            lock (m_Received)
+                            {
+                                m_Received.Add(msg);
+                            }
+                        }
+                    }
+                }
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        public void Dispose()
+        {
+            m_Client.Close();
+        }
+    }
+}
