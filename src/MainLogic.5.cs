@@ -733,7 +733,7 @@ public partial class MainLogic : NetMonoBehaviour
 		GameMsg_C2S_AskPlayerInfo gameMsg= new GameMsg_C2S_AskPlayerInfo();
 		gameMsg.m_nRoleID = roleId;
 		NetworkMgr.SendMsg(gameMsg);
-		MsgWaitMgr.StartWaiting(GameMsgType.GameMsgS2CBeganPlay);
+		MsgWaitMgr.StartWaiting(GameMsgType.MSG_S2C_GetRoleInfo);
 	}
 	#endregion
 }

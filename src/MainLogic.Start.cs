@@ -46,10 +46,13 @@ public partial class MainLogic : NetMonoBehaviour
 
     /// <summary>
     /// Run by the login screen after the start click (the connection is already being opened):
-    /// loads the tables the account windows read, then opens the account window of the platform.
+    /// sets the photo folder, loads the tables the account windows read, then opens the account
+    /// window of the platform.
     /// </summary>
     public static IEnumerator PrepareLogin()
     {
+        // Role photos are kept in the image folder.
+        PrideLor.Client.Loader.PhotoLoader.InitPhotoLoader(CommonValue.ImageDir, CommonValue.ImageWWWDir);
         IEnumerator itor = ClientResourcesMgr.LoadRequiredResource();
         while (itor.MoveNext())
         {

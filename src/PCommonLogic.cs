@@ -97,11 +97,24 @@ public class PCommonLogic
     }
 
     /// <summary>
-    /// No camera or gallery: nothing is captured and the callback is not called.
+    /// No camera or gallery: a blank picture stands for what was taken. It is written as the small
+    /// and the big picture (roleId_0.jpg, roleId_1.jpg) in the folder, and the callback gets the
+    /// picture's name, as the phone's album and camera do.
     /// </summary>
     public static void CaptureTexture(PCallback<string> callback, byte source, uint roleId, string dir)
     {
+        System.IO.Directory.CreateDirectory(dir);
+        foreach (PrideLor.Client.Common.PhotoType type in new PrideLor.Client.Common.PhotoType[] { PrideLor.Client.Common.PhotoType.Small, PrideLor.Client.Common.PhotoType.Big })
+        {
+            System.IO.File.WriteAllBytes(dir + roleId + "_" + (byte)type + ".jpg", s_BlankPicture);
+        }
+        callback(roleId + "_" + (byte)PrideLor.Client.Common.PhotoType.Big);
     }
+
+    /// <summary>
+    /// A blank 1x1 picture (PNG).
+    /// </summary>
+    private static readonly byte[] s_BlankPicture = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8/5+hHgAHggJ/PchI7wAAAABJRU5ErkJggg==");
 
     public static void ShowBirtydaySet(PCallback<string> day, PCallback<string> month, PCallback<string> year)
     {

@@ -7,8 +7,10 @@ using System.Threading;
 using PrideLor.Client.Common;
 using PrideLor.Client.Logic.Role;
 using PrideLor.Client.Network;
+using PrideLor.Client.Network.Guide;
 using PrideLor.Client.Network.HeartBeat;
 using PrideLor.Client.Network.Login;
+using PrideLor.Client.Network.Player;
 using PrideLor.Client.Network.SwitchLine;
 
 namespace GameServer
@@ -20,6 +22,46 @@ namespace GameServer
         public byte m_nSex;
         public byte m_nSkin;
         public int m_nLineID = 1;
+        public ushort m_nLevel = 1;
+        public uint m_nExp;
+        public uint m_nPtBind;
+        /// <summary>
+        /// yyyyMMdd, empty when the role gave none; the constellation is the client's sign index.
+        /// </summary>
+        public string m_strBirthday = string.Empty;
+        public byte m_nConstellation;
+        public bool m_bCompleteDanceAni;
+        public bool m_bCompleteTeachGuide;
+        public byte m_nFaceStyle;
+        /// <summary>
+        /// The role's server-kept options (GameSettingType), each 0 or 1.
+        /// </summary>
+        public Dictionary<byte, int> m_Settings = new Dictionary<byte, int>() { { (byte)GameSettingType.AcceptInviteRoom, 1 }, { (byte)GameSettingType.LBS, 0 } };
+
+        /// <summary>
+        /// Sets the birthday from its parts and the sign from the month and day, as the client's
+        /// birthday window reckons it (signs start on 1.20, 2.19, ... 12.22); false when the date
+        /// is no date.
+        /// </summary>
+        public bool SetBirthday(string year, string month, string day)
+        {
+            DateTime date;
+            if (!DateTime.TryParseExact(year + "-" + month.PadLeft(2, '0') + "-" + day.PadLeft(2, '0'), "yyyy-MM-dd", null, System.Globalization.DateTimeStyles.None, out date))
+            {
+                return false;
+            }
+            int[] starts = { 120, 219, 321, 420, 521, 622, 723, 823, 923, 1024, 1123, 1222, 1320 };
+            int number = date.Month == 1 && date.Day < 20 ? 1300 + date.Day : date.Month * 100 + date.Day;
+            for (int i = 0; i < starts.Length - 1; i++)
+            {
+                if (number >= starts[i] && number < starts[i + 1])
+                {
+                    m_nConstellation = (byte)i;
+                }
+            }
+            m_strBirthday = date.ToString("yyyyMMdd");
+            return true;
+        }
     }
 
     public class Account
@@ -109,6 +151,12 @@ namespace GameServer
         /// </summary>
         public event Action<Session, GameMsgBase> RequestReceived;
 
+        /// <summary>
+        /// The server started listening, or stopped: for what serves beside it.
+        /// </summary>
+        public event Action Started;
+        public event Action Stopped;
+
         public GameServer()
         {
             Register(GameMsgType.MSG_C2S_Login, OnLogin);
@@ -118,7 +166,12 @@ namespace GameServer
             Register(GameMsgType.MSG_Account_C2S_GetGameServersInfo, OnGetGameServersInfo);
             Register(GameMsgType.MSG_C2S_SwitchLine, OnSwitchLine);
             Register(GameMsgType.MSG_C2S_PlayerLogout, OnLogout);
+            Register(GameMsgType.MSG_C2S_CompleteDanceAni, OnCompleteDanceAni);
+            Register(GameMsgType.MSG_C2S_SelectFace, OnSelectFace);
+            Register(GameMsgType.MSG_C2S_CompleteTeachGuide, OnCompleteTeachGuide);
+            Register(GameMsgType.MSG_C2S_OptionSetting, OnOptionSetting);
             RolePacketWriters.Add(WriteRoleAttr);
+            RolePacketWriters.Add(WriteSystemSetting);
         }
 
         public int Port { get; private set; }
@@ -149,6 +202,10 @@ namespace GameServer
             {
                 m_HeartBeatTimer = new Timer(state => SendHeartBeatRequest(), null, HeartBeatSeconds * 1000, HeartBeatSeconds * 1000);
             }
+            if (Started != null)
+            {
+                Started();
+            }
         }
 
         public void Stop()
@@ -166,6 +223,10 @@ namespace GameServer
             foreach (Session session in Sessions)
             {
                 session.Close();
+            }
+            if (Stopped != null)
+            {
+                Stopped();
             }
         }
 
@@ -381,7 +442,9 @@ namespace GameServer
                     return;
                 }
             }
-            session.m_Account.m_Role = new Role() { m_nRoleID = ++m_nNextRoleID, m_strName = name, m_nSex = (byte)req.m_nSex, m_nSkin = req.m_nSkin };
+            Role role = new Role() { m_nRoleID = ++m_nNextRoleID, m_strName = name, m_nSex = (byte)req.m_nSex, m_nSkin = req.m_nSkin };
+            role.SetBirthday(req.m_strYear, req.m_strMon, req.m_strDay);
+            session.m_Account.m_Role = role;
             SendRole(session, session.m_Account);
         }
 
@@ -419,17 +482,52 @@ namespace GameServer
         private void WriteRoleAttr(Account account, GameMsg_S2C_CreateRoleSuc msg)
         {
             Role role = account.m_Role;
-            PlayerAttr attr = new PlayerAttr() { RoleID = role.m_nRoleID, RoleName = role.m_strName, IsBoy = role.m_nSex != (byte)Sex_Type.Female, SkinColor = role.m_nSkin, Level = 1 };
+            PlayerAttr attr = new PlayerAttr() { RoleID = role.m_nRoleID, RoleName = role.m_strName, IsBoy = role.m_nSex != (byte)Sex_Type.Female, SkinColor = role.m_nSkin, Level = role.m_nLevel, Exp = role.m_nExp, PtBind = role.m_nPtBind };
             attr.CurLineID = role.m_nLineID;
             attr.CurLineName = string.Format(LineNameFormat, role.m_nLineID);
             attr.EnableAudition = role.m_nLineID == 1;
-            // The welcome clip and the teaching scene are engine scenes with editor-made graphs that
-            // are not in the repository: roles here count them as seen and enter the world.
-            attr.CompleteDanceAni = true;
-            attr.CompleteTeachGuide = true;
+            attr.Birthday = role.m_strBirthday;
+            attr.Constellation = role.m_nConstellation;
+            attr.IsCanChangeXingzuo = true;
+            // A new role has seen neither the welcome clip nor the teaching.
+            attr.CompleteDanceAni = role.m_bCompleteDanceAni;
+            attr.CompleteTeachGuide = role.m_bCompleteTeachGuide;
             NetWriteBuffer buf = new NetWriteBuffer();
             attr.WriteAttr(buf);
             msg.m_Packets["RoleAttr"] = buf.ToArray();
+        }
+
+        /// <summary>
+        /// The "SystemSetting" block (SystemManager.LoadSystemSetInfo's layout): recharge and first
+        /// recharge open, walking as the default move, no limits, and every function switch at the
+        /// client's default (on, except the hiding switches).
+        /// </summary>
+        private void WriteSystemSetting(Account account, GameMsg_S2C_CreateRoleSuc msg)
+        {
+            NetWriteBuffer w = new NetWriteBuffer();
+            w.PutBool(true);
+            w.PutBool(true);
+            w.PutByte((byte)PlayerMoveType.Walk);
+            w.PutString(string.Empty);
+            w.PutUInt(0);
+            w.PutUInt(0);
+            w.PutUInt(0);
+            w.PutUInt(0);
+            w.PutUShort(0);
+            w.PutUShort(0);
+            w.PutUInt(0);
+            w.PutUInt(0);
+            w.PutUShort(0);
+            w.PutUInt(0);
+            w.PutString(string.Empty);
+            Array switches = Enum.GetValues(typeof(FunctionSwitch));
+            w.PutUShort((ushort)switches.Length);
+            foreach (FunctionSwitch func in switches)
+            {
+                w.PutInt((int)func);
+                w.PutBool(func != FunctionSwitch.HideForIos && func != FunctionSwitch.Destory);
+            }
+            msg.m_Packets["SystemSetting"] = w.ToArray();
         }
 
         /// <summary>
@@ -445,6 +543,8 @@ namespace GameServer
             session.Send(new BodyOut(GameMsgType.MSG_S2C_BlackList, w => w.PutUShort(0)));
             session.Send(new BodyOut(GameMsgType.MSG_S2C_DanceGroupInfo, w => { if (DanceGroupWriter != null) { DanceGroupWriter(account, w); } else { w.PutUInt(0); w.PutBool(false); w.PutUShort(0); w.PutBool(false); } }));
             session.Send(new BodyOut(GameMsgType.MSG_S2C_MALL_AllGoodsInfo, w => { if (MallGoodsWriter != null) { MallGoodsWriter(account, w); } else { w.PutUShort(1); w.PutUShort(1); w.PutUShort(0); } }));
+            Dictionary<byte, int> settings = account.m_Role.m_Settings;
+            session.Send(new BodyOut(GameMsgType.MSG_S2C_SendPlayerSetting, w => { w.PutUShort((ushort)settings.Count); foreach (KeyValuePair<byte, int> setting in settings) { w.PutByte(setting.Key); w.PutInt(setting.Value); } }));
             foreach (Action<Session, Account> entered in RoleEntered)
             {
                 entered(session, account);
@@ -518,6 +618,111 @@ namespace GameServer
             session.m_Account.m_Role.m_nLineID = req.m_LineId;
             session.Send(new GameMsg_S2C_SwitchLineRes() { m_Res = (byte)SwitchLineErrorType.SWITCH_SUCC });
             SendRole(session, session.m_Account);
+        }
+
+        /// <summary>
+        /// The account whose role has the id; null when there is none.
+        /// </summary>
+        public Account AccountOfRole(uint roleId)
+        {
+            foreach (Account account in m_Accounts.Values)
+            {
+                if (account.m_Role != null && account.m_Role.m_nRoleID == roleId)
+                {
+                    return account;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// The connection the role is in the world on; null when it is offline.
+        /// </summary>
+        public Session SessionOfRole(uint roleId)
+        {
+            foreach (Session session in Sessions)
+            {
+                if (session.m_Account != null && session.m_Account.m_Role != null && session.m_Account.m_Role.m_nRoleID == roleId)
+                {
+                    return session;
+                }
+            }
+            return null;
+        }
+
+        private static Role RoleOf(Session session)
+        {
+            return session.m_Account != null ? session.m_Account.m_Role : null;
+        }
+
+        private void OnCompleteDanceAni(Session session, GameMsgType msgType, byte[] body)
+        {
+            Role role = RoleOf(session);
+            if (Read<GameMsg_C2S_CompleteDanceAni>(session, body) == null || role == null)
+            {
+                return;
+            }
+            role.m_bCompleteDanceAni = true;
+            session.Send(new GameMsg_S2C_CompleteDanceAniSuc());
+        }
+
+        private void OnSelectFace(Session session, GameMsgType msgType, byte[] body)
+        {
+            SelectFaceIn req = Read<SelectFaceIn>(session, body);
+            Role role = RoleOf(session);
+            if (req == null || role == null)
+            {
+                return;
+            }
+            role.m_nFaceStyle = req.m_style;
+            session.Send(new GameMsg_S2C_SelectFaceRes());
+        }
+
+        private void OnCompleteTeachGuide(Session session, GameMsgType msgType, byte[] body)
+        {
+            Role role = RoleOf(session);
+            if (Read<GameMsg_C2S_CompleteTeachGuide>(session, body) == null || role == null)
+            {
+                return;
+            }
+            role.m_bCompleteTeachGuide = true;
+            session.Send(new GameMsg_S2C_CompleteTeachGuideSec());
+        }
+
+        private void OnOptionSetting(Session session, GameMsgType msgType, byte[] body)
+        {
+            OptionSettingIn req = Read<OptionSettingIn>(session, body);
+            Role role = RoleOf(session);
+            if (req == null || role == null)
+            {
+                return;
+            }
+            if (!role.m_Settings.ContainsKey(req.m_nOption))
+            {
+                session.Send(new BodyOut(GameMsgType.MSG_S2C_OptionSettingFail, w => w.PutString("Unknown option")));
+                return;
+            }
+            role.m_Settings[req.m_nOption] = req.m_bState != 0 ? 1 : 0;
+            session.Send(new BodyOut(GameMsgType.MSG_S2C_OptionSettingSuc, w => { w.PutByte(req.m_nOption); w.PutByte(req.m_bState != 0 ? (byte)1 : (byte)0); }));
+        }
+
+        public class SelectFaceIn : GameMsg_C2S_SelectFace
+        {
+            public override bool doDecode(NetReadBuffer DataIn)
+            {
+                m_style = DataIn.GetByte();
+                return true;
+            }
+        }
+
+        public class OptionSettingIn : GameMSG_C2S_OptionSetting
+        {
+            public override bool doDecode(NetReadBuffer DataIn)
+            {
+                m_nOption = DataIn.GetByte();
+                m_bState = DataIn.GetByte();
+                return true;
+            }
         }
 
         private void OnLogout(Session session, GameMsgType msgType, byte[] body)

@@ -12,8 +12,9 @@ namespace GameServer
         public static GameServer CreateServer()
         {
             GameServer server = new GameServer();
-            RoomAnswers.Attach(server);
-            ProfileAnswers.Attach(server);
+            RoomAnswers rooms = RoomAnswers.Attach(server);
+            ProfileAnswers.Attach(server, rooms);
+            PhotoAnswers.Attach(server);
             ItemAnswers items = ItemAnswers.Attach(server);
             MallAnswers.Attach(server, items);
             FriendAnswers friends = FriendAnswers.Attach(server);
@@ -38,7 +39,7 @@ namespace GameServer
             }
             GameServer server = CreateServer();
             server.Start(port);
-            Console.WriteLine("GameServer listening on 127.0.0.1:" + server.Port);
+            Console.WriteLine("GameServer listening on 127.0.0.1:" + server.Port + ", photos and assets on 127.0.0.1:" + PhotoAnswers.DefaultPort);
             ManualResetEvent quit = new ManualResetEvent(false);
             Console.CancelKeyPress += (sender, e) => { e.Cancel = true; quit.Set(); };
             quit.WaitOne();

@@ -39,6 +39,11 @@ namespace GameServer
         /// </summary>
         public string DataFolder = Path.Combine(Directory.GetCurrentDirectory(), "StreamingAssets");
 
+        /// <summary>
+        /// A match of the room ended: its results, before they are sent.
+        /// </summary>
+        public event Action<ServerRoom, GameMsg_S2C_EndRoomSuc> Ended;
+
         public RoomAnswers(GameServer server)
         {
             m_Server = server;
@@ -320,6 +325,10 @@ namespace GameServer
                     }
                 }
                 GameMsg_S2C_EndRoomSuc end = Results(room);
+                if (Ended != null)
+                {
+                    Ended(room, end);
+                }
                 foreach (KeyValuePair<Session, RoomPlayerInfo> pair in room.m_Players)
                 {
                     pair.Value.m_nRoleState = pair.Value.m_bIsHost ? (byte)RoleRoomState.Ready : (byte)RoleRoomState.Wait;

@@ -114,6 +114,83 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// The connection drops in the world: the disconnect box's button brings back the login
+        /// screen on a new connection without registering the account again; logging in with the
+        /// account enters the world with its role, the teaching done.
+        /// </summary>
+        [Fact]
+        public void ReconnectLogsInAgainWithoutRegistering()
+        {
+            EngineLoop.Reset();
+            global::GameServer.GameServer server = global::GameServer.Program.CreateServer();
+            int registrations = 0;
+            server.RequestReceived += (session, msg) => { if (msg is PrideLor.Client.Network.Login.GameMsg_C2S_CreateAccount) { registrations++; } };
+            server.Start(global::GameServer.GameServer.DefaultPort);
+            try
+            {
+                string account = "rec" + Environment.TickCount;
+                EnterWorld(account);
+                uint roleId = CommonLogicData.MainPlayer.RoleAttr.RoleID;
+                server.Sessions.Find(s => s.m_Account != null && s.m_Account.m_strName == account).Close();
+
+                GameExitControl exit = UnityEngine.Object.FindObjectOfType<GameExitControl>();
+                Assert.True(Job.RunUntil(() => ((GameObject)Field(exit, "m_HideObject")).activeSelf));
+                Assert.Equal(PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("All_Disconnect"), ((UILabel)Field(exit, "m_TipsLabel")).text);
+                Job.Click(exit, "OnYesClickEvent");
+                OwnLoginControl own = Job.Shown<OwnLoginControl>(UIFlag.ui_ownlogin, 900);
+                Job.Frames(30);
+                Assert.Equal(1, registrations);
+
+                ((UIInput)Field(own, "m_InputAccount")).text = account;
+                ((UIInput)Field(own, "m_InputPwd")).text = "secret1";
+                Job.Click(own, "OnLoginBtnClick");
+                // Entering with a day due to sign shows the sign-in screen over the world.
+                SigninUI_Control signin = Job.Shown<SigninUI_Control>(UIFlag.ui_signin, 900);
+                Job.Click(signin, "OnClickCloseBtn");
+                Assert.True(Job.RunUntil(() => UIMgr.IsUIShowing(UIFlag.ui_world)));
+                Assert.Equal(roleId, CommonLogicData.MainPlayer.RoleAttr.RoleID);
+                Assert.True(CommonLogicData.MainPlayer.RoleAttr.CompleteTeachGuide);
+            }
+            finally
+            {
+                UIMgr.SetMainUI(UIFlag.none);
+                PrideLor.Client.Network.NetworkMgr.Disconnect();
+                server.Stop();
+                EngineLoop.Reset();
+            }
+        }
+
+        /// <summary>
+        /// A new role is taught before the world: the welcome's style choice and end, then the
+        /// teaching guide; the server keeps the chosen style and both flags.
+        /// </summary>
+        [Fact]
+        public void NewRoleIsTaughtOnTheWayToTheWorld()
+        {
+            EngineLoop.Reset();
+            global::GameServer.GameServer server = global::GameServer.Program.CreateServer();
+            server.Start(global::GameServer.GameServer.DefaultPort);
+            try
+            {
+                string account = "teach" + Environment.TickCount;
+                EnterWorld(account);
+                global::GameServer.Role role = server.AccountOfRole(CommonLogicData.MainPlayer.RoleAttr.RoleID).m_Role;
+                Assert.Equal(1, role.m_nFaceStyle);
+                Assert.True(role.m_bCompleteDanceAni);
+                Assert.True(role.m_bCompleteTeachGuide);
+                Assert.True(CommonLogicData.MainPlayer.RoleAttr.CompleteDanceAni);
+                Assert.True(CommonLogicData.MainPlayer.RoleAttr.CompleteTeachGuide);
+            }
+            finally
+            {
+                UIMgr.SetMainUI(UIFlag.none);
+                PrideLor.Client.Network.NetworkMgr.Disconnect();
+                server.Stop();
+                EngineLoop.Reset();
+            }
+        }
+
+        /// <summary>
         /// Runs the start scene's frames until the world screen shows for a new role of the new account.
         /// </summary>
         internal static void EnterWorld(string account)
@@ -161,6 +238,25 @@ namespace Game.Tests
                     ((UIInput)Field(create, "m_InputNickName")).text = "Nick" + account;
                     create.gameObject.SendMessage("OnClickCreateBtn");
                     step = 3;
+                }
+                else if (step == 3 && UIMgr.IsUIShowing(UIFlag.ui_noviceteaching) && ++wait > 15)
+                {
+                    // A new role starts with the welcome: a style chosen and the welcome ended (the
+                    // welcome scene's editor-made graph calls these), then the teaching guide.
+                    UIWnd teach = UIMgr.GetUIWnd(UIFlag.ui_noviceteaching);
+                    Job.Click(teach, "OnSelectStyle", 1);
+                    Job.Click(teach, "OnWelcomEndEvent");
+                    wait = 0;
+                }
+                else if (step == 3 && UIMgr.IsUIShowing(UIFlag.ui_guide) && ++wait > 15)
+                {
+                    // The teacher's first line; the demonstration dance ends only on its clip's
+                    // animation event (the clips are not in the repository), so the guide's skip
+                    // button goes on to the world.
+                    UIWnd guide = UIMgr.GetUIWnd(UIFlag.ui_guide);
+                    Job.Click(guide, "OnClickNext");
+                    Job.Click(guide, "OnClickSkip");
+                    wait = 0;
                 }
                 else if (step == 3 && UIMgr.IsUIShowing(UIFlag.ui_activity))
                 {

@@ -1,6 +1,7 @@
 // Stand-in for the engine's player loop and scene bookkeeping (not an engine API).
 // UnityEngine.EngineLoop: RunFrame() runs one frame: a pending Application.LoadLevel (roots not kept by
-// DontDestroyOnLoad are destroyed, then SceneBuilder, if set, builds the level's objects; otherwise the level is empty),
+// DontDestroyOnLoad are destroyed, then SceneBuilder, if set, builds the level's objects; a level it leaves empty has
+// a blank placeholder root named after it),
 // pending Starts, FixedUpdate, Update, due Invokes, coroutines, LateUpdate, WaitForEndOfFrame coroutines,
 // end-of-frame Destroys, then OnApplicationQuit when Application.Quit was called.
 // Time advances by FrameDeltaTime (1/30 s) per frame, scaled by Time.timeScale. QuitRequested is set by
@@ -1012,9 +1013,15 @@ namespace UnityEngine
                 }
                 Application.SetLoadedLevel(name, index);
             }
+            int count = s_Objects.Count;
             if (SceneBuilder != null)
             {
                 SceneBuilder(name);
+            }
+            if (s_Objects.Count == count)
+            {
+                // A scene no file provides: its root is a blank placeholder named after it.
+                CreatePlaceholder(name);
             }
             op.m_IsDone = true;
             foreach (MonoBehaviour mb in s_Behaviours.ToArray())

@@ -335,7 +335,6 @@ namespace PrideLor.Client.Network
         MSG_C2S_RequestAuctionBid = 0x132C,
 
         // NetMsgTypeDef.MSG_TYPE_ROOM = 0x1400
-        GameMsgS2CBeganPlay = 0x1401,
         MSG_C2S_CloseLiveRoom = 0x1402,
         MSG_C2S_GetLiveRoomScoreList = 0x1403,
         MSG_C2S_NewChangeRoleRoomState = 0x1404,

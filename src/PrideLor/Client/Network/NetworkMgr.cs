@@ -82,7 +82,7 @@ namespace PrideLor.Client.Network
         }
 
         /// <summary>
-        /// Sends the last login (or account creation) request again, e.g. after connecting.
+        /// Sends the last login request again, e.g. after connecting.
         /// </summary>
         public static void SendLoginMessage()
         {
@@ -103,7 +103,7 @@ namespace PrideLor.Client.Network
             {
                 return;
             }
-            if (msg is GameMsg_C2S_Login || msg is GameMsg_C2S_CreateAccount)
+            if (msg is GameMsg_C2S_Login)
             {
                 s_LoginMsg = msg;
             }

@@ -46,7 +46,7 @@ namespace PrideLor.Client.Logic.Role
 
         public void AddTitle(uint id, int seconds)
         {
-            m_Titles[id] = seconds + (int)(Time.realtimeSinceStartup - m_ReadTime);
+            m_Titles[id] = seconds < 0 ? seconds : seconds + (int)(Time.realtimeSinceStartup - m_ReadTime);
         }
 
         public void RemoveTitle(uint id)

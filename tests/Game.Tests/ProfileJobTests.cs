@@ -1,0 +1,196 @@
+using System;
+using System.IO;
+using PrideLor.Client.Common;
+using PrideLor.Client.Data.Setting;
+using PrideLor.Client.Data.Title;
+using PrideLor.Client.Loader;
+using PrideLor.Client.Logic;
+using PrideLor.Client.Logic.LevelUp;
+using PrideLor.Client.Logic.Room;
+using PrideLor.Client.Network;
+using PrideLor.Client.Network.Friend;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The own role's profile from the world of WorldFixture: the info card, the personal board's
+    /// birthday, photo and title windows, and the server-kept options.
+    /// </summary>
+    [Collection("Engine")]
+    public class ProfileJobTests : IClassFixture<WorldFixture>
+    {
+        private readonly WorldFixture m_World;
+
+        public ProfileJobTests(WorldFixture world)
+        {
+            m_World = world;
+        }
+
+        private static PlayerBase Me
+        {
+            get { return CommonLogicData.MainPlayer; }
+        }
+
+        /// <summary>
+        /// The personal board opened with its show button, on its own page.
+        /// </summary>
+        private static PersonalBoard_PersonInfo OpenBoard()
+        {
+            PersonalBoard_BoardControl board = UnityEngine.Object.FindObjectOfType<PersonalBoard_BoardControl>();
+            Job.Click(board, "OnClickShowBtn");
+            Job.Frames(5);
+            return UnityEngine.Object.FindObjectOfType<PersonalBoard_PersonInfo>();
+        }
+
+        /// <summary>
+        /// The card of another role (as every screen's view button asks for it) shows its name and
+        /// sign; the photo scan opens from it; the own card shows the own role.
+        /// </summary>
+        [Fact]
+        public void InfoCardOfAnotherRoleAndOfSelf()
+        {
+            using (SecondClient other = new SecondClient("card" + Environment.TickCount, "Card" + Environment.TickCount % 100000))
+            {
+                MainLogic.RequestViewInfocard(other.Role.RoleID);
+                InfocardUI_Control card = Job.Shown<InfocardUI_Control>(UIFlag.ui_infocard);
+                PlayerCardInfo info = (PlayerCardInfo)Job.Field(card, "m_PlayerInfo");
+                Assert.Equal(other.Role.RoleName, info.m_strName);
+                Assert.Equal(other.Role.Level, info.m_nLev);
+
+                InfocardUI_Infomation infomation = (InfocardUI_Infomation)Job.Field(card, "m_InfomationControl");
+                Job.Click(infomation, "OnShowImageClickEvent");
+                PhotoScanUI_Ctrl scan = Job.Shown<PhotoScanUI_Ctrl>(UIFlag.ui_photoscan);
+                Assert.Equal(other.Role.RoleID, (uint)Job.Field(scan, "m_RoleId"));
+                UIMgr.HideUI(UIFlag.ui_photoscan);
+                UIMgr.HideUI(UIFlag.ui_infocard);
+                Job.Frames(5);
+            }
+
+            MainLogic.RequestViewInfocard(Me.RoleAttr.RoleID);
+            Assert.True(Job.RunUntil(() => UIMgr.IsUIShowing(UIFlag.ui_infocard)
+                && ((PlayerCardInfo)Job.Field(UIMgr.GetUIWnd(UIFlag.ui_infocard), "m_PlayerInfo")).m_nRoleID == Me.RoleAttr.RoleID));
+            UIMgr.HideUI(UIFlag.ui_infocard);
+            Job.Frames(5);
+        }
+
+        /// <summary>
+        /// The board's birthday button opens the window; the phone's date picker answers through
+        /// the window's callbacks; confirmed, the server keeps the birthday and the board shows the
+        /// new sign.
+        /// </summary>
+        [Fact]
+        public void ChangeConstellation()
+        {
+            PersonalBoard_PersonInfo person = OpenBoard();
+            Job.Click(person, "OnClickConstellationBtn");
+            ChangeConstellationControl wnd = Job.Shown<ChangeConstellationControl>(UIFlag.ui_changeconstellation);
+            Job.Click(wnd, "OnChangeConstellation");
+            Job.Click(wnd, "GetAndroidMsgDay", "15");
+            Job.Click(wnd, "GetAndroidMsgMonth", "8");
+            Job.Click(wnd, "GetAndroidMsgYear", "1995");
+            Job.Click(wnd, "OnSecondChangeConstellation");
+            Job.Frames(5);
+            Job.Click((Component)UnityEngine.Object.FindObjectOfType<TipsBoxControl>(), "OnClickYes");
+
+            Assert.True(Job.RunUntil(() => Me.RoleAttr.Birthday == "19950815"));
+            Assert.Equal(6, Me.RoleAttr.Constellation);
+            Assert.False(UIMgr.IsUIShowing(UIFlag.ui_changeconstellation));
+        }
+
+        /// <summary>
+        /// The board's photo button opens the upload window; the album's picture is sent to the
+        /// upload address; the photo scan fetches it back from the download address.
+        /// </summary>
+        [Fact]
+        public void PhotoUploadAndFetch()
+        {
+            uint me = Me.RoleAttr.RoleID;
+            PersonalBoard_PersonInfo person = OpenBoard();
+            Job.Click(person, "OnClickChangePhoto");
+            PhotoUploadUI_Ctrl upload = Job.Shown<PhotoUploadUI_Ctrl>(UIFlag.ui_photoupload);
+            Job.Click(upload, "OnFromPhotoClickEvent");
+            string big = CommonValue.ImageDir + me + "_" + (byte)PhotoType.Big + ".lwp";
+            Assert.True(Job.RunUntil(() => File.Exists(big)));
+            Job.Click(upload, "OnCloseBtnClickEvent");
+            File.Delete(big);
+
+            UIMgr.ShowUISync(UIFlag.ui_photoscan, me);
+            Assert.True(Job.RunUntil(() => File.Exists(big)));
+            UIMgr.HideUI(UIFlag.ui_photoscan);
+            Job.Frames(5);
+        }
+
+        /// <summary>
+        /// From the world a new normal room (or the own room of an earlier match), rhythm music,
+        /// the match played to its result, and the result screen's back button to the room.
+        /// </summary>
+        private static void PlayMatchAndReturnToRoom()
+        {
+            if (!UIMgr.IsUIShowing(UIFlag.ui_room))
+            {
+                Job.Click(UnityEngine.Object.FindObjectOfType<WorldScene>(), "OnHallClick");
+                LobbyUI_Ctrl lobby = Job.Shown<LobbyUI_Ctrl>(UIFlag.ui_lobby);
+                Job.Frames(30);
+                Job.Click(lobby, "OnCheckNormalRoom", true);
+                Job.Click(lobby, "OnCreateBtnClick");
+                LobbyUI_DCreateRoom create = (LobbyUI_DCreateRoom)Job.Field(lobby, "m_CreateRoomUI");
+                ((UIInput)Job.Field(create, "m_RoomName")).text = "Level room";
+                Job.Click(create, "OnConfirmClick");
+            }
+            RoomUI_Control room = Job.Shown<RoomUI_Control>(UIFlag.ui_room);
+            Job.Frames(30);
+            Job.Click(room, "OnClickSetBtn");
+            MusicChooseUI_Control music = Job.Shown<MusicChooseUI_Control>(UIFlag.ui_musicchoose);
+            Job.Frames(30);
+            music.mTempSong = 102;
+            music.mTempMode = SongMode.Rhythm;
+            Job.Click(music, "OnChooseNormal", true);
+            Job.Click(music, "OnClickConfirmBtn");
+            Assert.True(Job.RunUntil(() => RoomData.ChoosedSongID == 102 && !UIMgr.IsUIShowing(UIFlag.ui_musicchoose)));
+            Job.Frames(30);
+            Job.Click((RoomUI_StartAreaControl)Job.Field(room, "m_StartArea"), "OnClickStartBtn");
+            MatchResultUI_Control result = Job.Shown<MatchResultUI_Control>(UIFlag.ui_score, 3000);
+            Job.Click(result, "OnBackClick", result.gameObject);
+        }
+
+        /// <summary>
+        /// A match whose experience fills the level's bar raises the level; back in the room, the
+        /// level's reward window shows, and its bound M coins reach the role.
+        /// </summary>
+        [Fact]
+        public void LevelUpAfterAMatchShowsTheReward()
+        {
+            ushort level = Me.RoleAttr.Level;
+            uint bound = Me.RoleAttr.PtBind;
+            PlayMatchAndReturnToRoom();
+            LevelUp_Ctrl reward = Job.Shown<LevelUp_Ctrl>(UIFlag.ui_rewardlevup);
+            Assert.Equal(level + 1, Me.RoleAttr.Level);
+            Assert.Equal((ushort)(level + 1), ((LevUpRewardParam)Job.Field(reward, "m_CurItemParam")).m_ThisLev);
+            Assert.True(Me.RoleAttr.PtBind > bound);
+            Job.Click(reward, "OnClick_Close");
+            Job.Frames(5);
+        }
+
+        /// <summary>
+        /// A finished match gives the title for finishing a dance; the board's title button opens
+        /// the titles, and choosing that one makes it the shown title (the server confirms).
+        /// </summary>
+        [Fact]
+        public void FinishedMatchGivesATitleToShow()
+        {
+            PlayMatchAndReturnToRoom();
+            Assert.True(Job.RunUntil(() => UIMgr.IsUIShowing(UIFlag.ui_room) && Me.RoleTitleSystem.FindTitleResult(1) == 0));
+            UIMgr.HideUI(UIFlag.ui_rewardlevup);
+
+            Job.Click(UnityEngine.Object.FindObjectOfType<PersonalBoard_BoardControl>(), "OnClickTransform");
+            Job.Shown<UITitleCtrl>(UIFlag.ui_title);
+            UITitleItem item = Array.Find(UnityEngine.Object.FindObjectsOfType<UITitleItem>(), t => ((CTitleInfo)Job.Field(t, "m_TitleInfo")).m_nId == 1);
+            Job.Click(item, "OnPreview", item.gameObject);
+            Assert.True(Job.RunUntil(() => Me.RoleTitleSystem.CurrentTitle == 1));
+            UIMgr.HideUI(UIFlag.ui_title);
+            Job.Frames(5);
+        }
+    }
+}
