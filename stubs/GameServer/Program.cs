@@ -19,12 +19,13 @@ namespace GameServer
             FriendAnswers friends = FriendAnswers.Attach(server);
             MailAnswers.Attach(server, friends);
             AmusementAnswers.Attach(server);
-            SocialAnswers.Attach(server);
+            SocialAnswers social = SocialAnswers.Attach(server);
             ActivityAnswers.Attach(server);
             DanceGroupAnswers groups = DanceGroupAnswers.Attach(server, items);
             ChatAnswers.Attach(server, groups.GroupOf);
             LanternAnswers.Attach(server);
             ShowAnswers.Attach(server);
+            WeddingAnswers.Attach(server, social);
             return server;
         }
 

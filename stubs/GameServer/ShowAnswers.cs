@@ -1,16 +1,13 @@
-// Stand-in for the game server's studio and wedding hall requests: own studio info, create / enter a studio, the hall's lists.
+// Stand-in for the game server's studio requests: own studio info, create / enter a studio.
 using System;
 using System.Collections.Generic;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Studio;
-using PrideLor.Client.Network.Wedding;
 
 namespace GameServer
 {
     /// <summary>
-    /// One studio per role (its theme and the time it was opened), entered alone; the wedding hall
-    /// lists the wedding rooms, records and blessing ranks of the run, which no job fills, so they
-    /// answer empty pages.
+    /// One studio per role (its theme and the time it was opened), entered alone.
     /// </summary>
     public class ShowAnswers
     {
@@ -26,7 +23,6 @@ namespace GameServer
 
         private readonly GameServer m_Server;
         private readonly Dictionary<uint, Studio> m_StudioOf = new Dictionary<uint, Studio>();
-        private readonly List<uint> m_WeddingRooms = new List<uint>();
         private uint m_nNextStudioID = 1;
 
         public ShowAnswers(GameServer server)
@@ -40,9 +36,6 @@ namespace GameServer
             server.Register(GameMsgType.MSG_C2S_GetMyStudioInfo, show.OnGetMyStudioInfo);
             server.Register(GameMsgType.MSG_C2S_CreateStudio, show.OnCreateStudio);
             server.Register(GameMsgType.MSG_C2S_TryEnterMyStudio, show.OnTryEnterMyStudio);
-            server.Register(GameMsgType.MSG_C2S_GetWeddingRecordList, show.OnGetWeddingRecordList);
-            server.Register(GameMsgType.MSG_C2S_RequestWeddingRoomList, show.OnRequestWeddingRoomList);
-            server.Register(GameMsgType.MSG_C2S_GetBlessingRankList, show.OnGetBlessingRankList);
             return show;
         }
 
@@ -155,45 +148,6 @@ namespace GameServer
             }));
         }
 
-        private void OnGetWeddingRecordList(Session session, GameMsgType msgType, byte[] body)
-        {
-            if (m_Server.Read<GameMsg_C2S_GetWeddingRecordList>(session, body) == null)
-            {
-                return;
-            }
-            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_GetWeddingRecordListResult, w => w.PutInt(0)));
-        }
-
-        private void OnRequestWeddingRoomList(Session session, GameMsgType msgType, byte[] body)
-        {
-            RoomListIn req = m_Server.Read<RoomListIn>(session, body);
-            if (req == null)
-            {
-                return;
-            }
-            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_RequestWeddingRoomListRes, w =>
-            {
-                w.PutUShort(req.m_RequestPage);
-                w.PutUShort((ushort)m_WeddingRooms.Count);
-                w.PutUShort(0);
-            }));
-        }
-
-        private void OnGetBlessingRankList(Session session, GameMsgType msgType, byte[] body)
-        {
-            RankListIn req = m_Server.Read<RankListIn>(session, body);
-            if (req == null)
-            {
-                return;
-            }
-            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_GetBlessingRankListResult, w =>
-            {
-                w.PutUShort(req.m_pageIndex);
-                w.PutUShort(0);
-                w.PutUShort(0);
-            }));
-        }
-
         public class CreateIn : GameMsg_C2S_CreateStudio
         {
             public override bool doDecode(NetReadBuffer DataIn)
@@ -208,26 +162,6 @@ namespace GameServer
             public override bool doDecode(NetReadBuffer DataIn)
             {
                 m_StudioType = DataIn.GetByte();
-                return true;
-            }
-        }
-
-        public class RoomListIn : GameMsg_C2S_RequestWeddingRoomList
-        {
-            public override bool doDecode(NetReadBuffer DataIn)
-            {
-                m_RequestPage = DataIn.GetUShort();
-                m_nRequestCount = DataIn.GetUShort();
-                return true;
-            }
-        }
-
-        public class RankListIn : GameMsg_C2S_GetBlessingRankList
-        {
-            public override bool doDecode(NetReadBuffer DataIn)
-            {
-                m_pageIndex = DataIn.GetUShort();
-                m_everyPageCount = DataIn.GetUShort();
                 return true;
             }
         }
