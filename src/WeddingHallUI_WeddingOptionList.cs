@@ -120,14 +120,14 @@ public class WeddingHallUI_WeddingOptionList : MonoBehaviour {
         if (m_CurSelInfo != null) {
             gameObject.SetActive(false);
             
-            // A running wedding asks for its blessing value and waits for success; otherwise
+            // A running wedding asks for its blessing value and waits for the result; otherwise
             // couple info is requested.
             if (m_CurSelInfo.m_bIsRunning) {
                 NetworkMgr.SendMsg(new GameMsg_C2S_GetBlessingValue() {
                     coupleID = m_CurSelInfo.m_nPairId
                 });
 
-                MsgWaitMgr.StartWaiting(GameMsgType.MSG_S2C_GetBlessingValueSuc);
+                MsgWaitMgr.StartWaiting(GameMsgType.MSG_S2C_GetBlessingValueResult);
             } else {
                 m_Control.RequestCoupleInfo(m_CurSelInfo.m_nPairId);
             }

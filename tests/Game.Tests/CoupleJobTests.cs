@@ -2,6 +2,7 @@ using System;
 using PrideLor.Client.Common;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Logic.Couple;
+using PrideLor.Client.Logic.Divorce;
 using PrideLor.Client.Logic.Wedding;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Couple;
@@ -95,6 +96,16 @@ namespace Game.Tests
             return room;
         }
 
+        /// <summary>
+        /// The host's start button, confirmed: the couple is married and goes to the ceremony.
+        /// </summary>
+        internal static void StartWedding(WeddingRoomUI_Control room)
+        {
+            Job.Click(room, "OnClickWeddingBtn");
+            Job.Click(UnityEngine.Object.FindObjectOfType<TipsBoxControl>(), "OnClickYes");
+            Assert.True(Job.RunUntil(() => CoupleData.m_MyCoupleInfo.m_HasMarried));
+        }
+
         [Fact]
         public void WeddingRoomCreatedAndEnteredWithThePartner()
         {
@@ -104,6 +115,145 @@ namespace Game.Tests
                 Job.Frames(5);
                 Assert.True(((UIImageButton)Job.Field(room, "m_StartWedding")).gameObject.activeSelf);
                 Assert.Equal(2, MyWeddingRoomData.m_GuestList.Count);
+            }
+        }
+    }
+
+    [Collection("Engine")]
+    public class WeddingHallJobTests : IClassFixture<WorldFixture>
+    {
+        public WeddingHallJobTests(WorldFixture world)
+        {
+        }
+
+        /// <summary>
+        /// Two other roles marry in their room (with the game's messages); the main player opens
+        /// the wedding hall from the world, picks their running wedding in the record list and
+        /// blesses it, then looks at its blessings.
+        /// </summary>
+        [Fact]
+        public void RunningWeddingBlessedFromTheHall()
+        {
+            using (SecondClient groom = new SecondClient("gr" + Environment.TickCount, "Groom" + Environment.TickCount))
+            using (SecondClient bride = new SecondClient("br" + Environment.TickCount, "Bride" + Environment.TickCount))
+            {
+                groom.Send(new GameMsg_C2S_SendCoupleApply() { m_TargetId = bride.Role.RoleID });
+                bride.WaitFor<GameMsg_S2C_GetCoupleApply>(GameMsgType.MSG_S2C_GetCoupleApply);
+                bride.Send(new GameMsg_C2S_AcceptCoupleApply() { m_RoleId = groom.Role.RoleID });
+                GameMsg_S2C_AcceptCoupleRequestSuc pair = bride.WaitFor<GameMsg_S2C_AcceptCoupleRequestSuc>(GameMsgType.MSG_S2C_AcceptCoupleRequestSuc);
+                groom.Send(new GameMsg_C2S_RequestCreateWeddingRoom() { m_WeddingType = 1, m_RoomName = "Hall" });
+                groom.WaitFor<GameMsg_S2C_EnterWeddingRoomSuc>(GameMsgType.MSG_S2C_EnterWeddingRoomSuc);
+                bride.Send(new GameMsg_C2S_RequestEnterMyOwnWeddingRoom());
+                bride.WaitFor<GameMsg_S2C_EnterWeddingRoomSuc>(GameMsgType.MSG_S2C_EnterWeddingRoomSuc);
+                groom.Send(new GameMsg_C2S_RequestStartWedding());
+                groom.WaitFor<GameMsg_S2C_NotifyWeddingStart>(GameMsgType.MSG_S2C_NotifyWeddingStart);
+
+                UnityEngine.Object.FindObjectOfType<WorldScene>().gameObject.SendMessage("OnWeddingClick");
+                WeddingHallUI_Control hall = Job.Shown<WeddingHallUI_Control>(UIFlag.ui_weddinghall);
+                WeddingHallUI_WeddingStatusItem row = null;
+                Assert.True(Job.RunUntil(() => (row = UnityEngine.Object.FindObjectOfType<WeddingHallUI_WeddingStatusItem>()) != null));
+                WeddingStatusItemInfo wedding = (WeddingStatusItemInfo)Job.Field(row, "m_reocrdItem");
+                Assert.Equal(pair.m_PairId, wedding.m_nPairId);
+                Assert.True(wedding.m_bIsRunning);
+                Job.Click(row, "OnClickShowOption");
+                WeddingHallUI_WeddingOptionList options = (WeddingHallUI_WeddingOptionList)Job.Field(row, "m_optionList");
+                Assert.True(((GameObject)Job.Field(options, "OptionBless")).activeSelf);
+                Job.Click(options, "OnBlessingEvent");
+                Assert.True(Job.RunUntil(() => ((WeddingStatusItemInfo)Job.Field(row, "m_reocrdItem")).m_bBlessed));
+            }
+        }
+    }
+
+    [Collection("Engine")]
+    public class WeddingStartJobTests : IClassFixture<WorldFixture>
+    {
+        public WeddingStartJobTests(WorldFixture world)
+        {
+        }
+
+        /// <summary>
+        /// The host starts the wedding from the room screen: both partners are married on the same
+        /// date and the main player is taken to the ceremony.
+        /// </summary>
+        [Fact]
+        public void WeddingStartedFromTheRoom()
+        {
+            using (SecondClient partner = CoupleJobTests.Partner("Start"))
+            {
+                WeddingRoomJobTests.StartWedding(WeddingRoomJobTests.CreateRoom(partner));
+                GameMsg_S2C_NotifyWeddingStart started = partner.WaitFor<GameMsg_S2C_NotifyWeddingStart>(GameMsgType.MSG_S2C_NotifyWeddingStart);
+                Assert.Equal(CoupleData.m_MyCoupleInfo.m_WeddingDate, started.m_WeddingDate);
+                // Both roles are girls: the main player, the couple's small role, is the bride.
+                Assert.Equal(CommonLogicData.MainPlayer.RoleAttr.RoleID, started.m_Brideid);
+                Assert.True(Job.RunUntil(() => CSceneBehaviour.Current != null && CSceneBehaviour.Current.CurScene is WeddingInScene));
+            }
+        }
+    }
+
+    [Collection("Engine")]
+    public class DivorceJobTests : IClassFixture<WorldFixture>
+    {
+        public DivorceJobTests(WorldFixture world)
+        {
+        }
+
+        /// <summary>
+        /// A married couple whose partner has asked for the divorce: the main player opens the
+        /// divorce screen from its notice and the envelope's detail page.
+        /// </summary>
+        internal static DivorceUI_Control Asked(SecondClient partner)
+        {
+            WeddingRoomJobTests.StartWedding(WeddingRoomJobTests.CreateRoom(partner));
+            partner.Send(new GameMsg_C2S_RequestDivorce() { m_TargetId = CommonLogicData.MainPlayer.RoleAttr.RoleID });
+            Assert.True(Job.RunUntil(() => DivorceData.m_DivorceState == EDivorceState.EDCS_Divorcing));
+            Job.Click(UnityEngine.Object.FindObjectOfType<DivorceUI_Notice>(), "OnClickDivorceBtn");
+            DivorceUI_Control divorce = Job.Shown<DivorceUI_Control>(UIFlag.ui_divorce);
+            Job.Click(divorce, "OnClickOpenBtn");
+            return divorce;
+        }
+
+        /// <summary>
+        /// The asked side signs on the detail page (the main player, the couple's small role, signs
+        /// the bride's side): the two are divorced.
+        /// </summary>
+        [Fact]
+        public void DivorceAgreed()
+        {
+            using (SecondClient partner = CoupleJobTests.Partner("Agree"))
+            {
+                DivorceUI_Control divorce = Asked(partner);
+                DivorceUI_DetailInfo detail = (DivorceUI_DetailInfo)Job.Field(divorce, "m_DetailInfo");
+                Job.Click((Component)Job.Field(detail, "m_FemaleFinger"), "OnPressedFingerprint");
+                Job.Click(UnityEngine.Object.FindObjectOfType<TipsBoxControl>(), "OnClickYes");
+                Assert.True(Job.RunUntil(() => DivorceData.m_DivorceState == EDivorceState.EDCS_Divorced && !CoupleData.m_HasCouple));
+                Assert.True(DivorceData.m_MaleHasSign && DivorceData.m_FemaleHasSign);
+                partner.WaitFor<GameMsg_S2C_NotifyBeDivorced>(GameMsgType.MSG_S2C_NotifyDivorced);
+            }
+        }
+    }
+
+    [Collection("Engine")]
+    public class DivorceForcedJobTests : IClassFixture<WorldFixture>
+    {
+        public DivorceForcedJobTests(WorldFixture world)
+        {
+        }
+
+        /// <summary>
+        /// The detail page's destroy button ends the divorce without the other's signature.
+        /// </summary>
+        [Fact]
+        public void DivorceForced()
+        {
+            using (SecondClient partner = CoupleJobTests.Partner("Force"))
+            {
+                DivorceUI_Control divorce = DivorceJobTests.Asked(partner);
+                Job.Click(divorce, "OnClickDestroyBtn");
+                Job.Click(UnityEngine.Object.FindObjectOfType<TipsBoxControl>(), "OnClickYes");
+                Assert.True(Job.RunUntil(() => DivorceData.m_DivorceState == EDivorceState.EDCS_Divorced && !CoupleData.m_HasCouple));
+                Assert.True(DivorceData.m_MaleHasSign);
+                Assert.False(DivorceData.m_FemaleHasSign);
+                partner.WaitFor<GameMsg_S2C_NotifyBeDivorced>(GameMsgType.MSG_S2C_NotifyDivorced);
             }
         }
     }
