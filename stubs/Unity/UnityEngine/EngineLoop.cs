@@ -27,6 +27,8 @@ namespace UnityEngine
         const int PlaceholderArrayLength = 8;
         const BindingFlags AllInstance = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
+        // Set while Views builds a prefab from its file: the references it leaves null are filled once all is built.
+        internal static bool s_NoPlaceholderFill;
         static List<GameObject> s_Objects = new List<GameObject>();
         static List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
         static List<Coroutine> s_Coroutines = new List<Coroutine>();
@@ -290,7 +292,10 @@ namespace UnityEngine
             }
             if (go.IsPlaceholder)
             {
-                FillPlaceholderFields(c);
+                if (!s_NoPlaceholderFill)
+                {
+                    FillPlaceholderFields(c);
+                }
             }
             else
             {
@@ -1128,6 +1133,11 @@ namespace UnityEngine
                     else if (CanAdd(ft))
                     {
                         value = ProjectComponentAbove(go, ft) ?? NamedChildComponent(go, f.Name, ft) ?? AddComponent(NewPlaceholderChild(go, f.Name), ft);
+                    }
+                    else if (typeof(Object).IsAssignableFrom(ft) && !typeof(Component).IsAssignableFrom(ft) && ft.Assembly == typeof(EngineLoop).Assembly && t.Assembly != typeof(EngineLoop).Assembly)
+                    {
+                        // The art a project script's prefab names (texture, material, clip) is blank art, as a missing asset loads.
+                        value = Resources.Placeholder(f.Name, ft);
                     }
                     else if (ft.IsClass && !ft.IsAbstract && !ft.IsGenericType && ft.IsSerializable && ft.Assembly != typeof(EngineLoop).Assembly && ft.Assembly != typeof(object).Assembly && !typeof(Object).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
                     {

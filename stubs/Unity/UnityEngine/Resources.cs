@@ -1,6 +1,7 @@
 // Stand-in for the engine's UnityEngine.Resources, TextAsset and ScriptableObject.
 // Resources.Load(path): <cwd>/StreamingAssets/Resources/<path>.txt or .bytes gives a TextAsset; anything else that no
-// file provides gives a blank placeholder: a placeholder prefab GameObject, or a blank instance of the asked asset type.
+// file provides gives a blank placeholder: a placeholder prefab GameObject (holding what views.txt names for the path,
+// see Views), or a blank instance of the asked asset type.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -37,6 +38,7 @@ namespace UnityEngine
                 {
                     go = EngineLoop.NewPlaceholderAsset(Path.GetFileName(path));
                     s_Prefabs[path] = go;
+                    Views.Build(path, go);
                 }
                 if (type != null && typeof(Component).IsAssignableFrom(type))
                 {
