@@ -78,18 +78,23 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The main player opens the wedding hall from the world and creates the couple's room: the
-        /// room screen shows it as host; the partner enters their own room and the room's start
-        /// button is offered.
+        /// The main player opens the wedding hall from the world and creates the couple's room of
+        /// the first type listed: the room screen shows it as host; the partner enters their own room.
         /// </summary>
         internal static WeddingRoomUI_Control CreateRoom(SecondClient partner)
         {
             UnityEngine.Object.FindObjectOfType<WorldScene>().gameObject.SendMessage("OnWeddingClick");
             WeddingHallUI_Control hall = Job.Shown<WeddingHallUI_Control>(UIFlag.ui_weddinghall);
             Job.Click(hall, "OnClickCreateBtn");
-            Job.Click((Component)Job.Field(hall, "m_RoomCreateUI"), "OnClickConfirmBtn");
+            WeddingHallUI_Create create = (WeddingHallUI_Create)Job.Field(hall, "m_RoomCreateUI");
+            WeddingHallUI_WeddingTypeItem type = null;
+            Assert.True(Job.RunUntil(() => (type = UnityEngine.Object.FindObjectOfType<WeddingHallUI_WeddingTypeItem>()) != null));
+            Job.Click(create, "OnClickRoomType", type.gameObject);
+            Job.Click(create, "OnClickConfirmBtn");
             WeddingRoomUI_Control room = Job.Shown<WeddingRoomUI_Control>(UIFlag.ui_weddingroom);
             Assert.True(MyWeddingRoomData.m_IsHost);
+            Assert.Equal(type.m_RoomType, MyWeddingRoomData.m_WeddingType);
+            Assert.Equal(type.m_RoomInfo.m_strRoomName, MyWeddingRoomData.m_WeddingRoomName);
             partner.Send(new GameMsg_C2S_RequestEnterMyOwnWeddingRoom());
             partner.WaitFor<GameMsg_S2C_EnterWeddingRoomSuc>(GameMsgType.MSG_S2C_EnterWeddingRoomSuc);
             Assert.True(Job.RunUntil(() => MyWeddingRoomData.IsGroomInRoom() && MyWeddingRoomData.IsBrideInRoom()));
@@ -106,6 +111,10 @@ namespace Game.Tests
             Assert.True(Job.RunUntil(() => CoupleData.m_MyCoupleInfo.m_HasMarried));
         }
 
+        /// <summary>
+        /// With both partners in the room the host is offered the start button; leaving takes the
+        /// main player back to the hall.
+        /// </summary>
         [Fact]
         public void WeddingRoomCreatedAndEnteredWithThePartner()
         {
@@ -115,6 +124,13 @@ namespace Game.Tests
                 Job.Frames(5);
                 Assert.True(((UIImageButton)Job.Field(room, "m_StartWedding")).gameObject.activeSelf);
                 Assert.Equal(2, MyWeddingRoomData.m_GuestList.Count);
+
+                // The room's back button, confirmed: back in the world with the hall open.
+                Job.Click(room, "OnClickBackBtn");
+                Job.Click(UnityEngine.Object.FindObjectOfType<TipsBoxControl>(), "OnClickYes");
+                Job.Shown<WeddingHallUI_Control>(UIFlag.ui_weddinghall);
+                Assert.Equal(0u, MyWeddingRoomData.m_WeddingRoomId);
+                partner.WaitFor<GameMsg_S2C_QuitWeddingPlayer>(GameMsgType.MSG_S2C_QuitWeddingPlayer);
             }
         }
     }
@@ -127,12 +143,13 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// Two other roles marry in their room (with the game's messages); the main player opens
-        /// the wedding hall from the world, picks their running wedding in the record list and
-        /// blesses it, then looks at its blessings.
+        /// Two other roles marry in their room, which has a password (with the game's messages).
+        /// The main player opens the wedding hall from the world: the blessing ranks list the
+        /// couple; the main player picks their running wedding in the record list and blesses it,
+        /// then finds their room on the rooms page and enters it with the password, as a guest.
         /// </summary>
         [Fact]
-        public void RunningWeddingBlessedFromTheHall()
+        public void OtherCouplesWeddingBlessedAndEnteredFromTheHall()
         {
             using (SecondClient groom = new SecondClient("gr" + Environment.TickCount, "Groom" + Environment.TickCount))
             using (SecondClient bride = new SecondClient("br" + Environment.TickCount, "Bride" + Environment.TickCount))
@@ -141,7 +158,7 @@ namespace Game.Tests
                 bride.WaitFor<GameMsg_S2C_GetCoupleApply>(GameMsgType.MSG_S2C_GetCoupleApply);
                 bride.Send(new GameMsg_C2S_AcceptCoupleApply() { m_RoleId = groom.Role.RoleID });
                 GameMsg_S2C_AcceptCoupleRequestSuc pair = bride.WaitFor<GameMsg_S2C_AcceptCoupleRequestSuc>(GameMsgType.MSG_S2C_AcceptCoupleRequestSuc);
-                groom.Send(new GameMsg_C2S_RequestCreateWeddingRoom() { m_WeddingType = 1, m_RoomName = "Hall" });
+                groom.Send(new GameMsg_C2S_RequestCreateWeddingRoom() { m_WeddingType = 1, m_RoomName = "Hall", m_Password = "rings" });
                 groom.WaitFor<GameMsg_S2C_EnterWeddingRoomSuc>(GameMsgType.MSG_S2C_EnterWeddingRoomSuc);
                 bride.Send(new GameMsg_C2S_RequestEnterMyOwnWeddingRoom());
                 bride.WaitFor<GameMsg_S2C_EnterWeddingRoomSuc>(GameMsgType.MSG_S2C_EnterWeddingRoomSuc);
@@ -150,8 +167,11 @@ namespace Game.Tests
 
                 UnityEngine.Object.FindObjectOfType<WorldScene>().gameObject.SendMessage("OnWeddingClick");
                 WeddingHallUI_Control hall = Job.Shown<WeddingHallUI_Control>(UIFlag.ui_weddinghall);
-                WeddingHallUI_WeddingStatusItem row = null;
-                Assert.True(Job.RunUntil(() => (row = UnityEngine.Object.FindObjectOfType<WeddingHallUI_WeddingStatusItem>()) != null));
+                WeddingHallUI_RankingItem rank = null;
+                Assert.True(Job.RunUntil(() => (rank = UnityEngine.Object.FindObjectOfType<WeddingHallUI_RankingItem>()) != null));
+                Assert.Equal(pair.m_PairId, ((BlessingRankItemInfo)Job.Field(rank, "m_rankItemInfo")).m_nCoupleId);
+
+                WeddingHallUI_WeddingStatusItem row = UnityEngine.Object.FindObjectOfType<WeddingHallUI_WeddingStatusItem>();
                 WeddingStatusItemInfo wedding = (WeddingStatusItemInfo)Job.Field(row, "m_reocrdItem");
                 Assert.Equal(pair.m_PairId, wedding.m_nPairId);
                 Assert.True(wedding.m_bIsRunning);
@@ -160,6 +180,20 @@ namespace Game.Tests
                 Assert.True(((GameObject)Job.Field(options, "OptionBless")).activeSelf);
                 Job.Click(options, "OnBlessingEvent");
                 Assert.True(Job.RunUntil(() => ((WeddingStatusItemInfo)Job.Field(row, "m_reocrdItem")).m_bBlessed));
+
+                Job.Click(hall, "OnClickEnterHallBtn");
+                WeddingHallUI_WeddingRoomItem room = null;
+                Assert.True(Job.RunUntil(() => (room = UnityEngine.Object.FindObjectOfType<WeddingHallUI_WeddingRoomItem>()) != null));
+                WeddingHallUI_Wedding rooms = (WeddingHallUI_Wedding)Job.Field(hall, "m_WeddingUI");
+                Job.Click(rooms, "OnClickRoom", room.gameObject);
+                WeddingHallUI_Password password = (WeddingHallUI_Password)Job.Field(rooms, "m_RoomPwdUI");
+                Assert.True(Job.RunUntil(() => password.gameObject.activeSelf));
+                ((UIInput)Job.Field(password, "m_InputPwd")).text = "rings";
+                Job.Click(password, "OnClickConfirmBtn");
+                Job.Shown<WeddingRoomUI_Control>(UIFlag.ui_weddingroom);
+                Assert.False(MyWeddingRoomData.m_IsHost);
+                Assert.Equal(3, MyWeddingRoomData.m_GuestList.Count);
+                groom.WaitFor<GameMsg_S2C_EnterWeddingPlayer>(GameMsgType.MSG_S2C_EnterWeddingPlayer);
             }
         }
     }

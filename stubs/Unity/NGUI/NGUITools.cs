@@ -15,6 +15,12 @@ public static class NGUITools
     public static T FindInParents<T>(GameObject go) where T : Component
     {
         if (go == null) return null;
+        // A placeholder answers every GetComponent: a parent that holds the component comes first.
+        for (Transform held = go.transform; held != null; held = held.parent)
+        {
+            T[] found = held.gameObject.GetComponents<T>();
+            if (found.Length > 0) return found[0];
+        }
         Transform t = go.transform;
         while (t != null)
         {
