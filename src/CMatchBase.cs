@@ -364,7 +364,8 @@ public class CMatchBase : NetMonoBehaviour
     }
 
     /// <summary>
-    /// The music is over: the clock stops and a dancer tells the server its dance has ended.
+    /// The music is over: the clock stops and a dancer's match closes, telling the server its dance
+    /// has ended (the audience's closes with the server's end).
     /// </summary>
     private void OnMatchEnd(TimeLineElement tle)
     {
@@ -372,6 +373,7 @@ public class CMatchBase : NetMonoBehaviour
         m_bEnd = true;
         if (m_bIsDancer)
         {
+            mMatchOpen = false;
             GameMsg_C2S_EndRoom msg = new GameMsg_C2S_EndRoom();
             msg.m_nRoomType = (byte)RoomData.RoomType;
             NetworkMgr.SendMsg(msg);

@@ -1,7 +1,7 @@
 /// <summary>
-/// A drum ball of the taigu rounds: Red wants the left drum, Blue the right, RBMix both; Boom is
-/// a bonus ball. Null (also Nothing, TaiguBall_None) is an empty slot; End (TaiguBall_Count) is
-/// one past the last real ball.
+/// A drum ball of the taigu rounds: Red wants the left drum, Blue the right, RBMix (Boom in the
+/// heart-beat stage reader) both. Null (also Nothing, TaiguBall_None) is an empty slot; End
+/// (TaiguBall_Count) is one past the last real ball.
 /// </summary>
 public enum TaiguBallType : byte
 {
@@ -11,7 +11,7 @@ public enum TaiguBallType : byte
     Red = 1,
     Blue = 2,
     RBMix = 3,
-    Boom = 4,
-    End = 5,
+    Boom = RBMix,
+    End = 4,
     TaiguBall_Count = End,
 }

@@ -436,13 +436,16 @@ public static class UIMgr
         { UIFlag.ui_rainbow, typeof(RainbowMatch) },
         { UIFlag.ui_audition, typeof(AuditionMatch) },
         { UIFlag.ui_heartbeat, typeof(CHeartBeatMatch) },
+        { UIFlag.ui_taigu, typeof(CTaiguMatch) },
     };
 
     /// <summary>
     /// The match part of a match window whose prefab is missing, as the prefab holds it: the mode's
     /// match on the m_MatchBase child. For the rhythm mode, the note and rank prefab slots follow
     /// their enums (slot i is the note of RhythmBallType i + 1, the effect of BeatResultRank i + 1),
-    /// and the notes start a track of BeatCountMax ball widths right of the check mark.
+    /// and the notes start a track of BeatCountMax ball widths right of the check mark. For the taigu
+    /// mode, ball slot i is the ball of TaiguBallType i + 1; the balls come from 2 units left of the
+    /// check point and are judged up to 0.26 units right of it.
     /// </summary>
     private static void BuildMissingMatch(GameObject go, Type matchType)
     {
@@ -454,6 +457,12 @@ public static class UIMgr
             NumberSlots(ani, "m_arrRankPrefab", typeof(RhythmRankFx), "m_ResultRank");
             Transform check = ani.transform.Find("m_BallCheckPos");
             ani.transform.Find("m_BallBeginPos").position = check.position + new Vector3(CRhythmMode.BallDiameter * CRhythmMode.BeatCountMax, 0f, 0f);
+        }
+        else if (matchType == typeof(CTaiguMatch))
+        {
+            NumberSlots(match, "m_arrBallPrefab", typeof(TaiguDrumBall), "m_BallType");
+            match.transform.Find("m_BeginPos").position = new Vector3(-2f, 0f, 0f);
+            match.transform.Find("m_CheckEdgeRight").position = new Vector3(0.26f, 0f, 0f);
         }
     }
 

@@ -26,6 +26,10 @@ namespace GameServer
             public RoomWholeInfo m_Info = new RoomWholeInfo();
             public Dictionary<Session, RoomPlayerInfo> m_Players = new Dictionary<Session, RoomPlayerInfo>();
             public Dictionary<Session, uint> m_Marks = new Dictionary<Session, uint>();
+            /// <summary>
+            /// Each dancer's count of the beats reported at each BeatResultRank (Miss 1 to Perfect 5).
+            /// </summary>
+            public Dictionary<Session, int[]> m_Ranks = new Dictionary<Session, int[]>();
             public HashSet<Session> m_Ended = new HashSet<Session>();
         }
 
@@ -219,6 +223,7 @@ namespace GameServer
                     return;
                 }
                 room.m_Marks.Clear();
+                room.m_Ranks.Clear();
                 room.m_Ended.Clear();
                 byte[] stage = StageOf((SongMode)room.m_Info.m_nMode);
                 string checkKey = "room" + room.m_nRoomID;
@@ -286,6 +291,15 @@ namespace GameServer
                 room.m_Marks.TryGetValue(session, out mark);
                 mark += req.m_nMark;
                 room.m_Marks[session] = mark;
+                int[] ranks = RanksOf(room, session);
+                foreach (byte rank in req.m_lstRoundRank)
+                {
+                    if (rank >= (byte)BeatResultRank.Miss && rank <= (byte)BeatResultRank.Perfect)
+                    {
+                        ranks[rank]++;
+                    }
+                }
+                room.m_Ranks[session] = ranks;
                 RoomPlayerInfo me = room.m_Players[session];
                 GameMsg_S2C_SyncRoundMark sync = new GameMsg_S2C_SyncRoundMark();
                 sync.m_nDancerPos = me.m_nRolePos;
@@ -389,7 +403,9 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Places ranked by mark (highest first); the grade follows the place.
+        /// Places ranked by mark (highest first). The grade follows the beats' ranks the dancer
+        /// reported: from D when all missed (or none reported) up to SS when all were perfect, a grade
+        /// for each fifth of the way from Miss to Perfect on average.
         /// </summary>
         public GameMsg_S2C_EndRoomSuc Results(ServerRoom room)
         {
@@ -411,10 +427,23 @@ namespace GameServer
                     continue;
                 }
                 uint mark = MarkOf(room, dancers[i].Key);
+                int[] ranks = RanksOf(room, dancers[i].Key);
+                int count = 0;
+                int sum = 0;
+                for (int rank = (int)BeatResultRank.Miss; rank <= (int)BeatResultRank.Perfect; ++rank)
+                {
+                    count += ranks[rank];
+                    sum += ranks[rank] * rank;
+                }
                 end.m_szDancerPlace[pos] = (byte)(i + 1);
-                end.m_szDancerGrade[pos] = (byte)(i == 0 ? RoomDanceGrade.S : RoomDanceGrade.A);
+                end.m_szDancerGrade[pos] = (byte)((int)RoomDanceGrade.D + (count > 0 ? (sum - count) * 5 / (4 * count) : 0));
                 end.m_szDancerMark[pos] = mark;
                 end.m_szDancerExp[pos] = mark / 100;
+                end.m_szDancerPerfect[pos] = ranks[(int)BeatResultRank.Perfect];
+                end.m_szDancerCool[pos] = ranks[(int)BeatResultRank.Cool];
+                end.m_szDancerGood[pos] = ranks[(int)BeatResultRank.Good];
+                end.m_szDancerBad[pos] = ranks[(int)BeatResultRank.Bad];
+                end.m_szDancerMiss[pos] = ranks[(int)BeatResultRank.Miss];
             }
             return end;
         }
@@ -424,6 +453,12 @@ namespace GameServer
             uint mark = 0;
             room.m_Marks.TryGetValue(session, out mark);
             return mark;
+        }
+
+        private static int[] RanksOf(ServerRoom room, Session session)
+        {
+            int[] ranks;
+            return room.m_Ranks.TryGetValue(session, out ranks) ? ranks : new int[(int)BeatResultRank.Max];
         }
 
         private byte[] StageOf(SongMode mode)

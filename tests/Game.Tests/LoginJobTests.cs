@@ -101,7 +101,8 @@ namespace Game.Tests
                 Assert.Equal(SongMode.Rhythm, RoomData.PlaySongMode);
                 Assert.False(RoomData.HasInMatch);
                 Assert.Equal(1u, RoomData.Me.MarkInfo.Place);
-                Assert.Equal(RoomDanceGrade.S, RoomData.Me.MarkInfo.Grade);
+                // No beat was hit: the server grades the missed beats D.
+                Assert.Equal(RoomDanceGrade.D, RoomData.Me.MarkInfo.Grade);
             }
             finally
             {

@@ -1,0 +1,142 @@
+using System;
+using System.Collections.Generic;
+using PrideLor.Client.Common;
+using PrideLor.Client.Logic.Room;
+using PrideLor.Client.Network;
+using PrideLor.Client.Network.Room;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("Engine")]
+    public class MatchJobTests : IClassFixture<WorldFixture>
+    {
+        private readonly WorldFixture m_World;
+
+        public MatchJobTests(WorldFixture world)
+        {
+            m_World = world;
+        }
+
+        /// <summary>
+        /// From the world (or the room of an earlier match): a new normal room from the lobby, the mode's
+        /// music chosen on the music screen and the room's start button; then each frame of the match goes
+        /// to play until the result screen shows.
+        /// </summary>
+        private static void PlayToResult(SongMode mode, Action<CMatchBase> play)
+        {
+            if (!UIMgr.IsUIShowing(UIFlag.ui_room))
+            {
+                Job.Click(UnityEngine.Object.FindObjectOfType<WorldScene>(), "OnHallClick");
+                LobbyUI_Ctrl lobby = Job.Shown<LobbyUI_Ctrl>(UIFlag.ui_lobby);
+                Job.Click(lobby, "OnCheckNormalRoom", true);
+                Job.Click(lobby, "OnCreateBtnClick");
+                LobbyUI_DCreateRoom create = (LobbyUI_DCreateRoom)Job.Field(lobby, "m_CreateRoomUI");
+                ((UIInput)Job.Field(create, "m_RoomName")).text = "Match room";
+                Job.Click(create, "OnConfirmClick");
+            }
+            Job.Click(Job.Shown<RoomUI_Control>(UIFlag.ui_room), "OnClickSetBtn");
+            MusicChooseUI_Control music = Job.Shown<MusicChooseUI_Control>(UIFlag.ui_musicchoose);
+            music.mTempSong = 102;
+            music.mTempMode = mode;
+            Job.Click(music, "OnChooseNormal", true);
+            Job.Click(music, "OnClickConfirmBtn");
+            Assert.True(Job.RunUntil(() => RoomData.ChoosedSongMode == mode && !UIMgr.IsUIShowing(UIFlag.ui_musicchoose)));
+            RoomUI_Control room = (RoomUI_Control)UIMgr.GetUIWnd(UIFlag.ui_room);
+            Job.Click((RoomUI_StartAreaControl)Job.Field(room, "m_StartArea"), "OnClickStartBtn");
+            UIFlag flag = UIMgr.GetMatchFlag(mode);
+            Assert.True(Job.RunUntil(() => UIMgr.IsUIShowing(flag), 900), flag + " did not show");
+            CMatchBase match = UIMgr.GetUIWnd(flag).GetComponentInChildren<CMatchBase>(true);
+            Assert.True(Job.RunUntil(() =>
+            {
+                play(match);
+                return UIMgr.IsUIShowing(UIFlag.ui_score);
+            }, 1200), "no result");
+        }
+
+        /// <summary>
+        /// A taigu room from the lobby: the drum of each ball hit as it crosses the check point, every ball
+        /// judged Perfect into combos and round marks; the result screen shows the place and grade the
+        /// server computed from them.
+        /// </summary>
+        [Fact]
+        public void TaiguRoomPlaysItsBallsToTheResult()
+        {
+            List<BeatResultRank> ranks = new List<BeatResultRank>();
+            PlayToResult(SongMode.Taiko, match =>
+            {
+                Queue<TaiguDrumBall> balls = (Queue<TaiguDrumBall>)Job.Field(match, "mUsingBalls");
+                Transform check = (Transform)Job.Field(match, "m_CheckPos");
+                if (balls.Count > 0 && balls.Peek().transform.position.x >= check.position.x - 0.02f)
+                {
+                    TaiguBallType ball = balls.Peek().BallType;
+                    Job.Click(match, "OnDrumDown", ball == TaiguBallType.Red ? TaiguBeatType.Left : ball == TaiguBallType.Blue ? TaiguBeatType.Right : TaiguBeatType.LRMix);
+                    ranks.Add((BeatResultRank)((CTaiguBeatResult)Job.Field(match, "mBeatResult")).LatestBeatRank.Value);
+                }
+            });
+            Assert.Equal(new[] { BeatResultRank.Perfect, BeatResultRank.Perfect, BeatResultRank.Perfect, BeatResultRank.Perfect, BeatResultRank.Perfect, BeatResultRank.Perfect }, ranks);
+            Assert.Equal(SongMode.Taiko, RoomData.PlaySongMode);
+            Assert.Equal(3000u, RoomData.Me.MarkInfo.Mark);
+            Assert.Equal(1u, RoomData.Me.MarkInfo.Place);
+            Assert.Equal(RoomDanceGrade.SS, RoomData.Me.MarkInfo.Grade);
+            Assert.Equal(6, RoomData.Me.MarkInfo.Perfect);
+        }
+
+        /// <summary>
+        /// Two roles in a room of the stand-in server report their rounds' marks and beat ranks: places
+        /// follow the marks and grades the ranks (all Perfect SS, mostly Perfect and Cool S, mostly Miss D).
+        /// </summary>
+        [Fact]
+        public void ServerPlacesAndGradesTheDancersByTheirReportedMarks()
+        {
+            using (SecondClient host = new SecondClient("gh" + Environment.TickCount, "GradeHost"))
+            using (SecondClient guest = new SecondClient("gg" + Environment.TickCount, "GradeGuest"))
+            {
+                host.Send(new GameMsg_C2S_NewCreateRoom() { m_StrRoomName = "Grades", m_StrRoomPwd = string.Empty, m_nRoomType = (byte)CreateRoomType.Normal });
+                uint roomID = host.WaitFor<GameMsg_S2C_NewCreateRoomSuc>(GameMsgType.MSG_S2C_NewCreateRoomSuc).m_RoomInfo.m_nRoomID;
+                guest.Send(new GameMsg_C2S_NewTryEnterRoom() { m_nRoleRoomType = (byte)RoleRoomType.Dancer, m_nRoomID = roomID, m_nRoomType = (byte)CreateRoomType.Normal });
+                host.WaitFor<GameMsgBase>(GameMsgType.MSG_S2C_EnterPlayer);
+                for (int round = 0; round < 2; ++round)
+                {
+                    host.Send(new GameMsg_C2S_StartRoom());
+                    host.WaitFor<GameMsgBase>(GameMsgType.MSG_S2C_StartRoomSuc);
+                    byte[] hostRanks = round == 0 ? new byte[] { 5, 5, 4, 5 } : new byte[] { 5, 5, 5, 5 };
+                    host.Send(new GameMsg_C2S_ReportRoundMark() { m_nRound = 1, m_nMark = 1900, m_lstRoundRank = new List<byte>(hostRanks) });
+                    guest.Send(new GameMsg_C2S_ReportRoundMark() { m_nRound = 1, m_nMark = 300, m_lstRoundRank = { 1, 1, 3 } });
+                    guest.WaitFor<GameMsgBase>(GameMsgType.MSG_S2C_SyncRoundMark);
+                    host.WaitFor<GameMsgBase>(GameMsgType.MSG_S2C_SyncRoundMark);
+                    host.Send(new GameMsg_C2S_EndRoom());
+                    guest.Send(new GameMsg_C2S_EndRoom());
+                    GameMsg_S2C_EndRoomSuc end = guest.WaitFor<GameMsg_S2C_EndRoomSuc>(GameMsgType.MSG_S2C_EndRoomSuc);
+                    Assert.Equal(new byte[] { 1, 2, 0, 0 }, end.m_szDancerPlace);
+                    Assert.Equal(round == 0 ? RoomDanceGrade.S : RoomDanceGrade.SS, (RoomDanceGrade)end.m_szDancerGrade[0]);
+                    Assert.Equal(RoomDanceGrade.D, (RoomDanceGrade)end.m_szDancerGrade[1]);
+                    Assert.Equal(new uint[] { 1900, 300, 0, 0 }, end.m_szDancerMark);
+                    Assert.Equal(2, end.m_szDancerMiss[1]);
+                }
+            }
+        }
+
+        /// <summary>
+        /// A drum beat's rank by its distance from the check point: Perfect up to 3/13 of the check area,
+        /// Cool to 7/13, Good to 11/13, Bad to its edge, early or late alike; past the edge it is missed.
+        /// </summary>
+        [Fact]
+        public void DrumBeatRanksChangeAtTheEdgesOfTheirWindows()
+        {
+            CTaiguBeatResult result = new CTaiguBeatResult();
+            result.InitResult(13f);
+            Assert.Equal(BeatResultRank.Perfect, result.RankOf(-3f));
+            Assert.Equal(BeatResultRank.Cool, result.RankOf(3.1f));
+            Assert.Equal(BeatResultRank.Cool, result.RankOf(-7f));
+            Assert.Equal(BeatResultRank.Good, result.RankOf(7.1f));
+            Assert.Equal(BeatResultRank.Good, result.RankOf(11f));
+            Assert.Equal(BeatResultRank.Bad, result.RankOf(-11.1f));
+            Assert.Equal(BeatResultRank.Bad, result.RankOf(13f));
+            Assert.True(result.InCheckRange(-13f));
+            Assert.False(result.InCheckRange(13.1f));
+            Assert.Equal(BeatResultRank.Miss, result.RankOf(13.1f));
+        }
+    }
+}
