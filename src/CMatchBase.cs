@@ -404,19 +404,13 @@ public class CMatchBase : NetMonoBehaviour
     }
 
     /// <summary>
-    /// The results of the dancers (their RoomData marks) show, or hide.
+    /// The results of the dancers (their RoomData marks) show, in place of the match window, or
+    /// over it for a mode that closes its window itself.
     /// </summary>
-    protected void ShowSettleDown(bool show)
+    protected void ShowSettleDown(bool hideMatch)
     {
-        if (show)
-        {
-            List<RoomPlayer> result = RoomData.GetRoomDancers();
-            UIMgr.ShowUISync(UIFlag.ui_score, result, WndID);
-        }
-        else
-        {
-            UIMgr.HideUI(UIFlag.ui_score);
-        }
+        List<RoomPlayer> result = RoomData.GetRoomDancers();
+        UIMgr.ShowUISync(UIFlag.ui_score, result, hideMatch ? WndID : UIFlag.none);
     }
 
     /// <summary>

@@ -314,13 +314,13 @@ public class MatchResultUI_Control : UIWnd
     /// </summary>
     private void PrepareHeartBeatRankInfo()
     {
-        List<RoomPlayer>[] teams = new List<RoomPlayer>[(int)(HeartBeatTeam.NONE)];
-        for (int i = 0; i < (int)(HeartBeatTeam.NONE); i++)
+        List<RoomPlayer>[] teams = new List<RoomPlayer>[(int)(HeartBeatTeam.MAX)];
+        for (int i = 0; i < (int)(HeartBeatTeam.MAX); i++)
         {
             teams[i] = new List<RoomPlayer>();
         }
         int m = 0;
-        uint[] nTotalMakeInfo = new uint[(int)(HeartBeatTeam.NONE)];
+        uint[] nTotalMakeInfo = new uint[(int)(HeartBeatTeam.MAX)];
         for (int i = 0; i < 4; i++)
         {
             RoomPlayer info = RoomData.GetPlayerInfoByPos(RoleRoomType.Dancer, i);
@@ -334,7 +334,7 @@ public class MatchResultUI_Control : UIWnd
             }
         }
 
-        for (int i = 0; i < (int)(HeartBeatTeam.NONE); i++)
+        for (int i = 0; i < (int)(HeartBeatTeam.MAX); i++)
         {
             if (i == 0)
             {
@@ -354,7 +354,7 @@ public class MatchResultUI_Control : UIWnd
         bool isFirstTeam = false;
 
         bool isWinner = true;
-        for (int i = (int)HeartBeatTeam.LEFT; i < (int)(HeartBeatTeam.NONE); i++)
+        for (int i = (int)HeartBeatTeam.LEFT; i < (int)(HeartBeatTeam.MAX); i++)
         {
             RoomPlayer roomPlayer = null;
             isWinner = true;

@@ -334,8 +334,13 @@ namespace GameServer
                     }
                 }
                 GameMsg_S2C_EndRoomSuc end = Results(room);
+                PartnersOut partners = new PartnersOut(room);
                 foreach (KeyValuePair<Session, RoomPlayerInfo> pair in room.m_Players)
                 {
+                    if (room.m_Info.m_nMode == (byte)SongMode.HeartBeat)
+                    {
+                        pair.Key.Send(partners);
+                    }
                     pair.Value.m_nRoleState = pair.Value.m_bIsHost ? (byte)RoleRoomState.Ready : (byte)RoleRoomState.Wait;
                     pair.Key.Send(end);
                 }
@@ -444,6 +449,16 @@ namespace GameServer
                 end.m_szDancerGood[pos] = ranks[(int)BeatResultRank.Good];
                 end.m_szDancerBad[pos] = ranks[(int)BeatResultRank.Bad];
                 end.m_szDancerMiss[pos] = ranks[(int)BeatResultRank.Miss];
+                if (room.m_Info.m_nMode == (byte)SongMode.HeartBeat)
+                {
+                    HeartBeatMarkInfo team = end.m_HeartBeatMarkInfo.Find(t => t.m_HeartBeatTeam == PartnersOut.TeamOf(pos));
+                    if (team == null)
+                    {
+                        team = new HeartBeatMarkInfo() { m_HeartBeatTeam = PartnersOut.TeamOf(pos) };
+                        end.m_HeartBeatMarkInfo.Add(team);
+                    }
+                    team.m_HeartBeatTeamMark += mark;
+                }
             }
             return end;
         }
@@ -734,6 +749,40 @@ namespace GameServer
                 DataOut.PutByte(m_nQuitType);
                 DataOut.PutByte(m_nQuitTo);
                 DataOut.PutUInt(m_nKicked);
+                return true;
+            }
+        }
+
+        /// <summary>
+        /// The end of a heart-beat match's partner choice: the dancers of seats 0 and 1 make one
+        /// team, those of seats 2 and 3 the other.
+        /// </summary>
+        public class PartnersOut : GameMsg_S2C_EndToSelectPartner
+        {
+            public PartnersOut(ServerRoom room)
+            {
+                foreach (RoomPlayerInfo info in room.m_Players.Values)
+                {
+                    if (info.m_nRoleType == (byte)RoleRoomType.Dancer)
+                    {
+                        m_RoleTeams[info.m_nRoleID] = TeamOf(info.m_nRolePos);
+                    }
+                }
+            }
+
+            public static byte TeamOf(int pos)
+            {
+                return (byte)((int)PrideLor.Client.Logic.Room.HeartBeatTeam.LEFT + pos / 2);
+            }
+
+            public override bool doEncode(NetWriteBuffer DataOut)
+            {
+                DataOut.PutUShort((ushort)m_RoleTeams.Count);
+                foreach (KeyValuePair<uint, byte> pair in m_RoleTeams)
+                {
+                    DataOut.PutUInt(pair.Key);
+                    DataOut.PutByte(pair.Value);
+                }
                 return true;
             }
         }
