@@ -67,6 +67,8 @@ public class MallSpecialUI_Control : UIWnd
 	private void _InitWnd()
     {
         GlobalFunc.SendUmengEventName("shangdian_sdj_build_in");
+        // Closing clears the sections' states, so each opening asks for them before the lists.
+        NetworkMgr.SendMsg(new GameMsg_C2S_RequestSpecialMallState());
         ShowEntrance();
     }
 

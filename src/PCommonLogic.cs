@@ -61,11 +61,13 @@ public class PCommonLogic
     }
 
     /// <summary>
-    /// Payment through the platform: nothing is paid.
+    /// Payment through the platform: there is no payment platform, so the payment ends as one the
+    /// player did not complete: nothing is paid, the server is told of nothing, and the platform's
+    /// notice (a toast) says so.
     /// </summary>
     public static void SendPaymentMessage()
     {
-        Debug.Log("Not paid: no payment platform.");
+        ShowToast("Not paid.");
     }
 
     public static void SendUserCenterMessage()

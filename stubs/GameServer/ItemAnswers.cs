@@ -1,10 +1,13 @@
-// Stand-in for the game server's items: each role's bag (a few items from the item table for a new role) and wearing clothes.
+// Stand-in for the game server's items: each role's bag (a few items from the item table for a new role), wearing clothes,
+// using items, cool-downs and the storage.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data.Item;
+using PrideLor.Client.Logic.PlayerBuff;
 using PrideLor.Client.Network;
+using PrideLor.Client.Network.Item;
 
 namespace GameServer
 {
@@ -13,12 +16,23 @@ namespace GameServer
     /// fit its sex (in the cloth bag) and the table's expendables (a few of each). The item packet
     /// sent with the role lists them in the layout PlayerItem.SerializeItem reads; wearing a cloth
     /// moves it to the equip column (its slot) and what the slot held back to its place, and the
-    /// client gets each changed place as a RefreshItem.
+    /// client gets each changed place as a RefreshItem. Using an item acts by its kind in the item
+    /// table (see UseItems); the storage holds what the role moves there, up to the capacity it
+    /// bought with gold.
     /// </summary>
     public class ItemAnswers
     {
         public const ushort UnequipColumn = 5;
         public const uint FirstTableItem = 100;
+        public const int BadgeCapacity = 1;
+        public const int StorageCapacityStart = 10;
+        public const int StorageCapacityStep = 10;
+        public const int StorageCapacityPrice = 100;
+        public const ushort ExpGene = 1;
+        public const ushort TransformGene = 101;
+        public const int ExpPercent = 100;
+        public const byte UseItemNoItem = 1;
+        public const byte UseItemNoUse = 2;
 
         public class ServerItem
         {
@@ -30,6 +44,24 @@ namespace GameServer
         private readonly GameServer m_Server;
         private readonly Dictionary<uint, SortedDictionary<uint, ServerItem>> m_RoleItems = new Dictionary<uint, SortedDictionary<uint, ServerItem>>();
         private readonly List<CItemInfo> m_Table = new List<CItemInfo>();
+        private readonly Dictionary<uint, int> m_StorageCapacity = new Dictionary<uint, int>();
+        private readonly Random m_Random = new Random();
+
+        /// <summary>
+        /// The buffs that items give are kept with the role's profile.
+        /// </summary>
+        public ProfileAnswers Profiles;
+
+        /// <summary>
+        /// The role's gold (set by MallAnswers.Attach).
+        /// </summary>
+        public MallAnswers Mall;
+
+        /// <summary>
+        /// Uses of items that other answers own (count of the item at the place, as used): true when
+        /// one took the item.
+        /// </summary>
+        public List<Func<Session, CItemInfo, int, bool>> ItemUses = new List<Func<Session, CItemInfo, int, bool>>();
 
         /// <summary>
         /// The folder holding StaticData/item.bytes; by default the working folder's StreamingAssets.
@@ -41,11 +73,18 @@ namespace GameServer
             m_Server = server;
         }
 
-        public static ItemAnswers Attach(GameServer server)
+        public static ItemAnswers Attach(GameServer server, ProfileAnswers profiles)
         {
             ItemAnswers items = new ItemAnswers(server);
+            items.Profiles = profiles;
             server.ItemPacketWriter = items.WriteItemPacket;
+            server.RoleEntered.Add(items.SendBagConfig);
             server.Register(GameMsgType.MSG_C2S_ChangeEquipItem, items.OnChangeEquip);
+            server.Register(GameMsgType.MSG_C2S_UseItem, items.OnUseItem);
+            server.Register(GameMsgType.MSG_C2S_UseMutipleItem, items.OnUseMutipleItem);
+            server.Register(GameMsgType.MSG_C2S_GetCoolDown, items.OnGetCoolDown);
+            server.Register(GameMsgType.MSG_C2S_AddStorageCapacity, items.OnAddStorageCapacity);
+            server.Register(GameMsgType.MSG_C2S_MoveItem, items.OnMoveItem);
             return items;
         }
 
@@ -109,7 +148,7 @@ namespace GameServer
                     {
                         continue;
                     }
-                    if (info.IsCloth() && (info.m_SexNeed == Sex_Type.None || (byte)info.m_SexNeed == role.m_nSex))
+                    if ((info.IsCloth() && (info.m_SexNeed == Sex_Type.None || (byte)info.m_SexNeed == role.m_nSex)) || info.IsVehicle())
                     {
                         AddItem(role, info, 1);
                     }
@@ -123,15 +162,26 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Puts count of an item at the first free index of its bag column; returns the index.
+        /// Puts count of an item on a place of its bag column that holds the same item and has room
+        /// for them, else at the first free index; returns the index.
         /// </summary>
         public ushort AddItem(Role role, CItemInfo info, ushort count)
         {
+            return AddItem(role, info, count, (ushort)PrideLor.Client.Network.Item.CItemBase.GetColumn(info));
+        }
+
+        private ushort AddItem(Role role, CItemInfo info, ushort count, ushort column)
+        {
             SortedDictionary<uint, ServerItem> items = GetItems(role);
-            ushort column = (ushort)PrideLor.Client.Network.Item.CItemBase.GetColumn(info);
+            ServerItem same;
             ushort index = 0;
-            while (items.ContainsKey(Key(column, index)))
+            while (items.TryGetValue(Key(column, index), out same))
             {
+                if (same.m_Info == info && same.m_nCount + count <= info.m_nMaxStackCount)
+                {
+                    same.m_nCount += count;
+                    return index;
+                }
                 index++;
             }
             items[Key(column, index)] = new ServerItem() { m_Info = info, m_nCount = count, m_nMatune = info.m_nMatune };
@@ -235,6 +285,248 @@ namespace GameServer
                 }
                 SendPlace(session, column, index);
                 SendPlace(session, equip, slot);
+            }
+        }
+
+        /// <summary>
+        /// The bag's settings, after the role data: badge and storage capacity and what a storage
+        /// step costs (gold).
+        /// </summary>
+        private void SendBagConfig(Session session, Account account)
+        {
+            int capacity = StorageCapacity(account.m_Role);
+            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_SyncBagConfig, w =>
+            {
+                w.PutInt(BadgeCapacity);
+                w.PutInt(capacity);
+                w.PutString("Keep items in the storage to free the bag.");
+                w.PutInt((int)Money_Type.GoldCoin);
+                w.PutInt(StorageCapacityPrice);
+            }));
+        }
+
+        private int StorageCapacity(Role role)
+        {
+            int capacity;
+            return m_StorageCapacity.TryGetValue(role.m_nRoleID, out capacity) ? capacity : StorageCapacityStart;
+        }
+
+        /// <summary>
+        /// No item of the table has a cool-down tag, so no cool-down runs.
+        /// </summary>
+        private void OnGetCoolDown(Session session, GameMsgType msgType, byte[] body)
+        {
+            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_GetCoolDown, w => w.PutUShort(0)));
+        }
+
+        /// <summary>
+        /// One storage step for its price in gold.
+        /// </summary>
+        private void OnAddStorageCapacity(Session session, GameMsgType msgType, byte[] body)
+        {
+            if (session.m_Account == null || session.m_Account.m_Role == null)
+            {
+                return;
+            }
+            Role role = session.m_Account.m_Role;
+            if (!Mall.Pay(session, StorageCapacityPrice))
+            {
+                session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_AddStorageFail, w => w.PutInt((int)ItemMessage_EAddStorageResult.ItemMessageAddStorageResult_NoEnoughMoney)));
+                return;
+            }
+            int capacity = StorageCapacity(role) + StorageCapacityStep;
+            m_StorageCapacity[role.m_nRoleID] = capacity;
+            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_AddStorageSuccess, w => w.PutInt(capacity)));
+        }
+
+        /// <summary>
+        /// A count, then (column, index) places: bag places go to free storage places, storage
+        /// places back to their item's own column. All or none: a storage without room for every
+        /// item refuses.
+        /// </summary>
+        private void OnMoveItem(Session session, GameMsgType msgType, byte[] body)
+        {
+            if (session.m_Account == null || session.m_Account.m_Role == null)
+            {
+                return;
+            }
+            Role role = session.m_Account.m_Role;
+            SortedDictionary<uint, ServerItem> items = GetItems(role);
+            ushort storage = (ushort)Item_Column.ItemBagColumn_Storage;
+            NetReadBuffer r = new NetReadBuffer(body);
+            ushort count = r.GetUShort();
+            List<MoveItemInfo> from = new List<MoveItemInfo>();
+            int toStorage = 0;
+            for (int i = 0; i < count; i++)
+            {
+                MoveItemInfo place = new MoveItemInfo();
+                place.doDecode(r);
+                if (!r.ReadError && items.ContainsKey(Key(place.mColumn, place.mIndex)) && place.mColumn != (ushort)Item_Column.ItemRoleColumn_Equip)
+                {
+                    from.Add(place);
+                    toStorage += place.mColumn != storage ? 1 : 0;
+                }
+            }
+            int stored = 0;
+            foreach (uint key in items.Keys)
+            {
+                stored += (key >> 16) == storage ? 1 : 0;
+            }
+            if (stored + toStorage > StorageCapacity(role))
+            {
+                int left = StorageCapacity(role) - stored;
+                session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_MoveItemFail, w => { w.PutInt((int)ItemMessage_EMoveItemResult.ItemMessageMoveItemResult_StorageMax); w.PutInt(left); }));
+                return;
+            }
+            List<MoveItemInfo> to = new List<MoveItemInfo>();
+            foreach (MoveItemInfo place in from)
+            {
+                ServerItem item = items[Key(place.mColumn, place.mIndex)];
+                items.Remove(Key(place.mColumn, place.mIndex));
+                ushort column = place.mColumn == storage ? (ushort)PrideLor.Client.Network.Item.CItemBase.GetColumn(item.m_Info) : storage;
+                ushort index = 0;
+                while (items.ContainsKey(Key(column, index)))
+                {
+                    index++;
+                }
+                items[Key(column, index)] = item;
+                to.Add(new MoveItemInfo() { mColumn = column, mIndex = index });
+                SendPlace(session, place.mColumn, place.mIndex);
+                SendPlace(session, column, index);
+            }
+            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_MoveItemSuccess, w =>
+            {
+                w.PutUShort((ushort)to.Count);
+                foreach (MoveItemInfo place in to)
+                {
+                    place.doEncode(w);
+                }
+            }));
+        }
+
+        /// <summary>
+        /// Column, index, then the role it is used on (0: the user).
+        /// </summary>
+        private void OnUseItem(Session session, GameMsgType msgType, byte[] body)
+        {
+            NetReadBuffer r = new NetReadBuffer(body);
+            ushort column = r.GetUShort();
+            ushort index = r.GetUShort();
+            UseItems(session, column, index, 0, 1, false);
+        }
+
+        /// <summary>
+        /// Column, index, the item type and how many of it.
+        /// </summary>
+        private void OnUseMutipleItem(Session session, GameMsgType msgType, byte[] body)
+        {
+            NetReadBuffer r = new NetReadBuffer(body);
+            ushort column = r.GetUShort();
+            ushort index = r.GetUShort();
+            uint itemType = r.GetUInt();
+            int count = r.GetInt();
+            UseItems(session, column, index, itemType, count, true);
+        }
+
+        /// <summary>
+        /// Uses count of the item at the place, by its kind in the item table: a packet opens into
+        /// gold and one of each horn of the table (OpenPackageResult), a box into one
+        /// cloth of the role's sex chosen at random (OpenBoxResult), a transform item gives the
+        /// removable transform buff, a plain expendable with a valid time an experience buff for
+        /// that time; other answers take their own items (ItemUses). Each use takes one from the
+        /// place. The user hears OpenBoxResult / OpenPackageResult for those kinds, else the place
+        /// (RefreshItem) and, for a use of several, UseMutipleItemSuc; an item that is not there in
+        /// that count, or has no use, answers UseItemFailed.
+        /// </summary>
+        private void UseItems(Session session, ushort column, ushort index, uint itemType, int count, bool mutiple)
+        {
+            if (session.m_Account == null || session.m_Account.m_Role == null)
+            {
+                return;
+            }
+            Role role = session.m_Account.m_Role;
+            ServerItem item;
+            if (!GetItems(role).TryGetValue(Key(column, index), out item) || (mutiple && item.m_Info.m_nType != itemType) || count < 1 || count > item.m_nCount)
+            {
+                session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_UseItemFailed, w => w.PutByte(UseItemNoItem)));
+                return;
+            }
+            CItemInfo info = item.m_Info;
+            List<RewardItemElem> rewards = new List<RewardItemElem>();
+            uint money = 0;
+            bool used = true;
+            if (info.IsPacketExpandable())
+            {
+                money = (uint)(100 * count);
+                foreach (CItemInfo other in Table)
+                {
+                    if (other.m_nType >= FirstTableItem && other.IsExpendable() && other.m_anType[1] == CItemInfo.Expendable_Horn)
+                    {
+                        rewards.Add(new RewardItemElem() { m_nItemID = other.m_nType, m_nCount = (ushort)count, m_nMatune = other.m_nMatune });
+                    }
+                }
+            }
+            else if (info.IsBoxExpandable())
+            {
+                List<CItemInfo> clothes = Table.FindAll(c => c.IsCloth() && (c.m_SexNeed == Sex_Type.None || (byte)c.m_SexNeed == role.m_nSex));
+                for (int i = 0; i < count && clothes.Count > 0; i++)
+                {
+                    CItemInfo cloth = clothes[m_Random.Next(clothes.Count)];
+                    rewards.Add(new RewardItemElem() { m_nItemID = cloth.m_nType, m_nCount = 1, m_nMatune = cloth.m_nMatune });
+                }
+            }
+            else if (info.IsTransformExpandable())
+            {
+                Profiles.AddBuff(session, new BuffInfo() { m_nGeneID = TransformGene, m_nBuffType = (byte)BuffType.Transform, m_nBuffSrcType = (byte)BuffSrcType.Gene, m_strItemType = info.m_nType, m_bCanRemove = true, m_nLeftTime = -1 });
+            }
+            else if (info.IsExpendable() && info.m_anType[1] == 0 && info.m_nMatune > 0)
+            {
+                Profiles.AddBuff(session, new BuffInfo() { m_nGeneID = ExpGene, m_nBuffType = (byte)BuffType.Exp, m_nBuffSrcType = (byte)BuffSrcType.Gene, m_nPercent = ExpPercent, m_strItemType = info.m_nType, m_nLeftTime = info.m_nMatune * count });
+            }
+            else
+            {
+                used = ItemUses.Exists(use => use(session, info, count));
+            }
+            if (!used)
+            {
+                session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_UseItemFailed, w => w.PutByte(UseItemNoUse)));
+                return;
+            }
+            item.m_nCount -= (ushort)count;
+            if (item.m_nCount == 0)
+            {
+                GetItems(role).Remove(Key(column, index));
+            }
+            SendPlace(session, column, index);
+            foreach (RewardItemElem reward in rewards)
+            {
+                CItemInfo got = GetInfo(reward.m_nItemID);
+                ushort at = AddItem(role, got, reward.m_nCount);
+                SendPlace(session, (ushort)PrideLor.Client.Network.Item.CItemBase.GetColumn(got), at);
+            }
+            if (info.IsPacketExpandable())
+            {
+                Mall.Pay(session, -(int)money);
+                session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_OpenPackageResult, w => { w.PutInt(count); w.PutUInt(info.m_nType); w.PutInt((int)money); w.PutInt(0); WriteRewards(w, rewards); }));
+            }
+            else if (info.IsBoxExpandable())
+            {
+                session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_OpenBoxResult, w => { w.PutInt(count); w.PutUInt(info.m_nType); WriteRewards(w, rewards); }));
+            }
+            else if (mutiple)
+            {
+                session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_UseMutipleItemSuc, w => { w.PutUInt(info.m_nType); w.PutInt(count); w.PutString(string.Empty); }));
+            }
+        }
+
+        public static void WriteRewards(NetWriteBuffer w, List<RewardItemElem> rewards)
+        {
+            w.PutUShort((ushort)rewards.Count);
+            foreach (RewardItemElem reward in rewards)
+            {
+                w.PutUInt(reward.m_nItemID);
+                w.PutUShort(reward.m_nCount);
+                w.PutInt(reward.m_nMatune);
             }
         }
     }

@@ -15,7 +15,8 @@ namespace GameServer
     /// priced in gold (pay type 3). A role starts with StartMoney gold, sent in its attributes; a
     /// purchase takes the price from it, puts the items in the bag through ItemAnswers and sends
     /// the changed places and the new money. Other pay types (M coins come from real-money
-    /// recharge) are refused.
+    /// recharge) are refused. A role may ask another role online for goods; the one asked may
+    /// buy them for it, with its own gold, and the asker gets them in its bag.
     /// </summary>
     public class MallAnswers
     {
@@ -37,11 +38,14 @@ namespace GameServer
         public static MallAnswers Attach(GameServer server, ItemAnswers items)
         {
             MallAnswers mall = new MallAnswers(server, items);
+            items.Mall = mall;
             server.RolePacketWriters.Add(mall.WriteMoney);
             server.MallGoodsWriter = mall.WriteAllGoods;
             server.Register(GameMsgType.MSG_C2S_MALL_EnterMall, mall.OnEnterMall);
             server.Register(GameMsgType.MSG_C2S_MALL_GETGOODS, mall.OnGetGoods);
             server.Register(GameMsgType.MSG_C2S_MALL_BUY, mall.OnBuy);
+            server.Register(GameMsgType.MSG_C2S_MALL_ASKFOR, mall.OnAskFor);
+            server.Register(GameMsgType.MSG_C2S_MALL_BEASKED_SEND, mall.OnBeAskedSend);
             return mall;
         }
 
@@ -81,6 +85,23 @@ namespace GameServer
         {
             uint money;
             return m_Money.TryGetValue(role.m_nRoleID, out money) ? money : StartMoney;
+        }
+
+        /// <summary>
+        /// Takes amount gold from the role (a negative amount gives it) and tells the client the
+        /// new money; false, with nothing taken, when the role has less.
+        /// </summary>
+        public bool Pay(Session session, int amount)
+        {
+            Role role = session.m_Account.m_Role;
+            long money = (long)GetMoney(role) - amount;
+            if (money < 0)
+            {
+                return false;
+            }
+            m_Money[role.m_nRoleID] = (uint)money;
+            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_RefreshMoney, w => w.PutUInt((uint)money)));
+            return true;
         }
 
         /// <summary>
@@ -139,9 +160,13 @@ namespace GameServer
             WriteGoods(w);
         }
 
+        /// <summary>
+        /// The mall's notice: no money of the role is due to be cleared (it keeps only gold), and
+        /// the mall's help names what its goods are paid with.
+        /// </summary>
         private void OnEnterMall(Session session, GameMsgType msgType, byte[] body)
         {
-            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_MALL_EnterMallRes, w => { w.PutBool(false); w.PutString(string.Empty); w.PutString(string.Empty); }));
+            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_MALL_EnterMallRes, w => { w.PutBool(false); w.PutString("Mall"); w.PutString("Goods here are paid with gold."); }));
         }
 
         private void OnGetGoods(Session session, GameMsgType msgType, byte[] body)
@@ -150,9 +175,29 @@ namespace GameServer
             session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_MALL_GETGOODSRESULT, w => { w.PutByte(goodType); WriteGoods(w); }));
         }
 
+        /// <summary>
+        /// The result with the tip key the client shows for it (none for a purchase done).
+        /// </summary>
         private void SendBuyResult(Session session, byte from, MallReturnType result)
         {
-            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_MALL_BUYRESULT, w => { w.PutByte(from); w.PutByte((byte)result); w.PutString(string.Empty); }));
+            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_MALL_BUYRESULT, w => { w.PutByte(from); w.PutByte((byte)result); w.PutString(TipOf(result)); }));
+        }
+
+        public static string TipOf(MallReturnType result)
+        {
+            switch (result)
+            {
+                case MallReturnType.MALL_OK:
+                    return string.Empty;
+                case MallReturnType.MALL_BILL_CASH_NOTENOUGH:
+                    return "Mall_Bill_Cash_Not_Enough";
+                case MallReturnType.MALL_BILL_CHANGE_NOTENOUGH:
+                    return "Mall_Bill_Change_Not_Enough";
+                case MallReturnType.MALL_NOTSELL:
+                    return "Mall_Not_Sell";
+                default:
+                    return "Mall_Bill_Inconformity";
+            }
         }
 
         /// <summary>
@@ -195,20 +240,128 @@ namespace GameServer
                 bill += cost;
                 bought.Add(good);
             }
-            uint money = GetMoney(role);
-            if (bought.Count == 0 || bill > money)
+            if (bought.Count == 0 || !Pay(session, (int)bill))
             {
                 SendBuyResult(session, from, bought.Count == 0 ? MallReturnType.MALL_PARAM_ERROR : MallReturnType.MALL_BILL_CHANGE_NOTENOUGH);
                 return;
             }
-            m_Money[role.m_nRoleID] = money - bill;
             foreach (MallGood good in bought)
             {
                 ushort index = m_Items.AddItem(role, good.m_ItemInfo, 1);
                 m_Items.SendPlace(session, (ushort)CItemBase.GetColumn(good.m_ItemInfo), index);
             }
-            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_RefreshMoney, w => w.PutUInt(money - bill)));
             SendBuyResult(session, from, MallReturnType.MALL_OK);
+        }
+
+        private Session SessionOf(uint roleID)
+        {
+            foreach (Session session in m_Server.Sessions)
+            {
+                if (session.m_Account != null && session.m_Account.m_Role != null && session.m_Account.m_Role.m_nRoleID == roleID)
+                {
+                    return session;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// The role asked, a count of (good, price index), the note: the role asked hears it
+        /// (BEASKED, with the goods) when it is online.
+        /// </summary>
+        private void OnAskFor(Session session, GameMsgType msgType, byte[] body)
+        {
+            if (session.m_Account == null || session.m_Account.m_Role == null)
+            {
+                return;
+            }
+            Role role = session.m_Account.m_Role;
+            NetReadBuffer r = new NetReadBuffer(body);
+            Session asked = SessionOf(r.GetUInt());
+            ushort count = r.GetUShort();
+            Dictionary<uint, byte> indices = new Dictionary<uint, byte>();
+            for (int i = 0; i < count; i++)
+            {
+                uint type = r.GetUInt();
+                byte index = r.GetByte();
+                if (GetGood(type) != null)
+                {
+                    indices[type] = index;
+                }
+            }
+            string note = r.GetPerfixString();
+            if (asked == null || asked == session || indices.Count == 0)
+            {
+                session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_MALL_ASKFORRESULT, w => { w.PutByte(1); w.PutString(asked == null ? "Mall_AskFor_NotOnline" : "Mall_AskFor_Invalid"); }));
+                return;
+            }
+            asked.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_MALL_BEASKED, w =>
+            {
+                w.PutString(role.m_strName);
+                w.PutUInt(role.m_nRoleID);
+                w.PutUShort((ushort)indices.Count);
+                foreach (KeyValuePair<uint, byte> kv in indices)
+                {
+                    w.PutUInt(kv.Key);
+                    w.PutByte(kv.Value);
+                }
+                w.PutUShort((ushort)indices.Count);
+                foreach (uint type in indices.Keys)
+                {
+                    WriteGood(w, GetGood(type));
+                }
+                w.PutString(note);
+            }));
+            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_MALL_ASKFORRESULT, w => { w.PutByte(0); w.PutString("Mall_AskFor_Sent"); }));
+        }
+
+        /// <summary>
+        /// The asker, a count of PeddleGoods, the note: the goods at their gold price, paid by the
+        /// sender, go into the asker's bag.
+        /// </summary>
+        private void OnBeAskedSend(Session session, GameMsgType msgType, byte[] body)
+        {
+            if (session.m_Account == null || session.m_Account.m_Role == null)
+            {
+                return;
+            }
+            NetReadBuffer r = new NetReadBuffer(body);
+            Session asker = SessionOf(r.GetUInt());
+            ushort count = r.GetUShort();
+            List<MallGood> goods = new List<MallGood>();
+            uint bill = 0;
+            MallReturnType result = MallReturnType.MALL_OK;
+            for (int i = 0; i < count; i++)
+            {
+                PeddleGood peddle = new PeddleGood();
+                peddle.doDecode(r);
+                MallGood good = GetGood(peddle.m_nType);
+                if (good == null || peddle.m_nPayType != PayGold || peddle.m_nCost != good.m_nPrice * good.m_nDiscount / 100)
+                {
+                    result = MallReturnType.MALL_BILL_INCONFORMITY;
+                    break;
+                }
+                bill += peddle.m_nCost;
+                goods.Add(good);
+            }
+            if (asker == null)
+            {
+                result = MallReturnType.MALL_PARAM_ERROR;
+            }
+            else if (result == MallReturnType.MALL_OK && (goods.Count == 0 || !Pay(session, (int)bill)))
+            {
+                result = goods.Count == 0 ? MallReturnType.MALL_PARAM_ERROR : MallReturnType.MALL_BILL_CHANGE_NOTENOUGH;
+            }
+            if (result == MallReturnType.MALL_OK)
+            {
+                foreach (MallGood good in goods)
+                {
+                    ushort index = m_Items.AddItem(asker.m_Account.m_Role, good.m_ItemInfo, 1);
+                    m_Items.SendPlace(asker, (ushort)CItemBase.GetColumn(good.m_ItemInfo), index);
+                }
+            }
+            string tip = result == MallReturnType.MALL_OK ? "Mall_AskFor_SendOk" : TipOf(result);
+            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_MALL_BEASKED_SENDRESULT, w => { w.PutByte((byte)result); w.PutString(tip); }));
         }
     }
 }

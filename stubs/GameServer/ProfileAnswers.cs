@@ -18,6 +18,7 @@ namespace GameServer
         public class RoleProfile
         {
             public List<BuffInfo> m_Buffs = new List<BuffInfo>();
+            public Dictionary<BuffInfo, DateTime> m_BuffEnds = new Dictionary<BuffInfo, DateTime>();
             public HashSet<uint> m_Titles = new HashSet<uint>();
             public uint m_nCurrentTitle;
         }
@@ -34,6 +35,7 @@ namespace GameServer
         {
             ProfileAnswers profiles = new ProfileAnswers(server);
             server.Register(GameMsgType.MSG_C2S_GetAllBuff, profiles.OnGetAllBuff);
+            server.Register(GameMsgType.MSG_C2S_UnApplyBuff, profiles.OnUnApplyBuff);
             server.Register(GameMsgType.MSG_C2S_ChangeTitle, profiles.OnChangeTitle);
             return profiles;
         }
@@ -56,6 +58,28 @@ namespace GameServer
             return profile;
         }
 
+        /// <summary>
+        /// A buff from a used item (ItemAnswers): it replaces the role's buff of the same gene, and
+        /// one with a time left (seconds; -1 for no end) runs out.
+        /// </summary>
+        public void AddBuff(Session session, BuffInfo buff)
+        {
+            RoleProfile profile = Of(session);
+            profile.m_Buffs.RemoveAll(b => b.m_nGeneID == buff.m_nGeneID);
+            profile.m_Buffs.Add(buff);
+            profile.m_BuffEnds[buff] = buff.m_nLeftTime > 0 ? DateTime.UtcNow.AddSeconds(buff.m_nLeftTime) : DateTime.MaxValue;
+        }
+
+        private static int LeftTime(RoleProfile profile, BuffInfo buff)
+        {
+            DateTime end;
+            if (!profile.m_BuffEnds.TryGetValue(buff, out end) || end == DateTime.MaxValue)
+            {
+                return buff.m_nLeftTime;
+            }
+            return (int)Math.Ceiling((end - DateTime.UtcNow).TotalSeconds);
+        }
+
         private void OnGetAllBuff(Session session, GameMsgType msgType, byte[] body)
         {
             RoleProfile profile = Of(session);
@@ -63,6 +87,7 @@ namespace GameServer
             {
                 return;
             }
+            profile.m_Buffs.RemoveAll(b => LeftTime(profile, b) == 0 || LeftTime(profile, b) < -1);
             session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_GetAllBuff, w =>
             {
                 w.PutUShort((ushort)profile.m_Buffs.Count);
@@ -72,11 +97,27 @@ namespace GameServer
                     w.PutByte(buff.m_nBuffType);
                     w.PutByte(buff.m_nBuffSrcType);
                     w.PutInt(buff.m_nPercent);
-                    w.PutInt(buff.m_nLeftTime);
+                    w.PutInt(LeftTime(profile, buff));
                     w.PutUInt(buff.m_strItemType);
                     w.PutBool(buff.m_bCanRemove);
                 }
             }));
+        }
+
+        /// <summary>
+        /// The gene of a buff that can be removed; the answer names the gene, and a tip key when
+        /// the role has no such buff.
+        /// </summary>
+        private void OnUnApplyBuff(Session session, GameMsgType msgType, byte[] body)
+        {
+            RoleProfile profile = Of(session);
+            if (profile == null)
+            {
+                return;
+            }
+            ushort gene = new NetReadBuffer(body).GetUShort();
+            int removed = profile.m_Buffs.RemoveAll(b => b.m_nGeneID == gene && b.m_bCanRemove);
+            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_UnApplyBuff, w => { w.PutUShort(gene); w.PutString(removed > 0 ? string.Empty : "Buff_NoBuff"); }));
         }
 
         private void OnChangeTitle(Session session, GameMsgType msgType, byte[] body)

@@ -13,9 +13,12 @@ namespace GameServer
         {
             GameServer server = new GameServer();
             RoomAnswers.Attach(server);
-            ProfileAnswers.Attach(server);
-            ItemAnswers items = ItemAnswers.Attach(server);
-            MallAnswers.Attach(server, items);
+            ProfileAnswers profiles = ProfileAnswers.Attach(server);
+            ItemAnswers items = ItemAnswers.Attach(server, profiles);
+            MallAnswers mall = MallAnswers.Attach(server, items);
+            SpecialMallAnswers.Attach(server, items, mall);
+            ChargeAnswers.Attach(server, items);
+            VipAnswers.Attach(server, items);
             FriendAnswers friends = FriendAnswers.Attach(server);
             MailAnswers.Attach(server, friends);
             AmusementAnswers.Attach(server);

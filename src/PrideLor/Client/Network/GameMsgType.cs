@@ -2,7 +2,8 @@ namespace PrideLor.Client.Network
 {
     /// <summary>
     /// Every message type of the protocol. A value is its NetMsgTypeDef category code (high byte)
-    /// plus a number inside the category (low byte); each value is unique.
+    /// plus a number inside the category (low byte); each value is unique, but where the scripts
+    /// name one message in two ways, the second name takes the first one's value.
     /// </summary>
     public enum GameMsgType : ushort
     {
@@ -131,7 +132,7 @@ namespace PrideLor.Client.Network
         MSG_S2C_PlayMakerBroadcast = 0x054D,
         MSG_S2C_PushRatingNotification = 0x054E,
         MSG_S2C_QuotaRecharge = 0x054F,
-        MSG_S2C_RechargeEnableReward = 0x0550,
+        MSG_S2C_RechargeEnableReward = MSG_S2C_RechargeRewardsEnableSuc,
         MSG_S2C_RechargeRewardsEnableSuc = 0x0551,
         MSG_S2C_RefreshBrilliant = 0x0552,
         MSG_S2C_RefreshChange = 0x0553,
@@ -177,7 +178,7 @@ namespace PrideLor.Client.Network
         MSG_S2C_UseMutipleItemSuc = 0x057B,
         MSG_S2C_ValidChargeDevice = 0x057C,
         MSG_S2G_EqualizeResult = 0x057D,
-        S2C_GetRechargeRewardsRulesSuc = 0x057E,
+        S2C_GetRechargeRewardsRulesSuc = MSG_S2C_GetRechargeRewardsRulesSuc,
         MSG_C2S_UnlockPose = 0x05E0,
         MSG_C2S_ChangeTitle = 0x05E1,
         MSG_C2S_OptionSetting = 0x05E2,
@@ -311,7 +312,7 @@ namespace PrideLor.Client.Network
         MSG_S2C_MALL_BEASKED_SENDRESULT = 0x1314,
         MSG_S2C_MALL_BUYRESULT = 0x1315,
         MSG_S2C_MALL_DESIRERESULT = 0x1316,
-        MSG_S2C_MALL_ENTERMALL_ACTIVITY = 0x1317,
+        MSG_S2C_MALL_ENTERMALL_ACTIVITY = MSG_S2C_MALL_EnterMallRes,
         MSG_S2C_MALL_EnterMallRes = 0x1318,
         MSG_S2C_MALL_GETGOODSRESULT = 0x1319,
         MSG_S2C_MALL_GETSOMEGOODSRESULT = 0x131A,

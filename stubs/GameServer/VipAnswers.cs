@@ -1,0 +1,139 @@
+// Stand-in for the game server's VIP: each role's VIP state, opened with a VIP card item, and its daily growth reward.
+using System;
+using System.Collections.Generic;
+using PrideLor.Client.Data.Item;
+using PrideLor.Client.Network;
+using PrideLor.Client.Network.Login;
+using PrideLor.Client.Network.VIP;
+
+namespace GameServer
+{
+    /// <summary>
+    /// A new role is no VIP. Using one of the VIP cards that the VIP window names (item types
+    /// 31005 to 31008: a month, three, six and twelve) makes it a VIP of level 1 for that long, or
+    /// lengthens its VIP; a VIP takes its daily growth once a day. The role data's "VIP" block and
+    /// each change (UpdateVIPInfo) carry the state.
+    /// </summary>
+    public class VipAnswers
+    {
+        public static readonly uint[] CardTypes = new uint[] { 31005, 31006, 31007, 31008 };
+        public static readonly int[] CardMonths = new int[] { 1, 3, 6, 12 };
+        public const int DailyGrowth = 10;
+        public const int ConsumedPtExpBonusRate = 10;
+
+        public class RoleVip
+        {
+            public ushort m_nLevel;
+            public uint m_nExp;
+            public DateTime m_Expired = DateTime.MinValue;
+            public DateTime m_GrowthTaken = DateTime.MinValue;
+        }
+
+        private readonly GameServer m_Server;
+        private readonly Dictionary<uint, RoleVip> m_Vips = new Dictionary<uint, RoleVip>();
+
+        public VipAnswers(GameServer server)
+        {
+            m_Server = server;
+        }
+
+        public static VipAnswers Attach(GameServer server, ItemAnswers items)
+        {
+            VipAnswers vip = new VipAnswers(server);
+            server.RolePacketWriters.Add(vip.WriteVipBlock);
+            items.ItemUses.Add(vip.UseCard);
+            server.Register(GameMsgType.MSG_C2S_SendOpenVipFrom, vip.OnSendOpenVipFrom);
+            server.Register(GameMsgType.MSG_C2S_GetVIPExpReward, vip.OnGetVIPExpReward);
+            return vip;
+        }
+
+        public RoleVip Of(Role role)
+        {
+            RoleVip vip;
+            if (!m_Vips.TryGetValue(role.m_nRoleID, out vip))
+            {
+                vip = new RoleVip();
+                m_Vips[role.m_nRoleID] = vip;
+            }
+            return vip;
+        }
+
+        private static void WriteInfo(NetWriteBuffer w, RoleVip vip)
+        {
+            bool valid = vip.m_Expired > DateTime.UtcNow;
+            w.PutBool(valid);
+            w.PutUShort(vip.m_nLevel);
+            w.PutUInt(vip.m_nExp);
+            w.PutUInt(valid ? (uint)(vip.m_Expired - new DateTime(1970, 1, 1)).TotalSeconds : 0);
+            w.PutBool(valid && vip.m_GrowthTaken.Date != DateTime.UtcNow.Date);
+        }
+
+        /// <summary>
+        /// The VIP info, the daily growth and the bonus rate; no privilege levels are listed.
+        /// </summary>
+        private void WriteVipBlock(Account account, GameMsg_S2C_CreateRoleSuc msg)
+        {
+            NetWriteBuffer w = new NetWriteBuffer();
+            WriteInfo(w, Of(account.m_Role));
+            w.PutInt(DailyGrowth);
+            w.PutInt(ConsumedPtExpBonusRate);
+            w.PutUShort(0);
+            msg.m_Packets["VIP"] = w.ToArray();
+        }
+
+        private void SendInfo(Session session)
+        {
+            RoleVip vip = Of(session.m_Account.m_Role);
+            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_UpdateVIPInfo, w => WriteInfo(w, vip)));
+        }
+
+        /// <summary>
+        /// count VIP cards add their months to the VIP time left (from now when it has ended).
+        /// </summary>
+        private bool UseCard(Session session, CItemInfo info, int count)
+        {
+            int card = Array.IndexOf(CardTypes, info.m_nType);
+            if (card < 0)
+            {
+                return false;
+            }
+            RoleVip vip = Of(session.m_Account.m_Role);
+            DateTime from = vip.m_Expired > DateTime.UtcNow ? vip.m_Expired : DateTime.UtcNow;
+            vip.m_Expired = from.AddMonths(CardMonths[card] * count);
+            vip.m_nLevel = Math.Max(vip.m_nLevel, (ushort)1);
+            SendInfo(session);
+            return true;
+        }
+
+        /// <summary>
+        /// The VIP window opened (or closed, an empty list): the client hears its VIP state.
+        /// </summary>
+        private void OnSendOpenVipFrom(Session session, GameMsgType msgType, byte[] body)
+        {
+            if (session.m_Account != null && session.m_Account.m_Role != null)
+            {
+                SendInfo(session);
+            }
+        }
+
+        /// <summary>
+        /// A VIP's growth of the day: its VIP exp grows; none for a role that is no VIP or took it.
+        /// </summary>
+        private void OnGetVIPExpReward(Session session, GameMsgType msgType, byte[] body)
+        {
+            if (session.m_Account == null || session.m_Account.m_Role == null)
+            {
+                return;
+            }
+            RoleVip vip = Of(session.m_Account.m_Role);
+            if (vip.m_Expired <= DateTime.UtcNow || vip.m_GrowthTaken.Date == DateTime.UtcNow.Date)
+            {
+                return;
+            }
+            vip.m_GrowthTaken = DateTime.UtcNow;
+            vip.m_nExp += DailyGrowth;
+            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_GetVIPExpRewardSuc, w => { w.PutInt(DailyGrowth); w.PutInt(0); w.PutUShort(0); }));
+            SendInfo(session);
+        }
+    }
+}
