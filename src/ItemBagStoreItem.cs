@@ -3,7 +3,8 @@ using PrideLor.Client.Network.Item;
 
 /// <summary>
 /// One cell of the storage view. ItemBase null is a slot that can be bought; an item without
-/// ItemInfo is an empty owned slot. A click goes to ItemBagControl.OnClickStoreItem.
+/// ItemInfo is an empty owned slot. A click goes to ItemBagControl.OnClickStoreItem; the cell's
+/// take-out button queues its item for the bag while arranging (ItemBagControl.MoveItemToBag).
 /// </summary>
 public class ItemBagStoreItem : MonoBehaviour
 {
@@ -49,6 +50,14 @@ public class ItemBagStoreItem : MonoBehaviour
         if (m_Control != null)
         {
             m_Control.OnClickStoreItem(this);
+        }
+    }
+
+    void OnClickToBag()
+    {
+        if (m_Control != null && m_ItemBase != null && m_ItemBase.ItemInfo != null)
+        {
+            m_Control.MoveItemToBag(m_ItemBase);
         }
     }
 }

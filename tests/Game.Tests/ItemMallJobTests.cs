@@ -2,7 +2,12 @@ using System;
 using System.Collections.Generic;
 using PrideLor.Client.Common;
 using PrideLor.Client.Logic;
+using PrideLor.Client.Logic.Charge;
 using PrideLor.Client.Logic.Itembag;
+using PrideLor.Client.Logic.Mall;
+using PrideLor.Client.Logic.MsgBox;
+using PrideLor.Client.Logic.Role;
+using PrideLor.Client.Logic.VIP;
 using PrideLor.Client.Logic.PlayerBuff;
 using PrideLor.Client.Network.Item;
 using UnityEngine;
@@ -83,6 +88,149 @@ namespace Game.Tests
             Assert.False(((UILabel)Job.Field(buffs, "m_LabelTips")).gameObject.activeSelf);
             UIMgr.CloseUI(buffs);
             Job.Click(bag, "OnClickReturn");
+            Job.Frames(10);
+        }
+
+        [Fact]
+        public void OpeningALuckyBoxPutsAClothInTheBag()
+        {
+            ItemBagControl bag = OpenBag();
+            uint boxes = CommonLogicData.MainPlayer.RoleItem.GetAllItemTotalCount(50003);
+            int items = CommonLogicData.MainPlayer.RoleItem.GetItemList(Item_Column.ItemBagColumn_ClothCapsule).Count;
+            int messages = MsgBoxData.ListMsg.Count;
+            ClickBagItem(bag, 50003);
+            ItemBagMutipleUse use = (ItemBagMutipleUse)Job.Field(bag, "m_MutipleUse");
+            Job.Click(use, "OnConfirmClick");
+            Job.Click(Box, "OnClickYes");
+            Assert.True(Job.RunUntil(() => MsgBoxData.ListMsg.Count > messages));
+            MsgBoxInfo reward = MsgBoxData.ListMsg[MsgBoxData.ListMsg.Count - 1];
+            Assert.Equal(UIFlag.ui_reward, reward.m_UIFlag);
+            Assert.Equal(boxes - 1, CommonLogicData.MainPlayer.RoleItem.GetAllItemTotalCount(50003));
+            Assert.True(Job.RunUntil(() => CommonLogicData.MainPlayer.RoleItem.GetItemList(Item_Column.ItemBagColumn_ClothCapsule).FindAll(i => i != null && i.ItemInfo != null).Count > 0));
+            Job.Click(bag, "OnClickReturn");
+            Job.Frames(10);
+        }
+
+        [Fact]
+        public void StorageTakesAnItemInAndGivesItBackAndGrowsForGold()
+        {
+            ItemBagControl bag = OpenBag();
+            Assert.True(Job.RunUntil(() => ItemBagData.m_StorageCapacity == 10));
+            MainPlayerItem roleItem = (MainPlayerItem)CommonLogicData.MainPlayer.RoleItem;
+            Func<int> stored = () => roleItem.GetItemList(Item_Column.ItemBagColumn_Storage).FindAll(i => i != null && i.ItemInfo != null).Count;
+
+            bag.OnPressItem(true);
+            Assert.True(Job.RunUntil(() => bag.InArrange));
+            bag.OnPressItem(false);
+            CItemBase horn = roleItem.GetItemByType(50002);
+            ItemBag_Item row = EngineLoop.CreatePlaceholder("ItemBag_Item").AddComponent<ItemBag_Item>();
+            row.InitBagItem(horn, bag, 1, false);
+            Job.Click(row, "OnClickToStore");
+            Job.Click(bag, "OnClickArrangeFinish");
+            Assert.True(Job.RunUntil(() => stored() == 1));
+            Assert.Equal(0u, roleItem.GetAllItemTotalCount(50002) - roleItem.GetItemList(Item_Column.ItemBagColumn_Storage).FindAll(i => i != null && i.ItemInfo != null && i.ItemInfo.m_nType == 50002).Count * 3u);
+
+            Job.Click(bag, "OnClickSwitch");
+            bag.OnPressItem(true);
+            Assert.True(Job.RunUntil(() => bag.InArrange));
+            bag.OnPressItem(false);
+            ItemBagStoreItem cell = EngineLoop.CreatePlaceholder("ItemBagStoreItem").AddComponent<ItemBagStoreItem>();
+            cell.InitItem(bag, roleItem.GetItemList(Item_Column.ItemBagColumn_Storage).Find(i => i != null && i.ItemInfo != null));
+            Job.Click(cell, "OnClickToBag");
+            Job.Click(bag, "OnClickArrangeFinish");
+            Assert.True(Job.RunUntil(() => stored() == 0));
+            Assert.NotNull(roleItem.GetItemByType(50002));
+
+            uint gold = CommonLogicData.MainPlayer.RoleAttr.Money;
+            cell.InitItem(bag, null);
+            Job.Click(cell, "OnClick");
+            Job.Click(Box, "OnClickYes");
+            Assert.True(Job.RunUntil(() => ItemBagData.m_StorageCapacity == 20));
+            Assert.True(Job.RunUntil(() => CommonLogicData.MainPlayer.RoleAttr.Money == gold - 100));
+            Job.Click(bag, "OnClickSwitch");
+            Job.Click(bag, "OnClickReturn");
+            Job.Frames(10);
+        }
+
+        [Fact]
+        public void SpecialMallListsItsPagesAndSellsForGoldOnceEachLimitedEdition()
+        {
+            UIMgr.ShowUISync(UIFlag.ui_specialmall);
+            MallSpecialUI_Control mall = Job.Shown<MallSpecialUI_Control>(UIFlag.ui_specialmall);
+            Assert.True(Job.RunUntil(() => MallSpecialData.m_GroupBuyingState == (byte)MallSpecialOpenState.ShowTime));
+
+            mall.ShowLimitedEdition();
+            Job.Frames(10);
+            MallSpecialUI_LimitedEdition tab = (MallSpecialUI_LimitedEdition)Job.Field(mall, "m_LimitedEdition");
+            // A page of the list as its prefab makes it (the page's own script on a page object).
+            GameObject page = new GameObject("MallSpecialUI_LimitedEditionUnit");
+            page.transform.parent = tab.transform;
+            MallSpecialUI_LimitedEditionUnit unit = page.AddComponent<MallSpecialUI_LimitedEditionUnit>();
+            typeof(MallSpecialUI_LimitedEditionUnit).GetField("m_LimitedEditionItemPrefab", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(unit, EngineLoop.CreatePlaceholder("MallSpecialUI_LimitedEditionItem"));
+            typeof(MallSpecialUI_LimitedEditionUnit).GetField("m_SimpleGrid", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(unit, EngineLoop.CreatePlaceholder("Grid").AddComponent<UISimpleGrid>());
+            unit.OnCellCreate(null, 0);
+            unit.OnCellSelect(0);
+            Func<MallSpecialUI_LimitedEditionItem[]> rows = () => Array.FindAll(UnityEngine.Object.FindObjectsOfType<MallSpecialUI_LimitedEditionItem>(), r => Job.Field(r, "m_ItemInfo") != null);
+            Assert.True(Job.RunUntil(() => rows().Length == 4));
+            MallSpecialUI_LimitedEditionItem first = rows()[0];
+            uint gold = CommonLogicData.MainPlayer.RoleAttr.Money;
+
+            Job.Click(first, "OnClickBuyBtn");
+            Job.Click(Box, "OnClickYes");
+            TipShown("bought");
+            CloseBoxes();
+            Assert.True(Job.RunUntil(() => CommonLogicData.MainPlayer.RoleAttr.Money < gold));
+
+            // A second one is refused with the tip the client names for it.
+            Job.Click(first, "OnClickBuyBtn");
+            Job.Click(Box, "OnClickYes");
+            TipShown("only one");
+            CloseBoxes();
+            Job.Click(mall, "OnClickCloseBtn");
+            Job.Frames(10);
+        }
+
+        [Fact]
+        public void MonthCardIsRefusedForTooFewMCoinsAndRechargeIsNotPaid()
+        {
+            UIMgr.ShowUISync(UIFlag.ui_monthcard);
+            MonthCard_Control card = Job.Shown<MonthCard_Control>(UIFlag.ui_monthcard);
+            Job.Click(card, "OnOpenClick");
+            Job.Click(Box, "OnClickYes");
+            TipShown("Goods Ask For Charge");
+            Job.Click(Box, "OnClickYes");
+            Job.Frames(20);
+            Assert.Equal(0u, CommonLogicData.MainPlayer.RoleAttr.Pt);
+            Assert.False(ChargeData.RechargeBlacklist);
+            CloseBoxes();
+
+            Job.Click(card, "OnClickGetGifts");
+            TipShown("Month Card Open Error Two");
+            CloseBoxes();
+            Job.Click(card, "OnClick_Close");
+            Job.Frames(10);
+        }
+
+        [Fact]
+        public void AVipCardMakesAVipWhoTakesTheDailyGrowth()
+        {
+            ItemBagControl bag = OpenBag();
+            ClickBagItem(bag, 31005);
+            ItemBagMutipleUse use = (ItemBagMutipleUse)Job.Field(bag, "m_MutipleUse");
+            Job.Click(use, "OnConfirmClick");
+            Job.Click(Box, "OnClickYes");
+            Assert.True(Job.RunUntil(() => VIPData.Instance.VIPInfo.m_bValid));
+            CloseBoxes();
+            Job.Click(bag, "OnClickReturn");
+            Job.Frames(10);
+
+            uint exp = VIPData.Instance.VIPInfo.m_nExp;
+            UIMgr.ShowUISync(UIFlag.ui_vip);
+            VIPUI_Control vip = Job.Shown<VIPUI_Control>(UIFlag.ui_vip);
+            TipShown("VIP Get Growth");
+            Assert.True(Job.RunUntil(() => VIPData.Instance.VIPInfo.m_nExp > exp && !VIPData.Instance.VIPInfo.m_bCanGetGrowth));
+            CloseBoxes();
+            Job.Click(vip, "OnClick_Close");
             Job.Frames(10);
         }
     }
