@@ -1,4 +1,4 @@
-// Stand-in for the game server's chat: a line said on a public channel goes to every role that hears it.
+// Stand-in for the game server's chat: a line said on a public channel goes to every role that hears it, a whisper to its receiver.
 using System;
 using System.Collections.Generic;
 using PrideLor.Client.Common;
@@ -11,7 +11,9 @@ namespace GameServer
     /// Public chat: a line on the current or world channel reaches every role in the sender's
     /// line, a line on the global channel every role in the world, a dance group line every
     /// member of the sender's group (see GroupOf), the sender included each time, as the client's
-    /// GameMsg_S2C_Chat reads it.
+    /// GameMsg_S2C_Chat reads it. A whisper reaches its receiver when online and comes back to the
+    /// sender (GameMsg_S2C_Chat_Private2Self, failed when the receiver is offline); the two become
+    /// each other's chat mates.
     /// </summary>
     public class ChatAnswers
     {
@@ -22,14 +24,19 @@ namespace GameServer
         /// </summary>
         public Func<uint, uint> GroupOf;
 
-        public ChatAnswers(GameServer server)
+        public const byte WhisperFailed = 1;
+
+        private readonly FriendAnswers m_Friends;
+
+        public ChatAnswers(GameServer server, FriendAnswers friends)
         {
             m_Server = server;
+            m_Friends = friends;
         }
 
-        public static ChatAnswers Attach(GameServer server, Func<uint, uint> groupOf)
+        public static ChatAnswers Attach(GameServer server, Func<uint, uint> groupOf, FriendAnswers friends)
         {
-            ChatAnswers chat = new ChatAnswers(server) { GroupOf = groupOf };
+            ChatAnswers chat = new ChatAnswers(server, friends) { GroupOf = groupOf };
             server.Register(GameMsgType.MSG_C2S_CHAT, chat.OnChat);
             return chat;
         }
@@ -43,6 +50,11 @@ namespace GameServer
                 return;
             }
             ChatChannel channel = (ChatChannel)req.m_nChannel;
+            if (channel == ChatChannel.Private)
+            {
+                OnWhisper(session, sender, req);
+                return;
+            }
             uint group = GroupOf != null ? GroupOf(sender.m_nRoleID) : 0;
             foreach (Session other in m_Server.Sessions)
             {
@@ -70,21 +82,54 @@ namespace GameServer
                 }
                 if (hears)
                 {
-                    other.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_CHAT, w =>
-                    {
-                        w.PutString(sender.m_strName);
-                        w.PutUInt(sender.m_nRoleID);
-                        w.PutByte(sender.m_nSex);
-                        w.PutBool(false);
-                        w.PutUShort(0);
-                        w.PutUShort(0);
-                        w.PutShort(0);
-                        w.PutByte((byte)channel);
-                        w.PutString(req.m_strText);
-                        w.PutByte((byte)((req.m_nFlag & (byte)ChatRequestFlag.CHAT_REQUEST_ISVOICE) != 0 ? ChatReceiveFlag.CHAT_RECEIVE_ISVOICE : ChatReceiveFlag.CHAT_RECEIVE_NONE));
-                    }));
+                    SendLine(other, sender, channel, req);
                 }
             }
+        }
+
+        private static bool IsVoice(ChatIn req)
+        {
+            return (req.m_nFlag & (byte)ChatRequestFlag.CHAT_REQUEST_ISVOICE) != 0;
+        }
+
+        private static void SendLine(Session to, Role sender, ChatChannel channel, ChatIn req)
+        {
+            to.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_CHAT, w =>
+            {
+                w.PutString(sender.m_strName);
+                w.PutUInt(sender.m_nRoleID);
+                w.PutByte(sender.m_nSex);
+                w.PutBool(false);
+                w.PutUShort(0);
+                w.PutUShort(0);
+                w.PutShort(0);
+                w.PutByte((byte)channel);
+                w.PutString(req.m_strText);
+                w.PutByte((byte)(IsVoice(req) ? ChatReceiveFlag.CHAT_RECEIVE_ISVOICE : ChatReceiveFlag.CHAT_RECEIVE_NONE));
+            }));
+        }
+
+        private void OnWhisper(Session session, Role sender, ChatIn req)
+        {
+            Role receiver = m_Friends.GetRole(req.m_nReceiverRoleID);
+            Session other = receiver != null && receiver.m_nRoleID != sender.m_nRoleID ? m_Friends.SessionOf(receiver.m_nRoleID) : null;
+            if (other != null)
+            {
+                SendLine(other, sender, ChatChannel.Private, req);
+                m_Friends.AddChatMates(sender.m_nRoleID, receiver.m_nRoleID);
+            }
+            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_CHAT_PRIVTOSELF, w =>
+            {
+                w.PutByte(other != null ? (byte)ChatPrivate2SelfRes.Success : WhisperFailed);
+                w.PutString(receiver != null ? receiver.m_strName : string.Empty);
+                w.PutUInt(req.m_nReceiverRoleID);
+                w.PutByte(receiver != null ? receiver.m_nSex : (byte)0);
+                w.PutBool(false);
+                w.PutShort(0);
+                w.PutShort(0);
+                w.PutString(req.m_strText);
+                w.PutBool(IsVoice(req));
+            }));
         }
 
         /// <summary>

@@ -401,6 +401,21 @@ namespace GameServer
         public Action<Account, NetWriteBuffer> DanceGroupWriter;
 
         /// <summary>
+        /// Sends a system mail (receiver role id, title, content, attached items); null: no mail.
+        /// </summary>
+        public Action<uint, string, string, List<PrideLor.Client.Network.Mail.MailItem>> SystemMail;
+
+        /// <summary>
+        /// Publishes news to the info centre (title, text); null: no info centre.
+        /// </summary>
+        public Action<string, string> PublishNews;
+
+        /// <summary>
+        /// Writes the role's black list sent on entering the world (MSG_S2C_BlackList); null: empty.
+        /// </summary>
+        public Action<Account, NetWriteBuffer> BlackListWriter;
+
+        /// <summary>
         /// Writes the mall goods sent on entering the world (MSG_S2C_MALL_AllGoodsInfo); null: one part, no goods.
         /// </summary>
         public Action<Account, NetWriteBuffer> MallGoodsWriter;
@@ -434,7 +449,7 @@ namespace GameServer
 
         /// <summary>
         /// The role, then what the client waits for before it enters the world: the role's item
-        /// packet (see ItemPacketWriter), its black list (empty), its dance group (none) and the
+        /// packet (see ItemPacketWriter), its black list (BlackListWriter), its dance group (none) and the
         /// mall goods (MallGoodsWriter).
         /// </summary>
         private void SendRole(Session session, Account account)
@@ -442,7 +457,7 @@ namespace GameServer
             session.Send(MakeRoleMsg(account));
             byte[] items = ItemPacketWriter != null ? ItemPacketWriter(account) : new byte[2];
             session.Send(new BodyOut(GameMsgType.MSG_S2C_SerializeItemInfo, w => { w.PutBool(true); w.PutUShort((ushort)items.Length); foreach (byte b in items) { w.PutByte(b); } }));
-            session.Send(new BodyOut(GameMsgType.MSG_S2C_BlackList, w => w.PutUShort(0)));
+            session.Send(new BodyOut(GameMsgType.MSG_S2C_BlackList, w => { if (BlackListWriter != null) { BlackListWriter(account, w); } else { w.PutUShort(0); } }));
             session.Send(new BodyOut(GameMsgType.MSG_S2C_DanceGroupInfo, w => { if (DanceGroupWriter != null) { DanceGroupWriter(account, w); } else { w.PutUInt(0); w.PutBool(false); w.PutUShort(0); w.PutBool(false); } }));
             session.Send(new BodyOut(GameMsgType.MSG_S2C_MALL_AllGoodsInfo, w => { if (MallGoodsWriter != null) { MallGoodsWriter(account, w); } else { w.PutUShort(1); w.PutUShort(1); w.PutUShort(0); } }));
             foreach (Action<Session, Account> entered in RoleEntered)

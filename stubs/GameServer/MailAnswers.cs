@@ -1,4 +1,4 @@
-// Stand-in for the game server's mail: the mailbox, reading, writing to another role, deleting and the stranger-mail setting.
+// Stand-in for the game server's mail: the mailbox, reading, writing to another role, system mail with items and taking them, deleting and the stranger-mail setting.
 using System;
 using System.Collections.Generic;
 using PrideLor.Client.Network;
@@ -10,7 +10,9 @@ namespace GameServer
     /// Each role's mailbox, newest first, at most MaxMails. A mail goes to the role named by id
     /// or, without an id, by name; a receiver online hears of it at once and every role hears
     /// its unread count on entering the world. A role that refuses mail from strangers gets
-    /// mail only from its friends.
+    /// mail only from its friends. Items come only in system mail (sender id 0, see
+    /// GameServer.SystemMail); taking them puts them in the bag. A delete is answered with the
+    /// mailbox, which the mail screen redraws from.
     /// </summary>
     public class MailAnswers
     {
@@ -21,24 +23,28 @@ namespace GameServer
 
         private readonly GameServer m_Server;
         private readonly FriendAnswers m_Friends;
+        private readonly ItemAnswers m_Items;
         private readonly Dictionary<uint, List<MailInfo>> m_Boxes = new Dictionary<uint, List<MailInfo>>();
         private readonly HashSet<uint> m_RefuseStrangers = new HashSet<uint>();
         private long m_nNextMailID = 0;
 
-        public MailAnswers(GameServer server, FriendAnswers friends)
+        public MailAnswers(GameServer server, FriendAnswers friends, ItemAnswers items)
         {
             m_Server = server;
             m_Friends = friends;
+            m_Items = items;
         }
 
-        public static MailAnswers Attach(GameServer server, FriendAnswers friends)
+        public static MailAnswers Attach(GameServer server, FriendAnswers friends, ItemAnswers items)
         {
-            MailAnswers mails = new MailAnswers(server, friends);
+            MailAnswers mails = new MailAnswers(server, friends, items);
+            server.SystemMail = mails.SendSystemMail;
             server.RoleEntered.Add(mails.OnRoleEnter);
             server.Register(GameMsgType.MSG_C2S_GETMAILBOX, mails.OnGetMailBox);
             server.Register(GameMsgType.MSG_C2S_GETMAILINFO, mails.OnGetMailInfo);
             server.Register(GameMsgType.MSG_C2S_SENDMAIL, mails.OnSendMail);
             server.Register(GameMsgType.MSG_C2S_DELETEMAIL, mails.OnDeleteMail);
+            server.Register(GameMsgType.MSG_C2S_GETMAILITEM, mails.OnGetMailItem);
             server.Register(GameMsgType.Msg_C2S_SetStrangerMailFlag, mails.OnSetStrangerMailFlag);
             return mails;
         }
@@ -119,6 +125,11 @@ namespace GameServer
             {
                 return;
             }
+            SendMailBox(session, self);
+        }
+
+        private void SendMailBox(Session session, Role self)
+        {
             List<MailInfo> box = BoxOf(self.m_nRoleID);
             MailInfo first = box.Count > 0 ? box[0] : null;
             session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_GETMAILBOX, w =>
@@ -179,30 +190,81 @@ namespace GameServer
             }
             else
             {
-                List<MailInfo> box = BoxOf(receiver.m_nRoleID);
-                if (box.Count >= MaxMails)
-                {
-                    box.RemoveAt(box.Count - 1);
-                }
-                uint now = (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-                MailInfo mail = new MailInfo()
-                {
-                    m_nMailID = ++m_nNextMailID,
-                    m_strSenderName = self.m_strName,
-                    m_nSenderID = self.m_nRoleID,
-                    m_strTitle = req.strTitle,
-                    m_strContent = req.strContent,
-                    m_nSendTime = now,
-                    m_nExpTime = now + 30 * 24 * 3600
-                };
-                box.Insert(0, mail);
-                Session other = m_Friends.SessionOf(receiver.m_nRoleID);
-                if (other != null)
-                {
-                    other.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_RECEIVEMAIL, w => w.PutInt64(mail.m_nMailID)));
-                }
+                Deliver(receiver.m_nRoleID, new MailInfo() { m_strSenderName = self.m_strName, m_nSenderID = self.m_nRoleID, m_strTitle = req.strTitle, m_strContent = req.strContent });
             }
             session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_SENDMAIL, w => w.PutByte(result)));
+        }
+
+        /// <summary>
+        /// Puts the mail first in the receiver's box (the oldest goes when it is full); a receiver
+        /// online hears of it.
+        /// </summary>
+        private void Deliver(uint receiverID, MailInfo mail)
+        {
+            List<MailInfo> box = BoxOf(receiverID);
+            if (box.Count >= MaxMails)
+            {
+                box.RemoveAt(box.Count - 1);
+            }
+            uint now = (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            mail.m_nMailID = ++m_nNextMailID;
+            mail.m_nSendTime = now;
+            mail.m_nExpTime = now + 30 * 24 * 3600;
+            box.Insert(0, mail);
+            Session other = m_Friends.SessionOf(receiverID);
+            if (other != null)
+            {
+                other.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_RECEIVEMAIL, w => w.PutInt64(mail.m_nMailID)));
+            }
+        }
+
+        /// <summary>
+        /// A mail from the system (sender id 0) with the given items of the item table.
+        /// </summary>
+        public void SendSystemMail(uint receiverID, string title, string content, List<MailItem> items)
+        {
+            MailInfo mail = new MailInfo() { m_strSenderName = string.Empty, m_strTitle = title, m_strContent = content };
+            foreach (MailItem item in items)
+            {
+                mail.m_mapItems.Add(item.m_nType, item);
+            }
+            mail.m_nHasItem = (byte)(items.Count > 0 ? 1 : 0);
+            Deliver(receiverID, mail);
+        }
+
+        /// <summary>
+        /// The mail's items go into the bag (each new place is sent) and leave the mail.
+        /// </summary>
+        private void OnGetMailItem(Session session, GameMsgType msgType, byte[] body)
+        {
+            GetMailItemIn req = m_Server.Read<GetMailItemIn>(session, body);
+            Role self = RoleOf(session);
+            if (req == null || self == null)
+            {
+                return;
+            }
+            MailInfo mail = BoxOf(self.m_nRoleID).Find(m => m.m_nMailID == req.nMailID);
+            string error = mail == null ? "Mail_NotExist" : mail.m_nHasItem == 0 ? "Mail_NoItem" : string.Empty;
+            if (error.Length == 0)
+            {
+                foreach (MailItem item in mail.m_mapItems.Values)
+                {
+                    PrideLor.Client.Data.Item.CItemInfo info = m_Items.GetInfo(item.m_nType);
+                    if (info == null)
+                    {
+                        continue;
+                    }
+                    ushort index = m_Items.AddItem(self, info, item.m_nCount);
+                    m_Items.SendPlace(session, (ushort)PrideLor.Client.Network.Item.CItemBase.GetColumn(info), index);
+                }
+                mail.m_mapItems.Clear();
+                mail.m_nHasItem = 0;
+            }
+            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_GETMAILITEM, w =>
+            {
+                w.PutByte(error.Length == 0 ? Succeeded : Failed);
+                w.PutString(error);
+            }));
         }
 
         private void OnDeleteMail(Session session, GameMsgType msgType, byte[] body)
@@ -214,7 +276,7 @@ namespace GameServer
                 return;
             }
             BoxOf(self.m_nRoleID).RemoveAll(m => req.aListMailID.Contains(m.m_nMailID));
-            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_DELETEMAIL, w => w.PutByte(Succeeded)));
+            SendMailBox(session, self);
         }
 
         private void OnSetStrangerMailFlag(Session session, GameMsgType msgType, byte[] body)
@@ -264,6 +326,15 @@ namespace GameServer
                 strReceiverName = DataIn.GetPerfixString();
                 strTitle = DataIn.GetPerfixString();
                 strContent = DataIn.GetPerfixString();
+                return true;
+            }
+        }
+
+        public class GetMailItemIn : GameMsg_C2S_GetMailItem
+        {
+            public override bool doDecode(NetReadBuffer DataIn)
+            {
+                nMailID = DataIn.GetInt64();
                 return true;
             }
         }

@@ -17,14 +17,16 @@ namespace GameServer
             ItemAnswers items = ItemAnswers.Attach(server);
             MallAnswers.Attach(server, items);
             FriendAnswers friends = FriendAnswers.Attach(server);
-            MailAnswers.Attach(server, friends);
+            MailAnswers.Attach(server, friends, items);
             AmusementAnswers.Attach(server);
             SocialAnswers.Attach(server);
             ActivityAnswers.Attach(server);
             DanceGroupAnswers groups = DanceGroupAnswers.Attach(server, items);
-            ChatAnswers.Attach(server, groups.GroupOf);
+            ChatAnswers.Attach(server, groups.GroupOf, friends);
             LanternAnswers.Attach(server);
             ShowAnswers.Attach(server);
+            InfoCenterAnswers.Attach(server);
+            RedEnvelopeAnswers.Attach(server);
             return server;
         }
 

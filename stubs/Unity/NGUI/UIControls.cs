@@ -110,6 +110,12 @@ public class UIInput : MonoBehaviour
         }
     }
 
+    /// <summary>Adds the input at the end of the text (as typed at the caret).</summary>
+    public void Append(string input)
+    {
+        text = mText + input;
+    }
+
     /// <summary>Moves the label to the given local x.</summary>
     public void ResetLabelPosX(float x)
     {

@@ -1,7 +1,7 @@
 namespace PrideLor.Client.Common
 {
     /// <summary>
-    /// Chat channels. Count closes the list of real channels.
+    /// Chat channels. Count closes the list of real channels; the chat screen sends 1 to 7.
     /// </summary>
     public enum ChatChannel : byte
     {
@@ -12,9 +12,9 @@ namespace PrideLor.Client.Common
         Global = 4,
         Private = 5,
         Team = 6,
-        Group = 7,
+        DanceGroup = 7,
         Guild = 8,
-        DanceGroup = 9,
+        Group = 9,
         Studio = 10,
         System = 11,
         Admin = 12,

@@ -89,6 +89,7 @@ namespace PrideLor.Client.Logic.Ress
                     LoadTable(table.Key, table.Value);
                     yield return null;
                 }
+                LoadTable("chatmotion", new ChatMotionLoader());
             }
         }
 
@@ -97,13 +98,20 @@ namespace PrideLor.Client.Logic.Ress
         /// </summary>
         public static bool LoadTable(string name, Func<XQFileStream, bool> load)
         {
+            return LoadTable(name, new StaticDataLoader(load));
+        }
+
+        /// <summary>
+        /// Hands the file to a table's own loader.
+        /// </summary>
+        public static bool LoadTable(string name, StaticDataLoader loader)
+        {
             string path = Path.Combine(DataDir, name + ".bytes");
             if (!File.Exists(path))
             {
                 Debug.LogWarning("Static data file not found: " + path);
                 return false;
             }
-            StaticDataLoader loader = new StaticDataLoader(load);
             loader.LoadDataFromBuffer(File.ReadAllBytes(path));
             return loader.Succeeded;
         }

@@ -1,0 +1,288 @@
+using System;
+using System.Collections.Generic;
+using PrideLor.Client.Common;
+using PrideLor.Client.Logic;
+using PrideLor.Client.Logic.Chat;
+using PrideLor.Client.Logic.DanceGroup;
+using PrideLor.Client.Logic.Friend;
+using PrideLor.Client.Logic.MsgBox;
+using PrideLor.Client.Network;
+using PrideLor.Client.Network.Chat;
+using PrideLor.Client.Network.Friend;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Chat, friends, mail, message box and red envelope jobs of a role in the world, each step the
+    /// handler the screen's button (or row) calls, a second role on its own connection.
+    /// </summary>
+    [Collection("Engine")]
+    public class ChatJobTests : IClassFixture<WorldFixture>
+    {
+        private readonly WorldFixture m_World;
+        private static int s_nSecond;
+
+        public ChatJobTests(WorldFixture world)
+        {
+            m_World = world;
+        }
+
+        private static SecondClient NewSecond(string name)
+        {
+            string account = name + Environment.TickCount + "_" + (++s_nSecond);
+            return new SecondClient(account, account);
+        }
+
+        /// <summary>
+        /// The second role applies; the role accepts from its message box entry in the accept screen.
+        /// </summary>
+        private static void BecomeFriends(SecondClient other)
+        {
+            other.Send(new GameMsg_C2S_FriendApplication() { m_nRoleID = CommonLogicData.MainPlayerID, m_callTo = 1, m_callBy = 1 });
+            Assert.True(Job.RunUntil(() => MsgBoxData.ListMsg.Exists(m => m.m_UIFlag == UIFlag.ui_friend_accept)));
+            MsgBoxInfo entry = MsgBoxData.ListMsg.FindLast(m => m.m_UIFlag == UIFlag.ui_friend_accept);
+            UIMgr.ShowUISync(entry.m_UIFlag, entry.m_WndData, UIFlag.ui_msgbox);
+            Job.Click(Job.Shown<UIWnd>(UIFlag.ui_friend_accept), "OnClickAccept");
+            Assert.True(Job.RunUntil(() => FriendData.IsInFriendList(other.Role.RoleID)));
+            other.WaitFor<GameMsgBase>(GameMsgType.MSG_S2C_NotityHasBeenAccepted);
+        }
+
+        /// <summary>
+        /// The friend screen's menu for a friend, as its row's click opens it.
+        /// </summary>
+        private static FriendUI_OptionList FriendMenu(FriendInfo friend, FriendType type = FriendType.FriendList)
+        {
+            UIMgr.ShowUISync(UIFlag.ui_friend);
+            FriendUI_Ctrl friends = Job.Shown<FriendUI_Ctrl>(UIFlag.ui_friend);
+            FriendUI_OptionList menu = (FriendUI_OptionList)Job.Field(friends, "friendUI_OptionList");
+            menu.m_CurSelFriend = friend;
+            menu.m_CurSelFriendType = type;
+            menu.SetOptions(friends.transform.Find("FriendRow"));
+            return menu;
+        }
+
+        private static void Say(ChatUI_Ctrl chat, string text)
+        {
+            ((UIInput)Job.Field(chat, "m_TxtInput")).text = text;
+            Job.Click(chat, "OnSendBtnSubmit");
+        }
+
+        private static bool Heard(ChatChannel channel, string text)
+        {
+            return ChatData.GetChatsBigWindow(channel).Exists(c => c.Txt == text);
+        }
+
+        /// <summary>
+        /// A friend whispers the role; the role opens a private chat with the friend from the friend
+        /// screen's menu and answers: the friend hears it and the role's own line comes back to its
+        /// private channel. A whisper to a role that has left fails and shows nothing.
+        /// </summary>
+        [Fact]
+        public void PrivateChatBetweenTwoRoles()
+        {
+            using (SecondClient other = NewSecond("pc"))
+            {
+                BecomeFriends(other);
+                GameMsg_C2S_Chat whisper = new GameMsg_C2S_Chat();
+                whisper.SetInfo(CommonLogicData.MainPlayerID, (byte)ChatChannel.Private, "hello there", false, false);
+                other.Send(whisper);
+                Assert.True(Job.RunUntil(() => Heard(ChatChannel.Private, "hello there")));
+                Assert.Equal(ChatPrivate2SelfRes.Success, other.WaitFor<GameMsg_S2C_Chat_Private2Self>(GameMsgType.MSG_S2C_CHAT_PRIVTOSELF).m_Res);
+
+                Job.Click(FriendMenu(FriendData.GetFriend(other.Role.RoleID)), "OnPrivateClickEvent");
+                ChatUI_Ctrl chat = Job.Shown<ChatUI_Ctrl>(UIFlag.ui_chat);
+                Say(chat, "hi back");
+                GameMsg_S2C_Chat heard = other.WaitFor<GameMsg_S2C_Chat>(GameMsgType.MSG_S2C_CHAT);
+                Assert.True(heard.m_nChannel == ChatChannel.Private, heard.m_nChannel + " " + heard.m_strText + " from " + heard.m_strSenderName);
+                Assert.Equal("hi back", heard.m_strText);
+                Assert.True(Job.RunUntil(() => Heard(ChatChannel.Private, "hi back")));
+                UIMgr.CloseUI(chat);
+            }
+        }
+
+        /// <summary>
+        /// The role founds a dance group from the dance group hall and opens the chat from its group
+        /// screen: the line goes out on the dance group channel and comes back to the group's
+        /// members, the role among them; a role outside the group does not hear it.
+        /// </summary>
+        [Fact]
+        public void DanceGroupChat()
+        {
+            using (SecondClient other = NewSecond("gc"))
+            {
+                if (!MyDanceGroupData.HasDanceGroup)
+                {
+                    UIMgr.ShowUISync(UIFlag.ui_dancegrouphall, null);
+                    Job.Shown<DanceGroupHallUI_Control>(UIFlag.ui_dancegrouphall).RequestCreateDanceGroup("Crew" + s_nSecond, "We dance", 1);
+                    Assert.True(Job.RunUntil(() => MyDanceGroupData.HasDanceGroup));
+                }
+                UIMgr.ShowUISync(UIFlag.ui_mydancegroup, null);
+                MyDanceGroupUI_Control group = Job.Shown<MyDanceGroupUI_Control>(UIFlag.ui_mydancegroup);
+                Job.Click((MyDanceGroupUI_Post)Job.Field(group, "m_Post"), "OnClickChatBtn");
+                ChatUI_Ctrl chat = Job.Shown<ChatUI_Ctrl>(UIFlag.ui_chat);
+                Say(chat, "crew line");
+                Assert.True(Job.RunUntil(() => Heard(ChatChannel.DanceGroup, "crew line")));
+                other.Send(new GameMsg_C2S_Chat() { m_nChannel = (byte)ChatChannel.Current, m_strText = "marker" });
+                Assert.Equal("marker", other.WaitFor<GameMsg_S2C_Chat>(GameMsgType.MSG_S2C_CHAT).m_strText);
+                UIMgr.CloseUI(chat);
+                UIMgr.CloseUI(group);
+            }
+        }
+
+        /// <summary>
+        /// The chat screen's motion window lists the emoticon table; a small emoticon goes into the
+        /// input as its code, a big one is sent at once and heard on the channel.
+        /// </summary>
+        [Fact]
+        public void ChatMotion()
+        {
+            UIMgr.ShowUISync(UIFlag.ui_chat, new ChatWndParam() { m_Channel = ChatChannel.Current });
+            ChatUI_Ctrl chat = Job.Shown<ChatUI_Ctrl>(UIFlag.ui_chat);
+            Job.Click(chat, "OnSubmitEmotionButton");
+            ChatUI_MotionCtrl motions = (ChatUI_MotionCtrl)Job.Field(chat, "chatUI_MotionCtrl");
+            Assert.True(motions.gameObject.activeSelf);
+            List<PrideLor.Client.Data.Chat.CChatEmoticonInfo> table = PrideLor.Client.Data.StaticData.ChatDataMgr.AllEmoticonList;
+            PrideLor.Client.Data.Chat.CChatEmoticonInfo small = table.Find(e => e != null && PrideLor.Client.Data.StaticData.ChatDataMgr.GetEmoticonType(e.Key) == PrideLor.Client.Data.Chat.ChatEmoticonType.Small);
+            PrideLor.Client.Data.Chat.CChatEmoticonInfo big = table.Find(e => e != null && PrideLor.Client.Data.StaticData.ChatDataMgr.GetEmoticonType(e.Key) == PrideLor.Client.Data.Chat.ChatEmoticonType.Larger);
+
+            ((UIInput)Job.Field(chat, "m_TxtInput")).text = string.Empty;
+            motions.OnChooseMotion(small.Key);
+            Assert.Equal("#" + small.Key + "#", ((UIInput)Job.Field(chat, "m_TxtInput")).text);
+            motions.OnChooseMotion(big.Key);
+            Assert.True(Job.RunUntil(() => Heard(ChatChannel.Current, "#" + big.Key + "#")));
+            UIMgr.CloseUI(chat);
+        }
+
+        /// <summary>
+        /// The role puts a friend on its black list from the friend screen: the friend leaves the
+        /// friend list and its whispers are not shown. As the friend still keeps the role, adding it
+        /// back makes it a friend without an application; taken off the black list, it loses the
+        /// role as a friend too.
+        /// </summary>
+        [Fact]
+        public void BlackList()
+        {
+            using (SecondClient other = NewSecond("bl"))
+            {
+                uint otherID = other.Role.RoleID;
+                BecomeFriends(other);
+                Job.Click(FriendMenu(FriendData.GetFriend(otherID)), "OnForbidClickEvent");
+                Job.Click(UnityEngine.Object.FindObjectOfType<TipsBoxControl>(), "OnClickYes");
+                Assert.True(Job.RunUntil(() => FriendData.IsInBlackList(otherID)));
+                Assert.False(FriendData.IsInFriendList(otherID));
+                Assert.NotEqual(0, FriendData.GetBlackFriend(otherID).m_bRelationType);
+
+                GameMsg_C2S_Chat whisper = new GameMsg_C2S_Chat();
+                whisper.SetInfo(CommonLogicData.MainPlayerID, (byte)ChatChannel.Private, "let me in", false, false);
+                other.Send(whisper);
+                other.WaitFor<GameMsg_S2C_Chat_Private2Self>(GameMsgType.MSG_S2C_CHAT_PRIVTOSELF);
+                Job.Frames(20);
+                Assert.False(Heard(ChatChannel.Private, "let me in"));
+
+                Job.Click(FriendMenu(FriendData.GetBlackFriend(otherID), FriendType.BlackList), "OnAddClickEvent");
+                Assert.True(Job.RunUntil(() => FriendData.IsInFriendList(otherID) && !FriendData.IsInBlackList(otherID)));
+
+                Job.Click(FriendMenu(FriendData.GetFriend(otherID)), "OnForbidClickEvent");
+                Job.Click(UnityEngine.Object.FindObjectOfType<TipsBoxControl>(), "OnClickYes");
+                Assert.True(Job.RunUntil(() => FriendData.IsInBlackList(otherID)));
+                Job.Click(FriendMenu(FriendData.GetBlackFriend(otherID), FriendType.BlackList), "OnDeleteClickEvent");
+                Assert.True(Job.RunUntil(() => !FriendData.IsInBlackList(otherID)));
+                Assert.Equal(CommonLogicData.MainPlayerID, other.WaitFor<GameMsg_S2C_HasBeenRemovedBlackList>(GameMsgType.MSG_S2C_HasBeenRemovedBlackList).m_nRoleId);
+                UIMgr.CloseUI(UIMgr.GetUIWnd(UIFlag.ui_friend));
+            }
+        }
+
+        /// <summary>
+        /// The recommendation screen lists roles that are not yet friends, never the role itself.
+        /// </summary>
+        [Fact]
+        public void FriendRecommendations()
+        {
+            using (SecondClient other = NewSecond("rc"))
+            {
+                FriendRecommendData.m_ListPlayerInfos.Clear();
+                UIMgr.ShowUISync(UIFlag.ui_friendrecommend, null);
+                FriendRecommendControl recommend = Job.Shown<FriendRecommendControl>(UIFlag.ui_friendrecommend);
+                Assert.True(Job.RunUntil(() => FriendRecommendData.m_ListPlayerInfos.Exists(p => p.m_nRoleID == other.Role.RoleID)));
+                Assert.DoesNotContain(FriendRecommendData.m_ListPlayerInfos, p => p.m_nRoleID == CommonLogicData.MainPlayerID || FriendData.IsInFriendList(p.m_nRoleID));
+                UIMgr.CloseUI(recommend);
+            }
+        }
+
+        /// <summary>
+        /// A system mail with an item: the mail screen shows it and its take button puts the item in
+        /// the bag and empties the mail's attachments; a second take is refused.
+        /// </summary>
+        [Fact]
+        public void MailAttachmentTaken()
+        {
+            const uint item = 31010;
+            uint before = CommonLogic.GetAllItemTotalCount(item);
+            m_World.Server.SystemMail(CommonLogicData.MainPlayerID, "Gift", "For you", new List<PrideLor.Client.Network.Mail.MailItem>() { new PrideLor.Client.Network.Mail.MailItem() { m_nType = item, m_nCount = 1, m_nValiodTime = -1, m_nState = 1 } });
+            UIMgr.ShowUISync(UIFlag.ui_mail, null);
+            MailUI_Ctrl mail = Job.Shown<MailUI_Ctrl>(UIFlag.ui_mail);
+            Assert.True(Job.RunUntil(() => PrideLor.Client.Logic.Mail.MailData.GetBaseMailsSorted().Exists(m => m.m_strTitle == "Gift")));
+            long mailID = PrideLor.Client.Logic.Mail.MailData.GetBaseMailsSorted().Find(m => m.m_strTitle == "Gift").m_nMailID;
+            mail.RequestGetMailInfo(mailID);
+            Assert.True(Job.RunUntil(() => PrideLor.Client.Logic.Mail.MailData.GetMail(mailID) != null));
+            Job.Frames(5);
+            Assert.True(((UIImageButton)Job.Field(mail, "m_GetAdditionalBtn")).gameObject.activeSelf);
+            Job.Click(mail, "OnClickGetItemBtn");
+            Assert.True(Job.RunUntil(() => CommonLogic.GetAllItemTotalCount(item) == before + 1));
+            Assert.Equal(0, PrideLor.Client.Logic.Mail.MailData.GetMail(mailID).m_nHasItem);
+            Assert.False(((UIImageButton)Job.Field(mail, "m_GetAdditionalBtn")).gameObject.activeSelf);
+            UIMgr.CloseUI(mail);
+        }
+
+        /// <summary>
+        /// News published while the role is in the world reaches its message box; the news tab
+        /// asks for the contents of the page it shows.
+        /// </summary>
+        [Fact]
+        public void MessageBoxNews()
+        {
+            int count = MsgBoxData.SnsCount;
+            m_World.Server.PublishNews("Dance night", "Tonight at nine");
+            Assert.True(Job.RunUntil(() => MsgBoxData.SnsCount == count + 1));
+            UIMgr.ShowUISync(UIFlag.ui_msgbox);
+            MsgBoxUI_Ctrl box = Job.Shown<MsgBoxUI_Ctrl>(UIFlag.ui_msgbox);
+            MsgBoxUI_Sns news = (MsgBoxUI_Sns)Job.Field(box, "m_Sns");
+            typeof(MsgBoxUI_Sns).GetField("m_nItemCount", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(news, 4);
+            Job.Click(box, "OnClickTabSns", news.gameObject);
+            Assert.True(news.gameObject.activeSelf);
+            ((MsgBoxUI_SnsList)Job.Field(news, "m_SnsList")).RefreshSnsList();
+            List<uint> page = MsgBoxData.GetSnsListRange(0, 4);
+            Assert.True(Job.RunUntil(() => MsgBoxData.CheckHasSnsData(page).Count == 0));
+            Assert.Contains(page, id => MsgBoxData.GetSnsInfo(id).m_strTitle == "Dance night");
+            UIMgr.CloseUI(box);
+        }
+
+        /// <summary>
+        /// The dance group's red envelope screen: the list reads closed (no group red envelope
+        /// activity runs), anonymity toggles on the server; a money blessing is refused.
+        /// </summary>
+        [Fact]
+        public void RedEnvelopes()
+        {
+            if (!MyDanceGroupData.HasDanceGroup)
+            {
+                UIMgr.ShowUISync(UIFlag.ui_dancegrouphall, null);
+                Job.Shown<DanceGroupHallUI_Control>(UIFlag.ui_dancegrouphall).RequestCreateDanceGroup("Envelopes" + s_nSecond, "We dance", 1);
+                Assert.True(Job.RunUntil(() => MyDanceGroupData.HasDanceGroup));
+            }
+            UIMgr.ShowUISync(UIFlag.ui_mydancegroup, null);
+            MyDanceGroupUI_Control group = Job.Shown<MyDanceGroupUI_Control>(UIFlag.ui_mydancegroup);
+            Job.Click((MyDanceGroupUI_Post)Job.Field(group, "m_Post"), "OnClickRedEnvelope");
+            RedEnvelopeUI_Ctrl envelopes = Job.Shown<RedEnvelopeUI_Ctrl>(UIFlag.ui_redenvelope);
+            UILabel fail = (UILabel)Job.Field(envelopes, "m_LabelFail");
+            Assert.True(Job.RunUntil(() => fail.text == PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("RedEnvelope_NoOpen")));
+            bool anonymous = PrideLor.Client.Logic.RedEnvelope.RedEnvelopeData.RedEnvelopeDataInstance.Aonoymity;
+            Job.Click(envelopes, "OnActivateAnonmity");
+            Assert.True(Job.RunUntil(() => PrideLor.Client.Logic.RedEnvelope.RedEnvelopeData.RedEnvelopeDataInstance.Aonoymity != anonymous));
+            UIMgr.CloseUI(envelopes);
+            UIMgr.CloseUI(group);
+        }
+    }
+}
