@@ -20,15 +20,17 @@ namespace GameServer
             ChargeAnswers.Attach(server, items);
             VipAnswers.Attach(server, items);
             FriendAnswers friends = FriendAnswers.Attach(server);
-            MailAnswers.Attach(server, friends);
+            MailAnswers.Attach(server, friends, items);
             AmusementAnswers.Attach(server);
             SocialAnswers social = SocialAnswers.Attach(server);
             ActivityAnswers.Attach(server);
             DanceGroupAnswers groups = DanceGroupAnswers.Attach(server, items);
-            ChatAnswers.Attach(server, groups.GroupOf);
+            ChatAnswers.Attach(server, groups.GroupOf, friends);
             LanternAnswers.Attach(server);
             ShowAnswers.Attach(server);
             WeddingAnswers.Attach(server, social);
+            InfoCenterAnswers.Attach(server);
+            RedEnvelopeAnswers.Attach(server);
             return server;
         }
 
