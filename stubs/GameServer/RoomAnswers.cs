@@ -5,7 +5,9 @@ using System.IO;
 using PrideLor.Client.Common;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Lantern;
+using PrideLor.Client.Logic.Room;
 using PrideLor.Client.Network.Room;
+using BodyOut = GameServer.GameServer.BodyOut;
 
 namespace GameServer
 {
@@ -58,6 +60,20 @@ namespace GameServer
             server.Register(GameMsgType.MSG_C2S_CreateRoom, rooms.OnLobbyCreateRoom);
             server.Register(GameMsgType.MSG_C2S_ChangeMusicInfo, rooms.OnChangeMusicInfo);
             server.Register(GameMsgType.MSG_C2S_LoadingStartRoomProgress, rooms.OnLoadingProgress);
+            server.Register(GameMsgType.MSG_C2S_TryEnterRoom, rooms.OnTryEnterRoom);
+            server.Register(GameMsgType.MSG_C2S_EnterRoom, rooms.OnEnterRoomWithPwd);
+            server.Register(GameMsgType.MSG_C2S_ApplyMatch, rooms.OnApplyMatch);
+            server.Register(GameMsgType.MSG_C2S_CancelMatch, rooms.OnCancelMatch);
+            server.Register(GameMsgType.MSG_C2S_CreateLanternRoom, rooms.OnCreateLanternRoom);
+            server.Register(GameMsgType.MSG_C2S_QuitLanternRoom, rooms.OnQuitLanternRoom);
+            server.Register(GameMsgType.MSG_C2S_ChangeRoleRoomType, rooms.OnChangeRoleRoomType);
+            server.Register(GameMsgType.MSG_C2S_ChangeRoleRoomState, rooms.OnChangeRoleRoomState);
+            server.Register(GameMsgType.MSG_C2S_ChangeRoomPosState, rooms.OnChangeRoomPosState);
+            server.Register(GameMsgType.MSG_C2S_SwitchRoomTeamMode, rooms.OnSwitchRoomTeamMode);
+            server.Register(GameMsgType.MSG_C2S_GetInviteeList, rooms.OnGetInviteeList);
+            server.Register(GameMsgType.MSG_C2S_InvitePlayer, rooms.OnInvitePlayer);
+            server.Register(GameMsgType.MSG_C2S_InviteeResponse, rooms.OnInviteeResponse);
+            server.Register(GameMsgType.MSG_C2S_KickPlayer, rooms.OnKickPlayer);
             return rooms;
         }
 
@@ -104,7 +120,7 @@ namespace GameServer
                 List<ServerRoom> found = new List<ServerRoom>();
                 foreach (ServerRoom room in m_Rooms.Values)
                 {
-                    if ((req.m_nMode == (byte)SongMode.None || req.m_nMode == room.m_Info.m_nMode) && (req.m_bAll || !Started(room)))
+                    if (room.m_Info.m_nRoomType != (byte)CreateRoomType.Lantern && (req.m_nMode == (byte)SongMode.None || req.m_nMode == room.m_Info.m_nMode) && (req.m_bAll || !Started(room)))
                     {
                         found.Add(room);
                     }
@@ -331,6 +347,532 @@ namespace GameServer
 
         #endregion
 
+        #region lobby and room requests
+
+        /// <summary>
+        /// Entering a room of the list or found by id: an unknown id, a full room or a locked one
+        /// (the password is asked) get their answer; otherwise the player enters.
+        /// </summary>
+        private void OnTryEnterRoom(Session session, GameMsgType msgType, byte[] body)
+        {
+            GameMsg_C2S_TryEnterRoom req = m_Server.Read<GameMsg_C2S_TryEnterRoom>(session, body);
+            if (req == null)
+            {
+                return;
+            }
+            lock (m_Lock)
+            {
+                ServerRoom room = LobbyRoom(session, req.m_nRoomID);
+                if (room == null)
+                {
+                    return;
+                }
+                if (room.m_Info.m_bHasPwd)
+                {
+                    session.Send(new BodyOut(GameMsgType.MSG_S2C_RoomRequirePwd, w => w.PutUInt(room.m_nRoomID)));
+                    return;
+                }
+                JoinRoom(room, session, req.m_bAudience);
+            }
+        }
+
+        private void OnEnterRoomWithPwd(Session session, GameMsgType msgType, byte[] body)
+        {
+            GameMsg_C2S_EnterRoom req = m_Server.Read<GameMsg_C2S_EnterRoom>(session, body);
+            if (req == null)
+            {
+                return;
+            }
+            lock (m_Lock)
+            {
+                ServerRoom room = LobbyRoom(session, req.m_nRoomID);
+                if (room == null)
+                {
+                    return;
+                }
+                if (room.m_Info.m_strRoomPwd != req.m_strRoomPwd)
+                {
+                    session.Send(new GameMsg_S2C_EnterRoomFail() { m_strError = "Room_WrongPwd" });
+                    return;
+                }
+                JoinRoom(room, session, req.m_bAudience);
+            }
+        }
+
+        /// <summary>
+        /// The normal room of the id, or null with the reason sent (no such room, or it is playing).
+        /// </summary>
+        private ServerRoom LobbyRoom(Session session, uint roomID)
+        {
+            ServerRoom room;
+            if (!m_Rooms.TryGetValue(roomID, out room) || room.m_Info.m_nRoomType == (byte)CreateRoomType.Lantern)
+            {
+                session.Send(new GameMsg_S2C_EnterRoomFail() { m_strError = "Room_NotExist" });
+                return null;
+            }
+            if (Started(room))
+            {
+                session.Send(new GameMsg_S2C_EnterRoomFail() { m_strError = "Room_HasStart" });
+                return null;
+            }
+            return room;
+        }
+
+        /// <summary>
+        /// Seats the player (dancer, or audience when asked or when no dancer seat is free) and
+        /// sends the whole room; the others hear who entered.
+        /// </summary>
+        private void JoinRoom(ServerRoom room, Session session, bool audience)
+        {
+            LeaveRoom(session, RoomQuitType.Active);
+            StopMatch(session);
+            RoomPlayerInfo info = audience ? null : AddPlayer(room, session, RoleRoomType.Dancer, false);
+            if (info == null)
+            {
+                info = AddPlayer(room, session, RoleRoomType.Audience, false);
+            }
+            if (info == null)
+            {
+                session.Send(new GameMsg_S2C_EnterRoomFail() { m_strError = "Room_Full" });
+                return;
+            }
+            session.Send(new GameMsg_S2C_CreateRoomSuc() { m_RoomInfo = Snapshot(room) });
+            foreach (Session other in room.m_Players.Keys)
+            {
+                if (other != session)
+                {
+                    other.Send(new EnterPlayerOut(info));
+                }
+            }
+        }
+
+        /// <summary>
+        /// Quick join: players waiting for the same mode (or for any mode) are matched two at a
+        /// time into a new room, whose match starts at once; a player with no one to match waits
+        /// until another applies or they cancel.
+        /// </summary>
+        private void OnApplyMatch(Session session, GameMsgType msgType, byte[] body)
+        {
+            GameMsg_C2S_ApplyMatch req = m_Server.Read<GameMsg_C2S_ApplyMatch>(session, body);
+            if (req == null)
+            {
+                return;
+            }
+            lock (m_Lock)
+            {
+                StopMatch(session);
+                KeyValuePair<Session, byte> partner = m_Waiting.Find(w => w.Value == (byte)SongMode.None || req.m_nMode == (byte)SongMode.None || w.Value == req.m_nMode);
+                if (partner.Key == null)
+                {
+                    m_Waiting.Add(new KeyValuePair<Session, byte>(session, req.m_nMode));
+                    return;
+                }
+                m_Waiting.Remove(partner);
+                ServerRoom room = NewRoom(partner.Key, string.Empty, string.Empty, (byte)CreateRoomType.Normal);
+                LeaveRoom(session, RoomQuitType.Active);
+                AddPlayer(room, session, RoleRoomType.Dancer, false);
+                byte mode = req.m_nMode != (byte)SongMode.None ? req.m_nMode : partner.Value;
+                if (mode != (byte)SongMode.None)
+                {
+                    room.m_Info.m_nMode = mode;
+                }
+                GameMsg_S2C_PrepareMatch match = new GameMsg_S2C_PrepareMatch();
+                match.m_RoomInfo = Snapshot(room);
+                match.m_nPlayScene = room.m_Info.m_nScene;
+                match.m_nPlayMusic = room.m_Info.m_nMusic;
+                match.m_nPlayMode = room.m_Info.m_nMode;
+                match.m_nPlayLevel = room.m_Info.m_nLevel;
+                match.m_strCheckKey = "room" + room.m_nRoomID;
+                match.m_szStage = StageOf((SongMode)room.m_Info.m_nMode);
+                foreach (RoomPlayerInfo info in room.m_Players.Values)
+                {
+                    info.m_nRoleState = (byte)RoleRoomState.Start;
+                }
+                foreach (Session player in room.m_Players.Keys)
+                {
+                    player.Send(match);
+                }
+            }
+        }
+
+        private void OnCancelMatch(Session session, GameMsgType msgType, byte[] body)
+        {
+            lock (m_Lock)
+            {
+                StopMatch(session);
+            }
+        }
+
+        private void StopMatch(Session session)
+        {
+            m_Waiting.RemoveAll(w => w.Key == session);
+        }
+
+        /// <summary>
+        /// A lantern room hosted by the player, at zone 1, stage 1.
+        /// </summary>
+        private void OnCreateLanternRoom(Session session, GameMsgType msgType, byte[] body)
+        {
+            GameMsg_C2S_CreateLanternRoom req = m_Server.Read<GameMsg_C2S_CreateLanternRoom>(session, body);
+            if (req == null)
+            {
+                return;
+            }
+            lock (m_Lock)
+            {
+                StopMatch(session);
+                ServerRoom room = NewRoom(session, req.m_strRoomName, req.m_strRoomPwd, (byte)CreateRoomType.Lantern);
+                session.Send(new BodyOut(GameMsgType.MSG_S2C_CreateLanternRoomSuc, w => WriteLanternRoom(w, room, session)));
+            }
+        }
+
+        private void OnQuitLanternRoom(Session session, GameMsgType msgType, byte[] body)
+        {
+            lock (m_Lock)
+            {
+                if (RoomOf(session) == null)
+                {
+                    return;
+                }
+                byte quitTo = body != null && body.Length > 0 ? body[0] : (byte)RoomQuitTo.Lobby;
+                LeaveRoom(session, RoomQuitType.Active);
+                session.Send(new BodyOut(GameMsgType.MSG_S2C_QuitLanternRoomSuc, w => new QuitRoomSucOut((byte)RoomQuitType.Active, quitTo, 0).doEncode(w)));
+            }
+        }
+
+        /// <summary>
+        /// Watch or dance: the player moves to the first free seat of the other kind; everyone hears
+        /// the move. The host stays a dancer.
+        /// </summary>
+        private void OnChangeRoleRoomType(Session session, GameMsgType msgType, byte[] body)
+        {
+            GameMsg_C2S_ChangeRoleRoomType req = m_Server.Read<GameMsg_C2S_ChangeRoleRoomType>(session, body);
+            if (req == null)
+            {
+                return;
+            }
+            lock (m_Lock)
+            {
+                ServerRoom room = RoomOf(session);
+                if (room == null)
+                {
+                    return;
+                }
+                RoomPlayerInfo me = room.m_Players[session];
+                RoleRoomType type = req.m_nRoleRoomType == (byte)RoleRoomType.Audience ? RoleRoomType.Audience : RoleRoomType.Dancer;
+                if (me.m_bIsHost || me.m_nRoleType == (byte)type)
+                {
+                    session.Send(new GameMsg_S2C_ChangeRoleRoomTypeFail() { m_strError = "Room_ChangeTypeFail" });
+                    return;
+                }
+                int pos = FreePos(room, type);
+                if (pos < 0)
+                {
+                    session.Send(new GameMsg_S2C_ChangeRoleRoomTypeFail() { m_strError = "Room_Full" });
+                    return;
+                }
+                byte srcType = me.m_nRoleType;
+                byte srcPos = me.m_nRolePos;
+                me.m_nRoleType = (byte)type;
+                me.m_nRolePos = (byte)pos;
+                me.m_nRoleState = (byte)RoleRoomState.Wait;
+                me.m_nRoleTeamColor = type == RoleRoomType.Dancer ? TeamFor(room, me) : (byte)RoomTeamColor.NONE;
+                SendAll(room, new BodyOut(GameMsgType.MSG_S2C_ChangeRoleRoomTypeSuc, w =>
+                {
+                    w.PutByte(srcType);
+                    w.PutByte(srcPos);
+                    w.PutByte(me.m_nRoleType);
+                    w.PutByte(me.m_nRolePos);
+                    w.PutByte(me.m_nRoleState);
+                    w.PutByte(me.m_nRoleTeamColor);
+                }));
+            }
+        }
+
+        /// <summary>
+        /// Ready or not: a dancer who is not the host sets their state; everyone hears it.
+        /// </summary>
+        private void OnChangeRoleRoomState(Session session, GameMsgType msgType, byte[] body)
+        {
+            GameMsg_C2S_ChangeRoleRoomState req = m_Server.Read<GameMsg_C2S_ChangeRoleRoomState>(session, body);
+            if (req == null)
+            {
+                return;
+            }
+            lock (m_Lock)
+            {
+                ServerRoom room = RoomOf(session);
+                if (room == null)
+                {
+                    return;
+                }
+                RoomPlayerInfo me = room.m_Players[session];
+                if (me.m_bIsHost || me.m_nRoleType != (byte)RoleRoomType.Dancer || Started(room)
+                    || (req.m_nRoleRoomState != (byte)RoleRoomState.Ready && req.m_nRoleRoomState != (byte)RoleRoomState.Wait))
+                {
+                    session.Send(new GameMsg_S2C_ChangeRoleRoomStateFail() { m_strError = "Room_ChangeStateFail" });
+                    return;
+                }
+                me.m_nRoleState = req.m_nRoleRoomState;
+                SendAll(room, new BodyOut(GameMsgType.MSG_S2C_ChangeRoleRoomStateSuc, w =>
+                {
+                    w.PutByte(me.m_nRoleType);
+                    w.PutByte(me.m_nRolePos);
+                    w.PutByte(me.m_nRoleState);
+                }));
+            }
+        }
+
+        /// <summary>
+        /// The host opens or closes an empty seat; everyone hears it.
+        /// </summary>
+        private void OnChangeRoomPosState(Session session, GameMsgType msgType, byte[] body)
+        {
+            GameMsg_C2S_ChangeRoomPosState req = m_Server.Read<GameMsg_C2S_ChangeRoomPosState>(session, body);
+            if (req == null)
+            {
+                return;
+            }
+            lock (m_Lock)
+            {
+                ServerRoom room = RoomOf(session);
+                if (room == null || !room.m_Players[session].m_bIsHost)
+                {
+                    return;
+                }
+                byte[] posStates = req.m_nRoleRoomType == (byte)RoleRoomType.Dancer ? room.m_Info.m_szPosDancer
+                    : req.m_nRoleRoomType == (byte)RoleRoomType.Audience ? room.m_Info.m_szPosAudience : null;
+                if (posStates == null || req.m_nRoleRoomPos >= MaxPos || req.m_nRoomPosState > (byte)RoomPosState.Close
+                    || PlayerAt(room, req.m_nRoleRoomType, req.m_nRoleRoomPos) != null)
+                {
+                    session.Send(new GameMsg_S2C_ChangeRoomPosStateFail() { m_strError = "Room_ChangePosStateFail" });
+                    return;
+                }
+                posStates[req.m_nRoleRoomPos] = req.m_nRoomPosState;
+                SendAll(room, new BodyOut(GameMsgType.MSG_S2C_ChangeRoomPosStateSuc, w =>
+                {
+                    w.PutByte(req.m_nRoleRoomType);
+                    w.PutByte(req.m_nRoleRoomPos);
+                    w.PutByte(req.m_nRoomPosState);
+                }));
+            }
+        }
+
+        /// <summary>
+        /// The host chooses free dancing or teams. Turning teams on gives the host the chosen
+        /// colour and the other dancers the smaller team; turning them off clears the colours
+        /// (both heard by everyone); in team mode a new colour is the host's own.
+        /// </summary>
+        private void OnSwitchRoomTeamMode(Session session, GameMsgType msgType, byte[] body)
+        {
+            GameMsg_C2S_SwitchRoomTeamMode req = m_Server.Read<GameMsg_C2S_SwitchRoomTeamMode>(session, body);
+            if (req == null)
+            {
+                return;
+            }
+            lock (m_Lock)
+            {
+                ServerRoom room = RoomOf(session);
+                if (room == null)
+                {
+                    return;
+                }
+                RoomPlayerInfo me = room.m_Players[session];
+                bool team = req.m_TeamMode == (byte)RoomDanceMode.TEAM;
+                ESwitchDanceRoomTeamModeRes res = !me.m_bIsHost ? ESwitchDanceRoomTeamModeRes.NotRoomHost
+                    : req.m_TeamMode > (byte)RoomDanceMode.TEAM ? ESwitchDanceRoomTeamModeRes.InvalidTeamMode
+                    : team && req.m_TeamType != (byte)RoomTeamColor.RED && req.m_TeamType != (byte)RoomTeamColor.BLUE ? ESwitchDanceRoomTeamModeRes.InvalidTeamColor
+                    : !team && room.m_Info.m_nDanceMode == req.m_TeamMode ? ESwitchDanceRoomTeamModeRes.TeamModeNotChange
+                    : ESwitchDanceRoomTeamModeRes.Suc;
+                if (res != ESwitchDanceRoomTeamModeRes.Suc)
+                {
+                    session.Send(new BodyOut(GameMsgType.MSG_S2C_SwitchRoomTeamModeFail, w => w.PutByte((byte)res)));
+                    return;
+                }
+                if (team && room.m_Info.m_nDanceMode == (byte)RoomDanceMode.TEAM)
+                {
+                    me.m_nRoleTeamColor = req.m_TeamType;
+                    session.Send(new BodyOut(GameMsgType.MSG_S2C_JoinRoomTeamSuc, w => w.PutByte(me.m_nRoleTeamColor)));
+                    foreach (Session other in room.m_Players.Keys)
+                    {
+                        if (other != session)
+                        {
+                            other.Send(new BodyOut(GameMsgType.MSG_S2C_UpdateRoleRoomTeamInfo, w => { w.PutUInt(me.m_nRoleID); w.PutByte(me.m_nRoleTeamColor); }));
+                        }
+                    }
+                    return;
+                }
+                room.m_Info.m_nDanceMode = req.m_TeamMode;
+                foreach (RoomPlayerInfo info in room.m_Players.Values)
+                {
+                    info.m_nRoleTeamColor = (byte)RoomTeamColor.NONE;
+                }
+                if (team)
+                {
+                    me.m_nRoleTeamColor = req.m_TeamType;
+                    foreach (RoomPlayerInfo info in room.m_Players.Values)
+                    {
+                        if (info != me && info.m_nRoleType == (byte)RoleRoomType.Dancer)
+                        {
+                            info.m_nRoleTeamColor = TeamFor(room, info);
+                        }
+                    }
+                }
+                SendAll(room, new BodyOut(GameMsgType.MSG_S2C_SwitchRoomTeamModeSuc, w => w.PutByte(room.m_Info.m_nDanceMode)));
+                SendAll(room, new BodyOut(GameMsgType.MSG_S2C_UpdateWholeRoomTeamInfo, w =>
+                {
+                    w.PutByte(room.m_Info.m_nDanceMode);
+                    w.PutUShort((ushort)room.m_Players.Count);
+                    foreach (RoomPlayerInfo info in room.m_Players.Values)
+                    {
+                        w.PutUInt(info.m_nRoleID);
+                        w.PutByte(info.m_nRoleTeamColor);
+                    }
+                }));
+            }
+        }
+
+        /// <summary>
+        /// The roles online and in no room, for the host to invite.
+        /// </summary>
+        private void OnGetInviteeList(Session session, GameMsgType msgType, byte[] body)
+        {
+            lock (m_Lock)
+            {
+                List<Role> roles = new List<Role>();
+                foreach (Session other in m_Server.Sessions)
+                {
+                    Role role = RoleOf(other);
+                    if (other != session && role != null && RoomOf(other) == null && roles.Count < MaxInvitees)
+                    {
+                        roles.Add(role);
+                    }
+                }
+                session.Send(new BodyOut(GameMsgType.MSG_S2C_GetInviteeListSuc, w =>
+                {
+                    w.PutUShort((ushort)roles.Count);
+                    foreach (Role role in roles)
+                    {
+                        w.PutUInt(role.m_nRoleID);
+                        w.PutString(role.m_strName);
+                        w.PutUShort(1);
+                        w.PutByte(role.m_nSex);
+                        w.PutBool(false);
+                        w.PutUShort(0);
+                    }
+                }));
+            }
+        }
+
+        public const int MaxInvitees = 10;
+
+        /// <summary>
+        /// The host's invitation goes to each named role that is online and in no room.
+        /// </summary>
+        private void OnInvitePlayer(Session session, GameMsgType msgType, byte[] body)
+        {
+            GameMsg_C2S_InvitePlayer req = m_Server.Read<GameMsg_C2S_InvitePlayer>(session, body);
+            if (req == null)
+            {
+                return;
+            }
+            lock (m_Lock)
+            {
+                ServerRoom room = RoomOf(session);
+                if (room == null)
+                {
+                    return;
+                }
+                RoomPlayerInfo me = room.m_Players[session];
+                int sent = 0;
+                foreach (Session other in m_Server.Sessions)
+                {
+                    Role role = RoleOf(other);
+                    if (role != null && req.mInviteList.Contains(role.m_nRoleID) && RoomOf(other) == null)
+                    {
+                        other.Send(new BodyOut(GameMsgType.MSG_S2C_InviteeNotice, w =>
+                        {
+                            w.PutByte(InviteRoomNormal);
+                            w.PutUInt(room.m_nRoomID);
+                            w.PutByte(room.m_Info.m_nMode);
+                            w.PutUInt(me.m_nRoleID);
+                            w.PutString(me.m_strRoleName);
+                            w.PutBool(me.m_bIsVIP);
+                            w.PutUShort(me.m_nVIPLevel);
+                        }));
+                        sent++;
+                    }
+                }
+                if (sent > 0)
+                {
+                    session.Send(new BodyOut(GameMsgType.MSG_S2C_InvitePlayerSuc, w => { }));
+                }
+                else
+                {
+                    session.Send(new GameMsg_S2C_InvitePlayerFail() { m_strError = "Room_InviteeNotOnline" });
+                }
+            }
+        }
+
+        /// <summary>
+        /// The room type of an invitation into a normal room (the invitee window shows its mode).
+        /// </summary>
+        public const byte InviteRoomNormal = 1;
+
+        /// <summary>
+        /// An accepted invitation enters the room, password or not; a declined one is dropped.
+        /// </summary>
+        private void OnInviteeResponse(Session session, GameMsgType msgType, byte[] body)
+        {
+            GameMsg_C2S_InviteeResponse req = m_Server.Read<GameMsg_C2S_InviteeResponse>(session, body);
+            if (req == null || !req.m_bAccept)
+            {
+                return;
+            }
+            lock (m_Lock)
+            {
+                ServerRoom room;
+                if (!m_Rooms.TryGetValue(req.m_nRoomID, out room) || Started(room))
+                {
+                    session.Send(new BodyOut(GameMsgType.MSG_S2C_InviteeFail, w => w.PutString("Room_NotExist")));
+                    return;
+                }
+                JoinRoom(room, session, false);
+            }
+        }
+
+        /// <summary>
+        /// The host puts a player out: they go back to the lobby told who did it; the others hear
+        /// them leave.
+        /// </summary>
+        private void OnKickPlayer(Session session, GameMsgType msgType, byte[] body)
+        {
+            GameMsg_C2S_KickPlayer req = m_Server.Read<GameMsg_C2S_KickPlayer>(session, body);
+            if (req == null)
+            {
+                return;
+            }
+            lock (m_Lock)
+            {
+                ServerRoom room = RoomOf(session);
+                if (room == null)
+                {
+                    return;
+                }
+                RoomPlayerInfo host = room.m_Players[session];
+                Session kicked = PlayerAt(room, req.m_nRoleRoomType, req.m_nRoleRoomPos);
+                if (!host.m_bIsHost || kicked == null || kicked == session)
+                {
+                    session.Send(new GameMsg_S2C_KickPlayerFail() { m_strError = "Room_KickFail" });
+                    return;
+                }
+                LeaveRoom(kicked, RoomQuitType.HostKick);
+                kicked.Send(new QuitRoomSucOut((byte)RoomQuitType.HostKick, (byte)RoomQuitTo.Lobby, host.m_nRoleID));
+            }
+        }
+
+        #endregion
+
         #region rooms
 
         public const int PageSize = 6;
@@ -483,6 +1025,7 @@ namespace GameServer
             info.m_nRolePos = (byte)pos;
             info.m_nRoleState = host ? (byte)RoleRoomState.Ready : (byte)RoleRoomState.Wait;
             info.m_bIsHost = host;
+            info.m_nRoleTeamColor = type == RoleRoomType.Dancer ? TeamFor(room, info) : (byte)RoomTeamColor.NONE;
             room.m_Players[session] = info;
             return info;
         }
@@ -537,9 +1080,123 @@ namespace GameServer
             quit.m_nHostRoomPos = host.m_nRolePos;
             quit.m_nHostRoomState = host.m_nRoleState;
             quit.m_strRoomPwd = room.m_Info.m_strRoomPwd;
-            foreach (Session other in room.m_Players.Keys)
+            SendAll(room, room.m_Info.m_nRoomType == (byte)CreateRoomType.Lantern ? new BodyOut(GameMsgType.MSG_S2C_QuitLanternPlayer, w => quit.doEncode(w)) : (GameMsgBase)quit);
+        }
+
+        private readonly List<KeyValuePair<Session, byte>> m_Waiting = new List<KeyValuePair<Session, byte>>();
+
+        private static Role RoleOf(Session session)
+        {
+            return session.m_Account != null ? session.m_Account.m_Role : null;
+        }
+
+        private static void SendAll(ServerRoom room, GameMsgBase msg)
+        {
+            foreach (Session player in room.m_Players.Keys)
             {
-                other.Send(quit);
+                player.Send(msg);
+            }
+        }
+
+        private static Session PlayerAt(ServerRoom room, byte type, byte pos)
+        {
+            foreach (KeyValuePair<Session, RoomPlayerInfo> pair in room.m_Players)
+            {
+                if (pair.Value.m_nRoleType == type && pair.Value.m_nRolePos == pos)
+                {
+                    return pair.Key;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// The first open seat of the type that no one holds; -1 when there is none.
+        /// </summary>
+        private static int FreePos(ServerRoom room, RoleRoomType type)
+        {
+            byte[] posStates = type == RoleRoomType.Dancer ? room.m_Info.m_szPosDancer : room.m_Info.m_szPosAudience;
+            for (int i = 0; i < MaxPos; ++i)
+            {
+                if (posStates[i] == (byte)RoomPosState.Open && PlayerAt(room, (byte)type, (byte)i) == null)
+                {
+                    return i;
+                }
+            }
+            return -1;
+        }
+
+        /// <summary>
+        /// A dancer's colour in a team room: the team with fewer other dancers (red on a tie);
+        /// none in a free room.
+        /// </summary>
+        private static byte TeamFor(ServerRoom room, RoomPlayerInfo dancer)
+        {
+            if (room.m_Info.m_nDanceMode != (byte)RoomDanceMode.TEAM)
+            {
+                return (byte)RoomTeamColor.NONE;
+            }
+            int red = 0;
+            int blue = 0;
+            foreach (RoomPlayerInfo info in room.m_Players.Values)
+            {
+                if (info != dancer && info.m_nRoleTeamColor == (byte)RoomTeamColor.RED)
+                {
+                    red++;
+                }
+                else if (info != dancer && info.m_nRoleTeamColor == (byte)RoomTeamColor.BLUE)
+                {
+                    blue++;
+                }
+            }
+            return blue < red ? (byte)RoomTeamColor.BLUE : (byte)RoomTeamColor.RED;
+        }
+
+        /// <summary>
+        /// A lantern room as LanternRoomCompleteInfo.doDecode reads it, seen by the player.
+        /// </summary>
+        private static void WriteLanternRoom(NetWriteBuffer w, ServerRoom room, Session player)
+        {
+            RoomWholeInfo info = Snapshot(room);
+            w.PutUInt(room.m_nRoomID);
+            w.PutString(info.m_strRoomName);
+            w.PutString(info.m_strRoomPwd);
+            w.PutBool(info.m_bHasPwd);
+            w.PutBool(room.m_Players[player].m_bIsHost);
+            w.PutBool(room.m_Players.Count == 1);
+            w.PutBool(false);
+            w.PutUInt(0);
+            w.PutUShort(0);
+            w.PutByte(1);
+            w.PutByte(1);
+            w.PutByte(info.m_nScene);
+            w.PutShort(info.m_nMusic);
+            w.PutByte(info.m_nMode);
+            w.PutByte(info.m_nLevel);
+            for (int i = 0; i < MaxPos; ++i)
+            {
+                w.PutByte(info.m_szPosDancer[i]);
+            }
+            for (int i = 0; i < MaxPos; ++i)
+            {
+                w.PutByte(info.m_szPosAudience[i]);
+            }
+            foreach (List<RoomPlayerInfo> list in new List<RoomPlayerInfo>[] { info.m_lstDancer, info.m_lstAudience })
+            {
+                w.PutUShort((ushort)list.Count);
+                foreach (RoomPlayerInfo p in list)
+                {
+                    w.PutUInt(p.m_nRoleID);
+                    w.PutString(p.m_strRoleName);
+                    w.PutBool(p.m_bIsBoy);
+                    w.PutByte(p.m_nRoleType);
+                    w.PutByte(p.m_nRolePos);
+                    w.PutByte(p.m_nRoleState);
+                    w.PutBool(p.m_bIsHost);
+                    w.PutBool(p.m_bIsVIP);
+                    w.PutUShort(p.m_nVIPLevel);
+                    w.PutBool(p.m_bIsBoss);
+                }
             }
         }
 

@@ -1070,19 +1070,28 @@ namespace PrideLor.Client.Logic.Room
 
         /// <summary>
         /// Leaves the room. With showTips the player is taken where the quit leads (lobby or
-        /// world), with the reason shown there.
+        /// world), with the reason shown there and, for a kick, who kicked (read from the room
+        /// before it is cleared).
         /// </summary>
         public static IEnumerator QuitRoom(RoomQuitType quitType, RoomQuitTo quitTo, uint roleIDKicked, bool showTips)
         {
             s_LastQuitType = quitType;
             HasQuit = true;
             string tips = showTips ? QuitTips() : string.Empty;
+            RoomPlayerData kicker = roleIDKicked != 0 ? GetPlayerByID(roleIDKicked) : null;
+            BackToWorldData backData = new BackToWorldData();
+            if (kicker != null)
+            {
+                backData.m_nRoleID = kicker.mRoomPlayer.RoleID;
+                backData.m_strRoleName = kicker.mRoomPlayer.RoleName;
+                backData.m_bIsVIP = kicker.mRoomPlayer.IsVIP;
+                backData.m_nVIPLevel = kicker.mRoomPlayer.VIPLevel;
+            }
             DestroyRoom();
             yield return null;
 
             if (showTips)
             {
-                BackToWorldData backData = new BackToWorldData();
                 backData.m_strTips = tips;
                 UIFlag flag = quitTo == RoomQuitTo.Lobby ? UIFlag.ui_lobby : UIFlag.ui_world;
                 SceneSwitchMgr.TrySwitch(new WorldSceneSwitch(flag, backData));

@@ -1,0 +1,320 @@
+using System;
+using System.Collections.Generic;
+using PrideLor.Client.Common.Messengers;
+using PrideLor.Client.Data.Tips;
+using PrideLor.Client.Common;
+using PrideLor.Client.Logic;
+using PrideLor.Client.Logic.Tips;
+using PrideLor.Client.Logic.MsgBox;
+using PrideLor.Client.Logic.Room;
+using PrideLor.Client.Network;
+using PrideLor.Client.Network.Lantern;
+using PrideLor.Client.Network.Room;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The lobby and room jobs from the world, each step the handler that the screen's button calls,
+    /// with a second role on its own connection where a job needs another player.
+    /// </summary>
+    [Collection("Engine")]
+    public class RoomJobTests : IClassFixture<WorldFixture>, IDisposable
+    {
+        private readonly WorldFixture m_World;
+
+        public RoomJobTests(WorldFixture world)
+        {
+            m_World = world;
+            Messenger<string, CallBKNoData>.AddListener("TIPBOX_SHOW_OK_PARAM2", OnTip);
+        }
+
+        [Fact]
+        public void FindARoomByIdAfterAnUnknownId()
+        {
+            using (SecondClient host = Second())
+            {
+                uint roomID = HostRoom(host);
+                LobbyUI_Ctrl lobby = ToLobby();
+                FindRoom(lobby, roomID + 100);
+                Assert.True(Job.RunUntil(() => m_Tips.Contains(SystemTips.GetTipsContent("Room_NotExist"))), "no tip for an unknown room");
+                Assert.False(UIMgr.IsUIShowing(UIFlag.ui_room));
+
+                FindRoom(lobby, roomID);
+                Job.Shown<RoomUI_Control>(UIFlag.ui_room);
+                Assert.Equal(roomID, RoomData.RoomID);
+                Assert.Equal(2, RoomData.DancerCount());
+                Assert.Equal(CommonLogicData.MainPlayer.RoleAttr.RoleID, host.WaitFor<GameMsg_S2C_EnterPlayer>(GameMsgType.MSG_S2C_EnterPlayer).m_PlayerInfo.m_nRoleID);
+                Leave();
+            }
+        }
+
+        [Fact]
+        public void QuickJoinWaitsCancelsAndMatchesWithAnotherApplicant()
+        {
+            using (SecondClient other = Second())
+            {
+                LobbyUI_Ctrl lobby = ToLobby();
+                LobbyUI_DMatchApply apply = (LobbyUI_DMatchApply)Job.Field(lobby, "m_MatchApplyUI");
+                LobbyUI_DMatchWait wait = (LobbyUI_DMatchWait)Job.Field(lobby, "m_MatchWaitUI");
+                Job.Click(lobby, "OnMatchBtnClick");
+                apply.ChooseMode(SongMode.Rhythm, "Rhythm");
+                Job.Click(apply, "OnApplyClickEvent");
+                Assert.True(wait.gameObject.activeSelf);
+                Job.Click(wait, "OnCancelClick");
+                Assert.False(wait.gameObject.activeSelf);
+                // Cancelled: the other applicant waits alone.
+                other.Send(new GameMsg_C2S_ApplyMatch() { m_nMode = (byte)SongMode.None });
+                Job.Frames(60);
+                Assert.False(RoomData.HasInMatch);
+
+                Job.Click(lobby, "OnMatchBtnClick");
+                apply.ChooseMode(SongMode.Rhythm, "Rhythm");
+                Job.Click(apply, "OnApplyClickEvent");
+                GameMsg_S2C_PrepareMatch match = other.WaitFor<GameMsg_S2C_PrepareMatch>(GameMsgType.MSG_S2C_PrepareMatch);
+                Assert.Equal((byte)SongMode.Rhythm, match.m_nPlayMode);
+                Assert.True(Job.RunUntil(() => UIMgr.IsUIShowing(UIFlag.ui_rhythm), 3000), "the match did not load");
+                Assert.Equal(SongMode.Rhythm, RoomData.PlaySongMode);
+                Assert.Equal(2, RoomData.DancerCount());
+                other.Send(new GameMsg_C2S_EndRoom());
+                MatchResultUI_Control result = Job.Shown<MatchResultUI_Control>(UIFlag.ui_score, 3000);
+                Job.Click(result, "OnBackClick", result.gameObject);
+                Job.Shown<RoomUI_Control>(UIFlag.ui_room, 900);
+                Assert.Equal(2, RoomData.DancerCount());
+                Leave();
+            }
+        }
+
+        [Fact]
+        public void CreateALanternRoomFromTheLanternTab()
+        {
+            LobbyUI_Ctrl lobby = ToLobby();
+            Job.Click(lobby, "OnCheckLanternRoom", true);
+            Job.Click(lobby, "OnCreateBtnClick");
+            LobbyUI_DCreateRoom create = (LobbyUI_DCreateRoom)Job.Field(lobby, "m_CreateRoomUI");
+            ((UIInput)Job.Field(create, "m_RoomName")).text = "Lantern room";
+            Job.Click(create, "OnConfirmClick");
+            Job.Shown<RoomUI_Control>(UIFlag.ui_room);
+            Assert.Equal(CreateRoomType.Lantern, RoomData.RoomType);
+            Assert.Equal("Lantern room", RoomData.RoomName);
+            Assert.True(RoomData.IsHost);
+            Leave();
+            Job.Click(ToLobby(), "OnCheckNormalRoom", true);
+        }
+
+        /// <summary>
+        /// The host turns teams on (red for the host, the other dancer blue), then closes an empty
+        /// seat (the scene's seat object: engine scenes are not in the repository) and opens it again.
+        /// </summary>
+        [Fact]
+        public void HostTurnsTeamsOnAndClosesASeat()
+        {
+            using (SecondClient guest = Second())
+            {
+                RoomUI_Control room = CreateRoom();
+                guest.Send(new GameMsg_C2S_TryEnterRoom() { m_nRoomID = RoomData.RoomID });
+                Assert.True(Job.RunUntil(() => RoomData.DancerCount() == 2));
+
+                Job.Click((RoomUI_TeamSelect)Job.Field(room, "m_TeamSelectUI"), "OnSelectRed");
+                Assert.True(Job.RunUntil(() => RoomData.DanceMode == RoomDanceMode.TEAM));
+                Assert.Equal(RoomTeamColor.RED, RoomData.Me.TeamColor);
+                Assert.Equal(RoomTeamColor.BLUE, RoomData.GetPlayerInfoByID(RoleRoomType.Dancer, guest.Role.RoleID).TeamColor);
+                Assert.Equal(RoomDanceMode.TEAM, (RoomDanceMode)guest.WaitFor<GameMsg_S2C_SwitchRoomTeamModeSuc>(GameMsgType.MSG_S2C_SwitchRoomTeamModeSuc).m_TeamType);
+
+                GameObject seat = new GameObject("Seat");
+                Room_PlayerPosition position = seat.AddComponent<Room_PlayerPosition>();
+                typeof(Room_PlayerPosition).GetField("m_Type", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(position, RoleRoomType.Dancer);
+                typeof(Room_PlayerPosition).GetField("m_Pos", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(position, 3);
+                Job.Click(room, "OnPlayerClick", seat);
+                Assert.True(Job.RunUntil(() => RoomData.GetRoomPosState(RoleRoomType.Dancer, 3) == RoomPosState.Close));
+                GameMsg_S2C_ChangeRoomPosStateSuc closed = guest.WaitFor<GameMsg_S2C_ChangeRoomPosStateSuc>(GameMsgType.MSG_S2C_ChangeRoomPosStateSuc);
+                Assert.Equal((byte)RoomPosState.Close, closed.m_nRoomPosState);
+                Job.Click(room, "OnPlayerClick", seat);
+                Assert.True(Job.RunUntil(() => RoomData.GetRoomPosState(RoleRoomType.Dancer, 3) == RoomPosState.Open));
+                UnityEngine.Object.Destroy(seat);
+                Leave();
+            }
+        }
+
+        /// <summary>
+        /// A guest's start area: ready and not ready, then watching and dancing again.
+        /// </summary>
+        [Fact]
+        public void GuestGetsReadyAndWatches()
+        {
+            using (SecondClient host = Second())
+            {
+                uint roomID = HostRoom(host);
+                ToLobby().OnFindRoomById(roomID);
+                RoomUI_Control room = Job.Shown<RoomUI_Control>(UIFlag.ui_room);
+                RoomUI_StartAreaControl start = (RoomUI_StartAreaControl)Job.Field(room, "m_StartArea");
+
+                Job.Click(start, "OnClickReadyBtn");
+                Assert.True(Job.RunUntil(() => RoomData.Me.RoleState == RoleRoomState.Ready));
+                Assert.Equal((byte)RoleRoomState.Ready, host.WaitFor<GameMsg_S2C_ChangeRoleRoomStateSuc>(GameMsgType.MSG_S2C_ChangeRoleRoomStateSuc).m_nRoleRoomState);
+                Job.Click(start, "OnClickCancleBtn");
+                Assert.True(Job.RunUntil(() => RoomData.Me.RoleState == RoleRoomState.Wait));
+
+                Job.Click(start, "OnClickWatchBtn");
+                Assert.True(Job.RunUntil(() => RoomData.Me.RoleType == RoleRoomType.Audience));
+                Assert.Equal(1, RoomData.DancerCount());
+                Assert.Equal((byte)RoleRoomType.Audience, host.WaitFor<GameMsg_S2C_ChangeRoleRoomTypeSuc>(GameMsgType.MSG_S2C_ChangeRoleRoomTypeSuc).m_nDesRoleRoomType);
+                Job.Click(start, "OnClickJoinBtn");
+                Assert.True(Job.RunUntil(() => RoomData.Me.RoleType == RoleRoomType.Dancer));
+                Assert.Equal(2, RoomData.DancerCount());
+                Leave();
+            }
+        }
+
+        [Fact]
+        public void HostInvitesASecondRoleWhoAccepts()
+        {
+            using (SecondClient guest = Second())
+            {
+                RoomUI_Control room = CreateRoom();
+                Job.Click((RoomUI_StartAreaControl)Job.Field(room, "m_StartArea"), "OnClickInviteBtn");
+                RoomUI_Invite invite = (RoomUI_Invite)Job.Field(room, "m_Invite");
+                typeof(RoomUI_Invite).GetField("m_Control", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(invite, room.gameObject); // TEMP until views
+                Assert.True(Job.RunUntil(() => invite.gameObject.activeSelf), "the invite panel did not open");
+                Job.Click(invite, "OnClickRandom", true);
+                invite.ChooseInvitee(guest.Role.RoleID);
+                Job.Click(invite, "OnClickInviteTick");
+                GameMsg_S2C_InviteeNotice notice = guest.WaitFor<GameMsg_S2C_InviteeNotice>(GameMsgType.MSG_S2C_InviteeNotice);
+                Assert.Equal(RoomData.RoomID, notice.m_nRoomID);
+                Assert.Equal(CommonLogicData.MainPlayer.RoleAttr.RoleName, notice.m_strInviterName);
+                Assert.True(Job.RunUntil(() => !invite.gameObject.activeSelf), "the invite was not sent");
+
+                guest.Send(new GameMsg_C2S_InviteeResponse() { m_bAccept = true, m_nRoomID = notice.m_nRoomID, m_nRoomType = notice.m_nRoomType });
+                Assert.Equal(RoomData.RoomID, guest.WaitFor<GameMsg_S2C_CreateRoomSuc>(GameMsgType.MSG_S2C_CreateRoomSuc).m_RoomInfo.m_nRoomID);
+                Assert.True(Job.RunUntil(() => RoomData.GetPlayerInfoByID(RoleRoomType.Dancer, guest.Role.RoleID) != null));
+                Leave();
+            }
+        }
+
+        /// <summary>
+        /// The invited side: the invitation waits in the message box, its window accepts it and the
+        /// role enters the inviter's room.
+        /// </summary>
+        [Fact]
+        public void InvitedRoleAcceptsFromTheInviteeWindow()
+        {
+            using (SecondClient host = Second())
+            {
+                uint roomID = HostRoom(host);
+                ToLobby();
+                host.Send(new GameMsg_C2S_InvitePlayer() { mInviteType = 1, mInviteList = { CommonLogicData.MainPlayer.RoleAttr.RoleID } });
+                host.WaitFor<GameMsgBase>(GameMsgType.MSG_S2C_InvitePlayerSuc);
+                MsgBoxInfo invitation = null;
+                Assert.True(Job.RunUntil(() => (invitation = MsgBoxData.GetMsgList(MsgBoxInfoType.Message).Find(m => m.m_UIFlag == UIFlag.ui_invitee)) != null));
+                MsgBoxData.RemoveMsg(invitation);
+                // As the message box opens an entry.
+                UIMgr.ShowUISync(invitation.m_UIFlag, invitation.m_WndData, UIFlag.ui_msgbox);
+                LobbyUI_DRoomInvitee window = Job.Shown<LobbyUI_DRoomInvitee>(UIFlag.ui_invitee);
+                Job.Click(window, "OnConfirmClick", window.gameObject);
+                Job.Shown<RoomUI_Control>(UIFlag.ui_room);
+                Assert.Equal(roomID, RoomData.RoomID);
+                Leave();
+            }
+        }
+
+        /// <summary>
+        /// The host kicks the main role: it is back in the lobby, told who kicked it.
+        /// </summary>
+        [Fact]
+        public void KickedRoleSeesWhoKickedIt()
+        {
+            using (SecondClient host = Second())
+            {
+                uint roomID = HostRoom(host);
+                ToLobby().OnFindRoomById(roomID);
+                Job.Shown<RoomUI_Control>(UIFlag.ui_room);
+                RoomPlayer me = RoomData.Me;
+                host.Send(new GameMsg_C2S_KickPlayer() { m_nRoleRoomType = (byte)me.RoleType, m_nRoleRoomPos = (byte)me.RolePos });
+                RoomUI_RoomKick kick = Job.Shown<RoomUI_RoomKick>(UIFlag.ui_roomkick, 900);
+                Assert.Equal(host.Role.RoleName, ((UILabel)Job.Field(kick, "m_LabelRoleName")).text);
+                Assert.True(UIMgr.IsUIShowing(UIFlag.ui_lobby));
+                Job.Click(kick, "OnConfirmClick");
+            }
+        }
+
+        private SecondClient Second()
+        {
+            string name = "r" + Environment.TickCount + "_" + (++s_Count);
+            return new SecondClient(name, "Nick" + name, m_World.Server.Port);
+        }
+
+        private static int s_Count;
+
+        /// <summary>
+        /// The second role opens a room; its id.
+        /// </summary>
+        private static uint HostRoom(SecondClient host)
+        {
+            host.Send(new GameMsg_C2S_CreateRoom() { m_strRoomName = "Second's room", m_nRoomType = (byte)CreateRoomType.Normal });
+            return host.WaitFor<GameMsg_S2C_CreateRoomSuc>(GameMsgType.MSG_S2C_CreateRoomSuc).m_RoomInfo.m_nRoomID;
+        }
+
+        /// <summary>
+        /// The lobby, from the world (or back from a room).
+        /// </summary>
+        private static LobbyUI_Ctrl ToLobby()
+        {
+            Assert.True(Job.RunUntil(() => UIMgr.IsUIShowing(UIFlag.ui_room) || UIMgr.IsUIShowing(UIFlag.ui_lobby) || UIMgr.IsUIShowing(UIFlag.ui_world), 900), "not in the world");
+            if (UIMgr.IsUIShowing(UIFlag.ui_room))
+            {
+                Leave();
+            }
+            if (!UIMgr.IsUIShowing(UIFlag.ui_lobby))
+            {
+                Assert.True(Job.RunUntil(() => UIMgr.IsUIShowing(UIFlag.ui_world)), "not in the world");
+                UnityEngine.Object.FindObjectOfType<WorldScene>().gameObject.SendMessage("OnHallClick");
+            }
+            LobbyUI_Ctrl lobby = Job.Shown<LobbyUI_Ctrl>(UIFlag.ui_lobby);
+            // TEMP until the views file wires the checkbox: the normal-room tab as its checkbox calls it.
+            Job.Click(lobby, "OnCheckNormalRoom", true);
+            return lobby;
+        }
+
+        private static RoomUI_Control CreateRoom()
+        {
+            LobbyUI_Ctrl lobby = ToLobby();
+            Job.Click(lobby, "OnCreateBtnClick");
+            Job.Click((LobbyUI_DCreateRoom)Job.Field(lobby, "m_CreateRoomUI"), "OnConfirmClick");
+            return Job.Shown<RoomUI_Control>(UIFlag.ui_room);
+        }
+
+        private static void FindRoom(LobbyUI_Ctrl lobby, uint roomID)
+        {
+            Job.Click(lobby, "OnFindRoomBtnClick");
+            LobbyUI_DFindRoom find = (LobbyUI_DFindRoom)Job.Field(lobby, "m_FindRoomUI");
+            ((UIInput)Job.Field(find, "roomNumLabel")).text = roomID.ToString();
+            Job.Click(find, "OnIdFindClickEvent");
+        }
+
+        /// <summary>
+        /// Back to the lobby from the room, by the room's lobby button.
+        /// </summary>
+        private static void Leave()
+        {
+            Job.Click(UIMgr.GetUIWnd(UIFlag.ui_room), "ClickLobbyBtn");
+            Assert.True(Job.RunUntil(() => !UIMgr.IsUIShowing(UIFlag.ui_room) && UIMgr.IsUIShowing(UIFlag.ui_lobby), 900), "did not get back to the lobby");
+            Job.Frames(5);
+        }
+
+        /// <summary>
+        /// The tips given to the tips box (shown with an OK button).
+        /// </summary>
+        private readonly List<string> m_Tips = new List<string>();
+
+        private void OnTip(string tip, CallBKNoData ok)
+        {
+            m_Tips.Add(tip);
+        }
+
+        public void Dispose()
+        {
+            Messenger<string, CallBKNoData>.RemoveListener("TIPBOX_SHOW_OK_PARAM2", OnTip);
+        }
+    }
+}
