@@ -30,6 +30,28 @@ namespace Game.Tests
             Messenger<string, CallBKNoData>.AddListener("TIPBOX_SHOW_OK_PARAM2", OnTip);
         }
 
+        /// <summary>
+        /// The lobby's list shows the second role's room on a row; a click on the row enters it.
+        /// </summary>
+        [Fact]
+        public void JoinARoomFromTheListRow()
+        {
+            using (SecondClient host = Second())
+            {
+                uint roomID = HostRoom(host);
+                LobbyUI_Ctrl lobby = ToLobby();
+                Job.Click(lobby, "OnRefreshClick");
+                LobbyUI_DRoomItem row = null;
+                Assert.True(Job.RunUntil(() => (row = Array.Find(UnityEngine.Object.FindObjectsOfType<LobbyUI_DRoomItem>(),
+                    r => r.gameObject.activeInHierarchy && (uint)Job.Field(r, "m_nRoomID") == roomID && (bool)Job.Field(r, "m_bValid"))) != null), "no row for the room");
+                Assert.Equal("Second's room", ((UILabel)Job.Field(row, "m_RoomName")).text);
+                Job.Click(row, "OnRoomClick");
+                Job.Shown<RoomUI_Control>(UIFlag.ui_room);
+                Assert.Equal(roomID, RoomData.RoomID);
+                Leave();
+            }
+        }
+
         [Fact]
         public void FindARoomByIdAfterAnUnknownId()
         {
@@ -90,7 +112,8 @@ namespace Game.Tests
         public void CreateALanternRoomFromTheLanternTab()
         {
             LobbyUI_Ctrl lobby = ToLobby();
-            Job.Click(lobby, "OnCheckLanternRoom", true);
+            Job.Click((UICheckboxExtern)Job.Field(lobby, "m_CheckLanternRoom"), "OnClick");
+            Assert.Equal(LobbyRoomType.LanternRoom, lobby.CurLobbyType);
             Job.Click(lobby, "OnCreateBtnClick");
             LobbyUI_DCreateRoom create = (LobbyUI_DCreateRoom)Job.Field(lobby, "m_CreateRoomUI");
             ((UIInput)Job.Field(create, "m_RoomName")).text = "Lantern room";
@@ -100,7 +123,9 @@ namespace Game.Tests
             Assert.Equal("Lantern room", RoomData.RoomName);
             Assert.True(RoomData.IsHost);
             Leave();
-            Job.Click(ToLobby(), "OnCheckNormalRoom", true);
+            lobby = ToLobby();
+            Job.Click((UICheckboxExtern)Job.Field(lobby, "m_CheckNormalRoom"), "OnClick");
+            Assert.Equal(LobbyRoomType.NormalRoom, lobby.CurLobbyType);
         }
 
         /// <summary>
@@ -175,7 +200,6 @@ namespace Game.Tests
                 RoomUI_Control room = CreateRoom();
                 Job.Click((RoomUI_StartAreaControl)Job.Field(room, "m_StartArea"), "OnClickInviteBtn");
                 RoomUI_Invite invite = (RoomUI_Invite)Job.Field(room, "m_Invite");
-                typeof(RoomUI_Invite).GetField("m_Control", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(invite, room.gameObject); // TEMP until views
                 Assert.True(Job.RunUntil(() => invite.gameObject.activeSelf), "the invite panel did not open");
                 Job.Click(invite, "OnClickRandom", true);
                 invite.ChooseInvitee(guest.Role.RoleID);
@@ -270,10 +294,7 @@ namespace Game.Tests
                 Assert.True(Job.RunUntil(() => UIMgr.IsUIShowing(UIFlag.ui_world)), "not in the world");
                 UnityEngine.Object.FindObjectOfType<WorldScene>().gameObject.SendMessage("OnHallClick");
             }
-            LobbyUI_Ctrl lobby = Job.Shown<LobbyUI_Ctrl>(UIFlag.ui_lobby);
-            // TEMP until the views file wires the checkbox: the normal-room tab as its checkbox calls it.
-            Job.Click(lobby, "OnCheckNormalRoom", true);
-            return lobby;
+            return Job.Shown<LobbyUI_Ctrl>(UIFlag.ui_lobby);
         }
 
         private static RoomUI_Control CreateRoom()

@@ -11,10 +11,16 @@ public static class NGUITools
         if (go != null) go.SetActive(state);
     }
 
-    /// <summary>The first component of type T on the object or any of its parents.</summary>
+    /// <summary>The first component of type T on the object or any of its parents (one that a parent holds
+    /// before one that a placeholder on the way would make up).</summary>
     public static T FindInParents<T>(GameObject go) where T : Component
     {
         if (go == null) return null;
+        for (Transform p = go.transform; p != null; p = p.parent)
+        {
+            T[] held = p.GetComponents<T>();
+            if (held.Length > 0) return held[0];
+        }
         Transform t = go.transform;
         while (t != null)
         {
