@@ -192,5 +192,23 @@ namespace Game.Tests
             UIMgr.HideUI(UIFlag.ui_title);
             Job.Frames(5);
         }
+
+        /// <summary>
+        /// The role data's kept options reach the settings: the accept-room-invites switch turned
+        /// off in the game settings goes to the server and comes back as the role's option.
+        /// </summary>
+        [Fact]
+        public void KeptOptionChangesFromTheSettings()
+        {
+            Assert.Equal(1, PlayerSetting.m_SomePlayerSetting[(byte)GameSettingType.AcceptInviteRoom]);
+            UIMgr.ShowUISync(UIFlag.ui_allgamesetting);
+            AllSettingUI_Control all = Job.Shown<AllSettingUI_Control>(UIFlag.ui_allgamesetting);
+            Job.Click(all, "OnGameSetting", true);
+            UIGameSetting_Control setting = (UIGameSetting_Control)Job.Field(all, "m_GameSetting");
+            Job.Click(setting, "OnClick_AcceptInviteRoom", false);
+            Assert.True(Job.RunUntil(() => PlayerSetting.m_SomePlayerSetting[(byte)GameSettingType.AcceptInviteRoom] == 0));
+            Job.Click(all, "OnClickCloseBtn");
+            Job.Frames(5);
+        }
     }
 }

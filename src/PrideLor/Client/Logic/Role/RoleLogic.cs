@@ -1,4 +1,3 @@
-using PrideLor.Client.Data.Setting;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Item;
 using PrideLor.Client.Network.Player;
@@ -7,8 +6,7 @@ namespace PrideLor.Client.Logic.Role
 {
     /// <summary>
     /// Gathers the main role's item packet into RoleData, and keeps the main role's items up to
-    /// date with the server's refreshes of item places; the server-kept options go to
-    /// PlayerSetting.m_SomePlayerSetting, and a changed birthday to the role.
+    /// date with the server's refreshes of item places; a changed birthday goes to the role.
     /// </summary>
     public class RoleLogic : BaseLogic
     {
@@ -28,27 +26,7 @@ namespace PrideLor.Client.Logic.Role
             NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_SerializeItemInfo, OnSerializeItemInfo);
             NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_RefreshItem, OnRefreshItem);
             NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_BatchRefreshItem, OnBatchRefreshItem);
-            NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_SendPlayerSetting, OnSendPlayerSetting);
-            NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_OptionSettingSuc, OnOptionSettingSuc);
             NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_ChangeConstellationRes, OnChangeConstellationRes);
-        }
-
-        private void OnSendPlayerSetting(GameMsgBase msg)
-        {
-            GameMSG_S2C_SendPlayerSetting m = msg as GameMSG_S2C_SendPlayerSetting;
-            if (m != null)
-            {
-                PlayerSetting.m_SomePlayerSetting = m.m_Settings;
-            }
-        }
-
-        private void OnOptionSettingSuc(GameMsgBase msg)
-        {
-            GameMSG_S2C_OptionSettingSuc m = msg as GameMSG_S2C_OptionSettingSuc;
-            if (m != null)
-            {
-                PlayerSetting.m_SomePlayerSetting[m.m_nOption] = m.m_bState;
-            }
         }
 
         private void OnChangeConstellationRes(GameMsgBase msg)
