@@ -1,4 +1,5 @@
-using PrideLor.Client.Common.Messengers;
+using PrideLor.Client.Common;
+using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Logic.Room;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Amusement;
@@ -7,8 +8,8 @@ using PrideLor.Client.Network.Room;
 
 /// <summary>
 /// The room's colour, and the countdowns before the room switches (to another room, to a room
-/// from an amusement scene, back to a normal room after a lantern stage): each countdown is
-/// passed on to the screen that shows it as "SWITCH_ROOM_TIME_BEGIN" with its seconds.
+/// from an amusement scene, back to a normal room after a lantern stage): each countdown shows in
+/// the room switch window (ui_themeroomswitch) with the switch's text and its seconds.
 /// </summary>
 public partial class MainLogic : NetMonoBehaviour
 {
@@ -26,7 +27,7 @@ public partial class MainLogic : NetMonoBehaviour
         GameMsg_S2C_SwitchToOtherRoomTimeBegin res = msg as GameMsg_S2C_SwitchToOtherRoomTimeBegin;
         if (res != null)
         {
-            Messenger<int>.Broadcast("SWITCH_ROOM_TIME_BEGIN", (int)res.m_Time, MessengerMode.DONT_REQUIRE_LISTENER);
+            ShowRoomSwitchCountdown("Room_SwitchMode", (int)res.m_Time);
         }
     }
 
@@ -35,7 +36,7 @@ public partial class MainLogic : NetMonoBehaviour
         GameMsg_S2C_SwitchToRoomTimeBegin res = msg as GameMsg_S2C_SwitchToRoomTimeBegin;
         if (res != null)
         {
-            Messenger<int>.Broadcast("SWITCH_ROOM_TIME_BEGIN", (int)res.m_Time, MessengerMode.DONT_REQUIRE_LISTENER);
+            ShowRoomSwitchCountdown("AmusementRoom_SwitchMode", (int)res.m_Time);
         }
     }
 
@@ -44,7 +45,15 @@ public partial class MainLogic : NetMonoBehaviour
         GameMsg_S2C_SwitchToNormalRoomTimeBegin res = msg as GameMsg_S2C_SwitchToNormalRoomTimeBegin;
         if (res != null)
         {
-            Messenger<int>.Broadcast("SWITCH_ROOM_TIME_BEGIN", res.m_nCountDownTime, MessengerMode.DONT_REQUIRE_LISTENER);
+            ShowRoomSwitchCountdown("LanternSwitchToNormalRoom", res.m_nCountDownTime);
         }
+    }
+
+    private static void ShowRoomSwitchCountdown(string tipsKey, int seconds)
+    {
+        ThemeRoomSwitchParam param = new ThemeRoomSwitchParam();
+        param.Tips = SystemTips.GetTipsContent(tipsKey);
+        param.CountdownTime = seconds;
+        UIMgr.ShowUISync(UIFlag.ui_themeroomswitch, param);
     }
 }

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Threading;
 using PrideLor.Client.Common;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Lantern;
@@ -29,6 +30,7 @@ namespace GameServer
             public Dictionary<Session, RoomPlayerInfo> m_Players = new Dictionary<Session, RoomPlayerInfo>();
             public Dictionary<Session, uint> m_Marks = new Dictionary<Session, uint>();
             public HashSet<Session> m_Ended = new HashSet<Session>();
+            public Timer m_SwitchTimer;
         }
 
         private readonly GameServer m_Server;
@@ -74,6 +76,7 @@ namespace GameServer
             server.Register(GameMsgType.MSG_C2S_InvitePlayer, rooms.OnInvitePlayer);
             server.Register(GameMsgType.MSG_C2S_InviteeResponse, rooms.OnInviteeResponse);
             server.Register(GameMsgType.MSG_C2S_KickPlayer, rooms.OnKickPlayer);
+            server.Register(GameMsgType.MSG_C2S_SwitchToOtherRoom, rooms.OnSwitchToOtherRoom);
             return rooms;
         }
 
@@ -868,6 +871,57 @@ namespace GameServer
                 }
                 LeaveRoom(kicked, RoomQuitType.HostKick);
                 kicked.Send(new QuitRoomSucOut((byte)RoomQuitType.HostKick, (byte)RoomQuitTo.Lobby, host.m_nRoleID));
+            }
+        }
+
+        public const byte SwitchToLantern = 4;
+        public const int SwitchSeconds = 3;
+
+        /// <summary>
+        /// The host moves the room to a lantern room: everyone sees the countdown, then is in a
+        /// lantern room of the same number. The switch of a theme room to an amusement room (3)
+        /// needs a theme that no room here has (code 1).
+        /// </summary>
+        private void OnSwitchToOtherRoom(Session session, GameMsgType msgType, byte[] body)
+        {
+            GameMsg_C2S_SwitchToOtherRoom req = m_Server.Read<GameMsg_C2S_SwitchToOtherRoom>(session, body);
+            if (req == null)
+            {
+                return;
+            }
+            lock (m_Lock)
+            {
+                ServerRoom room = RoomOf(session);
+                if (room == null || !room.m_Players[session].m_bIsHost || Started(room) || room.m_SwitchTimer != null)
+                {
+                    return;
+                }
+                byte error = req.m_nOtherRoomType == SwitchToLantern && room.m_Info.m_nRoomType == (byte)CreateRoomType.Normal ? (byte)0 : (byte)1;
+                session.Send(new BodyOut(GameMsgType.MSG_S2C_SwitchToOtherRoomResult, w => w.PutByte(error)));
+                if (error != 0)
+                {
+                    return;
+                }
+                SendAll(room, new BodyOut(GameMsgType.MSG_S2C_SwitchToOtherRoomTimeBegin, w => w.PutUInt(SwitchSeconds)));
+                room.m_SwitchTimer = new Timer(state => SwitchToLanternRoom(room), null, SwitchSeconds * 1000, Timeout.Infinite);
+            }
+        }
+
+        private void SwitchToLanternRoom(ServerRoom room)
+        {
+            lock (m_Lock)
+            {
+                room.m_SwitchTimer.Dispose();
+                room.m_SwitchTimer = null;
+                if (!m_Rooms.ContainsKey(room.m_nRoomID) || Started(room))
+                {
+                    return;
+                }
+                room.m_Info.m_nRoomType = (byte)CreateRoomType.Lantern;
+                foreach (Session player in room.m_Players.Keys)
+                {
+                    player.Send(new BodyOut(GameMsgType.MSG_S2C_CreateLanternRoomSuc, w => WriteLanternRoom(w, room, player)));
+                }
             }
         }
 

@@ -129,6 +129,28 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// The host moves the room to a lantern room: the countdown shows in the room switch window,
+        /// then the room is a lantern room.
+        /// </summary>
+        [Fact]
+        public void HostSwitchesTheRoomToALanternRoomAfterTheCountdown()
+        {
+            RoomUI_Control room = CreateRoom();
+            uint roomID = RoomData.RoomID;
+            CallBKNoData yes = null;
+            Callback<string, CallBKNoData, CallBKNoData> ask = (tip, y, n) => yes = y;
+            Messenger<string, CallBKNoData, CallBKNoData>.AddListener("TIPBOX_SHOW_YRSNO_PARAM3", ask);
+            Job.Click(room, "OnClickSwitchToLantern");
+            Messenger<string, CallBKNoData, CallBKNoData>.RemoveListener("TIPBOX_SHOW_YRSNO_PARAM3", ask);
+            yes();
+            UI_ThemeRoomSwitchCtrl countdown = Job.Shown<UI_ThemeRoomSwitchCtrl>(UIFlag.ui_themeroomswitch);
+            Assert.Contains(SystemTips.GetTipsContent("Room_SwitchMode"), ((UILabel)Job.Field(countdown, "m_LblCountDown")).text);
+            Assert.True(Job.RunUntil(() => RoomData.RoomType == CreateRoomType.Lantern && UIMgr.IsUIShowing(UIFlag.ui_room), 1500), "the room did not switch");
+            Assert.Equal(roomID, RoomData.RoomID);
+            Leave();
+        }
+
+        /// <summary>
         /// The host turns teams on (red for the host, the other dancer blue), then closes an empty
         /// seat (the scene's seat object: engine scenes are not in the repository) and opens it again.
         /// </summary>
