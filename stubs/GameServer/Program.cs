@@ -13,19 +13,24 @@ namespace GameServer
         {
             GameServer server = new GameServer();
             RoomAnswers.Attach(server);
-            ProfileAnswers.Attach(server);
-            ItemAnswers items = ItemAnswers.Attach(server);
-            MallAnswers.Attach(server, items);
+            ProfileAnswers profiles = ProfileAnswers.Attach(server);
+            ItemAnswers items = ItemAnswers.Attach(server, profiles);
+            MallAnswers mall = MallAnswers.Attach(server, items);
+            SpecialMallAnswers.Attach(server, items, mall);
+            ChargeAnswers.Attach(server, items);
+            VipAnswers.Attach(server, items);
             FriendAnswers friends = FriendAnswers.Attach(server);
-            MailAnswers.Attach(server, friends);
+            MailAnswers.Attach(server, friends, items);
             AmusementAnswers.Attach(server);
             SocialAnswers social = SocialAnswers.Attach(server);
             ActivityAnswers.Attach(server);
             DanceGroupAnswers groups = DanceGroupAnswers.Attach(server, items);
-            ChatAnswers.Attach(server, groups.GroupOf);
+            ChatAnswers.Attach(server, groups.GroupOf, friends);
             LanternAnswers.Attach(server);
             ShowAnswers.Attach(server);
             WeddingAnswers.Attach(server, social);
+            InfoCenterAnswers.Attach(server);
+            RedEnvelopeAnswers.Attach(server);
             return server;
         }
 

@@ -29,6 +29,10 @@ namespace GameServer
             public RoomWholeInfo m_Info = new RoomWholeInfo();
             public Dictionary<Session, RoomPlayerInfo> m_Players = new Dictionary<Session, RoomPlayerInfo>();
             public Dictionary<Session, uint> m_Marks = new Dictionary<Session, uint>();
+            /// <summary>
+            /// Each dancer's count of the beats reported at each BeatResultRank (Miss 1 to Perfect 5).
+            /// </summary>
+            public Dictionary<Session, int[]> m_Ranks = new Dictionary<Session, int[]>();
             public HashSet<Session> m_Ended = new HashSet<Session>();
             public Timer m_SwitchTimer;
         }
@@ -238,6 +242,7 @@ namespace GameServer
                     return;
                 }
                 room.m_Marks.Clear();
+                room.m_Ranks.Clear();
                 room.m_Ended.Clear();
                 byte[] stage = StageOf((SongMode)room.m_Info.m_nMode);
                 string checkKey = "room" + room.m_nRoomID;
@@ -305,6 +310,15 @@ namespace GameServer
                 room.m_Marks.TryGetValue(session, out mark);
                 mark += req.m_nMark;
                 room.m_Marks[session] = mark;
+                int[] ranks = RanksOf(room, session);
+                foreach (byte rank in req.m_lstRoundRank)
+                {
+                    if (rank >= (byte)BeatResultRank.Miss && rank <= (byte)BeatResultRank.Perfect)
+                    {
+                        ranks[rank]++;
+                    }
+                }
+                room.m_Ranks[session] = ranks;
                 RoomPlayerInfo me = room.m_Players[session];
                 GameMsg_S2C_SyncRoundMark sync = new GameMsg_S2C_SyncRoundMark();
                 sync.m_nDancerPos = me.m_nRolePos;
@@ -339,8 +353,13 @@ namespace GameServer
                     }
                 }
                 GameMsg_S2C_EndRoomSuc end = Results(room);
+                PartnersOut partners = new PartnersOut(room);
                 foreach (KeyValuePair<Session, RoomPlayerInfo> pair in room.m_Players)
                 {
+                    if (room.m_Info.m_nMode == (byte)SongMode.HeartBeat)
+                    {
+                        pair.Key.Send(partners);
+                    }
                     pair.Value.m_nRoleState = pair.Value.m_bIsHost ? (byte)RoleRoomState.Ready : (byte)RoleRoomState.Wait;
                     pair.Key.Send(end);
                 }
@@ -985,7 +1004,9 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Places ranked by mark (highest first); the grade follows the place.
+        /// Places ranked by mark (highest first). The grade follows the beats' ranks the dancer
+        /// reported: from D when all missed (or none reported) up to SS when all were perfect, a grade
+        /// for each fifth of the way from Miss to Perfect on average.
         /// </summary>
         public GameMsg_S2C_EndRoomSuc Results(ServerRoom room)
         {
@@ -1007,10 +1028,33 @@ namespace GameServer
                     continue;
                 }
                 uint mark = MarkOf(room, dancers[i].Key);
+                int[] ranks = RanksOf(room, dancers[i].Key);
+                int count = 0;
+                int sum = 0;
+                for (int rank = (int)BeatResultRank.Miss; rank <= (int)BeatResultRank.Perfect; ++rank)
+                {
+                    count += ranks[rank];
+                    sum += ranks[rank] * rank;
+                }
                 end.m_szDancerPlace[pos] = (byte)(i + 1);
-                end.m_szDancerGrade[pos] = (byte)(i == 0 ? RoomDanceGrade.S : RoomDanceGrade.A);
+                end.m_szDancerGrade[pos] = (byte)((int)RoomDanceGrade.D + (count > 0 ? (sum - count) * 5 / (4 * count) : 0));
                 end.m_szDancerMark[pos] = mark;
                 end.m_szDancerExp[pos] = mark / 100;
+                end.m_szDancerPerfect[pos] = ranks[(int)BeatResultRank.Perfect];
+                end.m_szDancerCool[pos] = ranks[(int)BeatResultRank.Cool];
+                end.m_szDancerGood[pos] = ranks[(int)BeatResultRank.Good];
+                end.m_szDancerBad[pos] = ranks[(int)BeatResultRank.Bad];
+                end.m_szDancerMiss[pos] = ranks[(int)BeatResultRank.Miss];
+                if (room.m_Info.m_nMode == (byte)SongMode.HeartBeat)
+                {
+                    HeartBeatMarkInfo team = end.m_HeartBeatMarkInfo.Find(t => t.m_HeartBeatTeam == PartnersOut.TeamOf(pos));
+                    if (team == null)
+                    {
+                        team = new HeartBeatMarkInfo() { m_HeartBeatTeam = PartnersOut.TeamOf(pos) };
+                        end.m_HeartBeatMarkInfo.Add(team);
+                    }
+                    team.m_HeartBeatTeamMark += mark;
+                }
             }
             return end;
         }
@@ -1020,6 +1064,12 @@ namespace GameServer
             uint mark = 0;
             room.m_Marks.TryGetValue(session, out mark);
             return mark;
+        }
+
+        private static int[] RanksOf(ServerRoom room, Session session)
+        {
+            int[] ranks;
+            return room.m_Ranks.TryGetValue(session, out ranks) ? ranks : new int[(int)BeatResultRank.Max];
         }
 
         private byte[] StageOf(SongMode mode)
@@ -1410,6 +1460,40 @@ namespace GameServer
                 DataOut.PutByte(m_nQuitType);
                 DataOut.PutByte(m_nQuitTo);
                 DataOut.PutUInt(m_nKicked);
+                return true;
+            }
+        }
+
+        /// <summary>
+        /// The end of a heart-beat match's partner choice: the dancers of seats 0 and 1 make one
+        /// team, those of seats 2 and 3 the other.
+        /// </summary>
+        public class PartnersOut : GameMsg_S2C_EndToSelectPartner
+        {
+            public PartnersOut(ServerRoom room)
+            {
+                foreach (RoomPlayerInfo info in room.m_Players.Values)
+                {
+                    if (info.m_nRoleType == (byte)RoleRoomType.Dancer)
+                    {
+                        m_RoleTeams[info.m_nRoleID] = TeamOf(info.m_nRolePos);
+                    }
+                }
+            }
+
+            public static byte TeamOf(int pos)
+            {
+                return (byte)((int)PrideLor.Client.Logic.Room.HeartBeatTeam.LEFT + pos / 2);
+            }
+
+            public override bool doEncode(NetWriteBuffer DataOut)
+            {
+                DataOut.PutUShort((ushort)m_RoleTeams.Count);
+                foreach (KeyValuePair<uint, byte> pair in m_RoleTeams)
+                {
+                    DataOut.PutUInt(pair.Key);
+                    DataOut.PutByte(pair.Value);
+                }
                 return true;
             }
         }

@@ -2,6 +2,7 @@ using System;
 using PrideLor.Client.Common;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Logic.Couple;
+using PrideLor.Client.Logic.Divorce;
 using PrideLor.Client.Logic.Wedding;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Couple;
@@ -77,24 +78,43 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The main player opens the wedding hall from the world and creates the couple's room: the
-        /// room screen shows it as host; the partner enters their own room and the room's start
-        /// button is offered.
+        /// The main player opens the wedding hall from the world and creates the couple's room of
+        /// the first type listed: the room screen shows it as host; the partner enters their own room.
         /// </summary>
         internal static WeddingRoomUI_Control CreateRoom(SecondClient partner)
         {
             UnityEngine.Object.FindObjectOfType<WorldScene>().gameObject.SendMessage("OnWeddingClick");
             WeddingHallUI_Control hall = Job.Shown<WeddingHallUI_Control>(UIFlag.ui_weddinghall);
             Job.Click(hall, "OnClickCreateBtn");
-            Job.Click((Component)Job.Field(hall, "m_RoomCreateUI"), "OnClickConfirmBtn");
+            WeddingHallUI_Create create = (WeddingHallUI_Create)Job.Field(hall, "m_RoomCreateUI");
+            WeddingHallUI_WeddingTypeItem type = null;
+            Assert.True(Job.RunUntil(() => (type = UnityEngine.Object.FindObjectOfType<WeddingHallUI_WeddingTypeItem>()) != null));
+            Job.Click(create, "OnClickRoomType", type.gameObject);
+            Job.Click(create, "OnClickConfirmBtn");
             WeddingRoomUI_Control room = Job.Shown<WeddingRoomUI_Control>(UIFlag.ui_weddingroom);
             Assert.True(MyWeddingRoomData.m_IsHost);
+            Assert.Equal(type.m_RoomType, MyWeddingRoomData.m_WeddingType);
+            Assert.Equal(type.m_RoomInfo.m_strRoomName, MyWeddingRoomData.m_WeddingRoomName);
             partner.Send(new GameMsg_C2S_RequestEnterMyOwnWeddingRoom());
             partner.WaitFor<GameMsg_S2C_EnterWeddingRoomSuc>(GameMsgType.MSG_S2C_EnterWeddingRoomSuc);
             Assert.True(Job.RunUntil(() => MyWeddingRoomData.IsGroomInRoom() && MyWeddingRoomData.IsBrideInRoom()));
             return room;
         }
 
+        /// <summary>
+        /// The host's start button, confirmed: the couple is married and goes to the ceremony.
+        /// </summary>
+        internal static void StartWedding(WeddingRoomUI_Control room)
+        {
+            Job.Click(room, "OnClickWeddingBtn");
+            Job.Click(UnityEngine.Object.FindObjectOfType<TipsBoxControl>(), "OnClickYes");
+            Assert.True(Job.RunUntil(() => CoupleData.m_MyCoupleInfo.m_HasMarried));
+        }
+
+        /// <summary>
+        /// With both partners in the room the host is offered the start button; leaving takes the
+        /// main player back to the hall.
+        /// </summary>
         [Fact]
         public void WeddingRoomCreatedAndEnteredWithThePartner()
         {
@@ -104,6 +124,170 @@ namespace Game.Tests
                 Job.Frames(5);
                 Assert.True(((UIImageButton)Job.Field(room, "m_StartWedding")).gameObject.activeSelf);
                 Assert.Equal(2, MyWeddingRoomData.m_GuestList.Count);
+
+                // The room's back button, confirmed: back in the world with the hall open.
+                Job.Click(room, "OnClickBackBtn");
+                Job.Click(UnityEngine.Object.FindObjectOfType<TipsBoxControl>(), "OnClickYes");
+                Job.Shown<WeddingHallUI_Control>(UIFlag.ui_weddinghall);
+                Assert.Equal(0u, MyWeddingRoomData.m_WeddingRoomId);
+                partner.WaitFor<GameMsg_S2C_QuitWeddingPlayer>(GameMsgType.MSG_S2C_QuitWeddingPlayer);
+            }
+        }
+    }
+
+    [Collection("Engine")]
+    public class WeddingHallJobTests : IClassFixture<WorldFixture>
+    {
+        public WeddingHallJobTests(WorldFixture world)
+        {
+        }
+
+        /// <summary>
+        /// Two other roles marry in their room, which has a password (with the game's messages).
+        /// The main player opens the wedding hall from the world: the blessing ranks list the
+        /// couple; the main player picks their running wedding in the record list and blesses it,
+        /// then finds their room on the rooms page and enters it with the password, as a guest.
+        /// </summary>
+        [Fact]
+        public void OtherCouplesWeddingBlessedAndEnteredFromTheHall()
+        {
+            using (SecondClient groom = new SecondClient("gr" + Environment.TickCount, "Groom" + Environment.TickCount))
+            using (SecondClient bride = new SecondClient("br" + Environment.TickCount, "Bride" + Environment.TickCount))
+            {
+                groom.Send(new GameMsg_C2S_SendCoupleApply() { m_TargetId = bride.Role.RoleID });
+                bride.WaitFor<GameMsg_S2C_GetCoupleApply>(GameMsgType.MSG_S2C_GetCoupleApply);
+                bride.Send(new GameMsg_C2S_AcceptCoupleApply() { m_RoleId = groom.Role.RoleID });
+                GameMsg_S2C_AcceptCoupleRequestSuc pair = bride.WaitFor<GameMsg_S2C_AcceptCoupleRequestSuc>(GameMsgType.MSG_S2C_AcceptCoupleRequestSuc);
+                groom.Send(new GameMsg_C2S_RequestCreateWeddingRoom() { m_WeddingType = 1, m_RoomName = "Hall", m_Password = "rings" });
+                groom.WaitFor<GameMsg_S2C_EnterWeddingRoomSuc>(GameMsgType.MSG_S2C_EnterWeddingRoomSuc);
+                bride.Send(new GameMsg_C2S_RequestEnterMyOwnWeddingRoom());
+                bride.WaitFor<GameMsg_S2C_EnterWeddingRoomSuc>(GameMsgType.MSG_S2C_EnterWeddingRoomSuc);
+                groom.Send(new GameMsg_C2S_RequestStartWedding());
+                groom.WaitFor<GameMsg_S2C_NotifyWeddingStart>(GameMsgType.MSG_S2C_NotifyWeddingStart);
+
+                UnityEngine.Object.FindObjectOfType<WorldScene>().gameObject.SendMessage("OnWeddingClick");
+                WeddingHallUI_Control hall = Job.Shown<WeddingHallUI_Control>(UIFlag.ui_weddinghall);
+                WeddingHallUI_RankingItem rank = null;
+                Assert.True(Job.RunUntil(() => (rank = UnityEngine.Object.FindObjectOfType<WeddingHallUI_RankingItem>()) != null));
+                Assert.Equal(pair.m_PairId, ((BlessingRankItemInfo)Job.Field(rank, "m_rankItemInfo")).m_nCoupleId);
+
+                WeddingHallUI_WeddingStatusItem row = UnityEngine.Object.FindObjectOfType<WeddingHallUI_WeddingStatusItem>();
+                WeddingStatusItemInfo wedding = (WeddingStatusItemInfo)Job.Field(row, "m_reocrdItem");
+                Assert.Equal(pair.m_PairId, wedding.m_nPairId);
+                Assert.True(wedding.m_bIsRunning);
+                Job.Click(row, "OnClickShowOption");
+                WeddingHallUI_WeddingOptionList options = (WeddingHallUI_WeddingOptionList)Job.Field(row, "m_optionList");
+                Assert.True(((GameObject)Job.Field(options, "OptionBless")).activeSelf);
+                Job.Click(options, "OnBlessingEvent");
+                Assert.True(Job.RunUntil(() => ((WeddingStatusItemInfo)Job.Field(row, "m_reocrdItem")).m_bBlessed));
+
+                Job.Click(hall, "OnClickEnterHallBtn");
+                WeddingHallUI_WeddingRoomItem room = null;
+                Assert.True(Job.RunUntil(() => (room = UnityEngine.Object.FindObjectOfType<WeddingHallUI_WeddingRoomItem>()) != null));
+                WeddingHallUI_Wedding rooms = (WeddingHallUI_Wedding)Job.Field(hall, "m_WeddingUI");
+                Job.Click(rooms, "OnClickRoom", room.gameObject);
+                WeddingHallUI_Password password = (WeddingHallUI_Password)Job.Field(rooms, "m_RoomPwdUI");
+                Assert.True(Job.RunUntil(() => password.gameObject.activeSelf));
+                ((UIInput)Job.Field(password, "m_InputPwd")).text = "rings";
+                Job.Click(password, "OnClickConfirmBtn");
+                Job.Shown<WeddingRoomUI_Control>(UIFlag.ui_weddingroom);
+                Assert.False(MyWeddingRoomData.m_IsHost);
+                Assert.Equal(3, MyWeddingRoomData.m_GuestList.Count);
+                groom.WaitFor<GameMsg_S2C_EnterWeddingPlayer>(GameMsgType.MSG_S2C_EnterWeddingPlayer);
+            }
+        }
+    }
+
+    [Collection("Engine")]
+    public class WeddingStartJobTests : IClassFixture<WorldFixture>
+    {
+        public WeddingStartJobTests(WorldFixture world)
+        {
+        }
+
+        /// <summary>
+        /// The host starts the wedding from the room screen: both partners are married on the same
+        /// date and the main player is taken to the ceremony.
+        /// </summary>
+        [Fact]
+        public void WeddingStartedFromTheRoom()
+        {
+            using (SecondClient partner = CoupleJobTests.Partner("Start"))
+            {
+                WeddingRoomJobTests.StartWedding(WeddingRoomJobTests.CreateRoom(partner));
+                GameMsg_S2C_NotifyWeddingStart started = partner.WaitFor<GameMsg_S2C_NotifyWeddingStart>(GameMsgType.MSG_S2C_NotifyWeddingStart);
+                Assert.Equal(CoupleData.m_MyCoupleInfo.m_WeddingDate, started.m_WeddingDate);
+                // Both roles are girls: the main player, the couple's small role, is the bride.
+                Assert.Equal(CommonLogicData.MainPlayer.RoleAttr.RoleID, started.m_Brideid);
+                Assert.True(Job.RunUntil(() => CSceneBehaviour.Current != null && CSceneBehaviour.Current.CurScene is WeddingInScene));
+            }
+        }
+    }
+
+    [Collection("Engine")]
+    public class DivorceJobTests : IClassFixture<WorldFixture>
+    {
+        public DivorceJobTests(WorldFixture world)
+        {
+        }
+
+        /// <summary>
+        /// A married couple whose partner has asked for the divorce: the main player opens the
+        /// divorce screen from its notice and the envelope's detail page.
+        /// </summary>
+        internal static DivorceUI_Control Asked(SecondClient partner)
+        {
+            WeddingRoomJobTests.StartWedding(WeddingRoomJobTests.CreateRoom(partner));
+            partner.Send(new GameMsg_C2S_RequestDivorce() { m_TargetId = CommonLogicData.MainPlayer.RoleAttr.RoleID });
+            Assert.True(Job.RunUntil(() => DivorceData.m_DivorceState == EDivorceState.EDCS_Divorcing));
+            Job.Click(UnityEngine.Object.FindObjectOfType<DivorceUI_Notice>(), "OnClickDivorceBtn");
+            DivorceUI_Control divorce = Job.Shown<DivorceUI_Control>(UIFlag.ui_divorce);
+            Job.Click(divorce, "OnClickOpenBtn");
+            return divorce;
+        }
+
+        /// <summary>
+        /// The asked side signs on the detail page (the main player, the couple's small role, signs
+        /// the bride's side): the two are divorced.
+        /// </summary>
+        [Fact]
+        public void DivorceAgreed()
+        {
+            using (SecondClient partner = CoupleJobTests.Partner("Agree"))
+            {
+                DivorceUI_Control divorce = Asked(partner);
+                DivorceUI_DetailInfo detail = (DivorceUI_DetailInfo)Job.Field(divorce, "m_DetailInfo");
+                Job.Click((Component)Job.Field(detail, "m_FemaleFinger"), "OnPressedFingerprint");
+                Job.Click(UnityEngine.Object.FindObjectOfType<TipsBoxControl>(), "OnClickYes");
+                Assert.True(Job.RunUntil(() => DivorceData.m_DivorceState == EDivorceState.EDCS_Divorced && !CoupleData.m_HasCouple));
+                Assert.True(DivorceData.m_MaleHasSign && DivorceData.m_FemaleHasSign);
+                partner.WaitFor<GameMsg_S2C_NotifyBeDivorced>(GameMsgType.MSG_S2C_NotifyDivorced);
+            }
+        }
+    }
+
+    [Collection("Engine")]
+    public class DivorceForcedJobTests : IClassFixture<WorldFixture>
+    {
+        public DivorceForcedJobTests(WorldFixture world)
+        {
+        }
+
+        /// <summary>
+        /// The detail page's destroy button ends the divorce without the other's signature.
+        /// </summary>
+        [Fact]
+        public void DivorceForced()
+        {
+            using (SecondClient partner = CoupleJobTests.Partner("Force"))
+            {
+                DivorceUI_Control divorce = DivorceJobTests.Asked(partner);
+                Job.Click(divorce, "OnClickDestroyBtn");
+                Job.Click(UnityEngine.Object.FindObjectOfType<TipsBoxControl>(), "OnClickYes");
+                Assert.True(Job.RunUntil(() => DivorceData.m_DivorceState == EDivorceState.EDCS_Divorced && !CoupleData.m_HasCouple));
+                Assert.True(DivorceData.m_MaleHasSign);
+                Assert.False(DivorceData.m_FemaleHasSign);
+                partner.WaitFor<GameMsg_S2C_NotifyBeDivorced>(GameMsgType.MSG_S2C_NotifyDivorced);
             }
         }
     }

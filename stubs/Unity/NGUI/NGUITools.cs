@@ -11,15 +11,15 @@ public static class NGUITools
         if (go != null) go.SetActive(state);
     }
 
-    /// <summary>The first component of type T on the object or any of its parents (one that a parent holds
-    /// before one that a placeholder on the way would make up).</summary>
+    /// <summary>The first component of type T on the object or any of its parents.</summary>
     public static T FindInParents<T>(GameObject go) where T : Component
     {
         if (go == null) return null;
-        for (Transform p = go.transform; p != null; p = p.parent)
+        // A placeholder answers every GetComponent: a parent that holds the component comes first.
+        for (Transform held = go.transform; held != null; held = held.parent)
         {
-            T[] held = p.GetComponents<T>();
-            if (held.Length > 0) return held[0];
+            T[] found = held.gameObject.GetComponents<T>();
+            if (found.Length > 0) return found[0];
         }
         Transform t = go.transform;
         while (t != null)
