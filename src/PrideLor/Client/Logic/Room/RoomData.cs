@@ -984,6 +984,8 @@ namespace PrideLor.Client.Logic.Room
                 {
                     GameObject go = new GameObject("RoomPlayer_" + data.mRoomPlayer.RoleID);
                     data.mPlayer = go.AddComponent<PlayerBase>();
+                    // No room message carries another player's genes: they have none here.
+                    data.mPlayer.RoleGene = new PrideLor.Client.Logic.Role.PlayerGene();
                 }
                 yield return null;
             }
