@@ -35,8 +35,7 @@ namespace Game.Tests
             GameMsg_S2C_AllMallGoodsInfo sent = new GameMsg_S2C_AllMallGoodsInfo();
             Assert.True(sent.Decode(w.ToArray()));
 
-            Object.FindObjectOfType<WorldScene>().gameObject.SendMessage("OnShopClick");
-            UIMallControl mall = Job.Shown<UIMallControl>(UIFlag.ui_mall);
+            UIMallControl mall = OpenMall();
             MallGoodsGrid grid = (MallGoodsGrid)Job.Field(mall, "m_MallGoodsGrid");
             // The mall shows the goods for the role's sex.
             List<uint> goods = sent.aGoodMap.Keys.Cast<uint>().Where(t => MallGenderFilter.IsCurrentSexGood(MallGoodsData.GetMallGoods(t).m_ItemInfo.m_SexNeed)).OrderBy(t => t).ToList();
@@ -44,9 +43,99 @@ namespace Game.Tests
             Assert.Equal(goods, Rows(grid).Select(r => r.GoodsData.m_nType).OrderBy(t => t));
         }
 
+        /// <summary>
+        /// A serialized list is never null: the handbook, opened from the mall's library button, releases
+        /// its background textures (m_DynamicTextureList) on closing, and is gone, the mall showing.
+        /// </summary>
+        [Fact]
+        public void HandbookClosesBackToTheMall()
+        {
+            UIMallControl mall = OpenMall();
+            Job.Click(mall, "OnClickLibrary");
+            HandbookUI_Ctrl handbook = Job.Shown<HandbookUI_Ctrl>(UIFlag.ui_handbook);
+            Job.Click(handbook, "OnClickCloseBtn");
+            Assert.True(Job.RunUntil(() => handbook == null, 30));
+            Assert.True(UIMgr.IsUIShowing(UIFlag.ui_mall));
+        }
+
+        /// <summary>
+        /// A missing animation clip is a blank clip that ends on time: the capture effect that a role photo
+        /// shows (PHOTOCAPTURE_SHOW_EFFECT) opens the sharing window at its end, not before.
+        /// </summary>
+        [Fact]
+        public void CaptureEffectOpensSharingAtItsEnd()
+        {
+            PrideLor.Client.Common.Messengers.Messenger.Broadcast("PHOTOCAPTURE_SHOW_EFFECT");
+            Job.Frames(10);
+            Assert.False(UIMgr.IsUIShowing(UIFlag.ui_communitysharing));
+            Job.Shown<UIWnd>(UIFlag.ui_communitysharing, 60);
+        }
+
+        /// <summary>
+        /// Placeholder references do not run out where the code follows them: every list grid of the dance
+        /// group window, however deep, has its drag panel and row.
+        /// </summary>
+        [Fact]
+        public void DeepListsOfTheDanceGroupWindowHaveTheirPanel()
+        {
+            System.Collections.IEnumerator load = UIMgr.PrepareUIAsync(UIFlag.ui_mydancegroup);
+            while (load.MoveNext())
+            {
+            }
+            UIDraggableGrid[] grids = UIMgr.GetUIWnd(UIFlag.ui_mydancegroup).GetComponentsInChildren<UIDraggableGrid>(true);
+            Assert.NotEmpty(grids);
+            Assert.All(grids, g => Assert.NotNull((Object)Job.Field(g, "m_DragPanel")));
+        }
+
+        private static UIMallControl OpenMall()
+        {
+            if (!UIMgr.IsUIShowing(UIFlag.ui_mall))
+            {
+                Object.FindObjectOfType<WorldScene>().gameObject.SendMessage("OnShopClick");
+            }
+            return Job.Shown<UIMallControl>(UIFlag.ui_mall);
+        }
+
         private static List<MallGoodsItem> Rows(MallGoodsGrid grid)
         {
             return grid.GetComponentsInChildren<MallGoodsItem>().Where(r => r.GoodsData != null).ToList();
+        }
+    }
+}
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// A missing scene's scripts are placeholders as a missing prefab's are (a login of its own: the test
+    /// leaves the world).
+    /// </summary>
+    [Collection("Engine")]
+    public class ViewsSceneTests : IClassFixture<WorldFixture>
+    {
+        public ViewsSceneTests(WorldFixture world)
+        {
+        }
+
+        /// <summary>
+        /// The world's amusement park button, a new room from the hall's create dialog: the amusement room's
+        /// scene (not in the repository) has its stand points, and the main player stands at the first.
+        /// </summary>
+        [Fact]
+        public void NewAmusementRoomPlacesThePlayerAtTheScenesSpawnPoint()
+        {
+            Object.FindObjectOfType<WorldScene>().gameObject.SendMessage("OnAmusementClick");
+            AmusementHall_Control hall = Job.Shown<AmusementHall_Control>(UIFlag.ui_amusementhall);
+            Job.Click(hall, "OnClickCreateBtn");
+            AmusementHall_Create create = (AmusementHall_Create)Job.Field(hall, "m_RoomCreate");
+            ((UIInput)Job.Field(create, "m_RoomName")).text = "Views";
+            // The scene type the room type list's first row picks.
+            int sceneId = PrideLor.Client.Data.StaticData.AmusementMgr.GetAllAmusementSceneList().Find(s => !s.m_bCrossLine).m_SceneID;
+            typeof(AmusementHall_Create).GetField("m_SceneID", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(create, sceneId);
+            Job.Click(create, "OnClickConfirmBtn");
+            Job.Shown<UIWnd>(UIFlag.ui_amusementroom, 900);
+            AmusementScene scene = Object.FindObjectOfType<AmusementScene>();
+            Transform spawn = ((Transform[])Job.Field(scene, "m_NewPlayerPos"))[0];
+            Assert.Equal(spawn.position, PrideLor.Client.Logic.CommonLogicData.MainPlayer.cachedTransform.position);
         }
     }
 }

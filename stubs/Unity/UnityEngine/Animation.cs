@@ -1,5 +1,6 @@
 // Stand-in for the engine's legacy animation (Animation, AnimationClip, AnimationState, AnimationEvent, AnimationCurve):
-// clips and states hold what is set; Play marks a state playing for its clip length (nothing is animated).
+// clips and states hold what is set; Play marks a state playing for its clip length (nothing is animated). On a blank
+// placeholder, the default clip and a clip asked by name are blank clips of the default length.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -9,8 +10,22 @@ namespace UnityEngine
     public class Animation : Behaviour, IEnumerable
     {
         List<AnimationState> m_States = new List<AnimationState>();
+        AnimationClip m_Clip;
 
-        public AnimationClip clip { get; set; }
+        // A missing prefab's animation has its (missing) default clip: a blank clip named after the object.
+        public AnimationClip clip
+        {
+            get
+            {
+                if (m_Clip == null && gameObject != null && gameObject.IsPlaceholder)
+                {
+                    m_Clip = new AnimationClip();
+                    m_Clip.name = gameObject.name;
+                }
+                return m_Clip;
+            }
+            set { m_Clip = value; }
+        }
         public bool playAutomatically { get; set; }
         public WrapMode wrapMode { get; set; }
         public bool animatePhysics { get; set; }

@@ -1,6 +1,6 @@
 // Stand-in for the engine's UnityEngine.Application: paths under the working folder, levels and Quit carried out by EngineLoop.
 // dataPath = <cwd>/Data, streamingAssetsPath = <cwd>/StreamingAssets, persistentDataPath = <cwd>/PersistentData,
-// temporaryCachePath = <cwd>/PersistentData/Cache. A loaded level is empty (the scenes are not in the repository).
+// temporaryCachePath = <cwd>/PersistentData/Cache. A loaded level that no builder fills has a blank root (the scenes are not in the repository).
 using System;
 using System.IO;
 

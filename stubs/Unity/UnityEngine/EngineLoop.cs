@@ -1,6 +1,7 @@
 // Stand-in for the engine's player loop and scene bookkeeping (not an engine API).
 // UnityEngine.EngineLoop: RunFrame() runs one frame: a pending Application.LoadLevel (roots not kept by
-// DontDestroyOnLoad are destroyed, then SceneBuilder, if set, builds the level's objects; otherwise the level is empty),
+// DontDestroyOnLoad are destroyed, then SceneBuilder, if set, builds the level's objects; a level it leaves empty has
+// a blank placeholder root named after it),
 // pending Starts, FixedUpdate, Update, due Invokes, coroutines, LateUpdate, WaitForEndOfFrame coroutines,
 // end-of-frame Destroys, then OnApplicationQuit when Application.Quit was called.
 // Time advances by FrameDeltaTime (1/30 s) per frame, scaled by Time.timeScale. QuitRequested is set by
@@ -20,7 +21,6 @@ namespace UnityEngine
         public static float FrameDeltaTime = 1f / 30f;
         public static bool QuitRequested { get; internal set; }
 
-        const int MaxPlaceholderDepth = 6;
         // Elements in a missing prefab's serialized array of objects, enough for the fixed indexes the screens
         // read: UIFunctionGuideCtrl.m_arrPos[3], and RhythmAnimation.m_arrBallPrefab is read at ball type - 1
         // for the eight rhythm ball types (Click 1 .. Batter 8), so eight.
@@ -125,10 +125,12 @@ namespace UnityEngine
             Application.ResetLevel();
         }
 
+        // A blank scene object, holding what views.txt names for "<loaded level>/<name>".
         public static GameObject CreatePlaceholder(string name)
         {
             GameObject go = new GameObject(name, false);
             go.IsPlaceholder = true;
+            Views.Build(Application.loadedLevelName + "/" + name, go);
             return go;
         }
 
@@ -141,9 +143,14 @@ namespace UnityEngine
 
         internal static GameObject NewPlaceholderChild(GameObject parent, string name)
         {
+            return NewPlaceholderChild(parent, name, null);
+        }
+
+        static GameObject NewPlaceholderChild(GameObject parent, string name, FieldInfo field)
+        {
             GameObject go = new GameObject(name, parent.IsAsset);
             go.IsPlaceholder = true;
-            go.PlaceholderDepth = parent.PlaceholderDepth + 1;
+            go.PlaceholderFor = field;
             go.m_Transform.m_Parent = parent.m_Transform;
             parent.m_Transform.m_Children.Add(go.m_Transform);
             return go;
@@ -1017,9 +1024,15 @@ namespace UnityEngine
                 }
                 Application.SetLoadedLevel(name, index);
             }
+            int count = s_Objects.Count;
             if (SceneBuilder != null)
             {
                 SceneBuilder(name);
+            }
+            if (s_Objects.Count == count)
+            {
+                // A scene no file provides: its root is a blank placeholder named after it.
+                CreatePlaceholder(name);
             }
             op.m_IsDone = true;
             foreach (MonoBehaviour mb in s_Behaviours.ToArray())
@@ -1105,10 +1118,24 @@ namespace UnityEngine
             FillPlaceholderFields(c, c.m_GameObject, 0);
         }
 
+        // A blank part made for a field that a blank part above it was made for already (an atlas's replacement atlas)
+        // would repeat without end: that reference stays null. Every other reference is filled, however deep.
+        static bool FilledAbove(GameObject go, FieldInfo f)
+        {
+            for (Transform t = go.m_Transform; t != null && t.m_GameObject.IsPlaceholder; t = t.m_Parent)
+            {
+                if (t.m_GameObject.PlaceholderFor == f)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
         // c: the component, or a plain [Serializable] object held in one of its fields (depth > 0).
         static void FillPlaceholderFields(object c, GameObject go, int depth)
         {
-            if (go.PlaceholderDepth >= MaxPlaceholderDepth || depth > 2)
+            if (depth > 2)
             {
                 return;
             }
@@ -1116,7 +1143,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in t.GetFields(AllInstance))
                 {
-                    if (!IsSerializedField(f) || f.GetValue(c) != null)
+                    if (!IsSerializedField(f) || f.GetValue(c) != null || FilledAbove(go, f))
                     {
                         continue;
                     }
@@ -1124,22 +1151,22 @@ namespace UnityEngine
                     object value = null;
                     if (ft == typeof(GameObject))
                     {
-                        value = NewPlaceholderChild(go, f.Name);
+                        value = NewPlaceholderChild(go, f.Name, f);
                     }
                     else if (ft == typeof(Transform))
                     {
-                        value = NewPlaceholderChild(go, f.Name).m_Transform;
+                        value = NewPlaceholderChild(go, f.Name, f).m_Transform;
                     }
                     else if (CanAdd(ft))
                     {
-                        value = ProjectComponentAbove(go, ft) ?? NamedChildComponent(go, f.Name, ft) ?? AddComponent(NewPlaceholderChild(go, f.Name), ft);
+                        value = ProjectComponentAbove(go, ft) ?? NamedChildComponent(go, f.Name, ft) ?? AddComponent(NewPlaceholderChild(go, f.Name, f), ft);
                     }
                     else if (typeof(Object).IsAssignableFrom(ft) && !typeof(Component).IsAssignableFrom(ft) && ft.Assembly == typeof(EngineLoop).Assembly && t.Assembly != typeof(EngineLoop).Assembly)
                     {
                         // The art a project script's prefab names (texture, material, clip) is blank art, as a missing asset loads.
                         value = Resources.Placeholder(f.Name, ft);
                     }
-                    else if (ft.IsClass && !ft.IsAbstract && !ft.IsGenericType && ft.IsSerializable && ft.Assembly != typeof(EngineLoop).Assembly && ft.Assembly != typeof(object).Assembly && !typeof(Object).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
+                    else if (IsPlainSerializable(ft))
                     {
                         // The engine makes a serialized plain object of a [Serializable] class; its own references are filled alike.
                         value = Activator.CreateInstance(ft);
@@ -1147,25 +1174,31 @@ namespace UnityEngine
                     }
                     else if (ft.IsArray && ft.GetArrayRank() == 1)
                     {
-                        // A serialized array is never null in the engine; a missing prefab's array of objects holds
+                        // A serialized array is never null in the engine; a missing prefab's array of objects (or of
+                        // plain serialized groups of object references: a scene's stand point groups) holds
                         // PlaceholderArrayLength placeholders, enough for the fixed indexes the screens read.
                         Type et = ft.GetElementType();
-                        bool fill = et == typeof(GameObject) || et == typeof(Transform) || CanAdd(et);
+                        bool plain = IsPlainSerializable(et) && HoldsOnlyReferences(et);
+                        bool fill = et == typeof(GameObject) || et == typeof(Transform) || CanAdd(et) || plain;
                         Array a = Array.CreateInstance(et, fill ? PlaceholderArrayLength : 0);
                         for (int i = 0; fill && i < PlaceholderArrayLength; i++)
                         {
-                            GameObject child = NewPlaceholderChild(go, f.Name);
+                            if (plain)
+                            {
+                                object item = Activator.CreateInstance(et);
+                                FillPlaceholderFields(item, go, depth + 1);
+                                a.SetValue(item, i);
+                                continue;
+                            }
+                            GameObject child = NewPlaceholderChild(go, f.Name, f);
                             a.SetValue(et == typeof(GameObject) ? (object)child : et == typeof(Transform) ? (object)child.m_Transform : AddComponent(child, et), i);
                         }
                         value = a;
                     }
                     else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
                     {
-                        Type et = ft.GetGenericArguments()[0];
-                        if (et == typeof(GameObject) || typeof(Component).IsAssignableFrom(et))
-                        {
-                            value = Activator.CreateInstance(ft);
-                        }
+                        // Nor is a serialized list.
+                        value = Activator.CreateInstance(ft);
                     }
                     if (value != null)
                     {
@@ -1173,6 +1206,24 @@ namespace UnityEngine
                     }
                 }
             }
+        }
+
+        static bool IsPlainSerializable(Type ft)
+        {
+            return ft.IsClass && !ft.IsAbstract && !ft.IsGenericType && ft.IsSerializable && ft.Assembly != typeof(EngineLoop).Assembly && ft.Assembly != typeof(object).Assembly && !typeof(Object).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null;
+        }
+
+        static bool HoldsOnlyReferences(Type t)
+        {
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                Type ft = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
+                if (IsSerializedField(f) && !typeof(Object).IsAssignableFrom(ft))
+                {
+                    return false;
+                }
+            }
+            return true;
         }
 
         // ---- Instantiate ----
@@ -1206,16 +1257,9 @@ namespace UnityEngine
             }
             if (src.IsPlaceholder)
             {
-                // A copy of a blank object is a prefab instance of its own: placeholder depth counts from it again, and what the original left unfilled is filled.
-                int depth = src.PlaceholderDepth;
+                // A copy of a blank object is a prefab instance of its own (its root made for no field), and what the original left unfilled is filled.
+                root.PlaceholderFor = null;
                 List<object> copies = new List<object>(map.Values);
-                foreach (object v in copies)
-                {
-                    if (v is GameObject)
-                    {
-                        ((GameObject)v).PlaceholderDepth = Math.Max(0, ((GameObject)v).PlaceholderDepth - depth);
-                    }
-                }
                 foreach (object v in copies)
                 {
                     Component c = v as Component;
@@ -1253,7 +1297,8 @@ namespace UnityEngine
             go.layer = src.layer;
             go.tag = src.tag;
             go.IsPlaceholder = src.IsPlaceholder;
-            go.PlaceholderDepth = src.PlaceholderDepth;
+            go.PlaceholderFor = src.PlaceholderFor;
+            go.IsDescribed = src.IsDescribed;
             go.m_Transform.localPosition = src.m_Transform.localPosition;
             go.m_Transform.localRotation = src.m_Transform.localRotation;
             go.m_Transform.localScale = src.m_Transform.localScale;

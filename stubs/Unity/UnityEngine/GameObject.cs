@@ -12,7 +12,10 @@ namespace UnityEngine
         internal bool m_DontDestroyOnLoad;
         // A blank stand-in for a prefab, scene child or art that no file provides: look-ups on it add what is asked.
         internal bool IsPlaceholder;
-        internal int PlaceholderDepth;
+        // Named in views.txt: it holds the project scripts that the file names and no other (engine parts are still added on demand).
+        internal bool IsDescribed;
+        // The serialized field a blank part was made for (null for a prefab's root and the parts a look-up made).
+        internal System.Reflection.FieldInfo PlaceholderFor;
         // Not in the scene (a loaded prefab or asset): no lifecycle runs on it.
         internal bool IsAsset;
         string m_Tag = "Untagged";
@@ -137,11 +140,16 @@ namespace UnityEngine
                     return c;
                 }
             }
-            if (IsPlaceholder && EngineLoop.CanAdd(type))
+            if (AddsOnDemand(type))
             {
                 return AddComponent(type);
             }
             return null;
+        }
+
+        bool AddsOnDemand(Type type)
+        {
+            return IsPlaceholder && EngineLoop.CanAdd(type) && !(IsDescribed && type.Assembly != typeof(GameObject).Assembly);
         }
 
         public T GetComponent<T>()
@@ -161,7 +169,7 @@ namespace UnityEngine
             if (IsPlaceholder)
             {
                 Type t = EngineLoop.FindType(type);
-                if (t != null && EngineLoop.CanAdd(t))
+                if (t != null && AddsOnDemand(t))
                 {
                     return AddComponent(t);
                 }
@@ -209,7 +217,7 @@ namespace UnityEngine
         public Component GetComponentInChildren(Type type, bool includeInactive)
         {
             Component c = FindInChildren(this, type, includeInactive);
-            if (c == null && IsPlaceholder && EngineLoop.CanAdd(type))
+            if (c == null && AddsOnDemand(type))
             {
                 c = AddComponent(type);
             }

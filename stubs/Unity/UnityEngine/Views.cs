@@ -1,7 +1,8 @@
-// Stand-in for the engine's prefab assets (not an engine API): what the missing prefabs hold that the scripts read.
-// UnityEngine.Views builds a placeholder prefab from the lines of <streamingAssetsPath>/views.txt that name it
-// (format: see the file's header): the objects at the paths, the scripts on them, and the serialized values given;
-// every reference the file leaves null is then filled by the placeholder rules (EngineLoop.FillPlaceholderFields).
+// Stand-in for the engine's prefab and scene assets (not an engine API): what the missing prefabs and scenes hold that
+// the scripts read. UnityEngine.Views builds a placeholder prefab (or a blank scene object, "<scene>/<object>") from the
+// lines of <streamingAssetsPath>/views.txt that name it (format: see the file's header): the objects at the paths, the
+// scripts on them, and the serialized values given; every reference the file leaves null is then filled by the
+// placeholder rules (EngineLoop.FillPlaceholderFields). An object the file names holds no other project script.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -76,6 +77,7 @@ namespace UnityEngine
                 foreach (Line line in lines)
                 {
                     GameObject go = Child(root, line.Path);
+                    go.IsDescribed = true;
                     Type t = EngineLoop.FindType(line.Script);
                     if (t == null)
                     {
@@ -83,7 +85,8 @@ namespace UnityEngine
                         scripts.Add(null);
                         continue;
                     }
-                    scripts.Add(go.GetComponent(t));
+                    Component[] held = go.GetComponents(t);
+                    scripts.Add(held.Length > 0 ? held[0] : go.AddComponent(t));
                 }
                 for (int i = 0; i < lines.Count; i++)
                 {

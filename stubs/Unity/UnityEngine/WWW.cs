@@ -1,6 +1,7 @@
 // Stand-in for the engine's UnityEngine.WWW and WWWForm: file:// read from disk and http://127.0.0.1 (loopback only)
 // fetched synchronously at construction, so isDone is true at once. Other hosts answer with an error (no network).
-// texture, audioClip and assetBundle are blank placeholders (art is not in the repository).
+// texture, audioClip and assetBundle are blank placeholders (art is not in the repository); a missing local music
+// file loads blank without an error.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -41,6 +42,13 @@ namespace UnityEngine
             Fetch(postData, headers);
         }
 
+        // Music is art, not in the repository: a missing music file loads as a blank clip (no error).
+        static bool IsMusic(string path)
+        {
+            string ext = Path.GetExtension(path).ToLowerInvariant();
+            return Array.IndexOf(new string[] { ".smp", ".ogg", ".mp3", ".wav" }, ext) >= 0;
+        }
+
         static Dictionary<string, string> ToDictionary(Hashtable h)
         {
             Dictionary<string, string> d = new Dictionary<string, string>();
@@ -68,7 +76,7 @@ namespace UnityEngine
                 {
                     m_Bytes = File.ReadAllBytes(m_Url);
                 }
-                else
+                else if (!IsMusic(m_Url))
                 {
                     m_Error = "Couldn't open file " + m_Url;
                 }
@@ -81,7 +89,7 @@ namespace UnityEngine
                 {
                     m_Bytes = File.ReadAllBytes(path);
                 }
-                else
+                else if (!IsMusic(path))
                 {
                     m_Error = "Couldn't open file " + path;
                 }

@@ -19,10 +19,10 @@ namespace PrideLor.Client.Loader
                 yield return null;
             }
             // The scene files are not part of the program: a loaded scene without its own scene
-            // behaviour gets a blank one.
+            // behaviour gets a blank one on its (blank) root.
             if (CSceneBehaviour.Current == null || CSceneBehaviour.Current == oldBehaviour)
             {
-                GameObject sceneRoot = new GameObject(sceneName);
+                GameObject sceneRoot = GameObject.Find("/" + sceneName) ?? new GameObject(sceneName);
                 sceneRoot.AddComponent<CSceneBehaviour>();
             }
         }

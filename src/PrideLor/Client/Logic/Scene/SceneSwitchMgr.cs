@@ -116,10 +116,10 @@ namespace PrideLor.Client.Logic.Scene
                 yield return null;
             }
             // The scene files are not part of the program: a loaded scene without its own scene
-            // behaviour gets a blank one.
+            // behaviour gets a blank one on its (blank) root.
             if (CSceneBehaviour.Current == null || CSceneBehaviour.Current == oldBehaviour)
             {
-                GameObject sceneRoot = new GameObject(sceneSwitch.SceneName);
+                GameObject sceneRoot = GameObject.Find("/" + sceneSwitch.SceneName) ?? new GameObject(sceneSwitch.SceneName);
                 sceneRoot.AddComponent<CSceneBehaviour>();
             }
 
