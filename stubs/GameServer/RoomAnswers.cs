@@ -47,6 +47,11 @@ namespace GameServer
         /// </summary>
         public string DataFolder = Path.Combine(Directory.GetCurrentDirectory(), "StreamingAssets");
 
+        /// <summary>
+        /// A match of the room ended: its results, before they are sent.
+        /// </summary>
+        public event Action<ServerRoom, GameMsg_S2C_EndRoomSuc> Ended;
+
         public RoomAnswers(GameServer server)
         {
             m_Server = server;
@@ -353,6 +358,10 @@ namespace GameServer
                     }
                 }
                 GameMsg_S2C_EndRoomSuc end = Results(room);
+                if (Ended != null)
+                {
+                    Ended(room, end);
+                }
                 PartnersOut partners = new PartnersOut(room);
                 foreach (KeyValuePair<Session, RoomPlayerInfo> pair in room.m_Players)
                 {
