@@ -159,17 +159,8 @@ namespace Game.Tests
             MallSpecialUI_Control mall = Job.Shown<MallSpecialUI_Control>(UIFlag.ui_specialmall);
             Assert.True(Job.RunUntil(() => MallSpecialData.m_GroupBuyingState == (byte)MallSpecialOpenState.ShowTime));
 
+            // The limited edition tab, as its button shows it: its list asks for the first page.
             mall.ShowLimitedEdition();
-            Job.Frames(10);
-            MallSpecialUI_LimitedEdition tab = (MallSpecialUI_LimitedEdition)Job.Field(mall, "m_LimitedEdition");
-            // A page of the list as its prefab makes it (the page's own script on a page object).
-            GameObject page = new GameObject("MallSpecialUI_LimitedEditionUnit");
-            page.transform.parent = tab.transform;
-            MallSpecialUI_LimitedEditionUnit unit = page.AddComponent<MallSpecialUI_LimitedEditionUnit>();
-            typeof(MallSpecialUI_LimitedEditionUnit).GetField("m_LimitedEditionItemPrefab", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(unit, EngineLoop.CreatePlaceholder("MallSpecialUI_LimitedEditionItem"));
-            typeof(MallSpecialUI_LimitedEditionUnit).GetField("m_SimpleGrid", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(unit, EngineLoop.CreatePlaceholder("Grid").AddComponent<UISimpleGrid>());
-            unit.OnCellCreate(null, 0);
-            unit.OnCellSelect(0);
             Func<MallSpecialUI_LimitedEditionItem[]> rows = () => Array.FindAll(UnityEngine.Object.FindObjectsOfType<MallSpecialUI_LimitedEditionItem>(), r => Job.Field(r, "m_ItemInfo") != null);
             Assert.True(Job.RunUntil(() => rows().Length == 4));
             MallSpecialUI_LimitedEditionItem first = rows()[0];

@@ -15,12 +15,17 @@ public static class NGUITools
     public static T FindInParents<T>(GameObject go) where T : Component
     {
         if (go == null) return null;
-        Transform t = go.transform;
-        while (t != null)
+        // The component that an object up the chain holds, as the prefab put it there; a
+        // placeholder object makes one on demand only when none holds it (as before).
+        for (Transform t = go.transform; t != null; t = t.parent)
+        {
+            T[] held = t.GetComponents<T>();
+            if (held.Length > 0) return held[0];
+        }
+        for (Transform t = go.transform; t != null; t = t.parent)
         {
             T comp = t.GetComponent<T>();
             if (comp != null) return comp;
-            t = t.parent;
         }
         return null;
     }
