@@ -9,7 +9,9 @@ using PrideLor.Client.Logic.MsgBox;
 using PrideLor.Client.Logic.Role;
 using PrideLor.Client.Logic.VIP;
 using PrideLor.Client.Logic.PlayerBuff;
+using PrideLor.Client.Network;
 using PrideLor.Client.Network.Item;
+using PrideLor.Client.Network.Mall;
 using UnityEngine;
 using Xunit;
 
@@ -118,6 +120,7 @@ namespace Game.Tests
             Assert.True(Job.RunUntil(() => ItemBagData.m_StorageCapacity == 10));
             MainPlayerItem roleItem = (MainPlayerItem)CommonLogicData.MainPlayer.RoleItem;
             Func<int> stored = () => roleItem.GetItemList(Item_Column.ItemBagColumn_Storage).FindAll(i => i != null && i.ItemInfo != null).Count;
+            Func<bool> inBag = () => roleItem.GetItemList(Item_Column.ItemBagColumn_Expandable).Exists(i => i != null && i.ItemInfo != null && i.ItemInfo.m_nType == 50002);
 
             bag.OnPressItem(true);
             Assert.True(Job.RunUntil(() => bag.InArrange));
@@ -128,7 +131,7 @@ namespace Game.Tests
             Job.Click(row, "OnClickToStore");
             Job.Click(bag, "OnClickArrangeFinish");
             Assert.True(Job.RunUntil(() => stored() == 1));
-            Assert.Equal(0u, roleItem.GetAllItemTotalCount(50002) - roleItem.GetItemList(Item_Column.ItemBagColumn_Storage).FindAll(i => i != null && i.ItemInfo != null && i.ItemInfo.m_nType == 50002).Count * 3u);
+            Assert.True(Job.RunUntil(() => !inBag()));
 
             Job.Click(bag, "OnClickSwitch");
             bag.OnPressItem(true);
@@ -139,7 +142,7 @@ namespace Game.Tests
             Job.Click(cell, "OnClickToBag");
             Job.Click(bag, "OnClickArrangeFinish");
             Assert.True(Job.RunUntil(() => stored() == 0));
-            Assert.NotNull(roleItem.GetItemByType(50002));
+            Assert.True(Job.RunUntil(() => inBag()));
 
             uint gold = CommonLogicData.MainPlayer.RoleAttr.Money;
             cell.InitItem(bag, null);
@@ -179,6 +182,78 @@ namespace Game.Tests
             CloseBoxes();
             Job.Click(mall, "OnClickCloseBtn");
             Job.Frames(10);
+        }
+
+        [Fact]
+        public void RechargeFromTheWorldShowsTheRulesAndIsNotPaid()
+        {
+            // The world's recharge button opens it for a role that has not recharged yet (while the
+            // server's settings open recharge).
+            UIMgr.ShowUISync(UIFlag.ui_firstrecharge);
+            FirstReChargeUI_Control first = Job.Shown<FirstReChargeUI_Control>(UIFlag.ui_firstrecharge);
+            Assert.True(Job.RunUntil(() => ChargeData.InitFirstRewardRuleFlag));
+            Assert.NotEmpty(ChargeData.FirstChargeRewardsList);
+            Job.Click(first, "OnClickDetail");
+            ReChargeUI_Ctrl rules = Job.Shown<ReChargeUI_Ctrl>(UIFlag.ui_recharge);
+            Assert.Equal(3, ChargeData.FirstChargeRewardRuleList.Count);
+
+            uint pt = CommonLogicData.MainPlayer.RoleAttr.Pt;
+            Job.Click(rules, "OnRechargeClickEvent");
+            Job.Frames(30);
+            Assert.False(Box != null && Box.gameObject.activeSelf && ((UILabel)Job.Field(Box, "m_TipsLabel")).text.Contains("Blacklist"));
+            CloseBoxes();
+            Assert.Equal(pt, CommonLogicData.MainPlayer.RoleAttr.Pt);
+            Assert.False(CommonLogicData.MainPlayer.RoleAttr.HasFirstReCharge);
+            Job.Click(first, "OnClickCloseBtn");
+            Job.Frames(10);
+        }
+
+        [Fact]
+        public void TheBagPickHandsTheClothPickedToItsCaller()
+        {
+            Dictionary<ItemCloth_Type, uint> saved = null;
+            ItemBagPickParam param = new ItemBagPickParam();
+            param.m_ClothTypeArr = new ItemCloth_Type[] { ItemCloth_Type.ItemCloth_Type_Body, ItemCloth_Type.ItemCloth_Type_Leg };
+            param.m_SaveCallBack = picks => saved = picks;
+            UIMgr.ShowUISync(UIFlag.ui_itembagpick, param);
+            ItemBagPickCtrl pick = Job.Shown<ItemBagPickCtrl>(UIFlag.ui_itembagpick);
+            UIItemBagPickGrid_ItemCtrl grid = (UIItemBagPickGrid_ItemCtrl)Job.Field(pick, "m_ItemBagGrid");
+
+            UI_ItemBagPickItem row = EngineLoop.CreatePlaceholder("UI_ItemBagPickItem").AddComponent<UI_ItemBagPickItem>();
+            row.SetOverlappedItemCtrl(grid, null);
+            row.InitItem(CommonLogicData.MainPlayer.RoleItem.GetItemByType(10801));
+            Job.Click(row, "OnClickItem");
+            Assert.True(Job.RunUntil(() => grid.Fitting.CurrentFittingCloths.ContainsValue(10801)));
+            Job.Click(grid, "OnClickSave");
+            Assert.Equal(10801u, saved[ItemCloth_Type.ItemCloth_Type_Body]);
+            Job.Click(pick, "OnClickReturn");
+            Job.Frames(10);
+        }
+
+        [Fact]
+        public void AFriendAskedForGoodsBuysThemForTheAskerWithItsGold()
+        {
+            using (SecondClient asker = new SecondClient("ask" + Environment.TickCount, "Asker" + Environment.TickCount))
+            {
+                int messages = MsgBoxData.ListMsg.Count;
+                GameMsg_C2S_MallAskFor ask = new GameMsg_C2S_MallAskFor() { nDestRoleID = CommonLogicData.MainPlayer.RoleAttr.RoleID, strInfo = "Please" };
+                ask.lGoods.Add(new MallGood() { m_nType = 10801, m_nIndexInMap = 0 });
+                asker.Send(ask);
+                Assert.Equal(0, asker.WaitFor<GameMsg_S2C_MallMallAskForResult>(GameMsgType.MSG_S2C_MALL_ASKFORRESULT).nResult);
+                Assert.True(Job.RunUntil(() => MsgBoxData.ListMsg.Count > messages));
+                MsgBoxInfo asked = MsgBoxData.ListMsg[MsgBoxData.ListMsg.Count - 1];
+                Assert.Equal(UIFlag.ui_askforby, asked.m_UIFlag);
+
+                uint gold = CommonLogicData.MainPlayer.RoleAttr.Money;
+                UIMgr.ShowUISync(asked.m_UIFlag, asked.m_WndData);
+                GoodsAskForBy window = Job.Shown<GoodsAskForBy>(UIFlag.ui_askforby);
+                Job.Click(window, "OnClickSend");
+                TipShown("The gift was sent.");
+                CloseBoxes();
+                Assert.True(Job.RunUntil(() => CommonLogicData.MainPlayer.RoleAttr.Money == gold - 500));
+                GameMsg_S2C_RefreshItem got = asker.WaitFor<GameMsg_S2C_RefreshItem>(GameMsgType.MSG_S2C_RefreshItem);
+                Assert.Equal(10801u, got.nItemType);
+            }
         }
 
         [Fact]
