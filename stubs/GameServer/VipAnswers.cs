@@ -19,6 +19,11 @@ namespace GameServer
         public static readonly uint[] CardTypes = new uint[] { 31005, 31006, 31007, 31008 };
         public static readonly int[] CardMonths = new int[] { 1, 3, 6, 12 };
         public const int DailyGrowth = 10;
+
+        /// <summary>
+        /// The VIP exp each level starts at; a level's bonus rate is ten times its number.
+        /// </summary>
+        public static readonly int[] LevelExp = new int[] { 0, 100, 300 };
         public const int ConsumedPtExpBonusRate = 10;
 
         public class RoleVip
@@ -69,7 +74,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The VIP info, the daily growth and the bonus rate; no privilege levels are listed.
+        /// The VIP info, the daily growth, the bonus rate, then the levels' privileges in the layout
+        /// CVIPPrivilegeInfo reads: a better experience bonus and room for more friends, nothing else.
         /// </summary>
         private void WriteVipBlock(Account account, GameMsg_S2C_CreateRoleSuc msg)
         {
@@ -77,7 +83,36 @@ namespace GameServer
             WriteInfo(w, Of(account.m_Role));
             w.PutInt(DailyGrowth);
             w.PutInt(ConsumedPtExpBonusRate);
-            w.PutUShort(0);
+            w.PutUShort((ushort)LevelExp.Length);
+            for (int i = 0; i < LevelExp.Length; i++)
+            {
+                w.PutUShort((ushort)(i + 1));
+                w.PutInt(LevelExp[i]);
+                for (int flag = 0; flag < 5; flag++)
+                {
+                    w.PutBool(false);
+                }
+                w.PutByte((byte)(10 * (i + 1)));
+                w.PutByte(0);
+                w.PutString(string.Empty);
+                w.PutUShort(0);
+                w.PutInt(0);
+                w.PutBool(false);
+                w.PutUShort((ushort)(100 + 50 * (i + 1)));
+                w.PutUShort(50);
+                w.PutUShort(0);
+                w.PutUShort(0);
+                w.PutUShort(0);
+                w.PutUShort(0);
+                w.PutUInt(0);
+                w.PutUInt(0);
+                w.PutByte(100);
+                w.PutByte(0);
+                w.PutByte(0);
+                w.PutInt(0);
+                w.PutInt(0);
+                w.PutUInt(0);
+            }
             msg.m_Packets["VIP"] = w.ToArray();
         }
 
