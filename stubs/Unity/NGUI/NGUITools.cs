@@ -15,17 +15,18 @@ public static class NGUITools
     public static T FindInParents<T>(GameObject go) where T : Component
     {
         if (go == null) return null;
-        // The component that an object up the chain holds, as the prefab put it there; a
-        // placeholder object makes one on demand only when none holds it (as before).
-        for (Transform t = go.transform; t != null; t = t.parent)
+        // A placeholder answers every GetComponent: a parent that holds the component comes first.
+        for (Transform held = go.transform; held != null; held = held.parent)
         {
-            T[] held = t.GetComponents<T>();
-            if (held.Length > 0) return held[0];
+            T[] found = held.gameObject.GetComponents<T>();
+            if (found.Length > 0) return found[0];
         }
-        for (Transform t = go.transform; t != null; t = t.parent)
+        Transform t = go.transform;
+        while (t != null)
         {
             T comp = t.GetComponent<T>();
             if (comp != null) return comp;
+            t = t.parent;
         }
         return null;
     }
