@@ -19,14 +19,15 @@ namespace GameServer
             FriendAnswers friends = FriendAnswers.Attach(server);
             MailAnswers.Attach(server, friends, items);
             AmusementAnswers.Attach(server);
-            SocialAnswers.Attach(server);
+            SocialAnswers social = SocialAnswers.Attach(server);
             ActivityAnswers.Attach(server);
             DanceGroupAnswers groups = DanceGroupAnswers.Attach(server, items);
             ChatAnswers.Attach(server, groups.GroupOf, friends);
             LanternAnswers.Attach(server);
             ShowAnswers.Attach(server);
+            WeddingAnswers.Attach(server, social);
             InfoCenterAnswers.Attach(server);
-            RedEnvelopeAnswers.Attach(server);
+            RedEnvelopeAnswers.Attach(server, social);
             return server;
         }
 
