@@ -45,8 +45,9 @@ namespace Game.Tests
         private static void BecomeFriends(SecondClient other)
         {
             other.Send(new GameMsg_C2S_FriendApplication() { m_nRoleID = CommonLogicData.MainPlayerID, m_callTo = 1, m_callBy = 1 });
-            Assert.True(Job.RunUntil(() => MsgBoxData.ListMsg.Exists(m => m.m_UIFlag == UIFlag.ui_friend_accept)));
-            MsgBoxInfo entry = MsgBoxData.ListMsg.FindLast(m => m.m_UIFlag == UIFlag.ui_friend_accept);
+            Predicate<MsgBoxInfo> asked = m => m.m_UIFlag == UIFlag.ui_friend_accept && ((FriendUIAcceptData)m.m_WndData).m_nRoleId == other.Role.RoleID;
+            Assert.True(Job.RunUntil(() => MsgBoxData.ListMsg.Exists(asked)));
+            MsgBoxInfo entry = MsgBoxData.ListMsg.Find(asked);
             UIMgr.ShowUISync(entry.m_UIFlag, entry.m_WndData, UIFlag.ui_msgbox);
             Job.Click(Job.Shown<UIWnd>(UIFlag.ui_friend_accept), "OnClickAccept");
             Assert.True(Job.RunUntil(() => FriendData.IsInFriendList(other.Role.RoleID)));
@@ -81,7 +82,7 @@ namespace Game.Tests
         /// <summary>
         /// A friend whispers the role; the role opens a private chat with the friend from the friend
         /// screen's menu and answers: the friend hears it and the role's own line comes back to its
-        /// private channel. A whisper to a role that has left fails and shows nothing.
+        /// private channel; the chat screen lists the friend among its chat mates.
         /// </summary>
         [Fact]
         public void PrivateChatBetweenTwoRoles()
@@ -104,6 +105,10 @@ namespace Game.Tests
                     Assert.Equal(ChatChannel.Private, heard.m_nChannel);
                     Assert.Equal("hi back", heard.m_strText);
                     Assert.True(Job.RunUntil(() => Heard(ChatChannel.Private, "hi back")));
+
+                    // The chat screen's recent-chat tab lists the friend among the role's chat mates.
+                    Job.Click(chat, "OnChatMateCheckEvent", true);
+                    Assert.True(Job.RunUntil(() => Array.Exists(chat.GetComponentsInChildren<ChatUI_PlayerItem>(), row => row.m_CurFriendInfo != null && row.m_CurFriendInfo.m_nRoleID == other.Role.RoleID)));
                 }
                 finally
                 {
@@ -257,7 +262,8 @@ namespace Game.Tests
 
         /// <summary>
         /// A system mail with an item: the mail screen shows it and its take button puts the item in
-        /// the bag; the mailbox read again holds the mail without attachments.
+        /// the bag; the mailbox read again holds the mail without attachments; deleted, it leaves
+        /// the list.
         /// </summary>
         [Fact]
         public void MailAttachmentTaken()
@@ -274,10 +280,17 @@ namespace Game.Tests
             Job.Frames(5);
             Assert.True(((UIImageButton)Job.Field(mail, "m_GetAdditionalBtn")).gameObject.activeSelf);
             Job.Click(mail, "OnClickGetItemBtn");
-            Assert.True(Job.RunUntil(() => CommonLogic.GetAllItemTotalCount(item) == before + 1));
-            Assert.False(((UIImageButton)Job.Field(mail, "m_GetAdditionalBtn")).gameObject.activeSelf);
+            Assert.True(Job.RunUntil(() => !((UIImageButton)Job.Field(mail, "m_GetAdditionalBtn")).gameObject.activeSelf));
+            Assert.Equal(before + 1, CommonLogic.GetAllItemTotalCount(item));
             Job.Click(mail, "OnRefreshMailBox");
             Assert.True(Job.RunUntil(() => PrideLor.Client.Logic.Mail.MailData.GetBaseMailsSorted().Exists(m => m.m_nMailID == mailID && m.m_nHasItem == 0)));
+
+            // The delete is answered with the mailbox, which the screen redraws from.
+            Job.Frames(5);
+            ((MailUI_ItemList)Job.Field(mail, "m_MailItemList")).MailList.Find(row => row.gameObject.activeSelf && row.MailID == mailID).IsTickMail = true;
+            Job.Click(mail, "OnClickDeleteBtn");
+            Job.Click(UnityEngine.Object.FindObjectOfType<TipsBoxControl>(), "OnClickYes");
+            Assert.True(Job.RunUntil(() => !PrideLor.Client.Logic.Mail.MailData.GetBaseMailsSorted().Exists(m => m.m_nMailID == mailID)));
             UIMgr.CloseUI(mail);
         }
 
@@ -346,11 +359,14 @@ namespace Game.Tests
                 Job.Click(send, "OnClickSend");
                 TipsBoxControl box = UnityEngine.Object.FindObjectOfType<TipsBoxControl>();
                 Job.Click(box, "OnClickYes");
-                Job.Frames(20);
+                Assert.True(Job.RunUntil(() =>
+                {
+                    groom.Send(new GameMsg_C2S_GetCoupleRedEnvelopeGiftInfo() { m_PairID = pairID });
+                    return groom.WaitFor<GameMsg_S2C_GetCoupleRedEnvelopeGiftInfoResult>(GameMsgType.MSG_S2C_GetCoupleRedEnvelopeGiftInfoResult).m_nRedEnvelopeCount == 3;
+                }, 60));
+                Job.Frames(10);
                 Job.Click(box, "OnClickOK");
                 Assert.True(Job.RunUntil(() => !UIMgr.IsUIShowing(UIFlag.ui_sendredenvelope)));
-                groom.Send(new GameMsg_C2S_GetCoupleRedEnvelopeGiftInfo() { m_PairID = pairID });
-                Assert.Equal(3u, groom.WaitFor<GameMsg_S2C_GetCoupleRedEnvelopeGiftInfoResult>(GameMsgType.MSG_S2C_GetCoupleRedEnvelopeGiftInfoResult).m_nRedEnvelopeCount);
             }
         }
     }
