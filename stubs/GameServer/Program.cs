@@ -31,7 +31,7 @@ namespace GameServer
             ShowAnswers.Attach(server);
             WeddingAnswers.Attach(server, social);
             InfoCenterAnswers.Attach(server);
-            RedEnvelopeAnswers.Attach(server);
+            RedEnvelopeAnswers.Attach(server, social);
             return server;
         }
 
