@@ -17,7 +17,7 @@ namespace GameServer
     /// match gives it the title the title table names for finishing a dance, for good. A match
     /// gives a dancer FinishExp besides what its marks give; the experience fills the level's bar
     /// (the client's GetTotalExpByLev), and a full bar raises the level, with a bound M coin
-    /// reward, told when the role is back in the room or the world (MSG_C2S_EnterZone).
+    /// reward, told when the role is back in the world (MSG_C2S_EnterZone).
     /// </summary>
     public class ProfileAnswers
     {
@@ -26,6 +26,7 @@ namespace GameServer
         public const int PermanentTitle = -1;
         public const uint LevelUpBindMCoin = 10;
         public const uint FinishExp = 100;
+        public const byte WorldZone = 0;
         public const byte ConstellationInvalid = 1;
         public const byte ConstellationSame = 2;
 
@@ -281,7 +282,7 @@ namespace GameServer
 
         /// <summary>
         /// Each dancer of an ended match gets FinishExp more than its marks give (shown in the
-        /// results); a full bar raises the level, told once the room or world shows again. The first
+        /// results); a full bar raises the level, told once the world shows again. The first
         /// ended match gives the title for finishing a dance.
         /// </summary>
         private void OnMatchEnded(RoomAnswers.ServerRoom room, GameMsg_S2C_EndRoomSuc end)
@@ -320,13 +321,15 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The world or room window shown again (out of the dance stage, where the client shows no
-        /// level reward): the levels a match raised, and each level's reward, given.
+        /// The world window shown again (location 0; the room stands on the dance stage's scene,
+        /// where the client shows no level reward): the levels a match raised, and each level's
+        /// reward, given.
         /// </summary>
         private void OnEnterZone(Session session, GameMsgType msgType, byte[] body)
         {
+            EnterZoneIn req = m_Server.Read<EnterZoneIn>(session, body);
             RoleProfile profile = Of(session);
-            if (profile == null)
+            if (req == null || profile == null || req.m_nLocation != WorldZone)
             {
                 return;
             }
@@ -351,6 +354,15 @@ namespace GameServer
                 }));
             }
             profile.m_PendingLevels.Clear();
+        }
+
+        public class EnterZoneIn : GameMsg_C2S_EnterZone
+        {
+            public override bool doDecode(NetReadBuffer DataIn)
+            {
+                m_nLocation = DataIn.GetByte();
+                return true;
+            }
         }
 
         public class AskPlayerInfoIn : GameMsg_C2S_AskPlayerInfo

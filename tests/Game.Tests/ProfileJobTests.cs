@@ -123,22 +123,19 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// From the world a new normal room (or the own room of an earlier match), rhythm music,
-        /// the match played to its result, and the result screen's back button to the room.
+        /// From the world a new normal room, rhythm music, the match played to its result, and the
+        /// result screen's back button to the room.
         /// </summary>
         private static void PlayMatchAndReturnToRoom()
         {
-            if (!UIMgr.IsUIShowing(UIFlag.ui_room))
-            {
-                Job.Click(UnityEngine.Object.FindObjectOfType<WorldScene>(), "OnHallClick");
-                LobbyUI_Ctrl lobby = Job.Shown<LobbyUI_Ctrl>(UIFlag.ui_lobby);
-                Job.Frames(30);
-                Job.Click(lobby, "OnCheckNormalRoom", true);
-                Job.Click(lobby, "OnCreateBtnClick");
-                LobbyUI_DCreateRoom create = (LobbyUI_DCreateRoom)Job.Field(lobby, "m_CreateRoomUI");
-                ((UIInput)Job.Field(create, "m_RoomName")).text = "Level room";
-                Job.Click(create, "OnConfirmClick");
-            }
+            Job.Click(UnityEngine.Object.FindObjectOfType<WorldScene>(), "OnHallClick");
+            LobbyUI_Ctrl lobby = Job.Shown<LobbyUI_Ctrl>(UIFlag.ui_lobby);
+            Job.Frames(30);
+            Job.Click(lobby, "OnCheckNormalRoom", true);
+            Job.Click(lobby, "OnCreateBtnClick");
+            LobbyUI_DCreateRoom create = (LobbyUI_DCreateRoom)Job.Field(lobby, "m_CreateRoomUI");
+            ((UIInput)Job.Field(create, "m_RoomName")).text = "Level room";
+            Job.Click(create, "OnConfirmClick");
             RoomUI_Control room = Job.Shown<RoomUI_Control>(UIFlag.ui_room);
             Job.Frames(30);
             Job.Click(room, "OnClickSetBtn");
@@ -156,34 +153,28 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// A match whose experience fills the level's bar raises the level; back in the room, the
-        /// level's reward window shows, and its bound M coins reach the role.
+        /// A new role's first finished match fills its level's bar: back in the world, the level's
+        /// reward window shows and its bound M coins reach the role. The match also gives the title
+        /// for finishing a dance: the board's title button opens the titles, and choosing that one
+        /// makes it the shown title (the server confirms). (One match: a second would not fill the
+        /// next level's bar.)
         /// </summary>
         [Fact]
-        public void LevelUpAfterAMatchShowsTheReward()
+        public void FinishedMatchRaisesTheLevelAndGivesATitle()
         {
             ushort level = Me.RoleAttr.Level;
             uint bound = Me.RoleAttr.PtBind;
             PlayMatchAndReturnToRoom();
+            Job.Click(Job.Shown<RoomUI_Control>(UIFlag.ui_room), "ClickLobbyBtn");
+            Job.Click(Job.Shown<LobbyUI_Ctrl>(UIFlag.ui_lobby), "OnBackBtnClick");
             LevelUp_Ctrl reward = Job.Shown<LevelUp_Ctrl>(UIFlag.ui_rewardlevup);
             Assert.Equal(level + 1, Me.RoleAttr.Level);
             Assert.Equal((ushort)(level + 1), ((LevUpRewardParam)Job.Field(reward, "m_CurItemParam")).m_ThisLev);
             Assert.True(Me.RoleAttr.PtBind > bound);
             Job.Click(reward, "OnClick_Close");
             Job.Frames(5);
-        }
 
-        /// <summary>
-        /// A finished match gives the title for finishing a dance; the board's title button opens
-        /// the titles, and choosing that one makes it the shown title (the server confirms).
-        /// </summary>
-        [Fact]
-        public void FinishedMatchGivesATitleToShow()
-        {
-            PlayMatchAndReturnToRoom();
-            Assert.True(Job.RunUntil(() => UIMgr.IsUIShowing(UIFlag.ui_room) && Me.RoleTitleSystem.FindTitleResult(1) == 0));
-            UIMgr.HideUI(UIFlag.ui_rewardlevup);
-
+            Assert.Equal(0, Me.RoleTitleSystem.FindTitleResult(1));
             Job.Click(UnityEngine.Object.FindObjectOfType<PersonalBoard_BoardControl>(), "OnClickTransform");
             Job.Shown<UITitleCtrl>(UIFlag.ui_title);
             UITitleItem item = Array.Find(UnityEngine.Object.FindObjectsOfType<UITitleItem>(), t => ((CTitleInfo)Job.Field(t, "m_TitleInfo")).m_nId == 1);
