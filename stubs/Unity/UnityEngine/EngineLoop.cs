@@ -1031,8 +1031,9 @@ namespace UnityEngine
             }
             if (s_Objects.Count == count)
             {
-                // A scene no file provides: its root is a blank placeholder named after it.
-                CreatePlaceholder(name);
+                // A scene no file provides: its root is a blank placeholder named after it, holding only the scene
+                // scripts the code puts on it (the code tells the scene's kind by them).
+                CreatePlaceholder(name).IsDescribed = true;
             }
             op.m_IsDone = true;
             foreach (MonoBehaviour mb in s_Behaviours.ToArray())
