@@ -15,12 +15,11 @@ public static class NGUITools
     public static T FindInParents<T>(GameObject go) where T : Component
     {
         if (go == null) return null;
-        // A component the object or a parent holds is found first; only then does a placeholder
-        // asked for one it lacks add it.
-        for (Transform p = go.transform; p != null; p = p.parent)
+        // A placeholder answers every GetComponent: a parent that holds the component comes first.
+        for (Transform held = go.transform; held != null; held = held.parent)
         {
-            T[] held = p.gameObject.GetComponents<T>();
-            if (held.Length > 0) return held[0];
+            T[] found = held.gameObject.GetComponents<T>();
+            if (found.Length > 0) return found[0];
         }
         Transform t = go.transform;
         while (t != null)
