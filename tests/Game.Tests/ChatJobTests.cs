@@ -206,7 +206,7 @@ namespace Game.Tests
 
         /// <summary>
         /// The role puts a friend on its black list from the friend screen: the friend leaves the
-        /// friend list and its whispers are not shown. As the friend still keeps the role, adding it
+        /// friend list, the black list tab shows it online and its whispers are not shown. As the friend still keeps the role, adding it
         /// back makes it a friend without an application; taken off the black list, it loses the
         /// role as a friend too.
         /// </summary>
@@ -222,6 +222,9 @@ namespace Game.Tests
                 Assert.True(Job.RunUntil(() => FriendData.IsInBlackList(otherID)));
                 Assert.False(FriendData.IsInFriendList(otherID));
                 Assert.NotEqual(0, FriendData.GetBlackFriend(otherID).m_bRelationType);
+                // The black list tab reads the entries' online state from the server.
+                Job.Click(UIMgr.GetUIWnd(UIFlag.ui_friend), "OnBlackFriendClickEvent", true);
+                Assert.True(Job.RunUntil(() => FriendData.GetBlackFriend(otherID).m_strLineName == string.Format(global::GameServer.GameServer.LineNameFormat, 1)));
 
                 GameMsg_C2S_Chat whisper = new GameMsg_C2S_Chat();
                 whisper.SetInfo(CommonLogicData.MainPlayerID, (byte)ChatChannel.Private, "let me in", false, false);
