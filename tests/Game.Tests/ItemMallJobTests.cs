@@ -187,9 +187,8 @@ namespace Game.Tests
         [Fact]
         public void RechargeFromTheWorldShowsTheRulesAndIsNotPaid()
         {
-            // The world's recharge button opens it for a role that has not recharged yet (while the
-            // server's settings open recharge).
-            UIMgr.ShowUISync(UIFlag.ui_firstrecharge);
+            // The world's recharge button: a role that has not recharged yet sees the first recharge.
+            Job.Click(UIMgr.GetUIWnd(UIFlag.ui_world), "OnClickRecharge");
             FirstReChargeUI_Control first = Job.Shown<FirstReChargeUI_Control>(UIFlag.ui_firstrecharge);
             Assert.True(Job.RunUntil(() => ChargeData.InitFirstRewardRuleFlag));
             Assert.NotEmpty(ChargeData.FirstChargeRewardsList);
@@ -200,8 +199,7 @@ namespace Game.Tests
             uint pt = CommonLogicData.MainPlayer.RoleAttr.Pt;
             Job.Click(rules, "OnRechargeClickEvent");
             Job.Frames(30);
-            Assert.False(Box != null && Box.gameObject.activeSelf && ((UILabel)Job.Field(Box, "m_TipsLabel")).text.Contains("Blacklist"));
-            CloseBoxes();
+            Assert.False(Box != null && Box.gameObject.activeSelf, Box != null ? ((UILabel)Job.Field(Box, "m_TipsLabel")).text : null);
             Assert.Equal(pt, CommonLogicData.MainPlayer.RoleAttr.Pt);
             Assert.False(CommonLogicData.MainPlayer.RoleAttr.HasFirstReCharge);
             Job.Click(first, "OnClickCloseBtn");
