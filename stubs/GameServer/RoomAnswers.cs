@@ -528,6 +528,10 @@ namespace GameServer
 
         private void OnCancelMatch(Session session, GameMsgType msgType, byte[] body)
         {
+            if (m_Server.Read<GameMsg_C2S_CancelMatch>(session, body) == null)
+            {
+                return;
+            }
             lock (m_Lock)
             {
                 StopMatch(session);

@@ -84,8 +84,14 @@ namespace Game.Tests
                 apply.ChooseMode(SongMode.Rhythm, "Rhythm");
                 Job.Click(apply, "OnApplyClickEvent");
                 Assert.True(wait.gameObject.activeSelf);
+                // The cancel has no answer: the other applies once the server has read it.
+                bool cancelled = false;
+                Action<global::GameServer.Session, GameMsgBase> read = (session, msg) => cancelled |= msg is GameMsg_C2S_CancelMatch;
+                m_World.Server.RequestReceived += read;
                 Job.Click(wait, "OnCancelClick");
                 Assert.False(wait.gameObject.activeSelf);
+                Assert.True(Job.RunUntil(() => cancelled), "the cancel did not reach the server");
+                m_World.Server.RequestReceived -= read;
                 // Cancelled: the other applicant waits alone.
                 other.Send(new GameMsg_C2S_ApplyMatch() { m_nMode = (byte)SongMode.None });
                 Job.Frames(60);
@@ -164,7 +170,8 @@ namespace Game.Tests
                 Assert.True(Job.RunUntil(() => RoomData.DancerCount() == 2));
 
                 Job.Click((RoomUI_TeamSelect)Job.Field(room, "m_TeamSelectUI"), "OnSelectRed");
-                Assert.True(Job.RunUntil(() => RoomData.DanceMode == RoomDanceMode.TEAM));
+                // The mode comes first, the colours in the next message.
+                Assert.True(Job.RunUntil(() => RoomData.DanceMode == RoomDanceMode.TEAM && RoomData.Me.TeamColor != RoomTeamColor.NONE));
                 Assert.Equal(RoomTeamColor.RED, RoomData.Me.TeamColor);
                 Assert.Equal(RoomTeamColor.BLUE, RoomData.GetPlayerInfoByID(RoleRoomType.Dancer, guest.Role.RoleID).TeamColor);
                 Assert.Equal(RoomDanceMode.TEAM, (RoomDanceMode)guest.WaitFor<GameMsg_S2C_SwitchRoomTeamModeSuc>(GameMsgType.MSG_S2C_SwitchRoomTeamModeSuc).m_TeamType);
