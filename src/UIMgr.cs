@@ -61,10 +61,19 @@ public static class UIMgr
         }
     }
 
+    /// <summary>
+    /// The class whose UIID is the flag, else the window class that the flag's prefab holds.
+    /// </summary>
     public static Type GetWndType(UIFlag flag)
     {
         Type t;
-        WndTypes.TryGetValue(flag, out t);
+        if (!WndTypes.TryGetValue(flag, out t) && flag != UIFlag.none)
+        {
+            GameObject prefab = UIWndLoader.GetWnd(flag.ToString());
+            UIWnd[] held = prefab != null ? prefab.GetComponents<UIWnd>() : new UIWnd[0];
+            t = held.Length > 0 ? held[0].GetType() : null;
+            WndTypes[flag] = t;
+        }
         return t;
     }
 
@@ -506,6 +515,7 @@ public static class UIMgr
         {
             wnd = go.AddComponent(t) as UIWnd;
         }
+        wnd.m_OpenedAs = flag;
         // A new window waits hidden until ShowUISync shows it with its data.
         go.SetActive(false);
         s_Wnds[flag] = wnd;

@@ -3,18 +3,20 @@ using UnityEngine;
 
 /// <summary>
 /// A window opened and closed through UIMgr. Each window class names its flag through UIID; UIMgr
-/// finds the class of a flag by that. Its NetObserver registrations live while the window exists
+/// finds the class of a flag by that, or, for a class that names none, by the prefab named after
+/// the flag, which holds it (UIID is then the flag it was opened as). Its NetObserver registrations live while the window exists
 /// and stop when it is closed (destroyed).
 /// </summary>
 public class UIWnd : NetMonoBehaviour
 {
     private UIFlag m_PreWndID = UIFlag.none;
+    internal UIFlag m_OpenedAs = UIFlag.none;
     private bool m_bReadyShow = false;
     private Callback m_HideWndHandler = null;
 
     public virtual UIFlag UIID
     {
-        get { return UIFlag.none; }
+        get { return m_OpenedAs; }
     }
 
     public virtual UIType WndType

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using PrideLor.Client.Common;
 using PrideLor.Client.Logic.Mall;
+using PrideLor.Client.Logic.TimeEgg;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Mall;
 using UnityEngine;
@@ -85,6 +86,19 @@ namespace Game.Tests
             UIDraggableGrid[] grids = UIMgr.GetUIWnd(UIFlag.ui_mydancegroup).GetComponentsInChildren<UIDraggableGrid>(true);
             Assert.NotEmpty(grids);
             Assert.All(grids, g => Assert.NotNull((Object)Job.Field(g, "m_DragPanel")));
+        }
+
+        /// <summary>
+        /// A window whose class names no flag is the one its prefab holds: the world's time egg button opens
+        /// the time egg state window, and its close button (which hides its own UIID) hides it.
+        /// </summary>
+        [Fact]
+        public void TimeEggStateOpensAndClosesByItsFlag()
+        {
+            UIMgr.ShowUISync(UIFlag.ui_timeeggstate, TimeEggData.TimeEggLocation.World);
+            TimeEggState_Ctrl state = Job.Shown<TimeEggState_Ctrl>(UIFlag.ui_timeeggstate);
+            Job.Click(state, "OnClickBtnClose");
+            Assert.False(UIMgr.IsUIShowing(UIFlag.ui_timeeggstate));
         }
 
         private static UIMallControl OpenMall()
