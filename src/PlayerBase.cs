@@ -223,8 +223,8 @@ public partial class PlayerBase : MonoBehaviour
     }
 
     /// <summary>
-    /// Builds the body (a blank model where no file exists) with the clothes the role wears, then
-    /// lets the style add its clips.
+    /// Builds the body (a copy of the player skeleton, as a part player's; a blank model where no
+    /// file exists) with the clothes the role wears, then lets the style add its clips.
     /// </summary>
     public IEnumerator CreatePhysics()
     {
@@ -235,7 +235,8 @@ public partial class PlayerBase : MonoBehaviour
     {
         if (m_RoleBody == null)
         {
-            m_RoleBody = new GameObject("RoleBody");
+            m_RoleBody = (GameObject)Instantiate(PrideLor.Client.Loader.BoneLoader.GetPlayerBone());
+            m_RoleBody.name = "RoleBody";
             m_RoleBody.transform.parent = cachedTransform;
             m_RoleBody.transform.localPosition = Vector3.zero;
             m_RoleAni = new PlayerAnimation(m_RoleBody);

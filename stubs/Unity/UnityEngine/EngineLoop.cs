@@ -1076,6 +1076,7 @@ namespace UnityEngine
         }
 
         // A child already set up under the field's name (the code put the prefab's part there) that holds the type.
+        // Else a blank child of that name made for no other field (a part views.txt names) is the field's object.
         static Component NamedChildComponent(GameObject go, string name, Type ft)
         {
             foreach (Transform t in go.m_Transform.m_Children)
@@ -1084,6 +1085,19 @@ namespace UnityEngine
                 if (c != null)
                 {
                     return c;
+                }
+            }
+            GameObject named = NamedBlankChild(go, name);
+            return named != null ? named.GetComponent(ft) : null;
+        }
+
+        static GameObject NamedBlankChild(GameObject go, string name)
+        {
+            foreach (Transform t in go.m_Transform.m_Children)
+            {
+                if (t.m_GameObject.name == name && !t.m_Destroyed && t.m_GameObject.IsPlaceholder && t.m_GameObject.PlaceholderFor == null)
+                {
+                    return t.m_GameObject;
                 }
             }
             return null;
@@ -1143,19 +1157,29 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in t.GetFields(AllInstance))
                 {
-                    if (!IsSerializedField(f) || f.GetValue(c) != null || FilledAbove(go, f))
+                    if (!IsSerializedField(f) || FilledAbove(go, f))
                     {
+                        continue;
+                    }
+                    object held = f.GetValue(c);
+                    if (held != null)
+                    {
+                        // A plain serialized object already made (by its initializer or views.txt) gets its references alike.
+                        if (IsPlainSerializable(f.FieldType))
+                        {
+                            FillPlaceholderFields(held, go, depth + 1);
+                        }
                         continue;
                     }
                     Type ft = f.FieldType;
                     object value = null;
                     if (ft == typeof(GameObject))
                     {
-                        value = NewPlaceholderChild(go, f.Name, f);
+                        value = NamedBlankChild(go, f.Name) ?? NewPlaceholderChild(go, f.Name, f);
                     }
                     else if (ft == typeof(Transform))
                     {
-                        value = NewPlaceholderChild(go, f.Name, f).m_Transform;
+                        value = (NamedBlankChild(go, f.Name) ?? NewPlaceholderChild(go, f.Name, f)).m_Transform;
                     }
                     else if (CanAdd(ft))
                     {
