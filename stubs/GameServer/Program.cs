@@ -12,8 +12,9 @@ namespace GameServer
         public static GameServer CreateServer()
         {
             GameServer server = new GameServer();
-            RoomAnswers.Attach(server);
-            ProfileAnswers profiles = ProfileAnswers.Attach(server);
+            RoomAnswers rooms = RoomAnswers.Attach(server);
+            ProfileAnswers profiles = ProfileAnswers.Attach(server, rooms);
+            PhotoAnswers.Attach(server);
             ItemAnswers items = ItemAnswers.Attach(server, profiles);
             MallAnswers mall = MallAnswers.Attach(server, items);
             SpecialMallAnswers.Attach(server, items, mall);
@@ -30,7 +31,7 @@ namespace GameServer
             ShowAnswers.Attach(server);
             WeddingAnswers.Attach(server, social);
             InfoCenterAnswers.Attach(server);
-            RedEnvelopeAnswers.Attach(server);
+            RedEnvelopeAnswers.Attach(server, social);
             return server;
         }
 
@@ -44,7 +45,7 @@ namespace GameServer
             }
             GameServer server = CreateServer();
             server.Start(port);
-            Console.WriteLine("GameServer listening on 127.0.0.1:" + server.Port);
+            Console.WriteLine("GameServer listening on 127.0.0.1:" + server.Port + ", photos and assets on 127.0.0.1:" + PhotoAnswers.DefaultPort);
             ManualResetEvent quit = new ManualResetEvent(false);
             Console.CancelKeyPress += (sender, e) => { e.Cancel = true; quit.Set(); };
             quit.WaitOne();
