@@ -424,62 +424,6 @@ public static class UIMgr
     }
     #endregion
 
-    /// <summary>
-    /// The match class of each match window.
-    /// </summary>
-    private static readonly Dictionary<UIFlag, Type> s_MatchTypes = new Dictionary<UIFlag, Type>
-    {
-        { UIFlag.ui_rhythm, typeof(CRhythmMatch) },
-        { UIFlag.ui_osu, typeof(COsuMatch) },
-        { UIFlag.ui_superosu, typeof(CSuperOsuMatch) },
-        { UIFlag.ui_tranditional, typeof(CTranditionalMatch) },
-        { UIFlag.ui_rainbow, typeof(RainbowMatch) },
-        { UIFlag.ui_audition, typeof(AuditionMatch) },
-        { UIFlag.ui_heartbeat, typeof(CHeartBeatMatch) },
-        { UIFlag.ui_taigu, typeof(CTaiguMatch) },
-    };
-
-    /// <summary>
-    /// The match part of a match window whose prefab is missing, as the prefab holds it: the mode's
-    /// match on the m_MatchBase child. For the rhythm mode, the note and rank prefab slots follow
-    /// their enums (slot i is the note of RhythmBallType i + 1, the effect of BeatResultRank i + 1),
-    /// and the notes start a track of BeatCountMax ball widths right of the check mark. For the taigu
-    /// mode, ball slot i is the ball of TaiguBallType i + 1; the balls come from 2 units left of the
-    /// check point and are judged up to 0.26 units right of it.
-    /// </summary>
-    private static void BuildMissingMatch(GameObject go, Type matchType)
-    {
-        Component match = go.transform.Find("m_MatchBase").gameObject.AddComponent(matchType);
-        if (matchType == typeof(CRhythmMatch))
-        {
-            RhythmAnimation ani = match.GetComponentInChildren<RhythmAnimation>(true);
-            NumberSlots(ani, "m_arrBallPrefab", typeof(RhythmBall), "m_BallType");
-            NumberSlots(ani, "m_arrRankPrefab", typeof(RhythmRankFx), "m_ResultRank");
-            Transform check = ani.transform.Find("m_BallCheckPos");
-            ani.transform.Find("m_BallBeginPos").position = check.position + new Vector3(CRhythmMode.BallDiameter * CRhythmMode.BeatCountMax, 0f, 0f);
-        }
-        else if (matchType == typeof(CTaiguMatch))
-        {
-            NumberSlots(match, "m_arrBallPrefab", typeof(TaiguDrumBall), "m_BallType");
-            match.transform.Find("m_BeginPos").position = new Vector3(-2f, 0f, 0f);
-            match.transform.Find("m_CheckEdgeRight").position = new Vector3(0.26f, 0f, 0f);
-        }
-    }
-
-    /// <summary>
-    /// Gives the component on each prefab slot of a window's array its enum value: slot i holds i + 1.
-    /// </summary>
-    private static void NumberSlots(Component owner, string arrayField, Type compType, string enumField)
-    {
-        BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
-        GameObject[] slots = (GameObject[])owner.GetType().GetField(arrayField, flags).GetValue(owner);
-        FieldInfo value = compType.GetField(enumField, flags);
-        for (int i = 0; i < slots.Length; i++)
-        {
-            value.SetValue(slots[i].GetComponent(compType), Enum.ToObject(value.FieldType, i + 1));
-        }
-    }
-
     private static UIWnd GetOrCreateWnd(UIFlag flag)
     {
         UIWnd wnd = GetUIWnd(flag);
@@ -496,11 +440,6 @@ public static class UIMgr
         GameObject prefab = UIWndLoader.GetWnd(flag.ToString());
         GameObject go = prefab != null ? (GameObject)UnityEngine.Object.Instantiate(prefab) : new GameObject();
         go.name = flag.ToString();
-        Type matchType;
-        if (s_MatchTypes.TryGetValue(flag, out matchType) && go.GetComponentsInChildren<CMatchBase>(true).Length == 0)
-        {
-            BuildMissingMatch(go, matchType);
-        }
         wnd = go.GetComponent(t) as UIWnd;
         if (wnd == null)
         {

@@ -20,12 +20,18 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// From the world (or the room of an earlier match): a new normal room from the lobby, the mode's
+        /// From the world (or the result of an earlier match, back in its room): a new normal room from the lobby, the mode's
         /// music chosen on the music screen and the room's start button; then each frame of the match goes
         /// to play until the result screen shows.
         /// </summary>
         private static void PlayToResult(SongMode mode, Action<CMatchBase> play)
         {
+            if (UIMgr.IsUIShowing(UIFlag.ui_score))
+            {
+                MatchResultUI_Control result = (MatchResultUI_Control)UIMgr.GetUIWnd(UIFlag.ui_score);
+                Job.Click(result, "OnBackClick", result.gameObject);
+                Job.Shown<RoomUI_Control>(UIFlag.ui_room, 900);
+            }
             if (!UIMgr.IsUIShowing(UIFlag.ui_room))
             {
                 Job.Click(UnityEngine.Object.FindObjectOfType<WorldScene>(), "OnHallClick");
@@ -56,7 +62,7 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// A taigu room from the lobby: the drum of each ball hit as it crosses the check point, every ball
+        /// A taigu room from the lobby: the drum pad of each ball pressed as it crosses the check point, every ball
         /// judged Perfect into combos and round marks; the result screen shows the place and grade the
         /// server computed from them.
         /// </summary>
@@ -71,7 +77,8 @@ namespace Game.Tests
                 if (balls.Count > 0 && balls.Peek().transform.position.x >= check.position.x - 0.02f)
                 {
                     TaiguBallType ball = balls.Peek().BallType;
-                    Job.Click(match, "OnDrumDown", ball == TaiguBallType.Red ? TaiguBeatType.Left : ball == TaiguBallType.Blue ? TaiguBeatType.Right : TaiguBeatType.LRMix);
+                    string pad = ball == TaiguBallType.Red ? "Drums/Left" : ball == TaiguBallType.Blue ? "Drums/Right" : "Drums/Both";
+                    Job.Click(UIMgr.GetUIWnd(UIFlag.ui_taigu).transform.Find(pad), "OnPress", true);
                     ranks.Add((BeatResultRank)((CTaiguBeatResult)Job.Field(match, "mBeatResult")).LatestBeatRank.Value);
                 }
             });
@@ -137,6 +144,27 @@ namespace Game.Tests
             Assert.True(result.InCheckRange(-13f));
             Assert.False(result.InCheckRange(13.1f));
             Assert.Equal(BeatResultRank.Miss, result.RankOf(13.1f));
+        }
+
+        /// <summary>
+        /// A traditional, audition or heart-beat room from the lobby played without a beat: its rounds pass
+        /// to the end of the music and the result screen shows the server's results in place of the match
+        /// (the heart-beat's dancer in the team the server made).
+        /// </summary>
+        [Theory]
+        [InlineData(SongMode.Tradition)]
+        [InlineData(SongMode.Audition)]
+        [InlineData(SongMode.HeartBeat)]
+        public void MatchOfTheModePlaysToTheResult(SongMode mode)
+        {
+            PlayToResult(mode, match => { });
+            Assert.False(UIMgr.IsUIShowing(UIMgr.GetMatchFlag(mode)));
+            Assert.Equal(mode, RoomData.PlaySongMode);
+            Assert.Equal(1u, RoomData.Me.MarkInfo.Place);
+            if (mode == SongMode.HeartBeat)
+            {
+                Assert.Equal(HeartBeatTeam.LEFT, RoomData.Me.HBTeam);
+            }
         }
     }
 }

@@ -1044,12 +1044,11 @@ namespace PrideLor.Client.Logic.Room
         #region leaving
 
         /// <summary>
-        /// Back from the match to the room: the match characters go, the players and settings
-        /// stay, and everyone waits again.
+        /// Back from the match to the room: the players, their characters (whose vehicles the room
+        /// scene loads again) and the settings stay, and everyone waits again.
         /// </summary>
         public static void ResetRoom()
         {
-            DestroyPlayers();
             HasInMatch = false;
             HasQuit = false;
             byteStage = null;
