@@ -514,8 +514,8 @@ namespace GameServer
 
         /// <summary>
         /// The "SystemSetting" block (SystemManager.LoadSystemSetInfo's layout): recharge and first
-        /// recharge open, walking as the default move, no limits, and every function switch at the
-        /// client's default (on, except the hiding switches).
+        /// recharge open, walking as the default move, no limits, the guides' music file, and every
+        /// function switch at the client's default (on, except the hiding switches).
         /// </summary>
         private void WriteSystemSetting(Account account, GameMsg_S2C_CreateRoleSuc msg)
         {
@@ -534,7 +534,7 @@ namespace GameServer
             w.PutUInt(0);
             w.PutUShort(0);
             w.PutUInt(0);
-            w.PutString(string.Empty);
+            w.PutString("guide");
             Array switches = Enum.GetValues(typeof(FunctionSwitch));
             w.PutUShort((ushort)switches.Length);
             foreach (FunctionSwitch func in switches)

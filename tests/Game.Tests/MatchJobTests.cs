@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using PrideLor.Client.Common;
+using PrideLor.Client.Logic;
 using PrideLor.Client.Logic.Room;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Room;
@@ -165,6 +166,77 @@ namespace Game.Tests
             {
                 Assert.Equal(HeartBeatTeam.LEFT, RoomData.Me.HBTeam);
             }
+        }
+
+        /// <summary>
+        /// The osu guide from the settings' guide list, its guide music playing, through every line of the
+        /// teacher to the world: the tap round's bubbles pressed and the slide round's bubbles swiped down.
+        /// What the guide's graph (its operator hints) and the dancers' show-dance clips would call is called
+        /// as they would (their editor assets and the guide dance's motion data are not in the repository).
+        /// </summary>
+        [Fact]
+        public void OsuGuidePlaysThroughToTheWorld()
+        {
+            if (UIMgr.IsUIShowing(UIFlag.ui_score))
+            {
+                MatchResultUI_Control result = (MatchResultUI_Control)UIMgr.GetUIWnd(UIFlag.ui_score);
+                Job.Click(result, "OnBackClick", result.gameObject);
+                Job.Shown<RoomUI_Control>(UIFlag.ui_room, 900);
+            }
+            if (UIMgr.IsUIShowing(UIFlag.ui_room))
+            {
+                Job.Click(UIMgr.GetUIWnd(UIFlag.ui_room), "ClickLobbyBtn");
+                Job.Click(Job.Shown<LobbyUI_Ctrl>(UIFlag.ui_lobby, 900), "ClickWorldBtn");
+            }
+            Job.Shown<WorldUI_Control>(UIFlag.ui_world, 900);
+            Job.Click(UnityEngine.Object.FindObjectOfType<WorldUI_Control>(), "OnClick_GameSetting");
+            AllSettingUI_Control setting = Job.Shown<AllSettingUI_Control>(UIFlag.ui_allgamesetting);
+            Job.Click(setting, "OnViewGuid", true);
+            ((UIViewGuide_Ctrl)Job.Field(setting, "m_ViewGuid")).ViewGuide(new ViewGuideInfo() { m_GuideType = ViewGuideType.Mode, m_Data = SongMode.Osu });
+            GuideOsuUI_Control guide = Job.Shown<GuideOsuUI_Control>(UIFlag.ui_guideosu, 900);
+            GuideOsuMatch match = (GuideOsuMatch)Job.Field(guide, "m_MatchControl");
+            GuideOsuAnimation ani = (GuideOsuAnimation)Job.Field(match, "m_GuideAni");
+            Assert.True(Job.RunUntil(() => ((AudioSource)Job.Field(match, "m_Audio")).isPlaying));
+            List<byte> lines = new List<byte>();
+            for (int step = 0; step < 40 && UIMgr.IsUIShowing(UIFlag.ui_guideosu); step++)
+            {
+                byte line = (byte)Job.Field(guide, "m_DescripIndex");
+                lines.Add(line);
+                Job.Click(guide, "OnClickNext");
+                if (line == 1)
+                {
+                    Job.Click(match, "NpcFinishShowDance", new AnimationEvent());
+                }
+                else if (line == 6 || line == 9)
+                {
+                    Job.Click(guide, line == 6 ? "OnShowClickHand" : "OnShowSlideHand");
+                    Job.Click(guide, "OnClickContinue");
+                }
+                else if (line == 7)
+                {
+                    foreach (GuideOsuClcikMono bubble in (GuideOsuClcikMono[])Job.Field(ani, "m_ClickBubble"))
+                    {
+                        Job.Click(bubble, "OnShowClickHand");
+                        UICamera.Notify(bubble.gameObject, "OnPress", true);
+                    }
+                    Job.Click(match, "PlayerFinishShowDance", new AnimationEvent());
+                }
+                else if (line == 10)
+                {
+                    foreach (GuideOsuSlideMono bubble in (GuideOsuSlideMono[])Job.Field(ani, "m_SlideBubble"))
+                    {
+                        UICamera.GetTouch(0).pos = new Vector2(100f, 200f);
+                        UICamera.Notify(bubble.gameObject, "OnPress", true);
+                        UICamera.GetTouch(0).pos = new Vector2(100f, 100f);
+                        UICamera.Notify(bubble.gameObject, "OnDrag", new Vector2(0f, -100f));
+                    }
+                    Job.Click(match, "PlayerFinishShowDance", new AnimationEvent());
+                }
+                Job.Frames(5);
+            }
+            Job.Shown<WorldUI_Control>(UIFlag.ui_world, 900);
+            Assert.Equal(new byte[] { 0, 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13, 14 }, lines);
+            Assert.Null(CommonLogicData.NpcPlayer);
         }
     }
 }
