@@ -1,9 +1,13 @@
 using System.Collections.Generic;
 using System.Linq;
 using PrideLor.Client.Common;
+using PrideLor.Client.Logic;
+using PrideLor.Client.Logic.Friend;
 using PrideLor.Client.Logic.Mall;
+using PrideLor.Client.Logic.MsgBox;
 using PrideLor.Client.Logic.TimeEgg;
 using PrideLor.Client.Network;
+using PrideLor.Client.Network.Friend;
 using PrideLor.Client.Network.Mall;
 using UnityEngine;
 using Xunit;
@@ -26,10 +30,12 @@ namespace Game.Tests
 
         /// <summary>
         /// The world's mall button opens the mall, whose goods pages (rows from views.txt) show one row
-        /// per good that the server sends.
+        /// per good that the server sends for the role's sex; a row's buy button puts its good in the
+        /// cart, the cart shows one row per good, and paying takes the price from the role's gold and
+        /// puts the item in the bag.
         /// </summary>
         [Fact]
-        public void MallShowsOneRowPerGoodOfTheServer()
+        public void MallRowsGoToTheCartAndArePaidWithGold()
         {
             NetWriteBuffer w = new NetWriteBuffer();
             m_World.Server.MallGoodsWriter(null, w);
@@ -38,10 +44,51 @@ namespace Game.Tests
 
             UIMallControl mall = OpenMall();
             MallGoodsGrid grid = (MallGoodsGrid)Job.Field(mall, "m_MallGoodsGrid");
-            // The mall shows the goods for the role's sex.
             List<uint> goods = sent.aGoodMap.Keys.Cast<uint>().Where(t => MallGenderFilter.IsCurrentSexGood(MallGoodsData.GetMallGoods(t).m_ItemInfo.m_SexNeed)).OrderBy(t => t).ToList();
             Assert.True(Job.RunUntil(() => Rows(grid).Count == goods.Count, 60));
             Assert.Equal(goods, Rows(grid).Select(r => r.GoodsData.m_nType).OrderBy(t => t));
+
+            MallCartData.Clear();
+            MallGood good = Rows(grid)[0].GoodsData;
+            Job.Click(Rows(grid)[0], "OnClickBuy");
+            Assert.True(MallCartData.ContainsKey(good.m_nType));
+            Job.Click(mall, "OnClick_UICart");
+            CartControl cart = Job.Shown<CartControl>(UIFlag.ui_mallcart);
+            Assert.Single(cart.GetComponentsInChildren<CartUnit>());
+
+            uint gold = CommonLogicData.MainPlayer.RoleAttr.Money;
+            uint count = CommonLogic.GetAllItemTotalCount(good.m_nType);
+            Job.Click(cart, "OnClickPay");
+            Job.Click(Object.FindObjectOfType<TipsBoxControl>(), "OnClickYes");
+            Assert.True(Job.RunUntil(() => CommonLogicData.MainPlayer.RoleAttr.Money == gold - good.m_nPrice));
+            Assert.True(Job.RunUntil(() => CommonLogic.GetAllItemTotalCount(good.m_nType) > count));
+            TipsBoxControl.HideAllTipsBox();
+            UIMgr.CloseUI(cart);
+        }
+
+        /// <summary>
+        /// A list drawn by UIDraggableGrid, which copies its row and fills it by SendMessage: a second
+        /// role's friend request accepted from the message box, the friend screen's list shows a row
+        /// with the friend's name.
+        /// </summary>
+        [Fact]
+        public void FriendListShowsARowPerFriend()
+        {
+            string name = "v" + System.Environment.TickCount % 100000;
+            using (SecondClient other = new SecondClient(name, name))
+            {
+                other.Send(new GameMsg_C2S_FriendApplication() { m_nRoleID = CommonLogicData.MainPlayerID, m_callTo = 1, m_callBy = 1 });
+                Assert.True(Job.RunUntil(() => MsgBoxData.ListMsg.Exists(m => m.m_UIFlag == UIFlag.ui_friend_accept)));
+                MsgBoxInfo entry = MsgBoxData.ListMsg.FindLast(m => m.m_UIFlag == UIFlag.ui_friend_accept);
+                UIMgr.ShowUISync(entry.m_UIFlag, entry.m_WndData);
+                Job.Click(Job.Shown<UIWnd>(UIFlag.ui_friend_accept), "OnClickAccept");
+                Assert.True(Job.RunUntil(() => FriendData.IsInFriendList(other.Role.RoleID)));
+
+                UIMgr.ShowUISync(UIFlag.ui_friend);
+                FriendUI_Ctrl friends = Job.Shown<FriendUI_Ctrl>(UIFlag.ui_friend);
+                Assert.Contains(friends.GetComponentsInChildren<FriendUI_Item>(), row => ((UILabel)Job.Field(row, "nameUILabel")).text == name);
+                UIMgr.CloseUI(friends);
+            }
         }
 
         /// <summary>
@@ -149,7 +196,7 @@ namespace Game.Tests
             Job.Shown<UIWnd>(UIFlag.ui_amusementroom, 900);
             AmusementScene scene = Object.FindObjectOfType<AmusementScene>();
             Transform spawn = ((Transform[])Job.Field(scene, "m_NewPlayerPos"))[0];
-            Assert.Equal(spawn.position, PrideLor.Client.Logic.CommonLogicData.MainPlayer.cachedTransform.position);
+            Assert.Equal(spawn.position, CommonLogicData.MainPlayer.cachedTransform.position);
         }
     }
 }
