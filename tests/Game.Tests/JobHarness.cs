@@ -19,30 +19,75 @@ namespace Game.Tests
     {
         public global::GameServer.GameServer Server;
         public string Account;
+        private static int s_nAccount;
 
         public WorldFixture()
         {
-            EngineLoop.Reset();
-            Server = global::GameServer.Program.CreateServer();
-            Server.Start(global::GameServer.GameServer.DefaultPort);
-            Account = "w" + Environment.TickCount;
             try
             {
-                LoginJobTests.EnterWorld(Account);
+                EngineLoop.Reset();
+                Server = global::GameServer.Program.CreateServer();
+                Server.Start(global::GameServer.GameServer.DefaultPort);
+                EnterWorld();
             }
             catch (Exception)
             {
+                // Nothing of a class that could not start stays for the next: the port, the connection, the objects.
                 Dispose();
                 throw;
             }
         }
 
-        public void Dispose()
+        private void EnterWorld()
         {
+            Account = "w" + Environment.TickCount + "_" + (++s_nAccount);
+            LoginJobTests.EnterWorld(Account);
+        }
+
+        /// <summary>
+        /// For a test's start (the class's constructor): frames run until the role is where the class's
+        /// tests start (inPlace). When it is not in time, as when an earlier test failed halfway and left
+        /// it in a match or behind a window, the program starts anew and a new account's role enters the
+        /// world on the same server, as at the fixture's start, so that one failure does not fail the
+        /// tests after it.
+        /// </summary>
+        public void EnterAgainUnless(Func<bool> inPlace, int maxFrames = 300)
+        {
+            if (inPlace() || Job.RunUntil(inPlace, maxFrames))
+            {
+                return;
+            }
             UIMgr.SetMainUI(UIFlag.none);
             NetworkMgr.Disconnect();
-            Server.Stop();
             EngineLoop.Reset();
+            EnterWorld();
+        }
+
+        /// <summary>
+        /// Each step runs even when one before it throws, so that a class's end leaves no connection,
+        /// listening port or engine object to the next class.
+        /// </summary>
+        public void Dispose()
+        {
+            try
+            {
+                UIMgr.SetMainUI(UIFlag.none);
+                NetworkMgr.Disconnect();
+            }
+            finally
+            {
+                try
+                {
+                    if (Server != null)
+                    {
+                        Server.Stop();
+                    }
+                }
+                finally
+                {
+                    EngineLoop.Reset();
+                }
+            }
         }
     }
 
@@ -122,12 +167,21 @@ namespace Game.Tests
             m_Reader = new Thread(ReadLoop);
             m_Reader.IsBackground = true;
             m_Reader.Start();
-            Send(new GameMsg_C2S_CreateAccount() { m_strAccount = account, m_arPwd = "secret1" });
-            WaitFor<GameMsg_S2C_RequireCreateRole>(GameMsgType.MSG_S2C_RequireCreateRole);
-            Send(new GameMsg_C2S_CreateRole() { m_strName = roleName, m_nSex = Sex_Type.Female });
-            GameMsg_S2C_CreateRoleSuc role = WaitFor<GameMsg_S2C_CreateRoleSuc>(GameMsgType.MSG_S2C_CreateRoleSuc);
-            Role = new PlayerAttr();
-            Role.SerializeAttr(role.GetPacketBuffer("RoleAttr"));
+            try
+            {
+                Send(new GameMsg_C2S_CreateAccount() { m_strAccount = account, m_arPwd = "secret1" });
+                WaitFor<GameMsg_S2C_RequireCreateRole>(GameMsgType.MSG_S2C_RequireCreateRole);
+                Send(new GameMsg_C2S_CreateRole() { m_strName = roleName, m_nSex = Sex_Type.Female });
+                GameMsg_S2C_CreateRoleSuc role = WaitFor<GameMsg_S2C_CreateRoleSuc>(GameMsgType.MSG_S2C_CreateRoleSuc);
+                Role = new PlayerAttr();
+                Role.SerializeAttr(role.GetPacketBuffer("RoleAttr"));
+            }
+            catch (Exception)
+            {
+                // A role that could not be made leaves no connection behind (no using disposes it).
+                Dispose();
+                throw;
+            }
         }
 
         public void Send(GameMsgBase msg)

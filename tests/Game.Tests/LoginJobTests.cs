@@ -39,9 +39,9 @@ namespace Game.Tests
             EngineLoop.Reset();
             global::GameServer.GameServer server = new global::GameServer.GameServer();
             global::GameServer.RoomAnswers.Attach(server);
-            server.Start(global::GameServer.GameServer.DefaultPort);
             try
             {
+                server.Start(global::GameServer.GameServer.DefaultPort);
                 string account = "job" + Environment.TickCount;
                 EnterWorld(account);
                 Assert.Equal("Nick" + account, CommonLogicData.MainPlayer.RoleAttr.RoleName);
@@ -126,9 +126,9 @@ namespace Game.Tests
             global::GameServer.GameServer server = global::GameServer.Program.CreateServer();
             int registrations = 0;
             server.RequestReceived += (session, msg) => { if (msg is PrideLor.Client.Network.Login.GameMsg_C2S_CreateAccount) { registrations++; } };
-            server.Start(global::GameServer.GameServer.DefaultPort);
             try
             {
+                server.Start(global::GameServer.GameServer.DefaultPort);
                 string account = "rec" + Environment.TickCount;
                 EnterWorld(account);
                 uint roleId = CommonLogicData.MainPlayer.RoleAttr.RoleID;
@@ -170,9 +170,9 @@ namespace Game.Tests
         {
             EngineLoop.Reset();
             global::GameServer.GameServer server = global::GameServer.Program.CreateServer();
-            server.Start(global::GameServer.GameServer.DefaultPort);
             try
             {
+                server.Start(global::GameServer.GameServer.DefaultPort);
                 string account = "teach" + Environment.TickCount;
                 EnterWorld(account);
                 global::GameServer.Role role = server.AccountOfRole(CommonLogicData.MainPlayer.RoleAttr.RoleID).m_Role;

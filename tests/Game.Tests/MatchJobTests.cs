@@ -18,6 +18,8 @@ namespace Game.Tests
         public MatchJobTests(WorldFixture world)
         {
             m_World = world;
+            // An earlier test that failed halfway may have left the role elsewhere: this one starts in the world again.
+            m_World.EnterAgainUnless(() => !RoomData.HasInMatch && (UIMgr.IsUIShowing(UIFlag.ui_world) || UIMgr.IsUIShowing(UIFlag.ui_room) || UIMgr.IsUIShowing(UIFlag.ui_score)));
         }
 
         /// <summary>
