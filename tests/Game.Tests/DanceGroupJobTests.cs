@@ -1,0 +1,426 @@
+using System;
+using System.Collections.Generic;
+using PrideLor.Client.Common;
+using PrideLor.Client.Data.Tips;
+using PrideLor.Client.Logic;
+using PrideLor.Client.Logic.DanceGroup;
+using PrideLor.Client.Logic.MsgBox;
+using PrideLor.Client.Network;
+using PrideLor.Client.Network.DanceGroup;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The dance group jobs from the world: the hall, joining, members and their management, each
+    /// step the handler that the screen's button calls, with second roles on their own connections
+    /// as the other members.
+    /// </summary>
+    [Collection("Engine")]
+    public class DanceGroupJobTests : IClassFixture<WorldFixture>
+    {
+        public DanceGroupJobTests(WorldFixture world)
+        {
+            LeaveGroup();
+        }
+
+        internal static SecondClient Second(string name)
+        {
+            string account = name + Environment.TickCount;
+            return new SecondClient(account, account);
+        }
+
+        private static TipsBoxControl Box
+        {
+            get { return UnityEngine.Object.FindObjectOfType<TipsBoxControl>(); }
+        }
+
+        /// <summary>
+        /// The tips box once it shows the text (the test fails when it does not).
+        /// </summary>
+        internal static void TipShown(string text)
+        {
+            Assert.True(Job.RunUntil(() => Box != null && Box.gameObject.activeSelf && ((UILabel)Job.Field(Box, "m_TipsLabel")).text == text),
+                "no tip " + text + (Box != null ? ", shown: " + ((UILabel)Job.Field(Box, "m_TipsLabel")).text : string.Empty));
+        }
+
+        internal static DanceGroupHallUI_Control Hall()
+        {
+            Job.Click(UIMgr.GetUIWnd(UIFlag.ui_world), "ClickDanceGroupHall");
+            return Job.Shown<DanceGroupHallUI_Control>(UIFlag.ui_dancegrouphall);
+        }
+
+        /// <summary>
+        /// The hall showing the groups whose name holds the text, as its search by name finds them.
+        /// </summary>
+        internal static DanceGroupHallUI_Control Search(string text)
+        {
+            DanceGroupHallUI_Control hall = Hall();
+            Job.Click(hall, "OnClickFindByName");
+            ((UIInput)Job.Field(hall, "m_DanceGroupInput")).text = text;
+            Job.Click(hall, "OnClickFindBtn");
+            return hall;
+        }
+
+        /// <summary>
+        /// The role founds a group of that name in the hall's create panel.
+        /// </summary>
+        internal static void Found(string name)
+        {
+            DanceGroupHallUI_Control hall = Hall();
+            Job.Click(hall, "OnClickCreateBtn");
+            DanceGroupHallUI_Create create = (DanceGroupHallUI_Create)Job.Field(hall, "m_CreateUI");
+            ((UIInput)Job.Field(create, "m_DanceGroupName")).text = name;
+            Job.Click(create, "OnClickCreateBtn");
+            Assert.True(Job.RunUntil(() => MyDanceGroupData.HasDanceGroup && MyDanceGroupData.m_MyGroupInfo.m_strGroupName == name), "the group was not founded");
+            Job.Click(hall, "OnClickBackBtn");
+        }
+
+        /// <summary>
+        /// My group's window, opened from the hall's button.
+        /// </summary>
+        internal static MyDanceGroupUI_Control MyGroup()
+        {
+            Job.Click(Hall(), "OnClickMyGroupBtn");
+            return Job.Shown<MyDanceGroupUI_Control>(UIFlag.ui_mydancegroup);
+        }
+
+        /// <summary>
+        /// The role leaves the group it is alone in (or a member of) from the info page's quit button.
+        /// </summary>
+        internal static void LeaveGroup()
+        {
+            if (!MyDanceGroupData.HasDanceGroup)
+            {
+                return;
+            }
+            MyDanceGroupUI_Control my = MyGroup();
+            Job.Click(my, "OnClickInfoBtn", true);
+            Job.Click((MyDanceGroupUI_Infomation)Job.Field(my, "m_Infomation"), "OnClickQuitBtn");
+            Job.Click(Box, "OnClickYes");
+            Assert.True(Job.RunUntil(() => !MyDanceGroupData.HasDanceGroup), "the role did not leave its group");
+            TipsBoxControl.HideAllTipsBox();
+            UIMgr.CloseUI(my);
+        }
+
+        /// <summary>
+        /// A second role leads a group of its own.
+        /// </summary>
+        private static uint SecondFounds(SecondClient second, string name)
+        {
+            second.Send(new GameMsg_C2S_CreateDanceGroup() { m_strGroupName = name, m_GroupIntro = string.Empty });
+            return second.WaitFor<GameMsg_S2C_EnterDanceGroupSuccess>(GameMsgType.MSG_S2C_EnterDanceGroupSuccess).m_nGroupID;
+        }
+
+        /// <summary>
+        /// The rows of a list that show a member.
+        /// </summary>
+        internal static T Row<T>(Func<T, bool> shows) where T : MonoBehaviour
+        {
+            T row = null;
+            Assert.True(Job.RunUntil(() => (row = Array.Find(UnityEngine.Object.FindObjectsOfType<T>(), r => r.gameObject.activeInHierarchy && shows(r))) != null), "no " + typeof(T).Name);
+            return row;
+        }
+
+        [Fact]
+        public void FoundAGroupAndFindItByName()
+        {
+            string name = "Stars" + Environment.TickCount;
+            Found(name);
+            TipsBoxControl.HideAllTipsBox();
+            DanceGroupHallUI_Control hall = Search(name.Substring(2));
+            DanceGroupHallUI_DanceGroupItem row = Row<DanceGroupHallUI_DanceGroupItem>(r => r.m_DanceGroupInfo != null && r.m_DanceGroupInfo.m_strGroupName == name);
+            Assert.Equal(MyDanceGroupData.m_MyGroupId, row.m_DanceGroupInfo.m_nGroupID);
+            Assert.Equal(1, DanceGroupHallData.GetDanceGroupList().Count);
+            Job.Click(hall, "OnClickBackBtn");
+            LeaveGroup();
+        }
+
+        /// <summary>
+        /// The role applies to a second role's group from its row in the hall, takes it back,
+        /// applies again and is let in by the second role, the group's leader.
+        /// </summary>
+        [Fact]
+        public void ApplyFromTheHallCancelAndBeLetIn()
+        {
+            using (SecondClient leader = Second("Lead"))
+            {
+                string name = "Lead" + Environment.TickCount;
+                uint groupID = SecondFounds(leader, name);
+                DanceGroupHallUI_Control hall = Search(name);
+                DanceGroupHallUI_DanceGroupItem row = Row<DanceGroupHallUI_DanceGroupItem>(r => r.m_DanceGroupInfo != null && r.m_DanceGroupInfo.m_nGroupID == groupID);
+                Job.Click(hall, "OnClickDanceGroupItem", row.gameObject);
+                hall.RequestJoinIn();
+                Assert.Equal(CommonLogicData.MainPlayerID, leader.WaitFor<GameMsg_S2C_NotifyRequestEnterDanceGroup>(GameMsgType.MSG_S2C_NotifyRequestEnterDanceGroup).m_ApplyInfo.m_nRoleID);
+                Assert.True(Job.RunUntil(() => row.m_DanceGroupInfo.m_bHaveRequest), "the row does not show the application");
+
+                hall.RequestCancelJoinIn();
+                Assert.Equal(CommonLogicData.MainPlayerID, leader.WaitFor<GameMsg_S2C_NotifyRemoveRequestEnter>(GameMsgType.MSG_S2C_NotifyRemoveRequestEnter).m_nRoleID);
+                Assert.True(Job.RunUntil(() => !row.m_DanceGroupInfo.m_bHaveRequest), "the row still shows the application");
+
+                hall.RequestJoinIn();
+                leader.WaitFor<GameMsg_S2C_NotifyRequestEnterDanceGroup>(GameMsgType.MSG_S2C_NotifyRequestEnterDanceGroup);
+                leader.Send(new GameMsg_C2S_ReplyRequestEnterDanceGroup() { m_nRoleID = CommonLogicData.MainPlayerID, m_bAllow = true });
+                Assert.True(Job.RunUntil(() => MyDanceGroupData.m_MyGroupId == groupID && MyDanceGroupData.GetMemberCount() == 2), "the role was not let in");
+                Assert.Equal((byte)PositionLev.JuniorMem, MyDanceGroupData.m_MyPosition);
+                Job.Click(hall, "OnClickBackBtn");
+                LeaveGroup();
+                Assert.Equal(CommonLogicData.MainPlayerID, leader.WaitFor<GameMsg_S2C_RemoveDanceGroupMember>(GameMsgType.MSG_S2C_RemoveDanceGroupMember).m_nListRoleIDs[0]);
+            }
+        }
+
+        /// <summary>
+        /// A member of a second role's group invites the role; the role accepts from its message box.
+        /// </summary>
+        [Fact]
+        public void AcceptAnInvitation()
+        {
+            using (SecondClient leader = Second("Invi"))
+            {
+                uint groupID = SecondFounds(leader, "Invi" + Environment.TickCount);
+                leader.Send(new GameMsg_C2S_InviteDanceGroupMember() { m_nInviteeRoleID = CommonLogicData.MainPlayerID });
+                Assert.Equal(0, leader.WaitFor<GameMsg_S2C_InviteDanceGroupMemberResult>(GameMsgType.MSG_S2C_InviteDanceGroupMemberResult).m_nError);
+                MsgBoxInfo entry = null;
+                Assert.True(Job.RunUntil(() => (entry = MsgBoxData.ListMsg.FindLast(m => m.m_FunctionName == "ShowBeInvitedNotice")) != null), "no invitation came");
+                MsgBoxData.RemoveMsg(entry);
+                entry.m_Target.SendMessage(entry.m_FunctionName, entry.m_WndData);
+                Job.Click(Box, "OnClickYes");
+                Assert.True(Job.RunUntil(() => MyDanceGroupData.m_MyGroupId == groupID), "the role did not join");
+                leader.WaitFor<GameMsg_S2C_AddDanceGroupMember>(GameMsgType.MSG_S2C_AddDanceGroupMember);
+                LeaveGroup();
+            }
+        }
+
+    }
+
+    /// <summary>
+    /// The management of a group the role leads (founded once for the class), each step the handler
+    /// that the screen's button calls; the second roles leave again at each job's end.
+    /// </summary>
+    [Collection("Engine")]
+    public class DanceGroupManageJobTests : IClassFixture<WorldFixture>
+    {
+        public DanceGroupManageJobTests(WorldFixture world)
+        {
+            if (!MyDanceGroupData.HasDanceGroup)
+            {
+                DanceGroupJobTests.Found("Lead" + Environment.TickCount);
+                TipShown(SystemTips.GetTipsContent("DanceGroup_CreateDanceGroupRes_0"));
+            }
+        }
+
+        private static TipsBoxControl Box
+        {
+            get { return UnityEngine.Object.FindObjectOfType<TipsBoxControl>(); }
+        }
+
+        private static void TipShown(string text)
+        {
+            DanceGroupJobTests.TipShown(text);
+            TipsBoxControl.HideAllTipsBox();
+        }
+
+        private static MyDanceGroupUI_Control MyGroup()
+        {
+            return DanceGroupJobTests.MyGroup();
+        }
+
+        private static T Row<T>(Func<T, bool> shows) where T : MonoBehaviour
+        {
+            return DanceGroupJobTests.Row(shows);
+        }
+
+        /// <summary>
+        /// A second role applies to the role's group and the role allows it on the manage page.
+        /// </summary>
+        private static void Admit(MyDanceGroupUI_Control my, SecondClient second)
+        {
+            second.Send(new GameMsg_C2S_RequestEnterDanceGroup() { m_nGroupID = MyDanceGroupData.m_MyGroupId });
+            Assert.True(Job.RunUntil(() => MyDanceGroupData.m_ApplyMemberMap.ContainsKey(second.Role.RoleID)), "no application came");
+            MyDanceGroupUI_Manage manage = (MyDanceGroupUI_Manage)Job.Field(my, "m_Manage");
+            Job.Click(my, "OnClickManageBtn", true);
+            Job.Click(manage, "OnClickApplicationBtn", true);
+            MyDanceGroupUI_Manage_Application applications = (MyDanceGroupUI_Manage_Application)Job.Field(manage, "m_Application");
+            MyDanceGroupUI_Manage_ApplyItem row = null;
+            Assert.True(Job.RunUntil(() => (row = Array.Find(UnityEngine.Object.FindObjectsOfType<MyDanceGroupUI_Manage_ApplyItem>(),
+                r => r.gameObject.activeInHierarchy && r.m_ApplyInfo != null && r.m_ApplyInfo.m_nRoleID == second.Role.RoleID)) != null), "no row for the application");
+            Job.Click(applications, "OnClickApplyItem", row.gameObject);
+            Job.Click(applications, "OnClickAgreeBtn");
+            second.WaitFor<GameMsg_S2C_EnterDanceGroupSuccess>(GameMsgType.MSG_S2C_EnterDanceGroupSuccess);
+            Assert.True(Job.RunUntil(() => MyDanceGroupData.GetMemberInfoByID(second.Role.RoleID) != null), "the member did not come");
+            Assert.False(MyDanceGroupData.m_ApplyMemberMap.ContainsKey(second.Role.RoleID));
+        }
+
+        /// <summary>
+        /// The leader lets an applicant in on the manage page; the members page shows both.
+        /// </summary>
+        [Fact]
+        public void TheLeaderLetsAnApplicantIn()
+        {
+            using (SecondClient second = DanceGroupJobTests.Second("Appl"))
+            {
+                MyDanceGroupUI_Control my = MyGroup();
+                Admit(my, second);
+                Job.Click(my, "OnClickMemberBtn", true);
+                Row<MyDanceGroupUI_MemberItem>(r => r.m_MemberInfo != null && r.m_MemberInfo.m_nRoleId == second.Role.RoleID);
+                Row<MyDanceGroupUI_MemberItem>(r => r.m_MemberInfo != null && r.m_MemberInfo.m_nRoleId == CommonLogicData.MainPlayerID);
+                second.Send(new GameMsg_C2S_ExitDanceGroup());
+                Assert.True(Job.RunUntil(() => MyDanceGroupData.GetMemberCount() == 1), "the member did not leave");
+                UIMgr.CloseUI(my);
+            }
+        }
+
+        /// <summary>
+        /// The leader kicks a member out from the manage page's member list; the member is told.
+        /// </summary>
+        [Fact]
+        public void KickAMemberOut()
+        {
+            using (SecondClient second = DanceGroupJobTests.Second("Kick"))
+            {
+                MyDanceGroupUI_Control my = MyGroup();
+                Admit(my, second);
+                MyDanceGroupUI_Manage manage = (MyDanceGroupUI_Manage)Job.Field(my, "m_Manage");
+                Job.Click(manage, "OnClickMemberConBtn", true);
+                MyDanceGroupUI_Manage_MemberControl members = (MyDanceGroupUI_Manage_MemberControl)Job.Field(manage, "m_MemberControl");
+                MyDanceGroupUI_Manage_MemberItem row = Row<MyDanceGroupUI_Manage_MemberItem>(r => r.m_MemberInfo != null && r.m_MemberInfo.m_nRoleId == second.Role.RoleID);
+                Job.Click(members, "OnClickMemberItem", row.gameObject);
+                Job.Click(members, "OnClickKickBtn");
+                Job.Click((MyDanceGroupUI_KickOut)Job.Field(members, "m_KickOut"), "OnClickConfirmBtn");
+                second.WaitFor<GameMsgBase>(GameMsgType.MSG_S2C_KickedOutDanceGroup);
+                TipShown(SystemTips.GetTipsContent("DanceGroup_KickOutRes_0"));
+                Assert.True(Job.RunUntil(() => MyDanceGroupData.GetMemberCount() == 1), "the member is still listed");
+                UIMgr.CloseUI(my);
+            }
+        }
+
+        private static MyDanceGroupUI_Manage Manage(MyDanceGroupUI_Control my, string tab)
+        {
+            MyDanceGroupUI_Manage manage = (MyDanceGroupUI_Manage)Job.Field(my, "m_Manage");
+            Job.Click(my, "OnClickManageBtn", true);
+            Job.Click(manage, tab, true);
+            return manage;
+        }
+
+        /// <summary>
+        /// The leader writes the announcement and the profile, names the leader's position and
+        /// renames the group on the manage page; each is the group's as the result comes.
+        /// </summary>
+        [Fact]
+        public void TheLeaderEditsTheGroup()
+        {
+            MyDanceGroupUI_Control my = MyGroup();
+            MyDanceGroupUI_Manage manage = Manage(my, "OnClickBriefingBtn");
+            MyDanceGroupUI_Manage_Briefing briefing = (MyDanceGroupUI_Manage_Briefing)Job.Field(manage, "m_Briefing");
+            ((UIInput)Job.Field(briefing, "m_InputBriefing")).text = "Practice at eight";
+            Job.Click(briefing, "OnClickChangeBtn");
+            TipShown(SystemTips.GetTipsContent("DanceGroup_ChangeBriefRes_0"));
+            Assert.Equal("Practice at eight", MyDanceGroupData.m_MyGroupInfo.m_strAnnouncement);
+
+            Job.Click(manage, "OnClickChangeInfoBtn", true);
+            MyDanceGroupUI_Manage_ChangeInfo info = (MyDanceGroupUI_Manage_ChangeInfo)Job.Field(manage, "m_ChangeInfo");
+            ((UIInput)Job.Field(info, "m_GroupIntro")).text = "We dance";
+            Job.Click(info, "OnClickChangeIntro");
+            TipShown(SystemTips.GetTipsContent("DanceGroup_ChangeIntroRes_0"));
+            Assert.Equal("We dance", MyDanceGroupData.m_MyGroupInfo.m_strProfile);
+
+            ((UIInput)Job.Field(info, "m_NewTitle")).text = "Captain";
+            Job.Click(info, "OnClickChangePosTitle");
+            TipShown(SystemTips.GetTipsContent("DanceGroup_ChangePosTitleRes_0"));
+            Assert.Equal("Captain", MyDanceGroupData.GetPositionTitle((byte)PositionLev.Leader));
+
+            string name = "Renamed" + Environment.TickCount;
+            ((UIInput)Job.Field(info, "m_ChangeName")).text = name;
+            Job.Click(info, "OnClickChangeName");
+            TipShown(SystemTips.GetTipsContent("DanceGroup_ChangeNameRes_0"));
+            Assert.Equal(name, MyDanceGroupData.m_MyGroupInfo.m_strGroupName);
+            UIMgr.CloseUI(my);
+        }
+
+        /// <summary>
+        /// The leader gives the group its resource items from the info page and raises the group a
+        /// level with them; the records page tells both.
+        /// </summary>
+        [Fact]
+        public void ContributeUpgradeAndReadTheRecords()
+        {
+            MyDanceGroupUI_Control my = MyGroup();
+            Job.Click(my, "OnClickInfoBtn", true);
+            MyDanceGroupUI_Infomation info = (MyDanceGroupUI_Infomation)Job.Field(my, "m_Infomation");
+            Job.Click(info, "OnClickContributeBtn");
+            Job.Click((MyDanceGroupUI_Contribute)Job.Field(my, "m_Contribute"), "OnClickContributeBtn");
+            TipShown(SystemTips.GetTipsContent("DanceGroup_ContributeRes_0"));
+            Assert.True(MyDanceGroupData.m_MyGroupInfo.m_nResA > 0 && MyDanceGroupData.m_MyGroupInfo.m_nResA == MyDanceGroupData.m_MyContribution / 3);
+            Assert.Equal(0u, CommonLogicData.MainPlayer.RoleItem.GetAllItemTotalCount(31012));
+
+            Job.Click(info, "OnClickUpgradeBtn");
+            MyDanceGroupUI_Upgrade upgrade = (MyDanceGroupUI_Upgrade)Job.Field(my, "m_Upgrade");
+            Assert.True(((UIImageButton)Job.Field(upgrade, "m_UpgradeBtn")).isEnabled);
+            Job.Click(upgrade, "OnClickUpgradeBtn");
+            TipShown(SystemTips.GetTipsContent("DanceGroup_UpgradeRes_0"));
+            Assert.Equal(2, MyDanceGroupData.m_MyGroupInfo.m_nLevel);
+
+            Manage(my, "OnClickRecordBtn");
+            Row<MyDanceGroupUI_RecordItem>(r => ((UILabel)Job.Field(r, "m_des")).text == "The group rose to level 2");
+            UIMgr.CloseUI(my);
+        }
+
+        /// <summary>
+        /// The leader makes a member an operator, then hands the group to that member.
+        /// </summary>
+        [Fact]
+        public void PromoteAMemberAndHandTheGroupOn()
+        {
+            using (SecondClient second = DanceGroupJobTests.Second("Next"))
+            {
+                MyDanceGroupUI_Control my = MyGroup();
+                Admit(my, second);
+                MyDanceGroupUI_Manage manage = Manage(my, "OnClickMemberConBtn");
+                MyDanceGroupUI_Manage_MemberControl members = (MyDanceGroupUI_Manage_MemberControl)Job.Field(manage, "m_MemberControl");
+                Job.Click(members, "OnClickMemberItem", Row<MyDanceGroupUI_Manage_MemberItem>(r => r.m_MemberInfo != null && r.m_MemberInfo.m_nRoleId == second.Role.RoleID).gameObject);
+                Job.Click(members, "OnClickChangeBtn");
+                MyDanceGroupUI_ChangePos changePos = (MyDanceGroupUI_ChangePos)Job.Field(members, "m_ChangePos");
+                Job.Click(changePos, "OnClickPosIten", Row<MyDanceGroupUI_ChangePosItem>(r => r.m_Position == (byte)PositionLev.Operater).gameObject);
+                Job.Click(changePos, "OnClickConfirmBtn");
+                TipShown(SystemTips.GetTipsContent("DanceGroup_ChangePosRes_0"));
+                Assert.Equal((byte)PositionLev.Operater, MyDanceGroupData.GetMemberInfoByID(second.Role.RoleID).m_nPosition);
+
+                Job.Click(manage, "OnClickChangeLeaderBtn", true);
+                MyDanceGroupUI_Manage_ChangeLeader leader = (MyDanceGroupUI_Manage_ChangeLeader)Job.Field(manage, "m_ChangeLeader");
+                Job.Click(leader, "OnClickMemberItem", Row<MyDanceGroupUI_Manage_ChangeLeaderItem>(r => r.m_MemInfo != null && r.m_MemInfo.m_nRoleId == second.Role.RoleID).gameObject);
+                Job.Click(leader, "OnClickChangeBtn");
+                Job.Click(Box, "OnClickYes");
+                TipShown(SystemTips.GetTipsContent("DanceGroup_ChangeLeaderRes_0"));
+                Assert.Equal(second.Role.RoleID, MyDanceGroupData.m_MyGroupInfo.m_nLeaderRoleID);
+                Assert.Equal((byte)PositionLev.JuniorMem, MyDanceGroupData.m_MyPosition);
+                UIMgr.CloseUI(my);
+                second.Send(new GameMsg_C2S_ChangeDanceGroupLeader() { m_nNewLeaderID = CommonLogicData.MainPlayerID });
+                second.Send(new GameMsg_C2S_ExitDanceGroup());
+                Assert.True(Job.RunUntil(() => MyDanceGroupData.m_MyPosition == (byte)PositionLev.Leader && MyDanceGroupData.GetMemberCount() == 1), "the group did not come back");
+            }
+        }
+
+        /// <summary>
+        /// The leader asks the group dissolved (the page counts the week down), then calls it off.
+        /// </summary>
+        [Fact]
+        public void DismissTheGroupAndCallItOff()
+        {
+            MyDanceGroupUI_Control my = MyGroup();
+            MyDanceGroupUI_Manage manage = Manage(my, "OnClickDismissBtn");
+            MyDanceGroupUI_Manage_Dismiss dismiss = (MyDanceGroupUI_Manage_Dismiss)Job.Field(manage, "m_Dismiss");
+            Assert.True(((UIImageButton)Job.Field(dismiss, "m_DismissBtn")).gameObject.activeSelf);
+            Job.Click(dismiss, "OnClickDismissBtn");
+            Job.Click(Box, "OnClickYes");
+            TipShown(SystemTips.GetTipsContent("DanceGroup_DismissGroupRes_0"));
+            Assert.True(((UIImageButton)Job.Field(dismiss, "m_CancelBtn")).gameObject.activeSelf);
+            Assert.NotEqual(string.Empty, ((UILabel)Job.Field(dismiss, "m_TimeCount")).text);
+
+            Job.Click(dismiss, "OnClickCancelBtn");
+            TipShown(SystemTips.GetTipsContent("DanceGroup_CancelDismissGroupRes_0"));
+            Assert.False(((UIImageButton)Job.Field(dismiss, "m_DismissBtn")).isEnabled);
+            UIMgr.CloseUI(my);
+        }
+    }
+}
