@@ -1,4 +1,4 @@
-// Stand-in for the game server's dance groups: the hall's list and search, founding, joining (applications, the reply, invitations), a group's and one's own group's info, its members and their management, resources, upgrades and records.
+// Stand-in for the game server's dance groups: the hall's list and search, founding, joining (applications, the reply, invitations), a group's and one's own group's info, its members and their management, resources, upgrades, records and the group's shop.
 using System;
 using System.Collections.Generic;
 using PrideLor.Client.Common;
@@ -94,21 +94,41 @@ namespace GameServer
             }
         }
 
+        /// <summary>
+        /// A good of the group's shop: an item for gold (money type 2) and the contribution it takes.
+        /// </summary>
+        public class ShopGood
+        {
+            public uint m_nIndex;
+            public uint m_nItemType;
+            public uint m_nGold;
+            public uint m_nContribution;
+        }
+
+        public static readonly ShopGood[] Shop =
+        {
+            new ShopGood() { m_nIndex = 1, m_nItemType = 50005, m_nGold = 100 },
+            new ShopGood() { m_nIndex = 2, m_nItemType = 50001, m_nGold = 200, m_nContribution = 3 },
+        };
+        public const byte ShopMoneyGold = 2;
+
         private readonly GameServer m_Server;
         private readonly ItemAnswers m_Items;
+        private readonly MallAnswers m_Mall;
         private readonly List<Group> m_Groups = new List<Group>();
         private readonly Dictionary<uint, Group> m_GroupOfRole = new Dictionary<uint, Group>();
         private uint m_nNextGroupID = 100;
 
-        public DanceGroupAnswers(GameServer server, ItemAnswers items)
+        public DanceGroupAnswers(GameServer server, ItemAnswers items, MallAnswers mall)
         {
             m_Server = server;
             m_Items = items;
+            m_Mall = mall;
         }
 
-        public static DanceGroupAnswers Attach(GameServer server, ItemAnswers items)
+        public static DanceGroupAnswers Attach(GameServer server, ItemAnswers items, MallAnswers mall)
         {
-            DanceGroupAnswers groups = new DanceGroupAnswers(server, items);
+            DanceGroupAnswers groups = new DanceGroupAnswers(server, items, mall);
             server.DanceGroupWriter = groups.WriteDanceGroupInfo;
             server.Register(GameMsgType.MSG_C2S_GetDanceGroupInfoList, groups.OnGetList);
             server.Register(GameMsgType.MSG_C2S_GetDanceGroupInfoByName, groups.OnGetByName);
@@ -136,6 +156,8 @@ namespace GameServer
             server.Register(GameMsgType.MSG_C2S_RequestContribute, groups.OnContribute);
             server.Register(GameMsgType.MSG_C2S_RequestUpgradeGroup, groups.OnUpgrade);
             server.Register(GameMsgType.MSG_C2S_DanceGroupGetRecords, groups.OnGetRecords);
+            server.Register(GameMsgType.MSG_C2S_DanceGroupShopGetInfo, groups.OnShopGetInfo);
+            server.Register(GameMsgType.MSG_C2S_DanceGroupShopExchange, groups.OnShopExchange);
             return groups;
         }
 
@@ -1139,6 +1161,73 @@ namespace GameServer
 
         #endregion
 
+
+        #region the shop
+
+        private void OnShopGetInfo(Session session, GameMsgType msgType, byte[] body)
+        {
+            if (m_Server.Read<GameMsg_C2S_DanceGroupShopGetInfo>(session, body) == null)
+            {
+                return;
+            }
+            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_DanceGroupShopGetInfoResult, w =>
+            {
+                w.PutByte((byte)ResultOK);
+                w.PutUShort((ushort)Shop.Length);
+                foreach (ShopGood good in Shop)
+                {
+                    w.PutUInt(good.m_nIndex);
+                    w.PutUInt(good.m_nItemType);
+                    w.PutUShort(1);
+                    w.PutInt(-1);
+                    w.PutUShort(0);
+                    w.PutByte(ShopMoneyGold);
+                    w.PutUInt(good.m_nGold);
+                    w.PutUInt(good.m_nContribution);
+                }
+            }));
+        }
+
+        /// <summary>
+        /// A member buys a good with the role's gold and its contribution to the group.
+        /// </summary>
+        private void OnShopExchange(Session session, GameMsgType msgType, byte[] body)
+        {
+            ShopExchangeIn req = m_Server.Read<ShopExchangeIn>(session, body);
+            Role role = RoleOf(session);
+            if (req == null || role == null)
+            {
+                return;
+            }
+            Group group = GroupOfRole(role.m_nRoleID);
+            ShopGood good = Array.Find(Shop, g => g.m_nIndex == req.m_nIndex);
+            Member member = group != null ? group.MemberOf(role.m_nRoleID) : null;
+            ushort result = member == null || good == null ? ResultNotFound : member.m_nContribution < good.m_nContribution || m_Mall.GetMoney(role) < good.m_nGold ? ResultNoResource : ResultOK;
+            if (result == ResultOK)
+            {
+                m_Mall.Pay(session, (int)good.m_nGold);
+                member.m_nContribution -= good.m_nContribution;
+                GiveItem(session, good.m_nItemType, 1);
+                SendMemberUpdate(group, member);
+            }
+            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_DanceGroupShopExchangeResult, w => { w.PutByte((byte)result); w.PutUInt(req.m_nIndex); }));
+        }
+
+        /// <summary>
+        /// Puts count of an item of the table into the role's bag and sends its place.
+        /// </summary>
+        public void GiveItem(Session session, uint itemType, ushort count)
+        {
+            PrideLor.Client.Data.Item.CItemInfo info = m_Items.GetInfo(itemType);
+            if (info != null)
+            {
+                ushort index = m_Items.AddItem(RoleOf(session), info, count);
+                m_Items.SendPlace(session, (ushort)PrideLor.Client.Network.Item.CItemBase.GetColumn(info), index);
+            }
+        }
+
+        #endregion
+
         #region the dance group requests as the server reads them
 
         public class GetListIn : GameMsg_C2S_GetDanceGroupInfoList
@@ -1335,6 +1424,15 @@ namespace GameServer
             public override bool doDecode(NetReadBuffer DataIn)
             {
                 m_strNewName = DataIn.GetPerfixString();
+                return true;
+            }
+        }
+
+        public class ShopExchangeIn : GameMsg_C2S_DanceGroupShopExchange
+        {
+            public override bool doDecode(NetReadBuffer DataIn)
+            {
+                m_nIndex = DataIn.GetUInt();
                 return true;
             }
         }

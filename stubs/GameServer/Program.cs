@@ -24,7 +24,7 @@ namespace GameServer
             AmusementAnswers.Attach(server);
             SocialAnswers social = SocialAnswers.Attach(server);
             ActivityAnswers.Attach(server);
-            DanceGroupAnswers groups = DanceGroupAnswers.Attach(server, items);
+            DanceGroupAnswers groups = DanceGroupAnswers.Attach(server, items, mall);
             ChatAnswers.Attach(server, groups.GroupOf, friends);
             LanternAnswers.Attach(server);
             ShowAnswers.Attach(server);

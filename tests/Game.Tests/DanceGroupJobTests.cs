@@ -422,5 +422,27 @@ namespace Game.Tests
             Assert.False(((UIImageButton)Job.Field(dismiss, "m_DismissBtn")).isEnabled);
             UIMgr.CloseUI(my);
         }
+
+        /// <summary>
+        /// A member buys a good of the group's shop, opened from the post page, with gold.
+        /// </summary>
+        [Fact]
+        public void BuyInTheGroupShop()
+        {
+            MyDanceGroupUI_Control my = MyGroup();
+            Job.Click((MyDanceGroupUI_Post)Job.Field(my, "m_Post"), "OnClickShopBtn");
+            DanceGroup_ShopExchangeWnd shop = Job.Shown<DanceGroup_ShopExchangeWnd>(UIFlag.ui_dancegroupshop);
+            uint cards = CommonLogicData.MainPlayer.RoleItem.GetAllItemTotalCount(50005);
+            uint money = CommonLogicData.MainPlayer.RoleAttr.Money;
+            DanceGroup_ShopExchangeItem row = Row<DanceGroup_ShopExchangeItem>(r => Job.Field(r, "m_ExchangeInfo") != null && ((DanceGroupShopExchangeInfo)Job.Field(r, "m_ExchangeInfo")).m_ExchangeItem.m_nItemID == 50005);
+            Job.Click(row, "OnClickExchangeBtn");
+            Job.Click((ShopExchangeDetial)Job.Field(shop, "m_ExchangeDetial"), "OnClickExchangeBtn");
+            Job.Click(Box, "OnClickYes");
+            TipShown(SystemTips.GetTipsContent("DanceGroup_ShopExchangeRes_0"));
+            Assert.Equal(cards + 1, CommonLogicData.MainPlayer.RoleItem.GetAllItemTotalCount(50005));
+            Assert.Equal(money - 100, CommonLogicData.MainPlayer.RoleAttr.Money);
+            Job.Click(shop, "OnClickCloseBtn");
+            UIMgr.CloseUI(my);
+        }
     }
 }
