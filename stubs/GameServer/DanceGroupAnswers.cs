@@ -1,9 +1,11 @@
 // Stand-in for the game server's dance groups: the hall's list and search, founding, joining (applications, the reply, invitations), a group's and one's own group's info, its members and their management, resources, upgrades, records and the group's shop.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using PrideLor.Client.Common;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.DanceGroup;
+using PrideLor.Client.Network.Room;
 
 namespace GameServer
 {
@@ -112,23 +114,31 @@ namespace GameServer
         };
         public const byte ShopMoneyGold = 2;
 
+        /// <summary>The music and scene the activities' matches are danced to.</summary>
+        public const short MatchMusic = 101;
+        public const byte MatchScene = 1;
+
         private readonly GameServer m_Server;
         private readonly ItemAnswers m_Items;
         private readonly MallAnswers m_Mall;
+        private readonly RoomAnswers m_Rooms;
+        private readonly Dictionary<Session, KeyValuePair<RoomAnswers.ServerRoom, Action<Session, RoomAnswers.ServerRoom>>> m_Matches = new Dictionary<Session, KeyValuePair<RoomAnswers.ServerRoom, Action<Session, RoomAnswers.ServerRoom>>>();
         private readonly List<Group> m_Groups = new List<Group>();
         private readonly Dictionary<uint, Group> m_GroupOfRole = new Dictionary<uint, Group>();
         private uint m_nNextGroupID = 100;
 
-        public DanceGroupAnswers(GameServer server, ItemAnswers items, MallAnswers mall)
+        public DanceGroupAnswers(GameServer server, ItemAnswers items, MallAnswers mall, RoomAnswers rooms)
         {
             m_Server = server;
             m_Items = items;
             m_Mall = mall;
+            m_Rooms = rooms;
         }
 
-        public static DanceGroupAnswers Attach(GameServer server, ItemAnswers items, MallAnswers mall)
+        public static DanceGroupAnswers Attach(GameServer server, ItemAnswers items, MallAnswers mall, RoomAnswers rooms)
         {
-            DanceGroupAnswers groups = new DanceGroupAnswers(server, items, mall);
+            DanceGroupAnswers groups = new DanceGroupAnswers(server, items, mall, rooms);
+            rooms.OutsideMatch = groups.OnMatchRequest;
             server.DanceGroupWriter = groups.WriteDanceGroupInfo;
             server.Register(GameMsgType.MSG_C2S_GetDanceGroupInfoList, groups.OnGetList);
             server.Register(GameMsgType.MSG_C2S_GetDanceGroupInfoByName, groups.OnGetByName);
@@ -156,6 +166,7 @@ namespace GameServer
             server.Register(GameMsgType.MSG_C2S_RequestContribute, groups.OnContribute);
             server.Register(GameMsgType.MSG_C2S_RequestUpgradeGroup, groups.OnUpgrade);
             server.Register(GameMsgType.MSG_C2S_DanceGroupGetRecords, groups.OnGetRecords);
+            server.Register(GameMsgType.MSG_C2S_OpenDanceGroupActivity, groups.OnOpenActivity);
             server.Register(GameMsgType.MSG_C2S_DanceGroupShopGetInfo, groups.OnShopGetInfo);
             server.Register(GameMsgType.MSG_C2S_DanceGroupShopExchange, groups.OnShopExchange);
             return groups;
@@ -1162,7 +1173,29 @@ namespace GameServer
         #endregion
 
 
-        #region the shop
+        #region the activities and the shop
+
+        /// <summary>The activities a member opens from the group's page: big mama and the fairy.</summary>
+        public static readonly DanceGroupActivityType[] Activities = { DanceGroupActivityType.BigMama, DanceGroupActivityType.Fairy };
+
+        private void OnOpenActivity(Session session, GameMsgType msgType, byte[] body)
+        {
+            Role role = RoleOf(session);
+            if (m_Server.Read<GameMsg_C2S_OpenDanceGroupActivity>(session, body) == null || role == null || GroupOfRole(role.m_nRoleID) == null)
+            {
+                return;
+            }
+            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_OpenDanceGroupActivity, w =>
+            {
+                w.PutUShort((ushort)Activities.Length);
+                foreach (DanceGroupActivityType type in Activities)
+                {
+                    w.PutByte((byte)type);
+                    w.PutString(string.Empty);
+                    w.PutString(string.Empty);
+                }
+            }));
+        }
 
         private void OnShopGetInfo(Session session, GameMsgType msgType, byte[] body)
         {
@@ -1223,6 +1256,146 @@ namespace GameServer
             {
                 ushort index = m_Items.AddItem(RoleOf(session), info, count);
                 m_Items.SendPlace(session, (ushort)PrideLor.Client.Network.Item.CItemBase.GetColumn(info), index);
+            }
+        }
+
+        #endregion
+
+
+        #region the activities' matches
+
+        public GameServer Server
+        {
+            get { return m_Server; }
+        }
+
+        public MallAnswers Mall
+        {
+            get { return m_Mall; }
+        }
+
+        /// <summary>
+        /// A match of an activity for the role alone, of the mode's stage (StreamingAssets/Stage, as
+        /// the rooms' matches): its round marks and beats are counted as the rooms count them, and
+        /// at its end the activity gets them.
+        /// </summary>
+        public RoomAnswers.ServerRoom StartMatch(Session session, SongMode mode, Action<Session, RoomAnswers.ServerRoom> onEnd)
+        {
+            Role role = RoleOf(session);
+            RoomAnswers.ServerRoom room = new RoomAnswers.ServerRoom();
+            room.m_Info.m_nScene = MatchScene;
+            room.m_Info.m_nMusic = MatchMusic;
+            room.m_Info.m_nMode = (byte)mode;
+            room.m_Info.m_nLevel = (byte)SongLevel.Easy;
+            room.m_Players[session] = new RoomPlayerInfo() { m_nRoleID = role.m_nRoleID, m_strRoleName = role.m_strName, m_bIsBoy = role.m_nSex != (byte)Sex_Type.Female, m_nRoleType = (byte)RoleRoomType.Dancer, m_bIsHost = true };
+            m_Matches[session] = new KeyValuePair<RoomAnswers.ServerRoom, Action<Session, RoomAnswers.ServerRoom>>(room, onEnd);
+            return room;
+        }
+
+        public byte[] StageOf(SongMode mode)
+        {
+            string path = Path.Combine(Path.Combine(m_Rooms.DataFolder, "Stage"), mode.ToString() + ".txt");
+            return File.Exists(path) ? File.ReadAllBytes(path) : new byte[0];
+        }
+
+        /// <summary>
+        /// The room's results of the match (place, grade and mark of the role's position).
+        /// </summary>
+        public GameMsg_S2C_EndRoomSuc Results(RoomAnswers.ServerRoom room)
+        {
+            return m_Rooms.Results(room);
+        }
+
+        /// <summary>
+        /// A dancer of a match's room info (RoomPlayerInfo.doDecode_Challenge's layout).
+        /// </summary>
+        public static void PutDancer(NetWriteBuffer w, uint roleID, string name, bool boy, byte pos, bool boss)
+        {
+            w.PutUInt(roleID);
+            w.PutString(name);
+            w.PutBool(boy);
+            w.PutByte(pos);
+            w.PutBool(false);
+            w.PutUShort(0);
+            w.PutBool(boss);
+        }
+
+        /// <summary>
+        /// The round marks and the end of a match of the rooms' requests that no room took.
+        /// </summary>
+        private void OnMatchRequest(Session session, GameMsgType msgType, byte[] body)
+        {
+            KeyValuePair<RoomAnswers.ServerRoom, Action<Session, RoomAnswers.ServerRoom>> match;
+            if (!m_Matches.TryGetValue(session, out match))
+            {
+                return;
+            }
+            RoomAnswers.ServerRoom room = match.Key;
+            if (msgType == GameMsgType.MSG_C2S_EndRoom)
+            {
+                m_Matches.Remove(session);
+                match.Value(session, room);
+                return;
+            }
+            GameMsg_C2S_ReportRoundMark req = new GameMsg_C2S_ReportRoundMark();
+            if (!req.Decode(body))
+            {
+                return;
+            }
+            uint mark;
+            room.m_Marks.TryGetValue(session, out mark);
+            room.m_Marks[session] = mark + req.m_nMark;
+            int[] ranks;
+            if (!room.m_Ranks.TryGetValue(session, out ranks))
+            {
+                ranks = room.m_Ranks[session] = new int[(int)BeatResultRank.Max];
+            }
+            foreach (byte rank in req.m_lstRoundRank)
+            {
+                if (rank >= (byte)BeatResultRank.Miss && rank <= (byte)BeatResultRank.Perfect)
+                {
+                    ranks[rank]++;
+                }
+            }
+        }
+
+        /// <summary>
+        /// A reward (RewardItemAndMoney's layout): the items, given into the role's bag, and no money.
+        /// </summary>
+        public void PutReward(NetWriteBuffer w, Session session, uint[] items)
+        {
+            w.PutUShort((ushort)items.Length);
+            foreach (uint item in items)
+            {
+                w.PutUInt(item);
+                w.PutUShort(1);
+                w.PutInt(-1);
+            }
+            w.PutInt(0);
+            w.PutInt(0);
+            w.PutByte(0);
+        }
+
+        public void GiveItems(Session session, uint[] items)
+        {
+            foreach (uint item in items)
+            {
+                GiveItem(session, item, 1);
+            }
+        }
+
+        /// <summary>
+        /// A member earns contribution (an activity's reward).
+        /// </summary>
+        public void AddContribution(Role role, uint count)
+        {
+            Group group = GroupOfRole(role.m_nRoleID);
+            Member member = group != null ? group.MemberOf(role.m_nRoleID) : null;
+            if (member != null)
+            {
+                member.m_nContribution += count;
+                member.m_nTotalContribution += count;
+                SendMemberUpdate(group, member);
             }
         }
 

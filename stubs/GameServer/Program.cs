@@ -25,7 +25,8 @@ namespace GameServer
             AmusementAnswers.Attach(server);
             SocialAnswers social = SocialAnswers.Attach(server);
             ActivityAnswers.Attach(server);
-            DanceGroupAnswers groups = DanceGroupAnswers.Attach(server, items, mall);
+            DanceGroupAnswers groups = DanceGroupAnswers.Attach(server, items, mall, rooms);
+            BigMamaAnswers.Attach(server, groups);
             ChatAnswers.Attach(server, groups.GroupOf, friends);
             LanternAnswers.Attach(server);
             ShowAnswers.Attach(server);

@@ -43,6 +43,12 @@ namespace GameServer
         private uint m_nNextRoomID = 1;
 
         /// <summary>
+        /// The round marks and the end of a match played outside these rooms (a dance group
+        /// activity's), for a player in none of them; null: none.
+        /// </summary>
+        public RequestHandler OutsideMatch;
+
+        /// <summary>
         /// The folder holding Stage/; by default the working folder's StreamingAssets.
         /// </summary>
         public string DataFolder = Path.Combine(Directory.GetCurrentDirectory(), "StreamingAssets");
@@ -309,6 +315,7 @@ namespace GameServer
                 ServerRoom room = RoomOf(session);
                 if (room == null)
                 {
+                    OutsideMatch?.Invoke(session, msgType, body);
                     return;
                 }
                 uint mark = 0;
@@ -347,6 +354,7 @@ namespace GameServer
                 ServerRoom room = RoomOf(session);
                 if (room == null)
                 {
+                    OutsideMatch?.Invoke(session, msgType, body);
                     return;
                 }
                 room.m_Ended.Add(session);

@@ -5,6 +5,7 @@ using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Logic.DanceGroup;
 using PrideLor.Client.Logic.MsgBox;
+using PrideLor.Client.Logic.Room;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.DanceGroup;
 using UnityEngine;
@@ -443,6 +444,67 @@ namespace Game.Tests
             Assert.Equal(money - 100, CommonLogicData.MainPlayer.RoleAttr.Money);
             Job.Click(shop, "OnClickCloseBtn");
             UIMgr.CloseUI(my);
+        }
+
+        /// <summary>
+        /// The taigu match of a dance group activity played to its result, each drum ball hit as it
+        /// crosses the check point; the result screen's back button leaves it.
+        /// </summary>
+        internal static void PlayTaiguToResult()
+        {
+            Assert.True(Job.RunUntil(() => UIMgr.IsUIShowing(UIFlag.ui_taigu), 900), "the match did not load");
+            CMatchBase match = UIMgr.GetUIWnd(UIFlag.ui_taigu).GetComponentInChildren<CMatchBase>(true);
+            Assert.True(Job.RunUntil(() =>
+            {
+                Queue<TaiguDrumBall> balls = (Queue<TaiguDrumBall>)Job.Field(match, "mUsingBalls");
+                Transform check = (Transform)Job.Field(match, "m_CheckPos");
+                if (balls.Count > 0 && balls.Peek().transform.position.x >= check.position.x - 0.02f)
+                {
+                    TaiguBallType ball = balls.Peek().BallType;
+                    Job.Click(match, "OnDrumDown", ball == TaiguBallType.Red ? TaiguBeatType.Left : ball == TaiguBallType.Blue ? TaiguBeatType.Right : TaiguBeatType.LRMix);
+                }
+                return UIMgr.IsUIShowing(UIFlag.ui_score);
+            }, 1500), "no result");
+        }
+
+        /// <summary>
+        /// Big mama from the group's activity list: the guide skipped (its reward shows), then both
+        /// stages fought and beaten in taigu matches, back in big mama's room after each result;
+        /// the reward of the beaten big mama taken.
+        /// </summary>
+        [Fact]
+        public void BeatBigMamaAndTakeTheReward()
+        {
+            MyDanceGroupUI_Control my = MyGroup();
+            Job.Click((MyDanceGroupUI_Post)Job.Field(my, "m_Post"), "OnClickActivityBtn");
+            Job.Click(Row<MyDanceGroupUI_ActivityItem>(r => (DanceGroupActivityType)Job.Field(r, "m_ActivityType") == DanceGroupActivityType.BigMama), "OnClickItem");
+            DanceGroup_BigMamaRoomWnd bigMama = Job.Shown<DanceGroup_BigMamaRoomWnd>(UIFlag.ui_dancegroupbigmama, 1500);
+            Assert.Equal(1, DanceGroupBigMamaData.m_nCurStageRound);
+            Job.Click((DanceGroup_BigMamaGuideCtrl)Job.Field(bigMama, "m_GuideCtrl"), "OnClickSkipGuide");
+            Job.Click(Box, "OnClickYes");
+            Job.Shown<RewardWithVipUIControl>(UIFlag.ui_rewardwithvip);
+            Assert.True(DanceGroupBigMamaData.m_bGetGuideReward);
+            for (int round = 1; round <= 2; round++)
+            {
+                Job.Click(bigMama, "OnClickFightBtn");
+                PlayTaiguToResult();
+                Assert.Equal(RoomDanceGrade.SS, RoomData.Me.MarkInfo.Grade);
+                MatchResultUI_Control result = (MatchResultUI_Control)UIMgr.GetUIWnd(UIFlag.ui_score);
+                Job.Click(result, "OnBackClick", result.gameObject);
+                bigMama = Job.Shown<DanceGroup_BigMamaRoomWnd>(UIFlag.ui_dancegroupbigmama, 1500);
+            }
+            Assert.True(Job.RunUntil(() => DanceGroupBigMamaData.m_nCurActivityState == (byte)BigMamaState.Success));
+            Assert.Equal(CommonLogicData.MainPlayer.RoleAttr.RoleName, DanceGroupBigMamaData.m_strRoleName);
+            Assert.Equal((byte)BigMamaRewardState.HasReward, DanceGroupBigMamaData.m_nRewardState);
+            uint contribution = MyDanceGroupData.m_MyContribution;
+            Job.Click(bigMama, "OnClickRewardBtn");
+            Assert.True(Job.RunUntil(() => DanceGroupBigMamaData.m_nRewardState == (byte)BigMamaRewardState.AlreadyGet), "no reward");
+            Assert.True(Job.RunUntil(() => MyDanceGroupData.m_MyContribution == contribution + 5));
+            Job.Click(bigMama, "OnClickBackBtn");
+            Job.Click(Box, "OnClickYes");
+            Job.Shown<MyDanceGroupUI_Control>(UIFlag.ui_mydancegroup, 1500);
+            Assert.True(UIMgr.IsUIShowing(UIFlag.ui_world) || UIMgr.GetUIWnd(UIFlag.ui_world) != null);
+            UIMgr.CloseUI(UIMgr.GetUIWnd(UIFlag.ui_mydancegroup));
         }
     }
 }
