@@ -404,13 +404,13 @@ public class CMatchBase : NetMonoBehaviour
     }
 
     /// <summary>
-    /// The results of the dancers (their RoomData marks) show, in place of the match window, or
-    /// over it for a mode that closes its window itself.
+    /// The results of the dancers (their RoomData marks; a dance group challenge's score in its own
+    /// window) show, in place of the match window, or over it for a mode that closes its window itself.
     /// </summary>
     protected void ShowSettleDown(bool hideMatch)
     {
         List<RoomPlayer> result = RoomData.GetRoomDancers();
-        UIMgr.ShowUISync(UIFlag.ui_score, result, hideMatch ? WndID : UIFlag.none);
+        UIMgr.ShowUISync(RoomData.RoomType == CreateRoomType.Challenge ? UIFlag.ui_dancegroupchallengescore : UIFlag.ui_score, result, hideMatch ? WndID : UIFlag.none);
     }
 
     /// <summary>

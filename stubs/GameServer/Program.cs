@@ -27,6 +27,7 @@ namespace GameServer
             ActivityAnswers.Attach(server);
             DanceGroupAnswers groups = DanceGroupAnswers.Attach(server, items, mall, rooms);
             BigMamaAnswers.Attach(server, groups);
+            ChallengeAnswers.Attach(server, groups);
             ChatAnswers.Attach(server, groups.GroupOf, friends);
             LanternAnswers.Attach(server);
             ShowAnswers.Attach(server);

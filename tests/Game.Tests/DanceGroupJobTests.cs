@@ -8,6 +8,7 @@ using PrideLor.Client.Logic.MsgBox;
 using PrideLor.Client.Logic.Room;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.DanceGroup;
+using PrideLor.Client.Network.Room;
 using UnityEngine;
 using Xunit;
 
@@ -505,6 +506,60 @@ namespace Game.Tests
             Job.Shown<MyDanceGroupUI_Control>(UIFlag.ui_mydancegroup, 1500);
             Assert.True(UIMgr.IsUIShowing(UIFlag.ui_world) || UIMgr.GetUIWnd(UIFlag.ui_world) != null);
             UIMgr.CloseUI(UIMgr.GetUIWnd(UIFlag.ui_mydancegroup));
+        }
+
+        /// <summary>
+        /// The group's challenge (its window opens on the challenge's answer, as the group window
+        /// waits for it): the leader opens the current storey, inspires the group for gold and
+        /// dances its chance (a rhythm match) to the challenge's score window, back to the
+        /// challenge, whose board lists the leader; a member's match then completes the storey, and
+        /// the leader takes the storey's reward.
+        /// </summary>
+        [Fact]
+        public void ClimbAChallengeStoreyToItsReward()
+        {
+            using (SecondClient second = DanceGroupJobTests.Second("Climb"))
+            {
+                MyDanceGroupUI_Control my = MyGroup();
+                Admit(my, second);
+                NetworkMgr.SendMsg(new GameMsg_C2S_RequestEnterChallenge());
+                DanceGroup_ChallengeWnd challenge = Job.Shown<DanceGroup_ChallengeWnd>(UIFlag.ui_dancegroupchallenge);
+                int index = DanceGroupChallengeData.m_nCurStoreyIndex;
+                Job.Click(Row<DanceGroup_ChallengeStoreyItem>(r => (int)Job.Field(r, "m_nCurIndex") == index), "OnClickStoreyBtn");
+                DanceGroup_ChallengeInfo info = (DanceGroup_ChallengeInfo)Job.Field(challenge, "m_ChallengeInfo");
+                Assert.True(Job.RunUntil(() => info.CurStoreyInfo != null && info.CurStoreyInfo.m_nStoreyIndex == index));
+                Assert.Equal((byte)DanceGroupChallengeStoreyState.NOT_START, info.CurStoreyInfo.m_nStoreyState);
+                Job.Click(challenge, "OnClickOpenBtn");
+                Job.Click(Box, "OnClickYes");
+                TipShown(SystemTips.GetTipsContent("Challenge_OpenChallengeRes_0"));
+                Assert.Equal((byte)DanceGroupChallengeStoreyState.ON_GOING, info.CurStoreyInfo.m_nStoreyState);
+                uint money = CommonLogicData.MainPlayer.RoleAttr.Money;
+                Job.Click(challenge, "OnClickInspireBtn");
+                Job.Click(Box, "OnClickYes");
+                TipShown(SystemTips.GetTipsContent("Challenge_InspireRes_0"));
+                Assert.Equal(money - 50, CommonLogicData.MainPlayer.RoleAttr.Money);
+
+                Job.Click(challenge, "OnClickChallengeBtn");
+                Assert.True(Job.RunUntil(() => UIMgr.IsUIShowing(UIFlag.ui_dancegroupchallengescore), 3000), "no score window");
+                Assert.Equal((ushort)10, DanceGroupChallengeData.m_ScoreInfo.m_nAdditional);
+                Job.Click((DanceGroup_ChallengeScoreWnd)UIMgr.GetUIWnd(UIFlag.ui_dancegroupchallengescore), "OnClickCloseBtn");
+                challenge = Job.Shown<DanceGroup_ChallengeWnd>(UIFlag.ui_dancegroupchallenge, 1500);
+                Row<DanceGroup_ChallengeBoardItem>(r => ((UILabel)Job.Field(r, "m_LabelName")).text == CommonLogicData.MainPlayer.RoleAttr.RoleName);
+
+                second.Send(new GameMsg_C2S_RequestStartChallenge() { m_nRequestIndex = index });
+                Assert.Equal(0, second.WaitFor<GameMsg_S2C_RequestStartChallengeRes>(GameMsgType.MSG_S2C_RequestStartChallengeRes).m_nErrorType);
+                second.Send(new GameMsg_C2S_ReportRoundMark() { m_nRound = 1, m_nMark = 5000u * (uint)index });
+                second.Send(new GameMsg_C2S_EndRoom() { m_nRoomType = (byte)CreateRoomType.Challenge });
+                second.WaitFor<GameMsgBase>(GameMsgType.MSG_S2C_ChallengeStageEnd);
+                Assert.True(Job.RunUntil(() => DanceGroupChallengeData.m_ListRewardStorey.Contains(index)), "no reward came");
+                TipsBoxControl.HideAllTipsBox();
+                Job.Click(challenge, "OnClickRewardBtn");
+                Job.Click(Row<DanceGroup_ChallengeGetRewardItem>(r => (int)Job.Field(r, "m_nCurStoreyIndex") == index), "OnClickGetRewardBtn");
+                Assert.True(Job.RunUntil(() => !DanceGroupChallengeData.m_ListRewardStorey.Contains(index)), "the reward was not taken");
+                second.Send(new GameMsg_C2S_ExitDanceGroup());
+                Assert.True(Job.RunUntil(() => MyDanceGroupData.GetMemberCount() == 1));
+                UIMgr.CloseUI(challenge);
+            }
         }
     }
 }
