@@ -28,6 +28,7 @@ namespace GameServer
             DanceGroupAnswers groups = DanceGroupAnswers.Attach(server, items, mall, rooms);
             BigMamaAnswers.Attach(server, groups);
             ChallengeAnswers.Attach(server, groups);
+            RecruitAnswers.Attach(server, groups);
             ChatAnswers.Attach(server, groups.GroupOf, friends);
             LanternAnswers.Attach(server);
             ShowAnswers.Attach(server);

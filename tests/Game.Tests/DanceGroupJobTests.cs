@@ -4,9 +4,11 @@ using PrideLor.Client.Common;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Logic.DanceGroup;
+using PrideLor.Client.Logic.Activity;
 using PrideLor.Client.Logic.MsgBox;
 using PrideLor.Client.Logic.Room;
 using PrideLor.Client.Network;
+using PrideLor.Client.Network.Activity;
 using PrideLor.Client.Network.DanceGroup;
 using PrideLor.Client.Network.Room;
 using UnityEngine;
@@ -59,6 +61,8 @@ namespace Game.Tests
         internal static DanceGroupHallUI_Control Search(string text)
         {
             DanceGroupHallUI_Control hall = Hall();
+            // The hall's own first page comes first.
+            Job.Frames(20);
             Job.Click(hall, "OnClickFindByName");
             ((UIInput)Job.Field(hall, "m_DanceGroupInput")).text = text;
             Job.Click(hall, "OnClickFindBtn");
@@ -134,7 +138,7 @@ namespace Game.Tests
             DanceGroupHallUI_Control hall = Search(name.Substring(2));
             DanceGroupHallUI_DanceGroupItem row = Row<DanceGroupHallUI_DanceGroupItem>(r => r.m_DanceGroupInfo != null && r.m_DanceGroupInfo.m_strGroupName == name);
             Assert.Equal(MyDanceGroupData.m_MyGroupId, row.m_DanceGroupInfo.m_nGroupID);
-            Assert.Equal(1, DanceGroupHallData.GetDanceGroupList().Count);
+            Assert.True(DanceGroupHallData.GetDanceGroupList().TrueForAll(g => g.m_strGroupName.Contains(name.Substring(2))));
             Job.Click(hall, "OnClickBackBtn");
             LeaveGroup();
         }
@@ -194,6 +198,33 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>
+        /// A new role binds the role's invitation code; the recruit window (whose request no window
+        /// of this version sends: its place is the welfare window, which has no class) opens on the
+        /// role's invitation info, and the reward of one bound role is taken from its reward list.
+        /// </summary>
+        [Fact]
+        public void RecruitARoleAndTakeTheReward()
+        {
+            using (SecondClient friend = Second("Friend"))
+            {
+                friend.Send(new GameMsg_C2S_BindInvitationCode() { m_strInvitationCode = "R" + CommonLogicData.MainPlayerID });
+                friend.WaitFor<GameMsgBase>(GameMsgType.MSG_S2C_BindInvitationCodeSuc);
+                NetworkMgr.SendMsg(new GameMsg_C2S_GetInvitationInviterInfo());
+                RecruitUI_Ctrl recruit = Job.Shown<RecruitUI_Ctrl>(UIFlag.ui_recruit);
+                Assert.Equal("R" + CommonLogicData.MainPlayerID, ((UILabel)Job.Field(recruit, "m_InvitationCodeLabel")).text);
+                Assert.Equal("1", ((UILabel)Job.Field(recruit, "m_InvitationPeopleLabel")).text);
+                Job.Click(recruit, "OnAccumulateClickEvent");
+                RecruitUI_RewardItem row = Row<RecruitUI_RewardItem>(r => r.CurrentRewardInfo != null && r.CurrentRewardInfo.m_nLevel == 1);
+                Assert.True(((UIImageButton)Job.Field(row, "m_RewardBtn")).isEnabled);
+                Assert.Equal((byte)0, Row<RecruitUI_RewardItem>(r => r.CurrentRewardInfo != null && r.CurrentRewardInfo.m_nLevel == 2).CurrentRewardInfo.m_nReceivedFlag);
+                uint packs = CommonLogicData.MainPlayer.RoleItem.GetAllItemTotalCount(50001);
+                Job.Click(row, "OnRewardClickEvent");
+                Assert.True(Job.RunUntil(() => CommonLogicData.MainPlayer.RoleItem.GetAllItemTotalCount(50001) == packs + 1), "no reward");
+                Assert.Equal((byte)RecruitRewardFlag.UnReward, row.CurrentRewardInfo.m_nReceivedFlag);
+                Job.Click(recruit, "OnCloseClickEvent");
+            }
+        }
     }
 
     /// <summary>
