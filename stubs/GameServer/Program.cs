@@ -25,7 +25,10 @@ namespace GameServer
             AmusementAnswers.Attach(server);
             SocialAnswers social = SocialAnswers.Attach(server);
             ActivityAnswers.Attach(server);
-            DanceGroupAnswers groups = DanceGroupAnswers.Attach(server, items);
+            DanceGroupAnswers groups = DanceGroupAnswers.Attach(server, items, mall, rooms);
+            BigMamaAnswers.Attach(server, groups);
+            ChallengeAnswers.Attach(server, groups);
+            RecruitAnswers.Attach(server, groups);
             ChatAnswers.Attach(server, groups.GroupOf, friends);
             LanternAnswers.Attach(server);
             ShowAnswers.Attach(server);
