@@ -157,7 +157,7 @@ public class UIRankingControl : UIWnd
             // The loading indicator stays on until OnGetRankingTypesSuc hides it.
             m_RankLoading.SetActive(true);
             NetworkMgr.SendMsg(new GameMsg_C2S_GetRankingTypes() { CurrentPage = m_nRequestPage, PageSize = m_TypeGrid.PageSize });
-            MsgWaitMgr.StartWaiting(GameMsgType.MSG_C2S_GetRankingTypes);
+            MsgWaitMgr.StartWaiting(GameMsgType.MSG_S2C_GetRankingTypesSuc);
         }
         else
         {

@@ -32,6 +32,8 @@ namespace GameServer
             WeddingAnswers.Attach(server, social);
             InfoCenterAnswers.Attach(server);
             RedEnvelopeAnswers.Attach(server, social);
+            RankingAnswers.Attach(server, rooms);
+            MedalAnswers.Attach(server, items);
             return server;
         }
 
