@@ -851,6 +851,16 @@ namespace PrideLor.Client.Network
             MsgFactory.AddProductLine(PrideLor.Client.Network.CatWalk.GameMsg_S2C_TShow_GetPhotoInfoRes.CreateMsg, GameMsgType.MSG_S2C_TShow_GetPhotoInfoRes);
             MsgFactory.AddProductLine(PrideLor.Client.Network.CatWalk.GameMsg_S2C_TShow_RequestEnemyName.CreateMsg, GameMsgType.MSG_S2C_TShow_RequestEnemyNameRes);
             MsgFactory.AddProductLine(PrideLor.Client.Network.CatWalk.GameMsg_S2C_TShow_RequestClothCountRes.CreateMsg, GameMsgType.MSG_S2C_TShow_RequestClothCountRes);
+            MsgFactory.AddProductLine(PrideLor.Client.Network.CatWalk.GameMsg_S2C_TShow_RequestTeamListRes.CreateMsg, GameMsgType.MSG_S2C_TShow_RequestTeamListRes);
+            MsgFactory.AddProductLine(PrideLor.Client.Network.CatWalk.GameMsg_S2C_TShow_CreateTeamRes.CreateMsg, GameMsgType.MSG_S2C_TShow_CreateTeamRes);
+            MsgFactory.AddProductLine(PrideLor.Client.Network.CatWalk.GameMsg_S2C_TShow_RequestTeamClothGroupRes.CreateMsg, GameMsgType.MSG_S2C_TShow_RequestTeamClothGroupRes);
+            MsgFactory.AddProductLine(PrideLor.Client.Network.CatWalk.GameMsg_S2C_TShow_EnterTeamRes.CreateMsg, GameMsgType.MSG_S2C_TShow_EnterTeamRes);
+            MsgFactory.AddProductLine(PrideLor.Client.Network.CatWalk.GameMsg_S2C_TShow_ExitTeamRes.CreateMsg, GameMsgType.MSG_S2C_TShow_ExitTeamRes);
+            MsgFactory.AddProductLine(PrideLor.Client.Network.CatWalk.GameMsg_S2C_TShow_KickTeamMemberRes.CreateMsg, GameMsgType.MSG_S2C_TShow_KickTeamMemberRes);
+            MsgFactory.AddProductLine(PrideLor.Client.Network.CatWalk.GameMsg_S2C_TShow_DeleteClothGroupRes.CreateMsg, GameMsgType.MSG_S2C_TShow_DeleteClothGroupRes);
+            MsgFactory.AddProductLine(PrideLor.Client.Network.CatWalk.GameMsg_S2C_TShow_GetHistoryRes.CreateMsg, GameMsgType.MSG_S2C_TShow_GetHistoryRes);
+            MsgFactory.AddProductLine(PrideLor.Client.Network.CatWalk.GameMsg_S2C_TShow_GetRecordListRes.CreateMsg, GameMsgType.MSG_S2C_TShow_GetRecordListRes);
+            MsgFactory.AddProductLine(PrideLor.Client.Network.CatWalk.GameMsg_S2C_GroupAmuse_EnterRoomFail.CreateMsg, GameMsgType.MSG_S2C_GroupAmuse_EnterRoomFail);
             // Fairy classes in the DanceGroup namespace answer to FAIRYLAND, FAIRYLand or
             // FairyLand members. The class names and the enum member names differ for most of
             // these lines.
@@ -982,6 +992,34 @@ namespace PrideLor.Client.Network
             MsgFactory.AddProductLine(PrideLor.Client.Network.Studio.GameMsg_S2C_CreateStudioFail.CreateMsg, GameMsgType.MSG_S2C_CreateStudioFail);
             MsgFactory.AddProductLine(PrideLor.Client.Network.Studio.GameMsg_S2C_TryEnterMyStudioFail.CreateMsg, GameMsgType.MSG_S2C_TryEnterMyStudioFail);
             MsgFactory.AddProductLine(PrideLor.Client.Network.Studio.GameMsg_S2C_EnterStudioSuc.CreateMsg, GameMsgType.MSG_S2C_EnterStudioSuc);
+            MsgFactory.AddProductLine(PrideLor.Client.Network.Studio.GameMsg_S2C_CloseStudioFail.CreateMsg, GameMsgType.MSG_S2C_CloseStudioFail);
+            MsgFactory.AddProductLine(PrideLor.Client.Network.Studio.GameMsg_S2C_EnterStudioPlayer.CreateMsg, GameMsgType.MSG_S2C_EnterStudioPlayer);
+            MsgFactory.AddProductLine(PrideLor.Client.Network.Studio.GameMsg_S2C_QuitStudioSuc.CreateMsg, GameMsgType.MSG_S2C_QuitStudioSuc);
+            MsgFactory.AddProductLine(PrideLor.Client.Network.Studio.GameMsg_S2C_QuitStudioFail.CreateMsg, GameMsgType.MSG_S2C_QuitStudioFail);
+            MsgFactory.AddProductLine(PrideLor.Client.Network.Studio.GameMsg_S2C_QuitStudioPlayer.CreateMsg, GameMsgType.MSG_S2C_QuitStudioPlayer);
+            MsgFactory.AddProductLine(PrideLor.Client.Network.Studio.GameMsg_S2C_InviteStudioPlayerSuc.CreateMsg, GameMsgType.MSG_S2C_InviteStudioPlayerSuc);
+            MsgFactory.AddProductLine(PrideLor.Client.Network.Studio.GameMsg_S2C_InviteStudioPlayerFail.CreateMsg, GameMsgType.MSG_S2C_InviteStudioPlayerFail);
+            MsgFactory.AddProductLine(PrideLor.Client.Network.Studio.GameMsg_S2C_InviteeStudioNotice.CreateMsg, GameMsgType.MSG_S2C_InviteeStudioNotice);
+            MsgFactory.AddProductLine(PrideLor.Client.Network.Studio.GameMsg_S2C_InviteeStudioResponseFail.CreateMsg, GameMsgType.MSG_S2C_InviteeStudioResponseFail);
+            MsgFactory.AddProductLine(PrideLor.Client.Network.Studio.GameMsg_S2C_StudioKickOutPlayerSuc.CreateMsg, GameMsgType.MSG_S2C_StudioKickOutPlayerSuc);
+            MsgFactory.AddProductLine(PrideLor.Client.Network.Studio.GameMsg_S2C_StudioKickOutPlayerFail.CreateMsg, GameMsgType.MSG_S2C_StudioKickOutPlayerFail);
+            MsgFactory.AddProductLine(PrideLor.Client.Network.Studio.GameMsg_S2C_StudioChangePlayerStateSuc.CreateMsg, GameMsgType.MSG_S2C_StudioChangePlayerStateSuc);
+            MsgFactory.AddProductLine(PrideLor.Client.Network.Studio.GameMsg_S2C_StudioChangePlayerStateFail.CreateMsg, GameMsgType.MSG_S2C_StudioChangePlayerStateFail);
+            MsgFactory.AddProductLine(PrideLor.Client.Network.Studio.GameMsg_S2C_NotifyStudioPlayerState.CreateMsg, GameMsgType.MSG_S2C_NotifyStudioPlayerState);
+            MsgFactory.AddProductLine(PrideLor.Client.Network.Studio.GameMsg_S2C_StudioChangeStateSuc.CreateMsg, GameMsgType.MSG_S2C_ChangeStudioStateSuc);
+            MsgFactory.AddProductLine(PrideLor.Client.Network.Studio.GameMsg_S2C_StudioChangeStateFail.CreateMsg, GameMsgType.MSG_S2C_ChangeStudioStateFail);
+            MsgFactory.AddProductLine(PrideLor.Client.Network.Studio.GameMsg_S2C_NotifyChangeStudioState.CreateMsg, GameMsgType.MSG_S2C_NotifyChangeStudioState);
+            MsgFactory.AddProductLine(PrideLor.Client.Network.Studio.GameMsg_S2C_ChangeMovementSuc.CreateMsg, GameMsgType.MSG_S2C_ChangeMovementSuc);
+            MsgFactory.AddProductLine(PrideLor.Client.Network.Studio.GameMsg_S2C_ChangeMovementFail.CreateMsg, GameMsgType.MSG_S2C_ChangeMovementFail);
+            MsgFactory.AddProductLine(PrideLor.Client.Network.Studio.GameMsg_S2C_NotifyChangeMovement.CreateMsg, GameMsgType.MSG_S2C_NotifyChangeMovement);
+            MsgFactory.AddProductLine(PrideLor.Client.Network.Studio.GameMsg_S2C_ChangeCurtainSuc.CreateMsg, GameMsgType.MSG_S2C_ChangeCurtainSuc);
+            MsgFactory.AddProductLine(PrideLor.Client.Network.Studio.GameMsg_S2C_ChangeCurtainFail.CreateMsg, GameMsgType.MSG_S2C_ChangeCurtainFail);
+            MsgFactory.AddProductLine(PrideLor.Client.Network.Studio.GameMsg_S2C_NotifyChangeCurtain.CreateMsg, GameMsgType.MSG_S2C_NotifyChangeCurtain);
+            MsgFactory.AddProductLine(PrideLor.Client.Network.Studio.GameMsg_S2C_NotifyStudioSoonClose.CreateMsg, GameMsgType.MSG_S2C_NotifyStudioSoonClose);
+            MsgFactory.AddProductLine(PrideLor.Client.Network.Studio.GameMsg_S2C_StudioClosedNotification.CreateMsg, GameMsgType.MSG_S2C_StudioClosedNotification);
+            MsgFactory.AddProductLine(PrideLor.Client.Network.Studio.GameMsg_S2C_StudioRenewSuc.CreateMsg, GameMsgType.MSG_S2C_StudioRenewSuc);
+            MsgFactory.AddProductLine(PrideLor.Client.Network.Studio.GameMsg_S2C_StudioRenewFail.CreateMsg, GameMsgType.MSG_S2C_StudioRenewFail);
+
         }
     }
 }
