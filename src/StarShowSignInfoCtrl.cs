@@ -51,6 +51,7 @@ public class StarShowSignInfoCtrl : NetMonoBehaviour
 	void Start()
 	{
 		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_StarShow_SaveClothRes, OnSaveClothRes);
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_StarShow_GetSignUpInfoRes, OnGetSignUpInfoRes);
 	}
 
 	/// <summary>
@@ -308,6 +309,18 @@ public class StarShowSignInfoCtrl : NetMonoBehaviour
 		{
 			//发送参赛报名请求
 			StarShowData.SendSignUpMsg();
+		}
+	}
+
+	/// <summary>
+	/// The sign-up's answer: the panel shows the show's title, the place, the score and the outfit.
+	/// </summary>
+	private void OnGetSignUpInfoRes(GameMsgBase Msg)
+	{
+		GameMsg_S2C_StarShow_GetSignUpInfoRes res = Msg as GameMsg_S2C_StarShow_GetSignUpInfoRes;
+		if (res != null)
+		{
+			Show(res.m_StrTitle, (int)res.m_nMyRank, (int)res.m_nMyScore, res.m_ClothList);
 		}
 	}
 	#endregion

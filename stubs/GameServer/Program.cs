@@ -29,6 +29,7 @@ namespace GameServer
             ChatAnswers.Attach(server, groups.GroupOf, friends);
             LanternAnswers.Attach(server);
             ShowAnswers.Attach(server);
+            StarShowAnswers.Attach(server, items);
             WeddingAnswers.Attach(server, social);
             InfoCenterAnswers.Attach(server);
             RedEnvelopeAnswers.Attach(server, social);

@@ -3,9 +3,11 @@ using PrideLor.Client.Common;
 using PrideLor.Client.Common.Messengers;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Logic.MsgBox;
+using PrideLor.Client.Logic.StarShow;
 using PrideLor.Client.Logic.Studio;
 using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Network;
+using PrideLor.Client.Network.Item;
 using PrideLor.Client.Network.Studio;
 using UnityEngine;
 using Xunit;
@@ -61,6 +63,35 @@ namespace Game.Tests
                 Job.Shown<StudioUI_CreateCtrl>(UIFlag.ui_studio_create, 900);
                 Assert.Equal(CommonLogicData.MainPlayer.RoleAttr.RoleID, guest.WaitFor<GameMsg_S2C_QuitStudioPlayer>(GameMsgType.MSG_S2C_QuitStudioPlayer).m_QuitPlayerId);
             }
+        }
+    
+        /// <summary>
+        /// The lobby's star show button opens the star show (signing up); the sign-up panel's change
+        /// button opens the bag pick on the slots the show allows; the cloth picked and saved signs
+        /// the role up, and the panel shows the show, the place and the outfit.
+        /// </summary>
+        [Fact]
+        public void StarShowSignUpWithAClothPicked()
+        {
+            Job.Click(UnityEngine.Object.FindObjectOfType<WorldScene>(), "OnHallClick");
+            Job.Click(Job.Shown<LobbyUI_Ctrl>(UIFlag.ui_lobby), "OnClickStarShow");
+            StarShowCtrl show = Job.Shown<StarShowCtrl>(UIFlag.ui_starshow, 900);
+            StarShowSignInfoCtrl signInfo = show.GetComponentInChildren<StarShowSignInfoCtrl>(true);
+            Job.Click(signInfo, "OnClickChange");
+            ItemBagPickCtrl pick = Job.Shown<ItemBagPickCtrl>(UIFlag.ui_itembagpick);
+            UIItemBagPickGrid_ItemCtrl grid = (UIItemBagPickGrid_ItemCtrl)Job.Field(pick, "m_ItemBagGrid");
+            UI_ItemBagPickItem row = EngineLoop.CreatePlaceholder("UI_ItemBagPickItem").AddComponent<UI_ItemBagPickItem>();
+            row.SetOverlappedItemCtrl(grid, null);
+            row.InitItem(CommonLogicData.MainPlayer.RoleItem.GetItemByType(10801));
+            Job.Click(row, "OnClickItem");
+            Assert.True(Job.RunUntil(() => grid.Fitting.CurrentFittingCloths.ContainsValue(10801)));
+            Job.Click(grid, "OnClickSave");
+            Assert.True(Job.RunUntil(() => Job.Field(signInfo, "m_ClothList") != null), "no sign-up answer");
+            Assert.Equal(GameServer.StarShowAnswers.Title, ((UILabel)Job.Field(signInfo, "m_LblTopic")).text);
+            Assert.Contains(((System.Collections.Generic.List<ClothGroupItemInfo>)Job.Field(signInfo, "m_ClothList")), c => c.m_nItemID == 10801);
+            Job.Click(pick, "OnClickReturn");
+            Job.Click(show, "OnClickClose");
+            Assert.True(Job.RunUntil(() => UIMgr.IsUIShowing(UIFlag.ui_world), 900), "not back in the world");
         }
     }
 }
