@@ -1,7 +1,8 @@
-// Stand-in for the game server's activity centre, sign-in, activeness, fresher quest and reward, and month card requests.
+// Stand-in for the game server's activity centre, announcements, sign-in, activeness, fresher quest and reward, and month card requests.
 using System;
 using System.Collections.Generic;
 using PrideLor.Client.Common;
+using PrideLor.Client.Data.Item;
 using PrideLor.Client.Data.Quest;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Activity;
@@ -13,9 +14,10 @@ namespace GameServer
 {
     /// <summary>
     /// The activity state of each role: the days it signed in, its fresher-reward days and fresher
-    /// quests, and the activeness rewards it took. The activity centre lists one announcement and a
-    /// recharge reward that counts only paid recharges (none here: payment stays unpaid); the month
-    /// card is never opened.
+    /// quests, the activeness and recharge rewards it took, the activities and announcements it read.
+    /// The announcements are the server's (Announce adds one); the activity centre shows the latest
+    /// as its text activity, and a recharge reward whose tiers count only paid recharges (none here:
+    /// payment stays unpaid, so only a tier of 0 is reached); the month card is never opened.
     /// </summary>
     public class ActivityAnswers
     {
@@ -26,7 +28,17 @@ namespace GameServer
         public const uint CheckInFailAlreadySigned = 1;
         public const uint ActivenessPerCheckIn = 20;
         public static readonly uint[] ActivenessTiers = { 20, 60 };
-        public static readonly uint[] ChargeTiers = { 100, 500 };
+        public static readonly uint[] ChargeTiers = { 0, 100, 500 };
+        public static readonly int[] ChargeTierMoney = { 100, 10, 50 };
+        public const string ChargeTierNotReached = "The recharge total has not reached this tier.";
+
+        public class Announcement
+        {
+            public int m_nID;
+            public string m_strTitle;
+            public string m_strContent;
+            public DateTime m_Date = DateTime.Now;
+        }
 
         private class FresherQuest
         {
@@ -56,6 +68,9 @@ namespace GameServer
             public HashSet<int> m_FresherTaken = new HashSet<int>();
             public HashSet<ushort> m_QuestsTaken = new HashSet<ushort>();
             public HashSet<ushort> m_ActivenessTaken = new HashSet<ushort>();
+            public HashSet<byte> m_ChargeTaken = new HashSet<byte>();
+            public HashSet<byte> m_ActivitiesRead = new HashSet<byte>();
+            public HashSet<int> m_AnnouncementsRead = new HashSet<int>();
             public uint m_nPaidRecharge;
 
             public bool SignedToday
@@ -65,16 +80,24 @@ namespace GameServer
         }
 
         private readonly GameServer m_Server;
+        private readonly ItemAnswers m_Items;
         private readonly Dictionary<uint, RoleActivity> m_Roles = new Dictionary<uint, RoleActivity>();
+        private readonly List<Announcement> m_Announcements = new List<Announcement>();
 
-        public ActivityAnswers(GameServer server)
+        public ActivityAnswers(GameServer server, ItemAnswers items)
         {
             m_Server = server;
+            m_Items = items;
+            Announce("Welcome", "Welcome to the stand-in server.");
         }
 
-        public static ActivityAnswers Attach(GameServer server)
+        public static ActivityAnswers Attach(GameServer server, ItemAnswers items)
         {
-            ActivityAnswers a = new ActivityAnswers(server);
+            ActivityAnswers a = new ActivityAnswers(server, items);
+            server.Register(GameMsgType.MSG_C2S_ReadActivity, a.OnReadActivity);
+            server.Register(GameMsgType.MSG_C2S_GetCumulativeRechargeReward, a.OnGetChargeReward);
+            server.Register(GameMsgType.MSG_C2S_GetAnnouncement, a.OnGetAnnouncement);
+            server.Register(GameMsgType.MSG_C2S_ReadAnnouncement, a.OnReadAnnouncement);
             server.Register(GameMsgType.MSG_C2S_GetAllActivitiesInfo, a.OnGetAllActivities);
             server.Register(GameMsgType.MSG_C2S_GetFresherReward, a.OnGetFresherReward);
             server.Register(GameMsgType.MSG_C2S_GetCheckInInfo, a.OnGetCheckInInfo);
@@ -85,6 +108,30 @@ namespace GameServer
             server.Register(GameMsgType.MSG_C2S_GetFresherQuestReward, a.OnGetFresherQuestReward);
             server.Register(GameMsgType.MSG_C2S_RequestMonthCard, a.OnRequestMonthCard);
             return a;
+        }
+
+        /// <summary>
+        /// Adds an announcement (a new version of the list).
+        /// </summary>
+        public void Announce(string title, string content)
+        {
+            lock (m_Announcements)
+            {
+                m_Announcements.Add(new Announcement() { m_nID = m_Announcements.Count + 1, m_strTitle = title, m_strContent = content });
+            }
+        }
+
+        /// <summary>
+        /// The version of the announcements: how many there are.
+        /// </summary>
+        private int AnnounceVersion
+        {
+            get { lock (m_Announcements) { return m_Announcements.Count; } }
+        }
+
+        private Announcement LatestAnnouncement
+        {
+            get { lock (m_Announcements) { return m_Announcements[m_Announcements.Count - 1]; } }
         }
 
         /// <summary>
@@ -105,6 +152,64 @@ namespace GameServer
             return role;
         }
 
+        /// <summary>
+        /// Puts count of the item into the role's bag and tells the client the place (false: no such item).
+        /// </summary>
+        public static bool GiveItem(ItemAnswers items, Session session, uint itemType, ushort count)
+        {
+            CItemInfo info = items.GetInfo(itemType);
+            if (info == null)
+            {
+                return false;
+            }
+            ushort index = items.AddItem(session.m_Account.m_Role, info, count);
+            items.SendPlace(session, (ushort)PrideLor.Client.Network.Item.CItemBase.GetColumn(info), index);
+            return true;
+        }
+
+        /// <summary>
+        /// How many of the item the role's bag holds.
+        /// </summary>
+        public static int CountItem(ItemAnswers items, Session session, uint itemType)
+        {
+            int count = 0;
+            foreach (ItemAnswers.ServerItem item in items.GetItems(session.m_Account.m_Role).Values)
+            {
+                count += item.m_Info.m_nType == itemType ? item.m_nCount : 0;
+            }
+            return count;
+        }
+
+        /// <summary>
+        /// Takes count of the item from the role's bag, place by place, telling the client each
+        /// place; false (nothing taken) when the bag holds fewer.
+        /// </summary>
+        public static bool TakeItem(ItemAnswers items, Session session, uint itemType, int count)
+        {
+            if (CountItem(items, session, itemType) < count)
+            {
+                return false;
+            }
+            SortedDictionary<uint, ItemAnswers.ServerItem> bag = items.GetItems(session.m_Account.m_Role);
+            foreach (uint key in new List<uint>(bag.Keys))
+            {
+                ItemAnswers.ServerItem item = bag[key];
+                if (count == 0 || item.m_Info.m_nType != itemType)
+                {
+                    continue;
+                }
+                int taken = Math.Min(count, (int)item.m_nCount);
+                item.m_nCount -= (ushort)taken;
+                count -= taken;
+                if (item.m_nCount == 0)
+                {
+                    bag.Remove(key);
+                }
+                items.SendPlace(session, (ushort)(key >> 16), (ushort)(key & 0xFFFF));
+            }
+            return true;
+        }
+
         private static uint Now()
         {
             return (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
@@ -121,11 +226,11 @@ namespace GameServer
             w.PutByte(0);
         }
 
-        private static void PutCommonHeader(NetWriteBuffer w, ActivityType type, int weight)
+        private static void PutCommonHeader(NetWriteBuffer w, RoleActivity role, ActivityType type, int weight)
         {
             w.PutByte((byte)type);
             w.PutBool(false);
-            w.PutBool(false);
+            w.PutBool(role.m_ActivitiesRead.Contains((byte)type));
             w.PutInt(weight);
             w.PutString(string.Empty);
             w.PutString(string.Empty);
@@ -185,7 +290,7 @@ namespace GameServer
             session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_GetAllActivitiesInfoSuc, w =>
             {
                 // Recharge reward: tiers are reached by paid recharges only.
-                PutCommonHeader(w, ActivityType.ChargeRewardActivity, 10);
+                PutCommonHeader(w, role, ActivityType.ChargeRewardActivity, 10);
                 w.PutUInt(now - 86400);
                 w.PutUInt(now + 7 * 86400);
                 w.PutString("Recharge reward");
@@ -197,16 +302,17 @@ namespace GameServer
                     w.PutByte((byte)i);
                     w.PutInt((int)ChargeTiers[i]);
                     w.PutUShort(0);
-                    w.PutInt((int)ChargeTiers[i] / 10);
+                    w.PutInt(ChargeTierMoney[i]);
                     w.PutInt(0);
-                    w.PutBool(false);
+                    w.PutBool(role.m_ChargeTaken.Contains((byte)i));
                 }
                 w.PutByte(0);   // item reward: closed
                 w.PutByte(0);   // hourly online: closed
-                // Announcement.
-                PutCommonHeader(w, ActivityType.PlainTextActivity, 5);
-                w.PutString("Welcome");
-                w.PutString("Welcome to the stand-in server.");
+                // The latest announcement.
+                Announcement latest = LatestAnnouncement;
+                PutCommonHeader(w, role, ActivityType.PlainTextActivity, 5);
+                w.PutString(latest.m_strTitle);
+                w.PutString(latest.m_strContent);
                 w.PutUShort(0);
                 w.PutByte(0);   // online time reward: closed
                 // Fresher sign reward.
@@ -248,7 +354,92 @@ namespace GameServer
                 return;
             }
             role.m_FresherTaken.Add(req.m_nID);
+            m_Items.Mall.Pay(session, -FresherDayMoney * req.m_nID);
             session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_GetFresherRewardSuc, w => w.PutByte(req.m_nID)));
+        }
+
+        /// <summary>
+        /// The activity type read; the list marks it read from then on (no answer).
+        /// </summary>
+        private void OnReadActivity(Session session, GameMsgType msgType, byte[] body)
+        {
+            RoleActivity role = Of(session);
+            if (role == null)
+            {
+                return;
+            }
+            role.m_ActivitiesRead.Add(new NetReadBuffer(body).GetByte());
+        }
+
+        /// <summary>
+        /// The tier: its money once the paid recharges reach it, else the refusal the screen shows.
+        /// </summary>
+        private void OnGetChargeReward(Session session, GameMsgType msgType, byte[] body)
+        {
+            RoleActivity role = Of(session);
+            if (role == null)
+            {
+                return;
+            }
+            byte tier = new NetReadBuffer(body).GetByte();
+            if (tier >= ChargeTiers.Length || role.m_nPaidRecharge < ChargeTiers[tier] || role.m_ChargeTaken.Contains(tier))
+            {
+                session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_GetCumulativeRechargeRewardFail, w => w.PutString(ChargeTierNotReached)));
+                return;
+            }
+            role.m_ChargeTaken.Add(tier);
+            m_Items.Mall.Pay(session, -ChargeTierMoney[tier]);
+            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_GetCumulativeRechargeRewardSuc, w => w.PutByte(tier)));
+        }
+
+        /// <summary>
+        /// The version the client holds: the list when it is older, else the notice that it is current.
+        /// </summary>
+        private void OnGetAnnouncement(Session session, GameMsgType msgType, byte[] body)
+        {
+            RoleActivity role = Of(session);
+            if (role == null)
+            {
+                return;
+            }
+            int version = new NetReadBuffer(body).GetInt();
+            List<Announcement> list;
+            lock (m_Announcements)
+            {
+                list = new List<Announcement>(m_Announcements);
+            }
+            if (version == list.Count)
+            {
+                session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_AnnoucementUpdated, w => { }));
+                return;
+            }
+            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_UpdateAnnouncement, w =>
+            {
+                w.PutInt(list.Count);
+                w.PutUShort((ushort)list.Count);
+                foreach (Announcement a in list)
+                {
+                    w.PutInt(a.m_nID);
+                    w.PutByte(0);
+                    w.PutString(a.m_strTitle);
+                    w.PutString(a.m_strContent);
+                    w.PutString(a.m_Date.ToString("yyyy-MM-dd"));
+                    w.PutBool(role.m_AnnouncementsRead.Contains(a.m_nID));
+                    w.PutByte((byte)ActivityStyle.Hot);
+                    w.PutUShort(0);
+                    w.PutByte(0);
+                }
+            }));
+        }
+
+        private void OnReadAnnouncement(Session session, GameMsgType msgType, byte[] body)
+        {
+            RoleActivity role = Of(session);
+            if (role == null)
+            {
+                return;
+            }
+            role.m_AnnouncementsRead.Add(new NetReadBuffer(body).GetInt());
         }
 
         private void OnGetCheckInInfo(Session session, GameMsgType msgType, byte[] body)

@@ -1,31 +1,20 @@
-// Stand-in for the game server's lantern festival (base info, zones, stages), magic array and puzzle requests.
+// Stand-in for the game server's lantern festival (base info, zones, stages).
 using System;
 using System.Collections.Generic;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Lantern;
-using PrideLor.Client.Network.MagicArray;
 
 namespace GameServer
 {
     /// <summary>
     /// Lantern: a fixed map of zones with stages, the first stage of zone 1 open, and a crystal
-    /// count per role. Magic array: one array paid in in-game money whose single draw is free once
-    /// per cool-down (paid draws are refused here). Puzzle: one puzzle with all pieces covered,
-    /// sent each time a role enters the world.
+    /// count per role.
     /// </summary>
     public class LanternAnswers
     {
         public const int ZoneCount = 2;
         public const int StagesPerZone = 5;
         public const ushort MaxCrystal = 30;
-        public const ushort MagicArrayIndex = 1;
-        public const float FreeCallSeconds = 3600f;
-        public const byte CallRefused = 1;
-        public const int PuzzlePieces = 9;
-        public static readonly uint[] MagicArrayRewards = { 10001, 10002, 10003 };
-
-        private readonly Dictionary<uint, DateTime> m_NextFreeCall = new Dictionary<uint, DateTime>();
-        private readonly Random m_Random = new Random();
 
         public static LanternAnswers Attach(GameServer server)
         {
@@ -35,15 +24,7 @@ namespace GameServer
             server.Register(GameMsgType.MSG_C2S_RequestMainStageList, a.OnMainStageList);
             server.Register(GameMsgType.MSG_C2S_RequestInstanceZoneInfo, a.OnZoneInfo);
             server.Register(GameMsgType.MSG_C2S_RequestZoneStageInfo, a.OnStageInfo);
-            server.Register(GameMsgType.MSG_C2S_RequestMagicArrayConfig, a.OnMagicArrayConfig);
-            server.Register(GameMsgType.MSG_C2S_RequestCallMagicArray, a.OnCallMagicArray);
-            server.RoleEntered.Add(a.SendPuzzle);
             return a;
-        }
-
-        private static uint RoleID(Session session)
-        {
-            return session.m_Account != null && session.m_Account.m_Role != null ? session.m_Account.m_Role.m_nRoleID : 0;
         }
 
         private void OnGetBaseInfo(Session session, GameMsgType msgType, byte[] body)
@@ -160,98 +141,6 @@ namespace GameServer
                 w.PutUShort(0);                 // item rewards
                 w.PutUShort(0);                 // piece rewards
             }));
-        }
-
-        private float FreeCallCD(uint roleID)
-        {
-            DateTime next;
-            if (!m_NextFreeCall.TryGetValue(roleID, out next))
-            {
-                return 0f;
-            }
-            return (float)Math.Max(0.0, (next - DateTime.Now).TotalSeconds);
-        }
-
-        private void OnMagicArrayConfig(Session session, GameMsgType msgType, byte[] body)
-        {
-            float cd = FreeCallCD(RoleID(session));
-            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_SyncMagicArrayConfig, w =>
-            {
-                w.PutByte(3);                   // exchange paid with in-game money
-                w.PutInt(100);
-                w.PutUShort(1);
-                w.PutUShort(MagicArrayIndex);
-                w.PutUShort(0);                 // no call items
-                w.PutByte(3);                   // MAMT_Money
-                w.PutInt(1000);
-                w.PutInt(9000);
-                w.PutFloat(cd);
-                w.PutBool(false);
-            }));
-        }
-
-        private void OnCallMagicArray(Session session, GameMsgType msgType, byte[] body)
-        {
-            GameMsg_C2S_RequestCallMagicArray req = new GameMsg_C2S_RequestCallMagicArray();
-            NetReadBuffer r = new NetReadBuffer(body);
-            req.m_nIndex = r.GetUShort();
-            req.m_nCallType = r.GetByte();
-            uint roleID = RoleID(session);
-            bool free = req.m_nCallType == 0 && FreeCallCD(roleID) <= 0f;
-            if (free)
-            {
-                m_NextFreeCall[roleID] = DateTime.Now.AddSeconds(FreeCallSeconds);
-            }
-            uint item = MagicArrayRewards[m_Random.Next(MagicArrayRewards.Length)];
-            float cd = FreeCallCD(roleID);
-            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_RequestCallMagicArrayRes, w =>
-            {
-                w.PutByte(free ? (byte)0 : CallRefused);
-                w.PutUShort(req.m_nIndex);
-                w.PutFloat(cd);
-                w.PutUInt(0);
-                w.PutInt(0);
-                w.PutUShort(free ? (ushort)1 : (ushort)0);
-                if (free)
-                {
-                    w.PutBool(false);
-                    w.PutByte(1);
-                    w.PutUInt(item);
-                    w.PutUShort(1);
-                    w.PutInt(0);
-                }
-            }));
-        }
-
-        private void SendPuzzle(Session session, Account account)
-        {
-            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_SyncPuzzleData, w =>
-            {
-                w.PutString("Puzzle");
-                w.PutString("Fill the pieces to win the reward.");
-                w.PutUShort(1);
-                w.PutInt(1);
-                w.PutString("Puzzle 1");
-                w.PutString(string.Empty);
-                PutItem(w, 10001, 1);
-                PutItem(w, 10002, 1);
-                w.PutInt(0);                    // not completed
-                w.PutUShort((ushort)PuzzlePieces);
-                for (int i = 0; i < PuzzlePieces; i++)
-                {
-                    w.PutByte(0x30);
-                }
-                w.PutUShort(1);
-                PutItem(w, 10003, 1);
-                w.PutInt(500);
-            }));
-        }
-
-        private static void PutItem(NetWriteBuffer w, uint id, ushort count)
-        {
-            w.PutUInt(id);
-            w.PutUShort(count);
-            w.PutInt(0);
         }
     }
 }

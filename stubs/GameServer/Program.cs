@@ -23,10 +23,15 @@ namespace GameServer
             MailAnswers.Attach(server, friends, items);
             AmusementAnswers.Attach(server);
             SocialAnswers social = SocialAnswers.Attach(server);
-            ActivityAnswers.Attach(server);
+            ActivityAnswers.Attach(server, items);
+            QuestAnswers.Attach(server, items);
+            FestivalAnswers.Attach(server, items);
+            CatTreasureAnswers.Attach(server, items);
             DanceGroupAnswers groups = DanceGroupAnswers.Attach(server, items);
             ChatAnswers.Attach(server, groups.GroupOf, friends);
             LanternAnswers.Attach(server);
+            MagicArrayAnswers.Attach(server, items);
+            PuzzleAnswers.Attach(server, items);
             ShowAnswers.Attach(server);
             WeddingAnswers.Attach(server, social);
             InfoCenterAnswers.Attach(server);

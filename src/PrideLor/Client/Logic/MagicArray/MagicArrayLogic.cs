@@ -1,3 +1,4 @@
+using PrideLor.Client.Common;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.MagicArray;
 
@@ -5,7 +6,8 @@ namespace PrideLor.Client.Logic.MagicArray
 {
     /// <summary>
     /// Keeps MagicArrayData in step with the array settings, the exchange list, the draw results
-    /// and the free-draw notices.
+    /// and the free-draw notices; the settings asked for on entering (ActivenessUI_Controller.EnterMagicArr)
+    /// open the magic array window.
     /// </summary>
     public class MagicArrayLogic : BaseLogic
     {
@@ -34,6 +36,7 @@ namespace PrideLor.Client.Logic.MagicArray
             if (m != null)
             {
                 MagicArrayData.SetMagicArrayConfig(m);
+                UIMgr.ShowUISync(UIFlag.ui_magicarray);
             }
         }
 
