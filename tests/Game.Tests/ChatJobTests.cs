@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using PrideLor.Client.Common;
+using PrideLor.Client.Data;
+using PrideLor.Client.Data.Chat;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Logic.Chat;
 using PrideLor.Client.Logic.DanceGroup;
@@ -8,6 +10,8 @@ using PrideLor.Client.Logic.Friend;
 using PrideLor.Client.Logic.MsgBox;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Chat;
+using PrideLor.Client.Network.Couple;
+using PrideLor.Client.Network.Wedding;
 using PrideLor.Client.Network.Friend;
 using UnityEngine;
 using Xunit;
@@ -41,8 +45,9 @@ namespace Game.Tests
         private static void BecomeFriends(SecondClient other)
         {
             other.Send(new GameMsg_C2S_FriendApplication() { m_nRoleID = CommonLogicData.MainPlayerID, m_callTo = 1, m_callBy = 1 });
-            Assert.True(Job.RunUntil(() => MsgBoxData.ListMsg.Exists(m => m.m_UIFlag == UIFlag.ui_friend_accept)));
-            MsgBoxInfo entry = MsgBoxData.ListMsg.FindLast(m => m.m_UIFlag == UIFlag.ui_friend_accept);
+            Predicate<MsgBoxInfo> asked = m => m.m_UIFlag == UIFlag.ui_friend_accept && ((FriendUIAcceptData)m.m_WndData).m_nRoleId == other.Role.RoleID;
+            Assert.True(Job.RunUntil(() => MsgBoxData.ListMsg.Exists(asked)));
+            MsgBoxInfo entry = MsgBoxData.ListMsg.Find(asked);
             UIMgr.ShowUISync(entry.m_UIFlag, entry.m_WndData, UIFlag.ui_msgbox);
             Job.Click(Job.Shown<UIWnd>(UIFlag.ui_friend_accept), "OnClickAccept");
             Assert.True(Job.RunUntil(() => FriendData.IsInFriendList(other.Role.RoleID)));
@@ -77,7 +82,7 @@ namespace Game.Tests
         /// <summary>
         /// A friend whispers the role; the role opens a private chat with the friend from the friend
         /// screen's menu and answers: the friend hears it and the role's own line comes back to its
-        /// private channel. A whisper to a role that has left fails and shows nothing.
+        /// private channel; the chat screen lists the friend among its chat mates.
         /// </summary>
         [Fact]
         public void PrivateChatBetweenTwoRoles()
@@ -93,12 +98,23 @@ namespace Game.Tests
 
                 Job.Click(FriendMenu(FriendData.GetFriend(other.Role.RoleID)), "OnPrivateClickEvent");
                 ChatUI_Ctrl chat = Job.Shown<ChatUI_Ctrl>(UIFlag.ui_chat);
-                Say(chat, "hi back");
-                GameMsg_S2C_Chat heard = other.WaitFor<GameMsg_S2C_Chat>(GameMsgType.MSG_S2C_CHAT);
-                Assert.True(heard.m_nChannel == ChatChannel.Private, heard.m_nChannel + " " + heard.m_strText + " from " + heard.m_strSenderName);
-                Assert.Equal("hi back", heard.m_strText);
-                Assert.True(Job.RunUntil(() => Heard(ChatChannel.Private, "hi back")));
-                UIMgr.CloseUI(chat);
+                try
+                {
+                    Say(chat, "hi back");
+                    GameMsg_S2C_Chat heard = other.WaitFor<GameMsg_S2C_Chat>(GameMsgType.MSG_S2C_CHAT);
+                    Assert.Equal(ChatChannel.Private, heard.m_nChannel);
+                    Assert.Equal("hi back", heard.m_strText);
+                    Assert.True(Job.RunUntil(() => Heard(ChatChannel.Private, "hi back")));
+
+                    // The chat screen's recent-chat tab lists the friend among the role's chat mates.
+                    Job.Click(chat, "OnChatMateCheckEvent", true);
+                    Assert.True(Job.RunUntil(() => Array.Exists(chat.GetComponentsInChildren<ChatUI_PlayerItem>(), row => row.m_CurFriendInfo != null && row.m_CurFriendInfo.m_nRoleID == other.Role.RoleID)));
+                }
+                finally
+                {
+                    UIMgr.CloseUI(chat);
+                    UIMgr.CloseUI(UIMgr.GetUIWnd(UIFlag.ui_friend));
+                }
             }
         }
 
@@ -122,42 +138,75 @@ namespace Game.Tests
                 MyDanceGroupUI_Control group = Job.Shown<MyDanceGroupUI_Control>(UIFlag.ui_mydancegroup);
                 Job.Click((MyDanceGroupUI_Post)Job.Field(group, "m_Post"), "OnClickChatBtn");
                 ChatUI_Ctrl chat = Job.Shown<ChatUI_Ctrl>(UIFlag.ui_chat);
-                Say(chat, "crew line");
-                Assert.True(Job.RunUntil(() => Heard(ChatChannel.DanceGroup, "crew line")));
-                other.Send(new GameMsg_C2S_Chat() { m_nChannel = (byte)ChatChannel.Current, m_strText = "marker" });
-                Assert.Equal("marker", other.WaitFor<GameMsg_S2C_Chat>(GameMsgType.MSG_S2C_CHAT).m_strText);
-                UIMgr.CloseUI(chat);
-                UIMgr.CloseUI(group);
+                try
+                {
+                    Say(chat, "crew line");
+                    Assert.True(Job.RunUntil(() => Heard(ChatChannel.DanceGroup, "crew line")));
+                    other.Send(new GameMsg_C2S_Chat() { m_nChannel = (byte)ChatChannel.Current, m_strText = "marker" });
+                    Assert.Equal("marker", other.WaitFor<GameMsg_S2C_Chat>(GameMsgType.MSG_S2C_CHAT).m_strText);
+                }
+                finally
+                {
+                    UIMgr.CloseUI(chat);
+                    UIMgr.CloseUI(group);
+                }
             }
         }
 
         /// <summary>
-        /// The chat screen's motion window lists the emoticon table; a small emoticon goes into the
-        /// input as its code, a big one is sent at once and heard on the channel.
+        /// The chat screen's motion window shows the emoticon table in its rows, a page per group:
+        /// a small emoticon's row puts its code into the input; the big group's tab turns to its
+        /// page, whose row sends the emoticon at once, heard on the channel.
         /// </summary>
         [Fact]
         public void ChatMotion()
         {
             UIMgr.ShowUISync(UIFlag.ui_chat, new ChatWndParam() { m_Channel = ChatChannel.Current });
             ChatUI_Ctrl chat = Job.Shown<ChatUI_Ctrl>(UIFlag.ui_chat);
-            Job.Click(chat, "OnSubmitEmotionButton");
-            ChatUI_MotionCtrl motions = (ChatUI_MotionCtrl)Job.Field(chat, "chatUI_MotionCtrl");
-            Assert.True(motions.gameObject.activeSelf);
-            List<PrideLor.Client.Data.Chat.CChatEmoticonInfo> table = PrideLor.Client.Data.StaticData.ChatDataMgr.AllEmoticonList;
-            PrideLor.Client.Data.Chat.CChatEmoticonInfo small = table.Find(e => e != null && PrideLor.Client.Data.StaticData.ChatDataMgr.GetEmoticonType(e.Key) == PrideLor.Client.Data.Chat.ChatEmoticonType.Small);
-            PrideLor.Client.Data.Chat.CChatEmoticonInfo big = table.Find(e => e != null && PrideLor.Client.Data.StaticData.ChatDataMgr.GetEmoticonType(e.Key) == PrideLor.Client.Data.Chat.ChatEmoticonType.Larger);
+            try
+            {
+                Job.Click(chat, "OnSubmitEmotionButton");
+                ChatUI_MotionCtrl motions = (ChatUI_MotionCtrl)Job.Field(chat, "chatUI_MotionCtrl");
+                Assert.True(Job.RunUntil(() => MotionRow(motions, ChatEmoticonType.Small) != null, 60));
+                ChatUI_MotionItem small = MotionRow(motions, ChatEmoticonType.Small);
+                ((UIInput)Job.Field(chat, "m_TxtInput")).text = string.Empty;
+                Job.Click(small, "OnClick");
+                Assert.Equal("#" + Emoticon(small).Key + "#", ((UIInput)Job.Field(chat, "m_TxtInput")).text);
 
-            ((UIInput)Job.Field(chat, "m_TxtInput")).text = string.Empty;
-            motions.OnChooseMotion(small.Key);
-            Assert.Equal("#" + small.Key + "#", ((UIInput)Job.Field(chat, "m_TxtInput")).text);
-            motions.OnChooseMotion(big.Key);
-            Assert.True(Job.RunUntil(() => Heard(ChatChannel.Current, "#" + big.Key + "#")));
-            UIMgr.CloseUI(chat);
+                ChatUI_GroupItem bigTab = Array.Find(motions.GetComponentsInChildren<ChatUI_GroupItem>(), tab => Job.Field(tab, "m_Info") != null
+                    && ((CChatEmoticonGroupInfo)Job.Field(tab, "m_Info")).EmoticonType == ChatEmoticonType.Larger);
+                Job.Click(bigTab, "OnClick");
+                Assert.True(Job.RunUntil(() => MotionRow(motions, ChatEmoticonType.Larger) != null, 60));
+                ChatUI_MotionItem big = MotionRow(motions, ChatEmoticonType.Larger);
+                Job.Click(big, "OnClick");
+                Assert.True(Job.RunUntil(() => Heard(ChatChannel.Current, "#" + Emoticon(big).Key + "#")));
+            }
+            finally
+            {
+                UIMgr.CloseUI(chat);
+            }
+        }
+
+        private static CChatEmoticonInfo Emoticon(ChatUI_MotionItem row)
+        {
+            return (CChatEmoticonInfo)Job.Field(row, "m_Info");
+        }
+
+        private static ChatUI_MotionItem MotionRow(ChatUI_MotionCtrl motions, ChatEmoticonType type)
+        {
+            foreach (ChatUI_MotionItem row in motions.GetComponentsInChildren<ChatUI_MotionItem>())
+            {
+                if (Emoticon(row) != null && StaticData.ChatDataMgr.GetEmoticonType(Emoticon(row).Key) == type)
+                {
+                    return row;
+                }
+            }
+            return null;
         }
 
         /// <summary>
         /// The role puts a friend on its black list from the friend screen: the friend leaves the
-        /// friend list and its whispers are not shown. As the friend still keeps the role, adding it
+        /// friend list, the black list tab shows it online and its whispers are not shown. As the friend still keeps the role, adding it
         /// back makes it a friend without an application; taken off the black list, it loses the
         /// role as a friend too.
         /// </summary>
@@ -173,6 +222,9 @@ namespace Game.Tests
                 Assert.True(Job.RunUntil(() => FriendData.IsInBlackList(otherID)));
                 Assert.False(FriendData.IsInFriendList(otherID));
                 Assert.NotEqual(0, FriendData.GetBlackFriend(otherID).m_bRelationType);
+                // The black list tab reads the entries' online state from the server.
+                Job.Click(UIMgr.GetUIWnd(UIFlag.ui_friend), "OnBlackFriendClickEvent", true);
+                Assert.True(Job.RunUntil(() => FriendData.GetBlackFriend(otherID).m_strLineName == string.Format(global::GameServer.GameServer.LineNameFormat, 1)));
 
                 GameMsg_C2S_Chat whisper = new GameMsg_C2S_Chat();
                 whisper.SetInfo(CommonLogicData.MainPlayerID, (byte)ChatChannel.Private, "let me in", false, false);
@@ -213,7 +265,8 @@ namespace Game.Tests
 
         /// <summary>
         /// A system mail with an item: the mail screen shows it and its take button puts the item in
-        /// the bag and empties the mail's attachments; a second take is refused.
+        /// the bag; the mailbox read again holds the mail without attachments; deleted, it leaves
+        /// the list.
         /// </summary>
         [Fact]
         public void MailAttachmentTaken()
@@ -230,15 +283,23 @@ namespace Game.Tests
             Job.Frames(5);
             Assert.True(((UIImageButton)Job.Field(mail, "m_GetAdditionalBtn")).gameObject.activeSelf);
             Job.Click(mail, "OnClickGetItemBtn");
-            Assert.True(Job.RunUntil(() => CommonLogic.GetAllItemTotalCount(item) == before + 1));
-            Assert.Equal(0, PrideLor.Client.Logic.Mail.MailData.GetMail(mailID).m_nHasItem);
-            Assert.False(((UIImageButton)Job.Field(mail, "m_GetAdditionalBtn")).gameObject.activeSelf);
+            Assert.True(Job.RunUntil(() => !((UIImageButton)Job.Field(mail, "m_GetAdditionalBtn")).gameObject.activeSelf));
+            Assert.Equal(before + 1, CommonLogic.GetAllItemTotalCount(item));
+            Job.Click(mail, "OnRefreshMailBox");
+            Assert.True(Job.RunUntil(() => PrideLor.Client.Logic.Mail.MailData.GetBaseMailsSorted().Exists(m => m.m_nMailID == mailID && m.m_nHasItem == 0)));
+
+            // The delete is answered with the mailbox, which the screen redraws from.
+            Job.Frames(5);
+            ((MailUI_ItemList)Job.Field(mail, "m_MailItemList")).MailList.Find(row => row.gameObject.activeSelf && row.MailID == mailID).IsTickMail = true;
+            Job.Click(mail, "OnClickDeleteBtn");
+            Job.Click(UnityEngine.Object.FindObjectOfType<TipsBoxControl>(), "OnClickYes");
+            Assert.True(Job.RunUntil(() => !PrideLor.Client.Logic.Mail.MailData.GetBaseMailsSorted().Exists(m => m.m_nMailID == mailID)));
             UIMgr.CloseUI(mail);
         }
 
         /// <summary>
         /// News published while the role is in the world reaches its message box; the news tab
-        /// asks for the contents of the page it shows.
+        /// asks for the contents of its page and shows them in its rows.
         /// </summary>
         [Fact]
         public void MessageBoxNews()
@@ -249,13 +310,8 @@ namespace Game.Tests
             UIMgr.ShowUISync(UIFlag.ui_msgbox);
             MsgBoxUI_Ctrl box = Job.Shown<MsgBoxUI_Ctrl>(UIFlag.ui_msgbox);
             MsgBoxUI_Sns news = (MsgBoxUI_Sns)Job.Field(box, "m_Sns");
-            typeof(MsgBoxUI_Sns).GetField("m_nItemCount", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(news, 4);
             Job.Click(box, "OnClickTabSns", news.gameObject);
-            Assert.True(news.gameObject.activeSelf);
-            ((MsgBoxUI_SnsList)Job.Field(news, "m_SnsList")).RefreshSnsList();
-            List<uint> page = MsgBoxData.GetSnsListRange(0, 4);
-            Assert.True(Job.RunUntil(() => MsgBoxData.CheckHasSnsData(page).Count == 0));
-            Assert.Contains(page, id => MsgBoxData.GetSnsInfo(id).m_strTitle == "Dance night");
+            Assert.True(Job.RunUntil(() => Array.Exists(news.GetComponentsInChildren<MsgBoxUI_SnsItem>(), row => ((UILabel)Job.Field(row, "m_txtData")).text == "Tonight at nine")));
             UIMgr.CloseUI(box);
         }
 
@@ -283,6 +339,38 @@ namespace Game.Tests
             Assert.True(Job.RunUntil(() => PrideLor.Client.Logic.RedEnvelope.RedEnvelopeData.RedEnvelopeDataInstance.Aonoymity != anonymous));
             UIMgr.CloseUI(envelopes);
             UIMgr.CloseUI(group);
+        }
+
+        /// <summary>
+        /// Red envelopes blessed to another couple from the send screen (opened with the couple's
+        /// pair, as the wedding hall's row opens it): after the confirmation the server counts them
+        /// for the couple, and the screen closes on the success box.
+        /// </summary>
+        [Fact]
+        public void RedEnvelopesBlessedToACouple()
+        {
+            using (SecondClient groom = NewSecond("gr"))
+            using (SecondClient bride = NewSecond("br"))
+            {
+                groom.Send(new GameMsg_C2S_SendCoupleApply() { m_TargetId = bride.Role.RoleID });
+                bride.Send(new GameMsg_C2S_AcceptCoupleApply() { m_RoleId = bride.WaitFor<GameMsg_S2C_GetCoupleApply>(GameMsgType.MSG_S2C_GetCoupleApply).m_RoleId });
+                uint pairID = bride.WaitFor<GameMsg_S2C_AcceptCoupleRequestSuc>(GameMsgType.MSG_S2C_AcceptCoupleRequestSuc).m_PairId;
+
+                UIMgr.ShowUISync(UIFlag.ui_sendredenvelope, pairID);
+                SendRedEnvelope_Control send = Job.Shown<SendRedEnvelope_Control>(UIFlag.ui_sendredenvelope);
+                ((UIInput)Job.Field(send, "m_input")).text = "3";
+                Job.Click(send, "OnClickSend");
+                TipsBoxControl box = UnityEngine.Object.FindObjectOfType<TipsBoxControl>();
+                Job.Click(box, "OnClickYes");
+                Assert.True(Job.RunUntil(() =>
+                {
+                    groom.Send(new GameMsg_C2S_GetCoupleRedEnvelopeGiftInfo() { m_PairID = pairID });
+                    return groom.WaitFor<GameMsg_S2C_GetCoupleRedEnvelopeGiftInfoResult>(GameMsgType.MSG_S2C_GetCoupleRedEnvelopeGiftInfoResult).m_nRedEnvelopeCount == 3;
+                }, 60));
+                Job.Frames(10);
+                Job.Click(box, "OnClickOK");
+                Assert.True(Job.RunUntil(() => !UIMgr.IsUIShowing(UIFlag.ui_sendredenvelope)));
+            }
         }
     }
 }
