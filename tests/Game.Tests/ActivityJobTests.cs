@@ -1,0 +1,227 @@
+using System;
+using PrideLor.Client.Common;
+using PrideLor.Client.Logic;
+using PrideLor.Client.Logic.Activity;
+using PrideLor.Client.Logic.Announcement;
+using PrideLor.Client.Logic.CatTreasure;
+using PrideLor.Client.Logic.Puzzle;
+using PrideLor.Client.Logic.Quest;
+using PrideLor.Client.Network.Activity;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The activity jobs of a new role, from the start scene against the whole stand-in server:
+    /// quests, the activity board and centre, fresher rewards, cat treasure, magic array and puzzle,
+    /// each step the handler a screen's button calls.
+    /// </summary>
+    [Collection("Engine")]
+    public class ActivityJobTests : IClassFixture<WorldFixture>
+    {
+        private readonly WorldFixture m_World;
+
+        public ActivityJobTests(WorldFixture world)
+        {
+            m_World = world;
+        }
+
+        private static uint Money
+        {
+            get { return CommonLogicData.MainPlayer.RoleAttr.Money; }
+        }
+
+        private static uint Count(uint itemType)
+        {
+            return CommonLogicData.MainPlayer.RoleItem.GetAllItemTotalCount(itemType);
+        }
+
+        private static TipsBoxControl Box
+        {
+            get { return UnityEngine.Object.FindObjectOfType<TipsBoxControl>(); }
+        }
+
+        /// <summary>
+        /// Waits for the tips box to show a text holding part, then closes it.
+        /// </summary>
+        private static void TipShown(string part)
+        {
+            Assert.True(Job.RunUntil(() => Box != null && Box.gameObject.activeSelf && ((UILabel)Job.Field(Box, "m_TipsLabel")).text.Contains(part)),
+                "no tip with " + part + (Box != null ? ", shown: " + ((UILabel)Job.Field(Box, "m_TipsLabel")).text : string.Empty));
+            TipsBoxControl.HideAllTipsBox();
+        }
+
+        /// <summary>
+        /// A window the world's icon bar opens (its graph is an editor asset).
+        /// </summary>
+        private static T Open<T>(UIFlag flag) where T : UIWnd
+        {
+            UIMgr.ShowUISync(flag, UIFlag.ui_world, null, UIFlag.ui_world);
+            return Job.Shown<T>(flag);
+        }
+
+        private static ActivityControl OpenBoard()
+        {
+            UnityEngine.Object.FindObjectOfType<WorldScene>().gameObject.SendMessage("OnNoticeClick");
+            ActivityControl board = Job.Shown<ActivityControl>(UIFlag.ui_activity);
+            Assert.True(Job.RunUntil(() => AnnouncementData.ListAnnounce.Count > 0 && AllActivityData.m_AllActList.Count > 0));
+            return board;
+        }
+
+        [Fact]
+        public void QuestRewardPaysItsGoldAndAQuestNotDoneIsRefused()
+        {
+            Mission_Ctrl quests = Open<Mission_Ctrl>(UIFlag.ui_quest);
+            Assert.True(Job.RunUntil(() => (ushort)Job.Field(quests, "m_nCurMissionID") == 1));
+            uint before = Money;
+            Job.Click(quests, "OnClick_GetReward");
+            Assert.True(Job.RunUntil(() => QuestData.GetQuestByID(1) == null && Money == before + 200));
+            UIMgr.CloseUI(Job.Shown<UIWnd>(UIFlag.ui_rewardwithvip));
+
+            Assert.True(Job.RunUntil(() => (ushort)Job.Field(quests, "m_nCurMissionID") == 2));
+            Job.Click(quests, "OnClick_GetReward");
+            TipShown("Quest Have Reward Error");
+            Assert.NotNull(QuestData.GetQuestByID(2));
+            UIMgr.CloseUI(quests);
+            Job.Frames(5);
+        }
+
+        [Fact]
+        public void ActivityBoardShowsTheServersAnnouncement()
+        {
+            ActivityControl board = OpenBoard();
+            Job.Click(board, "OnActivateAnns");
+            AnnounTab tab = (AnnounTab)Job.Field(board, "annsTab");
+            Assert.Equal("Welcome", ((UILabel)Job.Field(tab, "m_Title")).text);
+            Assert.Equal("Welcome to the stand-in server.", ((UILabel)Job.Field(tab, "m_Content")).text);
+            UIMgr.CloseUI(board);
+            Job.Frames(5);
+        }
+
+        [Fact]
+        public void ActivityCentreGivesTheReachedRechargeTierAndRefusesTheOthers()
+        {
+            ActivityControl board = OpenBoard();
+            Job.Click(board, "OnActivateGift");
+            Job.Shown<ActivityCenterUI_Control>(UIFlag.ui_activitycenter);
+            Func<int, ActivityUI_ChargeRewardLevItem> tier = index => Array.Find(UnityEngine.Object.FindObjectsOfType<ActivityUI_ChargeRewardLevItem>(),
+                t => Job.Field(t, "m_info") != null && ((ChargeRewardInfo)Job.Field(t, "m_info")).m_nIndex == index);
+            Assert.True(Job.RunUntil(() => tier(1) != null));
+
+            uint before = Money;
+            Job.Click(tier(0), "OnClickGetBtn");
+            TipShown("Charge Reward Get Suc");
+            Assert.True(Job.RunUntil(() => Money == before + 100));
+            Job.Click(tier(1), "OnClickGetBtn");
+            TipShown(global::GameServer.ActivityAnswers.ChargeTierNotReached);
+            Assert.Equal(before + 100, Money);
+            UIMgr.CloseUI(UIMgr.GetUIWnd(UIFlag.ui_activitycenter));
+            UIMgr.CloseUI(board);
+            Job.Frames(5);
+        }
+
+        [Fact]
+        public void FresherRewardOfTheFirstDayPaysItsGold()
+        {
+            Job.Click(UnityEngine.Object.FindObjectOfType<WorldUI_MainCut>(), "OnClickFresherRewardBtn");
+            UIWnd fresher = Job.Shown<UIWnd>(UIFlag.ui_fresherreward);
+            Func<FresherRewardItem> firstDay = () => Array.Find(UnityEngine.Object.FindObjectsOfType<FresherRewardItem>(),
+                d => Job.Field(d, "m_Info") != null && ((FresherRewardInfo)Job.Field(d, "m_Info")).m_nID == 1);
+            Assert.True(Job.RunUntil(() => firstDay() != null));
+            uint before = Money;
+            Job.Click(firstDay(), "OnClickGetReward");
+            Assert.True(Job.RunUntil(() => Money == before + global::GameServer.ActivityAnswers.FresherDayMoney));
+            UIMgr.CloseUI(Job.Shown<UIWnd>(UIFlag.ui_rewardwithvip));
+            Assert.Equal(FresherRewardState.Received, AllActivityData.m_FresherRewardDataInfo.GetStateById(1));
+            UIMgr.CloseUI(fresher);
+            Job.Frames(5);
+        }
+
+        [Fact]
+        public void CatTreasureFreeDrawGivesGoldAndAPaidDrawAsksForMCoins()
+        {
+            CatTreasureLogic.RequestTreasureInfo();
+            Assert.True(Job.RunUntil(() => CatTreasureData.IsFree));
+            CatTreasure_Control cat = Open<CatTreasure_Control>(UIFlag.ui_cattreasure);
+            uint before = Money;
+            Job.Click(cat, "OnClickFree");
+            Assert.True(Job.RunUntil(() => CatTreasureData.NowRockTimes == 1 && Money > before));
+            Assert.Equal(Money - before, CatTreasureData.EndRewardList[0].m_GetMoney);
+            Job.Click(cat, "OnClickOneTime");
+            TipShown("Cat Treasure Not Enough");
+            Assert.Equal(1, CatTreasureData.NowRockTimes);
+            UIMgr.CloseUI(cat);
+            Job.Frames(5);
+        }
+
+        /// <summary>
+        /// The magic array as the activeness screen's magic entry opens it, its gold circle chosen.
+        /// </summary>
+        private static MagicArray_ControlWnd OpenGoldArray()
+        {
+            ActivenessUI_Controller activeness = Open<ActivenessUI_Controller>(UIFlag.ui_activeness);
+            activeness.OpenPage(EActivenessCondition.Magic);
+            MagicArray_ControlWnd array = Job.Shown<MagicArray_ControlWnd>(UIFlag.ui_magicarray);
+            Job.Click((MagicArray_MagicList)Job.Field(array, "m_MagicList"), "OnClickGoldArrayBtn");
+            Assert.True(Job.RunUntil(() => Job.Field(array, "m_CurMagicArray") != null));
+            return array;
+        }
+
+        [Fact]
+        public void MagicArrayFreeDrawPutsItsItemAndCoinInTheBag()
+        {
+            MagicArray_ControlWnd array = OpenGoldArray();
+            Assert.True((bool)Job.Field(array, "m_bIsFreeCall"));
+            uint coins = Count(global::GameServer.MagicArrayAnswers.MagicCoin);
+            uint before = Money;
+            Job.Click(array, "OnClickCallOnceBtn");
+            Assert.True(Job.RunUntil(() => Count(global::GameServer.MagicArrayAnswers.MagicCoin) == coins + 1));
+            Assert.True(((MagicArray_RewardControl)Job.Field(array, "m_RewardCtrl")).gameObject.activeSelf);
+            Assert.False((bool)Job.Field(array, "m_bIsFreeCall"));
+            Assert.Equal(before, Money);
+            UIMgr.CloseUI(array);
+            Job.Frames(5);
+        }
+
+        /// <summary>
+        /// Ten draws at once are never free: paid from the role's gold while it lasts, then the tip.
+        /// </summary>
+        [Fact]
+        public void MagicArrayPaidDrawTakesGoldAndWithoutEnoughShowsTheTip()
+        {
+            MagicArray_ControlWnd array = OpenGoldArray();
+            MagicArray_TipsControl confirm = (MagicArray_TipsControl)Job.Field(array, "m_TipsCtrl");
+            Assert.True(Money >= 9000);
+            while (Money >= 9000)
+            {
+                uint coins = Count(global::GameServer.MagicArrayAnswers.MagicCoin);
+                uint before = Money;
+                Job.Click(array, "OnClickCallTenBtn");
+                Assert.True(confirm.gameObject.activeSelf);
+                Job.Click(confirm, "OnClickConfirmBtn");
+                Assert.True(Job.RunUntil(() => Money == before - 9000 && Count(global::GameServer.MagicArrayAnswers.MagicCoin) == coins + 10));
+            }
+            Job.Click(array, "OnClickCallTenBtn");
+            Job.Click(confirm, "OnClickConfirmBtn");
+            TipShown("Magic Array Not Enough Glod Coin no");
+            UIMgr.CloseUI(array);
+            Job.Frames(5);
+        }
+
+        [Fact]
+        public void PuzzlePieceFilledWithAPuzzlePieceItem()
+        {
+            Open<PuzzleUI_Control>(UIFlag.ui_puzzle);
+            Func<PuzzleUI_PuzzleItem> shown = () => Array.Find(UnityEngine.Object.FindObjectsOfType<PuzzleUI_PuzzleItem>(), p => p.m_PuzzleInfo != null);
+            Assert.True(Job.RunUntil(() => shown() != null));
+            PuzzleUI_PuzzleItem puzzle = shown();
+            int piece = puzzle.m_PuzzleInfo.m_PieceState.IndexOf(0x30);
+            uint items = Count(global::GameServer.PuzzleAnswers.PieceItem);
+            Job.Click(puzzle, "OnClickPiece", ((PuzzleUI_Piece[])Job.Field(puzzle, "m_Pieces"))[piece].gameObject);
+            Assert.True(Job.RunUntil(() => PuzzleData.m_PuzzleList[0].m_PieceState[piece] == PuzzleData.PieceOpened && Count(global::GameServer.PuzzleAnswers.PieceItem) == items - 1));
+            UIMgr.CloseUI(UIMgr.GetUIWnd(UIFlag.ui_puzzle));
+            Job.Frames(5);
+        }
+    }
+}
