@@ -15,7 +15,7 @@ namespace GameServer
     /// <summary>
     /// The activity state of each role: the days it signed in, its fresher-reward days and fresher
     /// quests, the activeness and recharge rewards it took, the activities and announcements it read.
-    /// The announcements are the server's (Announce adds one); the activity centre shows the latest
+    /// The announcements are the server's; the activity centre shows the latest
     /// as its text activity, and a recharge reward whose tiers count only paid recharges (none here:
     /// payment stays unpaid, so only a tier of 0 is reached); the month card is never opened.
     /// </summary>
@@ -32,7 +32,7 @@ namespace GameServer
         public static readonly int[] ChargeTierMoney = { 100, 10, 50 };
         public const string ChargeTierNotReached = "The recharge total has not reached this tier.";
 
-        public class Announcement
+        private class Announcement
         {
             public int m_nID;
             public string m_strTitle;
@@ -111,22 +111,14 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Adds an announcement (a new version of the list).
+        /// Adds an announcement; the list's version is the number of announcements.
         /// </summary>
-        public void Announce(string title, string content)
+        private void Announce(string title, string content)
         {
             lock (m_Announcements)
             {
                 m_Announcements.Add(new Announcement() { m_nID = m_Announcements.Count + 1, m_strTitle = title, m_strContent = content });
             }
-        }
-
-        /// <summary>
-        /// The version of the announcements: how many there are.
-        /// </summary>
-        private int AnnounceVersion
-        {
-            get { lock (m_Announcements) { return m_Announcements.Count; } }
         }
 
         private Announcement LatestAnnouncement
