@@ -26,6 +26,8 @@ namespace Game.Tests
     {
         public DanceGroupJobTests(WorldFixture world)
         {
+            // An earlier test that failed halfway may have left the role elsewhere: this one starts in the world again.
+            world.EnterAgainUnless(() => UIMgr.IsUIShowing(UIFlag.ui_world) || UIMgr.IsUIShowing(UIFlag.ui_dancegrouphall));
             LeaveGroup();
         }
 
@@ -51,6 +53,12 @@ namespace Game.Tests
 
         internal static DanceGroupHallUI_Control Hall()
         {
+            // A hall that an earlier step left open (over the world, which it hides) goes back first.
+            if (UIMgr.IsUIShowing(UIFlag.ui_dancegrouphall))
+            {
+                Job.Click(UIMgr.GetUIWnd(UIFlag.ui_dancegrouphall), "OnClickBackBtn");
+            }
+            Assert.True(Job.RunUntil(() => UIMgr.IsUIShowing(UIFlag.ui_world)), "not in the world");
             Job.Click(UIMgr.GetUIWnd(UIFlag.ui_world), "ClickDanceGroupHall");
             return Job.Shown<DanceGroupHallUI_Control>(UIFlag.ui_dancegrouphall);
         }
@@ -60,9 +68,22 @@ namespace Game.Tests
         /// </summary>
         internal static DanceGroupHallUI_Control Search(string text)
         {
-            DanceGroupHallUI_Control hall = Hall();
-            // The hall's own first page comes first.
-            Job.Frames(20);
+            // The hall's own first page comes first (a search sent before it would be added to it).
+            bool listed = false;
+            NetMsgObserver heard = new NetMsgObserver();
+            heard.AddNetMsgProcessor(GameMsgType.MSG_S2C_SendDanceGroupInfoList, msg => listed = true);
+            heard.Enable();
+            DanceGroupHallUI_Control hall;
+            try
+            {
+                hall = Hall();
+                Assert.True(Job.RunUntil(() => listed), "the hall's first page did not come");
+            }
+            finally
+            {
+                heard.Disable();
+                heard.ClearNetMsgProcessor();
+            }
             Job.Click(hall, "OnClickFindByName");
             ((UIInput)Job.Field(hall, "m_DanceGroupInput")).text = text;
             Job.Click(hall, "OnClickFindBtn");
@@ -80,6 +101,8 @@ namespace Game.Tests
             ((UIInput)Job.Field(create, "m_DanceGroupName")).text = name;
             Job.Click(create, "OnClickCreateBtn");
             Assert.True(Job.RunUntil(() => MyDanceGroupData.HasDanceGroup && MyDanceGroupData.m_MyGroupInfo.m_strGroupName == name), "the group was not founded");
+            // The result comes after the group: the hall shows its tip before it closes.
+            TipShown(SystemTips.GetTipsContent("DanceGroup_CreateDanceGroupRes_0"));
             Job.Click(hall, "OnClickBackBtn");
         }
 
@@ -220,8 +243,9 @@ namespace Game.Tests
                 Assert.Equal((byte)0, Row<RecruitUI_RewardItem>(r => r.CurrentRewardInfo != null && r.CurrentRewardInfo.m_nLevel == 2).CurrentRewardInfo.m_nReceivedFlag);
                 uint packs = CommonLogicData.MainPlayer.RoleItem.GetAllItemTotalCount(50001);
                 Job.Click(row, "OnRewardClickEvent");
-                Assert.True(Job.RunUntil(() => CommonLogicData.MainPlayer.RoleItem.GetAllItemTotalCount(50001) == packs + 1), "no reward");
-                Assert.Equal((byte)RecruitRewardFlag.UnReward, row.CurrentRewardInfo.m_nReceivedFlag);
+                // The item comes first, the reward's answer after it.
+                Assert.True(Job.RunUntil(() => row.CurrentRewardInfo.m_nReceivedFlag == (byte)RecruitRewardFlag.UnReward), "no reward");
+                Assert.Equal(packs + 1, CommonLogicData.MainPlayer.RoleItem.GetAllItemTotalCount(50001));
                 Job.Click(recruit, "OnCloseClickEvent");
             }
         }
@@ -236,6 +260,8 @@ namespace Game.Tests
     {
         public DanceGroupManageJobTests(WorldFixture world)
         {
+            // An earlier test that failed halfway may have left the role elsewhere: this one starts in the world again.
+            world.EnterAgainUnless(() => UIMgr.IsUIShowing(UIFlag.ui_world) || UIMgr.IsUIShowing(UIFlag.ui_dancegrouphall));
             if (!MyDanceGroupData.HasDanceGroup)
             {
                 DanceGroupJobTests.Found("Lead" + Environment.TickCount);

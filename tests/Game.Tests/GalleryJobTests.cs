@@ -23,6 +23,8 @@ namespace Game.Tests
         public GalleryJobTests(WorldFixture world)
         {
             m_World = world;
+            // An earlier test that failed halfway may have left the role elsewhere: this one starts in the world again.
+            m_World.EnterAgainUnless(() => UIMgr.IsUIShowing(UIFlag.ui_world));
         }
 
         private static T Active<T>(Func<T, bool> match) where T : Component

@@ -57,6 +57,7 @@ namespace Game.Tests
             {
                 return;
             }
+            Debug.Log("WorldFixture: the role is not where the test starts; the world is entered anew");
             UIMgr.SetMainUI(UIFlag.none);
             NetworkMgr.Disconnect();
             EngineLoop.Reset();
@@ -134,6 +135,8 @@ namespace Game.Tests
         /// </summary>
         public static void Click(Component target, string handler, object arg = null)
         {
+            // A button that does not show takes no click: the message would reach nothing.
+            Assert.True(target.gameObject.activeInHierarchy, target.name + " does not show: " + handler + " not called");
             target.gameObject.SendMessage(handler, arg, SendMessageOptions.RequireReceiver);
         }
 

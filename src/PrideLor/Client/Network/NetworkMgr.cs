@@ -133,11 +133,18 @@ namespace PrideLor.Client.Network
 
         /// <summary>
         /// Main-thread pump: raises the connect/disconnect messages and dispatches every whole
-        /// message read since the last call.
+        /// message read before the call. What arrives meanwhile (the answer to a request that a
+        /// handler sends) waits for the next call, so that the objects the handlers made have
+        /// started and registered their processors first, as a frame's messages are handled once.
         /// </summary>
         public static void Update()
         {
-            while (true)
+            int count;
+            lock (s_Lock)
+            {
+                count = s_Events.Count;
+            }
+            while (count-- > 0)
             {
                 NetEvent ev;
                 lock (s_Lock)
