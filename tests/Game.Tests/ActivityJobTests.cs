@@ -4,9 +4,13 @@ using PrideLor.Client.Logic;
 using PrideLor.Client.Logic.Activity;
 using PrideLor.Client.Logic.Announcement;
 using PrideLor.Client.Logic.CatTreasure;
+using PrideLor.Client.Logic.Friend;
+using PrideLor.Client.Logic.MsgBox;
 using PrideLor.Client.Logic.Puzzle;
 using PrideLor.Client.Logic.Quest;
+using PrideLor.Client.Network;
 using PrideLor.Client.Network.Activity;
+using PrideLor.Client.Network.Friend;
 using UnityEngine;
 using Xunit;
 
@@ -153,6 +157,57 @@ namespace Game.Tests
             Assert.Equal(1, CatTreasureData.NowRockTimes);
             UIMgr.CloseUI(cat);
             Job.Frames(5);
+        }
+
+        /// <summary>
+        /// A second role in the world who becomes the role's friend (it asks, the role accepts).
+        /// </summary>
+        private static SecondClient Friend()
+        {
+            string account = "fr" + Environment.TickCount;
+            SecondClient other = new SecondClient(account, account);
+            other.Send(new GameMsg_C2S_FriendApplication() { m_nRoleID = CommonLogicData.MainPlayerID, m_callTo = 1, m_callBy = 1 });
+            Assert.True(Job.RunUntil(() => MsgBoxData.ListMsg.Exists(m => m.m_UIFlag == UIFlag.ui_friend_accept)));
+            MsgBoxInfo entry = MsgBoxData.ListMsg.FindLast(m => m.m_UIFlag == UIFlag.ui_friend_accept);
+            UIMgr.ShowUISync(entry.m_UIFlag, entry.m_WndData, UIFlag.ui_msgbox);
+            Job.Click(Job.Shown<UIWnd>(UIFlag.ui_friend_accept), "OnClickAccept");
+            Assert.True(Job.RunUntil(() => FriendData.IsInFriendList(other.Role.RoleID)));
+            return other;
+        }
+
+        [Fact]
+        public void FestivalGiftWishAndABlessingToAFriend()
+        {
+            using (SecondClient friend = Friend())
+            {
+                UnityEngine.Object.FindObjectOfType<WorldScene>().gameObject.SendMessage("OnXmasTreeClick");
+                FestivalUI_Control festival = Job.Shown<FestivalUI_Control>(UIFlag.ui_festival);
+                Assert.True(Job.RunUntil(() => festival.ReadyShow));
+
+                uint before = Money;
+                Job.Click(festival, "OnClickFreeGiftBtn", ((FestivalUI_FreeGiftType[])Job.Field(festival, "m_GiftGroup"))[0].gameObject);
+                Assert.True(Job.RunUntil(() => Money == before + global::GameServer.FestivalAnswers.FreeGiftMoney[0]));
+                UIMgr.CloseUI(Job.Shown<UIWnd>(UIFlag.ui_reward));
+
+                uint cards = Count(global::GameServer.FestivalAnswers.WishCard);
+                ushort wishes = AllActivityData.m_WishInfo.m_WishCount;
+                before = Money;
+                Job.Click(festival, "OnClickWishBtn");
+                Job.Click(Box, "OnClickYes");
+                Assert.True(Job.RunUntil(() => Count(global::GameServer.FestivalAnswers.WishCard) == cards - 1 && Money > before));
+                Assert.Equal(wishes - 1, AllActivityData.m_WishInfo.m_WishCount);
+                UIMgr.CloseUI(Job.Shown<UIWnd>(UIFlag.ui_reward));
+
+                cards = Count(global::GameServer.FestivalAnswers.BlessCard);
+                Job.Click(festival, "OnClickBlessBtn");
+                FestivalUI_BlessFriendItem row = Array.Find(UnityEngine.Object.FindObjectsOfType<FestivalUI_BlessFriendItem>(), r => (uint)Job.Field(r, "m_FriendId") == friend.Role.RoleID);
+                Job.Click(row, "OnClickBlessBtn");
+                Job.Click((FestivalUI_BlessWord)Job.Field(festival, "m_BlessWord"), "OnClickSendBlessBtn");
+                Assert.Equal(CommonLogicData.MainPlayer.RoleAttr.RoleName, friend.WaitFor<GameMsg_S2C_GetBlessFromFriend>(GameMsgType.MSG_S2C_GetBlessFromFriend).m_FriendName);
+                Assert.True(Job.RunUntil(() => Count(global::GameServer.FestivalAnswers.BlessCard) == cards - 1));
+                Job.Click(festival, "OnClickCloseBtn");
+                Job.Frames(5);
+            }
         }
 
         /// <summary>
