@@ -21,6 +21,11 @@ public class CMatchBase : NetMonoBehaviour
     [SerializeField]
     protected CMatchMarkBoard m_MarkBoard = null;
     /// <summary>
+    /// The teams' totals of a team match, which the mark board keeps up.
+    /// </summary>
+    [SerializeField]
+    protected CMatchTeamScore m_TeamScore = null;
+    /// <summary>
     /// The cheers the main player hears at the end: won or lost.
     /// </summary>
     [SerializeField]
@@ -144,6 +149,10 @@ public class CMatchBase : NetMonoBehaviour
 
     private void Awake()
     {
+        if (m_MarkBoard != null)
+        {
+            m_MarkBoard.InitTeamScore(m_TeamScore);
+        }
         OnAwake();
     }
 

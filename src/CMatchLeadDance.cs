@@ -142,7 +142,7 @@ public class CMatchLeadDance
 			List<RoomPlayer>[] roomPlayers = new List<RoomPlayer>[(int)RoomTeamColor.MAX];
 
 			Dictionary<int, RoomPlayer> dancers = new Dictionary<int, RoomPlayer>();
-			for (int i = (int)RoomTeamColor.BLUE; i < (int)RoomTeamColor.MAX; i++)
+			for (int i = (int)RoomTeamColor.RED; i < (int)RoomTeamColor.MAX; i++)
 			{
 				if (roomPlayers[i] == null)
 				{
@@ -173,7 +173,7 @@ public class CMatchLeadDance
 			{
 				interval = 1;
 			}
-			for (int i = (int)RoomTeamColor.BLUE; i < (int)RoomTeamColor.MAX; i++)
+			for (int i = (int)RoomTeamColor.RED; i < (int)RoomTeamColor.MAX; i++)
 			{
 				RoomPlayer rp = null;
 				if (i == (int)(byte)teamColor) selected = true;

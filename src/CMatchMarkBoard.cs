@@ -143,7 +143,7 @@ public class CMatchMarkBoard : MonoBehaviour
 		List<RoomPlayer>[] roomPlayers = new List<RoomPlayer>[(int)RoomTeamColor.MAX];
 
 		Dictionary<int, RoomPlayer> dancers = new Dictionary<int, RoomPlayer>();
-		for (int i = (int)RoomTeamColor.BLUE; i < (int)RoomTeamColor.MAX; i++)
+		for (int i = (int)RoomTeamColor.RED; i < (int)RoomTeamColor.MAX; i++)
 		{
 			if (roomPlayers[i] == null)
 			{
@@ -172,7 +172,7 @@ public class CMatchMarkBoard : MonoBehaviour
 		int dancerTitlePos = 0;
 		bool teamTop = true;
 		int totalLineCount = 0;
-		for (int i = (int)RoomTeamColor.BLUE; i < (int)RoomTeamColor.MAX; i++)
+		for (int i = (int)RoomTeamColor.RED; i < (int)RoomTeamColor.MAX; i++)
 		{
 			teamTop = true;
 			RoomPlayer rp = null;
@@ -244,7 +244,7 @@ public class CMatchMarkBoard : MonoBehaviour
         List<RoomPlayer>[] roomPlayers = new List<RoomPlayer>[(int)RoomTeamColor.MAX];
 
         Dictionary<int, RoomPlayer> dancers = new Dictionary<int, RoomPlayer>();
-        for (int i = (int)RoomTeamColor.BLUE; i < (int)RoomTeamColor.MAX; i++)
+        for (int i = (int)RoomTeamColor.RED; i < (int)RoomTeamColor.MAX; i++)
         {
             if (roomPlayers[i] == null)
             {
@@ -277,7 +277,7 @@ public class CMatchMarkBoard : MonoBehaviour
         int dancerTitlePos = 0;
         bool teamTop = true;
         int totalLineCount = 0;
-        for (int i = (int)RoomTeamColor.BLUE; i < (int)RoomTeamColor.MAX; i++)
+        for (int i = (int)RoomTeamColor.RED; i < (int)RoomTeamColor.MAX; i++)
         {
             teamTop = true;
             RoomPlayer rp = null;
@@ -367,7 +367,7 @@ public class CMatchMarkBoard : MonoBehaviour
                 topPos = mTeamDancerMark[(int)teamColor].Pos;
             }
             
-            for(int i=(int)RoomTeamColor.BLUE;i<(int)RoomTeamColor.MAX;i++)
+            for(int i=(int)RoomTeamColor.RED;i<(int)RoomTeamColor.MAX;i++)
             {
                 // Only a team above this one with a lower mark is swapped with it. This is one
                 // pass, so the team moves up one or more places by successive swaps.
@@ -381,7 +381,7 @@ public class CMatchMarkBoard : MonoBehaviour
             }
 
             int releasePos = 0;
-            for(int i=(int)RoomTeamColor.BLUE;i<(int)RoomTeamColor.MAX;i++)
+            for(int i=(int)RoomTeamColor.RED;i<(int)RoomTeamColor.MAX;i++)
             {
                 if(mTeamDancerMark[i] != null && mTeamDancerMark[i].TeamCount > 0)
                 {
@@ -479,7 +479,7 @@ public class CMatchMarkBoard : MonoBehaviour
 			RoomData.UpdateTeamScore(mTeamDancerMark[(int)teamColor].Mark, teamColor);
 			int topPos = mTeamDancerMark[(int)teamColor].Pos;
 
-			for (int i = (int)RoomTeamColor.BLUE; i < (int)RoomTeamColor.MAX; i++)
+			for (int i = (int)RoomTeamColor.RED; i < (int)RoomTeamColor.MAX; i++)
 			{
 				if (mTeamDancerMark[i] != null && mTeamDancerMark[i].Pos < topPos && mTeamDancerMark[i].Mark < mTeamDancerMark[(int)teamColor].Mark)
 				{
@@ -495,7 +495,7 @@ public class CMatchMarkBoard : MonoBehaviour
 			m_MatchTeamScore.SetTeamScore(teamColor, (int)mTeamDancerMark[(int)teamColor].Mark, IsTopMark(playerPos));
 
 			int releasePos = 0;
-			for (int i = (int)RoomTeamColor.BLUE; i < (int)RoomTeamColor.MAX; i++)
+			for (int i = (int)RoomTeamColor.RED; i < (int)RoomTeamColor.MAX; i++)
 			{
 				if (mTeamDancerMark[i] != null && mTeamDancerMark[i].TeamCount > 0)
 				{
@@ -515,7 +515,7 @@ public class CMatchMarkBoard : MonoBehaviour
 	private int GetTeamHeadPos(RoomTeamColor teamColor)
 	{
 		int headPos = 0;
-		for (int i = (int)RoomTeamColor.BLUE; i < (int)RoomTeamColor.MAX; i++)
+		for (int i = (int)RoomTeamColor.RED; i < (int)RoomTeamColor.MAX; i++)
 		{
 			// A team's first row is the total number of players in all teams ranked above it, e.g.
 			// a team below a 2-player team starts at row 2.

@@ -215,13 +215,13 @@ public class MatchResultUI_Control : UIWnd
     private void PrepareTeamRankInfo()
     {
         // 赋值
-		List<RoomPlayer>[] teams = new List<RoomPlayer>[(byte)RoomTeamColor.NONE];
-		for (int i = 0; i < (byte)RoomTeamColor.NONE; i++)
+		List<RoomPlayer>[] teams = new List<RoomPlayer>[(byte)RoomTeamColor.MAX];
+		for (int i = 0; i < (byte)RoomTeamColor.MAX; i++)
         {
             teams[i] = new List<RoomPlayer>();
         }
         int m = 0;
-        uint[] nTotalMakeInfo = new uint[(byte)RoomTeamColor.NONE];
+        uint[] nTotalMakeInfo = new uint[(byte)RoomTeamColor.MAX];
         // The four dancer positions are scanned directly. This list does not come from the window
         // data.
         for (int i = 0; i < 4; i++)
@@ -239,7 +239,7 @@ public class MatchResultUI_Control : UIWnd
 
         // Index 0 is skipped; the loop below also starts at RED, so team 0 is never ranked or
         // shown.
-        for (int i = 0; i < (byte)RoomTeamColor.NONE; i++)
+        for (int i = 0; i < (byte)RoomTeamColor.MAX; i++)
         {
             if (i == 0)
             {
@@ -258,7 +258,7 @@ public class MatchResultUI_Control : UIWnd
         bool isFirstTeam = false;
 
         bool isWinner = true;
-        for (int i = (int)RoomTeamColor.RED; i < (byte)RoomTeamColor.NONE; i++)
+        for (int i = (int)RoomTeamColor.RED; i < (byte)RoomTeamColor.MAX; i++)
         {
             RoomPlayer roomPlayer = null;
             isWinner = true;

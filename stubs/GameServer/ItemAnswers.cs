@@ -33,6 +33,7 @@ namespace GameServer
         public const int ExpPercent = 100;
         public const byte UseItemNoItem = 1;
         public const byte UseItemNoUse = 2;
+        public const uint EqualizeGold = 100;
 
         public class ServerItem
         {
@@ -431,7 +432,8 @@ namespace GameServer
         /// <summary>
         /// Uses count of the item at the place, by its kind in the item table: a packet opens into
         /// gold and one of each horn of the table (OpenPackageResult), a box into one
-        /// cloth of the role's sex chosen at random (OpenBoxResult), a transform item gives the
+        /// cloth of the role's sex chosen at random (OpenBoxResult; a cloth the role already owns for
+        /// good becomes EqualizeGold instead, told by EqualizeResult), a transform item gives the
         /// removable transform buff, a plain expendable with a valid time an experience buff for
         /// that time; other answers take their own items (ItemUses). Each use takes one from the
         /// place. The user hears OpenBoxResult / OpenPackageResult for those kinds, else the place
@@ -498,9 +500,15 @@ namespace GameServer
                 GetItems(role).Remove(Key(column, index));
             }
             SendPlace(session, column, index);
+            List<RewardItemElem> equalized = new List<RewardItemElem>();
             foreach (RewardItemElem reward in rewards)
             {
                 CItemInfo got = GetInfo(reward.m_nItemID);
+                if (got.IsCloth() && reward.m_nMatune == -1 && new List<ServerItem>(GetItems(role).Values).Exists(i => i.m_Info == got && i.m_nMatune == -1))
+                {
+                    equalized.Add(reward);
+                    continue;
+                }
                 ushort at = AddItem(role, got, reward.m_nCount);
                 SendPlace(session, (ushort)PrideLor.Client.Network.Item.CItemBase.GetColumn(got), at);
             }
@@ -512,6 +520,22 @@ namespace GameServer
             else if (info.IsBoxExpandable())
             {
                 session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_OpenBoxResult, w => { w.PutInt(count); w.PutUInt(info.m_nType); WriteRewards(w, rewards); }));
+                if (equalized.Count > 0)
+                {
+                    Mall.Pay(session, -(int)EqualizeGold * equalized.Count);
+                    session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2G_EqualizeResult, w =>
+                    {
+                        w.PutUShort((ushort)equalized.Count);
+                        foreach (RewardItemElem cloth in equalized)
+                        {
+                            w.PutByte((byte)ItemNumerical_Type.Money);
+                            w.PutUInt(EqualizeGold);
+                            w.PutUInt(cloth.m_nItemID);
+                            w.PutUShort(cloth.m_nCount);
+                            w.PutInt(cloth.m_nMatune);
+                        }
+                    }));
+                }
             }
             else if (mutiple)
             {

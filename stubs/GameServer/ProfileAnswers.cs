@@ -17,7 +17,8 @@ namespace GameServer
     /// match gives it the title the title table names for finishing a dance, for good. A match
     /// gives a dancer FinishExp besides what its marks give; the experience fills the level's bar
     /// (the client's GetTotalExpByLev), and a full bar raises the level, with a bound M coin
-    /// reward, told when the role is back in the world (MSG_C2S_EnterZone).
+    /// reward and its VIP part (VipAnswers), told when the role is back in the world
+    /// (MSG_C2S_EnterZone).
     /// </summary>
     public class ProfileAnswers
     {
@@ -41,6 +42,11 @@ namespace GameServer
 
         private readonly GameServer m_Server;
         private readonly Dictionary<uint, RoleProfile> m_Profiles = new Dictionary<uint, RoleProfile>();
+
+        /// <summary>
+        /// The VIP part of the level rewards (set by VipAnswers.Attach).
+        /// </summary>
+        public VipAnswers Vip;
 
         public ProfileAnswers(GameServer server)
         {
@@ -340,6 +346,7 @@ namespace GameServer
             }
             foreach (ushort level in profile.m_PendingLevels)
             {
+                List<RewardItemElem> vipItems = Vip != null ? Vip.LevelUpReward(session) : new List<RewardItemElem>();
                 role.m_nPtBind += LevelUpBindMCoin;
                 session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_RefreshPtBind, w => w.PutUInt(role.m_nPtBind)));
                 session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_GetLevelUpRewardInfoRes, w =>
@@ -350,7 +357,7 @@ namespace GameServer
                     w.PutUShort(0);
                     w.PutInt(0);
                     w.PutInt(0);
-                    w.PutUShort(0);
+                    ItemAnswers.WriteRewards(w, vipItems);
                 }));
             }
             profile.m_PendingLevels.Clear();

@@ -1015,7 +1015,8 @@ namespace GameServer
         /// <summary>
         /// Places ranked by mark (highest first). The grade follows the beats' ranks the dancer
         /// reported: from D when all missed (or none reported) up to SS when all were perfect, a grade
-        /// for each fifth of the way from Miss to Perfect on average.
+        /// for each fifth of the way from Miss to Perfect on average. A team room's teams get the sum of
+        /// their dancers' marks.
         /// </summary>
         public GameMsg_S2C_EndRoomSuc Results(ServerRoom room)
         {
@@ -1063,6 +1064,16 @@ namespace GameServer
                         end.m_HeartBeatMarkInfo.Add(team);
                     }
                     team.m_HeartBeatTeamMark += mark;
+                }
+                if (room.m_Info.m_nDanceMode == (byte)RoomDanceMode.TEAM)
+                {
+                    RoleTeamMarkInfo team = end.m_szDanceTeamMark.Find(t => t.m_eRoomTeamColor == dancers[i].Value.m_nRoleTeamColor);
+                    if (team == null)
+                    {
+                        team = new RoleTeamMarkInfo() { m_eRoomTeamColor = dancers[i].Value.m_nRoleTeamColor };
+                        end.m_szDanceTeamMark.Add(team);
+                    }
+                    team.m_TeamMark += mark;
                 }
             }
             return end;

@@ -12,13 +12,19 @@ namespace GameServer
     /// A new role is no VIP. Using one of the VIP cards that the VIP window names (item types
     /// 31005 to 31008: a month, three, six and twelve) makes it a VIP of level 1 for that long, or
     /// lengthens its VIP; a VIP takes its daily growth once a day. The role data's "VIP" block and
-    /// each change (UpdateVIPInfo) carry the state.
+    /// each change (UpdateVIPInfo) carry the state. Each level reward has a VIP part (LevelUpItem):
+    /// a VIP gets it with the level; a role that is no VIP can take it once it opens its VIP from
+    /// the window the VIP window was opened from (the level-up window, RewardFrom.LevelUp): the
+    /// client then hears where it came from (GetOpenVipFrom) and asks for that extra reward.
     /// </summary>
     public class VipAnswers
     {
         public static readonly uint[] CardTypes = new uint[] { 31005, 31006, 31007, 31008 };
         public static readonly int[] CardMonths = new int[] { 1, 3, 6, 12 };
         public const int DailyGrowth = 10;
+        public const byte FromLevelUp = 1;
+        public const uint LevelUpItem = 50001;
+        public const byte ExtraRewardNone = 1;
 
         /// <summary>
         /// The VIP exp each level starts at; a level's bonus rate is ten times its number.
@@ -32,9 +38,12 @@ namespace GameServer
             public uint m_nExp;
             public DateTime m_Expired = DateTime.MinValue;
             public DateTime m_GrowthTaken = DateTime.MinValue;
+            public List<byte> m_OpenFrom = new List<byte>();
+            public int m_nLevelUpRewards;
         }
 
         private readonly GameServer m_Server;
+        private ItemAnswers m_Items;
         private readonly Dictionary<uint, RoleVip> m_Vips = new Dictionary<uint, RoleVip>();
 
         public VipAnswers(GameServer server)
@@ -45,10 +54,13 @@ namespace GameServer
         public static VipAnswers Attach(GameServer server, ItemAnswers items)
         {
             VipAnswers vip = new VipAnswers(server);
+            vip.m_Items = items;
+            items.Profiles.Vip = vip;
             server.RolePacketWriters.Add(vip.WriteVipBlock);
             items.ItemUses.Add(vip.UseCard);
             server.Register(GameMsgType.MSG_C2S_SendOpenVipFrom, vip.OnSendOpenVipFrom);
             server.Register(GameMsgType.MSG_C2S_GetVIPExpReward, vip.OnGetVIPExpReward);
+            server.Register(GameMsgType.MSG_C2S_RequestVipExtraReward, vip.OnRequestVipExtraReward);
             return vip;
         }
 
@@ -123,7 +135,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// count VIP cards add their months to the VIP time left (from now when it has ended).
+        /// count VIP cards add their months to the VIP time left (from now when it has ended); a VIP
+        /// window opened from a reward window tells the client where it came from.
         /// </summary>
         private bool UseCard(Session session, CItemInfo info, int count)
         {
@@ -137,16 +150,95 @@ namespace GameServer
             vip.m_Expired = from.AddMonths(CardMonths[card] * count);
             vip.m_nLevel = Math.Max(vip.m_nLevel, (ushort)1);
             SendInfo(session);
+            if (vip.m_OpenFrom.Count > 0)
+            {
+                List<byte> opened = new List<byte>(vip.m_OpenFrom);
+                session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_GetOpenVipFrom, w => { w.PutUShort((ushort)opened.Count); opened.ForEach(w.PutByte); }));
+            }
             return true;
         }
 
         /// <summary>
-        /// The VIP window opened (or closed, an empty list): the client hears its VIP state.
+        /// The VIP part of a level's reward: given to a VIP, kept for a role that is no VIP.
+        /// </summary>
+        public List<RewardItemElem> LevelUpReward(Session session)
+        {
+            List<RewardItemElem> items = new List<RewardItemElem>() { new RewardItemElem() { m_nItemID = LevelUpItem, m_nCount = 1, m_nMatune = -1 } };
+            RoleVip vip = Of(session.m_Account.m_Role);
+            if (vip.m_Expired > DateTime.UtcNow)
+            {
+                Give(session, items);
+            }
+            else
+            {
+                vip.m_nLevelUpRewards++;
+            }
+            return items;
+        }
+
+        private void Give(Session session, List<RewardItemElem> items)
+        {
+            foreach (RewardItemElem item in items)
+            {
+                CItemInfo info = m_Items.GetInfo(item.m_nItemID);
+                ushort at = m_Items.AddItem(session.m_Account.m_Role, info, item.m_nCount);
+                m_Items.SendPlace(session, (ushort)PrideLor.Client.Network.Item.CItemBase.GetColumn(info), at);
+            }
+        }
+
+        /// <summary>
+        /// The extra reward of where the VIP was opened from: a VIP takes the level rewards' VIP
+        /// parts it was kept; none left answers ExtraRewardNone.
+        /// </summary>
+        private void OnRequestVipExtraReward(Session session, GameMsgType msgType, byte[] body)
+        {
+            if (session.m_Account == null || session.m_Account.m_Role == null || body.Length < 1)
+            {
+                return;
+            }
+            byte type = body[0];
+            RoleVip vip = Of(session.m_Account.m_Role);
+            List<RewardItemElem> items = new List<RewardItemElem>();
+            if (type == FromLevelUp && vip.m_Expired > DateTime.UtcNow)
+            {
+                for (; vip.m_nLevelUpRewards > 0; vip.m_nLevelUpRewards--)
+                {
+                    items.Add(new RewardItemElem() { m_nItemID = LevelUpItem, m_nCount = 1, m_nMatune = -1 });
+                }
+                Give(session, items);
+            }
+            byte error = items.Count > 0 ? (byte)VipRechargeError.Vip_Reward_Ok : ExtraRewardNone;
+            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_RequestVipExtraRewardRes, w =>
+            {
+                w.PutByte(error);
+                w.PutByte(type);
+                w.PutUShort((ushort)(items.Count > 0 ? 1 : 0));
+                if (items.Count > 0)
+                {
+                    ItemAnswers.WriteRewards(w, items);
+                    w.PutInt(0);
+                    w.PutInt(0);
+                    w.PutByte(1);
+                }
+            }));
+        }
+
+        /// <summary>
+        /// The VIP window opened (or closed, an empty list), with the reward windows it was opened
+        /// from: the client hears its VIP state.
         /// </summary>
         private void OnSendOpenVipFrom(Session session, GameMsgType msgType, byte[] body)
         {
             if (session.m_Account != null && session.m_Account.m_Role != null)
             {
+                NetReadBuffer r = new NetReadBuffer(body);
+                List<byte> from = new List<byte>();
+                ushort count = r.GetUShort();
+                for (int i = 0; i < count && !r.ReadError; i++)
+                {
+                    from.Add(r.GetByte());
+                }
+                Of(session.m_Account.m_Role).m_OpenFrom = from;
                 SendInfo(session);
             }
         }

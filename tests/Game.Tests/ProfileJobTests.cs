@@ -126,7 +126,7 @@ namespace Game.Tests
         /// From the world a new normal room, rhythm music, the match played to its result, and the
         /// result screen's back button to the room.
         /// </summary>
-        private static void PlayMatchAndReturnToRoom()
+        internal static void PlayMatchAndReturnToRoom()
         {
             Job.Click(UnityEngine.Object.FindObjectOfType<WorldScene>(), "OnHallClick");
             LobbyUI_Ctrl lobby = Job.Shown<LobbyUI_Ctrl>(UIFlag.ui_lobby);

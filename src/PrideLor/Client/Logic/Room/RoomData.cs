@@ -938,17 +938,18 @@ namespace PrideLor.Client.Logic.Room
         }
 
         /// <summary>
-        /// The file name of the scene the match is played in.
+        /// The file name of the room's scene, where its matches are played (a match's scene becomes
+        /// the room's).
         /// </summary>
         public static string RoomSceneName()
         {
             CSceneInfoManager sceneMgr = StaticData.SceneDataMgr;
-            CSceneInfo info = sceneMgr != null ? sceneMgr.GetSceneByID(PlayScene) : null;
+            CSceneInfo info = sceneMgr != null ? sceneMgr.GetSceneByID(ChoosedScene) : null;
             if (info != null && !string.IsNullOrEmpty(info.m_strSceneFile))
             {
                 return info.m_strSceneFile;
             }
-            return "Stage" + PlayScene;
+            return "Stage" + ChoosedScene;
         }
 
         private static string SongName(short songID)
