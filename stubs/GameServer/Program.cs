@@ -24,14 +24,25 @@ namespace GameServer
             MailAnswers.Attach(server, friends, items);
             AmusementAnswers.Attach(server);
             SocialAnswers social = SocialAnswers.Attach(server);
-            ActivityAnswers.Attach(server);
-            DanceGroupAnswers groups = DanceGroupAnswers.Attach(server, items);
+            ActivityAnswers.Attach(server, items);
+            QuestAnswers.Attach(server, items);
+            FestivalAnswers.Attach(server, items);
+            CatTreasureAnswers.Attach(server, items);
+            DanceGroupAnswers groups = DanceGroupAnswers.Attach(server, items, mall, rooms);
+            BigMamaAnswers.Attach(server, groups);
+            ChallengeAnswers.Attach(server, groups);
+            RecruitAnswers.Attach(server, groups);
             ChatAnswers.Attach(server, groups.GroupOf, friends);
             LanternAnswers.Attach(server);
+            MagicArrayAnswers.Attach(server, items);
+            PuzzleAnswers.Attach(server, items);
             ShowAnswers.Attach(server);
+            StarShowAnswers.Attach(server, items);
             WeddingAnswers.Attach(server, social);
             InfoCenterAnswers.Attach(server);
             RedEnvelopeAnswers.Attach(server, social);
+            RankingAnswers.Attach(server, rooms);
+            MedalAnswers.Attach(server, items);
             return server;
         }
 
