@@ -33,6 +33,7 @@ namespace GameServer
         public const int ExpPercent = 100;
         public const byte UseItemNoItem = 1;
         public const byte UseItemNoUse = 2;
+        public const byte ChangeEquipNotFit = 2;
         public const uint EqualizeGold = 100;
 
         public class ServerItem
@@ -272,7 +273,7 @@ namespace GameServer
                 ServerItem item;
                 if (!items.TryGetValue(Key(column, index), out item) || !item.m_Info.IsCloth() || item.m_Info.GetClothPos() != slot)
                 {
-                    session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_ChangeEquipItemFail, w => { w.PutByte(1); w.PutUShort(column); w.PutUShort(index); }));
+                    session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_ChangeEquipItemFail, w => { w.PutByte(ChangeEquipNotFit); w.PutUShort(column); w.PutUShort(index); }));
                     return;
                 }
                 items[Key(equip, slot)] = item;
