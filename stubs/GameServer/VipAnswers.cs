@@ -13,16 +13,15 @@ namespace GameServer
     /// 31005 to 31008: a month, three, six and twelve) makes it a VIP of level 1 for that long, or
     /// lengthens its VIP; a VIP takes its daily growth once a day. The role data's "VIP" block and
     /// each change (UpdateVIPInfo) carry the state. Each level reward has a VIP part (LevelUpItem):
-    /// a VIP gets it with the level; a role that is no VIP can take it once it opens its VIP from
-    /// the window the VIP window was opened from (the level-up window, RewardFrom.LevelUp): the
-    /// client then hears where it came from (GetOpenVipFrom) and asks for that extra reward.
+    /// a VIP gets it with the level; a role that is no VIP takes it once it opens its VIP from the
+    /// level-up window (RewardFrom.LevelUp, as SendOpenVipFrom names it): the client then hears
+    /// where the VIP was opened from (GetOpenVipFrom) and asks for that extra reward.
     /// </summary>
     public class VipAnswers
     {
         public static readonly uint[] CardTypes = new uint[] { 31005, 31006, 31007, 31008 };
         public static readonly int[] CardMonths = new int[] { 1, 3, 6, 12 };
         public const int DailyGrowth = 10;
-        public const byte FromLevelUp = 1;
         public const uint LevelUpItem = 50001;
         public const byte ExtraRewardNone = 1;
 
@@ -135,8 +134,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// count VIP cards add their months to the VIP time left (from now when it has ended); a VIP
-        /// window opened from a reward window tells the client where it came from.
+        /// count VIP cards add their months to the VIP time left (from now when it has ended); the
+        /// client hears the reward windows its VIP window was opened from.
         /// </summary>
         private bool UseCard(Session session, CItemInfo info, int count)
         {
@@ -199,7 +198,7 @@ namespace GameServer
             byte type = body[0];
             RoleVip vip = Of(session.m_Account.m_Role);
             List<RewardItemElem> items = new List<RewardItemElem>();
-            if (type == FromLevelUp && vip.m_Expired > DateTime.UtcNow)
+            if (type == RewardFrom.LevelUp && vip.m_Expired > DateTime.UtcNow)
             {
                 for (; vip.m_nLevelUpRewards > 0; vip.m_nLevelUpRewards--)
                 {
