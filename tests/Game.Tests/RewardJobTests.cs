@@ -140,7 +140,8 @@ namespace Game.Tests
 
         /// <summary>
         /// The host turns teams on with a second dancer in its room (red and blue) and plays a
-        /// match: the result screen ranks the teams by their marks.
+        /// match: the server sends the teams' marks and the result screen puts the winning team
+        /// (red, on a tie) first.
         /// </summary>
         [Fact]
         public void TeamMatchPlaysToItsResult()
@@ -162,7 +163,11 @@ namespace Game.Tests
                 guest.Send(new GameMsg_C2S_EndRoom());
                 MatchResultUI_Control result = Job.Shown<MatchResultUI_Control>(UIFlag.ui_score, 3000);
                 Assert.Equal(2, RoomData.TeamMarkInfo.Count);
-                Assert.True(((MatchResultUI_Rank[])Job.Field(result, "m_MatchRank"))[1].gameObject.activeSelf);
+                MatchResultUI_Rank[] ranks = (MatchResultUI_Rank[])Job.Field(result, "m_MatchRank");
+                Assert.Equal(CommonLogicData.MainPlayer.RoleAttr.RoleName, ((UILabel)Job.Field(ranks[0], "m_LabelName")).text);
+                Assert.Equal("pf_diyi", ((UISprite)Job.Field(ranks[0], "m_SpriteRank")).spriteName);
+                Assert.Equal(guest.Role.RoleName, ((UILabel)Job.Field(ranks[1], "m_LabelName")).text);
+                Assert.Equal("pf_dier", ((UISprite)Job.Field(ranks[1], "m_SpriteRank")).spriteName);
                 Job.Click(result, "OnBackClick", result.gameObject);
                 Job.Click(Job.Shown<RoomUI_Control>(UIFlag.ui_room, 900), "ClickLobbyBtn");
                 Job.Click(Job.Shown<LobbyUI_Ctrl>(UIFlag.ui_lobby), "OnBackBtnClick");
