@@ -39,6 +39,7 @@ namespace GameServer
             public CItemInfo m_Info;
             public ushort m_nCount = 1;
             public int m_nMatune = -1;
+            public uint m_nEffectId;
         }
 
         private readonly GameServer m_Server;
@@ -62,6 +63,11 @@ namespace GameServer
         /// one took the item.
         /// </summary>
         public List<Func<Session, CItemInfo, int, bool>> ItemUses = new List<Func<Session, CItemInfo, int, bool>>();
+
+        /// <summary>
+        /// Items of the table that a new role does not get (other answers give them).
+        /// </summary>
+        public HashSet<uint> NotForNewRoles = new HashSet<uint>();
 
         /// <summary>
         /// The folder holding StaticData/item.bytes; by default the working folder's StreamingAssets.
@@ -144,7 +150,7 @@ namespace GameServer
                 m_RoleItems[role.m_nRoleID] = items;
                 foreach (CItemInfo info in Table)
                 {
-                    if (info.m_nType < FirstTableItem)
+                    if (info.m_nType < FirstTableItem || NotForNewRoles.Contains(info.m_nType))
                     {
                         continue;
                     }
@@ -184,7 +190,7 @@ namespace GameServer
                 }
                 index++;
             }
-            items[Key(column, index)] = new ServerItem() { m_Info = info, m_nCount = count, m_nMatune = info.m_nMatune };
+            items[Key(column, index)] = new ServerItem() { m_Info = info, m_nCount = count, m_nMatune = info.m_nMatune, m_nEffectId = info.m_nClothEffect };
             return index;
         }
 
@@ -194,7 +200,7 @@ namespace GameServer
             w.PutInt(item.m_nMatune);
             if (item.m_Info.IsEquip())
             {
-                w.PutUInt(0);
+                w.PutUInt(item.m_nEffectId);
             }
         }
 

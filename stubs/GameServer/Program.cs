@@ -34,6 +34,8 @@ namespace GameServer
             RedEnvelopeAnswers.Attach(server, social);
             RankingAnswers.Attach(server, rooms);
             MedalAnswers.Attach(server, items);
+            HandbookAnswers.Attach(server, items);
+            ClothEffectAnswers.Attach(server, items);
             return server;
         }
 

@@ -1,9 +1,14 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using PrideLor.Client.Common;
+using PrideLor.Client.Data.Handbook;
 using PrideLor.Client.Logic;
+using PrideLor.Client.Logic.Handbook;
 using PrideLor.Client.Logic.Medal;
 using PrideLor.Client.Logic.Rank;
+using PrideLor.Client.Logic.Role;
+using PrideLor.Client.Network.Item;
 using PrideLor.Client.Network.Medal;
 using UnityEngine;
 using Xunit;
@@ -74,6 +79,103 @@ namespace Game.Tests
             Job.Click(equip, "OnClick_FinishHookModel");
             Assert.True(Job.RunUntil(() => MedalData.CheckMedalOnShow(201)));
             Job.Click(medal, "OnClick_Close");
+            Job.Frames(5);
+        }
+
+        /// <summary>
+        /// The personal board's library button opens the handbook; its cloth page lists the
+        /// costumes of the handbook table that the role's sex wears and asks for their counts; an
+        /// entry's detail collects it, counted and listed in the role's collection.
+        /// </summary>
+        [Fact]
+        public void HandbookListsCostumesAndCollectsOne()
+        {
+            Job.Click(UnityEngine.Object.FindObjectOfType<PersonalBoard_BoardControl>(), "OnClickLibrary");
+            HandbookUI_Ctrl handbook = Job.Shown<HandbookUI_Ctrl>(UIFlag.ui_handbook);
+            Job.Click(handbook, "OnShowCloth");
+            Assert.True(Job.RunUntil(() => HandbookData.HasGetHandbookInfo));
+            Func<List<uint>> shown = () => Array.FindAll(UnityEngine.Object.FindObjectsOfType<HandbookUI_ClothLibraryItem>(), i => i.gameObject.activeInHierarchy && Job.Field(i, "mHandbookInfo") != null)
+                .Select(i => ((CHandbookInfo)Job.Field(i, "mHandbookInfo")).mItemType).ToList();
+            Sex_Type other = CommonLogicData.MainPlayer.RoleAttr.IsBoy ? Sex_Type.Female : Sex_Type.Male;
+            List<uint> wearable = PrideLor.Client.Data.StaticData.HandbookInfoMgr.ListHandbookInfo.Select(i => i.mItemType)
+                .Where(t => PrideLor.Client.Data.StaticData.ItemDataMgr.GetByID(t).m_SexNeed != other).ToList();
+            Assert.True(Job.RunUntil(() => shown().Count == Math.Min(8, wearable.Count)));
+            Assert.Subset(new HashSet<uint>(wearable), new HashSet<uint>(shown()));
+
+            HandbookUI_ClothLibraryItem top = Active<HandbookUI_ClothLibraryItem>(i => Job.Field(i, "mHandbookInfo") != null && ((CHandbookInfo)Job.Field(i, "mHandbookInfo")).mItemType == 10801);
+            Job.Click(top, "OnClickEvent");
+            HandbookUI_DetailCtrl detail = Active<HandbookUI_DetailCtrl>(d => true);
+            Assert.NotNull(detail);
+            Job.Frames(5);
+            Job.Click(detail, "OnClickCollect");
+            Assert.True(Job.RunUntil(() => HandbookData.GetCollectmount(10801) == 1));
+            Job.Click(detail, "OnClickClose");
+
+            Job.Click(Active<HandbookUI_ClothLibraryCtrl>(l => true), "OnClickMyCollect");
+            Assert.True(Job.RunUntil(() => shown().SequenceEqual(new uint[] { 10801 })));
+            Job.Click(handbook, "OnClickCloseBtn");
+            Job.Frames(5);
+        }
+
+        /// <summary>
+        /// The item on the pick panel (its coat or pant page, or its seals), picked and confirmed.
+        /// </summary>
+        private static void Pick(ClothEffect_PickCtrl pick, string page, uint itemType)
+        {
+            if (page != null)
+            {
+                Job.Click(pick, page);
+            }
+            ClothEffect_PickItem item = null;
+            Assert.True(Job.RunUntil(() => (item = Active<ClothEffect_PickItem>(i => Job.Field(i, "m_ItemBase") != null && ((CItemBase)Job.Field(i, "m_ItemBase")).ItemInfo.m_nType == itemType)) != null));
+            Job.Click(item, "OnClick");
+            Job.Click(pick, "OnClickConfirm");
+        }
+
+        /// <summary>
+        /// The cloth effect window from the handbook: the level-up panel raises the starry top's
+        /// effect a level for its crystals and gold; the replace panel puts a seal's effect on the
+        /// jeans, and the success window shows it.
+        /// </summary>
+        [Fact]
+        public void ClothEffectLevelledUpAndReplaced()
+        {
+            Job.Click(UnityEngine.Object.FindObjectOfType<PersonalBoard_BoardControl>(), "OnClickLibrary");
+            Job.Shown<HandbookUI_Ctrl>(UIFlag.ui_handbook).OpenClothEffect();
+            UIClothEffect_Ctrl effects = Job.Shown<UIClothEffect_Ctrl>(UIFlag.ui_clotheffect);
+            PlayerItem bag = CommonLogicData.MainPlayer.RoleItem;
+            uint crystals = bag.GetAllItemTotalCount(31300);
+            uint gold = CommonLogicData.MainPlayer.RoleAttr.Money;
+
+            Job.Click(effects, "OnClickLevelUp");
+            ClothEffect_LevelUpCtrl levelUp = (ClothEffect_LevelUpCtrl)Job.Field(effects, "m_LevelUpCtrl");
+            ClothEffect_PickCtrl pick = (ClothEffect_PickCtrl)Job.Field(effects, "m_PickUpUI");
+            Job.Click(levelUp, "OnClickPickItem");
+            Pick(pick, "OnChooseCoat", 10802);
+            Assert.True(Job.RunUntil(() => Job.Field(levelUp, "m_CurEffectInfo") != null && !(bool)Job.Field(levelUp, "m_InLoadPlayer")));
+            Job.Click(levelUp, "OnClickLevelUp");
+            Job.Click(Box, "OnClickYes");
+            Assert.True(Job.RunUntil(() => ((CEquipItem)bag.GetItemByType(10802)).m_EffectId == 1102));
+            Assert.Equal(crystals - 2, bag.GetAllItemTotalCount(31300));
+            Assert.True(Job.RunUntil(() => CommonLogicData.MainPlayer.RoleAttr.Money == gold - 100));
+            Job.Click(levelUp, "OnClickClose");
+
+            Job.Click(effects, "OnClickReplace");
+            ClothEffect_ReplaceCtrl replace = (ClothEffect_ReplaceCtrl)Job.Field(effects, "m_ReplaceCtrl");
+            Job.Click(replace, "OnClickClothItem");
+            Pick(pick, "OnChoosePant", 10901);
+            Job.Frames(5);
+            Job.Click(replace, "OnClickSealItem");
+            Pick(pick, null, 31301);
+            Assert.True(Job.RunUntil(() => (uint)Job.Field(replace, "m_ChooseSealItemType") == 31301));
+            Job.Frames(5);
+            Job.Click(replace, "OnClickReplace");
+            Job.Click(Box, "OnClickYes");
+            Job.Shown<UIClothEffectSucCtrl>(UIFlag.ui_clotheffectsuc);
+            Assert.Equal(1201u, ((CEquipItem)bag.GetItemByType(10901)).m_EffectId);
+            UIMgr.HideUI(UIFlag.ui_clotheffectsuc);
+            Job.Click(replace, "OnClickClose");
+            Job.Click(effects, "OnClickClose");
             Job.Frames(5);
         }
 

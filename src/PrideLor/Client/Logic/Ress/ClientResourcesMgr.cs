@@ -52,6 +52,8 @@ namespace PrideLor.Client.Logic.Ress
             tables.Add("vehicle", StaticData.VehicleMgr.LoadVehicleDataInfo);
             tables.Add("pose", StaticData.PoseMgr.Load);
             tables.Add("studio", StaticData.StudioInfoMgr.LoadStudioInfo);
+            tables.Add("handbook", StaticData.HandbookInfoMgr.Load);
+            tables.Add("effect", StaticData.EffectInfoMgr.Load);
             return tables;
         }
 
