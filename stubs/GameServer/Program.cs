@@ -29,13 +29,14 @@ namespace GameServer
             ChatAnswers.Attach(server, groups.GroupOf, friends);
             LanternAnswers.Attach(server);
             ShowAnswers.Attach(server);
-            WeddingAnswers.Attach(server, social);
+            WeddingAnswers weddings = WeddingAnswers.Attach(server, social);
             InfoCenterAnswers.Attach(server);
             RedEnvelopeAnswers.Attach(server, social);
             RankingAnswers.Attach(server, rooms);
             MedalAnswers.Attach(server, items);
             HandbookAnswers.Attach(server, items);
             ClothEffectAnswers.Attach(server, items);
+            VehicleAnswers.Attach(server, items, weddings);
             return server;
         }
 

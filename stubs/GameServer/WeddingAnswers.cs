@@ -82,6 +82,15 @@ namespace GameServer
             return m_Rooms.Find(r => r.m_Players.Exists(a => a.m_Role.m_nRoleID == roleId));
         }
 
+        /// <summary>
+        /// The roles in the wedding room the role is in (none when it is in none).
+        /// </summary>
+        public List<Account> PlayersWith(uint roleId)
+        {
+            Room room = RoomOfPlayer(roleId);
+            return room != null ? new List<Account>(room.m_Players) : new List<Account>();
+        }
+
         private static Role RoleOf(Session session)
         {
             return session.m_Account != null ? session.m_Account.m_Role : null;

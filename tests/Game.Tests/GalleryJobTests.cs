@@ -8,6 +8,10 @@ using PrideLor.Client.Logic.Handbook;
 using PrideLor.Client.Logic.Medal;
 using PrideLor.Client.Logic.Rank;
 using PrideLor.Client.Logic.Role;
+using PrideLor.Client.Logic.MsgBox;
+using PrideLor.Client.Logic.Vehicle;
+using PrideLor.Client.Network;
+using PrideLor.Client.Network.Vehicle;
 using PrideLor.Client.Network.Item;
 using PrideLor.Client.Network.Medal;
 using UnityEngine;
@@ -177,6 +181,61 @@ namespace Game.Tests
             Job.Click(replace, "OnClickClose");
             Job.Click(effects, "OnClickClose");
             Job.Frames(5);
+        }
+
+        /// <summary>
+        /// In the couple's wedding room the vehicle button opens the vehicles of the bag; the two-seat
+        /// one chosen and called, the main player rides it and invites the partner, who takes the
+        /// free seat. Off again, the partner rides its own and invites the main player, whose
+        /// message box opens the invitation; accepted, the main player rides with the partner.
+        /// </summary>
+        [Fact]
+        public void VehicleCalledSharedAndJoined()
+        {
+            using (SecondClient partner = CoupleJobTests.Partner("Ride"))
+            {
+                WeddingRoomUI_Control room = WeddingRoomJobTests.CreateRoom(partner);
+                Vehicle_StateControl buttons = (Vehicle_StateControl)Job.Field(room, "m_VehicleControl");
+                Job.Click(buttons, "OnClickCallVehicleBtn");
+                Vehicle_ChooseWnd choose = Job.Shown<Vehicle_ChooseWnd>(UIFlag.ui_vehicle);
+                Vehicle_ChooseItem tandem = null;
+                Assert.True(Job.RunUntil(() => (tandem = Active<Vehicle_ChooseItem>(i => (uint)Job.Field(i, "m_nItemID") == 40002)) != null));
+                Job.Click(tandem, "OnCheckVehicle", true);
+                Job.Click(choose, "OnClickCallBtn");
+                Assert.True(Job.RunUntil(() => VehicleData.IsOnVehicle && VehicleData.IsMyVehicle && !UIMgr.IsUIShowing(UIFlag.ui_vehicle)));
+
+                Job.Click(buttons, "OnClickInviteBtn");
+                Vehicle_InviteWnd invite = Job.Shown<Vehicle_InviteWnd>(UIFlag.ui_vehicleinvite);
+                Vehicle_InviteItem guest = Active<Vehicle_InviteItem>(i => (uint)Job.Field(i, "m_nRoleID") == partner.Role.RoleID);
+                Job.Click(guest, "OnCheckInvite", guest.gameObject);
+                Job.Click(invite, "OnClickInviteBtn");
+                GameMsg_S2C_ReceiveCarpoolVehicle asked = partner.WaitFor<GameMsg_S2C_ReceiveCarpoolVehicle>(GameMsgType.MSG_S2C_ReceiveCarpoolVehicle);
+                Assert.Equal(CommonLogicData.MainPlayerID, asked.m_nInviterID);
+                partner.Send(new GameMsg_C2S_ReplyCarpoolVehicle() { m_bAccept = true, m_nVehicleID = asked.m_nVehicleID, m_nInviterID = asked.m_nInviterID, m_nSceneID = asked.m_nSceneID });
+                Assert.Equal(0, partner.WaitFor<GameMsg_S2C_ReplyCarpoolVehicleRes>(GameMsgType.MSG_S2C_ReplyCarpoolVehicleRes).m_nErrorType);
+                Assert.True(Job.RunUntil(() => !VehicleData.CheckHaveSpace()));
+
+                Job.Click(buttons, "OnClickCancelVehicleBtn");
+                Assert.True(Job.RunUntil(() => !VehicleData.IsOnVehicle));
+                partner.Send(new GameMsg_C2S_RequestUseVehicle() { m_nVehicleItemID = 40002, m_nSceneID = (ushort)SceneMove.Wedding });
+                Assert.Equal(0, partner.WaitFor<GameMsg_S2C_RequestUseVehicleRes>(GameMsgType.MSG_S2C_RequestUseVehicleRes).m_nErrorType);
+                partner.Send(new GameMsg_C2S_InviteCarpoolVehicle() { m_ListRoleID = new List<uint>() { CommonLogicData.MainPlayerID }, m_nSceneID = (ushort)SceneMove.Wedding });
+                Assert.True(Job.RunUntil(() => MsgBoxData.ListMsg.Exists(m => m.m_UIFlag == UIFlag.ui_vehiclereceive)));
+                MsgBoxInfo entry = MsgBoxData.ListMsg.Find(m => m.m_UIFlag == UIFlag.ui_vehiclereceive);
+                UIMgr.ShowUISync(entry.m_UIFlag, entry.m_WndData, UIFlag.ui_msgbox);
+                Vehicle_ReceiveWnd receive = Job.Shown<Vehicle_ReceiveWnd>(UIFlag.ui_vehiclereceive);
+                Assert.Equal(partner.Role.RoleName, ((UILabel)Job.Field(receive, "m_LabelPlayerName")).text);
+                Job.Click(receive, "OnClickConfirmBtn");
+                Assert.True(Job.RunUntil(() => VehicleData.IsOnVehicle && !VehicleData.IsMyVehicle));
+                Job.Click(buttons, "OnClickLeaveBtn");
+                Assert.True(Job.RunUntil(() => !VehicleData.IsOnVehicle));
+
+                Job.Click(room, "OnClickBackBtn");
+                Job.Click(Box, "OnClickYes");
+                Job.Shown<WeddingHallUI_Control>(UIFlag.ui_weddinghall);
+                UIMgr.HideUI(UIFlag.ui_weddinghall);
+                Job.Frames(5);
+            }
         }
 
         /// <summary>
