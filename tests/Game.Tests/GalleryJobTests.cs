@@ -145,7 +145,8 @@ namespace Game.Tests
         public void ClothEffectLevelledUpAndReplaced()
         {
             Job.Click(UnityEngine.Object.FindObjectOfType<PersonalBoard_BoardControl>(), "OnClickLibrary");
-            Job.Shown<HandbookUI_Ctrl>(UIFlag.ui_handbook).OpenClothEffect();
+            HandbookUI_Ctrl handbook = Job.Shown<HandbookUI_Ctrl>(UIFlag.ui_handbook);
+            handbook.OpenClothEffect();
             UIClothEffect_Ctrl effects = Job.Shown<UIClothEffect_Ctrl>(UIFlag.ui_clotheffect);
             PlayerItem bag = CommonLogicData.MainPlayer.RoleItem;
             uint crystals = bag.GetAllItemTotalCount(31300);
@@ -180,7 +181,8 @@ namespace Game.Tests
             UIMgr.HideUI(UIFlag.ui_clotheffectsuc);
             Job.Click(replace, "OnClickClose");
             Job.Click(effects, "OnClickClose");
-            Job.Frames(5);
+            Job.Click(handbook, "OnClickCloseBtn");
+            Assert.True(Job.RunUntil(() => UIMgr.IsUIShowing(UIFlag.ui_world)));
         }
 
         /// <summary>
@@ -232,9 +234,8 @@ namespace Game.Tests
 
                 Job.Click(room, "OnClickBackBtn");
                 Job.Click(Box, "OnClickYes");
-                Job.Shown<WeddingHallUI_Control>(UIFlag.ui_weddinghall);
-                UIMgr.HideUI(UIFlag.ui_weddinghall);
-                Job.Frames(5);
+                Job.Click(Job.Shown<WeddingHallUI_Control>(UIFlag.ui_weddinghall), "OnClickBackBtn");
+                Assert.True(Job.RunUntil(() => UIMgr.IsUIShowing(UIFlag.ui_world)));
             }
         }
 
