@@ -84,6 +84,12 @@ namespace GameServer
         private readonly Dictionary<uint, RoleActivity> m_Roles = new Dictionary<uint, RoleActivity>();
         private readonly List<Announcement> m_Announcements = new List<Announcement>();
 
+        /// <summary>
+        /// The exchange seal section for the role, made before the activities are sent
+        /// (ExchangeSealAnswers); null, or a null writer: closed.
+        /// </summary>
+        public Func<Session, Action<NetWriteBuffer>> ExchangeSeal;
+
         public ActivityAnswers(GameServer server, ItemAnswers items)
         {
             m_Server = server;
@@ -279,6 +285,7 @@ namespace GameServer
                 return;
             }
             uint now = Now();
+            Action<NetWriteBuffer> seal = ExchangeSeal != null ? ExchangeSeal(session) : null;
             session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_GetAllActivitiesInfoSuc, w =>
             {
                 // Recharge reward: tiers are reached by paid recharges only.
@@ -328,7 +335,14 @@ namespace GameServer
                 w.PutByte(0);   // buy item got medal: closed
                 w.PutByte(0);   // proprietary: closed
                 w.PutByte(0);   // red envelope: closed
-                w.PutByte(0);   // exchange seal: closed
+                if (seal != null)
+                {
+                    seal(w);
+                }
+                else
+                {
+                    w.PutByte(0);   // exchange seal: closed
+                }
                 w.PutByte(0);   // expense and recharge day: closed
             }));
         }

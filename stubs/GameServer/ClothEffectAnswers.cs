@@ -141,7 +141,7 @@ namespace GameServer
             {
                 cost = Progress(role, effect.m_SuitID) < 100 ? levelUp.m_LevelUpCostInfo : levelUp.m_DiscountsLevelUpCostInfo;
                 bool gold = (Money_Type)cost.m_LevelCostMoneyType == Money_Type.GoldCoin;
-                error = !cost.m_ListLevelCostItem.TrueForAll(c => MedalAnswers.CountItem(m_Items, role, c.ItemID) >= c.ItemCount) ? ErrorNoItems
+                error = !cost.m_ListLevelCostItem.TrueForAll(c => ActivityAnswers.CountItem(m_Items, session, c.ItemID) >= c.ItemCount) ? ErrorNoItems
                     : cost.m_LevelCostMoneyNum > 0 && !(gold && m_Items.Mall.Pay(session, (int)cost.m_LevelCostMoneyNum)) ? ErrorNoMoney : 0;
             }
             if (error != 0)
@@ -151,7 +151,7 @@ namespace GameServer
             }
             foreach (ClothEffectItemConfig item in cost.m_ListLevelCostItem)
             {
-                MedalAnswers.TakeItem(m_Items, session, item.ItemID, item.ItemCount);
+                ActivityAnswers.TakeItem(m_Items, session, item.ItemID, item.ItemCount);
             }
             cloth.m_nEffectId = levelUp.m_NextLevelEffectId;
             m_Items.SendPlace(session, column, slot);
@@ -177,7 +177,7 @@ namespace GameServer
             ClothEffectInfo effect = Table.GetClothEffectInfoByEffectId(effectId);
             int error = cloth == null ? ErrorNoCloth
                 : effect == null || effect.m_ItemClothType != cloth.m_Info.GetClothPos() ? ErrorNoEffect
-                : !MedalAnswers.TakeItem(m_Items, session, effect.m_RelatedItemId, (int)effect.m_UseCount) ? ErrorNoItems : 0;
+                : !ActivityAnswers.TakeItem(m_Items, session, effect.m_RelatedItemId, (int)effect.m_UseCount) ? ErrorNoItems : 0;
             if (error != 0)
             {
                 session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_ReplaceClothEffectFail, w => w.PutInt(error)));

@@ -87,50 +87,6 @@ namespace GameServer
             return medals;
         }
 
-        /// <summary>
-        /// How many of the item the role's places hold.
-        /// </summary>
-        public static uint CountItem(ItemAnswers items, Role role, uint itemType)
-        {
-            uint count = 0;
-            foreach (ItemAnswers.ServerItem item in items.GetItems(role).Values)
-            {
-                count += item.m_Info.m_nType == itemType ? item.m_nCount : 0u;
-            }
-            return count;
-        }
-
-        /// <summary>
-        /// Takes count of the item from the role's places (false, taking none, when it holds fewer);
-        /// the client hears each place changed.
-        /// </summary>
-        public static bool TakeItem(ItemAnswers items, Session session, uint itemType, int count)
-        {
-            Role role = session.m_Account.m_Role;
-            if (CountItem(items, role, itemType) < Math.Max(0, count))
-            {
-                return false;
-            }
-            SortedDictionary<uint, ItemAnswers.ServerItem> places = items.GetItems(role);
-            foreach (uint key in new List<uint>(places.Keys))
-            {
-                ItemAnswers.ServerItem item = places[key];
-                if (count == 0 || item.m_Info.m_nType != itemType)
-                {
-                    continue;
-                }
-                ushort taken = (ushort)Math.Min(count, item.m_nCount);
-                item.m_nCount -= taken;
-                count -= taken;
-                if (item.m_nCount == 0)
-                {
-                    places.Remove(key);
-                }
-                items.SendPlace(session, (ushort)(key >> 16), (ushort)(key & 0xFFFF));
-            }
-            return true;
-        }
-
         private RoleMedals Of(Session session)
         {
             if (session.m_Account == null || session.m_Account.m_Role == null)
@@ -336,7 +292,7 @@ namespace GameServer
                 return;
             }
             Medal medal = Find(id);
-            bool done = medal != null && medal.m_nPoints > 0 && !medals.m_Worn.ContainsValue(id) && TakeItem(m_Items, session, PointItem, medal.m_nPoints);
+            bool done = medal != null && medal.m_nPoints > 0 && !medals.m_Worn.ContainsValue(id) && ActivityAnswers.TakeItem(m_Items, session, PointItem, medal.m_nPoints);
             if (done)
             {
                 Wear(session, medals, medal);

@@ -24,7 +24,7 @@ namespace GameServer
             MailAnswers.Attach(server, friends, items);
             AmusementAnswers.Attach(server);
             SocialAnswers social = SocialAnswers.Attach(server);
-            ActivityAnswers.Attach(server, items);
+            ActivityAnswers activities = ActivityAnswers.Attach(server, items);
             QuestAnswers.Attach(server, items);
             FestivalAnswers.Attach(server, items);
             CatTreasureAnswers.Attach(server, items);
@@ -46,6 +46,7 @@ namespace GameServer
             HandbookAnswers.Attach(server, items);
             ClothEffectAnswers.Attach(server, items);
             VehicleAnswers.Attach(server, items, weddings);
+            ExchangeSealAnswers.Attach(server, items, activities);
             return server;
         }
 

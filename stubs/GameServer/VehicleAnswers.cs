@@ -161,7 +161,7 @@ namespace GameServer
                 return;
             }
             VehicleInfo vehicle = Table.GetVehicleInfoByItemType(itemType);
-            ushort error = vehicle == null || MedalAnswers.CountItem(m_Items, role, itemType) == 0 ? ErrorNoVehicle : Succeeded;
+            ushort error = vehicle == null || ActivityAnswers.CountItem(m_Items, session, itemType) == 0 ? ErrorNoVehicle : Succeeded;
             if (error == Succeeded)
             {
                 GetOff(role.m_nRoleID);

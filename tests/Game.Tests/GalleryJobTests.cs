@@ -3,12 +3,15 @@ using System.Collections.Generic;
 using System.Linq;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data.Handbook;
+using PrideLor.Client.Data.Item;
 using PrideLor.Client.Logic;
+using PrideLor.Client.Logic.Activity;
 using PrideLor.Client.Logic.Handbook;
 using PrideLor.Client.Logic.Medal;
 using PrideLor.Client.Logic.Rank;
 using PrideLor.Client.Logic.Role;
 using PrideLor.Client.Logic.MsgBox;
+using PrideLor.Client.Logic.PlayerBuff;
 using PrideLor.Client.Logic.Vehicle;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Vehicle;
@@ -237,6 +240,77 @@ namespace Game.Tests
                 Job.Click(Job.Shown<WeddingHallUI_Control>(UIFlag.ui_weddinghall), "OnClickBackBtn");
                 Assert.True(Job.RunUntil(() => UIMgr.IsUIShowing(UIFlag.ui_world)));
             }
+        }
+
+        /// <summary>
+        /// Seal tokens the operator mailed, taken from the mail screen, are exchanged when the
+        /// world's notice board asks for the activities; back in the world, the exchange seal
+        /// window lists the like cards they gave, which the bag holds.
+        /// </summary>
+        [Fact]
+        public void ExchangeSealShowsTheLikeCardsTheTokensGave()
+        {
+            PlayerItem bag = CommonLogicData.MainPlayer.RoleItem;
+            Assert.Equal(0u, bag.GetAllItemTotalCount(31310));
+            uint cards = bag.GetAllItemTotalCount(31311);
+            m_World.Server.SystemMail(CommonLogicData.MainPlayerID, "Seals", "Two seal tokens", new List<PrideLor.Client.Network.Mail.MailItem>() { new PrideLor.Client.Network.Mail.MailItem() { m_nType = 31310, m_nCount = 2, m_nValiodTime = -1, m_nState = 1 } });
+            UIMgr.ShowUISync(UIFlag.ui_mail, null);
+            MailUI_Ctrl mail = Job.Shown<MailUI_Ctrl>(UIFlag.ui_mail);
+            Assert.True(Job.RunUntil(() => PrideLor.Client.Logic.Mail.MailData.GetBaseMailsSorted().Exists(m => m.m_strTitle == "Seals")));
+            long mailID = PrideLor.Client.Logic.Mail.MailData.GetBaseMailsSorted().Find(m => m.m_strTitle == "Seals").m_nMailID;
+            mail.RequestGetMailInfo(mailID);
+            Assert.True(Job.RunUntil(() => PrideLor.Client.Logic.Mail.MailData.GetMail(mailID) != null));
+            Job.Frames(5);
+            Job.Click(mail, "OnClickGetItemBtn");
+            Assert.True(Job.RunUntil(() => bag.GetAllItemTotalCount(31310) == 2));
+            UIMgr.CloseUI(mail);
+            Assert.True(Job.RunUntil(() => UIMgr.IsUIShowing(UIFlag.ui_world)));
+
+            Job.Click(UnityEngine.Object.FindObjectOfType<WorldScene>(), "OnNoticeClick");
+            ActivityControl board = Job.Shown<ActivityControl>(UIFlag.ui_activity);
+            Assert.True(Job.RunUntil(() => AllActivityData.m_ExchangeSealInfo.mListRewardElem.Count == 1));
+            Job.Click(board, "OnClickReturn");
+            ExchangeSeal_Ctrl seal = Job.Shown<ExchangeSeal_Ctrl>(UIFlag.ui_exchangeseal);
+            GlobUI_GoodsItem card = Active<GlobUI_GoodsItem>(g => Job.Field(g, "m_CurItemInfo") != null && ((CItemInfo)Job.Field(g, "m_CurItemInfo")).m_nType == 31311);
+            Assert.NotNull(card);
+            Assert.Equal(cards + 2, bag.GetAllItemTotalCount(31311));
+            Assert.Equal(0u, bag.GetAllItemTotalCount(31310));
+            Job.Click(seal, "OnClickCloseBtn");
+            Job.Frames(5);
+        }
+
+        /// <summary>
+        /// The transform item used from the bag (a row of it, as its page builds it) transforms the
+        /// role: the buff window lists the transform under its own title, and its remove button,
+        /// confirmed, ends it.
+        /// </summary>
+        [Fact]
+        public void TransformItemUsedShowsTheTransformUntilRemoved()
+        {
+            Job.Click(UnityEngine.Object.FindObjectOfType<PersonalBoard_BoardControl>(), "OnClickBagBtn");
+            ItemBagControl bag = Job.Shown<ItemBagControl>(UIFlag.ui_itembag);
+            uint items = CommonLogicData.MainPlayer.RoleItem.GetAllItemTotalCount(50004);
+            ItemBag_Item row = EngineLoop.CreatePlaceholder("ItemBag_Item").AddComponent<ItemBag_Item>();
+            row.InitBagItem(CommonLogicData.MainPlayer.RoleItem.GetItemByType(50004), bag, 1, false);
+            Job.Click(row, "OnClickItem");
+            Job.Click(Box, "OnClickYes");
+            Assert.True(Job.RunUntil(() => CommonLogicData.MainPlayer.RoleItem.GetAllItemTotalCount(50004) == items - 1));
+            Job.Click(bag, "OnClickReturn");
+            Assert.True(Job.RunUntil(() => UIMgr.IsUIShowing(UIFlag.ui_world)));
+
+            Job.Click(UnityEngine.Object.FindObjectOfType<PersonalBoard_BoardControl>(), "OnClickShowBtn");
+            Job.Frames(5);
+            Job.Click(UnityEngine.Object.FindObjectOfType<PersonalBoard_PersonInfo>(), "OnClickBuffBtn");
+            PlayerBuffUI_Ctrl buffs = Job.Shown<PlayerBuffUI_Ctrl>(UIFlag.ui_playerbuff);
+            PlayerBuffUI_Item transform = null;
+            Assert.True(Job.RunUntil(() => (transform = Active<PlayerBuffUI_Item>(i => Job.Field(i, "m_BuffInfo") != null && ((BuffInfo)Job.Field(i, "m_BuffInfo")).m_nBuffType == (byte)BuffType.Transform)) != null));
+            Assert.Equal(50004u, ((BuffInfo)Job.Field(transform, "m_BuffInfo")).m_strItemType);
+            Assert.True(((GameObject[])Job.Field(buffs, "m_TitleGroups"))[(int)BuffType.Transform - 1].activeSelf);
+            Job.Click(transform, "OnClickUnApplyTransform");
+            Job.Click(Box, "OnClickYes");
+            Assert.True(Job.RunUntil(() => PlayerBuffData.GetByType(BuffType.Transform).Count == 0 && Active<PlayerBuffUI_Item>(i => true) == null));
+            Job.Click(buffs, "OnClickClose");
+            Job.Frames(5);
         }
 
         /// <summary>
