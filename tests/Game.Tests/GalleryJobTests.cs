@@ -85,6 +85,9 @@ namespace Game.Tests
             Job.Click(worn, "OnBtnClick");
             Job.Click(equip, "OnClick_FinishHookModel");
             Assert.True(Job.RunUntil(() => MedalData.CheckMedalOnShow(201)));
+
+            medal.ChangeTab(MedalUI_Ctrl.TabEnum.Library);
+            Assert.True(Job.RunUntil(() => Array.FindAll(UnityEngine.Object.FindObjectsOfType<MedalUI_LibraryItem>(), i => i.gameObject.activeInHierarchy).Length == 4));
             Job.Click(medal, "OnClick_Close");
             Job.Frames(5);
         }
@@ -120,6 +123,16 @@ namespace Game.Tests
 
             Job.Click(Active<HandbookUI_ClothLibraryCtrl>(l => true), "OnClickMyCollect");
             Assert.True(Job.RunUntil(() => shown().SequenceEqual(new uint[] { 10801 })));
+
+            // The cloth effect page lists the effect suits with the role's progress (its starry top
+            // carries one of the suit's effects).
+            handbook.BackToMainUI();
+            Job.Click(handbook, "OnShowClothEffect");
+            ClothEffect_LibraryItem suit = null;
+            Assert.True(Job.RunUntil(() => (suit = Active<ClothEffect_LibraryItem>(i => i.SuitData != null)) != null));
+            Assert.Equal(1u, suit.SuitData.SuitInfo.ID);
+            Assert.True(suit.SuitData.m_Progress >= 25);
+            Assert.Equal(CommonLogicData.MainPlayer.RoleItem.GetClothEffectHandbookcProgress(1).m_CompleteProgress, suit.SuitData.m_Progress);
             Job.Click(handbook, "OnClickCloseBtn");
             Job.Frames(5);
         }
