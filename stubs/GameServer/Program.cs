@@ -24,7 +24,7 @@ namespace GameServer
             MailAnswers.Attach(server, friends, items);
             AmusementAnswers.Attach(server);
             SocialAnswers social = SocialAnswers.Attach(server);
-            ActivityAnswers.Attach(server, items);
+            ActivityAnswers activities = ActivityAnswers.Attach(server, items);
             QuestAnswers.Attach(server, items);
             FestivalAnswers.Attach(server, items);
             CatTreasureAnswers.Attach(server, items);
@@ -38,11 +38,15 @@ namespace GameServer
             PuzzleAnswers.Attach(server, items);
             ShowAnswers.Attach(server);
             StarShowAnswers.Attach(server, items);
-            WeddingAnswers.Attach(server, social);
+            WeddingAnswers weddings = WeddingAnswers.Attach(server, social);
             InfoCenterAnswers.Attach(server);
             RedEnvelopeAnswers.Attach(server, social);
             RankingAnswers.Attach(server, rooms);
             MedalAnswers.Attach(server, items);
+            HandbookAnswers.Attach(server, items);
+            ClothEffectAnswers.Attach(server, items);
+            VehicleAnswers.Attach(server, items, weddings);
+            ExchangeSealAnswers.Attach(server, items, activities);
             return server;
         }
 
