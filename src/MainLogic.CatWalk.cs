@@ -1,10 +1,12 @@
 using PrideLor.Client.Common;
 using PrideLor.Client.Data.Tips;
+using PrideLor.Client.Logic.Amusement;
 using PrideLor.Client.Logic.CatWalk;
 using PrideLor.Client.Logic.Scene;
 using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.CatWalk;
+using PrideLor.Client.Network.DanceGroup;
 using BattlePlayerInfo = PrideLor.Client.Logic.CatWalk.CatWalkBattlePlayerInfo;
 using NetBattlePlayerInfo = PrideLor.Client.Network.CatWalk.CatWalkBattlePlayerInfo;
 
@@ -15,6 +17,35 @@ using NetBattlePlayerInfo = PrideLor.Client.Network.CatWalk.CatWalkBattlePlayerI
 /// </summary>
 public partial class MainLogic : NetMonoBehaviour
 {
+    /// <summary>
+    /// The catwalk stage's countdown runs every frame; at a stage's end it asks for the next.
+    /// </summary>
+    void Update()
+    {
+        CatWalkData.UpdateCatWalk();
+    }
+
+    /// <summary>
+    /// The own dance group, asked for by a catwalk entry (click place 3): with a back stage room
+    /// held (given, or left for a PK: SwitchToCatWalkAmusement), its scene opens; otherwise the
+    /// catwalk stage is entered.
+    /// </summary>
+    private void OnCatWalkDanceGroupInfo(GameMsgBase msg)
+    {
+        GameMsg_S2C_DanceGroupInfo res = msg as GameMsg_S2C_DanceGroupInfo;
+        if (res != null && res.m_ClickPlace == (ushort)EnumDanceGroupIconClickPlace.Amusement)
+        {
+            if (AmusementData.m_isCatWalk)
+            {
+                SceneSwitchMgr.TrySwitch(new AmusementRoomSceneSwitch());
+            }
+            else
+            {
+                NetworkMgr.SendMsg(new GameMsg_C2S_TShow_Enter());
+            }
+        }
+    }
+
     /// <summary>
     /// The catwalk season, period and stage are kept, then the catwalk main scene opens.
     /// </summary>
@@ -325,14 +356,14 @@ public partial class MainLogic : NetMonoBehaviour
     }
 
     /// <summary>
-    /// The photo of the fight's best players opens in the catwalk photo window.
+    /// The photo of the fight's best players: the photo scene opens with its window.
     /// </summary>
     private void OnCatWalkPhotoScene(GameMsgBase msg)
     {
         GameMsg_S2C_TShow_GetPhotoInfoRes res = msg as GameMsg_S2C_TShow_GetPhotoInfoRes;
         if (res != null)
         {
-            UIMgr.ShowUISync(UIFlag.ui_catwalkphoto, res);
+            SceneSwitchMgr.TrySwitch(new CatWalkPhotoSwitch(res));
         }
     }
 }

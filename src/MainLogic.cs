@@ -489,6 +489,7 @@ public partial class MainLogic : NetMonoBehaviour
 		// cat walk
         // 进入猫步舞舞舞台。
         NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_TShow_EnterRes, OnCatWalkEnter);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_DanceGroupInfo, OnCatWalkDanceGroupInfo);
         // 获取猫步我的比赛数据
         NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_TShow_GetStageInfoRes, OnCatWalkGetStageInfoRes);
         NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_TShow_RequestPeriodRewardRes, OnCatWalkPeriodReward);

@@ -67,6 +67,15 @@ namespace GameServer
             return m_GroupOfRole.TryGetValue(roleID, out group) ? group.m_nGroupID : 0;
         }
 
+        /// <summary>
+        /// The role's group; null: none.
+        /// </summary>
+        public Group GroupOfRole(uint roleID)
+        {
+            Group group;
+            return m_GroupOfRole.TryGetValue(roleID, out group) ? group : null;
+        }
+
         private static Role RoleOf(Session session)
         {
             return session.m_Account != null ? session.m_Account.m_Role : null;

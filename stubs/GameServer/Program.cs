@@ -27,6 +27,7 @@ namespace GameServer
             ActivityAnswers.Attach(server);
             DanceGroupAnswers groups = DanceGroupAnswers.Attach(server, items);
             ChatAnswers.Attach(server, groups.GroupOf, friends);
+            CatWalkAnswers.Attach(server, groups, items);
             LanternAnswers.Attach(server);
             ShowAnswers.Attach(server);
             StarShowAnswers.Attach(server, items);

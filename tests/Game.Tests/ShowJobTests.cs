@@ -1,12 +1,17 @@
 using System;
+using System.IO;
 using PrideLor.Client.Common;
 using PrideLor.Client.Common.Messengers;
 using PrideLor.Client.Logic;
+using PrideLor.Client.Logic.CatWalk;
+using PrideLor.Client.Logic.DanceGroup;
 using PrideLor.Client.Logic.MsgBox;
 using PrideLor.Client.Logic.StarShow;
 using PrideLor.Client.Logic.Studio;
 using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Network;
+using PrideLor.Client.Network.CatWalk;
+using PrideLor.Client.Network.DanceGroup;
 using PrideLor.Client.Network.Item;
 using PrideLor.Client.Network.Studio;
 using UnityEngine;
@@ -87,11 +92,184 @@ namespace Game.Tests
             Assert.True(Job.RunUntil(() => grid.Fitting.CurrentFittingCloths.ContainsValue(10801)));
             Job.Click(grid, "OnClickSave");
             Assert.True(Job.RunUntil(() => Job.Field(signInfo, "m_ClothList") != null), "no sign-up answer");
-            Assert.Equal(GameServer.StarShowAnswers.Title, ((UILabel)Job.Field(signInfo, "m_LblTopic")).text);
+            Assert.Equal(global::GameServer.StarShowAnswers.Title, ((UILabel)Job.Field(signInfo, "m_LblTopic")).text);
             Assert.Contains(((System.Collections.Generic.List<ClothGroupItemInfo>)Job.Field(signInfo, "m_ClothList")), c => c.m_nItemID == 10801);
             Job.Click(pick, "OnClickReturn");
             Job.Click(show, "OnClickClose");
             Assert.True(Job.RunUntil(() => UIMgr.IsUIShowing(UIFlag.ui_world), 900), "not back in the world");
+        }
+    
+        /// <summary>
+        /// The main role founds a group in the hall's create panel.
+        /// </summary>
+        private static void Found(string name)
+        {
+            Job.Click(UIMgr.GetUIWnd(UIFlag.ui_world), "ClickDanceGroupHall");
+            DanceGroupHallUI_Control hall = Job.Shown<DanceGroupHallUI_Control>(UIFlag.ui_dancegrouphall);
+            Job.Click(hall, "OnClickCreateBtn");
+            DanceGroupHallUI_Create create = (DanceGroupHallUI_Create)Job.Field(hall, "m_CreateUI");
+            ((UIInput)Job.Field(create, "m_DanceGroupName")).text = name;
+            Job.Click(create, "OnClickCreateBtn");
+            Assert.True(Job.RunUntil(() => MyDanceGroupData.HasDanceGroup), "the group was not founded");
+        }
+
+        /// <summary>
+        /// The catwalk entered from the group's activity list: the catwalk screen shows.
+        /// </summary>
+        private static CatWalkMainUI_Control EnterCatWalk()
+        {
+            Job.Click(UIMgr.GetUIWnd(UIFlag.ui_world), "ClickDanceGroupHall");
+            Job.Click(Job.Shown<DanceGroupHallUI_Control>(UIFlag.ui_dancegrouphall), "OnClickMyGroupBtn");
+            MyDanceGroupUI_Control my = Job.Shown<MyDanceGroupUI_Control>(UIFlag.ui_mydancegroup);
+            ((MyDanceGroupUI_ActivityList)Job.Field(my, "m_ActivityList")).OnAcitictyItem(DanceGroupActivityType.CatWalk);
+            return Job.Shown<CatWalkMainUI_Control>(UIFlag.ui_catwalkmain, 900);
+        }
+
+        private static bool StageIs(CatWalkTimeStage stage)
+        {
+            return CatWalkData.TimeStage == stage;
+        }
+
+        /// <summary>
+        /// The main role's new group and a second role's group sign up in the catwalk's sign-up
+        /// stage (the main role from the catwalk screen entered from its group's activity list);
+        /// both go into their back stage rooms while preparing and fight when the fighting begins.
+        /// The walk's graph is not in the repository: its events begin each part and the test calls
+        /// the scene's handler the graph calls at each part's end; in parts 1 to 3 the main role taps
+        /// every beat of the tempo, the rival none. Ends on the PK window's result.
+        /// </summary>
+        private CatWalkPKUI_Control PlayAPK()
+        {
+            using (SecondClient rival = Second())
+            {
+                if (!MyDanceGroupData.HasDanceGroup)
+                {
+                    Found("Walkers" + s_Count);
+                }
+                rival.Send(new GameMsg_C2S_CreateDanceGroup() { m_strGroupName = "Rivals" + s_Count, m_GroupIntro = string.Empty });
+                rival.WaitFor<GameMsgBase>(GameMsgType.MSG_S2C_EnterDanceGroupSuccess);
+                CatWalkMainUI_Control main = EnterCatWalk();
+                Assert.True(Job.RunUntil(() => CatWalkData.TimeStage == CatWalkTimeStage.SigningUp, 9000), "no sign-up stage");
+                Job.Click(main, "TipBoxCallBack_SureSignUp");
+                Assert.True(Job.RunUntil(() => CatWalkData.HasSignUp), "not signed up");
+                rival.Send(new GameMsg_C2S_TShow_SignUp());
+                Assert.True(Job.RunUntil(() => CatWalkData.TimeStage == CatWalkTimeStage.BackstageNormal, 3000), "no preparing stage");
+                Job.Click(main, "OnClickMainBtn");
+                rival.Send(new GameMsg_C2S_TShow_EnterBackroom());
+                Job.Shown<AmusementUI_Control>(UIFlag.ui_amusementroom, 900);
+                CatWalkPKUI_Control pk = Job.Shown<CatWalkPKUI_Control>(UIFlag.ui_catwalkpk, 6000);
+                rival.WaitFor<GameMsg_S2C_TShow_StartFighting>(GameMsgType.MSG_S2C_TShow_StartFighting);
+                rival.Send(new GameMsg_C2S_TShow_SyncLoading() { m_nLoadingPercent = 100 });
+                CatWalkScene scene = UnityEngine.Object.FindObjectOfType<CatWalkScene>();
+                PlayMakerFSM left = (PlayMakerFSM)Job.Field(scene, "m_FsmLeftCatWalk");
+                for (int part = 0; part < 4; part++)
+                {
+                    Assert.True(Job.RunUntil(() => left.Fsm.ReceivedEvents.Contains("BeginMove" + part), 3000), "part " + part + " did not begin");
+                    if (part > 0)
+                    {
+                        CatWalkTempoControl tempo = CatWalkTempoControl.Instance;
+                        Assert.True(Job.RunUntil(() =>
+                        {
+                            for (int i = 0; i < 24; i++)
+                            {
+                                TempoItemInfo item = CatWalkStageTempoModeManage.Instance.GetTempoItemInfo(i);
+                                if (item != null && item.ItemState == TempItemState.Running && item.ClickState == TempoClickState.None)
+                                {
+                                    Job.Click(tempo, item.ItemType == TempoItemType.left ? "OnClickLeft" : "OnClickRight");
+                                }
+                            }
+                            return !(bool)Job.Field(tempo, "m_isPlaying");
+                        }, 3000), "the tempo did not end");
+                        rival.Send(new GameMsg_C2S_TShow_SyncRoleScore() { m_nTimes = (byte)(part - 1), m_listRound = new System.Collections.Generic.List<byte>() { 0, 0, 0 } });
+                    }
+                    left.Fsm.ReceivedEvents.Clear();
+                    Job.Click(scene, "OnFSMFinishMove");
+                }
+                GameMsg_S2C_TShow_NotifyRoundScore round = rival.WaitFor<GameMsg_S2C_TShow_NotifyRoundScore>(GameMsgType.MSG_S2C_TShow_NotifyRoundScore);
+                Assert.Equal(MyDanceGroupData.m_MyGroupId, round.m_nWinGroupID);
+                Assert.Equal(global::GameServer.CatWalkAnswers.BaseScore + 3 * 24 * global::GameServer.CatWalkAnswers.ClickScore, round.m_scoreA.m_nTotalScore);
+                Assert.Equal(global::GameServer.CatWalkAnswers.BaseScore, round.m_scoreB.m_nTotalScore);
+                Assert.True(Job.RunUntil(() => ((CatWalkPKUI_EndResult)Job.Field(pk, "m_endResult")).gameObject.activeSelf, 3000), "no result");
+                Assert.Equal(MyDanceGroupData.m_MyGroupId, CatWalkBattleData.WinRoundDanceGroupID);
+                s_Fought = true;
+                return pk;
+            }
+        }
+
+        private static bool s_Fought;
+
+        /// <summary>
+        /// A PK played to its result (PlayAPK); leaving it, the role is back in its group's back
+        /// stage room, whose rank button shows the members in the room and whose photo button (the
+        /// fight over) opens the photo scene with the fight's walkers; the photo's exit leaves it.
+        /// </summary>
+        [Fact]
+        public void CatWalkEnteredAndAPKPlayedToItsResult()
+        {
+            CatWalkPKUI_Control pk = PlayAPK();
+            Job.Click(pk, "OnClickLeave");
+            AmusementUI_Control backroom = Job.Shown<AmusementUI_Control>(UIFlag.ui_amusementroom, 900);
+            Job.Click(backroom, "OnClickCatWalkDanceGroupRank");
+            Job.Click(Job.Shown<CatWalkAmuseUI_RankControl>(UIFlag.ui_catwalkamuserank), "OnClickClose");
+            Job.Click(backroom, "OnClickCatWalkPhoto");
+            CatWalkPhotoUI_Control photo = Job.Shown<CatWalkPhotoUI_Control>(UIFlag.ui_catwalkphoto, 900);
+            Job.Click(photo, "OnClickExit");
+            Assert.True(Job.RunUntil(() => !UIMgr.IsUIShowing(UIFlag.ui_catwalkphoto) && (UIMgr.IsUIShowing(UIFlag.ui_catwalkmain) || UIMgr.IsUIShowing(UIFlag.ui_amusementroom)), 900), "the photo was not left");
+            BackToWorld();
+        }
+    
+        /// <summary>
+        /// After a PK won: the catwalk screen's rank tab lists the group with its win, the reward
+        /// tab the role's rewards of the period (taking part, fighting, winning), one taken into the
+        /// bag, and the season's rewards by wins, the first open.
+        /// </summary>
+        [Fact]
+        public void CatWalkScreenListsTheRankAndTheRewards()
+        {
+            if (!s_Fought)
+            {
+                Job.Click(PlayAPK(), "OnClickLeave");
+                Job.Shown<AmusementUI_Control>(UIFlag.ui_amusementroom, 900);
+            }
+            BackToWorld();
+            CatWalkMainUI_Control main = EnterCatWalk();
+            Job.Click(main, "OnClickRankBtn");
+            CatWalkMainUI_RankItem rank = null;
+            Assert.True(Job.RunUntil(() => (rank = Array.Find(UnityEngine.Object.FindObjectsOfType<CatWalkMainUI_RankItem>(),
+                r => r.gameObject.activeInHierarchy && ((UILabel)Job.Field(r, "m_txtDanceGroupName")).text == MyDanceGroupData.m_MyGroupInfo.m_strGroupName)) != null), "no rank row of the group");
+            Assert.NotEqual("0", ((UILabel)Job.Field(rank, "m_txtAllCount")).text);
+
+            Job.Click(main, "OnClickRewardBtn");
+            CatWalkMainUI_RewardItem join = null;
+            Func<CatWalkMainUI_RewardItem[]> rows = () => Array.FindAll(UnityEngine.Object.FindObjectsOfType<CatWalkMainUI_RewardItem>(), r => r.gameObject.activeInHierarchy);
+            Assert.True(Job.RunUntil(() => (join = Array.Find(rows(), r => ((CatWalkRewardInfo)Job.Field(r, "m_rewardInfo")).m_eType == ETShowRewardType.ETShowRewardType_Join)) != null), "no period rewards");
+            Assert.Contains(rows(), r => ((CatWalkRewardInfo)Job.Field(r, "m_rewardInfo")).m_eType == ETShowRewardType.ETShowRewardType_Win);
+            uint held = CommonLogicData.MainPlayer.RoleItem.GetAllItemTotalCount(global::GameServer.CatWalkAnswers.RewardItems[0]);
+            Job.Click(join, "OnClickGetReward");
+            Assert.True(Job.RunUntil(() => CommonLogicData.MainPlayer.RoleItem.GetAllItemTotalCount(global::GameServer.CatWalkAnswers.RewardItems[0]) == held + 1), "the reward is not in the bag");
+
+            Job.Click((CatWalkMainUI_Reward)Job.Field(main, "m_tabReward"), "OnClickTab2");
+            Assert.True(Job.RunUntil(() => Array.Exists(rows(), r => ((CatWalkRewardInfo)Job.Field(r, "m_rewardInfo")).m_eType == ETShowRewardType.ETShowRewardType_Season
+                && ((CatWalkRewardInfo)Job.Field(r, "m_rewardInfo")).m_nCondition == global::GameServer.CatWalkAnswers.SeasonRewardWins[0])), "no season rewards");
+            BackToWorld();
+        }
+
+        /// <summary>
+        /// Back to the world from the catwalk screen (its close button) or the back stage room (its
+        /// leave button).
+        /// </summary>
+        private static void BackToWorld()
+        {
+            Assert.True(Job.RunUntil(() => UIMgr.IsUIShowing(UIFlag.ui_catwalkmain) || UIMgr.IsUIShowing(UIFlag.ui_amusementroom) || UIMgr.IsUIShowing(UIFlag.ui_world), 900));
+            if (UIMgr.IsUIShowing(UIFlag.ui_amusementroom))
+            {
+                Job.Click(UIMgr.GetUIWnd(UIFlag.ui_amusementroom), "DoLeaveRoom");
+            }
+            else if (UIMgr.IsUIShowing(UIFlag.ui_catwalkmain))
+            {
+                Job.Click(UIMgr.GetUIWnd(UIFlag.ui_catwalkmain), "OnClickClose");
+            }
+            Assert.True(Job.RunUntil(() => UIMgr.IsUIShowing(UIFlag.ui_world) && !UIMgr.IsUIShowing(UIFlag.ui_catwalkmain) && !UIMgr.IsUIShowing(UIFlag.ui_amusementroom), 900), "not back in the world");
         }
     }
 }

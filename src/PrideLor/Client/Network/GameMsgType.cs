@@ -731,7 +731,7 @@ namespace PrideLor.Client.Network
         MSG_C2S_RequestGetDailyRechargeSpendReward = 0x1A87,
 
         // NetMsgTypeDef.MSG_TYPE_DANCEGROUP = 0x1B00
-        C2S_RequestMyDanceGroup = 0x1B01,
+        C2S_RequestMyDanceGroup = MSG_S2C_DanceGroupInfo,
         GameMsg_S2C_MyDanceGroup = 0x1B02,
         MSG_C2S_AcceptDanceGroupMemberInvitation = 0x1B03,
         MSG_C2S_CancelCeremonyRookie = 0x1B04,
@@ -830,7 +830,7 @@ namespace PrideLor.Client.Network
         MSG_S2C_DanceGroupAddRecordsNotify = 0x1B61,
         MSG_S2C_DanceGroupBeRefuseRefresh = 0x1B62,
         MSG_S2C_DanceGroupChangeDayNotify = 0x1B63,
-        MSG_S2C_DanceGroupEnterEntertainmentRoom = 0x1B64,
+        MSG_S2C_DanceGroupEnterEntertainmentRoom = MSG_S2C_DanceGroupInfo,
         MSG_S2C_DanceGroupGetRecrodsResult = 0x1B65,
         MSG_S2C_DanceGroupInfo = 0x1B66,
         MSG_S2C_DanceGroupRemoved = 0x1B67,
@@ -890,7 +890,7 @@ namespace PrideLor.Client.Network
         MSG_S2C_RequestPraiseRookieRes = 0x1B9D,
         MSG_S2C_RequestStartChallengeRes = 0x1B9E,
         MSG_S2C_RequestUpgradeGroupResult = 0x1B9F,
-        MSG_S2C_ReturnMyDancegroup = 0x1BA0,
+        MSG_S2C_ReturnMyDancegroup = MSG_S2C_DanceGroupInfo,
         MSG_S2C_SaveCeremonyIntruductionRes = 0x1BA1,
         MSG_S2C_SelectDanceGroupTuanhuiResult = 0x1BA2,
         MSG_S2C_SendDanceGroupInfo = 0x1BA3,
@@ -920,7 +920,7 @@ namespace PrideLor.Client.Network
         MSG_S2C_UpdateDanceGroupProfileResult = 0x1BBB,
         MSG_S2C_UpdateDanceGroupTitleNameResult = 0x1BBC,
         MSG_S2C_UpdateDanceGroupTitleNew = 0x1BBD,
-        S2C_REQ_MY_DANCE_GROUP_BY_CARDID = 0x1BBE,
+        S2C_REQ_MY_DANCE_GROUP_BY_CARDID = MSG_S2C_DanceGroupInfo,
 
         // NetMsgTypeDef.MSG_TYPE_STUDIO = 0x1C00
         MSG_C2S_ChangeCurtain = 0x1C01,
