@@ -267,7 +267,7 @@ namespace GameServer
                 {
                     res = ETShowSignUpRes.ETShowSignUpRes_NoGroup;
                 }
-                else if (Leader(group) != role)
+                else if (group.MemberOf(role.m_nRoleID).m_Position < PositionLev.ViceLeader)
                 {
                     res = ETShowSignUpRes.ETShowSignUpRes_NoRight;
                 }
@@ -1045,12 +1045,12 @@ namespace GameServer
 
         private static Role Leader(DanceGroupAnswers.Group group)
         {
-            return group.m_Leader;
+            return group.Leader != null ? group.Leader.m_Role : null;
         }
 
         private static List<Role> Members(DanceGroupAnswers.Group group)
         {
-            return group.m_Members;
+            return group.m_Members.ConvertAll(m => m.m_Role);
         }
 
         #endregion
