@@ -71,6 +71,37 @@ namespace Game.Tests
         }
     
         /// <summary>
+        /// A second role opens a group studio and invites the main role: the invitation waits in the
+        /// message box; its window (ui_studio_invitee) accepts it and the main role is in the second
+        /// role's studio as its guest.
+        /// </summary>
+        [Fact]
+        public void StudioInviteeWindowTakesTheRoleIntoTheInvitersStudio()
+        {
+            using (SecondClient host = Second())
+            {
+                host.Send(new GameMsg_C2S_CreateStudio() { m_nStudioType = (byte)StudioType.Multiple });
+                uint studioID = host.WaitFor<GameMsg_S2C_EnterStudioSuc>(GameMsgType.MSG_S2C_EnterStudioSuc).m_StudioMsgInfo.m_nStudioId;
+                host.Send(new GameMsg_C2S_InviteStudioPlayer() { mInviteType = 2, mInviteList = { CommonLogicData.MainPlayer.RoleAttr.RoleID } });
+                host.WaitFor<GameMsgBase>(GameMsgType.MSG_S2C_InviteStudioPlayerSuc);
+                MsgBoxInfo invitation = null;
+                Assert.True(Job.RunUntil(() => (invitation = MsgBoxData.GetMsgList(MsgBoxInfoType.Message).Find(m => m.m_UIFlag == UIFlag.ui_studio_invitee)) != null), "no invitation in the message box");
+                MsgBoxData.RemoveMsg(invitation);
+                // As the message box opens an entry.
+                UIMgr.ShowUISync(invitation.m_UIFlag, invitation.m_WndData, UIFlag.ui_msgbox);
+                StudioUI_Invitee window = Job.Shown<StudioUI_Invitee>(UIFlag.ui_studio_invitee);
+                Assert.Equal(host.Role.RoleName, ((UILabel)Job.Field(window, "m_InviterLabel")).text);
+                Job.Click(window, "OnConfirmClick", window.gameObject);
+                StudioUI_InteriorCtrl interior = Job.Shown<StudioUI_InteriorCtrl>(UIFlag.ui_studio_interior, 900);
+                Assert.Equal(studioID, StudioData.m_StudioId);
+                Assert.False(StudioData.m_Me.m_bHost);
+                Assert.Equal(CommonLogicData.MainPlayer.RoleAttr.RoleID, host.WaitFor<GameMsg_S2C_EnterStudioPlayer>(GameMsgType.MSG_S2C_EnterStudioPlayer).m_PlayerInfo.m_nRoleId);
+                Job.Click(interior, "OnBackYesCallback");
+                Job.Shown<StudioUI_CreateCtrl>(UIFlag.ui_studio_create, 900);
+            }
+        }
+
+        /// <summary>
         /// The lobby's star show button opens the star show (signing up); the sign-up panel's change
         /// button opens the bag pick on the slots the show allows; the cloth picked and saved signs
         /// the role up, and the panel shows the show, the place and the outfit.
