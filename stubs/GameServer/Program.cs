@@ -33,6 +33,7 @@ namespace GameServer
             ChallengeAnswers.Attach(server, groups);
             RecruitAnswers.Attach(server, groups);
             ChatAnswers.Attach(server, groups.GroupOf, friends);
+            CatWalkAnswers.Attach(server, groups, items);
             LanternAnswers.Attach(server);
             MagicArrayAnswers.Attach(server, items);
             PuzzleAnswers.Attach(server, items);
