@@ -386,7 +386,8 @@ public class CMatchBase : NetMonoBehaviour
 
     /// <summary>
     /// The server ended the room: the results (RoomData's marks) are shown, or the player who
-    /// already quit goes back to the lobby.
+    /// already quit goes back to the lobby. A lantern stage's end shows the stage's score (kept in
+    /// LanternData) in place of the match window.
     /// </summary>
     protected virtual void OnRoomEnd(GameMsgBase msgbase)
     {
@@ -398,6 +399,11 @@ public class CMatchBase : NetMonoBehaviour
         if (RoomData.HasQuit)
         {
             BackToLobby();
+            return;
+        }
+        if (msgbase is PrideLor.Client.Network.Lantern.GameMsg_S2C_LanternStageEnd)
+        {
+            UIMgr.ShowUISync(UIFlag.ui_lanternstagescore, null, WndID);
             return;
         }
         ShowSettleDown(true);

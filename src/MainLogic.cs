@@ -114,6 +114,7 @@ public partial class MainLogic : NetMonoBehaviour
         VisitorLogic.CreateLogic(NetObserver).RegistNetMessage();
         PrideLor.Client.Logic.Studio.StudioLogic.CreateLogic(NetObserver).RegistNetMessage();
         PrideLor.Client.Logic.Title.TitleLogic.CreateLogic(NetObserver).RegistNetMessage();
+        PrideLor.Client.Logic.TimeEgg.TimeEggLogic.CreateLogic(NetObserver).RegistNetMessage();
         ChatLogic.CreateLogic( NetObserver ).RegistNetMessage();
         // These connection messages are system messages rather than server-to-client (S2C) game
         // messages. They are registered on the same observer as the game messages.

@@ -187,6 +187,16 @@ namespace GameServer
         }
 
         /// <summary>
+        /// The handler registered for the type so far; null when none (an answer that takes a
+        /// request over hands the rest on to it).
+        /// </summary>
+        public RequestHandler HandlerOf(GameMsgType msgType)
+        {
+            RequestHandler handler;
+            return m_Handlers.TryGetValue(msgType, out handler) ? handler : null;
+        }
+
+        /// <summary>
         /// Starts listening; port 0 takes a free one (see Port).
         /// </summary>
         public void Start(int port)

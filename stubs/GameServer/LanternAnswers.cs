@@ -9,11 +9,11 @@ namespace GameServer
 {
     /// <summary>
     /// Lantern: a fixed map of zones with stages, the first stage of zone 1 open, and a crystal
-    /// count per role. Magic array: one array paid in in-game money whose single draw is free once
+    /// count per role; stages, the shop and the crystal trade are in LanternAnswers.Stages.cs. Magic array: one array paid in in-game money whose single draw is free once
     /// per cool-down (paid draws are refused here). Puzzle: one puzzle with all pieces covered,
     /// sent each time a role enters the world.
     /// </summary>
-    public class LanternAnswers
+    public partial class LanternAnswers
     {
         public const int ZoneCount = 2;
         public const int StagesPerZone = 5;
@@ -27,17 +27,17 @@ namespace GameServer
         private readonly Dictionary<uint, DateTime> m_NextFreeCall = new Dictionary<uint, DateTime>();
         private readonly Random m_Random = new Random();
 
-        public static LanternAnswers Attach(GameServer server)
+        public static LanternAnswers Attach(GameServer server, RoomAnswers rooms, ItemAnswers items, MallAnswers mall)
         {
-            LanternAnswers a = new LanternAnswers();
+            LanternAnswers a = new LanternAnswers(server, rooms, items, mall);
             server.Register(GameMsgType.MSG_C2S_GetLanternBaseInfo, a.OnGetBaseInfo);
-            server.Register(GameMsgType.MSG_C2S_EnterLanternSingleGame, (s, t, b) => { });
             server.Register(GameMsgType.MSG_C2S_RequestMainStageList, a.OnMainStageList);
             server.Register(GameMsgType.MSG_C2S_RequestInstanceZoneInfo, a.OnZoneInfo);
             server.Register(GameMsgType.MSG_C2S_RequestZoneStageInfo, a.OnStageInfo);
             server.Register(GameMsgType.MSG_C2S_RequestMagicArrayConfig, a.OnMagicArrayConfig);
             server.Register(GameMsgType.MSG_C2S_RequestCallMagicArray, a.OnCallMagicArray);
             server.RoleEntered.Add(a.SendPuzzle);
+            a.AttachStages();
             return a;
         }
 
@@ -48,16 +48,21 @@ namespace GameServer
 
         private void OnGetBaseInfo(Session session, GameMsgType msgType, byte[] body)
         {
+            Progress progress = ProgressOf(session);
+            if (progress == null)
+            {
+                return;
+            }
             session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_GetLanternBaseInfoResult, w =>
             {
-                w.PutUShort(0);                 // stars
+                w.PutUShort(progress.TotalStars);
                 w.PutUShort(0);                 // star rewards
                 w.PutString(string.Empty);
                 w.PutString(string.Empty);
                 w.PutUShort(0);
                 w.PutUShort(0);
                 w.PutBool(false);
-                w.PutUShort(MaxCrystal);        // crystals now / max
+                w.PutUShort(progress.m_nCrystals);  // crystals now / max
                 w.PutUShort(MaxCrystal);
                 w.PutFloat(0f);
                 w.PutUShort(0);                 // help props
@@ -81,23 +86,36 @@ namespace GameServer
 
         private void OnMainStageList(Session session, GameMsgType msgType, byte[] body)
         {
+            Progress progress = ProgressOf(session);
+            if (progress == null)
+            {
+                return;
+            }
             session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_RequestMainStageListRes, w =>
             {
                 w.PutUShort(0);
-                w.PutUShort((ushort)ZoneCount);
-                for (int z = 1; z <= ZoneCount; z++)
-                {
-                    w.PutByte((byte)z);
-                    w.PutString("Zone " + z);
-                    w.PutString(string.Empty);
-                    w.PutString(string.Empty);
-                    w.PutInt(0);
-                    w.PutByte(0);
-                    w.PutFloat(0f);
-                    w.PutBool(z == 1);
-                    w.PutBool(false);
-                }
+                WriteZones(w, progress);
             }));
+        }
+
+        /// <summary>
+        /// The zones as LanternInstanceZoneBriefInfo reads them, open as far as the role has come.
+        /// </summary>
+        private static void WriteZones(NetWriteBuffer w, Progress progress)
+        {
+            w.PutUShort((ushort)ZoneCount);
+            for (int z = 1; z <= ZoneCount; z++)
+            {
+                w.PutByte((byte)z);
+                w.PutString("Zone " + z);
+                w.PutString(string.Empty);
+                w.PutString(string.Empty);
+                w.PutInt(0);
+                w.PutByte(0);
+                w.PutFloat(0f);
+                w.PutBool(progress.OpenStage((byte)z) > 0);
+                w.PutBool(false);
+            }
         }
 
         private void OnZoneInfo(Session session, GameMsgType msgType, byte[] body)
@@ -109,6 +127,12 @@ namespace GameServer
             {
                 zone = 1;
             }
+            Progress progress = ProgressOf(session);
+            if (progress == null)
+            {
+                return;
+            }
+            byte open = progress.OpenStage(zone);
             session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_SendInstanceZoneInfo, w =>
             {
                 w.PutByte(zone);
@@ -117,15 +141,15 @@ namespace GameServer
                 w.PutString(string.Empty);
                 w.PutString(string.Empty);
                 w.PutInt(0);
-                w.PutByte(1);                   // current stage
+                w.PutByte(open);                // current stage
                 w.PutUShort((ushort)StagesPerZone);
                 for (int s = 1; s <= StagesPerZone; s++)
                 {
                     w.PutByte((byte)s);
                     w.PutString("Stage " + zone + "-" + s);
                     w.PutBool(s == StagesPerZone);
-                    w.PutBool(zone == 1 && s == 1);
-                    w.PutByte(0);
+                    w.PutBool(s <= open);
+                    w.PutByte(progress.StarsOf(zone, (byte)s));
                     w.PutFloat(s * 100f);
                     w.PutFloat(0f);
                     w.PutBool(false);
@@ -139,22 +163,27 @@ namespace GameServer
         {
             NetReadBuffer r = new NetReadBuffer(body);
             r.GetBool();
-            r.GetByte();
+            byte zone = r.GetByte();
             byte stage = r.GetByte();
+            Progress progress = ProgressOf(session);
+            if (progress == null)
+            {
+                return;
+            }
             session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_SendZoneStageInfo, w =>
             {
                 w.PutByte(stage);
                 w.PutBool(stage == StagesPerZone);
-                w.PutByte(0);                   // stars gained
-                w.PutShort(5);                  // crystals needed
-                w.PutByte(1);                   // scene
-                w.PutUShort(102);               // song
-                w.PutString("Song 102");
-                w.PutByte(1);                   // mode
-                w.PutByte(1);                   // level
+                w.PutByte(progress.StarsOf(zone, stage));
+                w.PutShort((short)CrystalsPerStage);
+                w.PutByte(StageScene);
+                w.PutUShort((ushort)StageSong);
+                w.PutString("Song " + StageSong);
+                w.PutByte((byte)StageMode);
+                w.PutByte((byte)StageLevel);
                 w.PutUShort(1);
                 w.PutUShort(1);
-                w.PutString("Finish the song");
+                w.PutString(TargetText(stage));
                 w.PutUInt(0);                   // skip item
                 w.PutUShort(0);
                 w.PutUShort(0);                 // item rewards

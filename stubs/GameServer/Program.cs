@@ -22,7 +22,7 @@ namespace GameServer
             VipAnswers.Attach(server, items);
             FriendAnswers friends = FriendAnswers.Attach(server);
             MailAnswers.Attach(server, friends, items);
-            AmusementAnswers.Attach(server);
+            AmusementAnswers.Attach(server, items);
             SocialAnswers social = SocialAnswers.Attach(server);
             ActivityAnswers.Attach(server);
             DanceGroupAnswers groups = DanceGroupAnswers.Attach(server, items, mall, rooms);
@@ -30,7 +30,7 @@ namespace GameServer
             ChallengeAnswers.Attach(server, groups);
             RecruitAnswers.Attach(server, groups);
             ChatAnswers.Attach(server, groups.GroupOf, friends);
-            LanternAnswers.Attach(server);
+            LanternAnswers.Attach(server, rooms, items, mall);
             ShowAnswers.Attach(server);
             WeddingAnswers.Attach(server, social);
             InfoCenterAnswers.Attach(server);

@@ -1,4 +1,5 @@
-// Stand-in for the PlayMaker visual state-machine plug-in's component (PlayMakerFSM): it keeps its variables and logs the events sent to it; the graphs are editor assets and are not written.
+// Stand-in for the PlayMaker visual state-machine plug-in's component (PlayMakerFSM): it keeps its variables, logs the events sent to it
+// and runs its graph's states (Fsm); the graphs are editor assets and are not written.
 using System;
 using HutongGames.PlayMaker;
 using UnityEngine;
@@ -24,5 +25,15 @@ public class PlayMakerFSM : MonoBehaviour
     public void SendEvent(string eventName)
     {
         Fsm.Event(eventName);
+    }
+
+    void Start()
+    {
+        Fsm.Start();
+    }
+
+    void Update()
+    {
+        Fsm.Update();
     }
 }

@@ -1,10 +1,12 @@
-// Stand-in for the engine's UnityEngine.ParticleSystem: keeps its settings and play state; emits nothing.
+// Stand-in for the engine's UnityEngine.ParticleSystem: keeps its settings and play state (a system that does not loop
+// plays for its duration and its particles' lifetime); emits nothing.
 namespace UnityEngine
 {
     public sealed class ParticleSystem : Component
     {
         bool m_Playing;
         bool m_Paused;
+        float m_StartTime;
 
         public ParticleSystem()
         {
@@ -21,8 +23,10 @@ namespace UnityEngine
             loop = true;
         }
 
-        public bool isPlaying { get { return m_Playing && !m_Paused; } }
-        public bool isStopped { get { return !m_Playing; } }
+        public bool isPlaying { get { return Alive && !m_Paused; } }
+        public bool isStopped { get { return !Alive; } }
+
+        bool Alive { get { return m_Playing && (loop || Time.time - m_StartTime < duration + startLifetime); } }
         public bool isPaused { get { return m_Paused; } }
         public float time { get; set; }
         public float duration { get; set; }
@@ -49,6 +53,7 @@ namespace UnityEngine
         {
             m_Playing = true;
             m_Paused = false;
+            m_StartTime = Time.time;
             ForChildren(withChildren, p => p.Play(false));
         }
 
@@ -73,8 +78,8 @@ namespace UnityEngine
         public void Simulate(float t, bool withChildren) { }
         public void Simulate(float t, bool withChildren, bool restart) { }
         public void Emit(int count) { }
-        public bool IsAlive() { return m_Playing; }
-        public bool IsAlive(bool withChildren) { return m_Playing; }
+        public bool IsAlive() { return Alive; }
+        public bool IsAlive(bool withChildren) { return Alive; }
 
         void ForChildren(bool withChildren, System.Action<ParticleSystem> action)
         {

@@ -72,6 +72,9 @@ namespace UnityEngine
             List<Component> scripts = new List<Component>();
             bool outer = EngineLoop.s_NoPlaceholderFill;
             EngineLoop.s_NoPlaceholderFill = true;
+            // A scene object's scripts wake once all of them are on it with their values, as a loaded scene's do.
+            bool active = root.activeSelf;
+            root.SetActive(root.IsAsset && active);
             try
             {
                 foreach (Line line in lines)
@@ -105,6 +108,7 @@ namespace UnityEngine
             }
             FillTree(root);
             EngineLoop.s_NoPlaceholderFill = outer;
+            root.SetActive(active);
         }
 
         static void FillTree(GameObject go)

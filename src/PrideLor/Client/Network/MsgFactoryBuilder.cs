@@ -504,6 +504,8 @@ namespace PrideLor.Client.Network
             MsgFactory.AddProductLine(PrideLor.Client.Network.CatWalk.GameMsg_S2C_GroupAmuse_DoDeviceFail.CreateMsg, GameMsgType.MSG_S2C_GroupAmuse_DoDeviceFail);
             // Notic is spelled as declared on both sides.
             MsgFactory.AddProductLine(PrideLor.Client.Network.Amusement.GameMsg_S2C_AmusementEventNotic.CreateMsg, GameMsgType.MSG_S2C_AmusementEventNotic);
+            MsgFactory.AddProductLine(PrideLor.Client.Network.TimeEgg.GameMsg_S2C_QueryTimeEggReward.CreateMsg, GameMsgType.MSG_S2C_QueryTimeEggReward);
+            MsgFactory.AddProductLine(PrideLor.Client.Network.TimeEgg.GameMsg_S2C_SyncRoleTimeEggInfo.CreateMsg, GameMsgType.MSG_S2C_SyncRoleTimeEggInfo);
             MsgFactory.AddProductLine(PrideLor.Client.Network.Activity.GameMsg_S2C_BindInvitationCodeSuc.CreateMsg, GameMsgType.MSG_S2C_BindInvitationCodeSuc);
             MsgFactory.AddProductLine(PrideLor.Client.Network.Activity.GameMsg_S2C_BindInvitationCodeFail.CreateMsg, GameMsgType.MSG_S2C_BindInvitationCodeFail);
             MsgFactory.AddProductLine(PrideLor.Client.Network.Activity.GameMsg_S2C_GetInvitationInviterInfoSuc.CreateMsg, GameMsgType.MSG_S2C_GetInvitationInviterInfoSuc);

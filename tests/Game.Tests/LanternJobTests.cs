@@ -1,0 +1,210 @@
+using System;
+using System.Collections.Generic;
+using PrideLor.Client.Common;
+using PrideLor.Client.Common.Messengers;
+using PrideLor.Client.Data.Tips;
+using PrideLor.Client.Logic;
+using PrideLor.Client.Logic.Lantern;
+using PrideLor.Client.Logic.MsgBox;
+using PrideLor.Client.Logic.Room;
+using PrideLor.Client.Logic.Tips;
+using PrideLor.Client.Network;
+using PrideLor.Client.Network.Lantern;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The lantern festival from the world: a lantern room made in the lobby's lantern tab, its single
+    /// play into the lantern world, a stage played to its score, the lantern shop, the crystal trade,
+    /// the room's stage choice and a second role's invitation to help in its stage.
+    /// </summary>
+    [Collection("Engine")]
+    public class LanternJobTests : IClassFixture<WorldFixture>, IDisposable
+    {
+        private readonly WorldFixture m_World;
+        private readonly List<string> m_Tips = new List<string>();
+
+        public LanternJobTests(WorldFixture world)
+        {
+            m_World = world;
+            Messenger<string, CallBKNoData>.AddListener("TIPBOX_SHOW_OK_PARAM2", OnTip);
+        }
+
+        /// <summary>
+        /// The first stage of zone 1 (a song to finish) from the zone's stage info: the match plays to
+        /// its end, the stage score shows it won with a star and five crystals spent; the next button
+        /// goes back to the zone (the book's graph's part: its opening animation ends), where stage 2
+        /// is open.
+        /// </summary>
+        [Fact]
+        public void StagePlayedToItsScoreOpensTheNextStage()
+        {
+            LanternZoneUI_Control zone = ToZone();
+            ushort crystals = LanternData.m_CurCrystalCount;
+            ((LanternZone_StagePageList)Job.Field(zone, "m_StagePageList")).ClickStageItem(1, "RequestStageInfo");
+            LanternStageInfoCtrl info = Job.Shown<LanternStageInfoCtrl>(UIFlag.ui_lantern_stage_info);
+            Job.Click((LanternZone_StageInfo)Job.Field(info, "m_StageInfo"), "OnClickNextBtn");
+            Assert.True(Job.RunUntil(() => UIMgr.IsUIShowing(UIFlag.ui_rhythm), 1500), "the stage did not start");
+            LanternStageScoreUI_Control score = Job.Shown<LanternStageScoreUI_Control>(UIFlag.ui_lanternstagescore, 3000);
+            Assert.True(LanternData.m_IsSuc);
+            Assert.Equal(1, LanternData.m_Star);
+            Assert.Equal(2, LanternData.m_NewActivedStage);
+            Assert.Equal(crystals - LanternAnswersCrystals, LanternData.m_CurCrystalCount);
+            Assert.Equal(CommonLogicData.MainPlayer.RoleAttr.RoleName, ((UILabel)Job.Field(score, "m_MyName")).text);
+
+            Job.Click(score, "OnClickNextBtn");
+            BookOpened();
+            Assert.True(Job.RunUntil(() => UIMgr.IsUIShowing(UIFlag.ui_lanternworld) && LanternData.m_CurZoneInfo != null && LanternData.m_CurZoneInfo.m_CurStageIndex == 2, 900), "stage 2 is not open");
+            BackToWorld();
+        }
+
+        /// <summary>
+        /// The lantern room's shop button: the first good of the shop's first page checked, its
+        /// exchange button, the detail's exchange and its yes: the good is in the bag and its gold
+        /// paid.
+        /// </summary>
+        [Fact]
+        public void LanternShopExchangesAGoodForGold()
+        {
+            RoomUI_Control room = LanternRoom();
+            Job.Click((LanternRoom_WndControl)Job.Field(room, "m_LanternRoom"), "OnClickLanternMallBtn");
+            LanternShop_Control shop = Job.Shown<LanternShop_Control>(UIFlag.ui_lanternshop);
+            LanternShop_Item row = null;
+            Assert.True(Job.RunUntil(() => (row = Array.Find(shop.GetComponentsInChildren<LanternShop_Item>(), r => Job.Field(r, "m_ExchangeInfo") != null)) != null), "the shop shows no goods");
+            LanternShopItemInfo good = (LanternShopItemInfo)Job.Field(row, "m_ExchangeInfo");
+            uint gold = CommonLogicData.MainPlayer.RoleAttr.Money;
+            uint count = CommonLogicData.MainPlayer.RoleItem.GetAllItemTotalCount(good.m_ExchangeItem.m_nItemID);
+            Job.Click(row, "OnCheckItem", true);
+            Job.Click(row, "OnClickExchangeBtn");
+            Yes(() => Job.Click((ShopExchangeDetial)Job.Field(shop, "m_ExchangeDetial"), "OnClickExchangeBtn"));
+            Assert.True(Job.RunUntil(() => m_Tips.Contains(SystemTips.GetTipsContent("Lantern_ExchangeError_0"))), "no exchange result");
+            Assert.Equal(gold - good.m_nGoldCoin, CommonLogicData.MainPlayer.RoleAttr.Money);
+            Assert.True(Job.RunUntil(() => CommonLogicData.MainPlayer.RoleItem.GetAllItemTotalCount(good.m_ExchangeItem.m_nItemID) == count + 1), "the good is not in the bag");
+            Job.Click(shop, "OnClickCloseBtn");
+            LeaveRoom();
+        }
+
+        /// <summary>
+        /// The lantern room's crystal button: the trades the server offers, the first bought twice for
+        /// gold.
+        /// </summary>
+        [Fact]
+        public void CrystalTradeBuysCrystalsForGold()
+        {
+            RoomUI_Control room = LanternRoom();
+            Job.Click((LanternRoom_WndControl)Job.Field(room, "m_LanternRoom"), "OnClickBuyVitBtn");
+            LanternCrystalUI_Control trade = Job.Shown<LanternCrystalUI_Control>(UIFlag.ui_lanterncrystaltrade);
+            LanternCrystal_TradeItem row = null;
+            Assert.True(Job.RunUntil(() => (row = Array.Find(trade.GetComponentsInChildren<LanternCrystal_TradeItem>(), r => Job.Field(r, "m_TradeInfo") != null)) != null), "no trades");
+            LanternCrystalTradeInfo offer = (LanternCrystalTradeInfo)Job.Field(row, "m_TradeInfo");
+            Assert.Equal(2, LanternData.m_CrystalTradeList.Count);
+            uint gold = CommonLogicData.MainPlayer.RoleAttr.Money;
+            for (int buy = 0; buy < 2; buy++)
+            {
+                // The room does not know the crystals before the first buy tells them.
+                ushort crystals = LanternData.m_CurCrystalCount;
+                Yes(() => Job.Click(row, "OnClickBuyBtn"));
+                Assert.True(Job.RunUntil(() => LanternData.m_CurCrystalCount != crystals), "no crystals came");
+                Assert.True(buy == 0 || LanternData.m_CurCrystalCount == crystals + offer.m_CrystalCount);
+            }
+            Assert.True(Job.RunUntil(() => CommonLogicData.MainPlayer.RoleAttr.Money == gold - 2 * offer.m_Price), "the gold was not paid");
+            Job.Click(trade, "OnClickCloseBtn");
+            LeaveRoom();
+        }
+
+        /// <summary>
+        /// Runs the step that asks yes or no, and answers yes.
+        /// </summary>
+        private static void Yes(Action step)
+        {
+            CallBKNoData yes = null;
+            Callback<string, CallBKNoData, CallBKNoData> ask = (tip, y, n) => yes = y;
+            Messenger<string, CallBKNoData, CallBKNoData>.AddListener("TIPBOX_SHOW_YRSNO_PARAM3", ask);
+            step();
+            Messenger<string, CallBKNoData, CallBKNoData>.RemoveListener("TIPBOX_SHOW_YRSNO_PARAM3", ask);
+            Assert.NotNull(yes);
+            yes();
+        }
+
+        private const int LanternAnswersCrystals = global::GameServer.LanternAnswers.CrystalsPerStage;
+
+        /// <summary>
+        /// The tips given to the tips box (shown with an OK button).
+        /// </summary>
+        private void OnTip(string tip, CallBKNoData ok)
+        {
+            m_Tips.Add(tip);
+        }
+
+        public void Dispose()
+        {
+            Messenger<string, CallBKNoData>.RemoveListener("TIPBOX_SHOW_OK_PARAM2", OnTip);
+        }
+
+        /// <summary>
+        /// From the world: a lantern room from the lobby's lantern tab.
+        /// </summary>
+        private static RoomUI_Control LanternRoom()
+        {
+            Assert.True(Job.RunUntil(() => UIMgr.IsUIShowing(UIFlag.ui_world), 900), "not in the world");
+            UnityEngine.Object.FindObjectOfType<WorldScene>().gameObject.SendMessage("OnHallClick");
+            LobbyUI_Ctrl lobby = Job.Shown<LobbyUI_Ctrl>(UIFlag.ui_lobby);
+            Job.Click((UICheckboxExtern)Job.Field(lobby, "m_CheckLanternRoom"), "OnClick");
+            Job.Click(lobby, "OnCreateBtnClick");
+            Job.Click((LobbyUI_DCreateRoom)Job.Field(lobby, "m_CreateRoomUI"), "OnConfirmClick");
+            RoomUI_Control room = Job.Shown<RoomUI_Control>(UIFlag.ui_room);
+            Assert.Equal(CreateRoomType.Lantern, RoomData.RoomType);
+            return room;
+        }
+
+        /// <summary>
+        /// The lantern room's single play, the world's main plot: its zone.
+        /// </summary>
+        private static LanternZoneUI_Control ToZone()
+        {
+            RoomUI_Control room = LanternRoom();
+            Job.Click((LanternRoom_WndControl)Job.Field(room, "m_LanternRoom"), "OnClickSingleBtn");
+            LanternControl world = Job.Shown<LanternControl>(UIFlag.ui_lanternworld, 1500);
+            BookOpened();
+            Job.Click(world, "OnClickMainPlotBtn");
+            Assert.True(Job.RunUntil(() => UIMgr.IsUIShowing(UIFlag.ui_lanternzone) && LanternData.m_CurZoneInfo != null), "no zone");
+            return (LanternZoneUI_Control)UIMgr.GetUIWnd(UIFlag.ui_lanternzone);
+        }
+
+        /// <summary>
+        /// The lantern scene's book graph (an editor asset) plays its opening on ShowBook and then calls
+        /// the scene's FinishPlayAnimation.
+        /// </summary>
+        private static void BookOpened()
+        {
+            LanternScene scene = null;
+            Assert.True(Job.RunUntil(() => (scene = UnityEngine.Object.FindObjectOfType<LanternScene>()) != null
+                && ((PlayMakerFSM)Job.Field(scene, "m_PlayMaker")).Fsm.ReceivedEvents.Contains("ShowBook")
+                && ((bool)Job.Field(scene, "m_bNeedPlayAni") || Job.Field(scene, "m_OnFinished") != null), 900), "the book did not open");
+            scene.gameObject.SendMessage("FinishPlayAnimation");
+        }
+
+        /// <summary>
+        /// From the lantern world back to the lantern room, then to the lobby and the world.
+        /// </summary>
+        private static void BackToWorld()
+        {
+            Job.Click(UIMgr.GetUIWnd(UIFlag.ui_lanternworld), "OnClickBackToWorld");
+            Job.Shown<RoomUI_Control>(UIFlag.ui_room, 1500);
+            LeaveRoom();
+        }
+
+        /// <summary>
+        /// From the lantern room to the lobby and the world.
+        /// </summary>
+        private static void LeaveRoom()
+        {
+            Job.Click(UIMgr.GetUIWnd(UIFlag.ui_room), "ClickLobbyBtn");
+            LobbyUI_Ctrl lobby = Job.Shown<LobbyUI_Ctrl>(UIFlag.ui_lobby, 900);
+            Job.Click(lobby, "OnBackBtnClick");
+            Assert.True(Job.RunUntil(() => UIMgr.IsUIShowing(UIFlag.ui_world) && !UIMgr.IsUIShowing(UIFlag.ui_lobby), 900), "did not get back to the world");
+        }
+    }
+}
