@@ -95,6 +95,7 @@ namespace GameServer
         private readonly RoomAnswers m_Rooms;
         private readonly ItemAnswers m_Items;
         private readonly MallAnswers m_Mall;
+        private readonly FriendAnswers m_Friends;
         private readonly Dictionary<uint, Progress> m_Progress = new Dictionary<uint, Progress>();
         private readonly Dictionary<Session, Stage> m_StageOf = new Dictionary<Session, Stage>();
         private readonly Dictionary<uint, Invite> m_Invites = new Dictionary<uint, Invite>();
@@ -103,12 +104,13 @@ namespace GameServer
         private RequestHandler m_RoomEnd;
         private uint m_nNextStageID = 1;
 
-        public LanternAnswers(GameServer server, RoomAnswers rooms, ItemAnswers items, MallAnswers mall)
+        public LanternAnswers(GameServer server, RoomAnswers rooms, ItemAnswers items, MallAnswers mall, FriendAnswers friends)
         {
             m_Server = server;
             m_Rooms = rooms;
             m_Items = items;
             m_Mall = mall;
+            m_Friends = friends;
         }
 
         /// <summary>
@@ -129,6 +131,7 @@ namespace GameServer
             m_Server.Register(GameMsgType.MSG_C2S_ExchangeLanternItem, OnExchange);
             m_Server.Register(GameMsgType.MSG_C2S_GetVipBuyCrystalInfo, OnCrystalTrades);
             m_Server.Register(GameMsgType.MSG_C2S_RequestBuyCrystal, OnBuyCrystal);
+            m_Server.Register(GameMsgType.MSG_C2S_RequestLanternRankList, OnRankList);
             m_Server.RoleEntered.Add(SendSimpleInfo);
             m_Server.RoleEntered.Add(SendShop);
         }
@@ -494,11 +497,7 @@ namespace GameServer
         private void SendSimpleInfo(Session session, Account account)
         {
             Progress progress = ProgressOf(session);
-            byte bestZone = 1;
-            foreach (byte zone in progress.m_OpenStage.Keys)
-            {
-                bestZone = Math.Max(bestZone, zone);
-            }
+            byte bestZone = BestZone(progress);
             session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_GetLanternSimpleInfo, w =>
             {
                 WriteZones(w, progress);
@@ -517,6 +516,70 @@ namespace GameServer
                 w.PutBool(false);
                 w.PutUInt(0);
                 w.PutUShort(0);
+            }));
+        }
+
+        public const int RanksPerPage = 6;
+
+        /// <summary>
+        /// The role's furthest stage: the last zone open and its highest open stage.
+        /// </summary>
+        private static byte BestZone(Progress progress)
+        {
+            byte best = 1;
+            foreach (byte zone in progress.m_OpenStage.Keys)
+            {
+                best = Math.Max(best, zone);
+            }
+            return best;
+        }
+
+        /// <summary>
+        /// The board: the role and its friends, by their lantern stars (the
+        /// page asked for, pages counted from 0, told counted from 1), and the role's own place.
+        /// </summary>
+        private void OnRankList(Session session, GameMsgType msgType, byte[] body)
+        {
+            RankListIn req = m_Server.Read<RankListIn>(session, body);
+            if (req == null || ProgressOf(session) == null)
+            {
+                return;
+            }
+            uint me = session.m_Account.m_Role.m_nRoleID;
+            List<uint> board = new List<uint>();
+            foreach (uint roleID in m_Progress.Keys)
+            {
+                if (roleID == me || m_Friends.AreFriends(me, roleID))
+                {
+                    board.Add(roleID);
+                }
+            }
+            board.Sort((a, b) => m_Progress[b].TotalStars != m_Progress[a].TotalStars ? m_Progress[b].TotalStars.CompareTo(m_Progress[a].TotalStars) : a.CompareTo(b));
+            int first = req.m_RequestPage * RanksPerPage;
+            int count = Math.Max(0, Math.Min(RanksPerPage, board.Count - first));
+            Progress mine = m_Progress[me];
+            byte myZone = BestZone(mine);
+            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_RequestLanternRankListRes, w =>
+            {
+                w.PutUShort((ushort)(req.m_RequestPage + 1));
+                w.PutUShort((ushort)board.Count);
+                w.PutUShort((ushort)count);
+                for (int i = first; i < first + count; i++)
+                {
+                    Progress progress = m_Progress[board[i]];
+                    byte zone = BestZone(progress);
+                    w.PutUInt(board[i]);
+                    w.PutString(m_Server.AccountOfRole(board[i]).m_Role.m_strName);
+                    w.PutUShort((ushort)(i + 1));
+                    w.PutUShort(progress.TotalStars);
+                    w.PutString("Zone " + zone);
+                    w.PutString("Stage " + zone + "-" + progress.OpenStage(zone));
+                }
+                w.PutUShort((ushort)(board.IndexOf(me) + 1));
+                w.PutByte(myZone);
+                w.PutString("Zone " + myZone);
+                w.PutByte(mine.OpenStage(myZone));
+                w.PutString("Stage " + myZone + "-" + mine.OpenStage(myZone));
             }));
         }
 
@@ -619,6 +682,15 @@ namespace GameServer
         #endregion
 
         #region the requests as the server reads them
+
+        public class RankListIn : GameMsg_C2S_RequestLanternRankList
+        {
+            public override bool doDecode(NetReadBuffer DataIn)
+            {
+                m_RequestPage = DataIn.GetUShort();
+                return true;
+            }
+        }
 
         public class EnterStageIn : GameMsg_C2S_RequestEnterStage
         {

@@ -27,9 +27,9 @@ namespace GameServer
         private readonly Dictionary<uint, DateTime> m_NextFreeCall = new Dictionary<uint, DateTime>();
         private readonly Random m_Random = new Random();
 
-        public static LanternAnswers Attach(GameServer server, RoomAnswers rooms, ItemAnswers items, MallAnswers mall)
+        public static LanternAnswers Attach(GameServer server, RoomAnswers rooms, ItemAnswers items, MallAnswers mall, FriendAnswers friends)
         {
-            LanternAnswers a = new LanternAnswers(server, rooms, items, mall);
+            LanternAnswers a = new LanternAnswers(server, rooms, items, mall, friends);
             server.Register(GameMsgType.MSG_C2S_GetLanternBaseInfo, a.OnGetBaseInfo);
             server.Register(GameMsgType.MSG_C2S_RequestMainStageList, a.OnMainStageList);
             server.Register(GameMsgType.MSG_C2S_RequestInstanceZoneInfo, a.OnZoneInfo);

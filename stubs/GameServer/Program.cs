@@ -30,7 +30,7 @@ namespace GameServer
             ChallengeAnswers.Attach(server, groups);
             RecruitAnswers.Attach(server, groups);
             ChatAnswers.Attach(server, groups.GroupOf, friends);
-            LanternAnswers.Attach(server, rooms, items, mall);
+            LanternAnswers.Attach(server, rooms, items, mall, friends);
             ShowAnswers.Attach(server);
             WeddingAnswers.Attach(server, social);
             InfoCenterAnswers.Attach(server);

@@ -51,6 +51,30 @@ namespace Game.Tests
             Leave(room);
         }
 
+        /// <summary>
+        /// A second role's room is on the hall's list; a click on its row enters it.
+        /// </summary>
+        [Fact]
+        public void SecondRolesRoomEnteredFromTheHallList()
+        {
+            using (SecondClient host = Second())
+            {
+                host.Send(new GameMsg_C2S_RequestCreateAmusementRoom() { m_SceneID = 1, m_RoomName = "Listed park" });
+                uint roomID = host.WaitFor<GameMsg_S2C_RequestCreateAmusementRoomSuc>(GameMsgType.MSG_S2C_CreateAmuseRoomSuc).m_RoomInfo.m_RoomID;
+                Assert.True(Job.RunUntil(() => UIMgr.IsUIShowing(UIFlag.ui_world), 900), "not in the world");
+                UnityEngine.Object.FindObjectOfType<WorldScene>().gameObject.SendMessage("OnAmusementClick");
+                AmusementHall_Control hall = Job.Shown<AmusementHall_Control>(UIFlag.ui_amusementhall);
+                AmusementHall_RoomItem row = null;
+                Assert.True(Job.RunUntil(() => (row = Array.Find(hall.GetComponentsInChildren<AmusementHall_RoomItem>(), r => r.m_nRoomID == roomID)) != null), "the room is not listed");
+                Assert.Equal("Listed park", ((UILabel)Job.Field(row, "m_RoomName")).text);
+                Job.Click(hall, "OnClickRoom", row.gameObject);
+                AmusementUI_Control room = Job.Shown<AmusementUI_Control>(UIFlag.ui_amusementroom, 1500);
+                Assert.Equal(roomID, AmusementData.m_RoomId);
+                Assert.False(AmusementData.m_IsHost);
+                Leave(room);
+            }
+        }
+
         [Fact]
         public void SecondRolesInvitationsIntoItsRoomAndOntoItsBench()
         {

@@ -10,6 +10,7 @@ using PrideLor.Client.Logic.Room;
 using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Lantern;
+using PrideLor.Client.Network.Room;
 using UnityEngine;
 using Xunit;
 
@@ -57,6 +58,73 @@ namespace Game.Tests
             Job.Click(score, "OnClickNextBtn");
             BookOpened();
             Assert.True(Job.RunUntil(() => UIMgr.IsUIShowing(UIFlag.ui_lanternworld) && LanternData.m_CurZoneInfo != null && LanternData.m_CurZoneInfo.m_CurStageIndex == 2, 900), "stage 2 is not open");
+            BackToWorld();
+        }
+
+        /// <summary>
+        /// In the lantern world, a second role asks the role's help in its stage: the invitation from
+        /// the message box is taken, both play the stage, and the role's stage score lists both.
+        /// </summary>
+        [Fact]
+        public void SecondRolesStageInvitationTakenAndPlayed()
+        {
+            ToZone();
+            using (SecondClient friend = new SecondClient("l" + Environment.TickCount, "Lantern friend", m_World.Server.Port))
+            {
+                friend.Send(new GameMsg_C2S_RequestEnterStage() { m_IsMainStage = true, m_ZoneIndex = 1, m_StageIndex = 1, m_FriendId = CommonLogicData.MainPlayerID });
+                Predicate<MsgBoxInfo> invited = m => m.m_UIFlag == UIFlag.ui_lanterninvite && ((LanternInviteData)m.m_WndData).m_FriendId == friend.Role.RoleID;
+                Assert.True(Job.RunUntil(() => MsgBoxData.ListMsg.Exists(invited)), "no invitation came");
+                MsgBoxInfo entry = MsgBoxData.ListMsg.Find(invited);
+                UIMgr.ShowUISync(entry.m_UIFlag, entry.m_WndData, UIFlag.ui_msgbox);
+                Job.Click(Job.Shown<LanternInviteUI_Control>(UIFlag.ui_lanterninvite), "OnConfirmClick");
+                friend.WaitFor<GameMsg_S2C_EnterStageSuc>(GameMsgType.MSG_S2C_EnterStageSuc);
+                friend.Send(new GameMsg_C2S_EndRoom());
+                LanternStageScoreUI_Control score = Job.Shown<LanternStageScoreUI_Control>(UIFlag.ui_lanternstagescore, 3000);
+                Assert.Equal(2, LanternData.m_PlayerScore.Count);
+                Assert.Equal("Lantern friend", LanternData.m_PlayerScore.Find(p => p.m_Pos == 1).m_Name);
+                Assert.True(friend.WaitFor<GameMsg_S2C_LanternStageEnd>(GameMsgType.MSG_S2C_LanternStageEnd).m_IsSuc);
+                Job.Click(score, "OnClickCloseBtn");
+            }
+            BookOpened();
+            BackToWorld();
+        }
+
+        /// <summary>
+        /// The lantern room's host picks zone 1's first stage on the room's stage choice: its info's
+        /// button sets the room's stage, its song and the crystals it costs.
+        /// </summary>
+        [Fact]
+        public void LanternRoomHostPicksAnOpenStage()
+        {
+            RoomUI_Control room = LanternRoom();
+            Job.Click((LanternRoom_WndControl)Job.Field(room, "m_LanternRoom"), "OnClickLanternStageBtn");
+            LanternMultiCtrl choose = Job.Shown<LanternMultiCtrl>(UIFlag.ui_lantern_multi_choose);
+            Assert.True(Job.RunUntil(() => LanternData.m_CurZoneInfo != null && LanternData.m_CurZoneInfo.m_ZoneIndex == RoomData.CurZoneID), "no zone");
+            LanternMultiItem first = Array.Find(choose.GetComponentsInChildren<LanternMultiItem>(), i => i.StageIndex == 1);
+            Job.Click(first, "OnClick");
+            LanternStageInfoCtrl info = Job.Shown<LanternStageInfoCtrl>(UIFlag.ui_lantern_stage_info);
+            Job.Click((LanternZone_StageInfo)Job.Field(info, "m_StageInfo"), "OnClickNextBtn");
+            Assert.True(Job.RunUntil(() => RoomData.CrystalNeed == LanternAnswersCrystals && !UIMgr.IsUIShowing(UIFlag.ui_lantern_stage_info)), "the room's stage did not change");
+            Assert.Equal(1u, RoomData.CurStageID);
+            Assert.Equal(global::GameServer.LanternAnswers.StageSong, RoomData.ChoosedSongID);
+            Job.Click(choose, "OnClickBack");
+            LeaveRoom();
+        }
+
+        /// <summary>
+        /// The lantern world's board lists the role among its friends by stars.
+        /// </summary>
+        [Fact]
+        public void LanternBoardListsTheRole()
+        {
+            RoomUI_Control room = LanternRoom();
+            Job.Click((LanternRoom_WndControl)Job.Field(room, "m_LanternRoom"), "OnClickSingleBtn");
+            LanternControl world = Job.Shown<LanternControl>(UIFlag.ui_lanternworld, 1500);
+            BookOpened();
+            Job.Click(world, "OnClickLanternBoardBtn");
+            LanternBoardItem row = null;
+            Assert.True(Job.RunUntil(() => (row = Array.Find(world.GetComponentsInChildren<LanternBoardItem>(), r => (uint)Job.Field(r, "m_nFriendID") == CommonLogicData.MainPlayerID)) != null), "the role is not on the board");
+            Assert.Equal("1", ((UILabel)Job.Field(row, "m_LabelFriendRank")).text);
             BackToWorld();
         }
 
@@ -191,7 +259,7 @@ namespace Game.Tests
         /// </summary>
         private static void BackToWorld()
         {
-            Job.Click(UIMgr.GetUIWnd(UIFlag.ui_lanternworld), "OnClickBackToWorld");
+            Job.Click(Job.Shown<LanternControl>(UIFlag.ui_lanternworld, 900), "OnClickBackToWorld");
             Job.Shown<RoomUI_Control>(UIFlag.ui_room, 1500);
             LeaveRoom();
         }
