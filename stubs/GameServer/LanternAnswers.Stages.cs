@@ -36,6 +36,12 @@ namespace GameServer
         public class Progress
         {
             public ushort m_nCrystals = MaxCrystal;
+            /// <summary>
+            /// Crystals given by each friend and not taken yet; the friends given to; crystals taken.
+            /// </summary>
+            public Dictionary<uint, uint> m_VitFrom = new Dictionary<uint, uint>();
+            public HashSet<uint> m_VitGivenTo = new HashSet<uint>();
+            public uint m_nVitTaken;
             public Dictionary<byte, byte> m_OpenStage = new Dictionary<byte, byte>() { { 1, 1 } };
             public Dictionary<int, byte> m_Stars = new Dictionary<int, byte>();
 
@@ -132,6 +138,9 @@ namespace GameServer
             m_Server.Register(GameMsgType.MSG_C2S_GetVipBuyCrystalInfo, OnCrystalTrades);
             m_Server.Register(GameMsgType.MSG_C2S_RequestBuyCrystal, OnBuyCrystal);
             m_Server.Register(GameMsgType.MSG_C2S_RequestLanternRankList, OnRankList);
+            m_Server.Register(GameMsgType.MSG_C2S_GetFriendContactInfo, OnFriendVit);
+            m_Server.Register(GameMsgType.MSG_C2S_GiveVitToFriend, OnGiveVit);
+            m_Server.Register(GameMsgType.MSG_C2S_GetVitFromFrined, OnAcceptVit);
             m_Server.RoleEntered.Add(SendSimpleInfo);
             m_Server.RoleEntered.Add(SendShop);
         }
@@ -491,8 +500,9 @@ namespace GameServer
         #endregion
 
         /// <summary>
-        /// The role's lantern on entering the world: its zones and furthest stage. No energy from
-        /// friends, no ten-times play, no sweep; the lantern guide is not kept, so it counts as done.
+        /// The role's lantern on entering the world: its zones and furthest stage, the crystals
+        /// friends give. No ten-times play, no sweep; the lantern guide is not kept, so it counts as
+        /// done.
         /// </summary>
         private void SendSimpleInfo(Session session, Account account)
         {
@@ -501,9 +511,9 @@ namespace GameServer
             session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_GetLanternSimpleInfo, w =>
             {
                 WriteZones(w, progress);
-                w.PutUInt(0);
-                w.PutUInt(0);
-                w.PutUInt(0);
+                w.PutUInt(VitOnce);
+                w.PutUInt(VitDailyMax);
+                w.PutUInt(progress.m_nVitTaken);
                 w.PutUInt(0);
                 w.PutByte(0);
                 w.PutUInt(0);
@@ -582,6 +592,145 @@ namespace GameServer
                 w.PutString("Stage " + myZone + "-" + mine.OpenStage(myZone));
             }));
         }
+
+        #region crystals from friends
+
+        public const uint VitOnce = 2;
+        public const uint VitDailyMax = 10;
+        public const ushort VitNoneToTake = 36;
+        public const ushort VitTakenMax = 41;
+
+        private List<uint> FriendsOf(uint roleID)
+        {
+            List<uint> friends = new List<uint>();
+            foreach (uint other in m_Progress.Keys)
+            {
+                if (other != roleID && m_Friends.AreFriends(roleID, other))
+                {
+                    friends.Add(other);
+                }
+            }
+            return friends;
+        }
+
+        /// <summary>
+        /// Each friend: whether the role has given them crystals, and the crystals they gave.
+        /// </summary>
+        private void OnFriendVit(Session session, GameMsgType msgType, byte[] body)
+        {
+            Progress progress = ProgressOf(session);
+            if (progress == null)
+            {
+                return;
+            }
+            List<uint> friends = FriendsOf(session.m_Account.m_Role.m_nRoleID);
+            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_GetFriendContactInfoResult, w =>
+            {
+                w.PutUShort((ushort)friends.Count);
+                foreach (uint friend in friends)
+                {
+                    uint given = progress.m_VitGivenTo.Contains(friend) ? VitOnce : 0;
+                    uint from;
+                    progress.m_VitFrom.TryGetValue(friend, out from);
+                    w.PutUInt(friend);
+                    w.PutUInt(given > 0 ? 1u : 0u);
+                    w.PutUInt(given);
+                    w.PutUInt(0);
+                    w.PutUInt(from);
+                    w.PutUInt(0);
+                }
+            }));
+        }
+
+        /// <summary>
+        /// Crystals given once to each friend named; each friend online hears it.
+        /// </summary>
+        private void OnGiveVit(Session session, GameMsgType msgType, byte[] body)
+        {
+            VitIn req = m_Server.Read<VitIn>(session, body);
+            Progress progress = ProgressOf(session);
+            if (req == null || progress == null)
+            {
+                return;
+            }
+            Role me = session.m_Account.m_Role;
+            List<uint> given = new List<uint>();
+            List<uint> failed = new List<uint>();
+            foreach (uint friend in req.m_Roles)
+            {
+                if (!m_Progress.ContainsKey(friend) || !m_Friends.AreFriends(me.m_nRoleID, friend) || !progress.m_VitGivenTo.Add(friend))
+                {
+                    failed.Add(friend);
+                    continue;
+                }
+                given.Add(friend);
+                Dictionary<uint, uint> from = m_Progress[friend].m_VitFrom;
+                uint count;
+                from.TryGetValue(me.m_nRoleID, out count);
+                from[me.m_nRoleID] = count + VitOnce;
+                Session other = m_Server.SessionOfRole(friend);
+                if (other != null)
+                {
+                    other.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_GiveVitToFriendNotice, w => { w.PutUInt(me.m_nRoleID); w.PutString(me.m_strName); w.PutUInt(VitOnce); }));
+                }
+            }
+            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_GiveVitToFriendResult, w => { WriteRoles(w, given); WriteRoles(w, failed); }));
+        }
+
+        /// <summary>
+        /// The crystals each friend named gave are taken, up to the day's most.
+        /// </summary>
+        private void OnAcceptVit(Session session, GameMsgType msgType, byte[] body)
+        {
+            VitIn req = m_Server.Read<VitIn>(session, body);
+            Progress progress = ProgressOf(session);
+            if (req == null || progress == null)
+            {
+                return;
+            }
+            List<uint> taken = new List<uint>();
+            Dictionary<uint, ushort> failed = new Dictionary<uint, ushort>();
+            foreach (uint friend in req.m_Roles)
+            {
+                uint count;
+                if (!progress.m_VitFrom.TryGetValue(friend, out count) || count == 0)
+                {
+                    failed[friend] = VitNoneToTake;
+                }
+                else if (progress.m_nVitTaken + count > VitDailyMax)
+                {
+                    failed[friend] = VitTakenMax;
+                }
+                else
+                {
+                    taken.Add(friend);
+                    progress.m_VitFrom.Remove(friend);
+                    progress.m_nVitTaken += count;
+                    progress.m_nCrystals = (ushort)Math.Min(ushort.MaxValue, progress.m_nCrystals + count);
+                }
+            }
+            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_GetVitFromFrinedResult, w =>
+            {
+                WriteRoles(w, taken);
+                w.PutUShort((ushort)failed.Count);
+                foreach (KeyValuePair<uint, ushort> fail in failed)
+                {
+                    w.PutUInt(fail.Key);
+                    w.PutUShort(fail.Value);
+                }
+            }));
+        }
+
+        private static void WriteRoles(NetWriteBuffer w, List<uint> roles)
+        {
+            w.PutUShort((ushort)roles.Count);
+            foreach (uint role in roles)
+            {
+                w.PutUInt(role);
+            }
+        }
+
+        #endregion
 
         #region shop and crystals
 
@@ -682,6 +831,24 @@ namespace GameServer
         #endregion
 
         #region the requests as the server reads them
+
+        /// <summary>
+        /// GameMsg_C2S_GiveVitToFriend's and GameMsg_C2S_GetVitFromFrined's layout: the roles.
+        /// </summary>
+        public class VitIn : GameMsg_C2S_GiveVitToFriend
+        {
+            public List<uint> m_Roles = new List<uint>();
+
+            public override bool doDecode(NetReadBuffer DataIn)
+            {
+                ushort count = DataIn.GetUShort();
+                for (int i = 0; i < count; i++)
+                {
+                    m_Roles.Add(DataIn.GetUInt());
+                }
+                return true;
+            }
+        }
 
         public class RankListIn : GameMsg_C2S_RequestLanternRankList
         {

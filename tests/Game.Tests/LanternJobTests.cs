@@ -4,11 +4,13 @@ using PrideLor.Client.Common;
 using PrideLor.Client.Common.Messengers;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Logic;
+using PrideLor.Client.Logic.Friend;
 using PrideLor.Client.Logic.Lantern;
 using PrideLor.Client.Logic.MsgBox;
 using PrideLor.Client.Logic.Room;
 using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Network;
+using PrideLor.Client.Network.Friend;
 using PrideLor.Client.Network.Lantern;
 using PrideLor.Client.Network.Room;
 using UnityEngine;
@@ -117,15 +119,51 @@ namespace Game.Tests
         [Fact]
         public void LanternBoardListsTheRole()
         {
-            RoomUI_Control room = LanternRoom();
-            Job.Click((LanternRoom_WndControl)Job.Field(room, "m_LanternRoom"), "OnClickSingleBtn");
-            LanternControl world = Job.Shown<LanternControl>(UIFlag.ui_lanternworld, 1500);
-            BookOpened();
+            LanternControl world = ToLanternWorld();
             Job.Click(world, "OnClickLanternBoardBtn");
             LanternBoardItem row = null;
             Assert.True(Job.RunUntil(() => (row = Array.Find(world.GetComponentsInChildren<LanternBoardItem>(), r => (uint)Job.Field(r, "m_nFriendID") == CommonLogicData.MainPlayerID)) != null), "the role is not on the board");
             Assert.Equal("1", ((UILabel)Job.Field(row, "m_LabelFriendRank")).text);
             BackToWorld();
+        }
+
+        /// <summary>
+        /// A friend gives the role crystals; in the lantern world the role's crystal panel lists the
+        /// friend on its give and take pages: the role gives the friend crystals and takes the
+        /// friend's.
+        /// </summary>
+        [Fact]
+        public void CrystalsGivenAndTakenBetweenFriends()
+        {
+            using (SecondClient friend = new SecondClient("v" + Environment.TickCount, "Crystal friend", m_World.Server.Port))
+            {
+                friend.Send(new GameMsg_C2S_FriendApplication() { m_nRoleID = CommonLogicData.MainPlayerID, m_callTo = 1, m_callBy = 1 });
+                Predicate<MsgBoxInfo> asked = m => m.m_UIFlag == UIFlag.ui_friend_accept && ((FriendUIAcceptData)m.m_WndData).m_nRoleId == friend.Role.RoleID;
+                Assert.True(Job.RunUntil(() => MsgBoxData.ListMsg.Exists(asked)));
+                UIMgr.ShowUISync(UIFlag.ui_friend_accept, MsgBoxData.ListMsg.Find(asked).m_WndData, UIFlag.ui_msgbox);
+                Job.Click(Job.Shown<UIWnd>(UIFlag.ui_friend_accept), "OnClickAccept");
+                Assert.True(Job.RunUntil(() => FriendData.IsInFriendList(friend.Role.RoleID)));
+                friend.Send(new GameMsg_C2S_GiveVitToFriend() { m_SendIdList = { CommonLogicData.MainPlayerID } });
+                friend.WaitFor<GameMsgBase>(GameMsgType.MSG_S2C_GiveVitToFriendResult);
+
+                ToLanternWorld();
+                LanternVitControl vit = UnityEngine.Object.FindObjectOfType<LanternVitControl>();
+                Job.Click(vit, "OnClickVitIcon");
+                Job.Click(FriendRow(vit, friend.Role.RoleID), "OnClickBtn");
+                Assert.True(friend.WaitFor<GameMsg_S2C_GiveVitToFriendNotice>(GameMsgType.MSG_S2C_GiveVitToFriendNotice).m_nGetVitNum > 0);
+                ushort crystals = LanternData.m_CurCrystalCount;
+                Job.Click(vit, "OnClickShowAccept");
+                Job.Click(FriendRow(vit, friend.Role.RoleID), "OnClickBtn");
+                Assert.True(Job.RunUntil(() => LanternData.m_CurCrystalCount == crystals + global::GameServer.LanternAnswers.VitOnce), "the friend's crystals were not taken");
+                BackToWorld();
+            }
+        }
+
+        private static LanternVit_FriendItem FriendRow(LanternVitControl vit, uint friendID)
+        {
+            LanternVit_FriendItem row = null;
+            Assert.True(Job.RunUntil(() => (row = Array.Find(vit.GetComponentsInChildren<LanternVit_FriendItem>(), r => r.gameObject.activeInHierarchy && (uint)Job.Field(r, "m_UserId") == friendID)) != null), "the friend is not listed");
+            return row;
         }
 
         /// <summary>
@@ -228,15 +266,23 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The lantern room's single play, the world's main plot: its zone.
+        /// The lantern room's single play: the lantern world.
         /// </summary>
-        private static LanternZoneUI_Control ToZone()
+        private static LanternControl ToLanternWorld()
         {
             RoomUI_Control room = LanternRoom();
             Job.Click((LanternRoom_WndControl)Job.Field(room, "m_LanternRoom"), "OnClickSingleBtn");
             LanternControl world = Job.Shown<LanternControl>(UIFlag.ui_lanternworld, 1500);
             BookOpened();
-            Job.Click(world, "OnClickMainPlotBtn");
+            return world;
+        }
+
+        /// <summary>
+        /// The lantern world's main plot: its zone.
+        /// </summary>
+        private static LanternZoneUI_Control ToZone()
+        {
+            Job.Click(ToLanternWorld(), "OnClickMainPlotBtn");
             Assert.True(Job.RunUntil(() => UIMgr.IsUIShowing(UIFlag.ui_lanternzone) && LanternData.m_CurZoneInfo != null), "no zone");
             return (LanternZoneUI_Control)UIMgr.GetUIWnd(UIFlag.ui_lanternzone);
         }
