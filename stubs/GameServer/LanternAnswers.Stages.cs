@@ -1,5 +1,6 @@
 // Stand-in for the game server's lantern stages (entered alone or with a friend who takes the invitation, played
-// to their score), the lantern shop, the crystal trade and a lantern room's stage choice.
+// to their score), the lantern shop, the crystal trade, crystals given by friends, the friends' board and a lantern
+// room's stage choice.
 using System;
 using System.Collections.Generic;
 using System.IO;

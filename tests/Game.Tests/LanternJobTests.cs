@@ -92,6 +92,30 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// A stage not open yet is refused; a friend's help declined on the invitation screen tells
+        /// the inviter, with the type the help screen offers to go on alone for.
+        /// </summary>
+        [Fact]
+        public void StageRefusedWhenClosedOrWhenTheFriendDeclines()
+        {
+            using (SecondClient inviter = new SecondClient("d" + Environment.TickCount, "Declined friend", m_World.Server.Port))
+            {
+                inviter.Send(new GameMsg_C2S_RequestEnterStage() { m_IsMainStage = true, m_ZoneIndex = 1, m_StageIndex = 3 });
+                GameMsg_S2C_EnterStageFail closed = inviter.WaitFor<GameMsg_S2C_EnterStageFail>(GameMsgType.MSG_S2C_EnterStageFail);
+                Assert.Equal("LanternZone_NotOpen", closed.m_strError);
+
+                inviter.Send(new GameMsg_C2S_RequestEnterStage() { m_IsMainStage = true, m_ZoneIndex = 1, m_StageIndex = 1, m_FriendId = CommonLogicData.MainPlayerID });
+                Predicate<MsgBoxInfo> invited = m => m.m_UIFlag == UIFlag.ui_lanterninvite && ((LanternInviteData)m.m_WndData).m_FriendId == inviter.Role.RoleID;
+                Assert.True(Job.RunUntil(() => MsgBoxData.ListMsg.Exists(invited)), "no invitation came");
+                UIMgr.ShowUISync(UIFlag.ui_lanterninvite, MsgBoxData.ListMsg.Find(invited).m_WndData, UIFlag.ui_msgbox);
+                Job.Click(Job.Shown<LanternInviteUI_Control>(UIFlag.ui_lanterninvite), "OnClickCancelBtn");
+                GameMsg_S2C_EnterStageFail declined = inviter.WaitFor<GameMsg_S2C_EnterStageFail>(GameMsgType.MSG_S2C_EnterStageFail);
+                Assert.Equal(global::GameServer.LanternAnswers.FriendRefused, declined.m_ErrorType);
+                Assert.False(UIMgr.IsUIShowing(UIFlag.ui_lanterninvite));
+            }
+        }
+
+        /// <summary>
         /// The lantern room's host picks zone 1's first stage on the room's stage choice: its info's
         /// button sets the room's stage, its song and the crystals it costs.
         /// </summary>
