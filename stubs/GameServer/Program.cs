@@ -22,7 +22,7 @@ namespace GameServer
             VipAnswers.Attach(server, items);
             FriendAnswers friends = FriendAnswers.Attach(server);
             MailAnswers.Attach(server, friends, items);
-            AmusementAnswers.Attach(server);
+            AmusementAnswers.Attach(server, items);
             SocialAnswers social = SocialAnswers.Attach(server);
             ActivityAnswers activities = ActivityAnswers.Attach(server, items);
             QuestAnswers.Attach(server, items);
@@ -34,7 +34,7 @@ namespace GameServer
             RecruitAnswers.Attach(server, groups);
             ChatAnswers.Attach(server, groups.GroupOf, friends);
             CatWalkAnswers.Attach(server, groups, items);
-            LanternAnswers.Attach(server);
+            LanternAnswers.Attach(server, rooms, items, mall, friends);
             MagicArrayAnswers.Attach(server, items);
             PuzzleAnswers.Attach(server, items);
             ShowAnswers.Attach(server);
