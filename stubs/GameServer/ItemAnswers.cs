@@ -269,6 +269,7 @@ namespace GameServer
                     {
                         items.Remove(Key(equip, slot));
                         ushort free = AddItem(session.m_Account.m_Role, worn.m_Info, worn.m_nCount);
+                        items[Key((ushort)Item_Column.ItemBagColumn_ClothCapsule, free)].m_nEffectId = worn.m_nEffectId;
                         SendPlace(session, equip, slot);
                         SendPlace(session, (ushort)Item_Column.ItemBagColumn_ClothCapsule, free);
                     }
