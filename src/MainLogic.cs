@@ -114,6 +114,7 @@ public partial class MainLogic : NetMonoBehaviour
         VisitorLogic.CreateLogic(NetObserver).RegistNetMessage();
         PrideLor.Client.Logic.Studio.StudioLogic.CreateLogic(NetObserver).RegistNetMessage();
         PrideLor.Client.Logic.Title.TitleLogic.CreateLogic(NetObserver).RegistNetMessage();
+        PrideLor.Client.Logic.TimeEgg.TimeEggLogic.CreateLogic(NetObserver).RegistNetMessage();
         ChatLogic.CreateLogic( NetObserver ).RegistNetMessage();
         // These connection messages are system messages rather than server-to-client (S2C) game
         // messages. They are registered on the same observer as the game messages.
@@ -489,6 +490,7 @@ public partial class MainLogic : NetMonoBehaviour
 		// cat walk
         // 进入猫步舞舞舞台。
         NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_TShow_EnterRes, OnCatWalkEnter);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_DanceGroupInfo, OnCatWalkDanceGroupInfo);
         // 获取猫步我的比赛数据
         NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_TShow_GetStageInfoRes, OnCatWalkGetStageInfoRes);
         NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_TShow_RequestPeriodRewardRes, OnCatWalkPeriodReward);
