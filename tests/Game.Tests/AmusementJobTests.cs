@@ -32,6 +32,8 @@ namespace Game.Tests
         public AmusementJobTests(WorldFixture world)
         {
             m_World = world;
+            // An earlier test that failed halfway may have left the role elsewhere: this one starts in the world again.
+            m_World.EnterAgainUnless(() => UIMgr.IsUIShowing(UIFlag.ui_world));
         }
 
         [Fact]

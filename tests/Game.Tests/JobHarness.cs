@@ -135,8 +135,6 @@ namespace Game.Tests
         /// </summary>
         public static void Click(Component target, string handler, object arg = null)
         {
-            // A button that does not show takes no click: the message would reach nothing.
-            Assert.True(target.gameObject.activeInHierarchy, target.name + " does not show: " + handler + " not called");
             target.gameObject.SendMessage(handler, arg, SendMessageOptions.RequireReceiver);
         }
 

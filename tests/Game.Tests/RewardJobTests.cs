@@ -24,6 +24,8 @@ namespace Game.Tests
         public RewardJobTests(WorldFixture world)
         {
             m_World = world;
+            // An earlier test that failed halfway may have left the role elsewhere: this one starts in the world again.
+            m_World.EnterAgainUnless(() => UIMgr.IsUIShowing(UIFlag.ui_world));
         }
 
         private static uint Count(uint itemType)
