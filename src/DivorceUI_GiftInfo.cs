@@ -81,7 +81,7 @@ public class DivorceUI_GiftInfo : MonoBehaviour
         if (m_CheckItemID != 0)
         {
             MallUtil.RequestSomeGoods(new List<uint>() { m_CheckItemID });
-            MsgWaitMgr.StartWaiting(GameMsgType.MSG_C2S_MallBuyMultipleFinsih);
+            MsgWaitMgr.StartWaiting(GameMsgType.MSG_S2C_MALL_GETSOMEGOODSRESULT);
         }
     }
 

@@ -102,7 +102,7 @@ public class RewardWithVipUIControl : UIWnd
         if (medalList.Count > 0)
         {
             NetworkMgr.SendMsg(new GameMsg_C2S_GetMedalInfo { m_ListIDs = medalList });
-            MsgWaitMgr.StartWaiting(GameMsgType.MSG_C2S_GETMEDALINFO);
+            MsgWaitMgr.StartWaiting(GameMsgType.MSG_S2C_GET_MEDALINFO);
         }
         else
         {

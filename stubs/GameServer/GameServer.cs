@@ -493,6 +493,11 @@ namespace GameServer
         /// </summary>
         public Action<Account, NetWriteBuffer> MallGoodsWriter;
 
+        /// <summary>
+        /// The goods a role (role id) wishes for, kept by the mall; null: none.
+        /// </summary>
+        public Func<uint, List<uint>> Wishes;
+
         private GameMsg_S2C_CreateRoleSuc MakeRoleMsg(Account account)
         {
             GameMsg_S2C_CreateRoleSuc msg = new GameMsg_S2C_CreateRoleSuc();

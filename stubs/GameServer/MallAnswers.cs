@@ -16,7 +16,8 @@ namespace GameServer
     /// purchase takes the price from it, puts the items in the bag through ItemAnswers and sends
     /// the changed places and the new money. Other pay types (M coins come from real-money
     /// recharge) are refused. A role may ask another role online for goods; the one asked may
-    /// buy them for it, with its own gold, and the asker gets them in its bag.
+    /// buy them for it, with its own gold, and the asker gets them in its bag. A role may wish for
+    /// goods; another role may give it a wished good, paid with the giver's gold.
     /// </summary>
     public class MallAnswers
     {
@@ -27,6 +28,7 @@ namespace GameServer
         private readonly GameServer m_Server;
         private readonly ItemAnswers m_Items;
         private readonly Dictionary<uint, uint> m_Money = new Dictionary<uint, uint>();
+        private readonly Dictionary<uint, List<uint>> m_Wishes = new Dictionary<uint, List<uint>>();
         private List<MallGood> m_Goods;
 
         public MallAnswers(GameServer server, ItemAnswers items)
@@ -41,11 +43,15 @@ namespace GameServer
             items.Mall = mall;
             server.RolePacketWriters.Add(mall.WriteMoney);
             server.MallGoodsWriter = mall.WriteAllGoods;
+            server.Wishes = mall.WishesOf;
             server.Register(GameMsgType.MSG_C2S_MALL_EnterMall, mall.OnEnterMall);
             server.Register(GameMsgType.MSG_C2S_MALL_GETGOODS, mall.OnGetGoods);
             server.Register(GameMsgType.MSG_C2S_MALL_BUY, mall.OnBuy);
             server.Register(GameMsgType.MSG_C2S_MALL_ASKFOR, mall.OnAskFor);
             server.Register(GameMsgType.MSG_C2S_MALL_BEASKED_SEND, mall.OnBeAskedSend);
+            server.Register(GameMsgType.MSG_C2S_MALL_GETSOMEGOODS, mall.OnGetSomeGoods);
+            server.Register(GameMsgType.MSG_C2S_MALL_DESIRE, mall.OnDesire);
+            server.Register(GameMsgType.MSG_C2S_SendFriendDesire, mall.OnSendFriendDesire);
             return mall;
         }
 
@@ -173,6 +179,100 @@ namespace GameServer
         {
             byte goodType = new NetReadBuffer(body).GetByte();
             session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_MALL_GETGOODSRESULT, w => { w.PutByte(goodType); WriteGoods(w); }));
+        }
+
+        /// <summary>
+        /// A count of types: those the mall sells, as goods (the others left out).
+        /// </summary>
+        private void OnGetSomeGoods(Session session, GameMsgType msgType, byte[] body)
+        {
+            NetReadBuffer r = new NetReadBuffer(body);
+            ushort count = r.GetUShort();
+            List<MallGood> goods = new List<MallGood>();
+            for (int i = 0; i < count; i++)
+            {
+                MallGood good = GetGood(r.GetUInt());
+                if (!r.ReadError && good != null && !goods.Contains(good))
+                {
+                    goods.Add(good);
+                }
+            }
+            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_MALL_GETSOMEGOODSRESULT, w => { w.PutUShort((ushort)goods.Count); goods.ForEach(good => WriteGood(w, good)); }));
+        }
+
+        public List<uint> WishesOf(uint roleID)
+        {
+            List<uint> wishes;
+            if (!m_Wishes.TryGetValue(roleID, out wishes))
+            {
+                wishes = new List<uint>();
+                m_Wishes[roleID] = wishes;
+            }
+            return wishes;
+        }
+
+        /// <summary>
+        /// A good the role wishes for: 0 kept, 1 not a good of the mall, 2 wished already.
+        /// </summary>
+        private void OnDesire(Session session, GameMsgType msgType, byte[] body)
+        {
+            if (session.m_Account == null || session.m_Account.m_Role == null || body.Length < 4)
+            {
+                return;
+            }
+            uint type = new NetReadBuffer(body).GetUInt();
+            List<uint> wishes = WishesOf(session.m_Account.m_Role.m_nRoleID);
+            byte result = GetGood(type) == null ? (byte)1 : wishes.Contains(type) ? (byte)2 : (byte)0;
+            if (result == 0)
+            {
+                wishes.Add(type);
+            }
+            string tip = result == 0 ? "Mall_Desire_Ok" : result == 1 ? TipOf(MallReturnType.MALL_NOTSELL) : "Mall_Desire_Already";
+            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_MALL_DESIRERESULT, w => { w.PutByte(result); w.PutString(tip); }));
+        }
+
+        /// <summary>
+        /// The role wishing, a byte, a count of PeddleGoods, a note: the first good, one the role
+        /// wishes for, at its gold price, paid by the sender, goes into the wisher's bag and off its
+        /// wishes.
+        /// </summary>
+        private void OnSendFriendDesire(Session session, GameMsgType msgType, byte[] body)
+        {
+            if (session.m_Account == null || session.m_Account.m_Role == null)
+            {
+                return;
+            }
+            NetReadBuffer r = new NetReadBuffer(body);
+            Account wisher = m_Server.AccountOfRole(r.GetUInt());
+            r.GetByte();
+            PeddleGood peddle = new PeddleGood();
+            MallGood good = r.GetUShort() > 0 && peddle.doDecode(r) && !r.ReadError ? GetGood(peddle.m_nType) : null;
+            string tip = null;
+            if (wisher == null || good == null || !WishesOf(wisher.m_Role.m_nRoleID).Contains(good.m_nType))
+            {
+                tip = "Infocard_SendWishFail";
+            }
+            else if (peddle.m_nPayType != PayGold || peddle.m_nCost != good.m_nPrice * good.m_nDiscount / 100)
+            {
+                tip = TipOf(MallReturnType.MALL_BILL_INCONFORMITY);
+            }
+            else if (!Pay(session, (int)peddle.m_nCost))
+            {
+                tip = TipOf(MallReturnType.MALL_BILL_CHANGE_NOTENOUGH);
+            }
+            if (tip != null)
+            {
+                session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_SendFriendDesireFail, w => w.PutString(tip)));
+                return;
+            }
+            WishesOf(wisher.m_Role.m_nRoleID).Remove(good.m_nType);
+            ushort index = m_Items.AddItem(wisher.m_Role, good.m_ItemInfo, 1);
+            Session wisherSession = SessionOf(wisher.m_Role.m_nRoleID);
+            if (wisherSession != null)
+            {
+                m_Items.SendPlace(wisherSession, (ushort)CItemBase.GetColumn(good.m_ItemInfo), index);
+            }
+            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_SendFriendDesireSec, w => { w.PutUInt(wisher.m_Role.m_nRoleID); w.PutUInt(good.m_nType); }));
         }
 
         /// <summary>

@@ -207,6 +207,7 @@ namespace GameServer
             bool online = m_Server.SessionOfRole(role.m_nRoleID) != null;
             uint title = Of(role.m_nRoleID).m_nCurrentTitle;
             byte[] items = m_Server.ItemPacketWriter != null ? m_Server.ItemPacketWriter(account) : new byte[2];
+            List<uint> wishes = m_Server.Wishes != null ? m_Server.Wishes(role.m_nRoleID) : new List<uint>();
             session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_GetRoleInfo, w =>
             {
                 w.PutUInt(role.m_nRoleID);
@@ -227,7 +228,8 @@ namespace GameServer
                 w.PutUShort(0);
                 w.PutByte(online ? (byte)1 : (byte)0);
                 w.PutUShort(0);
-                w.PutUShort(0);
+                w.PutUShort((ushort)wishes.Count);
+                wishes.ForEach(w.PutUInt);
                 w.PutByte(0);
                 w.PutUInt(0);
                 w.PutUShort(0);

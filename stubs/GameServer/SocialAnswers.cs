@@ -496,13 +496,15 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The items the former partner wishes for: none are kept, so the list is empty.
+        /// The goods the former partner wishes for (kept by the mall).
         /// </summary>
         private void OnRequestCoupleWish(Session session, GameMsgType msgType, byte[] body)
         {
-            if (m_Server.Read<WishIn>(session, body) != null)
+            WishIn req = m_Server.Read<WishIn>(session, body);
+            if (req != null)
             {
-                session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_RequestCoupleWishRes, w => w.PutUShort(0)));
+                List<uint> wishes = m_Server.Wishes != null ? m_Server.Wishes(req.m_TargetId) : new List<uint>();
+                session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_RequestCoupleWishRes, w => { w.PutUShort((ushort)wishes.Count); wishes.ForEach(w.PutUInt); }));
             }
         }
 

@@ -291,4 +291,39 @@ namespace Game.Tests
             }
         }
     }
+
+    [Collection("Engine")]
+    public class DivorceGiftJobTests : IClassFixture<WorldFixture>
+    {
+        public DivorceGiftJobTests(WorldFixture world)
+        {
+        }
+
+        /// <summary>
+        /// The gift button lists the partner's wishes; one picked and sent asks the mall for the
+        /// good (the waiting mark goes as it comes) and opens the send panel; sent, both panels close.
+        /// </summary>
+        [Fact]
+        public void DivorceGiftOfAWish()
+        {
+            using (SecondClient partner = CoupleJobTests.Partner("Gift"))
+            {
+                DivorceUI_Control divorce = DivorceJobTests.Asked(partner);
+                partner.Send(new PrideLor.Client.Network.Mall.GameMsg_C2S_MallDesire() { nTypeID = 10801 });
+                partner.WaitFor<PrideLor.Client.Network.Mall.GameMsg_S2C_MallDesireResult>(GameMsgType.MSG_S2C_MALL_DESIRERESULT);
+                Job.Click(divorce, "OnClickGiftBtn");
+                DivorceUI_GiftInfo info = (DivorceUI_GiftInfo)Job.Field(divorce, "m_GiftInfo");
+                Assert.True(Job.RunUntil(() => info.gameObject.activeSelf));
+                Job.Click(info, "OnCheckWish", true);
+                DivorceUI_GiftItem wish = Array.Find(info.GetComponentsInChildren<DivorceUI_GiftItem>(), i => (uint)Job.Field(i, "m_ItemID") == 10801);
+                Job.Click(wish, "OnCheckItem", true);
+
+                Job.Click(info, "OnClickSendBtn");
+                DivorceUI_GiftSend send = (DivorceUI_GiftSend)Job.Field(divorce, "m_GiftSend");
+                Assert.True(Job.RunUntil(() => send.gameObject.activeSelf && !((GameObject)Job.Field(UnityEngine.Object.FindObjectOfType<MsgWaitControl>(), "m_ShowArea")).activeSelf));
+                Job.Click(send, "OnClickSendGiftBtn");
+                Assert.True(Job.RunUntil(() => !send.gameObject.activeSelf && !info.gameObject.activeSelf));
+            }
+        }
+    }
 }

@@ -9,6 +9,7 @@ using PrideLor.Client.Logic.LevelUp;
 using PrideLor.Client.Logic.Room;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Friend;
+using PrideLor.Client.Network.Mall;
 using UnityEngine;
 using Xunit;
 
@@ -75,6 +76,35 @@ namespace Game.Tests
                 && ((PlayerCardInfo)Job.Field(UIMgr.GetUIWnd(UIFlag.ui_infocard), "m_PlayerInfo")).m_nRoleID == Me.RoleAttr.RoleID));
             UIMgr.HideUI(UIFlag.ui_infocard);
             Job.Frames(5);
+        }
+
+        /// <summary>
+        /// A wish on another role's card: its send button asks the mall for the good (the waiting
+        /// mark goes as it comes) and opens the gift window; sent, the gift is paid in gold and the
+        /// wish leaves the card.
+        /// </summary>
+        [Fact]
+        public void AWishOnAnotherRolesCardIsGiven()
+        {
+            using (SecondClient other = new SecondClient("wish" + Environment.TickCount, "Wish" + Environment.TickCount % 100000))
+            {
+                other.Send(new GameMsg_C2S_MallDesire() { nTypeID = 10801 });
+                Assert.Equal(0, other.WaitFor<GameMsg_S2C_MallDesireResult>(GameMsgType.MSG_S2C_MALL_DESIRERESULT).nResult);
+                MainLogic.RequestViewInfocard(other.Role.RoleID);
+                InfocardUI_Control card = Job.Shown<InfocardUI_Control>(UIFlag.ui_infocard);
+                Job.Click(card, "OnClickWishBtn");
+                InfocardUI_WishItem wish = Array.Find(card.GetComponentsInChildren<InfocardUI_WishItem>(), i => (uint)Job.Field(i, "m_ItemID") == 10801);
+                uint gold = Me.RoleAttr.Money;
+
+                Job.Click(wish, "OnClickSendBtn");
+                InfocardUI_SendWish send = (InfocardUI_SendWish)Job.Field(card, "m_SendWishControl");
+                Assert.True(Job.RunUntil(() => send.gameObject.activeSelf && !((GameObject)Job.Field(UnityEngine.Object.FindObjectOfType<MsgWaitControl>(), "m_ShowArea")).activeSelf));
+                Job.Click(send, "OnClickSendBtn");
+                Assert.True(Job.RunUntil(() => Me.RoleAttr.Money == gold - 500 && ((PlayerCardInfo)Job.Field(card, "m_PlayerInfo")).m_ListDesire.Count == 0));
+                TipsBoxControl.HideAllTipsBox();
+                UIMgr.HideUI(UIFlag.ui_infocard);
+                Job.Frames(5);
+            }
         }
 
         /// <summary>

@@ -73,6 +73,14 @@ namespace Game.Tests
             Assert.True(Job.RunUntil(() => Count(50001) == packs + 1));
             Job.Click(reward, "OnClickCloseBtn");
             TipsBoxControl.HideAllTipsBox();
+
+            // A card the bag lacks is asked of the mall, which sells none: the waiting mark goes
+            // with the mall's answer, and nothing is offered.
+            Job.Click(vip, "OnClick_BuyVIP");
+            Job.Click(buy, "OnChangeItem", 1);
+            Job.Click(buy, "OnConfirmClick", buy.gameObject);
+            Assert.True(Job.RunUntil(() => !((GameObject)Job.Field(UnityEngine.Object.FindObjectOfType<MsgWaitControl>(), "m_ShowArea")).activeSelf));
+            Assert.Null(UnityEngine.Object.FindObjectOfType<TipsBoxControl>());
             UIMgr.HideUI(UIFlag.ui_vip);
             UIMgr.HideUI(UIFlag.ui_rewardlevup);
             Job.Frames(10);
