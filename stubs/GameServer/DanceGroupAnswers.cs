@@ -173,6 +173,11 @@ namespace GameServer
         }
 
         /// <summary>
+        /// What a role online hears of its group's activities as it joins the group; null: nothing.
+        /// </summary>
+        public Action<Session, Group> Joined;
+
+        /// <summary>
         /// The id of the role's group; 0: none.
         /// </summary>
         public uint GroupOf(uint roleID)
@@ -588,6 +593,10 @@ namespace GameServer
                 {
                     session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_EnterDanceGroupSuccess, w => w.PutUInt(group.m_nGroupID)));
                     session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_SendDanceGroupInfo, w => PutGroupAll(w, group)));
+                    if (Joined != null)
+                    {
+                        Joined(session, group);
+                    }
                 }
                 else
                 {

@@ -49,6 +49,12 @@ namespace GameServer
         public RequestHandler OutsideMatch;
 
         /// <summary>
+        /// Ends a room's match in place of the results when it is an activity's room (true: ended);
+        /// null: none.
+        /// </summary>
+        public Func<ServerRoom, bool> EndsElsewhere;
+
+        /// <summary>
         /// The folder holding Stage/; by default the working folder's StreamingAssets.
         /// </summary>
         public string DataFolder = Path.Combine(Directory.GetCurrentDirectory(), "StreamingAssets");
@@ -364,6 +370,11 @@ namespace GameServer
                     {
                         return;
                     }
+                }
+                if (EndsElsewhere != null && EndsElsewhere(room))
+                {
+                    room.m_Ended.Clear();
+                    return;
                 }
                 GameMsg_S2C_EndRoomSuc end = Results(room);
                 if (Ended != null)

@@ -592,5 +592,44 @@ namespace Game.Tests
                 UIMgr.CloseUI(challenge);
             }
         }
+
+        /// <summary>
+        /// The fairy land from the group's activity list: a level's dance looked at (the level
+        /// items are the fairy scene's, which is not in the repository: the window's handler is
+        /// called as they call it), a fairy room created from the lobby and its rhythm match danced
+        /// to the fairy score window with its drop; back in the room, and from the room back to the
+        /// fairy land.
+        /// </summary>
+        [Fact]
+        public void DanceAFairyLevelInAFairyRoom()
+        {
+            MyDanceGroupUI_Control my = MyGroup();
+            Assert.Equal(FairyState.Start, DanceGroupFairyData.m_FairyState);
+            Job.Click((MyDanceGroupUI_Post)Job.Field(my, "m_Post"), "OnClickActivityBtn");
+            Job.Click(Row<MyDanceGroupUI_ActivityItem>(r => (DanceGroupActivityType)Job.Field(r, "m_ActivityType") == DanceGroupActivityType.Fairy), "OnClickItem");
+            DanceGroupFairyCtrl fairy = Job.Shown<DanceGroupFairyCtrl>(UIFlag.ui_dancegroup_fairy, 1500);
+            int level = DanceGroupFairyData.m_nCurLevelId;
+            Job.Click(fairy, "OnClickLevelItem", level);
+            Assert.True(Job.RunUntil(() => DanceGroupFairyData.m_CurSongMode == SongMode.Rhythm), "no level info");
+            TipsBoxControl.HideAllTipsBox();
+            Job.Click(fairy, "OnClickStartFairy");
+            Job.Click(fairy, "OnClickCreateRoom");
+            RoomUI_Control room = Job.Shown<RoomUI_Control>(UIFlag.ui_room, 900);
+            Assert.Equal(CreateRoomType.Fairy, RoomData.RoomType);
+            uint drops = CommonLogicData.MainPlayer.RoleItem.GetAllItemTotalCount(50003);
+            ushort danced = DanceGroupFairyData.m_nChallengeCount;
+            Job.Click((RoomUI_StartAreaControl)Job.Field(room, "m_StartArea"), "OnClickStartBtn");
+            Assert.True(Job.RunUntil(() => UIMgr.IsUIShowing(UIFlag.ui_dancegroup_fairy_score), 3000), "no fairy score");
+            Assert.True(Job.RunUntil(() => DanceGroupFairyData.m_RandomReward != null && CommonLogicData.MainPlayer.RoleItem.GetAllItemTotalCount(50003) == drops + 1), "no drop");
+            Assert.Equal(danced + 1, DanceGroupFairyData.m_nChallengeCount);
+            Job.Click(UIMgr.GetUIWnd(UIFlag.ui_dancegroup_fairy_score), "OnClickClose");
+            room = Job.Shown<RoomUI_Control>(UIFlag.ui_room, 1500);
+            Job.Click(room, "OnClickBackBtn");
+            Job.Click(Box, "OnClickYes");
+            fairy = Job.Shown<DanceGroupFairyCtrl>(UIFlag.ui_dancegroup_fairy, 1500);
+            Assert.Equal(0u, RoomData.RoomID);
+            Job.Click(fairy, "OnClickBack");
+            Assert.True(Job.RunUntil(() => UIMgr.IsUIShowing(UIFlag.ui_world), 900));
+        }
     }
 }

@@ -5,8 +5,9 @@ using PrideLor.Client.Network.DanceGroup;
 namespace PrideLor.Client.Logic.DanceGroup
 {
     /// <summary>
-    /// Keeps the dance group fairy land config, state, dance result and drop in
-    /// DanceGroupFairyData; the fairy windows handle the rest of the fairy messages themselves.
+    /// Keeps the dance group fairy land's answers in DanceGroupFairyData (config, state, levels,
+    /// ranks, rules, storage, challenges, dance result and drop), before the fairy windows show
+    /// them; the config, asked for on the way to the fairy land, takes the player there.
     /// </summary>
     public class DanceGroupFairyLogic : BaseLogic
     {
@@ -25,6 +26,7 @@ namespace PrideLor.Client.Logic.DanceGroup
             if (config != null)
             {
                 DanceGroupFairyData.SerializeFairyConfig(config);
+                PrideLor.Client.Logic.Scene.SceneSwitchMgr.TrySwitch(new PrideLor.Client.Logic.Scene.FairySceneSwitch());
             }
         }
 
@@ -70,6 +72,50 @@ namespace PrideLor.Client.Logic.DanceGroup
             }
         }
 
+        private void OnFairyAnswer(GameMsgBase msg)
+        {
+            if (msg is GameMsg_S2C_FairyRank)
+            {
+                DanceGroupFairyData.SerializeFairyRank((GameMsg_S2C_FairyRank)msg);
+            }
+            else if (msg is GameMsg_S2C_FairyLevelInfo)
+            {
+                DanceGroupFairyData.SerializeFairyLevelInfo(((GameMsg_S2C_FairyLevelInfo)msg).m_LevelInfo);
+            }
+            else if (msg is GameMsg_S2C_FairyRankRule)
+            {
+                DanceGroupFairyData.SetFairyRankRule(((GameMsg_S2C_FairyRankRule)msg).m_StrRankRule);
+            }
+            else if (msg is GameMsg_S2C_FairyStorageCount)
+            {
+                DanceGroupFairyData.SetFairyStorageCount(((GameMsg_S2C_FairyStorageCount)msg).m_nStorageCount);
+            }
+            else if (msg is GameMsg_S2C_FairyCheckReward)
+            {
+                DanceGroupFairyData.SetFairyCheckReward(((GameMsg_S2C_FairyCheckReward)msg).m_nLastRankScore);
+            }
+            else if (msg is GameMsg_S2C_FairyCurLevelNotify)
+            {
+                DanceGroupFairyData.SerializeFairyCurLevelNotify((GameMsg_S2C_FairyCurLevelNotify)msg);
+            }
+            else if (msg is GameMsg_S2C_FairyCurScoreNotify)
+            {
+                DanceGroupFairyData.m_nCurLevelScore = ((GameMsg_S2C_FairyCurScoreNotify)msg).m_nCurScore;
+            }
+            else if (msg is GameMsg_S2C_FairyChanllegeNotify)
+            {
+                DanceGroupFairyData.m_nChallengeCount = ((GameMsg_S2C_FairyChanllegeNotify)msg).m_nChanllegeCount;
+            }
+            else if (msg is GameMsg_S2C_FairyBugChallenge)
+            {
+                DanceGroupFairyData.SerializeFairyBugChallenge(((GameMsg_S2C_FairyBugChallenge)msg).m_nUsedBuyTimes);
+            }
+            else if (msg is GameMsg_S2C_FairyResetZero)
+            {
+                DanceGroupFairyData.SerializeFairyResetZero();
+            }
+        }
+
         public override void RegistNetMessage()
         {
             base.RegistNetMessage();
@@ -77,6 +123,14 @@ namespace PrideLor.Client.Logic.DanceGroup
             base.NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_FAIRYLandStateNotify, new NetMsgProcessor(this.OnFairyStateNotify));
             base.NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_FAIRYLAND_END_DANCE_INFO, new NetMsgProcessor(this.OnFairyDanceFinish));
             base.NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_FAIRYLAND_END_RANDOMREWARD, new NetMsgProcessor(this.OnFairyRandomReward));
+            GameMsgType[] answers = { GameMsgType.MSG_S2C_FAIRYLAND_RANK, GameMsgType.MSG_S2C_FAIRYLAND_CHAPTER_INFO, GameMsgType.MSG_S2C_FAIRYLAND_RANK_CONFIG,
+                GameMsgType.MSG_S2C_FAIRYLAND_STORAGEBOX_INFO, GameMsgType.MSG_S2C_FAIRYLAND_CHECKISINRANK, GameMsgType.MSG_S2C_FAIRYLandCurrentChapterNotify,
+                GameMsgType.MSG_S2C_FAIRYLandChapterScoreNotify, GameMsgType.MSG_S2C_FAIRYLandChanllegeTimesNotify, GameMsgType.MSG_S2C_FairyLandBuyChanllengeTimes,
+                GameMsgType.MSG_S2C_FairyLandResetZero };
+            foreach (GameMsgType answer in answers)
+            {
+                base.NetObserver.AddNetMsgProcessor(answer, new NetMsgProcessor(this.OnFairyAnswer));
+            }
         }
     }
 }

@@ -1095,7 +1095,7 @@ namespace PrideLor.Client.Logic.Room
             if (showTips)
             {
                 backData.m_strTips = tips;
-                UIFlag flag = quitTo == RoomQuitTo.Lobby ? UIFlag.ui_lobby : UIFlag.ui_world;
+                UIFlag flag = quitTo == RoomQuitTo.Lobby ? UIFlag.ui_lobby : quitTo == RoomQuitTo.Fairy ? UIFlag.ui_dancegroup_fairy : UIFlag.ui_world;
                 SceneSwitchMgr.TrySwitch(new WorldSceneSwitch(flag, backData));
             }
         }
