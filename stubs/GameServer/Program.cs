@@ -24,7 +24,10 @@ namespace GameServer
             MailAnswers.Attach(server, friends, items);
             AmusementAnswers.Attach(server);
             SocialAnswers social = SocialAnswers.Attach(server);
-            ActivityAnswers.Attach(server);
+            ActivityAnswers.Attach(server, items);
+            QuestAnswers.Attach(server, items);
+            FestivalAnswers.Attach(server, items);
+            CatTreasureAnswers.Attach(server, items);
             DanceGroupAnswers groups = DanceGroupAnswers.Attach(server, items, mall, rooms);
             BigMamaAnswers.Attach(server, groups);
             ChallengeAnswers.Attach(server, groups);
@@ -32,10 +35,15 @@ namespace GameServer
             FairyAnswers.Attach(server, groups, rooms);
             ChatAnswers.Attach(server, groups.GroupOf, friends);
             LanternAnswers.Attach(server);
+            MagicArrayAnswers.Attach(server, items);
+            PuzzleAnswers.Attach(server, items);
             ShowAnswers.Attach(server);
+            StarShowAnswers.Attach(server, items);
             WeddingAnswers.Attach(server, social);
             InfoCenterAnswers.Attach(server);
             RedEnvelopeAnswers.Attach(server, social);
+            RankingAnswers.Attach(server, rooms);
+            MedalAnswers.Attach(server, items);
             return server;
         }
 
