@@ -1,10 +1,15 @@
+using PrideLor.Client.Common;
+using PrideLor.Client.Data.Tips;
+using PrideLor.Client.Logic;
 using PrideLor.Client.Logic.DanceGroup;
+using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.DanceGroup;
 
 /// <summary>
 /// The dance group badge (Tuanhui) answers, the group activity star and the group records: each
-/// is kept in MyDanceGroupData, which the dance group windows read.
+/// is kept in MyDanceGroupData, which the dance group windows read. The group ceremony's notice in
+/// the message box.
 /// </summary>
 public partial class MainLogic : NetMonoBehaviour
 {
@@ -69,6 +74,30 @@ public partial class MainLogic : NetMonoBehaviour
             {
                 MyDanceGroupData.m_activityInfo.m_openPacketList.Add(res.m_nStarLevel);
             }
+        }
+    }
+
+    /// <summary>
+    /// The message box's notice of the group's ceremony opening (DancegroupCeremonyLogic puts it
+    /// there for this object): as the group window's bubble, it offers the ceremony on this line or
+    /// a change to the ceremony's line; a ceremony no longer open offers nothing.
+    /// </summary>
+    private void ShowCeremonyNotice(object wndData)
+    {
+        PlayerBase player = CommonLogicData.MainPlayer;
+        if (player == null || player.RoleAttr == null || DanceGroupCeremonyData.m_nMyGroupCeremonyState != CeremonyState.CeremonyState_Open)
+        {
+            return;
+        }
+        string go = SystemTips.GetTipsContent("Ceremony_MsgBoxGo");
+        if (player.RoleAttr.CurLineID == DanceGroupCeremonyData.m_nMyGroupCeremonyLineID)
+        {
+            TipsBoxMgr.ShowYesNoTipsBox(SystemTips.GetTipsContent("Ceremony_MsgBoxTipsCurLine"), go, DancegroupCeremonyLogic.DoEnterCeremony);
+        }
+        else
+        {
+            TipsBoxMgr.ShowYesNoTipsBox(SystemTips.GetTipsContent("Ceremony_MsgBoxTipsOtherLine", string.Empty, DanceGroupCeremonyData.m_strMyGroupCeremonyLineName),
+                go, DancegroupCeremonyLogic.DoSwitchLine);
         }
     }
 

@@ -1258,8 +1258,8 @@ public class MyDanceGroupUI_Control : UIMenuWnd
 		m_GoCeremonyTips.SetActive(false);
 		PrideLor.Client.Network.DanceGroup.GameMsg_C2S_RequestEnterCeremony req = new GameMsg_C2S_RequestEnterCeremony();
 		NetworkMgr.SendMsg(req);
-		// The wait lasts until the challenge reply arrives.
-		MsgWaitMgr.StartWaiting(GameMsgType.MSG_S2C_RequestEnterChallengeRes);
+		// The wait lasts until the ceremony's enter reply arrives.
+		MsgWaitMgr.StartWaiting(GameMsgType.MSG_S2C_EnterCeremonyRes);
 	}
 
 	/**提示 请求换线去典礼**/

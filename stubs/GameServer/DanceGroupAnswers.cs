@@ -79,6 +79,10 @@ namespace GameServer
             public List<Member> m_Members = new List<Member>();
             public List<Applicant> m_Applicants = new List<Applicant>();
             public List<DanceGroupRecordInfo> m_Records = new List<DanceGroupRecordInfo>();
+            /// <summary>The ceremonies the group has applied for (MyDanceGroupInfo.m_nCeremonyCount).</summary>
+            public int m_nCeremonyCount;
+            /// <summary>The members who joined and have not yet been welcomed in a ceremony.</summary>
+            public HashSet<uint> m_Newcomers = new HashSet<uint>();
 
             public Member Leader
             {
@@ -176,6 +180,11 @@ namespace GameServer
         /// What a role online hears of its group's activities as it joins the group; null: nothing.
         /// </summary>
         public Action<Session, Group> Joined;
+
+        /// <summary>
+        /// What the activities do as a member leaves the group (true: kicked out), after it left.
+        /// </summary>
+        public Action<Group, Role, bool> Left;
 
         /// <summary>
         /// The id of the role's group; 0: none.
@@ -308,7 +317,7 @@ namespace GameServer
                 w.PutString(title);
             }
             w.PutUInt(MaxMemberCount);
-            w.PutInt(0);
+            w.PutInt(group.m_nCeremonyCount);
             w.PutUInt(0);
         }
 
@@ -581,6 +590,10 @@ namespace GameServer
             }
             Member member = new Member() { m_Role = role, m_Position = position };
             group.m_Members.Add(member);
+            if (position != PositionLev.Leader)
+            {
+                group.m_Newcomers.Add(role.m_nRoleID);
+            }
             m_GroupOfRole[role.m_nRoleID] = group;
             foreach (Member other in group.m_Members)
             {
@@ -610,10 +623,15 @@ namespace GameServer
         /// The member leaves the group: the others hear it gone, the group's last member takes the
         /// group with it.
         /// </summary>
-        private void Leave(Group group, Member member)
+        private void Leave(Group group, Member member, bool kicked)
         {
             group.m_Members.Remove(member);
+            group.m_Newcomers.Remove(member.m_Role.m_nRoleID);
             m_GroupOfRole.Remove(member.m_Role.m_nRoleID);
+            if (Left != null)
+            {
+                Left(group, member.m_Role, kicked);
+            }
             if (group.m_Members.Count == 0)
             {
                 m_Groups.Remove(group);
@@ -849,7 +867,7 @@ namespace GameServer
             ushort result = member == null ? ResultNotFound : member.m_Position == PositionLev.Leader && group.m_Members.Count > 1 ? ResultRefused : ResultOK;
             if (result == ResultOK)
             {
-                Leave(group, member);
+                Leave(group, member, false);
             }
             session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_ExitDanceGroupResult, w => w.PutUShort(result)));
         }
@@ -875,7 +893,7 @@ namespace GameServer
                     result = result == ResultOK ? ResultRefused : result;
                     continue;
                 }
-                Leave(group, member);
+                Leave(group, member, true);
                 Session kicked = SessionOf(roleID);
                 if (kicked != null)
                 {

@@ -65,7 +65,7 @@ namespace GameServer
                     a.SendState(session, group);
                 }
             });
-            groups.Joined = a.SendState;
+            groups.Joined += a.SendState;
             rooms.EndsElsewhere = a.OnRoomEnd;
             return a;
         }

@@ -32,6 +32,7 @@ namespace GameServer
             BigMamaAnswers.Attach(server, groups);
             ChallengeAnswers.Attach(server, groups);
             RecruitAnswers.Attach(server, groups);
+            CeremonyAnswers.Attach(server, groups);
             FairyAnswers.Attach(server, groups, rooms);
             ChatAnswers.Attach(server, groups.GroupOf, friends);
             LanternAnswers.Attach(server);

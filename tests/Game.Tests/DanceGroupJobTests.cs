@@ -129,6 +129,15 @@ namespace Game.Tests
             return row;
         }
 
+        /// <summary>
+        /// The role back in the world once the switch there is over (the world its main screen
+        /// again: the switch's last step, which closes the screens opened before it).
+        /// </summary>
+        internal static void BackInTheWorld(string failure)
+        {
+            Assert.True(Job.RunUntil(() => UIMgr.IsUIShowing(UIFlag.ui_world) && UIMgr.MainUI == UIFlag.ui_world, 1500), failure);
+        }
+
         [Fact]
         public void FoundAGroupAndFindItByName()
         {
@@ -184,16 +193,85 @@ namespace Game.Tests
         {
             using (SecondClient leader = Second("Invi"))
             {
-                uint groupID = SecondFounds(leader, "Invi" + Environment.TickCount);
-                leader.Send(new GameMsg_C2S_InviteDanceGroupMember() { m_nInviteeRoleID = CommonLogicData.MainPlayerID });
-                Assert.Equal(0, leader.WaitFor<GameMsg_S2C_InviteDanceGroupMemberResult>(GameMsgType.MSG_S2C_InviteDanceGroupMemberResult).m_nError);
-                MsgBoxInfo entry = null;
-                Assert.True(Job.RunUntil(() => (entry = MsgBoxData.ListMsg.FindLast(m => m.m_FunctionName == "ShowBeInvitedNotice")) != null), "no invitation came");
-                MsgBoxData.RemoveMsg(entry);
-                entry.m_Target.SendMessage(entry.m_FunctionName, entry.m_WndData);
+                JoinByInvitation(leader, "Invi" + Environment.TickCount);
+                LeaveGroup();
+            }
+        }
+
+        /// <summary>
+        /// The role joins the group a second role founds, by its invitation accepted from the
+        /// message box.
+        /// </summary>
+        private static void JoinByInvitation(SecondClient leader, string name)
+        {
+            uint groupID = SecondFounds(leader, name);
+            leader.Send(new GameMsg_C2S_InviteDanceGroupMember() { m_nInviteeRoleID = CommonLogicData.MainPlayerID });
+            Assert.Equal(0, leader.WaitFor<GameMsg_S2C_InviteDanceGroupMemberResult>(GameMsgType.MSG_S2C_InviteDanceGroupMemberResult).m_nError);
+            OpenNotice("ShowBeInvitedNotice");
+            Job.Click(Box, "OnClickYes");
+            Assert.True(Job.RunUntil(() => MyDanceGroupData.m_MyGroupId == groupID), "the role did not join");
+            leader.WaitFor<GameMsg_S2C_AddDanceGroupMember>(GameMsgType.MSG_S2C_AddDanceGroupMember);
+        }
+
+        /// <summary>
+        /// The message box's latest notice of the kind, opened as its line is clicked.
+        /// </summary>
+        private static void OpenNotice(string function)
+        {
+            MsgBoxInfo entry = null;
+            Assert.True(Job.RunUntil(() => (entry = MsgBoxData.ListMsg.FindLast(m => m.m_FunctionName == function)) != null), "no " + function + " came");
+            MsgBoxData.RemoveMsg(entry);
+            entry.m_Target.SendMessage(entry.m_FunctionName, entry.m_WndData);
+        }
+
+        /// <summary>
+        /// The role, a newcomer of a second role's group, is welcomed in the group's ceremony: the
+        /// message box's notice of the ceremony opening takes it to the group's square; seated as a
+        /// rookie, it writes its introduction in the panel the square offers; the ceremony starts,
+        /// the leader praises it, and it leaves the ceremony, which ends, for the world.
+        /// </summary>
+        [Fact]
+        public void BeWelcomedAsARookieInTheGroupsCeremony()
+        {
+            using (SecondClient leader = Second("Cere"))
+            {
+                JoinByInvitation(leader, "Cere" + Environment.TickCount);
+                leader.Send(new GameMsg_C2S_RequestApplyCeremony());
+                Assert.Equal(0, leader.WaitFor<GameMsg_S2C_RequestApplyCeremonyRes>(GameMsgType.MSG_S2C_RequestApplyCeremonyRes).m_nErrorType);
+                OpenNotice("ShowCeremonyNotice");
+                TipShown(SystemTips.GetTipsContent("Ceremony_MsgBoxTipsCurLine"));
                 Job.Click(Box, "OnClickYes");
-                Assert.True(Job.RunUntil(() => MyDanceGroupData.m_MyGroupId == groupID), "the role did not join");
-                leader.WaitFor<GameMsg_S2C_AddDanceGroupMember>(GameMsgType.MSG_S2C_AddDanceGroupMember);
+                DanceGroup_CeremonyRoomWnd square = Job.Shown<DanceGroup_CeremonyRoomWnd>(UIFlag.ui_dancegroupceremonyroom, 1500);
+                Assert.Equal((byte)ECeremonyPlayerType.Type_Guest, DanceGroupCeremonyData.m_MeInfo.m_nPlayerType);
+                Assert.Contains(DanceGroupCeremonyData.m_ListNewMember, m => m.m_nPlayerID == CommonLogicData.MainPlayerID);
+                Assert.Equal(CommonLogicData.MainPlayerID, leader.WaitFor<GameMsg_S2C_OtherPlayerEnterCeremony>(GameMsgType.MSG_S2C_OtherPlayerEnterCeremony).m_PlayerInfo.m_nPlayerID);
+
+                leader.Send(new GameMsg_C2S_SetCeremonyRookie() { m_nRoleId = CommonLogicData.MainPlayerID, m_nRookieIndex = 2 });
+                Assert.Equal(0, leader.WaitFor<GameMsg_S2C_SetCeremonyRookieRes>(GameMsgType.MSG_S2C_SetCeremonyRookieRes).m_nErrorType);
+                TipShown(SystemTips.GetTipsContent("Ceremony_SetAsRookie"));
+                Job.Click(Box, "OnClickYes");
+                DacneGroup_CeremonyIntruduction introduction = (DacneGroup_CeremonyIntruduction)Job.Field(square, "m_Intruduction");
+                Assert.True(introduction.gameObject.activeSelf);
+                ((UIInput)Job.Field(introduction, "m_InputIntruduction")).text = "Hello, dancers";
+                Job.Click(introduction, "OnClickSaveBtn");
+                TipShown(SystemTips.GetTipsContent("Ceremony_IntruductionRes_0"));
+                Assert.False(introduction.gameObject.activeSelf);
+
+                leader.Send(new GameMsg_C2S_RequestStartCeremony());
+                DanceGroup_CeremonyWnd ceremony = Job.Shown<DanceGroup_CeremonyWnd>(UIFlag.ui_dancegroupceremony, 1500);
+                Assert.Equal("Hello, dancers", DanceGroupCeremonyData.GetRookieInfoByIndex(2).m_strIntruduction);
+                leader.WaitFor<GameMsg_S2C_StartCeremonyRes>(GameMsgType.MSG_S2C_StartCeremonyRes);
+                leader.Send(new GameMsg_C2S_RequestPraiseRookie() { m_nRookieIndex = 2, m_nRoleID = CommonLogicData.MainPlayerID, m_nCount = 1 });
+                Assert.Equal(0, leader.WaitFor<GameMsg_S2C_RequestPraiseRookieRes>(GameMsgType.MSG_S2C_RequestPraiseRookieRes).m_nErrorType);
+                leader.Send(new GameMsg_C2S_RequestQuitCeremony());
+                leader.WaitFor<GameMsg_S2C_QuitCeremonyRes>(GameMsgType.MSG_S2C_QuitCeremonyRes);
+
+                TipsBoxControl.HideAllTipsBox();
+                Job.Click(ceremony, "OnClickBackBtn");
+                TipShown(SystemTips.GetTipsContent("Ceremony_QuitCeremony"));
+                Job.Click(Box, "OnClickYes");
+                BackInTheWorld("the role is still in the ceremony");
+                Assert.True(Job.RunUntil(() => DanceGroupCeremonyData.m_nMyGroupCeremonyState == CeremonyState.CeremonyState_NoOpen), "the ceremony did not end");
                 LeaveGroup();
             }
         }
@@ -221,7 +299,8 @@ namespace Game.Tests
                 uint packs = CommonLogicData.MainPlayer.RoleItem.GetAllItemTotalCount(50001);
                 Job.Click(row, "OnRewardClickEvent");
                 Assert.True(Job.RunUntil(() => CommonLogicData.MainPlayer.RoleItem.GetAllItemTotalCount(50001) == packs + 1), "no reward");
-                Assert.Equal((byte)RecruitRewardFlag.UnReward, row.CurrentRewardInfo.m_nReceivedFlag);
+                // The reward's answer comes after its item.
+                Assert.True(Job.RunUntil(() => row.CurrentRewardInfo.m_nReceivedFlag == (byte)RecruitRewardFlag.UnReward), "the reward is not marked taken");
                 Job.Click(recruit, "OnCloseClickEvent");
             }
         }
@@ -479,6 +558,94 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// The leader holds the group's ceremony for a newcomer: from the post's ceremony button to
+        /// the group's square (the client's own until applied for), the first ceremony applied for
+        /// free, the newcomer coming in seated as a rookie from the guest list's options, the
+        /// ceremony started and the rookie praised with the button its hall places; leaving ends it,
+        /// and its record in the square shows the rookie's praises and who gave them.
+        /// </summary>
+        [Fact]
+        public void HoldACeremonyForANewcomer()
+        {
+            using (SecondClient second = DanceGroupJobTests.Second("Rook"))
+            {
+                MyDanceGroupUI_Control my = MyGroup();
+                Admit(my, second);
+                int applied = MyDanceGroupData.m_MyGroupInfo.m_nCeremonyCount;
+                Job.Click(my, "OnClickPostBtn", true);
+                Job.Click((MyDanceGroupUI_Post)Job.Field(my, "m_Post"), "OnClickCeremonyBtn");
+                DanceGroup_CeremonyRoomWnd square = Job.Shown<DanceGroup_CeremonyRoomWnd>(UIFlag.ui_dancegroupceremonyroom, 1500);
+                Assert.True(DanceGroupCeremonyData.IsFakeRoom);
+                Job.Click(square, "OnClickApplyBtn");
+                DanceGroupJobTests.TipShown(SystemTips.GetTipsContent("Ceremony_FreeApply"));
+                Job.Click(Box, "OnClickYes");
+                TipShown(SystemTips.GetTipsContent("Ceremony_RefreshRes_0"));
+                Assert.False(DanceGroupCeremonyData.IsFakeRoom);
+                Assert.Equal((byte)ECeremonyPlayerType.Host, DanceGroupCeremonyData.m_MeInfo.m_nPlayerType);
+                Assert.Equal(CeremonyState.CeremonyState_Open, DanceGroupCeremonyData.m_nMyGroupCeremonyState);
+                Assert.True(Job.RunUntil(() => MyDanceGroupData.m_MyGroupInfo.m_nCeremonyCount == applied + 1), "the application is not counted");
+
+                // The newcomer heard the ceremony closed as it joined, then open.
+                while (second.WaitFor<GameMsg_S2C_SyncCeremonyState>(GameMsgType.MSG_S2C_SyncCeremonyState).m_nCeremonyState != CeremonyState.CeremonyState_Open)
+                {
+                }
+                second.Send(new GameMsg_C2S_RequestEnterCeremony());
+                Assert.Equal(0, second.WaitFor<GameMsg_S2C_EnterCeremonyRes>(GameMsgType.MSG_S2C_EnterCeremonyRes).m_nErrorType);
+                Assert.True(Job.RunUntil(() => DanceGroupCeremonyData.GetCeremonyGuestById(second.Role.RoleID) != null), "the newcomer did not come");
+                Job.Click(square, "OnClickGuestBtn");
+                DanceGroup_CeremonyGuestItem guest = Row<DanceGroup_CeremonyGuestItem>(r => r.PlayerID == second.Role.RoleID);
+                Job.Click(square, "OnClickGuest", guest.gameObject);
+                Job.Click((DanceGroup_CeremonyOptionList)Job.Field(square, "m_OptionList"), "OnClickSetRookieBtn");
+                Job.Click((DanceGroup_CeremonySetRookie)Job.Field(square, "m_SetRookie"), "OnClickConfirm");
+                TipShown(SystemTips.GetTipsContent("Ceremony_SetRookieRes_0"));
+                Assert.Equal(1, DanceGroupCeremonyData.RookieCount);
+                Assert.Equal(1, second.WaitFor<GameMsg_S2C_SyncCeremonyRookie>(GameMsgType.MSG_S2C_SyncCeremonyRookie).m_PlayerInfo.m_nRookieIndex);
+                second.Send(new GameMsg_C2S_SaveCeremonyIntruduction() { m_strIntruduction = "Glad to be here" });
+                Assert.Equal(0, second.WaitFor<GameMsg_S2C_SaveCeremonyIntruductionRes>(GameMsgType.MSG_S2C_SaveCeremonyIntruductionRes).m_nErrorType);
+
+                Job.Click(square, "OnClickStartBtn");
+                DanceGroupJobTests.TipShown(SystemTips.GetTipsContent("Ceremony_StartCeremony"));
+                Job.Click(Box, "OnClickYes");
+                DanceGroup_CeremonyWnd ceremony = Job.Shown<DanceGroup_CeremonyWnd>(UIFlag.ui_dancegroupceremony, 1500);
+                Assert.Equal("Glad to be here", DanceGroupCeremonyData.GetRookieInfoByIndex(1).m_strIntruduction);
+                second.WaitFor<GameMsg_S2C_StartCeremonyRes>(GameMsgType.MSG_S2C_StartCeremonyRes);
+                // The hall's state graph shows the praise buttons over the rookies.
+                CSceneBehaviour.Current.gameObject.SendMessage("ShowPraiseBtn");
+                DanceGroup_CeremonyPraiseButton praise = ((DanceGroup_CeremonyPraiseButton[])Job.Field(ceremony, "m_PraiseButtons"))[0];
+                Assert.True(praise.gameObject.activeSelf);
+                Job.Click(praise, "OnClickPraiseBtn");
+                TipShown(SystemTips.GetTipsContent("Ceremony_PraiseRookieRes_0"));
+
+                second.Send(new GameMsg_C2S_RequestQuitCeremony());
+                second.WaitFor<GameMsg_S2C_QuitCeremonyRes>(GameMsgType.MSG_S2C_QuitCeremonyRes);
+                Job.Click(ceremony, "OnClickBackBtn");
+                DanceGroupJobTests.TipShown(SystemTips.GetTipsContent("Ceremony_QuitCeremony"));
+                Job.Click(Box, "OnClickYes");
+                DanceGroupJobTests.BackInTheWorld("the role is still in the ceremony");
+                Assert.True(Job.RunUntil(() => DanceGroupCeremonyData.m_nMyGroupCeremonyState == CeremonyState.CeremonyState_NoOpen), "the ceremony did not end");
+                Assert.False(DanceGroupCeremonyData.m_bHasRoom);
+
+                my = MyGroup();
+                Job.Click(my, "OnClickPostBtn", true);
+                Job.Click((MyDanceGroupUI_Post)Job.Field(my, "m_Post"), "OnClickCeremonyBtn");
+                square = Job.Shown<DanceGroup_CeremonyRoomWnd>(UIFlag.ui_dancegroupceremonyroom, 1500);
+                Job.Click(square, "OnClickRecordBtn");
+                DanceGroup_CeremonyRecordWnd records = Job.Shown<DanceGroup_CeremonyRecordWnd>(UIFlag.ui_dancegroupceremonyrecord);
+                DanceGroup_CeremonyRecordItem record = Row<DanceGroup_CeremonyRecordItem>(r => ((UILabel)Job.Field(r, "m_LabelRoleName")).text == second.Role.RoleName);
+                Assert.Equal(SystemTips.GetTipsContent("Ceremony_RecordPraise", string.Empty, "1"), ((UILabel)Job.Field(record, "m_LabelPraiseCount")).text);
+                Job.Click(record, "OnClickRecordItem");
+                Row<DanceGroup_CeremonyPraiseItem>(r => ((UILabel)Job.Field(r, "m_LabelContent")).text.Contains(CommonLogicData.MainPlayer.RoleAttr.RoleName));
+                Job.Click(records, "OnClickCloseBtn");
+                Job.Click(square, "OnClickBackBtn");
+                DanceGroupJobTests.TipShown(SystemTips.GetTipsContent("Ceremony_LeaveRoom"));
+                Job.Click(Box, "OnClickYes");
+                DanceGroupJobTests.BackInTheWorld("the role is still in the square");
+                second.Send(new GameMsg_C2S_ExitDanceGroup());
+                Assert.True(Job.RunUntil(() => MyDanceGroupData.GetMemberCount() == 1), "the member did not leave");
+            }
+        }
+
+        /// <summary>
         /// The taigu match of a dance group activity played to its result, each drum ball hit as it
         /// crosses the check point; the result screen's back button leaves it.
         /// </summary>
@@ -629,7 +796,7 @@ namespace Game.Tests
             fairy = Job.Shown<DanceGroupFairyCtrl>(UIFlag.ui_dancegroup_fairy, 1500);
             Assert.Equal(0u, RoomData.RoomID);
             Job.Click(fairy, "OnClickBack");
-            Assert.True(Job.RunUntil(() => UIMgr.IsUIShowing(UIFlag.ui_world), 900));
+            DanceGroupJobTests.BackInTheWorld("the role is still in the fairy land");
         }
     }
 }
