@@ -21,6 +21,11 @@ public class CMatchBase : NetMonoBehaviour
     [SerializeField]
     protected CMatchMarkBoard m_MarkBoard = null;
     /// <summary>
+    /// The teams' totals of a team match, which the mark board keeps up.
+    /// </summary>
+    [SerializeField]
+    protected CMatchTeamScore m_TeamScore = null;
+    /// <summary>
     /// The cheers the main player hears at the end: won or lost.
     /// </summary>
     [SerializeField]
@@ -144,6 +149,10 @@ public class CMatchBase : NetMonoBehaviour
 
     private void Awake()
     {
+        if (m_MarkBoard != null)
+        {
+            m_MarkBoard.InitTeamScore(m_TeamScore);
+        }
         OnAwake();
     }
 
@@ -386,7 +395,8 @@ public class CMatchBase : NetMonoBehaviour
 
     /// <summary>
     /// The server ended the room: the results (RoomData's marks) are shown, or the player who
-    /// already quit goes back to the lobby.
+    /// already quit goes back to the lobby. A lantern stage's end shows the stage's score (kept in
+    /// LanternData) in place of the match window.
     /// </summary>
     protected virtual void OnRoomEnd(GameMsgBase msgbase)
     {
@@ -398,6 +408,11 @@ public class CMatchBase : NetMonoBehaviour
         if (RoomData.HasQuit)
         {
             BackToLobby();
+            return;
+        }
+        if (msgbase is PrideLor.Client.Network.Lantern.GameMsg_S2C_LanternStageEnd)
+        {
+            UIMgr.ShowUISync(UIFlag.ui_lanternstagescore, null, WndID);
             return;
         }
         ShowSettleDown(true);

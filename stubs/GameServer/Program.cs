@@ -22,9 +22,9 @@ namespace GameServer
             VipAnswers.Attach(server, items);
             FriendAnswers friends = FriendAnswers.Attach(server);
             MailAnswers.Attach(server, friends, items);
-            AmusementAnswers.Attach(server);
+            AmusementAnswers.Attach(server, items);
             SocialAnswers social = SocialAnswers.Attach(server);
-            ActivityAnswers.Attach(server, items);
+            ActivityAnswers activities = ActivityAnswers.Attach(server, items);
             QuestAnswers.Attach(server, items);
             FestivalAnswers.Attach(server, items);
             CatTreasureAnswers.Attach(server, items);
@@ -35,16 +35,21 @@ namespace GameServer
             CeremonyAnswers.Attach(server, groups);
             FairyAnswers.Attach(server, groups, rooms);
             ChatAnswers.Attach(server, groups.GroupOf, friends);
-            LanternAnswers.Attach(server);
+            CatWalkAnswers.Attach(server, groups, items);
+            LanternAnswers.Attach(server, rooms, items, mall, friends);
             MagicArrayAnswers.Attach(server, items);
             PuzzleAnswers.Attach(server, items);
             ShowAnswers.Attach(server);
             StarShowAnswers.Attach(server, items);
-            WeddingAnswers.Attach(server, social);
+            WeddingAnswers weddings = WeddingAnswers.Attach(server, social);
             InfoCenterAnswers.Attach(server);
             RedEnvelopeAnswers.Attach(server, social);
             RankingAnswers.Attach(server, rooms);
             MedalAnswers.Attach(server, items);
+            HandbookAnswers.Attach(server, items);
+            ClothEffectAnswers.Attach(server, items);
+            VehicleAnswers.Attach(server, items, weddings);
+            ExchangeSealAnswers.Attach(server, items, activities);
             return server;
         }
 

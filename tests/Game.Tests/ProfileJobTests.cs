@@ -26,6 +26,8 @@ namespace Game.Tests
         public ProfileJobTests(WorldFixture world)
         {
             m_World = world;
+            // An earlier test that failed halfway may have left the role elsewhere: this one starts in the world again.
+            m_World.EnterAgainUnless(() => UIMgr.IsUIShowing(UIFlag.ui_world));
         }
 
         private static PlayerBase Me
@@ -126,7 +128,7 @@ namespace Game.Tests
         /// From the world a new normal room, rhythm music, the match played to its result, and the
         /// result screen's back button to the room.
         /// </summary>
-        private static void PlayMatchAndReturnToRoom()
+        internal static void PlayMatchAndReturnToRoom()
         {
             Job.Click(UnityEngine.Object.FindObjectOfType<WorldScene>(), "OnHallClick");
             LobbyUI_Ctrl lobby = Job.Shown<LobbyUI_Ctrl>(UIFlag.ui_lobby);
