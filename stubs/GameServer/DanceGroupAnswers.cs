@@ -388,7 +388,7 @@ namespace GameServer
             }
         }
 
-        private void SendGroupData(Group group)
+        public void SendGroupData(Group group)
         {
             SendToMembers(group, new GameServer.BodyOut(GameMsgType.MSG_S2C_UpdateDanceGroupBaseInfo, w => PutGroup(w, group, false)));
         }
@@ -954,7 +954,7 @@ namespace GameServer
         /// <summary>
         /// The leader's group and its member; null when the role leads no group.
         /// </summary>
-        private Group LeadersGroup(Session session)
+        public Group LeadersGroup(Session session)
         {
             Group group;
             Member member = Manager(session, out group);

@@ -33,6 +33,7 @@ namespace GameServer
             ChallengeAnswers.Attach(server, groups);
             RecruitAnswers.Attach(server, groups);
             CeremonyAnswers.Attach(server, groups);
+            EmblemAnswers.Attach(server, groups, items);
             FairyAnswers.Attach(server, groups, rooms);
             ChatAnswers.Attach(server, groups.GroupOf, friends);
             CatWalkAnswers.Attach(server, groups, items);

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using PrideLor.Client.Common;
+using PrideLor.Client.Data;
+using PrideLor.Client.Data.GeneEffect;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Logic.DanceGroup;
@@ -510,6 +512,62 @@ namespace Game.Tests
                 second.Send(new GameMsg_C2S_ChangeDanceGroupLeader() { m_nNewLeaderID = CommonLogicData.MainPlayerID });
                 second.Send(new GameMsg_C2S_ExitDanceGroup());
                 Assert.True(Job.RunUntil(() => MyDanceGroupData.m_MyPosition == (byte)PositionLev.Leader && MyDanceGroupData.GetMemberCount() == 1), "the group did not come back");
+            }
+        }
+
+        /// <summary>
+        /// The leader changes the group's emblem on the change-info page: the emblem panel lists the
+        /// emblems and their effects (the effect table's); a locked effect is unlocked for the
+        /// group's resources (a member's contribution), the two are confirmed and saved for their
+        /// cost, and the group has them.
+        /// </summary>
+        [Fact]
+        public void ChangeTheGroupsEmblem()
+        {
+            using (SecondClient second = DanceGroupJobTests.Second("Embl"))
+            {
+                MyDanceGroupUI_Control my = MyGroup();
+                Admit(my, second);
+                MyDanceGroupInfo group = MyDanceGroupData.m_MyGroupInfo;
+                uint resources = group.m_nResA;
+                second.Send(new GameMsg_C2S_RequestContribute() { m_nResACount = 3, m_nResBCount = 3, m_nResCCount = 3 });
+                Assert.True(Job.RunUntil(() => MyDanceGroupData.m_MyGroupInfo.m_nResA == resources + 3), "no contribution");
+                resources += 3;
+                ushort badge = group.m_nBadge;
+                TipsBoxControl.HideAllTipsBox();
+
+                MyDanceGroupUI_Manage_ChangeInfo changeInfo = (MyDanceGroupUI_Manage_ChangeInfo)Job.Field(Manage(my, "OnClickChangeInfoBtn"), "m_ChangeInfo");
+                Job.Click(changeInfo, "OnClickLogo");
+                MyDanceGroupUI_ChangeTuanhui emblems = (MyDanceGroupUI_ChangeTuanhui)Job.Field(my, "m_ChangeTuanhui");
+                // Another emblem of the group's level, changing to which costs one of each resource.
+                MyDanceGroupUI_ChangeTuanhuiItem emblem = Row<MyDanceGroupUI_ChangeTuanhuiItem>(r => r.TuanhuiBaseInfo is CTuanhuiBadgeInfo && r.m_nId != badge
+                    && ((CTuanhuiBadgeInfo)r.TuanhuiBaseInfo).m_nUnlockLevel <= group.m_nLevel && r.TuanhuiBaseInfo.nParam4 == 1);
+                Job.Click(emblems, "OnChooseTuanhui", emblem.gameObject);
+                Assert.Equal(emblem.m_nId, emblems.m_newBadgeId);
+
+                Job.Click(emblems, "OnClickEffectBtn", true);
+                // A locked effect that unlocks and is changed to for one of each.
+                MyDanceGroupUI_ChangeTuanhuiItem effect = Row<MyDanceGroupUI_ChangeTuanhuiItem>(r => r.TuanhuiBaseInfo is CTuanhuiEffectInfo
+                    && MyDanceGroupData.m_effectLockStateList[r.m_nId] && r.TuanhuiBaseInfo.nParam1 == 1 && r.TuanhuiBaseInfo.nParam4 == 1);
+                ushort effectID = effect.m_nId;
+                Job.Click(emblems, "OnChooseTuanhui", effect.gameObject);
+                DanceGroupJobTests.TipShown(SystemTips.GetTipsContent("DanceGroup_TanhuiEffectLockDes", string.Empty, "1", "1", "1"));
+                Job.Click(Box, "OnClickYes");
+                Assert.True(Job.RunUntil(() => !MyDanceGroupData.m_effectLockStateList[effectID]), "the effect was not unlocked");
+                Assert.True(Job.RunUntil(() => MyDanceGroupData.m_MyGroupInfo.m_nResA == resources - 1), "the unlock was not paid");
+
+                Job.Click(emblems, "OnConfirmBtn");
+                Assert.False(emblems.gameObject.activeSelf);
+                Job.Click(changeInfo, "OnClickChangeLogo");
+                DanceGroupJobTests.TipShown(SystemTips.GetTipsContent("DanceGroup_TuanhuiChangeBadgeOrEffect", string.Empty, "2", "2", "2"));
+                Job.Click(Box, "OnClickYes");
+                TipShown(SystemTips.GetTipsContent("DanceGroup_TuanhuiChangeSaveSucess"));
+                Assert.Equal(emblem.m_nId, MyDanceGroupData.m_MyGroupInfo.m_nBadge);
+                Assert.Equal(effectID, MyDanceGroupData.m_MyGroupInfo.m_nEffect);
+                Assert.Equal(resources - 3, MyDanceGroupData.m_MyGroupInfo.m_nResA);
+                second.Send(new GameMsg_C2S_ExitDanceGroup());
+                Assert.True(Job.RunUntil(() => MyDanceGroupData.GetMemberCount() == 1), "the member did not leave");
+                UIMgr.CloseUI(my);
             }
         }
 
