@@ -171,6 +171,7 @@ namespace GameServer
             server.Register(GameMsgType.MSG_C2S_RequestUpgradeGroup, groups.OnUpgrade);
             server.Register(GameMsgType.MSG_C2S_DanceGroupGetRecords, groups.OnGetRecords);
             server.Register(GameMsgType.MSG_C2S_OpenDanceGroupActivity, groups.OnOpenActivity);
+            server.Register(GameMsgType.MSG_C2S_DanceGroupActivityStarGetInfo, groups.OnStarInfo);
             server.Register(GameMsgType.MSG_C2S_DanceGroupShopGetInfo, groups.OnShopGetInfo);
             server.Register(GameMsgType.MSG_C2S_DanceGroupShopExchange, groups.OnShopExchange);
             return groups;
@@ -1204,6 +1205,8 @@ namespace GameServer
 
         /// <summary>The activities a member opens from the group's page: big mama and the fairy.</summary>
         public static readonly DanceGroupActivityType[] Activities = { DanceGroupActivityType.BigMama, DanceGroupActivityType.Fairy };
+        /// <summary>The fire star activity's info refused: the activity is not running.</summary>
+        public const ushort StarNotRunning = 1;
 
         private void OnOpenActivity(Session session, GameMsgType msgType, byte[] body)
         {
@@ -1221,6 +1224,40 @@ namespace GameServer
                     w.PutString(string.Empty);
                     w.PutString(string.Empty);
                 }
+            }));
+            // The client waits on the fire star's info after opening the list.
+            SendStarInfo(session);
+        }
+
+        private void OnStarInfo(Session session, GameMsgType msgType, byte[] body)
+        {
+            if (m_Server.Read<GameMsg_C2S_DanceGroupActivityStarGetInfo>(session, body) != null)
+            {
+                SendStarInfo(session);
+            }
+        }
+
+        /// <summary>
+        /// The fire star activity (DanceGroupActivityType.Fire) is not running: its info is refused,
+        /// with nothing in it.
+        /// </summary>
+        private static void SendStarInfo(Session session)
+        {
+            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_DanceGroupActivityStarGetInfoResult, w =>
+            {
+                w.PutUShort(StarNotRunning);
+                w.PutUShort(0);
+                w.PutUShort(0);
+                w.PutUInt(0);
+                for (int i = 0; i < 8; i++)
+                {
+                    w.PutUShort(0);
+                }
+                w.PutString(string.Empty);
+                w.PutUShort(0);
+                w.PutUShort(0);
+                w.PutUShort(0);
+                w.PutUShort(0);
             }));
         }
 
