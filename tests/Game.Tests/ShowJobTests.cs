@@ -142,6 +142,7 @@ namespace Game.Tests
             ((UIInput)Job.Field(create, "m_DanceGroupName")).text = name;
             Job.Click(create, "OnClickCreateBtn");
             Assert.True(Job.RunUntil(() => MyDanceGroupData.HasDanceGroup), "the group was not founded");
+            Job.Click(hall, "OnClickBackBtn");
         }
 
         /// <summary>
