@@ -33,12 +33,15 @@ namespace GameServer
         public const int ExpPercent = 100;
         public const byte UseItemNoItem = 1;
         public const byte UseItemNoUse = 2;
+        public const byte ChangeEquipNotFit = 2;
+        public const uint EqualizeGold = 100;
 
         public class ServerItem
         {
             public CItemInfo m_Info;
             public ushort m_nCount = 1;
             public int m_nMatune = -1;
+            public uint m_nEffectId;
         }
 
         private readonly GameServer m_Server;
@@ -62,6 +65,11 @@ namespace GameServer
         /// one took the item.
         /// </summary>
         public List<Func<Session, CItemInfo, int, bool>> ItemUses = new List<Func<Session, CItemInfo, int, bool>>();
+
+        /// <summary>
+        /// Items of the table that a new role does not get (other answers give them).
+        /// </summary>
+        public HashSet<uint> NotForNewRoles = new HashSet<uint>();
 
         /// <summary>
         /// The folder holding StaticData/item.bytes; by default the working folder's StreamingAssets.
@@ -144,7 +152,7 @@ namespace GameServer
                 m_RoleItems[role.m_nRoleID] = items;
                 foreach (CItemInfo info in Table)
                 {
-                    if (info.m_nType < FirstTableItem)
+                    if (info.m_nType < FirstTableItem || NotForNewRoles.Contains(info.m_nType))
                     {
                         continue;
                     }
@@ -184,7 +192,7 @@ namespace GameServer
                 }
                 index++;
             }
-            items[Key(column, index)] = new ServerItem() { m_Info = info, m_nCount = count, m_nMatune = info.m_nMatune };
+            items[Key(column, index)] = new ServerItem() { m_Info = info, m_nCount = count, m_nMatune = info.m_nMatune, m_nEffectId = info.m_nClothEffect };
             return index;
         }
 
@@ -194,7 +202,7 @@ namespace GameServer
             w.PutInt(item.m_nMatune);
             if (item.m_Info.IsEquip())
             {
-                w.PutUInt(0);
+                w.PutUInt(item.m_nEffectId);
             }
         }
 
@@ -271,7 +279,7 @@ namespace GameServer
                 ServerItem item;
                 if (!items.TryGetValue(Key(column, index), out item) || !item.m_Info.IsCloth() || item.m_Info.GetClothPos() != slot)
                 {
-                    session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_ChangeEquipItemFail, w => { w.PutByte(1); w.PutUShort(column); w.PutUShort(index); }));
+                    session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_ChangeEquipItemFail, w => { w.PutByte(ChangeEquipNotFit); w.PutUShort(column); w.PutUShort(index); }));
                     return;
                 }
                 items[Key(equip, slot)] = item;
@@ -431,7 +439,8 @@ namespace GameServer
         /// <summary>
         /// Uses count of the item at the place, by its kind in the item table: a packet opens into
         /// gold and one of each horn of the table (OpenPackageResult), a box into one
-        /// cloth of the role's sex chosen at random (OpenBoxResult), a transform item gives the
+        /// cloth of the role's sex chosen at random (OpenBoxResult; a cloth the role already owns for
+        /// good becomes EqualizeGold instead, told by EqualizeResult), a transform item gives the
         /// removable transform buff, a plain expendable with a valid time an experience buff for
         /// that time; other answers take their own items (ItemUses). Each use takes one from the
         /// place. The user hears OpenBoxResult / OpenPackageResult for those kinds, else the place
@@ -498,9 +507,15 @@ namespace GameServer
                 GetItems(role).Remove(Key(column, index));
             }
             SendPlace(session, column, index);
+            List<RewardItemElem> equalized = new List<RewardItemElem>();
             foreach (RewardItemElem reward in rewards)
             {
                 CItemInfo got = GetInfo(reward.m_nItemID);
+                if (got.IsCloth() && reward.m_nMatune == -1 && new List<ServerItem>(GetItems(role).Values).Exists(i => i.m_Info == got && i.m_nMatune == -1))
+                {
+                    equalized.Add(reward);
+                    continue;
+                }
                 ushort at = AddItem(role, got, reward.m_nCount);
                 SendPlace(session, (ushort)PrideLor.Client.Network.Item.CItemBase.GetColumn(got), at);
             }
@@ -512,6 +527,22 @@ namespace GameServer
             else if (info.IsBoxExpandable())
             {
                 session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_OpenBoxResult, w => { w.PutInt(count); w.PutUInt(info.m_nType); WriteRewards(w, rewards); }));
+                if (equalized.Count > 0)
+                {
+                    Mall.Pay(session, -(int)EqualizeGold * equalized.Count);
+                    session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2G_EqualizeResult, w =>
+                    {
+                        w.PutUShort((ushort)equalized.Count);
+                        foreach (RewardItemElem cloth in equalized)
+                        {
+                            w.PutByte((byte)ItemNumerical_Type.Money);
+                            w.PutUInt(EqualizeGold);
+                            w.PutUInt(cloth.m_nItemID);
+                            w.PutUShort(cloth.m_nCount);
+                            w.PutInt(cloth.m_nMatune);
+                        }
+                    }));
+                }
             }
             else if (mutiple)
             {
