@@ -12,8 +12,8 @@ namespace GameServer
     /// One season; its periods follow each other: signing up, preparing (the signed-up groups are
     /// paired in the order they signed up), waiting for the start, fighting, end. Each stage lasts
     /// StageSeconds; the fighting lasts until StageSeconds after the last fight is over (the
-    /// photos' time). The stage moves on when a client
-    /// asks for it (its countdown asks at each stage's end). A leader (or vice leader) signs its
+    /// photos' time). The stage moves on when a client asks for it (its countdown asks at each
+    /// stage's end). A leader (or vice leader) signs its
     /// group up; the members of a paired group wait in their group's back stage room, and the fight
     /// starts for those there when the fighting begins (a member may join a running fight). A fight
     /// is one round: the first member in of each group walks, scored by the beats it hits (each

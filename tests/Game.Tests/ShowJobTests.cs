@@ -1,14 +1,10 @@
 using System;
-using System.IO;
 using PrideLor.Client.Common;
-using PrideLor.Client.Common.Messengers;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Logic.CatWalk;
 using PrideLor.Client.Logic.DanceGroup;
 using PrideLor.Client.Logic.MsgBox;
-using PrideLor.Client.Logic.StarShow;
 using PrideLor.Client.Logic.Studio;
-using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.CatWalk;
 using PrideLor.Client.Network.DanceGroup;
@@ -37,8 +33,9 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The main role opens a group studio from the studio window and invites a second role from
-        /// the interior's invite panel; the second role accepts and is in the host's player list.
+        /// The main role opens a group studio from the studio window (which only leaving a studio
+        /// opens: shown here as that does) and invites a second role from the interior's invite
+        /// panel; the second role accepts and is in the host's player list.
         /// </summary>
         [Fact]
         public void StudioHostInvitesARoleWhoJoins()
@@ -69,7 +66,7 @@ namespace Game.Tests
                 Assert.Equal(CommonLogicData.MainPlayer.RoleAttr.RoleID, guest.WaitFor<GameMsg_S2C_QuitStudioPlayer>(GameMsgType.MSG_S2C_QuitStudioPlayer).m_QuitPlayerId);
             }
         }
-    
+
         /// <summary>
         /// A second role opens a group studio and invites the main role: the invitation waits in the
         /// message box; its window (ui_studio_invitee) accepts it and the main role is in the second
@@ -129,7 +126,7 @@ namespace Game.Tests
             Job.Click(show, "OnClickClose");
             Assert.True(Job.RunUntil(() => UIMgr.IsUIShowing(UIFlag.ui_world), 900), "not back in the world");
         }
-    
+
         /// <summary>
         /// The main role founds a group in the hall's create panel.
         /// </summary>
@@ -249,7 +246,7 @@ namespace Game.Tests
             Assert.True(Job.RunUntil(() => !UIMgr.IsUIShowing(UIFlag.ui_catwalkphoto) && (UIMgr.IsUIShowing(UIFlag.ui_catwalkmain) || UIMgr.IsUIShowing(UIFlag.ui_amusementroom)), 900), "the photo was not left");
             BackToWorld();
         }
-    
+
         /// <summary>
         /// After a PK won: the catwalk screen's rank tab lists the group with its win, the reward
         /// tab the role's rewards of the period (taking part, fighting, winning), one taken into the
