@@ -1200,12 +1200,12 @@ namespace UnityEngine
                     else if (ft.IsArray && ft.GetArrayRank() == 1)
                     {
                         // A serialized array is never null in the engine; a missing prefab's array of objects (or of
-                        // plain serialized groups of object references: a scene's stand point groups, or of art: a
-                        // scene's pose clips) holds PlaceholderArrayLength placeholders, enough for the fixed indexes
-                        // the screens read.
+                        // plain serialized groups of object references: a scene's stand point groups, or of animation
+                        // clips: a scene's pose clips) holds PlaceholderArrayLength placeholders, enough for the fixed
+                        // indexes the screens read.
                         Type et = ft.GetElementType();
                         bool plain = IsPlainSerializable(et) && HoldsOnlyReferences(et);
-                        bool art = typeof(Object).IsAssignableFrom(et) && !typeof(Component).IsAssignableFrom(et) && et != typeof(GameObject) && et.Assembly == typeof(EngineLoop).Assembly && t.Assembly != typeof(EngineLoop).Assembly;
+                        bool art = et == typeof(AnimationClip) && t.Assembly != typeof(EngineLoop).Assembly;
                         bool fill = et == typeof(GameObject) || et == typeof(Transform) || CanAdd(et) || plain || art;
                         Array a = Array.CreateInstance(et, fill ? PlaceholderArrayLength : 0);
                         for (int i = 0; fill && i < PlaceholderArrayLength; i++)
