@@ -32,6 +32,9 @@ namespace GameServer
             BigMamaAnswers.Attach(server, groups);
             ChallengeAnswers.Attach(server, groups);
             RecruitAnswers.Attach(server, groups);
+            CeremonyAnswers.Attach(server, groups);
+            EmblemAnswers.Attach(server, groups, items);
+            FairyAnswers.Attach(server, groups, rooms);
             ChatAnswers.Attach(server, groups.GroupOf, friends);
             CatWalkAnswers.Attach(server, groups, items);
             LanternAnswers.Attach(server, rooms, items, mall, friends);
