@@ -196,8 +196,10 @@ namespace Game.Tests
                 before = Money;
                 Job.Click(festival, "OnClickWishBtn");
                 Job.Click(Box, "OnClickYes");
-                Assert.True(Job.RunUntil(() => Count(global::GameServer.FestivalAnswers.WishCard) == cards - 1 && Money > before));
-                Assert.Equal(wishes - 1, AllActivityData.m_WishInfo.m_WishCount);
+                // The card and the gold come first, the wish's answer after them.
+                Assert.True(Job.RunUntil(() => AllActivityData.m_WishInfo.m_WishCount == wishes - 1));
+                Assert.Equal(cards - 1, Count(global::GameServer.FestivalAnswers.WishCard));
+                Assert.True(Money > before);
                 UIMgr.CloseUI(Job.Shown<UIWnd>(UIFlag.ui_reward));
 
                 cards = Count(global::GameServer.FestivalAnswers.BlessCard);
@@ -233,8 +235,9 @@ namespace Game.Tests
             uint coins = Count(global::GameServer.MagicArrayAnswers.MagicCoin);
             uint before = Money;
             Job.Click(array, "OnClickCallOnceBtn");
-            Assert.True(Job.RunUntil(() => Count(global::GameServer.MagicArrayAnswers.MagicCoin) == coins + 1));
-            Assert.True(((MagicArray_RewardControl)Job.Field(array, "m_RewardCtrl")).gameObject.activeSelf);
+            // The items come first, the draw's answer (its reward panel) after them.
+            Assert.True(Job.RunUntil(() => ((MagicArray_RewardControl)Job.Field(array, "m_RewardCtrl")).gameObject.activeSelf));
+            Assert.Equal(coins + 1, Count(global::GameServer.MagicArrayAnswers.MagicCoin));
             Assert.False((bool)Job.Field(array, "m_bIsFreeCall"));
             Assert.Equal(before, Money);
             UIMgr.CloseUI(array);

@@ -70,26 +70,29 @@ namespace Game.Tests
         /// </summary>
         internal static DanceGroupHallUI_Control Search(string text)
         {
-            // The hall's own first page comes first (a search sent before it would be added to it).
+            // The hall's own first page comes first (a search sent before it would be added to it);
+            // the search's answer then fills the list anew (a row found before it shows the first page).
             bool listed = false;
+            bool found = false;
             NetMsgObserver heard = new NetMsgObserver();
             heard.AddNetMsgProcessor(GameMsgType.MSG_S2C_SendDanceGroupInfoList, msg => listed = true);
+            heard.AddNetMsgProcessor(GameMsgType.MSG_S2C_GetDanceGroupInfoByNameResult, msg => found = true);
             heard.Enable();
-            DanceGroupHallUI_Control hall;
             try
             {
-                hall = Hall();
+                DanceGroupHallUI_Control hall = Hall();
                 Assert.True(Job.RunUntil(() => listed), "the hall's first page did not come");
+                Job.Click(hall, "OnClickFindByName");
+                ((UIInput)Job.Field(hall, "m_DanceGroupInput")).text = text;
+                Job.Click(hall, "OnClickFindBtn");
+                Assert.True(Job.RunUntil(() => found), "the search was not answered");
+                return hall;
             }
             finally
             {
                 heard.Disable();
                 heard.ClearNetMsgProcessor();
             }
-            Job.Click(hall, "OnClickFindByName");
-            ((UIInput)Job.Field(hall, "m_DanceGroupInput")).text = text;
-            Job.Click(hall, "OnClickFindBtn");
-            return hall;
         }
 
         /// <summary>
