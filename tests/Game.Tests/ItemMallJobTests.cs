@@ -60,15 +60,22 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// A row of the bag for the item, as its page builds it, clicked as its button does.
+        /// The bag's row for the item, found by its name in the bag's search panel.
         /// </summary>
+        private static ItemBag_Item BagRow(ItemBagControl bag, uint itemType)
+        {
+            Job.Click(bag, "OnClickSearch");
+            SearchUI search = bag.GetComponentInChildren<SearchUI>();
+            ((UIInput)Job.Field(search, "m_InputText")).text = CommonLogicData.MainPlayer.RoleItem.GetItemByType(itemType).ItemInfo.m_strName;
+            Job.Click(search, "OnClickSearchName");
+            ItemBag_Item row = null;
+            Assert.True(Job.RunUntil(() => (row = Array.Find(bag.GetComponentsInChildren<ItemBag_Item>(), r => r.BagUnitItem != null && r.BagUnitItem.ItemInfo.m_nType == itemType)) != null), "no row for " + itemType);
+            return row;
+        }
+
         private static void ClickBagItem(ItemBagControl bag, uint itemType)
         {
-            CItemBase item = CommonLogicData.MainPlayer.RoleItem.GetItemByType(itemType);
-            Assert.NotNull(item);
-            ItemBag_Item row = EngineLoop.CreatePlaceholder("ItemBag_Item").AddComponent<ItemBag_Item>();
-            row.InitBagItem(item, bag, 1, false);
-            Job.Click(row, "OnClickItem");
+            Job.Click(BagRow(bag, itemType), "OnClickItem");
         }
 
         [Fact]
@@ -127,10 +134,7 @@ namespace Game.Tests
             bag.OnPressItem(true);
             Assert.True(Job.RunUntil(() => bag.InArrange));
             bag.OnPressItem(false);
-            CItemBase horn = roleItem.GetItemByType(50002);
-            ItemBag_Item row = EngineLoop.CreatePlaceholder("ItemBag_Item").AddComponent<ItemBag_Item>();
-            row.InitBagItem(horn, bag, 1, false);
-            Job.Click(row, "OnClickToStore");
+            Job.Click(BagRow(bag, 50002), "OnClickToStore");
             Job.Click(bag, "OnClickArrangeFinish");
             Assert.True(Job.RunUntil(() => stored() == 1));
             Assert.True(Job.RunUntil(() => !inBag()));
@@ -219,9 +223,8 @@ namespace Game.Tests
             ItemBagPickCtrl pick = Job.Shown<ItemBagPickCtrl>(UIFlag.ui_itembagpick);
             UIItemBagPickGrid_ItemCtrl grid = (UIItemBagPickGrid_ItemCtrl)Job.Field(pick, "m_ItemBagGrid");
 
-            UI_ItemBagPickItem row = EngineLoop.CreatePlaceholder("UI_ItemBagPickItem").AddComponent<UI_ItemBagPickItem>();
-            row.SetOverlappedItemCtrl(grid, null);
-            row.InitItem(CommonLogicData.MainPlayer.RoleItem.GetItemByType(10801));
+            UI_ItemBagPickItem row = null;
+            Assert.True(Job.RunUntil(() => (row = Array.Find(pick.GetComponentsInChildren<UI_ItemBagPickItem>(), r => r.ItemBase != null && r.ItemBase.ItemInfo.m_nType == 10801)) != null), "no row for 10801");
             Job.Click(row, "OnClickItem");
             Assert.True(Job.RunUntil(() => grid.Fitting.CurrentFittingCloths.ContainsValue(10801)));
             Job.Click(grid, "OnClickSave");
