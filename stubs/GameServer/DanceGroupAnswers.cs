@@ -79,6 +79,10 @@ namespace GameServer
             public List<Member> m_Members = new List<Member>();
             public List<Applicant> m_Applicants = new List<Applicant>();
             public List<DanceGroupRecordInfo> m_Records = new List<DanceGroupRecordInfo>();
+            /// <summary>The ceremonies the group has applied for (MyDanceGroupInfo.m_nCeremonyCount).</summary>
+            public int m_nCeremonyCount;
+            /// <summary>The members who joined and have not yet been welcomed in a ceremony.</summary>
+            public HashSet<uint> m_Newcomers = new HashSet<uint>();
 
             public Member Leader
             {
@@ -167,10 +171,21 @@ namespace GameServer
             server.Register(GameMsgType.MSG_C2S_RequestUpgradeGroup, groups.OnUpgrade);
             server.Register(GameMsgType.MSG_C2S_DanceGroupGetRecords, groups.OnGetRecords);
             server.Register(GameMsgType.MSG_C2S_OpenDanceGroupActivity, groups.OnOpenActivity);
+            server.Register(GameMsgType.MSG_C2S_DanceGroupActivityStarGetInfo, groups.OnStarInfo);
             server.Register(GameMsgType.MSG_C2S_DanceGroupShopGetInfo, groups.OnShopGetInfo);
             server.Register(GameMsgType.MSG_C2S_DanceGroupShopExchange, groups.OnShopExchange);
             return groups;
         }
+
+        /// <summary>
+        /// What a role online hears of its group's activities as it joins the group; null: nothing.
+        /// </summary>
+        public Action<Session, Group> Joined;
+
+        /// <summary>
+        /// What the activities do as a member leaves the group (true: kicked out), after it left.
+        /// </summary>
+        public Action<Group, Role, bool> Left;
 
         /// <summary>
         /// The id of the role's group; 0: none.
@@ -303,7 +318,7 @@ namespace GameServer
                 w.PutString(title);
             }
             w.PutUInt(MaxMemberCount);
-            w.PutInt(0);
+            w.PutInt(group.m_nCeremonyCount);
             w.PutUInt(0);
         }
 
@@ -374,7 +389,7 @@ namespace GameServer
             }
         }
 
-        private void SendGroupData(Group group)
+        public void SendGroupData(Group group)
         {
             SendToMembers(group, new GameServer.BodyOut(GameMsgType.MSG_S2C_UpdateDanceGroupBaseInfo, w => PutGroup(w, group, false)));
         }
@@ -576,6 +591,10 @@ namespace GameServer
             }
             Member member = new Member() { m_Role = role, m_Position = position };
             group.m_Members.Add(member);
+            if (position != PositionLev.Leader)
+            {
+                group.m_Newcomers.Add(role.m_nRoleID);
+            }
             m_GroupOfRole[role.m_nRoleID] = group;
             foreach (Member other in group.m_Members)
             {
@@ -588,6 +607,10 @@ namespace GameServer
                 {
                     session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_EnterDanceGroupSuccess, w => w.PutUInt(group.m_nGroupID)));
                     session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_SendDanceGroupInfo, w => PutGroupAll(w, group)));
+                    if (Joined != null)
+                    {
+                        Joined(session, group);
+                    }
                 }
                 else
                 {
@@ -601,10 +624,15 @@ namespace GameServer
         /// The member leaves the group: the others hear it gone, the group's last member takes the
         /// group with it.
         /// </summary>
-        private void Leave(Group group, Member member)
+        private void Leave(Group group, Member member, bool kicked)
         {
             group.m_Members.Remove(member);
+            group.m_Newcomers.Remove(member.m_Role.m_nRoleID);
             m_GroupOfRole.Remove(member.m_Role.m_nRoleID);
+            if (Left != null)
+            {
+                Left(group, member.m_Role, kicked);
+            }
             if (group.m_Members.Count == 0)
             {
                 m_Groups.Remove(group);
@@ -840,7 +868,7 @@ namespace GameServer
             ushort result = member == null ? ResultNotFound : member.m_Position == PositionLev.Leader && group.m_Members.Count > 1 ? ResultRefused : ResultOK;
             if (result == ResultOK)
             {
-                Leave(group, member);
+                Leave(group, member, false);
             }
             session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_ExitDanceGroupResult, w => w.PutUShort(result)));
         }
@@ -866,7 +894,7 @@ namespace GameServer
                     result = result == ResultOK ? ResultRefused : result;
                     continue;
                 }
-                Leave(group, member);
+                Leave(group, member, true);
                 Session kicked = SessionOf(roleID);
                 if (kicked != null)
                 {
@@ -927,7 +955,7 @@ namespace GameServer
         /// <summary>
         /// The leader's group and its member; null when the role leads no group.
         /// </summary>
-        private Group LeadersGroup(Session session)
+        public Group LeadersGroup(Session session)
         {
             Group group;
             Member member = Manager(session, out group);
@@ -1177,6 +1205,8 @@ namespace GameServer
 
         /// <summary>The activities a member opens from the group's page: big mama and the fairy.</summary>
         public static readonly DanceGroupActivityType[] Activities = { DanceGroupActivityType.BigMama, DanceGroupActivityType.Fairy };
+        /// <summary>The fire star activity's info refused: the activity is not running.</summary>
+        public const ushort StarNotRunning = 1;
 
         private void OnOpenActivity(Session session, GameMsgType msgType, byte[] body)
         {
@@ -1194,6 +1224,40 @@ namespace GameServer
                     w.PutString(string.Empty);
                     w.PutString(string.Empty);
                 }
+            }));
+            // The client waits on the fire star's info after opening the list.
+            SendStarInfo(session);
+        }
+
+        private void OnStarInfo(Session session, GameMsgType msgType, byte[] body)
+        {
+            if (m_Server.Read<GameMsg_C2S_DanceGroupActivityStarGetInfo>(session, body) != null)
+            {
+                SendStarInfo(session);
+            }
+        }
+
+        /// <summary>
+        /// The fire star activity (DanceGroupActivityType.Fire) is not running: its info is refused,
+        /// with nothing in it.
+        /// </summary>
+        private static void SendStarInfo(Session session)
+        {
+            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_DanceGroupActivityStarGetInfoResult, w =>
+            {
+                w.PutUShort(StarNotRunning);
+                w.PutUShort(0);
+                w.PutUShort(0);
+                w.PutUInt(0);
+                for (int i = 0; i < 8; i++)
+                {
+                    w.PutUShort(0);
+                }
+                w.PutString(string.Empty);
+                w.PutUShort(0);
+                w.PutUShort(0);
+                w.PutUShort(0);
+                w.PutUShort(0);
             }));
         }
 
