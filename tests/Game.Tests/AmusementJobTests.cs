@@ -4,6 +4,7 @@ using Garmenia.PlayMaker.Actions;
 using HutongGames.PlayMaker;
 using PrideLor.Client.Common;
 using PrideLor.Client.Common.Messengers;
+using PrideLor.Client.Data.Pose;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Logic.Amusement;
 using PrideLor.Client.Logic.Invitee;
@@ -48,6 +49,24 @@ namespace Game.Tests
             Job.Click(room, "OnClickStopBtn");
             Assert.True(Job.RunUntil(() => AmusementData.m_MeItemIndex == 0), "the bench was not left");
             Assert.True(((GameObject)Job.Field(room, "m_OffDeviceUI")).activeSelf);
+            Leave(room);
+        }
+
+        /// <summary>
+        /// The room's pose button shows the poses of the role's sex; a free pose's row poses the
+        /// role, as the room is told.
+        /// </summary>
+        [Fact]
+        public void AFreePoseOfThePoseListPosesTheRole()
+        {
+            AmusementUI_Control room = CreateRoom();
+            Job.Click(room, "OnClickActionBtn");
+            SingleActionItem row = null;
+            Assert.True(Job.RunUntil(() => (row = Array.Find(room.GetComponentsInChildren<SingleActionItem>(),
+                r => Job.Field(r, "m_PoseInfo") != null && ((PoseInfo)Job.Field(r, "m_PoseInfo")).UnlockType == PoseUnlockType.None)) != null), "no free pose listed");
+            byte pose = ((PoseInfo)Job.Field(row, "m_PoseInfo")).PoseId;
+            row.gameObject.SendMessage("OnClick");
+            Assert.True(Job.RunUntil(() => AmusementData.m_MePoseID == pose), "the role did not pose");
             Leave(room);
         }
 

@@ -72,7 +72,8 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The role founds a group of that name in the hall's create panel.
+        /// The role founds a group of that name in the hall's create panel, with the panel's second
+        /// emblem.
         /// </summary>
         internal static void Found(string name)
         {
@@ -80,6 +81,9 @@ namespace Game.Tests
             Job.Click(hall, "OnClickCreateBtn");
             DanceGroupHallUI_Create create = (DanceGroupHallUI_Create)Job.Field(hall, "m_CreateUI");
             ((UIInput)Job.Field(create, "m_DanceGroupName")).text = name;
+            DanceGroupHallUI_LogoItem emblem = null;
+            Assert.True(Job.RunUntil(() => (emblem = Array.Find(create.GetComponentsInChildren<DanceGroupHallUI_LogoItem>(), e => e.m_LogoId == 2)) != null), "no second emblem");
+            emblem.gameObject.SendMessage("OnClick");
             Job.Click(create, "OnClickCreateBtn");
             Assert.True(Job.RunUntil(() => MyDanceGroupData.HasDanceGroup && MyDanceGroupData.m_MyGroupInfo.m_strGroupName == name), "the group was not founded");
             Job.Click(hall, "OnClickBackBtn");
@@ -149,6 +153,7 @@ namespace Game.Tests
             DanceGroupHallUI_Control hall = Search(name.Substring(2));
             DanceGroupHallUI_DanceGroupItem row = Row<DanceGroupHallUI_DanceGroupItem>(r => r.m_DanceGroupInfo != null && r.m_DanceGroupInfo.m_strGroupName == name);
             Assert.Equal(MyDanceGroupData.m_MyGroupId, row.m_DanceGroupInfo.m_nGroupID);
+            Assert.Equal(2, row.m_DanceGroupInfo.m_nGroupLogoID);
             Assert.True(DanceGroupHallData.GetDanceGroupList().TrueForAll(g => g.m_strGroupName.Contains(name.Substring(2))));
             Job.Click(hall, "OnClickBackBtn");
             LeaveGroup();

@@ -113,9 +113,8 @@ namespace Game.Tests
             Job.Click(signInfo, "OnClickChange");
             ItemBagPickCtrl pick = Job.Shown<ItemBagPickCtrl>(UIFlag.ui_itembagpick);
             UIItemBagPickGrid_ItemCtrl grid = (UIItemBagPickGrid_ItemCtrl)Job.Field(pick, "m_ItemBagGrid");
-            UI_ItemBagPickItem row = EngineLoop.CreatePlaceholder("UI_ItemBagPickItem").AddComponent<UI_ItemBagPickItem>();
-            row.SetOverlappedItemCtrl(grid, null);
-            row.InitItem(CommonLogicData.MainPlayer.RoleItem.GetItemByType(10801));
+            UI_ItemBagPickItem row = null;
+            Assert.True(Job.RunUntil(() => (row = Array.Find(pick.GetComponentsInChildren<UI_ItemBagPickItem>(), r => r.ItemBase != null && r.ItemBase.ItemInfo.m_nType == 10801)) != null), "no row for 10801");
             Job.Click(row, "OnClickItem");
             Assert.True(Job.RunUntil(() => grid.Fitting.CurrentFittingCloths.ContainsValue(10801)));
             Job.Click(grid, "OnClickSave");
@@ -229,8 +228,9 @@ namespace Game.Tests
 
         /// <summary>
         /// A PK played to its result (PlayAPK); leaving it, the role is back in its group's back
-        /// stage room, whose rank button shows the members in the room and whose photo button (the
-        /// fight over) opens the photo scene with the fight's walkers; the photo's exit leaves it.
+        /// stage room, whose member list shows the role, whose rank button shows the members in the
+        /// room and whose photo button (the fight over) opens the photo scene with the fight's
+        /// walkers; the photo's exit leaves it.
         /// </summary>
         [Fact]
         public void CatWalkEnteredAndAPKPlayedToItsResult()
@@ -238,6 +238,9 @@ namespace Game.Tests
             CatWalkPKUI_Control pk = PlayAPK();
             Job.Click(pk, "OnClickLeave");
             AmusementUI_Control backroom = Job.Shown<AmusementUI_Control>(UIFlag.ui_amusementroom, 900);
+            Job.Click(backroom, "OnClickCatWalkMemberList");
+            Assert.True(Job.RunUntil(() => Array.Exists(backroom.GetComponentsInChildren<CatWalkAmuseUI_MemberGroup>(),
+                r => ((AmusementUI_GuestItem)Job.Field(r, "m_memberItemLeft")).m_GuestId == CommonLogicData.MainPlayerID)), "the member list does not show the role");
             Job.Click(backroom, "OnClickCatWalkDanceGroupRank");
             Job.Click(Job.Shown<CatWalkAmuseUI_RankControl>(UIFlag.ui_catwalkamuserank), "OnClickClose");
             Job.Click(backroom, "OnClickCatWalkPhoto");
