@@ -99,6 +99,12 @@ namespace Game.Tests
             AnnounTab tab = (AnnounTab)Job.Field(board, "annsTab");
             Assert.Equal("Welcome", ((UILabel)Job.Field(tab, "m_Title")).text);
             Assert.Equal("Welcome to the stand-in server.", ((UILabel)Job.Field(tab, "m_Content")).text);
+
+            // The ticker's row of the hot announcement opens it too.
+            tab.gameObject.SetActive(false);
+            ActivityUI_BriefItem brief = Array.Find(board.GetComponentsInChildren<ActivityUI_BriefItem>(), b => b.m_Info != null && b.m_Info.m_strAnnounceTitle == "Welcome");
+            brief.gameObject.SendMessage("OnClick");
+            Assert.True(tab.gameObject.activeSelf);
             UIMgr.CloseUI(board);
             Job.Frames(5);
         }
@@ -235,6 +241,24 @@ namespace Game.Tests
             Assert.True(((MagicArray_RewardControl)Job.Field(array, "m_RewardCtrl")).gameObject.activeSelf);
             Assert.False((bool)Job.Field(array, "m_bIsFreeCall"));
             Assert.Equal(before, Money);
+            UIMgr.CloseUI(array);
+            Job.Frames(5);
+        }
+
+        /// <summary>
+        /// The gold circle's preview lists what it can give; the exchange lists the goods the server
+        /// offers for magic coins.
+        /// </summary>
+        [Fact]
+        public void MagicArrayPreviewAndExchangeListTheirGoods()
+        {
+            MagicArray_ControlWnd array = OpenGoldArray();
+            Job.Click(array, "OnClickPreviewBtn");
+            Assert.True(Job.RunUntil(() => Array.Exists(UnityEngine.Object.FindObjectsOfType<MagicArray_PreviewItem>(), r => Job.Field(r, "m_ItemInfo") != null)), "the preview lists nothing");
+            Job.Click((MagicArray_PreviewControl)Job.Field(array, "m_PreviewCtrl"), "OnClickCloseBtn");
+            Job.Click(array, "OnClickExchangeBtn");
+            Assert.True(Job.RunUntil(() => Array.FindAll(UnityEngine.Object.FindObjectsOfType<MagicArray_ExchangeItem>(), r => Job.Field(r, "m_ExchangeInfo") != null).Length
+                == global::GameServer.MagicArrayAnswers.ExchangeListLength), "the exchange does not list the server's goods");
             UIMgr.CloseUI(array);
             Job.Frames(5);
         }

@@ -190,6 +190,24 @@ namespace Game.Tests
             Job.Frames(10);
         }
 
+        /// <summary>
+        /// The special mall's group buying and auction tabs, as their buttons show them, list the
+        /// goods the server sends for their pages.
+        /// </summary>
+        [Fact]
+        public void SpecialMallGroupBuyingAndAuctionListTheirGoods()
+        {
+            UIMgr.ShowUISync(UIFlag.ui_specialmall);
+            MallSpecialUI_Control mall = Job.Shown<MallSpecialUI_Control>(UIFlag.ui_specialmall);
+            Assert.True(Job.RunUntil(() => MallSpecialData.m_GroupBuyingState == (byte)MallSpecialOpenState.ShowTime));
+            mall.ShowGroupBuying();
+            Assert.True(Job.RunUntil(() => Array.FindAll(UnityEngine.Object.FindObjectsOfType<MallSpecialUI_GroupBuyingItem>(), r => Job.Field(r, "m_ItemInfo") != null).Length == 4));
+            mall.ShowAuction();
+            Assert.True(Job.RunUntil(() => Array.FindAll(UnityEngine.Object.FindObjectsOfType<MallSpecialUI_AuctionItem>(), r => Job.Field(r, "m_ItemInfo") != null).Length == 2));
+            Job.Click(mall, "OnClickCloseBtn");
+            Job.Frames(10);
+        }
+
         [Fact]
         public void RechargeFromTheWorldShowsTheRulesAndIsNotPaid()
         {
