@@ -57,6 +57,7 @@ namespace Game.Tests
             {
                 return;
             }
+            Debug.Log("WorldFixture: the role is not where the test starts; the world is entered anew");
             UIMgr.SetMainUI(UIFlag.none);
             NetworkMgr.Disconnect();
             EngineLoop.Reset();
