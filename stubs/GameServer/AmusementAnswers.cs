@@ -67,11 +67,6 @@ namespace GameServer
             return amuse;
         }
 
-        private static bool HasRole(Session session)
-        {
-            return session.m_Account != null && session.m_Account.m_Role != null;
-        }
-
         private void OnGetRoomList(Session session, GameMsgType msgType, byte[] body)
         {
             RoomListIn req = m_Server.Read<RoomListIn>(session, body);
@@ -107,7 +102,7 @@ namespace GameServer
         private void OnCreateRoom(Session session, GameMsgType msgType, byte[] body)
         {
             CreateRoomIn req = m_Server.Read<CreateRoomIn>(session, body);
-            if (req == null || !HasRole(session))
+            if (req == null || session.Role == null)
             {
                 return;
             }
@@ -124,7 +119,7 @@ namespace GameServer
         private void OnTryEnterRoom(Session session, GameMsgType msgType, byte[] body)
         {
             TryEnterIn req = m_Server.Read<TryEnterIn>(session, body);
-            if (req == null || !HasRole(session))
+            if (req == null || session.Role == null)
             {
                 return;
             }
@@ -144,7 +139,7 @@ namespace GameServer
         private void OnEnterRoom(Session session, GameMsgType msgType, byte[] body)
         {
             EnterIn req = m_Server.Read<EnterIn>(session, body);
-            if (req == null || !HasRole(session))
+            if (req == null || session.Role == null)
             {
                 return;
             }
@@ -458,7 +453,7 @@ namespace GameServer
         private void OnInviteResponse(Session session, GameMsgType msgType, byte[] body)
         {
             InviteResponseIn req = m_Server.Read<InviteResponseIn>(session, body);
-            if (req == null || !req.m_bAccept || !HasRole(session))
+            if (req == null || !req.m_bAccept || session.Role == null)
             {
                 return;
             }

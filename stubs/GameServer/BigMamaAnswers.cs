@@ -62,7 +62,7 @@ namespace GameServer
         /// </summary>
         private BigMama Of(Session session, out DanceGroupAnswers.Group group)
         {
-            Role role = DanceGroupAnswers.RoleOf(session);
+            Role role = session.Role;
             group = role != null ? m_Groups.GroupOfRole(role.m_nRoleID) : null;
             if (group == null)
             {
@@ -107,7 +107,7 @@ namespace GameServer
 
         private static void SendStage(Session session, BigMama bigMama)
         {
-            Role role = DanceGroupAnswers.RoleOf(session);
+            Role role = session.Role;
             session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_SyncBigMamaConfig, w =>
             {
                 w.PutByte((byte)bigMama.m_State);
@@ -137,7 +137,7 @@ namespace GameServer
 
         private void OnGuideReward(Session session, GameMsgType msgType, byte[] body)
         {
-            Role role = DanceGroupAnswers.RoleOf(session);
+            Role role = session.Role;
             if (m_Groups.Server.Read<GameMsg_C2S_RequestBigMamaGuideReward>(session, body) == null || role == null)
             {
                 return;
@@ -170,7 +170,7 @@ namespace GameServer
             }
             BigMama bigMama = Of(session, out group);
             byte result = bigMama == null ? ResultNoGroup : bigMama.m_State != BigMamaState.InProgress ? ResultRefused : (byte)0;
-            Role role = DanceGroupAnswers.RoleOf(session);
+            Role role = session.Role;
             byte[] stage = new byte[0];
             if (result == 0)
             {
@@ -216,7 +216,7 @@ namespace GameServer
             else
             {
                 bigMama.m_State = BigMamaState.Success;
-                bigMama.m_strBeater = DanceGroupAnswers.RoleOf(session).m_strName;
+                bigMama.m_strBeater = session.Role.m_strName;
             }
             foreach (DanceGroupAnswers.Member member in group.m_Members)
             {
@@ -239,7 +239,7 @@ namespace GameServer
                 return;
             }
             BigMama bigMama = Of(session, out group);
-            Role role = DanceGroupAnswers.RoleOf(session);
+            Role role = session.Role;
             byte result = bigMama == null ? ResultNoGroup : RewardStateOf(bigMama, role) != (byte)BigMamaRewardState.HasReward ? ResultRefused : (byte)0;
             if (result == 0)
             {

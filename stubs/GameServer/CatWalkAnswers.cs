@@ -180,7 +180,7 @@ namespace GameServer
 
         private void OnEnter(Session session, GameMsgType msgType, byte[] body)
         {
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (m_Server.Read<GameMsg_C2S_TShow_Enter>(session, body) == null || role == null)
             {
                 return;
@@ -253,7 +253,7 @@ namespace GameServer
         /// </summary>
         private void OnSignUp(Session session, GameMsgType msgType, byte[] body)
         {
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (m_Server.Read<GameMsg_C2S_TShow_SignUp>(session, body) == null || role == null)
             {
                 return;
@@ -316,7 +316,7 @@ namespace GameServer
         /// </summary>
         private void OnEnterBackroom(Session session, GameMsgType msgType, byte[] body)
         {
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (m_Server.Read<GameMsg_C2S_TShow_EnterBackroom>(session, body) == null || role == null)
             {
                 return;
@@ -425,7 +425,7 @@ namespace GameServer
         /// </summary>
         private void OnGetBackroomList(Session session, GameMsgType msgType, byte[] body)
         {
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (m_Server.Read<GameMsg_C2S_TShowBackroom_GetList>(session, body) == null || role == null)
             {
                 return;
@@ -454,7 +454,7 @@ namespace GameServer
         private void OnQuitBackroom(Session session, GameMsgType msgType, byte[] body)
         {
             QuitIn req = m_Server.Read<QuitIn>(session, body);
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;
@@ -492,7 +492,7 @@ namespace GameServer
         /// </summary>
         private void OnGetTopList(Session session, GameMsgType msgType, byte[] body)
         {
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (m_Server.Read<GameMSG_C2S_TShow_GetTopList>(session, body) == null || role == null)
             {
                 return;
@@ -595,7 +595,7 @@ namespace GameServer
         /// </summary>
         private void OnRequestFightData(Session session, GameMsgType msgType, byte[] body)
         {
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (m_Server.Read<GameMsg_C2S_TShow_RequestFightData>(session, body) == null || role == null)
             {
                 return;
@@ -640,7 +640,7 @@ namespace GameServer
         private void OnSyncLoading(Session session, GameMsgType msgType, byte[] body)
         {
             LoadingIn req = m_Server.Read<LoadingIn>(session, body);
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;
@@ -662,7 +662,7 @@ namespace GameServer
         private void OnSyncRoleScore(Session session, GameMsgType msgType, byte[] body)
         {
             ScoreIn req = m_Server.Read<ScoreIn>(session, body);
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;
@@ -797,7 +797,7 @@ namespace GameServer
         /// </summary>
         private void OnLike(Session session, GameMsgType msgType, byte[] body)
         {
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (m_Server.Read<GameMsg_C2S_TShow_Like>(session, body) == null || role == null)
             {
                 return;
@@ -824,7 +824,7 @@ namespace GameServer
         /// </summary>
         private void OnExitFighting(Session session, GameMsgType msgType, byte[] body)
         {
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (m_Server.Read<GameMsg_S2C_TShow_ExitFighting>(session, body) == null || role == null)
             {
                 return;
@@ -850,7 +850,7 @@ namespace GameServer
         private void OnGetRankList(Session session, GameMsgType msgType, byte[] body)
         {
             RankIn req = m_Server.Read<RankIn>(session, body);
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;
@@ -936,7 +936,7 @@ namespace GameServer
         /// </summary>
         private void OnRequestPeriodReward(Session session, GameMsgType msgType, byte[] body)
         {
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (m_Server.Read<GameMsg_C2S_TShow_RequestPeriodReward>(session, body) == null || role == null)
             {
                 return;
@@ -961,7 +961,7 @@ namespace GameServer
         /// </summary>
         private void OnRequestSeasonReward(Session session, GameMsgType msgType, byte[] body)
         {
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (m_Server.Read<GameMsg_C2S_TShow_RequestSeasonReward>(session, body) == null || role == null)
             {
                 return;
@@ -996,7 +996,7 @@ namespace GameServer
         private void OnGetReward(Session session, GameMsgType msgType, byte[] body)
         {
             GetRewardIn req = m_Server.Read<GetRewardIn>(session, body);
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;
@@ -1020,11 +1020,6 @@ namespace GameServer
         #endregion
 
         #region dance groups
-
-        private static Role RoleOf(Session session)
-        {
-            return session.m_Account != null ? session.m_Account.m_Role : null;
-        }
 
         private void Send(Role role, GameMsgType msgType, Action<NetWriteBuffer> write)
         {

@@ -270,7 +270,7 @@ namespace GameServer
         /// </summary>
         private void OnApply(Session session, GameMsgType msgType, byte[] body)
         {
-            Role role = DanceGroupAnswers.RoleOf(session);
+            Role role = session.Role;
             if (m_Server.Read<ApplyIn>(session, body) == null || role == null)
             {
                 return;
@@ -302,7 +302,7 @@ namespace GameServer
 
         private void OnEnter(Session session, GameMsgType msgType, byte[] body)
         {
-            Role role = DanceGroupAnswers.RoleOf(session);
+            Role role = session.Role;
             if (m_Server.Read<EnterIn>(session, body) == null || role == null)
             {
                 return;
@@ -333,7 +333,7 @@ namespace GameServer
 
         private void OnRefresh(Session session, GameMsgType msgType, byte[] body)
         {
-            Role role = DanceGroupAnswers.RoleOf(session);
+            Role role = session.Role;
             if (m_Server.Read<RefreshIn>(session, body) == null || role == null)
             {
                 return;
@@ -362,7 +362,7 @@ namespace GameServer
         private void OnQuit(Session session, GameMsgType msgType, byte[] body)
         {
             QuitIn req = m_Server.Read<QuitIn>(session, body);
-            Role role = DanceGroupAnswers.RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;
@@ -486,7 +486,7 @@ namespace GameServer
         /// </summary>
         private Ceremony HostOf(Session session, out byte result)
         {
-            Role role = DanceGroupAnswers.RoleOf(session);
+            Role role = session.Role;
             DanceGroupAnswers.Group group;
             Ceremony ceremony = RoomOf(role, out group);
             result = ceremony == null ? ResultNotInRoom : ceremony.m_nApplicantID != role.m_nRoleID ? ResultNoRight : ceremony.m_bStarted ? ResultRunning : ResultOK;
@@ -579,7 +579,7 @@ namespace GameServer
         private void OnSaveIntroduction(Session session, GameMsgType msgType, byte[] body)
         {
             IntroductionIn req = m_Server.Read<IntroductionIn>(session, body);
-            Role role = DanceGroupAnswers.RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;
@@ -640,7 +640,7 @@ namespace GameServer
         private void OnPraise(Session session, GameMsgType msgType, byte[] body)
         {
             PraiseIn req = m_Server.Read<PraiseIn>(session, body);
-            Role role = DanceGroupAnswers.RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;
@@ -678,7 +678,7 @@ namespace GameServer
         private void OnRecord(Session session, GameMsgType msgType, byte[] body)
         {
             RecordIn req = m_Server.Read<RecordIn>(session, body);
-            Role role = DanceGroupAnswers.RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;
@@ -728,7 +728,7 @@ namespace GameServer
         private void OnPraiseList(Session session, GameMsgType msgType, byte[] body)
         {
             PraiseListIn req = m_Server.Read<PraiseListIn>(session, body);
-            Role role = DanceGroupAnswers.RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;

@@ -74,7 +74,7 @@ namespace GameServer
         /// </summary>
         private Storey[] Of(Session session, out DanceGroupAnswers.Group group)
         {
-            Role role = DanceGroupAnswers.RoleOf(session);
+            Role role = session.Role;
             group = role != null ? m_Groups.GroupOfRole(role.m_nRoleID) : null;
             if (group == null)
             {
@@ -137,7 +137,7 @@ namespace GameServer
         private void OnEnter(Session session, GameMsgType msgType, byte[] body)
         {
             DanceGroupAnswers.Group group = null;
-            Role role = DanceGroupAnswers.RoleOf(session);
+            Role role = session.Role;
             if (m_Groups.Server.Read<GameMsg_C2S_RequestEnterChallenge>(session, body) == null || role == null)
             {
                 return;
@@ -210,7 +210,7 @@ namespace GameServer
             Storey storey = req != null ? StoreyOf(session, req.m_nRequestIndex, out group) : null;
             if (storey != null)
             {
-                session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_RequestChallengeStoreyInfoRes, w => PutStorey(w, storey, DanceGroupAnswers.RoleOf(session))));
+                session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_RequestChallengeStoreyInfoRes, w => PutStorey(w, storey, session.Role)));
             }
         }
 
@@ -219,7 +219,7 @@ namespace GameServer
         /// </summary>
         private void SendStorey(Session session, GameMsgType resType, byte result, Storey storey)
         {
-            session.Send(new GameServer.BodyOut(resType, w => { w.PutByte(result); PutStorey(w, storey, DanceGroupAnswers.RoleOf(session)); }));
+            session.Send(new GameServer.BodyOut(resType, w => { w.PutByte(result); PutStorey(w, storey, session.Role); }));
         }
 
         /// <summary>
@@ -234,7 +234,7 @@ namespace GameServer
             {
                 return;
             }
-            DanceGroupAnswers.Member member = group.MemberOf(DanceGroupAnswers.RoleOf(session).m_nRoleID);
+            DanceGroupAnswers.Member member = group.MemberOf(session.Role.m_nRoleID);
             Storey[] storeys = m_Storeys[group.m_nGroupID];
             bool below = storey.m_nIndex == 1 || storeys[storey.m_nIndex - 2].m_State == DanceGroupChallengeStoreyState.COMPLETED;
             byte result = member.m_Position < PositionLev.ViceLeader || storey.m_State != DanceGroupChallengeStoreyState.NOT_START || !below ? ResultRefused : (byte)0;
@@ -270,7 +270,7 @@ namespace GameServer
             byte result = storey == null ? ResultNoGroup : storey.m_State != DanceGroupChallengeStoreyState.ON_GOING ? ResultRefused : !m_Groups.Mall.Pay(session, (int)InspirePrice) ? ResultNoMoney : (byte)0;
             if (result == 0)
             {
-                uint roleID = DanceGroupAnswers.RoleOf(session).m_nRoleID;
+                uint roleID = session.Role.m_nRoleID;
                 storey.m_nAdditional += InspireBonus;
                 ushort count;
                 storey.m_Inspires.TryGetValue(roleID, out count);
@@ -291,7 +291,7 @@ namespace GameServer
         private void OnAddChance(Session session, GameMsgType msgType, byte[] body)
         {
             DanceGroupAnswers.Group group = null;
-            Role role = DanceGroupAnswers.RoleOf(session);
+            Role role = session.Role;
             if (m_Groups.Server.Read<GameMsg_C2S_RequestAddChallengeChance>(session, body) == null || role == null)
             {
                 return;
@@ -320,7 +320,7 @@ namespace GameServer
             StartIn req = m_Groups.Server.Read<StartIn>(session, body);
             DanceGroupAnswers.Group group = null;
             Storey storey = req != null ? StoreyOf(session, req.m_nRequestIndex, out group) : null;
-            Role role = DanceGroupAnswers.RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;
@@ -360,7 +360,7 @@ namespace GameServer
         /// </summary>
         private void OnMatchEnd(Session session, RoomAnswers.ServerRoom room, DanceGroupAnswers.Group group, Storey storey)
         {
-            Role role = DanceGroupAnswers.RoleOf(session);
+            Role role = session.Role;
             uint mark;
             room.m_Marks.TryGetValue(session, out mark);
             uint score = mark * (100u + storey.m_nAdditional) / 100u;
@@ -460,7 +460,7 @@ namespace GameServer
         {
             GetRewardIn req = m_Groups.Server.Read<GetRewardIn>(session, body);
             DanceGroupAnswers.Group group = null;
-            Role role = DanceGroupAnswers.RoleOf(session);
+            Role role = session.Role;
             Storey[] storeys = req != null ? Of(session, out group) : null;
             if (req == null || role == null)
             {

@@ -44,7 +44,7 @@ namespace GameServer
         private void OnChat(Session session, GameMsgType msgType, byte[] body)
         {
             ChatIn req = m_Server.Read<ChatIn>(session, body);
-            Role sender = session.m_Account != null ? session.m_Account.m_Role : null;
+            Role sender = session.Role;
             if (req == null || sender == null || req.m_strText.Length == 0)
             {
                 return;
@@ -58,7 +58,7 @@ namespace GameServer
             uint group = GroupOf != null ? GroupOf(sender.m_nRoleID) : 0;
             foreach (Session other in m_Server.Sessions)
             {
-                Role role = other.m_Account != null ? other.m_Account.m_Role : null;
+                Role role = other.Role;
                 if (role == null)
                 {
                     continue;

@@ -205,11 +205,6 @@ namespace GameServer
             return m_GroupOfRole.TryGetValue(roleID, out group) ? group : null;
         }
 
-        public static Role RoleOf(Session session)
-        {
-            return session.m_Account != null ? session.m_Account.m_Role : null;
-        }
-
         private Group Find(uint groupID)
         {
             return m_Groups.Find(g => g.m_nGroupID == groupID);
@@ -222,7 +217,7 @@ namespace GameServer
         {
             foreach (Session session in m_Server.Sessions)
             {
-                Role role = RoleOf(session);
+                Role role = session.Role;
                 if (role != null && role.m_nRoleID == roleID)
                 {
                     return session;
@@ -447,7 +442,7 @@ namespace GameServer
                 w.PutUShort((ushort)page.Count);
                 foreach (Group group in page)
                 {
-                    PutSummary(w, group, RoleOf(session));
+                    PutSummary(w, group, session.Role);
                 }
             }));
         }
@@ -481,7 +476,7 @@ namespace GameServer
                 w.PutUShort((ushort)page.Count);
                 foreach (Group group in page)
                 {
-                    PutSummary(w, group, RoleOf(session));
+                    PutSummary(w, group, session.Role);
                 }
             }));
         }
@@ -499,7 +494,7 @@ namespace GameServer
                 session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_GetDanceGroupInfoResult, w => w.PutUShort(ResultNotFound)));
                 return;
             }
-            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_SendSimpleDanceGroupInfo, w => PutSummary(w, group, RoleOf(session))));
+            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_SendSimpleDanceGroupInfo, w => PutSummary(w, group, session.Role)));
         }
 
         /// <summary>
@@ -510,7 +505,7 @@ namespace GameServer
         private void OnCreate(Session session, GameMsgType msgType, byte[] body)
         {
             CreateIn req = m_Server.Read<CreateIn>(session, body);
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;
@@ -567,7 +562,7 @@ namespace GameServer
         private void OnRequestMyGroup(Session session, GameMsgType msgType, byte[] body)
         {
             RequestMyGroupIn req = m_Server.Read<RequestMyGroupIn>(session, body);
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;
@@ -655,7 +650,7 @@ namespace GameServer
         private void OnRequestEnter(Session session, GameMsgType msgType, byte[] body)
         {
             GroupIDIn req = m_Server.Read<GroupIDIn>(session, body);
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;
@@ -690,7 +685,7 @@ namespace GameServer
         private void OnCancelRequestEnter(Session session, GameMsgType msgType, byte[] body)
         {
             CancelIn req = m_Server.Read<CancelIn>(session, body);
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;
@@ -706,7 +701,7 @@ namespace GameServer
         /// </summary>
         private Member Manager(Session session, out Group group)
         {
-            Role role = RoleOf(session);
+            Role role = session.Role;
             group = role != null ? GroupOfRole(role.m_nRoleID) : null;
             Member member = group != null ? group.MemberOf(role.m_nRoleID) : null;
             return member != null && member.m_Position >= PositionLev.Operater ? member : null;
@@ -760,7 +755,7 @@ namespace GameServer
         private void OnReplyRequestList(Session session, GameMsgType msgType, byte[] body)
         {
             ReplyListIn req = m_Server.Read<ReplyListIn>(session, body);
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;
@@ -788,7 +783,7 @@ namespace GameServer
         private void OnInvite(Session session, GameMsgType msgType, byte[] body)
         {
             InviteIn req = m_Server.Read<InviteIn>(session, body);
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;
@@ -804,7 +799,7 @@ namespace GameServer
             {
                 result = EInviteDanceGroupMemberResult.EInviteDanceGroupMemberResult_MaxCount;
             }
-            else if (invitee == null || RoleOf(invitee).m_nLineID != role.m_nLineID)
+            else if (invitee == null || invitee.Role.m_nLineID != role.m_nLineID)
             {
                 result = EInviteDanceGroupMemberResult.EInviteDanceGroupMemberResult_NotInSameLine;
             }
@@ -822,7 +817,7 @@ namespace GameServer
         private void OnAcceptInvitation(Session session, GameMsgType msgType, byte[] body)
         {
             AcceptIn req = m_Server.Read<AcceptIn>(session, body);
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;
@@ -858,7 +853,7 @@ namespace GameServer
         /// </summary>
         private void OnExit(Session session, GameMsgType msgType, byte[] body)
         {
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (m_Server.Read<GameMsg_C2S_ExitDanceGroup>(session, body) == null || role == null)
             {
                 return;
@@ -1101,7 +1096,7 @@ namespace GameServer
         private void OnContribute(Session session, GameMsgType msgType, byte[] body)
         {
             ContributeIn req = m_Server.Read<ContributeIn>(session, body);
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;
@@ -1162,7 +1157,7 @@ namespace GameServer
                 }
                 group.m_nLevel++;
                 SendGroupData(group);
-                AddRecord(group, RoleOf(session), UpgradeRecord, group.m_nLevel);
+                AddRecord(group, session.Role, UpgradeRecord, group.m_nLevel);
             }
             session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_RequestUpgradeGroupResult, w =>
             {
@@ -1180,7 +1175,7 @@ namespace GameServer
         /// </summary>
         private void OnGetRecords(Session session, GameMsgType msgType, byte[] body)
         {
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (m_Server.Read<GameMsg_C2S_DanceGroupGetRecords>(session, body) == null || role == null)
             {
                 return;
@@ -1210,7 +1205,7 @@ namespace GameServer
 
         private void OnOpenActivity(Session session, GameMsgType msgType, byte[] body)
         {
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (m_Server.Read<GameMsg_C2S_OpenDanceGroupActivity>(session, body) == null || role == null || GroupOfRole(role.m_nRoleID) == null)
             {
                 return;
@@ -1291,7 +1286,7 @@ namespace GameServer
         private void OnShopExchange(Session session, GameMsgType msgType, byte[] body)
         {
             ShopExchangeIn req = m_Server.Read<ShopExchangeIn>(session, body);
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;
@@ -1318,7 +1313,7 @@ namespace GameServer
             PrideLor.Client.Data.Item.CItemInfo info = m_Items.GetInfo(itemType);
             if (info != null)
             {
-                ushort index = m_Items.AddItem(RoleOf(session), info, count);
+                ushort index = m_Items.AddItem(session.Role, info, count);
                 m_Items.SendPlace(session, (ushort)PrideLor.Client.Network.Item.CItemBase.GetColumn(info), index);
             }
         }
@@ -1345,7 +1340,7 @@ namespace GameServer
         /// </summary>
         public RoomAnswers.ServerRoom StartMatch(Session session, SongMode mode, Action<Session, RoomAnswers.ServerRoom> onEnd)
         {
-            Role role = RoleOf(session);
+            Role role = session.Role;
             RoomAnswers.ServerRoom room = new RoomAnswers.ServerRoom();
             room.m_Info.m_nScene = MatchScene;
             room.m_Info.m_nMusic = MatchMusic;

@@ -96,7 +96,7 @@ namespace GameServer
         /// </summary>
         private void OnSelect(Session session, GameMsgType msgType, byte[] body)
         {
-            Role role = DanceGroupAnswers.RoleOf(session);
+            Role role = session.Role;
             if (m_Server.Read<SelectIn>(session, body) == null || role == null)
             {
                 return;

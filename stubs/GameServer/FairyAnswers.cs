@@ -82,7 +82,7 @@ namespace GameServer
 
         private Fairy Of(Session session, out DanceGroupAnswers.Group group)
         {
-            Role role = DanceGroupAnswers.RoleOf(session);
+            Role role = session.Role;
             group = role != null ? m_Groups.GroupOfRole(role.m_nRoleID) : null;
             return group != null ? FairyOf(group) : null;
         }
@@ -100,7 +100,7 @@ namespace GameServer
         {
             Fairy fairy = FairyOf(group);
             session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_FAIRYLandStateNotify, w => { w.PutByte((byte)FairyState.Start); w.PutByte(fairy.m_nLevel); w.PutUInt(LevelScore * fairy.m_nLevel); }));
-            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_FAIRYLandChanllegeTimesNotify, w => w.PutUShort((ushort)CountOf(m_Danced, DanceGroupAnswers.RoleOf(session).m_nRoleID))));
+            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_FAIRYLandChanllegeTimesNotify, w => w.PutUShort((ushort)CountOf(m_Danced, session.Role.m_nRoleID))));
         }
 
         /// <summary>
@@ -108,7 +108,7 @@ namespace GameServer
         /// </summary>
         private void OnConfig(Session session, GameMsgType msgType, byte[] body)
         {
-            Role role = DanceGroupAnswers.RoleOf(session);
+            Role role = session.Role;
             if (m_Groups.Server.Read<GameMsg_C2S_FairyConfig>(session, body) == null || role == null)
             {
                 return;
@@ -167,7 +167,7 @@ namespace GameServer
         {
             foreach (Session player in room.m_Players.Keys)
             {
-                Role role = DanceGroupAnswers.RoleOf(player);
+                Role role = player.Role;
                 DanceGroupAnswers.Group group = role != null ? m_Groups.GroupOfRole(role.m_nRoleID) : null;
                 if (group != null)
                 {
@@ -256,7 +256,7 @@ namespace GameServer
 
         private void OnStorageCount(Session session, GameMsgType msgType, byte[] body)
         {
-            Role role = DanceGroupAnswers.RoleOf(session);
+            Role role = session.Role;
             if (m_Groups.Server.Read<GameMsg_C2S_FairyStorageCount>(session, body) != null && role != null)
             {
                 session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_FAIRYLAND_STORAGEBOX_INFO, w => w.PutInt(CountOf(m_Storage, role.m_nRoleID))));
@@ -279,7 +279,7 @@ namespace GameServer
         /// </summary>
         private void OnBuyChallenge(Session session, GameMsgType msgType, byte[] body)
         {
-            Role role = DanceGroupAnswers.RoleOf(session);
+            Role role = session.Role;
             if (m_Groups.Server.Read<BuyIn>(session, body) == null || role == null)
             {
                 return;

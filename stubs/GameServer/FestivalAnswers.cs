@@ -86,7 +86,7 @@ namespace GameServer
 
         private RoleFestival Of(Session session)
         {
-            return session.m_Account != null && session.m_Account.m_Role != null ? Of(session.m_Account.m_Role.m_nRoleID) : null;
+            return session.Role != null ? Of(session.Role.m_nRoleID) : null;
         }
 
         /// <summary>

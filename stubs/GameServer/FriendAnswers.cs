@@ -106,7 +106,7 @@ namespace GameServer
             Session found = null;
             foreach (Session session in m_Server.Sessions)
             {
-                if (session.m_Account != null && session.m_Account.m_Role != null && session.m_Account.m_Role.m_nRoleID == roleID)
+                if (session.Role != null && session.Role.m_nRoleID == roleID)
                 {
                     found = session;
                 }
@@ -192,11 +192,6 @@ namespace GameServer
             }
         }
 
-        private static Role RoleOf(Session session)
-        {
-            return session.m_Account != null ? session.m_Account.m_Role : null;
-        }
-
         /// <summary>
         /// A role entering the world is known from now on; after its role data it gets its
         /// friend limit and its friends with their online state.
@@ -274,7 +269,7 @@ namespace GameServer
         private void OnFindPlayer(Session session, GameMsgType msgType, byte[] body)
         {
             FindPlayerIn req = m_Server.Read<FindPlayerIn>(session, body);
-            Role self = RoleOf(session);
+            Role self = session.Role;
             if (req == null || self == null)
             {
                 return;
@@ -315,7 +310,7 @@ namespace GameServer
         private void OnFriendApplication(Session session, GameMsgType msgType, byte[] body)
         {
             FriendApplicationIn req = m_Server.Read<FriendApplicationIn>(session, body);
-            Role self = RoleOf(session);
+            Role self = session.Role;
             if (req == null || self == null)
             {
                 return;
@@ -355,7 +350,7 @@ namespace GameServer
         private void OnAcceptApplication(Session session, GameMsgType msgType, byte[] body)
         {
             AcceptApplicationIn req = m_Server.Read<AcceptApplicationIn>(session, body);
-            Role self = RoleOf(session);
+            Role self = session.Role;
             if (req == null || self == null)
             {
                 return;
@@ -389,7 +384,7 @@ namespace GameServer
         private void OnRefuseApplication(Session session, GameMsgType msgType, byte[] body)
         {
             AcceptApplicationIn req = m_Server.Read<AcceptApplicationIn>(session, body);
-            Role self = RoleOf(session);
+            Role self = session.Role;
             if (req == null || self == null)
             {
                 return;
@@ -408,7 +403,7 @@ namespace GameServer
         private void OnRemoveFriend(Session session, GameMsgType msgType, byte[] body)
         {
             RemoveFriendIn req = m_Server.Read<RemoveFriendIn>(session, body);
-            Role self = RoleOf(session);
+            Role self = session.Role;
             if (req == null || self == null)
             {
                 return;
@@ -434,7 +429,7 @@ namespace GameServer
         private void OnAddBlackList(Session session, GameMsgType msgType, byte[] body)
         {
             RoleIn req = m_Server.Read<RoleIn>(session, body);
-            Role self = RoleOf(session);
+            Role self = session.Role;
             if (req == null || self == null)
             {
                 return;
@@ -467,7 +462,7 @@ namespace GameServer
         private void OnRemoveBlackList(Session session, GameMsgType msgType, byte[] body)
         {
             RoleIn req = m_Server.Read<RoleIn>(session, body);
-            Role self = RoleOf(session);
+            Role self = session.Role;
             if (req == null || self == null)
             {
                 return;
@@ -494,7 +489,7 @@ namespace GameServer
         private void OnAddBlackFriend(Session session, GameMsgType msgType, byte[] body)
         {
             RoleIn req = m_Server.Read<RoleIn>(session, body);
-            Role self = RoleOf(session);
+            Role self = session.Role;
             if (req == null || self == null)
             {
                 return;
@@ -519,7 +514,7 @@ namespace GameServer
 
         private void OnGetBlackListOnlineInfo(Session session, GameMsgType msgType, byte[] body)
         {
-            Role self = RoleOf(session);
+            Role self = session.Role;
             if (m_Server.Read<GameMsg_C2S_GetBlackListOnlineInfo>(session, body) == null || self == null)
             {
                 return;
@@ -541,7 +536,7 @@ namespace GameServer
         private void OnReworkFriendNotes(Session session, GameMsgType msgType, byte[] body)
         {
             NotesIn req = m_Server.Read<NotesIn>(session, body);
-            Role self = RoleOf(session);
+            Role self = session.Role;
             Relation relation;
             if (req != null && self != null && FriendsOf(self.m_nRoleID).TryGetValue(req.m_nSelectRoleID, out relation))
             {
@@ -555,7 +550,7 @@ namespace GameServer
         private void OnGetTempList(Session session, GameMsgType msgType, byte[] body)
         {
             TempListIn req = m_Server.Read<TempListIn>(session, body);
-            Role self = RoleOf(session);
+            Role self = session.Role;
             if (req == null || self == null)
             {
                 return;
@@ -581,7 +576,7 @@ namespace GameServer
         private void OnGetRecommendFriends(Session session, GameMsgType msgType, byte[] body)
         {
             RecommendIn req = m_Server.Read<RecommendIn>(session, body);
-            Role self = RoleOf(session);
+            Role self = session.Role;
             if (req == null || self == null)
             {
                 return;
@@ -620,7 +615,7 @@ namespace GameServer
         private void OnUpdateLBSPosition(Session session, GameMsgType msgType, byte[] body)
         {
             PositionIn req = m_Server.Read<PositionIn>(session, body);
-            Role self = RoleOf(session);
+            Role self = session.Role;
             if (req != null && self != null)
             {
                 m_Positions[self.m_nRoleID] = new float[] { req.m_fX, req.m_fY };
@@ -633,7 +628,7 @@ namespace GameServer
         private void OnGetNearbyPlayers(Session session, GameMsgType msgType, byte[] body)
         {
             NearbyIn req = m_Server.Read<NearbyIn>(session, body);
-            Role self = RoleOf(session);
+            Role self = session.Role;
             if (req == null || self == null)
             {
                 return;

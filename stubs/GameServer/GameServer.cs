@@ -84,6 +84,14 @@ namespace GameServer
         public Account m_Account;
         public DateTime m_LastHeartBeat = DateTime.MinValue;
 
+        /// <summary>
+        /// The role played on this connection; null before login and before the role is created.
+        /// </summary>
+        public Role Role
+        {
+            get { return m_Account != null ? m_Account.m_Role : null; }
+        }
+
         public Session(TcpClient client)
         {
             m_Client = client;
@@ -623,7 +631,7 @@ namespace GameServer
                 int online = 0;
                 foreach (Session other in m_Sessions)
                 {
-                    if (other.m_Account != null && other.m_Account.m_Role != null && other.m_Account.m_Role.m_nLineID == line)
+                    if (other.Role != null && other.Role.m_nLineID == line)
                     {
                         online++;
                     }
@@ -672,7 +680,7 @@ namespace GameServer
         {
             foreach (Session session in Sessions)
             {
-                if (session.m_Account != null && session.m_Account.m_Role != null && session.m_Account.m_Role.m_nRoleID == roleId)
+                if (session.Role != null && session.Role.m_nRoleID == roleId)
                 {
                     return session;
                 }
@@ -680,14 +688,9 @@ namespace GameServer
             return null;
         }
 
-        private static Role RoleOf(Session session)
-        {
-            return session.m_Account != null ? session.m_Account.m_Role : null;
-        }
-
         private void OnCompleteDanceAni(Session session, GameMsgType msgType, byte[] body)
         {
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (Read<GameMsg_C2S_CompleteDanceAni>(session, body) == null || role == null)
             {
                 return;
@@ -699,7 +702,7 @@ namespace GameServer
         private void OnSelectFace(Session session, GameMsgType msgType, byte[] body)
         {
             SelectFaceIn req = Read<SelectFaceIn>(session, body);
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;
@@ -710,7 +713,7 @@ namespace GameServer
 
         private void OnCompleteTeachGuide(Session session, GameMsgType msgType, byte[] body)
         {
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (Read<GameMsg_C2S_CompleteTeachGuide>(session, body) == null || role == null)
             {
                 return;
@@ -722,7 +725,7 @@ namespace GameServer
         private void OnOptionSetting(Session session, GameMsgType msgType, byte[] body)
         {
             OptionSettingIn req = Read<OptionSettingIn>(session, body);
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;

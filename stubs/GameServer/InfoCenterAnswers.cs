@@ -63,7 +63,7 @@ namespace GameServer
             m_News.Add(news);
             foreach (Session session in m_Server.Sessions)
             {
-                if (session.m_Account != null && session.m_Account.m_Role != null)
+                if (session.Role != null)
                 {
                     session.Send(new GameServer.BodyOut(GameMsgType.Msg_S2C_InfoCenterNotification, w =>
                     {

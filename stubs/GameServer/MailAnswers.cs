@@ -60,11 +60,6 @@ namespace GameServer
             return box;
         }
 
-        private static Role RoleOf(Session session)
-        {
-            return session.m_Account != null ? session.m_Account.m_Role : null;
-        }
-
         private void OnRoleEnter(Session session, Account account)
         {
             uint roleID = account.m_Role.m_nRoleID;
@@ -120,7 +115,7 @@ namespace GameServer
         /// </summary>
         private void OnGetMailBox(Session session, GameMsgType msgType, byte[] body)
         {
-            Role self = RoleOf(session);
+            Role self = session.Role;
             if (m_Server.Read<GetMailBoxIn>(session, body) == null || self == null)
             {
                 return;
@@ -151,7 +146,7 @@ namespace GameServer
         private void OnGetMailInfo(Session session, GameMsgType msgType, byte[] body)
         {
             GetMailInfoIn req = m_Server.Read<GetMailInfoIn>(session, body);
-            Role self = RoleOf(session);
+            Role self = session.Role;
             if (req == null || self == null)
             {
                 return;
@@ -173,7 +168,7 @@ namespace GameServer
         private void OnSendMail(Session session, GameMsgType msgType, byte[] body)
         {
             SendMailIn req = m_Server.Read<SendMailIn>(session, body);
-            Role self = RoleOf(session);
+            Role self = session.Role;
             if (req == null || self == null)
             {
                 return;
@@ -238,7 +233,7 @@ namespace GameServer
         private void OnGetMailItem(Session session, GameMsgType msgType, byte[] body)
         {
             GetMailItemIn req = m_Server.Read<GetMailItemIn>(session, body);
-            Role self = RoleOf(session);
+            Role self = session.Role;
             if (req == null || self == null)
             {
                 return;
@@ -270,7 +265,7 @@ namespace GameServer
         private void OnDeleteMail(Session session, GameMsgType msgType, byte[] body)
         {
             DeleteMailIn req = m_Server.Read<DeleteMailIn>(session, body);
-            Role self = RoleOf(session);
+            Role self = session.Role;
             if (req == null || self == null)
             {
                 return;
@@ -281,7 +276,7 @@ namespace GameServer
 
         private void OnSetStrangerMailFlag(Session session, GameMsgType msgType, byte[] body)
         {
-            Role self = RoleOf(session);
+            Role self = session.Role;
             if (self == null || body.Length < 1)
             {
                 return;

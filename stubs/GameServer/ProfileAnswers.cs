@@ -265,7 +265,7 @@ namespace GameServer
         private void OnChangeConstellation(Session session, GameMsgType msgType, byte[] body)
         {
             ChangeConstellationIn req = m_Server.Read<ChangeConstellationIn>(session, body);
-            Role role = session.m_Account != null ? session.m_Account.m_Role : null;
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;
@@ -297,7 +297,7 @@ namespace GameServer
         {
             foreach (KeyValuePair<Session, RoomPlayerInfo> pair in room.m_Players)
             {
-                Role role = pair.Key.m_Account != null ? pair.Key.m_Account.m_Role : null;
+                Role role = pair.Key.Role;
                 int pos = pair.Value.m_nRolePos;
                 if (role == null || pair.Value.m_nRoleType != (byte)RoleRoomType.Dancer || pos < 0 || pos >= end.m_szDancerExp.Length)
                 {

@@ -81,7 +81,7 @@ namespace GameServer
             CheckWeek();
             foreach (KeyValuePair<Session, uint> mark in room.m_Marks)
             {
-                Role role = mark.Key.m_Account != null ? mark.Key.m_Account.m_Role : null;
+                Role role = mark.Key.Role;
                 if (role != null)
                 {
                     uint marks;

@@ -75,7 +75,7 @@ namespace GameServer
         private void OnBind(Session session, GameMsgType msgType, byte[] body)
         {
             BindIn req = m_Server.Read<BindIn>(session, body);
-            Role role = DanceGroupAnswers.RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;
@@ -97,7 +97,7 @@ namespace GameServer
         /// </summary>
         private void OnInfo(Session session, GameMsgType msgType, byte[] body)
         {
-            Role role = DanceGroupAnswers.RoleOf(session);
+            Role role = session.Role;
             if (m_Server.Read<GameMsg_C2S_GetInvitationInviterInfo>(session, body) == null || role == null)
             {
                 return;
@@ -130,7 +130,7 @@ namespace GameServer
         private void OnReward(Session session, GameMsgType msgType, byte[] body)
         {
             RewardIn req = m_Server.Read<RewardIn>(session, body);
-            Role role = DanceGroupAnswers.RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;

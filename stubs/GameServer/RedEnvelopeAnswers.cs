@@ -55,14 +55,9 @@ namespace GameServer
             return envelopes;
         }
 
-        private static Role RoleOf(Session session)
-        {
-            return session.m_Account != null ? session.m_Account.m_Role : null;
-        }
-
         private void OnGetList(Session session, GameMsgType msgType, byte[] body)
         {
-            Role self = RoleOf(session);
+            Role self = session.Role;
             if (m_Server.Read<GameMsg_C2S_GetRedEnvelopeList>(session, body) == null || self == null)
             {
                 return;
@@ -77,7 +72,7 @@ namespace GameServer
 
         private void OnSetAnonymity(Session session, GameMsgType msgType, byte[] body)
         {
-            Role self = RoleOf(session);
+            Role self = session.Role;
             if (m_Server.Read<GameMsg_C2S_SetAnonymity>(session, body) == null || self == null)
             {
                 return;
@@ -89,7 +84,7 @@ namespace GameServer
         private void OnOpen(Session session, GameMsgType msgType, byte[] body)
         {
             EnvelopeIn req = m_Server.Read<EnvelopeIn>(session, body);
-            if (req == null || RoleOf(session) == null)
+            if (req == null || session.Role == null)
             {
                 return;
             }
@@ -105,7 +100,7 @@ namespace GameServer
 
         private void OnGetDetail(Session session, GameMsgType msgType, byte[] body)
         {
-            if (m_Server.Read<DetailIn>(session, body) == null || RoleOf(session) == null)
+            if (m_Server.Read<DetailIn>(session, body) == null || session.Role == null)
             {
                 return;
             }
@@ -114,7 +109,7 @@ namespace GameServer
 
         private void OnGetCanGetNum(Session session, GameMsgType msgType, byte[] body)
         {
-            if (m_Server.Read<GameMsg_C2S_GetCanGetRedEnevlopeNum>(session, body) == null || RoleOf(session) == null)
+            if (m_Server.Read<GameMsg_C2S_GetCanGetRedEnevlopeNum>(session, body) == null || session.Role == null)
             {
                 return;
             }
@@ -127,7 +122,7 @@ namespace GameServer
         private void OnMoneyBlessingPair(Session session, GameMsgType msgType, byte[] body)
         {
             BlessingIn req = m_Server.Read<BlessingIn>(session, body);
-            Role self = RoleOf(session);
+            Role self = session.Role;
             if (req == null || self == null)
             {
                 return;
@@ -154,7 +149,7 @@ namespace GameServer
         private void OnGetCoupleGiftInfo(Session session, GameMsgType msgType, byte[] body)
         {
             GiftInfoIn req = m_Server.Read<GiftInfoIn>(session, body);
-            if (req == null || RoleOf(session) == null)
+            if (req == null || session.Role == null)
             {
                 return;
             }

@@ -796,7 +796,7 @@ namespace GameServer
                 List<Role> roles = new List<Role>();
                 foreach (Session other in m_Server.Sessions)
                 {
-                    Role role = RoleOf(other);
+                    Role role = other.Role;
                     if (other != session && role != null && RoomOf(other) == null && roles.Count < MaxInvitees)
                     {
                         roles.Add(role);
@@ -841,7 +841,7 @@ namespace GameServer
                 int sent = 0;
                 foreach (Session other in m_Server.Sessions)
                 {
-                    Role role = RoleOf(other);
+                    Role role = other.Role;
                     if (role != null && req.mInviteList.Contains(role.m_nRoleID) && RoomOf(other) == null)
                     {
                         other.Send(new BodyOut(GameMsgType.MSG_S2C_InviteeNotice, w =>
@@ -1161,7 +1161,7 @@ namespace GameServer
                 return null;
             }
             RoomPlayerInfo info = new RoomPlayerInfo();
-            Role role = session.m_Account != null ? session.m_Account.m_Role : null;
+            Role role = session.Role;
             if (role != null)
             {
                 info.m_nRoleID = role.m_nRoleID;
@@ -1231,11 +1231,6 @@ namespace GameServer
         }
 
         private readonly List<KeyValuePair<Session, byte>> m_Waiting = new List<KeyValuePair<Session, byte>>();
-
-        private static Role RoleOf(Session session)
-        {
-            return session.m_Account != null ? session.m_Account.m_Role : null;
-        }
 
         private static void SendAll(ServerRoom room, GameMsgBase msg)
         {

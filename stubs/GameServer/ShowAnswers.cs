@@ -89,11 +89,6 @@ namespace GameServer
             }
         }
 
-        private static Role RoleOf(Session session)
-        {
-            return session.m_Account != null ? session.m_Account.m_Role : null;
-        }
-
         private Studio OwnStudio(Role role)
         {
             Studio studio;
@@ -162,7 +157,7 @@ namespace GameServer
             }
             lock (m_Lock)
             {
-                Studio studio = OwnStudio(RoleOf(session));
+                Studio studio = OwnStudio(session.Role);
                 session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_GetMyStudioInfoSuc, w =>
                 {
                     w.PutUInt(studio != null ? studio.m_nID : 0);
@@ -175,7 +170,7 @@ namespace GameServer
         private void OnCreateStudio(Session session, GameMsgType msgType, byte[] body)
         {
             CreateIn req = m_Server.Read<CreateIn>(session, body);
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;
@@ -204,13 +199,13 @@ namespace GameServer
             }
             lock (m_Lock)
             {
-                Studio studio = OwnStudio(RoleOf(session));
+                Studio studio = OwnStudio(session.Role);
                 if (studio == null || studio.m_nTheme != req.m_StudioType)
                 {
                     session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_TryEnterMyStudioFail, w => w.PutByte(TryEnterNoStudio)));
                     return;
                 }
-                Enter(studio, RoleOf(session));
+                Enter(studio, session.Role);
             }
         }
 
@@ -220,7 +215,7 @@ namespace GameServer
         private void OnInvite(Session session, GameMsgType msgType, byte[] body)
         {
             InviteIn req = m_Server.Read<InviteIn>(session, body);
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;
@@ -281,7 +276,7 @@ namespace GameServer
         private void OnInviteeResponse(Session session, GameMsgType msgType, byte[] body)
         {
             InviteeResponseIn req = m_Server.Read<InviteeResponseIn>(session, body);
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;
@@ -331,7 +326,7 @@ namespace GameServer
             lock (m_Lock)
             {
                 Member me;
-                Studio studio = StudioIn(RoleOf(session), out me);
+                Studio studio = StudioIn(session.Role, out me);
                 if (studio == null)
                 {
                     session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_QuitStudioFail, w => w.PutByte(1)));
@@ -354,7 +349,7 @@ namespace GameServer
         private void OnKick(Session session, GameMsgType msgType, byte[] body)
         {
             KickIn req = m_Server.Read<KickIn>(session, body);
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;
@@ -387,7 +382,7 @@ namespace GameServer
             }
             lock (m_Lock)
             {
-                Role role = RoleOf(session);
+                Role role = session.Role;
                 Studio studio = OwnStudio(role);
                 if (studio == null)
                 {
@@ -406,7 +401,7 @@ namespace GameServer
         private void OnChangeState(Session session, GameMsgType msgType, byte[] body)
         {
             StateIn req = m_Server.Read<StateIn>(session, body);
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;
@@ -429,7 +424,7 @@ namespace GameServer
         private void OnChangePlayerState(Session session, GameMsgType msgType, byte[] body)
         {
             PlayerStateIn req = m_Server.Read<PlayerStateIn>(session, body);
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;
@@ -452,7 +447,7 @@ namespace GameServer
         private void OnChangeCurtain(Session session, GameMsgType msgType, byte[] body)
         {
             CurtainIn req = m_Server.Read<CurtainIn>(session, body);
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;
@@ -475,7 +470,7 @@ namespace GameServer
         private void OnChangeMovement(Session session, GameMsgType msgType, byte[] body)
         {
             MovementIn req = m_Server.Read<MovementIn>(session, body);
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;

@@ -289,11 +289,6 @@ namespace GameServer
             });
         }
 
-        private Role RoleOf(Session session)
-        {
-            return session.m_Account != null ? session.m_Account.m_Role : null;
-        }
-
         /// <summary>
         /// An unmarried pair ends at one side's word: the asker hears it went through, the other
         /// side (when online) that it was left.
@@ -301,7 +296,7 @@ namespace GameServer
         private void OnRequestSeparate(Session session, GameMsgType msgType, byte[] body)
         {
             TargetIn req = m_Server.Read<TargetIn>(session, body);
-            Role me = RoleOf(session);
+            Role me = session.Role;
             if (req == null || me == null)
             {
                 return;
@@ -334,7 +329,7 @@ namespace GameServer
         private void OnRequestDivorce(Session session, GameMsgType msgType, byte[] body)
         {
             TargetIn req = m_Server.Read<TargetIn>(session, body);
-            Role me = RoleOf(session);
+            Role me = session.Role;
             if (req == null || me == null)
             {
                 return;
@@ -379,7 +374,7 @@ namespace GameServer
         /// </summary>
         private Divorce Underway(Session session)
         {
-            Role me = RoleOf(session);
+            Role me = session.Role;
             Divorce divorce;
             if (me == null || !m_DivorceOf.TryGetValue(me.m_nRoleID, out divorce) || divorce.m_nState != 1)
             {
@@ -398,14 +393,14 @@ namespace GameServer
                 return;
             }
             Divorce divorce = Underway(session);
-            if (divorce == null || divorce.m_nDivorceeID != RoleOf(session).m_nRoleID)
+            if (divorce == null || divorce.m_nDivorceeID != session.Role.m_nRoleID)
             {
                 session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_AgreeDivorceFail, w => w.PutByte(DivorceNone)));
                 return;
             }
             Sign(divorce, divorce.m_nDivorceeID);
             session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_AgreeDivorceSuc, w => { }));
-            EndPair(divorce, RoleOf(session), DivorceActionType.AgreeDivorce);
+            EndPair(divorce, session.Role, DivorceActionType.AgreeDivorce);
         }
 
         /// <summary>
@@ -424,7 +419,7 @@ namespace GameServer
                 return;
             }
             session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_RequestCompulsoryDivorceSuc, w => { }));
-            EndPair(divorce, RoleOf(session), DivorceActionType.CompulsoryDivorce);
+            EndPair(divorce, session.Role, DivorceActionType.CompulsoryDivorce);
         }
 
         /// <summary>
@@ -452,7 +447,7 @@ namespace GameServer
                 return;
             }
             Divorce divorce = Underway(session);
-            Role me = RoleOf(session);
+            Role me = session.Role;
             if (divorce == null || divorce.m_nDivorceeID != me.m_nRoleID)
             {
                 session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_RequestCancelDivorceFail, w => w.PutByte(DivorceNone)));
@@ -472,7 +467,7 @@ namespace GameServer
         /// </summary>
         private Divorce DivorceOf(Session session)
         {
-            Role me = RoleOf(session);
+            Role me = session.Role;
             Divorce divorce;
             return me != null && m_DivorceOf.TryGetValue(me.m_nRoleID, out divorce) ? divorce : null;
         }
@@ -490,7 +485,7 @@ namespace GameServer
                 session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_DivorceChatFail, w => w.PutByte(DivorceNone)));
                 return;
             }
-            Role me = RoleOf(session);
+            Role me = session.Role;
             session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_DivorceChatSuc, w => { }));
             AddAction(divorce, me, divorce.m_Pair.Other(me.m_nRoleID).m_Role, DivorceActionType.NormalChat, req.m_ChatContent, 0, 0);
         }
@@ -519,7 +514,7 @@ namespace GameServer
                 return;
             }
             Divorce divorce = DivorceOf(session);
-            Role me = RoleOf(session);
+            Role me = session.Role;
             if (divorce == null || req.m_Goods.Count == 0 || !divorce.m_Pair.Has(req.m_TargetId) || req.m_TargetId == me.m_nRoleID)
             {
                 session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_DivorceSendGiftFail, w => w.PutByte(DivorceNone)));

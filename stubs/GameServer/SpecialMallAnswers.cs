@@ -84,11 +84,6 @@ namespace GameServer
             }
         }
 
-        private static Role RoleOf(Session session)
-        {
-            return session.m_Account != null ? session.m_Account.m_Role : null;
-        }
-
         private void OnRequestState(Session session, GameMsgType msgType, byte[] body)
         {
             byte onSale = (byte)MallSpecialOpenState.ShowTime;
@@ -111,7 +106,7 @@ namespace GameServer
         /// </summary>
         private void OnList(Session session, byte[] body, GameMsgType answer, Action<NetWriteBuffer, Good, Role> write)
         {
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (role == null)
             {
                 return;
@@ -201,7 +196,7 @@ namespace GameServer
         /// </summary>
         private void OnGroupBuyingBuy(Session session, GameMsgType msgType, byte[] body)
         {
-            Role role = RoleOf(session);
+            Role role = session.Role;
             NetReadBuffer r = new NetReadBuffer(body);
             Good good = GoodAt(r.GetUShort(), r.GetUInt());
             uint count = r.GetUInt();
@@ -223,7 +218,7 @@ namespace GameServer
         /// </summary>
         private void OnLimitedEditionBuy(Session session, GameMsgType msgType, byte[] body)
         {
-            Role role = RoleOf(session);
+            Role role = session.Role;
             NetReadBuffer r = new NetReadBuffer(body);
             Good good = GoodAt(r.GetUShort(), r.GetUInt());
             if (role == null || good == null)
@@ -246,7 +241,7 @@ namespace GameServer
         /// </summary>
         private void OnAuctionBid(Session session, GameMsgType msgType, byte[] body)
         {
-            Role role = RoleOf(session);
+            Role role = session.Role;
             NetReadBuffer r = new NetReadBuffer(body);
             Good good = GoodAt(r.GetUShort(), r.GetUInt());
             uint price = r.GetUInt();
@@ -260,7 +255,7 @@ namespace GameServer
             {
                 foreach (Session other in m_Server.Sessions)
                 {
-                    if (good.m_BidderID != 0 && RoleOf(other) != null && RoleOf(other).m_nRoleID == good.m_BidderID)
+                    if (good.m_BidderID != 0 && other.Role != null && other.Role.m_nRoleID == good.m_BidderID)
                     {
                         m_Mall.Pay(other, -(int)good.m_SalePrice);
                         other.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_NoticeAuctionBidSurpassed, w => { }));

@@ -92,7 +92,7 @@ namespace GameServer
         /// </summary>
         private void OnGetHeadlineInfo(Session session, GameMsgType msgType, byte[] body)
         {
-            Role role = session.m_Account != null ? session.m_Account.m_Role : null;
+            Role role = session.Role;
             if (m_Server.Read<GameMsg_C2S_StarShow_GetHeadlineInfo>(session, body) == null || role == null)
             {
                 return;
@@ -118,7 +118,7 @@ namespace GameServer
         private void OnSaveCloth(Session session, GameMsgType msgType, byte[] body)
         {
             SaveClothIn req = m_Server.Read<SaveClothIn>(session, body);
-            Role role = session.m_Account != null ? session.m_Account.m_Role : null;
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;
@@ -152,7 +152,7 @@ namespace GameServer
         /// </summary>
         private void OnGetSignUpInfo(Session session, GameMsgType msgType, byte[] body)
         {
-            Role role = session.m_Account != null ? session.m_Account.m_Role : null;
+            Role role = session.Role;
             if (m_Server.Read<GameMsg_C2S_StarShow_GetSignUpInfo>(session, body) == null || role == null)
             {
                 return;

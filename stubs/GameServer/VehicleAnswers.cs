@@ -96,11 +96,6 @@ namespace GameServer
             }
         }
 
-        private static Role RoleOf(Session session)
-        {
-            return session.m_Account != null ? session.m_Account.m_Role : null;
-        }
-
         /// <summary>
         /// The role's place on the ride (or off it: no ride) told to the ride's scene.
         /// </summary>
@@ -155,7 +150,7 @@ namespace GameServer
             NetReadBuffer r = new NetReadBuffer(body);
             uint itemType = r.GetUInt();
             ushort scene = r.GetUShort();
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (r.ReadError || role == null)
             {
                 return;
@@ -175,7 +170,7 @@ namespace GameServer
 
         private void OnCancelVehicle(Session session, GameMsgType msgType, byte[] body)
         {
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (role == null)
             {
                 return;
@@ -199,7 +194,7 @@ namespace GameServer
                 invited.Add(r.GetUInt());
             }
             ushort scene = r.GetUShort();
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (r.ReadError || role == null)
             {
                 return;
@@ -238,7 +233,7 @@ namespace GameServer
             uint vehicleId = r.GetUInt();
             uint inviter = r.GetUInt();
             r.GetUShort();
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (r.ReadError || role == null || !accept)
             {
                 return;

@@ -228,7 +228,7 @@ namespace GameServer
         /// </summary>
         private void OnSendOpenVipFrom(Session session, GameMsgType msgType, byte[] body)
         {
-            if (session.m_Account != null && session.m_Account.m_Role != null)
+            if (session.Role != null)
             {
                 NetReadBuffer r = new NetReadBuffer(body);
                 List<byte> from = new List<byte>();

@@ -91,11 +91,6 @@ namespace GameServer
             return room != null ? new List<Account>(room.m_Players) : new List<Account>();
         }
 
-        private static Role RoleOf(Session session)
-        {
-            return session.m_Account != null ? session.m_Account.m_Role : null;
-        }
-
         private byte[] ItemsOf(Account account)
         {
             return m_Server.ItemPacketWriter != null ? m_Server.ItemPacketWriter(account) : new byte[2];
@@ -109,7 +104,7 @@ namespace GameServer
         /// </summary>
         private void OnGetWeddingRecordList(Session session, GameMsgType msgType, byte[] body)
         {
-            Role me = RoleOf(session);
+            Role me = session.Role;
             if (m_Server.Read<GameMsg_C2S_GetWeddingRecordList>(session, body) == null || me == null)
             {
                 return;
@@ -224,7 +219,7 @@ namespace GameServer
         private void OnCreateRoom(Session session, GameMsgType msgType, byte[] body)
         {
             CreateIn req = m_Server.Read<CreateIn>(session, body);
-            Role me = RoleOf(session);
+            Role me = session.Role;
             if (req == null || me == null)
             {
                 return;
@@ -247,7 +242,7 @@ namespace GameServer
         /// </summary>
         private void OnEnterMyOwnRoom(Session session, GameMsgType msgType, byte[] body)
         {
-            Role me = RoleOf(session);
+            Role me = session.Role;
             if (m_Server.Read<GameMsg_C2S_RequestEnterMyOwnWeddingRoom>(session, body) == null || me == null)
             {
                 return;
@@ -267,7 +262,7 @@ namespace GameServer
         private void OnTryEnterRoom(Session session, GameMsgType msgType, byte[] body)
         {
             TryEnterIn req = m_Server.Read<TryEnterIn>(session, body);
-            Role me = RoleOf(session);
+            Role me = session.Role;
             if (req == null || me == null)
             {
                 return;
@@ -290,7 +285,7 @@ namespace GameServer
         private void OnEnterRoom(Session session, GameMsgType msgType, byte[] body)
         {
             EnterIn req = m_Server.Read<EnterIn>(session, body);
-            Role me = RoleOf(session);
+            Role me = session.Role;
             if (req == null || me == null)
             {
                 return;
@@ -409,7 +404,7 @@ namespace GameServer
         /// </summary>
         private void OnStartWedding(Session session, GameMsgType msgType, byte[] body)
         {
-            Role me = RoleOf(session);
+            Role me = session.Role;
             if (m_Server.Read<GameMsg_C2S_RequestStartWedding>(session, body) == null || me == null)
             {
                 return;
@@ -444,7 +439,7 @@ namespace GameServer
         private void OnQuitRoom(Session session, GameMsgType msgType, byte[] body)
         {
             QuitIn req = m_Server.Read<QuitIn>(session, body);
-            Role me = RoleOf(session);
+            Role me = session.Role;
             if (req == null || me == null)
             {
                 return;
@@ -474,7 +469,7 @@ namespace GameServer
         private void OnBlessingPair(Session session, GameMsgType msgType, byte[] body)
         {
             BlessIn req = m_Server.Read<BlessIn>(session, body);
-            Role me = RoleOf(session);
+            Role me = session.Role;
             if (req == null || me == null)
             {
                 return;
