@@ -220,7 +220,7 @@ namespace GameServer
             }
             foreach (DanceGroupAnswers.Member member in group.m_Members)
             {
-                Session other = m_Groups.SessionOf(member.m_Role.m_nRoleID);
+                Session other = m_Groups.Server.SessionOfRole(member.m_Role.m_nRoleID);
                 if (other != null)
                 {
                     SendStage(other, bigMama);

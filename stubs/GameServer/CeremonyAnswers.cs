@@ -181,7 +181,7 @@ namespace GameServer
         {
             foreach (uint roleID in ceremony.m_Guests.ToArray())
             {
-                Session session = roleID != except ? m_Groups.SessionOf(roleID) : null;
+                Session session = roleID != except ? m_Server.SessionOfRole(roleID) : null;
                 if (session != null)
                 {
                     session.Send(msg);
@@ -199,7 +199,7 @@ namespace GameServer
         /// </summary>
         private void PutPlayer(NetWriteBuffer w, Ceremony ceremony, uint roleID)
         {
-            Session session = m_Groups.SessionOf(roleID);
+            Session session = m_Server.SessionOfRole(roleID);
             Account account = session != null ? session.m_Account : m_Server.AccountOfRole(roleID);
             Role role = account.m_Role;
             DanceGroupAnswers.Group group = ceremony.m_Group;
@@ -407,7 +407,7 @@ namespace GameServer
         {
             foreach (uint roleID in ceremony.m_Guests.ToArray())
             {
-                Session guest = m_Groups.SessionOf(roleID);
+                Session guest = m_Server.SessionOfRole(roleID);
                 if (guest != null)
                 {
                     guest.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_QuitCeremonyRes, w => PutQuit(w, ResultOK, type, 0, (byte)ECeremonyRoomQuitTo.Default)));
@@ -469,7 +469,7 @@ namespace GameServer
                 return;
             }
             Remove(ceremony, role.m_nRoleID);
-            Session session = m_Groups.SessionOf(role.m_nRoleID);
+            Session session = m_Server.SessionOfRole(role.m_nRoleID);
             if (session != null)
             {
                 ECeremonyRoomQuitType type = kicked ? ECeremonyRoomQuitType.KickedOutDanceGroup : ECeremonyRoomQuitType.SlfeQuitDanceGroup;
@@ -509,7 +509,7 @@ namespace GameServer
             if (result == ResultOK)
             {
                 Remove(ceremony, req.m_nRoleId);
-                Session kicked = m_Groups.SessionOf(req.m_nRoleId);
+                Session kicked = m_Server.SessionOfRole(req.m_nRoleId);
                 if (kicked != null)
                 {
                     kicked.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_QuitCeremonyRes, w => PutQuit(w, ResultOK, ECeremonyRoomQuitType.KickedOutRoom, ceremony.m_nApplicantID, (byte)ECeremonyRoomQuitTo.Default)));

@@ -210,22 +210,6 @@ namespace GameServer
             return m_Groups.Find(g => g.m_nGroupID == groupID);
         }
 
-        /// <summary>
-        /// The session of a role in the world; null: offline.
-        /// </summary>
-        public Session SessionOf(uint roleID)
-        {
-            foreach (Session session in m_Server.Sessions)
-            {
-                Role role = session.Role;
-                if (role != null && role.m_nRoleID == roleID)
-                {
-                    return session;
-                }
-            }
-            return null;
-        }
-
         private static uint Now
         {
             get { return (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
@@ -246,7 +230,7 @@ namespace GameServer
         {
             foreach (Member member in group.m_Members)
             {
-                Session session = SessionOf(member.m_Role.m_nRoleID);
+                Session session = m_Server.SessionOfRole(member.m_Role.m_nRoleID);
                 if (session != null)
                 {
                     session.Send(msg);
@@ -324,7 +308,7 @@ namespace GameServer
             w.PutString(member.m_Role.m_strName);
             w.PutByte(member.m_Role.m_nSex);
             w.PutUShort(1);
-            w.PutByte((byte)(SessionOf(member.m_Role.m_nRoleID) != null ? DanceGroupMemberState.OnLine : DanceGroupMemberState.OffLine));
+            w.PutByte((byte)(m_Server.SessionOfRole(member.m_Role.m_nRoleID) != null ? DanceGroupMemberState.OnLine : DanceGroupMemberState.OffLine));
             w.PutUInt(member.m_nContribution);
             w.PutUInt(member.m_nTotalContribution);
             w.PutUInt(0);
@@ -593,7 +577,7 @@ namespace GameServer
             m_GroupOfRole[role.m_nRoleID] = group;
             foreach (Member other in group.m_Members)
             {
-                Session session = SessionOf(other.m_Role.m_nRoleID);
+                Session session = m_Server.SessionOfRole(other.m_Role.m_nRoleID);
                 if (session == null)
                 {
                     continue;
@@ -721,7 +705,7 @@ namespace GameServer
             RemoveApplicant(group, roleID);
             if (!allow)
             {
-                Session refused = SessionOf(roleID);
+                Session refused = m_Server.SessionOfRole(roleID);
                 if (refused != null)
                 {
                     refused.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_DanceGroupBeRefuseRefresh, w => PutSummary(w, group, applicant.m_Role)));
@@ -789,7 +773,7 @@ namespace GameServer
                 return;
             }
             Group group = GroupOfRole(role.m_nRoleID);
-            Session invitee = SessionOf(req.m_nInviteeRoleID);
+            Session invitee = m_Server.SessionOfRole(req.m_nInviteeRoleID);
             EInviteDanceGroupMemberResult result = EInviteDanceGroupMemberResult.EInviteDanceGroupMemberResult_Success;
             if (group == null)
             {
@@ -890,7 +874,7 @@ namespace GameServer
                     continue;
                 }
                 Leave(group, member, true);
-                Session kicked = SessionOf(roleID);
+                Session kicked = m_Server.SessionOfRole(roleID);
                 if (kicked != null)
                 {
                     kicked.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_KickedOutDanceGroup, w => { }));

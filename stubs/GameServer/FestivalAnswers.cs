@@ -265,7 +265,7 @@ namespace GameServer
             NetReadBuffer r = new NetReadBuffer(body);
             uint friendID = r.GetUInt();
             byte word = r.GetByte();
-            Session friend = m_Server.Sessions.Find(s => s.m_Account != null && s.m_Account.m_Role != null && s.m_Account.m_Role.m_nRoleID == friendID);
+            Session friend = m_Server.SessionOfRole(friendID);
             byte error = friend == null || friendID == session.m_Account.m_Role.m_nRoleID || word >= BlessWords.Length ? BlessNoRole
                 : !ActivityAnswers.TakeItem(m_Items, session, BlessCard, 1) ? BlessNoCard : (byte)0;
             if (error != 0)

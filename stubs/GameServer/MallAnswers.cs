@@ -267,7 +267,7 @@ namespace GameServer
             }
             WishesOf(wisher.m_Role.m_nRoleID).Remove(good.m_nType);
             ushort index = m_Items.AddItem(wisher.m_Role, good.m_ItemInfo, 1);
-            Session wisherSession = SessionOf(wisher.m_Role.m_nRoleID);
+            Session wisherSession = m_Server.SessionOfRole(wisher.m_Role.m_nRoleID);
             if (wisherSession != null)
             {
                 m_Items.SendPlace(wisherSession, (ushort)CItemBase.GetColumn(good.m_ItemInfo), index);
@@ -353,18 +353,6 @@ namespace GameServer
             SendBuyResult(session, from, MallReturnType.MALL_OK);
         }
 
-        private Session SessionOf(uint roleID)
-        {
-            foreach (Session session in m_Server.Sessions)
-            {
-                if (session.m_Account != null && session.m_Account.m_Role != null && session.m_Account.m_Role.m_nRoleID == roleID)
-                {
-                    return session;
-                }
-            }
-            return null;
-        }
-
         /// <summary>
         /// The role asked, a count of (good, price index), the note: the role asked hears it
         /// (BEASKED, with the goods) when it is online.
@@ -377,7 +365,7 @@ namespace GameServer
             }
             Role role = session.m_Account.m_Role;
             NetReadBuffer r = new NetReadBuffer(body);
-            Session asked = SessionOf(r.GetUInt());
+            Session asked = m_Server.SessionOfRole(r.GetUInt());
             ushort count = r.GetUShort();
             Dictionary<uint, byte> indices = new Dictionary<uint, byte>();
             for (int i = 0; i < count; i++)
@@ -426,7 +414,7 @@ namespace GameServer
                 return;
             }
             NetReadBuffer r = new NetReadBuffer(body);
-            Session asker = SessionOf(r.GetUInt());
+            Session asker = m_Server.SessionOfRole(r.GetUInt());
             ushort count = r.GetUShort();
             List<MallGood> goods = new List<MallGood>();
             uint bill = 0;

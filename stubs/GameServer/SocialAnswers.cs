@@ -156,18 +156,6 @@ namespace GameServer
             }
         }
 
-        public Session Online(uint roleId)
-        {
-            foreach (Session other in m_Server.Sessions)
-            {
-                if (other.m_Account != null && other.m_Account.m_Role != null && other.m_Account.m_Role.m_nRoleID == roleId)
-                {
-                    return other;
-                }
-            }
-            return null;
-        }
-
         private static uint Now()
         {
             return (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
@@ -181,7 +169,7 @@ namespace GameServer
                 return;
             }
             Role me = session.m_Account.m_Role;
-            Session target = Online(req.m_TargetId);
+            Session target = m_Server.SessionOfRole(req.m_TargetId);
             byte error = 0;
             string text = string.Empty;
             if (req.m_TargetId == me.m_nRoleID)
@@ -272,7 +260,7 @@ namespace GameServer
             {
                 return null;
             }
-            return Online(proposerId);
+            return m_Server.SessionOfRole(proposerId);
         }
 
         private static GameMsgBase Reply(uint pairId, Role from, uint date, bool agree, string reason, uint smallId)
@@ -315,7 +303,7 @@ namespace GameServer
 
         private void SendTo(uint roleId, GameMsgBase msg)
         {
-            Session other = Online(roleId);
+            Session other = m_Server.SessionOfRole(roleId);
             if (other != null)
             {
                 other.Send(msg);

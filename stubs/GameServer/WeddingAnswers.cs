@@ -355,7 +355,7 @@ namespace GameServer
         {
             foreach (Account player in room.m_Players)
             {
-                Session other = player.m_Role.m_nRoleID != exceptRoleId ? m_Social.Online(player.m_Role.m_nRoleID) : null;
+                Session other = player.m_Role.m_nRoleID != exceptRoleId ? m_Server.SessionOfRole(player.m_Role.m_nRoleID) : null;
                 if (other != null)
                 {
                     other.Send(msg);
