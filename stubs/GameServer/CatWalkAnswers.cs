@@ -1023,11 +1023,7 @@ namespace GameServer
 
         private void Send(Role role, GameMsgType msgType, Action<NetWriteBuffer> write)
         {
-            Session session = m_Server.SessionOfRole(role.m_nRoleID);
-            if (session != null)
-            {
-                session.Send(new GameServer.BodyOut(msgType, write));
-            }
+            m_Server.SendToRole(role.m_nRoleID, new GameServer.BodyOut(msgType, write));
         }
 
         /// <summary>

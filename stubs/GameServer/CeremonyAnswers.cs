@@ -179,14 +179,7 @@ namespace GameServer
 
         private void SendToRoom(Ceremony ceremony, GameMsgBase msg, uint except)
         {
-            foreach (uint roleID in ceremony.m_Guests.ToArray())
-            {
-                Session session = roleID != except ? m_Server.SessionOfRole(roleID) : null;
-                if (session != null)
-                {
-                    session.Send(msg);
-                }
-            }
+            m_Server.SendToRoles(ceremony.m_Guests, except, msg);
         }
 
         #endregion
@@ -405,14 +398,7 @@ namespace GameServer
         /// </summary>
         private void Close(Ceremony ceremony, ECeremonyRoomQuitType type)
         {
-            foreach (uint roleID in ceremony.m_Guests.ToArray())
-            {
-                Session guest = m_Server.SessionOfRole(roleID);
-                if (guest != null)
-                {
-                    guest.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_QuitCeremonyRes, w => PutQuit(w, ResultOK, type, 0, (byte)ECeremonyRoomQuitTo.Default)));
-                }
-            }
+            SendToRoom(ceremony, new GameServer.BodyOut(GameMsgType.MSG_S2C_QuitCeremonyRes, w => PutQuit(w, ResultOK, type, 0, (byte)ECeremonyRoomQuitTo.Default)), 0);
             ceremony.m_Guests.Clear();
             m_Ceremonies.Remove(ceremony.m_Group.m_nGroupID);
             m_Groups.SendToMembers(ceremony.m_Group, StateOf(ceremony.m_Group));
@@ -469,12 +455,8 @@ namespace GameServer
                 return;
             }
             Remove(ceremony, role.m_nRoleID);
-            Session session = m_Server.SessionOfRole(role.m_nRoleID);
-            if (session != null)
-            {
-                ECeremonyRoomQuitType type = kicked ? ECeremonyRoomQuitType.KickedOutDanceGroup : ECeremonyRoomQuitType.SlfeQuitDanceGroup;
-                session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_QuitCeremonyRes, w => PutQuit(w, ResultOK, type, 0, (byte)ECeremonyRoomQuitTo.Default)));
-            }
+            ECeremonyRoomQuitType type = kicked ? ECeremonyRoomQuitType.KickedOutDanceGroup : ECeremonyRoomQuitType.SlfeQuitDanceGroup;
+            m_Server.SendToRole(role.m_nRoleID, new GameServer.BodyOut(GameMsgType.MSG_S2C_QuitCeremonyRes, w => PutQuit(w, ResultOK, type, 0, (byte)ECeremonyRoomQuitTo.Default)));
             if (!ceremony.m_bStarted && role.m_nRoleID == ceremony.m_nApplicantID)
             {
                 Close(ceremony, ECeremonyRoomQuitType.DestroyRom);
@@ -509,11 +491,7 @@ namespace GameServer
             if (result == ResultOK)
             {
                 Remove(ceremony, req.m_nRoleId);
-                Session kicked = m_Server.SessionOfRole(req.m_nRoleId);
-                if (kicked != null)
-                {
-                    kicked.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_QuitCeremonyRes, w => PutQuit(w, ResultOK, ECeremonyRoomQuitType.KickedOutRoom, ceremony.m_nApplicantID, (byte)ECeremonyRoomQuitTo.Default)));
-                }
+                m_Server.SendToRole(req.m_nRoleId, new GameServer.BodyOut(GameMsgType.MSG_S2C_QuitCeremonyRes, w => PutQuit(w, ResultOK, ECeremonyRoomQuitType.KickedOutRoom, ceremony.m_nApplicantID, (byte)ECeremonyRoomQuitTo.Default)));
             }
             session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_KickCeremonyPlayerRes, w => { w.PutByte(result); w.PutUInt(req.m_nRoleId); }));
         }

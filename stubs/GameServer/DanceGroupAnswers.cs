@@ -228,14 +228,7 @@ namespace GameServer
         /// </summary>
         public void SendToMembers(Group group, GameMsgBase msg)
         {
-            foreach (Member member in group.m_Members)
-            {
-                Session session = m_Server.SessionOfRole(member.m_Role.m_nRoleID);
-                if (session != null)
-                {
-                    session.Send(msg);
-                }
-            }
+            m_Server.SendToRoles(group.m_Members.ConvertAll(m => m.m_Role.m_nRoleID), 0, msg);
         }
 
         #region writers (in the order the client's doDecode reads)
@@ -705,11 +698,7 @@ namespace GameServer
             RemoveApplicant(group, roleID);
             if (!allow)
             {
-                Session refused = m_Server.SessionOfRole(roleID);
-                if (refused != null)
-                {
-                    refused.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_DanceGroupBeRefuseRefresh, w => PutSummary(w, group, applicant.m_Role)));
-                }
+                m_Server.SendToRole(roleID, new GameServer.BodyOut(GameMsgType.MSG_S2C_DanceGroupBeRefuseRefresh, w => PutSummary(w, group, applicant.m_Role)));
                 return ResultOK;
             }
             if (m_GroupOfRole.ContainsKey(roleID))
@@ -874,11 +863,7 @@ namespace GameServer
                     continue;
                 }
                 Leave(group, member, true);
-                Session kicked = m_Server.SessionOfRole(roleID);
-                if (kicked != null)
-                {
-                    kicked.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_KickedOutDanceGroup, w => { }));
-                }
+                m_Server.SendToRole(roleID, new GameServer.BodyOut(GameMsgType.MSG_S2C_KickedOutDanceGroup, w => { }));
             }
             session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_KickOutDanceGroupMemberResult, w => w.PutUShort(result)));
         }

@@ -688,6 +688,32 @@ namespace GameServer
             return null;
         }
 
+        /// <summary>
+        /// Sends the message to the role when it is in the world.
+        /// </summary>
+        public void SendToRole(uint roleId, GameMsgBase msg)
+        {
+            Session session = SessionOfRole(roleId);
+            if (session != null)
+            {
+                session.Send(msg);
+            }
+        }
+
+        /// <summary>
+        /// Sends the message to each of the roles that is in the world, but the one excepted (0: none).
+        /// </summary>
+        public void SendToRoles(IEnumerable<uint> roleIds, uint except, GameMsgBase msg)
+        {
+            foreach (uint roleId in roleIds)
+            {
+                if (roleId != except)
+                {
+                    SendToRole(roleId, msg);
+                }
+            }
+        }
+
         private void OnCompleteDanceAni(Session session, GameMsgType msgType, byte[] body)
         {
             Role role = session.Role;

@@ -669,11 +669,7 @@ namespace GameServer
                 uint count;
                 from.TryGetValue(me.m_nRoleID, out count);
                 from[me.m_nRoleID] = count + VitOnce;
-                Session other = m_Server.SessionOfRole(friend);
-                if (other != null)
-                {
-                    other.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_GiveVitToFriendNotice, w => { w.PutUInt(me.m_nRoleID); w.PutString(me.m_strName); w.PutUInt(VitOnce); }));
-                }
+                m_Server.SendToRole(friend, new GameServer.BodyOut(GameMsgType.MSG_S2C_GiveVitToFriendNotice, w => { w.PutUInt(me.m_nRoleID); w.PutString(me.m_strName); w.PutUInt(VitOnce); }));
             }
             session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_GiveVitToFriendResult, w => { WriteRoles(w, given); WriteRoles(w, failed); }));
         }

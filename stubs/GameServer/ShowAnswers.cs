@@ -131,22 +131,12 @@ namespace GameServer
 
         private void Send(Role role, GameMsgType msgType, Action<NetWriteBuffer> write)
         {
-            Session session = m_Server.SessionOfRole(role.m_nRoleID);
-            if (session != null)
-            {
-                session.Send(new GameServer.BodyOut(msgType, write));
-            }
+            m_Server.SendToRole(role.m_nRoleID, new GameServer.BodyOut(msgType, write));
         }
 
         private void SendOthers(Studio studio, Role but, GameMsgType msgType, Action<NetWriteBuffer> write)
         {
-            foreach (Member member in studio.m_Members.ToArray())
-            {
-                if (member.m_Role != but)
-                {
-                    Send(member.m_Role, msgType, write);
-                }
-            }
+            m_Server.SendToRoles(studio.m_Members.ConvertAll(m => m.m_Role.m_nRoleID), but != null ? but.m_nRoleID : 0, new GameServer.BodyOut(msgType, write));
         }
 
         private void OnGetMyStudioInfo(Session session, GameMsgType msgType, byte[] body)

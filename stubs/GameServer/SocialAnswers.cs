@@ -298,16 +298,7 @@ namespace GameServer
             m_PairOf.Remove(pair.m_A.m_Role.m_nRoleID);
             m_PairOf.Remove(pair.m_B.m_Role.m_nRoleID);
             session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_RequestSeparateSuc, w => { }));
-            SendTo(req.m_TargetId, new GameServer.BodyOut(GameMsgType.MSG_S2C_NotifyBeSeparated, w => { w.PutUInt(me.m_nRoleID); w.PutString(me.m_strName); }));
-        }
-
-        private void SendTo(uint roleId, GameMsgBase msg)
-        {
-            Session other = m_Server.SessionOfRole(roleId);
-            if (other != null)
-            {
-                other.Send(msg);
-            }
+            m_Server.SendToRole(req.m_TargetId, new GameServer.BodyOut(GameMsgType.MSG_S2C_NotifyBeSeparated, w => { w.PutUInt(me.m_nRoleID); w.PutString(me.m_strName); }));
         }
 
         /// <summary>
@@ -421,8 +412,8 @@ namespace GameServer
             m_PairOf.Remove(me.m_nRoleID);
             m_PairOf.Remove(other.m_nRoleID);
             AddAction(divorce, me, other, type, string.Empty, 0, 0);
-            SendTo(me.m_nRoleID, new GameServer.BodyOut(GameMsgType.MSG_S2C_NotifyDivorced, w => { w.PutUInt(other.m_nRoleID); w.PutString(other.m_strName); }));
-            SendTo(other.m_nRoleID, new GameServer.BodyOut(GameMsgType.MSG_S2C_NotifyDivorced, w => { w.PutUInt(me.m_nRoleID); w.PutString(me.m_strName); }));
+            m_Server.SendToRole(me.m_nRoleID, new GameServer.BodyOut(GameMsgType.MSG_S2C_NotifyDivorced, w => { w.PutUInt(other.m_nRoleID); w.PutString(other.m_strName); }));
+            m_Server.SendToRole(other.m_nRoleID, new GameServer.BodyOut(GameMsgType.MSG_S2C_NotifyDivorced, w => { w.PutUInt(me.m_nRoleID); w.PutString(me.m_strName); }));
         }
 
         /// <summary>
@@ -581,7 +572,7 @@ namespace GameServer
             divorce.m_Actions.Add(action);
             foreach (uint roleId in new uint[] { sender.m_nRoleID, receiver.m_nRoleID })
             {
-                SendTo(roleId, new GameServer.BodyOut(GameMsgType.MSG_S2C_ReciveDivorceAction, w =>
+                m_Server.SendToRole(roleId, new GameServer.BodyOut(GameMsgType.MSG_S2C_ReciveDivorceAction, w =>
                 {
                     w.PutByte(divorce.m_nState);
                     w.PutBool(divorce.m_bMaleSign);

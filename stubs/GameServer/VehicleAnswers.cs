@@ -115,14 +115,7 @@ namespace GameServer
                 w.PutInt(on ? ride.m_Riders.IndexOf(roleId) : 0);
                 w.PutUShort(SyncScene(ride.m_nScene));
             });
-            foreach (uint id in new HashSet<uint>(to))
-            {
-                Session session = m_Server.SessionOfRole(id);
-                if (session != null)
-                {
-                    session.Send(msg);
-                }
-            }
+            m_Server.SendToRoles(new HashSet<uint>(to), 0, msg);
         }
 
         private void GetOff(uint roleId)
@@ -204,20 +197,13 @@ namespace GameServer
             ushort error = !own ? ErrorNoVehicle : ride.m_Riders.Count >= ride.m_Vehicle.m_nMaxPassenger ? ErrorFull : Succeeded;
             if (error == Succeeded)
             {
-                foreach (uint id in invited)
+                m_Server.SendToRoles(invited, role.m_nRoleID, new GameServer.BodyOut(GameMsgType.MSG_S2C_ReceiveCarpoolVehicle, w =>
                 {
-                    Session other = m_Server.SessionOfRole(id);
-                    if (other != null && id != role.m_nRoleID)
-                    {
-                        other.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_ReceiveCarpoolVehicle, w =>
-                        {
-                            w.PutUInt(ride.m_Vehicle.m_nVehicleID);
-                            w.PutUInt(role.m_nRoleID);
-                            w.PutString(role.m_strName);
-                            w.PutUShort(scene);
-                        }));
-                    }
-                }
+                    w.PutUInt(ride.m_Vehicle.m_nVehicleID);
+                    w.PutUInt(role.m_nRoleID);
+                    w.PutString(role.m_strName);
+                    w.PutUShort(scene);
+                }));
             }
             session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_InviteCarpoolVehicleRes, w => w.PutUShort(error)));
         }

@@ -353,14 +353,7 @@ namespace GameServer
 
         private void SendToRoom(Room room, uint exceptRoleId, GameMsgBase msg)
         {
-            foreach (Account player in room.m_Players)
-            {
-                Session other = player.m_Role.m_nRoleID != exceptRoleId ? m_Server.SessionOfRole(player.m_Role.m_nRoleID) : null;
-                if (other != null)
-                {
-                    other.Send(msg);
-                }
-            }
+            m_Server.SendToRoles(room.m_Players.ConvertAll(a => a.m_Role.m_nRoleID), exceptRoleId, msg);
         }
 
         /// <summary>
