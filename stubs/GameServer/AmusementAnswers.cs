@@ -238,9 +238,7 @@ namespace GameServer
             w.PutFloat(0f);
             w.PutFloat(0f);
             w.PutUShort(0);
-            w.PutFixLenBytes(m_Server.ItemPacketWriter != null ? m_Server.ItemPacketWriter(guest.m_Account) : new byte[2]);
-            w.PutFixLenBytes(new byte[2]);
-            w.PutBool(false);
+            RoleOut.PutLooks(w, m_Server, guest.m_Account);
             byte device;
             room.m_Device.TryGetValue(guest, out device);
             int pose;

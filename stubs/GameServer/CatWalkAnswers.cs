@@ -410,9 +410,7 @@ namespace GameServer
             w.PutFloat(0f);
             w.PutFloat(0f);
             w.PutUShort(0);
-            w.PutFixLenBytes(m_Server.ItemPacketWriter != null && account != null ? m_Server.ItemPacketWriter(account) : new byte[2]);
-            w.PutFixLenBytes(new byte[2]);
-            w.PutBool(false);
+            RoleOut.PutLooks(w, m_Server, account);
             w.PutInt(0);
             w.PutInt(0);
             w.PutUInt(0);

@@ -222,9 +222,7 @@ namespace GameServer
             w.PutFloat(0f);
             w.PutByte(role.m_nSkin);
             w.PutUShort(0);
-            w.PutFixLenBytes(m_Server.ItemPacketWriter != null ? m_Server.ItemPacketWriter(account) : new byte[2]);
-            w.PutFixLenBytes(new byte[2]);
-            w.PutBool(false);
+            RoleOut.PutLooks(w, m_Server, account);
             w.PutUShort(0);
             w.PutUInt(0);
             w.PutUInt(0);

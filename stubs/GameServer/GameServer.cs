@@ -477,6 +477,14 @@ namespace GameServer
         public Func<Account, byte[]> ItemPacketWriter;
 
         /// <summary>
+        /// The role's item packet (see ItemPacketWriter); an empty bag without a writer or an account.
+        /// </summary>
+        public byte[] ItemPacketOf(Account account)
+        {
+            return ItemPacketWriter != null && account != null ? ItemPacketWriter(account) : new byte[2];
+        }
+
+        /// <summary>
         /// Writes the role's dance group sent on entering the world (MSG_S2C_DanceGroupInfo); null: none.
         /// </summary>
         public Action<Account, NetWriteBuffer> DanceGroupWriter;
@@ -576,7 +584,7 @@ namespace GameServer
         private void SendRole(Session session, Account account)
         {
             session.Send(MakeRoleMsg(account));
-            byte[] items = ItemPacketWriter != null ? ItemPacketWriter(account) : new byte[2];
+            byte[] items = ItemPacketOf(account);
             session.Send(new BodyOut(GameMsgType.MSG_S2C_SerializeItemInfo, w => { w.PutBool(true); w.PutUShort((ushort)items.Length); foreach (byte b in items) { w.PutByte(b); } }));
             session.Send(new BodyOut(GameMsgType.MSG_S2C_BlackList, w => { if (BlackListWriter != null) { BlackListWriter(account, w); } else { w.PutUShort(0); } }));
             session.Send(new BodyOut(GameMsgType.MSG_S2C_DanceGroupInfo, w => { if (DanceGroupWriter != null) { DanceGroupWriter(account, w); } else { w.PutUInt(0); w.PutBool(false); w.PutUShort(0); w.PutBool(false); } }));

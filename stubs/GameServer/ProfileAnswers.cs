@@ -206,7 +206,7 @@ namespace GameServer
             Role role = account.m_Role;
             bool online = m_Server.SessionOfRole(role.m_nRoleID) != null;
             uint title = Of(role.m_nRoleID).m_nCurrentTitle;
-            byte[] items = m_Server.ItemPacketWriter != null ? m_Server.ItemPacketWriter(account) : new byte[2];
+            byte[] items = m_Server.ItemPacketOf(account);
             List<uint> wishes = m_Server.Wishes != null ? m_Server.Wishes(role.m_nRoleID) : new List<uint>();
             session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_GetRoleInfo, w =>
             {

@@ -218,9 +218,7 @@ namespace GameServer
                     w.PutBool(false);
                     w.PutUShort(0);
                     w.PutUShort(0);
-                    w.PutFixLenBytes(m_Server.ItemPacketWriter != null ? m_Server.ItemPacketWriter(entries[i].m_Account) : new byte[2]);
-                    w.PutFixLenBytes(new byte[2]);
-                    w.PutBool(false);
+                    RoleOut.PutLooks(w, m_Server, entries[i].m_Account);
                 }
             }));
         }

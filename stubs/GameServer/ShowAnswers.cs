@@ -539,9 +539,7 @@ namespace GameServer
             w.PutBool(false);
             w.PutUShort(0);
             w.PutUShort(0);
-            w.PutFixLenBytes(m_Server.ItemPacketWriter != null && account != null ? m_Server.ItemPacketWriter(account) : new byte[2]);
-            w.PutFixLenBytes(new byte[2]);
-            w.PutBool(false);
+            RoleOut.PutLooks(w, m_Server, account);
             w.PutUShort(0);
         }
 

@@ -544,7 +544,7 @@ namespace GameServer
             w.PutBool(false);
             w.PutUShort(0);
             w.PutByte((byte)PlayerMoveType.Walk);
-            w.PutFixLenBytes(m_Server.ItemPacketWriter != null ? m_Server.ItemPacketWriter(account) : new byte[2]);
+            w.PutFixLenBytes(m_Server.ItemPacketOf(account));
             w.PutFixLenBytes(new byte[2]);
         }
 

@@ -91,11 +91,6 @@ namespace GameServer
             return room != null ? new List<Account>(room.m_Players) : new List<Account>();
         }
 
-        private byte[] ItemsOf(Account account)
-        {
-            return m_Server.ItemPacketWriter != null ? m_Server.ItemPacketWriter(account) : new byte[2];
-        }
-
         #region the hall's lists
 
         /// <summary>
@@ -382,9 +377,7 @@ namespace GameServer
             w.PutFloat(0f);
             w.PutFloat(0f);
             w.PutUShort(0);
-            w.PutFixLenBytes(ItemsOf(account));
-            w.PutFixLenBytes(new byte[2]);
-            w.PutBool(false);
+            RoleOut.PutLooks(w, m_Server, account);
             w.PutUShort(0);
             w.PutUInt(0);
             w.PutUInt(0);
@@ -563,9 +556,7 @@ namespace GameServer
                 w.PutString(account.m_Role.m_strName);
                 w.PutByte(account.m_Role.m_nSex);
                 w.PutByte(account.m_Role.m_nSkin);
-                w.PutFixLenBytes(ItemsOf(account));
-                w.PutFixLenBytes(new byte[2]);
-                w.PutBool(false);
+                RoleOut.PutLooks(w, m_Server, account);
             }));
         }
 
