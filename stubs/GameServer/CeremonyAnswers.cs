@@ -179,14 +179,7 @@ namespace GameServer
 
         private void SendToRoom(Ceremony ceremony, GameMsgBase msg, uint except)
         {
-            foreach (uint roleID in ceremony.m_Guests.ToArray())
-            {
-                Session session = roleID != except ? m_Groups.SessionOf(roleID) : null;
-                if (session != null)
-                {
-                    session.Send(msg);
-                }
-            }
+            m_Server.SendToRoles(ceremony.m_Guests, except, msg);
         }
 
         #endregion
@@ -199,7 +192,7 @@ namespace GameServer
         /// </summary>
         private void PutPlayer(NetWriteBuffer w, Ceremony ceremony, uint roleID)
         {
-            Session session = m_Groups.SessionOf(roleID);
+            Session session = m_Server.SessionOfRole(roleID);
             Account account = session != null ? session.m_Account : m_Server.AccountOfRole(roleID);
             Role role = account.m_Role;
             DanceGroupAnswers.Group group = ceremony.m_Group;
@@ -229,9 +222,7 @@ namespace GameServer
             w.PutFloat(0f);
             w.PutByte(role.m_nSkin);
             w.PutUShort(0);
-            w.PutFixLenBytes(m_Server.ItemPacketWriter != null ? m_Server.ItemPacketWriter(account) : new byte[2]);
-            w.PutFixLenBytes(new byte[2]);
-            w.PutBool(false);
+            RoleOut.PutLooks(w, m_Server, account);
             w.PutUShort(0);
             w.PutUInt(0);
             w.PutUInt(0);
@@ -270,7 +261,7 @@ namespace GameServer
         /// </summary>
         private void OnApply(Session session, GameMsgType msgType, byte[] body)
         {
-            Role role = DanceGroupAnswers.RoleOf(session);
+            Role role = session.Role;
             if (m_Server.Read<ApplyIn>(session, body) == null || role == null)
             {
                 return;
@@ -302,7 +293,7 @@ namespace GameServer
 
         private void OnEnter(Session session, GameMsgType msgType, byte[] body)
         {
-            Role role = DanceGroupAnswers.RoleOf(session);
+            Role role = session.Role;
             if (m_Server.Read<EnterIn>(session, body) == null || role == null)
             {
                 return;
@@ -333,7 +324,7 @@ namespace GameServer
 
         private void OnRefresh(Session session, GameMsgType msgType, byte[] body)
         {
-            Role role = DanceGroupAnswers.RoleOf(session);
+            Role role = session.Role;
             if (m_Server.Read<RefreshIn>(session, body) == null || role == null)
             {
                 return;
@@ -362,7 +353,7 @@ namespace GameServer
         private void OnQuit(Session session, GameMsgType msgType, byte[] body)
         {
             QuitIn req = m_Server.Read<QuitIn>(session, body);
-            Role role = DanceGroupAnswers.RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;
@@ -405,14 +396,7 @@ namespace GameServer
         /// </summary>
         private void Close(Ceremony ceremony, ECeremonyRoomQuitType type)
         {
-            foreach (uint roleID in ceremony.m_Guests.ToArray())
-            {
-                Session guest = m_Groups.SessionOf(roleID);
-                if (guest != null)
-                {
-                    guest.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_QuitCeremonyRes, w => PutQuit(w, ResultOK, type, 0, (byte)ECeremonyRoomQuitTo.Default)));
-                }
-            }
+            SendToRoom(ceremony, new GameServer.BodyOut(GameMsgType.MSG_S2C_QuitCeremonyRes, w => PutQuit(w, ResultOK, type, 0, (byte)ECeremonyRoomQuitTo.Default)), 0);
             ceremony.m_Guests.Clear();
             m_Ceremonies.Remove(ceremony.m_Group.m_nGroupID);
             m_Groups.SendToMembers(ceremony.m_Group, StateOf(ceremony.m_Group));
@@ -469,12 +453,8 @@ namespace GameServer
                 return;
             }
             Remove(ceremony, role.m_nRoleID);
-            Session session = m_Groups.SessionOf(role.m_nRoleID);
-            if (session != null)
-            {
-                ECeremonyRoomQuitType type = kicked ? ECeremonyRoomQuitType.KickedOutDanceGroup : ECeremonyRoomQuitType.SlfeQuitDanceGroup;
-                session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_QuitCeremonyRes, w => PutQuit(w, ResultOK, type, 0, (byte)ECeremonyRoomQuitTo.Default)));
-            }
+            ECeremonyRoomQuitType type = kicked ? ECeremonyRoomQuitType.KickedOutDanceGroup : ECeremonyRoomQuitType.SlfeQuitDanceGroup;
+            m_Server.SendToRole(role.m_nRoleID, new GameServer.BodyOut(GameMsgType.MSG_S2C_QuitCeremonyRes, w => PutQuit(w, ResultOK, type, 0, (byte)ECeremonyRoomQuitTo.Default)));
             if (!ceremony.m_bStarted && role.m_nRoleID == ceremony.m_nApplicantID)
             {
                 Close(ceremony, ECeremonyRoomQuitType.DestroyRom);
@@ -486,7 +466,7 @@ namespace GameServer
         /// </summary>
         private Ceremony HostOf(Session session, out byte result)
         {
-            Role role = DanceGroupAnswers.RoleOf(session);
+            Role role = session.Role;
             DanceGroupAnswers.Group group;
             Ceremony ceremony = RoomOf(role, out group);
             result = ceremony == null ? ResultNotInRoom : ceremony.m_nApplicantID != role.m_nRoleID ? ResultNoRight : ceremony.m_bStarted ? ResultRunning : ResultOK;
@@ -509,11 +489,7 @@ namespace GameServer
             if (result == ResultOK)
             {
                 Remove(ceremony, req.m_nRoleId);
-                Session kicked = m_Groups.SessionOf(req.m_nRoleId);
-                if (kicked != null)
-                {
-                    kicked.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_QuitCeremonyRes, w => PutQuit(w, ResultOK, ECeremonyRoomQuitType.KickedOutRoom, ceremony.m_nApplicantID, (byte)ECeremonyRoomQuitTo.Default)));
-                }
+                m_Server.SendToRole(req.m_nRoleId, new GameServer.BodyOut(GameMsgType.MSG_S2C_QuitCeremonyRes, w => PutQuit(w, ResultOK, ECeremonyRoomQuitType.KickedOutRoom, ceremony.m_nApplicantID, (byte)ECeremonyRoomQuitTo.Default)));
             }
             session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_KickCeremonyPlayerRes, w => { w.PutByte(result); w.PutUInt(req.m_nRoleId); }));
         }
@@ -579,7 +555,7 @@ namespace GameServer
         private void OnSaveIntroduction(Session session, GameMsgType msgType, byte[] body)
         {
             IntroductionIn req = m_Server.Read<IntroductionIn>(session, body);
-            Role role = DanceGroupAnswers.RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;
@@ -640,7 +616,7 @@ namespace GameServer
         private void OnPraise(Session session, GameMsgType msgType, byte[] body)
         {
             PraiseIn req = m_Server.Read<PraiseIn>(session, body);
-            Role role = DanceGroupAnswers.RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;
@@ -678,7 +654,7 @@ namespace GameServer
         private void OnRecord(Session session, GameMsgType msgType, byte[] body)
         {
             RecordIn req = m_Server.Read<RecordIn>(session, body);
-            Role role = DanceGroupAnswers.RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;
@@ -728,7 +704,7 @@ namespace GameServer
         private void OnPraiseList(Session session, GameMsgType msgType, byte[] body)
         {
             PraiseListIn req = m_Server.Read<PraiseListIn>(session, body);
-            Role role = DanceGroupAnswers.RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;

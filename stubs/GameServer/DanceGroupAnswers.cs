@@ -205,30 +205,9 @@ namespace GameServer
             return m_GroupOfRole.TryGetValue(roleID, out group) ? group : null;
         }
 
-        public static Role RoleOf(Session session)
-        {
-            return session.m_Account != null ? session.m_Account.m_Role : null;
-        }
-
         private Group Find(uint groupID)
         {
             return m_Groups.Find(g => g.m_nGroupID == groupID);
-        }
-
-        /// <summary>
-        /// The session of a role in the world; null: offline.
-        /// </summary>
-        public Session SessionOf(uint roleID)
-        {
-            foreach (Session session in m_Server.Sessions)
-            {
-                Role role = RoleOf(session);
-                if (role != null && role.m_nRoleID == roleID)
-                {
-                    return session;
-                }
-            }
-            return null;
         }
 
         private static uint Now
@@ -249,14 +228,7 @@ namespace GameServer
         /// </summary>
         public void SendToMembers(Group group, GameMsgBase msg)
         {
-            foreach (Member member in group.m_Members)
-            {
-                Session session = SessionOf(member.m_Role.m_nRoleID);
-                if (session != null)
-                {
-                    session.Send(msg);
-                }
-            }
+            m_Server.SendToRoles(group.m_Members.ConvertAll(m => m.m_Role.m_nRoleID), 0, msg);
         }
 
         #region writers (in the order the client's doDecode reads)
@@ -329,7 +301,7 @@ namespace GameServer
             w.PutString(member.m_Role.m_strName);
             w.PutByte(member.m_Role.m_nSex);
             w.PutUShort(1);
-            w.PutByte((byte)(SessionOf(member.m_Role.m_nRoleID) != null ? DanceGroupMemberState.OnLine : DanceGroupMemberState.OffLine));
+            w.PutByte((byte)(m_Server.SessionOfRole(member.m_Role.m_nRoleID) != null ? DanceGroupMemberState.OnLine : DanceGroupMemberState.OffLine));
             w.PutUInt(member.m_nContribution);
             w.PutUInt(member.m_nTotalContribution);
             w.PutUInt(0);
@@ -447,7 +419,7 @@ namespace GameServer
                 w.PutUShort((ushort)page.Count);
                 foreach (Group group in page)
                 {
-                    PutSummary(w, group, RoleOf(session));
+                    PutSummary(w, group, session.Role);
                 }
             }));
         }
@@ -481,7 +453,7 @@ namespace GameServer
                 w.PutUShort((ushort)page.Count);
                 foreach (Group group in page)
                 {
-                    PutSummary(w, group, RoleOf(session));
+                    PutSummary(w, group, session.Role);
                 }
             }));
         }
@@ -499,7 +471,7 @@ namespace GameServer
                 session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_GetDanceGroupInfoResult, w => w.PutUShort(ResultNotFound)));
                 return;
             }
-            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_SendSimpleDanceGroupInfo, w => PutSummary(w, group, RoleOf(session))));
+            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_SendSimpleDanceGroupInfo, w => PutSummary(w, group, session.Role)));
         }
 
         /// <summary>
@@ -510,7 +482,7 @@ namespace GameServer
         private void OnCreate(Session session, GameMsgType msgType, byte[] body)
         {
             CreateIn req = m_Server.Read<CreateIn>(session, body);
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;
@@ -567,7 +539,7 @@ namespace GameServer
         private void OnRequestMyGroup(Session session, GameMsgType msgType, byte[] body)
         {
             RequestMyGroupIn req = m_Server.Read<RequestMyGroupIn>(session, body);
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;
@@ -598,7 +570,7 @@ namespace GameServer
             m_GroupOfRole[role.m_nRoleID] = group;
             foreach (Member other in group.m_Members)
             {
-                Session session = SessionOf(other.m_Role.m_nRoleID);
+                Session session = m_Server.SessionOfRole(other.m_Role.m_nRoleID);
                 if (session == null)
                 {
                     continue;
@@ -655,7 +627,7 @@ namespace GameServer
         private void OnRequestEnter(Session session, GameMsgType msgType, byte[] body)
         {
             GroupIDIn req = m_Server.Read<GroupIDIn>(session, body);
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;
@@ -690,7 +662,7 @@ namespace GameServer
         private void OnCancelRequestEnter(Session session, GameMsgType msgType, byte[] body)
         {
             CancelIn req = m_Server.Read<CancelIn>(session, body);
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;
@@ -706,7 +678,7 @@ namespace GameServer
         /// </summary>
         private Member Manager(Session session, out Group group)
         {
-            Role role = RoleOf(session);
+            Role role = session.Role;
             group = role != null ? GroupOfRole(role.m_nRoleID) : null;
             Member member = group != null ? group.MemberOf(role.m_nRoleID) : null;
             return member != null && member.m_Position >= PositionLev.Operater ? member : null;
@@ -726,11 +698,7 @@ namespace GameServer
             RemoveApplicant(group, roleID);
             if (!allow)
             {
-                Session refused = SessionOf(roleID);
-                if (refused != null)
-                {
-                    refused.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_DanceGroupBeRefuseRefresh, w => PutSummary(w, group, applicant.m_Role)));
-                }
+                m_Server.SendToRole(roleID, new GameServer.BodyOut(GameMsgType.MSG_S2C_DanceGroupBeRefuseRefresh, w => PutSummary(w, group, applicant.m_Role)));
                 return ResultOK;
             }
             if (m_GroupOfRole.ContainsKey(roleID))
@@ -760,7 +728,7 @@ namespace GameServer
         private void OnReplyRequestList(Session session, GameMsgType msgType, byte[] body)
         {
             ReplyListIn req = m_Server.Read<ReplyListIn>(session, body);
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;
@@ -788,13 +756,13 @@ namespace GameServer
         private void OnInvite(Session session, GameMsgType msgType, byte[] body)
         {
             InviteIn req = m_Server.Read<InviteIn>(session, body);
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;
             }
             Group group = GroupOfRole(role.m_nRoleID);
-            Session invitee = SessionOf(req.m_nInviteeRoleID);
+            Session invitee = m_Server.SessionOfRole(req.m_nInviteeRoleID);
             EInviteDanceGroupMemberResult result = EInviteDanceGroupMemberResult.EInviteDanceGroupMemberResult_Success;
             if (group == null)
             {
@@ -804,7 +772,7 @@ namespace GameServer
             {
                 result = EInviteDanceGroupMemberResult.EInviteDanceGroupMemberResult_MaxCount;
             }
-            else if (invitee == null || RoleOf(invitee).m_nLineID != role.m_nLineID)
+            else if (invitee == null || invitee.Role.m_nLineID != role.m_nLineID)
             {
                 result = EInviteDanceGroupMemberResult.EInviteDanceGroupMemberResult_NotInSameLine;
             }
@@ -822,7 +790,7 @@ namespace GameServer
         private void OnAcceptInvitation(Session session, GameMsgType msgType, byte[] body)
         {
             AcceptIn req = m_Server.Read<AcceptIn>(session, body);
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;
@@ -858,7 +826,7 @@ namespace GameServer
         /// </summary>
         private void OnExit(Session session, GameMsgType msgType, byte[] body)
         {
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (m_Server.Read<GameMsg_C2S_ExitDanceGroup>(session, body) == null || role == null)
             {
                 return;
@@ -895,11 +863,7 @@ namespace GameServer
                     continue;
                 }
                 Leave(group, member, true);
-                Session kicked = SessionOf(roleID);
-                if (kicked != null)
-                {
-                    kicked.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_KickedOutDanceGroup, w => { }));
-                }
+                m_Server.SendToRole(roleID, new GameServer.BodyOut(GameMsgType.MSG_S2C_KickedOutDanceGroup, w => { }));
             }
             session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_KickOutDanceGroupMemberResult, w => w.PutUShort(result)));
         }
@@ -1101,7 +1065,7 @@ namespace GameServer
         private void OnContribute(Session session, GameMsgType msgType, byte[] body)
         {
             ContributeIn req = m_Server.Read<ContributeIn>(session, body);
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;
@@ -1162,7 +1126,7 @@ namespace GameServer
                 }
                 group.m_nLevel++;
                 SendGroupData(group);
-                AddRecord(group, RoleOf(session), UpgradeRecord, group.m_nLevel);
+                AddRecord(group, session.Role, UpgradeRecord, group.m_nLevel);
             }
             session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_RequestUpgradeGroupResult, w =>
             {
@@ -1180,7 +1144,7 @@ namespace GameServer
         /// </summary>
         private void OnGetRecords(Session session, GameMsgType msgType, byte[] body)
         {
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (m_Server.Read<GameMsg_C2S_DanceGroupGetRecords>(session, body) == null || role == null)
             {
                 return;
@@ -1210,7 +1174,7 @@ namespace GameServer
 
         private void OnOpenActivity(Session session, GameMsgType msgType, byte[] body)
         {
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (m_Server.Read<GameMsg_C2S_OpenDanceGroupActivity>(session, body) == null || role == null || GroupOfRole(role.m_nRoleID) == null)
             {
                 return;
@@ -1291,7 +1255,7 @@ namespace GameServer
         private void OnShopExchange(Session session, GameMsgType msgType, byte[] body)
         {
             ShopExchangeIn req = m_Server.Read<ShopExchangeIn>(session, body);
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;
@@ -1318,7 +1282,7 @@ namespace GameServer
             PrideLor.Client.Data.Item.CItemInfo info = m_Items.GetInfo(itemType);
             if (info != null)
             {
-                ushort index = m_Items.AddItem(RoleOf(session), info, count);
+                ushort index = m_Items.AddItem(session.Role, info, count);
                 m_Items.SendPlace(session, (ushort)PrideLor.Client.Network.Item.CItemBase.GetColumn(info), index);
             }
         }
@@ -1345,7 +1309,7 @@ namespace GameServer
         /// </summary>
         public RoomAnswers.ServerRoom StartMatch(Session session, SongMode mode, Action<Session, RoomAnswers.ServerRoom> onEnd)
         {
-            Role role = RoleOf(session);
+            Role role = session.Role;
             RoomAnswers.ServerRoom room = new RoomAnswers.ServerRoom();
             room.m_Info.m_nScene = MatchScene;
             room.m_Info.m_nMusic = MatchMusic;

@@ -84,6 +84,14 @@ namespace GameServer
         public Account m_Account;
         public DateTime m_LastHeartBeat = DateTime.MinValue;
 
+        /// <summary>
+        /// The role played on this connection; null before login and before the role is created.
+        /// </summary>
+        public Role Role
+        {
+            get { return m_Account != null ? m_Account.m_Role : null; }
+        }
+
         public Session(TcpClient client)
         {
             m_Client = client;
@@ -469,6 +477,14 @@ namespace GameServer
         public Func<Account, byte[]> ItemPacketWriter;
 
         /// <summary>
+        /// The role's item packet (see ItemPacketWriter); an empty bag without a writer or an account.
+        /// </summary>
+        public byte[] ItemPacketOf(Account account)
+        {
+            return ItemPacketWriter != null && account != null ? ItemPacketWriter(account) : new byte[2];
+        }
+
+        /// <summary>
         /// Writes the role's dance group sent on entering the world (MSG_S2C_DanceGroupInfo); null: none.
         /// </summary>
         public Action<Account, NetWriteBuffer> DanceGroupWriter;
@@ -568,7 +584,7 @@ namespace GameServer
         private void SendRole(Session session, Account account)
         {
             session.Send(MakeRoleMsg(account));
-            byte[] items = ItemPacketWriter != null ? ItemPacketWriter(account) : new byte[2];
+            byte[] items = ItemPacketOf(account);
             session.Send(new BodyOut(GameMsgType.MSG_S2C_SerializeItemInfo, w => { w.PutBool(true); w.PutUShort((ushort)items.Length); foreach (byte b in items) { w.PutByte(b); } }));
             session.Send(new BodyOut(GameMsgType.MSG_S2C_BlackList, w => { if (BlackListWriter != null) { BlackListWriter(account, w); } else { w.PutUShort(0); } }));
             session.Send(new BodyOut(GameMsgType.MSG_S2C_DanceGroupInfo, w => { if (DanceGroupWriter != null) { DanceGroupWriter(account, w); } else { w.PutUInt(0); w.PutBool(false); w.PutUShort(0); w.PutBool(false); } }));
@@ -623,7 +639,7 @@ namespace GameServer
                 int online = 0;
                 foreach (Session other in m_Sessions)
                 {
-                    if (other.m_Account != null && other.m_Account.m_Role != null && other.m_Account.m_Role.m_nLineID == line)
+                    if (other.Role != null && other.Role.m_nLineID == line)
                     {
                         online++;
                     }
@@ -672,7 +688,7 @@ namespace GameServer
         {
             foreach (Session session in Sessions)
             {
-                if (session.m_Account != null && session.m_Account.m_Role != null && session.m_Account.m_Role.m_nRoleID == roleId)
+                if (session.Role != null && session.Role.m_nRoleID == roleId)
                 {
                     return session;
                 }
@@ -680,14 +696,35 @@ namespace GameServer
             return null;
         }
 
-        private static Role RoleOf(Session session)
+        /// <summary>
+        /// Sends the message to the role when it is in the world.
+        /// </summary>
+        public void SendToRole(uint roleId, GameMsgBase msg)
         {
-            return session.m_Account != null ? session.m_Account.m_Role : null;
+            Session session = SessionOfRole(roleId);
+            if (session != null)
+            {
+                session.Send(msg);
+            }
+        }
+
+        /// <summary>
+        /// Sends the message to each of the roles that is in the world, but the one excepted (0: none).
+        /// </summary>
+        public void SendToRoles(IEnumerable<uint> roleIds, uint except, GameMsgBase msg)
+        {
+            foreach (uint roleId in roleIds)
+            {
+                if (roleId != except)
+                {
+                    SendToRole(roleId, msg);
+                }
+            }
         }
 
         private void OnCompleteDanceAni(Session session, GameMsgType msgType, byte[] body)
         {
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (Read<GameMsg_C2S_CompleteDanceAni>(session, body) == null || role == null)
             {
                 return;
@@ -699,7 +736,7 @@ namespace GameServer
         private void OnSelectFace(Session session, GameMsgType msgType, byte[] body)
         {
             SelectFaceIn req = Read<SelectFaceIn>(session, body);
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;
@@ -710,7 +747,7 @@ namespace GameServer
 
         private void OnCompleteTeachGuide(Session session, GameMsgType msgType, byte[] body)
         {
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (Read<GameMsg_C2S_CompleteTeachGuide>(session, body) == null || role == null)
             {
                 return;
@@ -722,7 +759,7 @@ namespace GameServer
         private void OnOptionSetting(Session session, GameMsgType msgType, byte[] body)
         {
             OptionSettingIn req = Read<OptionSettingIn>(session, body);
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;

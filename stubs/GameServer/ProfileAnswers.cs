@@ -206,7 +206,7 @@ namespace GameServer
             Role role = account.m_Role;
             bool online = m_Server.SessionOfRole(role.m_nRoleID) != null;
             uint title = Of(role.m_nRoleID).m_nCurrentTitle;
-            byte[] items = m_Server.ItemPacketWriter != null ? m_Server.ItemPacketWriter(account) : new byte[2];
+            byte[] items = m_Server.ItemPacketOf(account);
             List<uint> wishes = m_Server.Wishes != null ? m_Server.Wishes(role.m_nRoleID) : new List<uint>();
             session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_GetRoleInfo, w =>
             {
@@ -265,7 +265,7 @@ namespace GameServer
         private void OnChangeConstellation(Session session, GameMsgType msgType, byte[] body)
         {
             ChangeConstellationIn req = m_Server.Read<ChangeConstellationIn>(session, body);
-            Role role = session.m_Account != null ? session.m_Account.m_Role : null;
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;
@@ -297,7 +297,7 @@ namespace GameServer
         {
             foreach (KeyValuePair<Session, RoomPlayerInfo> pair in room.m_Players)
             {
-                Role role = pair.Key.m_Account != null ? pair.Key.m_Account.m_Role : null;
+                Role role = pair.Key.Role;
                 int pos = pair.Value.m_nRolePos;
                 if (role == null || pair.Value.m_nRoleType != (byte)RoleRoomType.Dancer || pos < 0 || pos >= end.m_szDancerExp.Length)
                 {

@@ -81,7 +81,7 @@ namespace GameServer
             CheckWeek();
             foreach (KeyValuePair<Session, uint> mark in room.m_Marks)
             {
-                Role role = mark.Key.m_Account != null ? mark.Key.m_Account.m_Role : null;
+                Role role = mark.Key.Role;
                 if (role != null)
                 {
                     uint marks;
@@ -218,9 +218,7 @@ namespace GameServer
                     w.PutBool(false);
                     w.PutUShort(0);
                     w.PutUShort(0);
-                    w.PutFixLenBytes(m_Server.ItemPacketWriter != null ? m_Server.ItemPacketWriter(entries[i].m_Account) : new byte[2]);
-                    w.PutFixLenBytes(new byte[2]);
-                    w.PutBool(false);
+                    RoleOut.PutLooks(w, m_Server, entries[i].m_Account);
                 }
             }));
         }

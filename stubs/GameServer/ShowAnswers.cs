@@ -89,11 +89,6 @@ namespace GameServer
             }
         }
 
-        private static Role RoleOf(Session session)
-        {
-            return session.m_Account != null ? session.m_Account.m_Role : null;
-        }
-
         private Studio OwnStudio(Role role)
         {
             Studio studio;
@@ -136,22 +131,12 @@ namespace GameServer
 
         private void Send(Role role, GameMsgType msgType, Action<NetWriteBuffer> write)
         {
-            Session session = m_Server.SessionOfRole(role.m_nRoleID);
-            if (session != null)
-            {
-                session.Send(new GameServer.BodyOut(msgType, write));
-            }
+            m_Server.SendToRole(role.m_nRoleID, new GameServer.BodyOut(msgType, write));
         }
 
         private void SendOthers(Studio studio, Role but, GameMsgType msgType, Action<NetWriteBuffer> write)
         {
-            foreach (Member member in studio.m_Members.ToArray())
-            {
-                if (member.m_Role != but)
-                {
-                    Send(member.m_Role, msgType, write);
-                }
-            }
+            m_Server.SendToRoles(studio.m_Members.ConvertAll(m => m.m_Role.m_nRoleID), but != null ? but.m_nRoleID : 0, new GameServer.BodyOut(msgType, write));
         }
 
         private void OnGetMyStudioInfo(Session session, GameMsgType msgType, byte[] body)
@@ -162,7 +147,7 @@ namespace GameServer
             }
             lock (m_Lock)
             {
-                Studio studio = OwnStudio(RoleOf(session));
+                Studio studio = OwnStudio(session.Role);
                 session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_GetMyStudioInfoSuc, w =>
                 {
                     w.PutUInt(studio != null ? studio.m_nID : 0);
@@ -175,7 +160,7 @@ namespace GameServer
         private void OnCreateStudio(Session session, GameMsgType msgType, byte[] body)
         {
             CreateIn req = m_Server.Read<CreateIn>(session, body);
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;
@@ -204,13 +189,13 @@ namespace GameServer
             }
             lock (m_Lock)
             {
-                Studio studio = OwnStudio(RoleOf(session));
+                Studio studio = OwnStudio(session.Role);
                 if (studio == null || studio.m_nTheme != req.m_StudioType)
                 {
                     session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_TryEnterMyStudioFail, w => w.PutByte(TryEnterNoStudio)));
                     return;
                 }
-                Enter(studio, RoleOf(session));
+                Enter(studio, session.Role);
             }
         }
 
@@ -220,7 +205,7 @@ namespace GameServer
         private void OnInvite(Session session, GameMsgType msgType, byte[] body)
         {
             InviteIn req = m_Server.Read<InviteIn>(session, body);
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;
@@ -281,7 +266,7 @@ namespace GameServer
         private void OnInviteeResponse(Session session, GameMsgType msgType, byte[] body)
         {
             InviteeResponseIn req = m_Server.Read<InviteeResponseIn>(session, body);
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;
@@ -331,7 +316,7 @@ namespace GameServer
             lock (m_Lock)
             {
                 Member me;
-                Studio studio = StudioIn(RoleOf(session), out me);
+                Studio studio = StudioIn(session.Role, out me);
                 if (studio == null)
                 {
                     session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_QuitStudioFail, w => w.PutByte(1)));
@@ -354,7 +339,7 @@ namespace GameServer
         private void OnKick(Session session, GameMsgType msgType, byte[] body)
         {
             KickIn req = m_Server.Read<KickIn>(session, body);
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;
@@ -387,7 +372,7 @@ namespace GameServer
             }
             lock (m_Lock)
             {
-                Role role = RoleOf(session);
+                Role role = session.Role;
                 Studio studio = OwnStudio(role);
                 if (studio == null)
                 {
@@ -406,7 +391,7 @@ namespace GameServer
         private void OnChangeState(Session session, GameMsgType msgType, byte[] body)
         {
             StateIn req = m_Server.Read<StateIn>(session, body);
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;
@@ -429,7 +414,7 @@ namespace GameServer
         private void OnChangePlayerState(Session session, GameMsgType msgType, byte[] body)
         {
             PlayerStateIn req = m_Server.Read<PlayerStateIn>(session, body);
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;
@@ -452,7 +437,7 @@ namespace GameServer
         private void OnChangeCurtain(Session session, GameMsgType msgType, byte[] body)
         {
             CurtainIn req = m_Server.Read<CurtainIn>(session, body);
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;
@@ -475,7 +460,7 @@ namespace GameServer
         private void OnChangeMovement(Session session, GameMsgType msgType, byte[] body)
         {
             MovementIn req = m_Server.Read<MovementIn>(session, body);
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (req == null || role == null)
             {
                 return;
@@ -554,9 +539,7 @@ namespace GameServer
             w.PutBool(false);
             w.PutUShort(0);
             w.PutUShort(0);
-            w.PutFixLenBytes(m_Server.ItemPacketWriter != null && account != null ? m_Server.ItemPacketWriter(account) : new byte[2]);
-            w.PutFixLenBytes(new byte[2]);
-            w.PutBool(false);
+            RoleOut.PutLooks(w, m_Server, account);
             w.PutUShort(0);
         }
 

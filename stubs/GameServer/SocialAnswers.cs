@@ -156,18 +156,6 @@ namespace GameServer
             }
         }
 
-        public Session Online(uint roleId)
-        {
-            foreach (Session other in m_Server.Sessions)
-            {
-                if (other.m_Account != null && other.m_Account.m_Role != null && other.m_Account.m_Role.m_nRoleID == roleId)
-                {
-                    return other;
-                }
-            }
-            return null;
-        }
-
         private static uint Now()
         {
             return (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
@@ -181,7 +169,7 @@ namespace GameServer
                 return;
             }
             Role me = session.m_Account.m_Role;
-            Session target = Online(req.m_TargetId);
+            Session target = m_Server.SessionOfRole(req.m_TargetId);
             byte error = 0;
             string text = string.Empty;
             if (req.m_TargetId == me.m_nRoleID)
@@ -272,7 +260,7 @@ namespace GameServer
             {
                 return null;
             }
-            return Online(proposerId);
+            return m_Server.SessionOfRole(proposerId);
         }
 
         private static GameMsgBase Reply(uint pairId, Role from, uint date, bool agree, string reason, uint smallId)
@@ -289,11 +277,6 @@ namespace GameServer
             });
         }
 
-        private Role RoleOf(Session session)
-        {
-            return session.m_Account != null ? session.m_Account.m_Role : null;
-        }
-
         /// <summary>
         /// An unmarried pair ends at one side's word: the asker hears it went through, the other
         /// side (when online) that it was left.
@@ -301,7 +284,7 @@ namespace GameServer
         private void OnRequestSeparate(Session session, GameMsgType msgType, byte[] body)
         {
             TargetIn req = m_Server.Read<TargetIn>(session, body);
-            Role me = RoleOf(session);
+            Role me = session.Role;
             if (req == null || me == null)
             {
                 return;
@@ -315,16 +298,7 @@ namespace GameServer
             m_PairOf.Remove(pair.m_A.m_Role.m_nRoleID);
             m_PairOf.Remove(pair.m_B.m_Role.m_nRoleID);
             session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_RequestSeparateSuc, w => { }));
-            SendTo(req.m_TargetId, new GameServer.BodyOut(GameMsgType.MSG_S2C_NotifyBeSeparated, w => { w.PutUInt(me.m_nRoleID); w.PutString(me.m_strName); }));
-        }
-
-        private void SendTo(uint roleId, GameMsgBase msg)
-        {
-            Session other = Online(roleId);
-            if (other != null)
-            {
-                other.Send(msg);
-            }
+            m_Server.SendToRole(req.m_TargetId, new GameServer.BodyOut(GameMsgType.MSG_S2C_NotifyBeSeparated, w => { w.PutUInt(me.m_nRoleID); w.PutString(me.m_strName); }));
         }
 
         /// <summary>
@@ -334,7 +308,7 @@ namespace GameServer
         private void OnRequestDivorce(Session session, GameMsgType msgType, byte[] body)
         {
             TargetIn req = m_Server.Read<TargetIn>(session, body);
-            Role me = RoleOf(session);
+            Role me = session.Role;
             if (req == null || me == null)
             {
                 return;
@@ -379,7 +353,7 @@ namespace GameServer
         /// </summary>
         private Divorce Underway(Session session)
         {
-            Role me = RoleOf(session);
+            Role me = session.Role;
             Divorce divorce;
             if (me == null || !m_DivorceOf.TryGetValue(me.m_nRoleID, out divorce) || divorce.m_nState != 1)
             {
@@ -398,14 +372,14 @@ namespace GameServer
                 return;
             }
             Divorce divorce = Underway(session);
-            if (divorce == null || divorce.m_nDivorceeID != RoleOf(session).m_nRoleID)
+            if (divorce == null || divorce.m_nDivorceeID != session.Role.m_nRoleID)
             {
                 session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_AgreeDivorceFail, w => w.PutByte(DivorceNone)));
                 return;
             }
             Sign(divorce, divorce.m_nDivorceeID);
             session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_AgreeDivorceSuc, w => { }));
-            EndPair(divorce, RoleOf(session), DivorceActionType.AgreeDivorce);
+            EndPair(divorce, session.Role, DivorceActionType.AgreeDivorce);
         }
 
         /// <summary>
@@ -424,7 +398,7 @@ namespace GameServer
                 return;
             }
             session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_RequestCompulsoryDivorceSuc, w => { }));
-            EndPair(divorce, RoleOf(session), DivorceActionType.CompulsoryDivorce);
+            EndPair(divorce, session.Role, DivorceActionType.CompulsoryDivorce);
         }
 
         /// <summary>
@@ -438,8 +412,8 @@ namespace GameServer
             m_PairOf.Remove(me.m_nRoleID);
             m_PairOf.Remove(other.m_nRoleID);
             AddAction(divorce, me, other, type, string.Empty, 0, 0);
-            SendTo(me.m_nRoleID, new GameServer.BodyOut(GameMsgType.MSG_S2C_NotifyDivorced, w => { w.PutUInt(other.m_nRoleID); w.PutString(other.m_strName); }));
-            SendTo(other.m_nRoleID, new GameServer.BodyOut(GameMsgType.MSG_S2C_NotifyDivorced, w => { w.PutUInt(me.m_nRoleID); w.PutString(me.m_strName); }));
+            m_Server.SendToRole(me.m_nRoleID, new GameServer.BodyOut(GameMsgType.MSG_S2C_NotifyDivorced, w => { w.PutUInt(other.m_nRoleID); w.PutString(other.m_strName); }));
+            m_Server.SendToRole(other.m_nRoleID, new GameServer.BodyOut(GameMsgType.MSG_S2C_NotifyDivorced, w => { w.PutUInt(me.m_nRoleID); w.PutString(me.m_strName); }));
         }
 
         /// <summary>
@@ -452,7 +426,7 @@ namespace GameServer
                 return;
             }
             Divorce divorce = Underway(session);
-            Role me = RoleOf(session);
+            Role me = session.Role;
             if (divorce == null || divorce.m_nDivorceeID != me.m_nRoleID)
             {
                 session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_RequestCancelDivorceFail, w => w.PutByte(DivorceNone)));
@@ -472,7 +446,7 @@ namespace GameServer
         /// </summary>
         private Divorce DivorceOf(Session session)
         {
-            Role me = RoleOf(session);
+            Role me = session.Role;
             Divorce divorce;
             return me != null && m_DivorceOf.TryGetValue(me.m_nRoleID, out divorce) ? divorce : null;
         }
@@ -490,7 +464,7 @@ namespace GameServer
                 session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_DivorceChatFail, w => w.PutByte(DivorceNone)));
                 return;
             }
-            Role me = RoleOf(session);
+            Role me = session.Role;
             session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_DivorceChatSuc, w => { }));
             AddAction(divorce, me, divorce.m_Pair.Other(me.m_nRoleID).m_Role, DivorceActionType.NormalChat, req.m_ChatContent, 0, 0);
         }
@@ -519,7 +493,7 @@ namespace GameServer
                 return;
             }
             Divorce divorce = DivorceOf(session);
-            Role me = RoleOf(session);
+            Role me = session.Role;
             if (divorce == null || req.m_Goods.Count == 0 || !divorce.m_Pair.Has(req.m_TargetId) || req.m_TargetId == me.m_nRoleID)
             {
                 session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_DivorceSendGiftFail, w => w.PutByte(DivorceNone)));
@@ -570,7 +544,7 @@ namespace GameServer
             w.PutBool(false);
             w.PutUShort(0);
             w.PutByte((byte)PlayerMoveType.Walk);
-            w.PutFixLenBytes(m_Server.ItemPacketWriter != null ? m_Server.ItemPacketWriter(account) : new byte[2]);
+            w.PutFixLenBytes(m_Server.ItemPacketOf(account));
             w.PutFixLenBytes(new byte[2]);
         }
 
@@ -598,7 +572,7 @@ namespace GameServer
             divorce.m_Actions.Add(action);
             foreach (uint roleId in new uint[] { sender.m_nRoleID, receiver.m_nRoleID })
             {
-                SendTo(roleId, new GameServer.BodyOut(GameMsgType.MSG_S2C_ReciveDivorceAction, w =>
+                m_Server.SendToRole(roleId, new GameServer.BodyOut(GameMsgType.MSG_S2C_ReciveDivorceAction, w =>
                 {
                     w.PutByte(divorce.m_nState);
                     w.PutBool(divorce.m_bMaleSign);

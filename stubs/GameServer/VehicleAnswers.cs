@@ -96,11 +96,6 @@ namespace GameServer
             }
         }
 
-        private static Role RoleOf(Session session)
-        {
-            return session.m_Account != null ? session.m_Account.m_Role : null;
-        }
-
         /// <summary>
         /// The role's place on the ride (or off it: no ride) told to the ride's scene.
         /// </summary>
@@ -120,14 +115,7 @@ namespace GameServer
                 w.PutInt(on ? ride.m_Riders.IndexOf(roleId) : 0);
                 w.PutUShort(SyncScene(ride.m_nScene));
             });
-            foreach (uint id in new HashSet<uint>(to))
-            {
-                Session session = m_Server.SessionOfRole(id);
-                if (session != null)
-                {
-                    session.Send(msg);
-                }
-            }
+            m_Server.SendToRoles(new HashSet<uint>(to), 0, msg);
         }
 
         private void GetOff(uint roleId)
@@ -155,7 +143,7 @@ namespace GameServer
             NetReadBuffer r = new NetReadBuffer(body);
             uint itemType = r.GetUInt();
             ushort scene = r.GetUShort();
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (r.ReadError || role == null)
             {
                 return;
@@ -175,7 +163,7 @@ namespace GameServer
 
         private void OnCancelVehicle(Session session, GameMsgType msgType, byte[] body)
         {
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (role == null)
             {
                 return;
@@ -199,7 +187,7 @@ namespace GameServer
                 invited.Add(r.GetUInt());
             }
             ushort scene = r.GetUShort();
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (r.ReadError || role == null)
             {
                 return;
@@ -209,20 +197,13 @@ namespace GameServer
             ushort error = !own ? ErrorNoVehicle : ride.m_Riders.Count >= ride.m_Vehicle.m_nMaxPassenger ? ErrorFull : Succeeded;
             if (error == Succeeded)
             {
-                foreach (uint id in invited)
+                m_Server.SendToRoles(invited, role.m_nRoleID, new GameServer.BodyOut(GameMsgType.MSG_S2C_ReceiveCarpoolVehicle, w =>
                 {
-                    Session other = m_Server.SessionOfRole(id);
-                    if (other != null && id != role.m_nRoleID)
-                    {
-                        other.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_ReceiveCarpoolVehicle, w =>
-                        {
-                            w.PutUInt(ride.m_Vehicle.m_nVehicleID);
-                            w.PutUInt(role.m_nRoleID);
-                            w.PutString(role.m_strName);
-                            w.PutUShort(scene);
-                        }));
-                    }
-                }
+                    w.PutUInt(ride.m_Vehicle.m_nVehicleID);
+                    w.PutUInt(role.m_nRoleID);
+                    w.PutString(role.m_strName);
+                    w.PutUShort(scene);
+                }));
             }
             session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_InviteCarpoolVehicleRes, w => w.PutUShort(error)));
         }
@@ -238,7 +219,7 @@ namespace GameServer
             uint vehicleId = r.GetUInt();
             uint inviter = r.GetUInt();
             r.GetUShort();
-            Role role = RoleOf(session);
+            Role role = session.Role;
             if (r.ReadError || role == null || !accept)
             {
                 return;

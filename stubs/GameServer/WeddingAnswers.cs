@@ -91,16 +91,6 @@ namespace GameServer
             return room != null ? new List<Account>(room.m_Players) : new List<Account>();
         }
 
-        private static Role RoleOf(Session session)
-        {
-            return session.m_Account != null ? session.m_Account.m_Role : null;
-        }
-
-        private byte[] ItemsOf(Account account)
-        {
-            return m_Server.ItemPacketWriter != null ? m_Server.ItemPacketWriter(account) : new byte[2];
-        }
-
         #region the hall's lists
 
         /// <summary>
@@ -109,7 +99,7 @@ namespace GameServer
         /// </summary>
         private void OnGetWeddingRecordList(Session session, GameMsgType msgType, byte[] body)
         {
-            Role me = RoleOf(session);
+            Role me = session.Role;
             if (m_Server.Read<GameMsg_C2S_GetWeddingRecordList>(session, body) == null || me == null)
             {
                 return;
@@ -224,7 +214,7 @@ namespace GameServer
         private void OnCreateRoom(Session session, GameMsgType msgType, byte[] body)
         {
             CreateIn req = m_Server.Read<CreateIn>(session, body);
-            Role me = RoleOf(session);
+            Role me = session.Role;
             if (req == null || me == null)
             {
                 return;
@@ -247,7 +237,7 @@ namespace GameServer
         /// </summary>
         private void OnEnterMyOwnRoom(Session session, GameMsgType msgType, byte[] body)
         {
-            Role me = RoleOf(session);
+            Role me = session.Role;
             if (m_Server.Read<GameMsg_C2S_RequestEnterMyOwnWeddingRoom>(session, body) == null || me == null)
             {
                 return;
@@ -267,7 +257,7 @@ namespace GameServer
         private void OnTryEnterRoom(Session session, GameMsgType msgType, byte[] body)
         {
             TryEnterIn req = m_Server.Read<TryEnterIn>(session, body);
-            Role me = RoleOf(session);
+            Role me = session.Role;
             if (req == null || me == null)
             {
                 return;
@@ -290,7 +280,7 @@ namespace GameServer
         private void OnEnterRoom(Session session, GameMsgType msgType, byte[] body)
         {
             EnterIn req = m_Server.Read<EnterIn>(session, body);
-            Role me = RoleOf(session);
+            Role me = session.Role;
             if (req == null || me == null)
             {
                 return;
@@ -358,14 +348,7 @@ namespace GameServer
 
         private void SendToRoom(Room room, uint exceptRoleId, GameMsgBase msg)
         {
-            foreach (Account player in room.m_Players)
-            {
-                Session other = player.m_Role.m_nRoleID != exceptRoleId ? m_Social.Online(player.m_Role.m_nRoleID) : null;
-                if (other != null)
-                {
-                    other.Send(msg);
-                }
-            }
+            m_Server.SendToRoles(room.m_Players.ConvertAll(a => a.m_Role.m_nRoleID), exceptRoleId, msg);
         }
 
         /// <summary>
@@ -394,9 +377,7 @@ namespace GameServer
             w.PutFloat(0f);
             w.PutFloat(0f);
             w.PutUShort(0);
-            w.PutFixLenBytes(ItemsOf(account));
-            w.PutFixLenBytes(new byte[2]);
-            w.PutBool(false);
+            RoleOut.PutLooks(w, m_Server, account);
             w.PutUShort(0);
             w.PutUInt(0);
             w.PutUInt(0);
@@ -409,7 +390,7 @@ namespace GameServer
         /// </summary>
         private void OnStartWedding(Session session, GameMsgType msgType, byte[] body)
         {
-            Role me = RoleOf(session);
+            Role me = session.Role;
             if (m_Server.Read<GameMsg_C2S_RequestStartWedding>(session, body) == null || me == null)
             {
                 return;
@@ -444,7 +425,7 @@ namespace GameServer
         private void OnQuitRoom(Session session, GameMsgType msgType, byte[] body)
         {
             QuitIn req = m_Server.Read<QuitIn>(session, body);
-            Role me = RoleOf(session);
+            Role me = session.Role;
             if (req == null || me == null)
             {
                 return;
@@ -474,7 +455,7 @@ namespace GameServer
         private void OnBlessingPair(Session session, GameMsgType msgType, byte[] body)
         {
             BlessIn req = m_Server.Read<BlessIn>(session, body);
-            Role me = RoleOf(session);
+            Role me = session.Role;
             if (req == null || me == null)
             {
                 return;
@@ -575,9 +556,7 @@ namespace GameServer
                 w.PutString(account.m_Role.m_strName);
                 w.PutByte(account.m_Role.m_nSex);
                 w.PutByte(account.m_Role.m_nSkin);
-                w.PutFixLenBytes(ItemsOf(account));
-                w.PutFixLenBytes(new byte[2]);
-                w.PutBool(false);
+                RoleOut.PutLooks(w, m_Server, account);
             }));
         }
 
