@@ -99,8 +99,7 @@ public class ActicityUI_SpendForMedalReward : NetMonoBehaviour
             //获取宝典信息，发送消息获取宝典信息
             GameMsg_C2S_GetMedalInfo waitMedalMsg = new GameMsg_C2S_GetMedalInfo() { m_ListIDs = new List<int>(listid) };
             NetworkMgr.SendMsg(waitMedalMsg);
-            // The wait is keyed on the C2S type, while the handler listens for the S2C type.
-            MsgWaitMgr.StartWaiting(GameMsgType.MSG_C2S_GET_MEDALINFO);
+            MsgWaitMgr.StartWaiting(GameMsgType.MSG_S2C_GET_MEDALINFO);
         }
     }
 

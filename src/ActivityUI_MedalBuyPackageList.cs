@@ -58,8 +58,7 @@ public class ActivityUI_MedalBuyPackageList : MonoBehaviour
                 GameMsg_C2S_GetMedalInfo msg = new GameMsg_C2S_GetMedalInfo();
                 msg.m_ListIDs = new List<int>(listEmptyIDs);
                 NetworkMgr.SendMsg(msg);
-                // Waits on the request message type while the reply is outstanding.
-                MsgWaitMgr.StartWaiting(GameMsgType.MSG_C2S_GETMEDALINFO);
+                MsgWaitMgr.StartWaiting(GameMsgType.MSG_S2C_GET_MEDALINFO);
             }
         }
     }
