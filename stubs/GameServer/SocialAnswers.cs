@@ -5,6 +5,7 @@ using PrideLor.Client.Common;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Couple;
 using PrideLor.Client.Network.Divorce;
+using PrideLor.Client.Network.Login;
 using PrideLor.Client.Network.Mall;
 
 namespace GameServer
@@ -116,7 +117,32 @@ namespace GameServer
             server.Register(GameMsgType.MSG_C2S_RequestCoupleWish, social.OnRequestCoupleWish);
             server.Register(GameMsgType.MSG_C2S_DivorceSendGift, social.OnDivorceSendGift);
             server.Register(GameMsgType.MSG_C2S_RequestEnterDivorceAnimation, social.OnEnterDivorceAnimation);
+            server.RolePacketWriters.Add(social.WriteCouple);
             return social;
+        }
+
+        /// <summary>
+        /// The role data's couple block (CoupleData.SerializeCoupleData): whether the role has a
+        /// partner, the pair and the partner.
+        /// </summary>
+        private void WriteCouple(Account account, GameMsg_S2C_CreateRoleSuc msg)
+        {
+            Pair pair = PairOf(account.m_Role.m_nRoleID);
+            NetWriteBuffer w = new NetWriteBuffer();
+            w.PutBool(pair != null);
+            if (pair != null)
+            {
+                Role other = pair.Other(account.m_Role.m_nRoleID).m_Role;
+                w.PutUInt(pair.m_nID);
+                w.PutUInt(other.m_nRoleID);
+                w.PutString(other.m_strName);
+                w.PutUInt(0);
+                w.PutUInt(pair.m_nCoupleDate);
+                w.PutUInt(pair.m_nWeddingDate);
+                w.PutString(string.Empty);
+                w.PutUInt(pair.m_nSmallRoleID);
+            }
+            msg.m_Packets["Couple"] = w.ToArray();
         }
 
         /// <summary>

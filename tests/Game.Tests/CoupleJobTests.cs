@@ -66,6 +66,24 @@ namespace Game.Tests
                 Assert.True(Job.RunUntil(() => !CoupleData.m_HasCouple));
                 GameMsg_S2C_NotifyBeSeparated told = partner.WaitFor<GameMsg_S2C_NotifyBeSeparated>(GameMsgType.MSG_S2C_NotifyBeSeparated);
                 Assert.Equal(CommonLogicData.MainPlayer.RoleAttr.RoleID, told.m_RoleId);
+                Job.Click(separate, "OnClickCancelBtn");
+            }
+        }
+
+        /// <summary>
+        /// The role data sent again on a line switch still names the partner.
+        /// </summary>
+        [Fact]
+        public void CoupleKeptAcrossALineSwitch()
+        {
+            using (SecondClient partner = Partner("Line"))
+            {
+                ProfileJobTests.SwitchLine();
+                Assert.True(CoupleData.m_HasCouple);
+                Assert.Equal(partner.Role.RoleID, CoupleData.m_MyCoupleInfo.m_CoupleRoleId);
+                Assert.Equal(partner.Role.RoleName, CoupleData.m_MyCoupleInfo.m_CoupleName);
+                partner.Send(new GameMsg_C2S_RequestSeparate() { m_TargetId = CommonLogicData.MainPlayerID });
+                Assert.True(Job.RunUntil(() => !CoupleData.m_HasCouple));
             }
         }
     }

@@ -7,6 +7,7 @@ using PrideLor.Client.Loader;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Logic.LevelUp;
 using PrideLor.Client.Logic.Room;
+using PrideLor.Client.Logic.SwitchLine;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Friend;
 using PrideLor.Client.Network.Mall;
@@ -232,6 +233,27 @@ namespace Game.Tests
             Assert.True(Job.RunUntil(() => PlayerSetting.m_SomePlayerSetting[(byte)GameSettingType.AcceptInviteRoom] == 0));
             Job.Click(all, "OnClickCloseBtn");
             Job.Frames(5);
+        }
+
+        /// <summary>
+        /// The world's line button lists the lines; a click on another line's row switches to it and
+        /// the world is entered again there.
+        /// </summary>
+        [Fact]
+        public void SwitchToAnotherLine()
+        {
+            SwitchLine();
+        }
+
+        internal static void SwitchLine()
+        {
+            Job.Click(UnityEngine.Object.FindObjectOfType<WorldUI_Control>(), "OnClickSwitchLineBtn");
+            Job.Shown<SwitchLineUI_Controle>(UIFlag.ui_switchline);
+            SwitchLineUI_LineItem row = null;
+            int line = SwitchLineData.m_CurrentLineID == 1 ? 2 : 1;
+            Assert.True(Job.RunUntil(() => (row = Array.Find(UnityEngine.Object.FindObjectsOfType<SwitchLineUI_LineItem>(), r => (int)Job.Field(r, "m_LineId") == line)) != null), "no row for the line");
+            Job.Click(row, "OnLineClick");
+            Assert.True(Job.RunUntil(() => SwitchLineData.m_CurrentLineID == line && UIMgr.IsUIShowing(UIFlag.ui_world), 900), "not in the world on the line");
         }
     }
 }
