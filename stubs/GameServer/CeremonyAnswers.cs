@@ -262,7 +262,7 @@ namespace GameServer
         private void OnApply(Session session, GameMsgType msgType, byte[] body)
         {
             Role role = session.Role;
-            if (m_Server.Read<ApplyIn>(session, body) == null || role == null)
+            if (m_Server.Read<GameMsg_C2S_RequestApplyCeremony>(session, body) == null || role == null)
             {
                 return;
             }
@@ -294,7 +294,7 @@ namespace GameServer
         private void OnEnter(Session session, GameMsgType msgType, byte[] body)
         {
             Role role = session.Role;
-            if (m_Server.Read<EnterIn>(session, body) == null || role == null)
+            if (m_Server.Read<GameMsg_C2S_RequestEnterCeremony>(session, body) == null || role == null)
             {
                 return;
             }
@@ -325,7 +325,7 @@ namespace GameServer
         private void OnRefresh(Session session, GameMsgType msgType, byte[] body)
         {
             Role role = session.Role;
-            if (m_Server.Read<RefreshIn>(session, body) == null || role == null)
+            if (m_Server.Read<GameMsg_C2S_RequestRefreshCeremony>(session, body) == null || role == null)
             {
                 return;
             }
@@ -576,7 +576,7 @@ namespace GameServer
         /// </summary>
         private void OnStart(Session session, GameMsgType msgType, byte[] body)
         {
-            if (m_Server.Read<StartIn>(session, body) == null)
+            if (m_Server.Read<GameMsg_C2S_RequestStartCeremony>(session, body) == null)
             {
                 return;
             }
@@ -738,38 +738,6 @@ namespace GameServer
         #endregion
 
         #region requests (the client's classes, read back)
-
-        public class ApplyIn : GameMsg_C2S_RequestApplyCeremony
-        {
-            public override bool doDecode(NetReadBuffer DataIn)
-            {
-                return true;
-            }
-        }
-
-        public class EnterIn : GameMsg_C2S_RequestEnterCeremony
-        {
-            public override bool doDecode(NetReadBuffer DataIn)
-            {
-                return true;
-            }
-        }
-
-        public class RefreshIn : GameMsg_C2S_RequestRefreshCeremony
-        {
-            public override bool doDecode(NetReadBuffer DataIn)
-            {
-                return true;
-            }
-        }
-
-        public class StartIn : GameMsg_C2S_RequestStartCeremony
-        {
-            public override bool doDecode(NetReadBuffer DataIn)
-            {
-                return true;
-            }
-        }
 
         public class QuitIn : GameMsg_C2S_RequestQuitCeremony
         {
