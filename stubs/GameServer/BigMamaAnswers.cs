@@ -180,19 +180,7 @@ namespace GameServer
             session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_RequestFightBigMamaRes, w =>
             {
                 w.PutByte(result);
-                w.PutString("bigmama" + (group != null ? group.m_nGroupID : 0));
-                w.PutFixLenBytes(stage);
-                w.PutByte((byte)CreateRoomType.BigMama);
-                w.PutByte(DanceGroupAnswers.MatchScene);
-                w.PutShort(DanceGroupAnswers.MatchMusic);
-                w.PutByte((byte)Mode);
-                w.PutByte((byte)SongLevel.Easy);
-                w.PutByte((byte)RoleRoomType.Dancer);
-                w.PutByte((byte)RoomDanceMode.SINGLE);
-                w.PutBool(true);
-                w.PutUShort(2);
-                DanceGroupAnswers.PutDancer(w, role.m_nRoleID, role.m_strName, role.m_nSex != (byte)Sex_Type.Female, 0, false);
-                DanceGroupAnswers.PutDancer(w, BossID, string.Empty, false, 1, true);
+                DanceGroupAnswers.PutBossMatch(w, "bigmama" + (group != null ? group.m_nGroupID : 0), stage, CreateRoomType.BigMama, Mode, role, BossID);
             }));
         }
 

@@ -337,19 +337,7 @@ namespace GameServer
             session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_RequestStartChallengeRes, w =>
             {
                 w.PutByte(result);
-                w.PutString("challenge" + role.m_nRoleID);
-                w.PutFixLenBytes(stage);
-                w.PutByte((byte)CreateRoomType.Challenge);
-                w.PutByte(DanceGroupAnswers.MatchScene);
-                w.PutShort(DanceGroupAnswers.MatchMusic);
-                w.PutByte((byte)Mode);
-                w.PutByte((byte)SongLevel.Easy);
-                w.PutByte((byte)RoleRoomType.Dancer);
-                w.PutByte((byte)RoomDanceMode.SINGLE);
-                w.PutBool(true);
-                w.PutUShort(2);
-                DanceGroupAnswers.PutDancer(w, role.m_nRoleID, role.m_strName, role.m_nSex != (byte)Sex_Type.Female, 0, false);
-                DanceGroupAnswers.PutDancer(w, BossID, string.Empty, false, 1, true);
+                DanceGroupAnswers.PutBossMatch(w, "challenge" + role.m_nRoleID, stage, CreateRoomType.Challenge, Mode, role, BossID);
             }));
         }
 

@@ -1335,6 +1335,27 @@ namespace GameServer
         }
 
         /// <summary>
+        /// The room of an activity's match of the role against a boss (after the answer's result):
+        /// its key, stage, type, scene, music and mode, the role and the boss as its dancers.
+        /// </summary>
+        public static void PutBossMatch(NetWriteBuffer w, string key, byte[] stage, CreateRoomType type, SongMode mode, Role role, uint bossID)
+        {
+            w.PutString(key);
+            w.PutFixLenBytes(stage);
+            w.PutByte((byte)type);
+            w.PutByte(MatchScene);
+            w.PutShort(MatchMusic);
+            w.PutByte((byte)mode);
+            w.PutByte((byte)SongLevel.Easy);
+            w.PutByte((byte)RoleRoomType.Dancer);
+            w.PutByte((byte)RoomDanceMode.SINGLE);
+            w.PutBool(true);
+            w.PutUShort(2);
+            PutDancer(w, role.m_nRoleID, role.m_strName, role.m_nSex != (byte)Sex_Type.Female, 0, false);
+            PutDancer(w, bossID, string.Empty, false, 1, true);
+        }
+
+        /// <summary>
         /// A dancer of a match's room info (RoomPlayerInfo.doDecode_Challenge's layout).
         /// </summary>
         public static void PutDancer(NetWriteBuffer w, uint roleID, string name, bool boy, byte pos, bool boss)
