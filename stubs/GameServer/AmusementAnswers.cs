@@ -215,39 +215,15 @@ namespace GameServer
         }
 
         /// <summary>
-        /// One guest as AmusementPlayer.DoDecode reads it: at the origin, with the role's item
-        /// packet and no genes, pet, device, pose or vehicle.
+        /// One guest as AmusementPlayer.DoDecode reads it, with its device and pose.
         /// </summary>
         private void WritePlayer(NetWriteBuffer w, Session guest, AmuseRoom room)
         {
-            Role role = guest.m_Account.m_Role;
-            w.PutUInt(role.m_nRoleID);
-            w.PutString(role.m_strName);
-            w.PutByte(role.m_nSex);
-            w.PutByte(role.m_nSkin);
-            w.PutString(string.Empty);
-            w.PutByte(0);
-            w.PutUShort(0);
-            w.PutUShort(0);
-            w.PutBool(room.m_Host == guest);
-            w.PutBool(false);
-            w.PutUShort(0);
-            w.PutByte(0);
-            w.PutFloat(0f);
-            w.PutFloat(0f);
-            w.PutFloat(0f);
-            w.PutFloat(0f);
-            w.PutUShort(0);
-            RoleOut.PutLooks(w, m_Server, guest.m_Account);
             byte device;
             room.m_Device.TryGetValue(guest, out device);
             int pose;
             room.m_Pose.TryGetValue(guest, out pose);
-            w.PutInt(device);
-            w.PutInt(pose);
-            w.PutUInt(0);
-            w.PutUInt(0);
-            w.PutInt(0);
+            RoleOut.PutAmusementPlayer(w, m_Server, guest.m_Account.m_Role, guest.m_Account, room.m_Host == guest, device, pose);
         }
 
         private void OnQuitRoom(Session session, GameMsgType msgType, byte[] body)

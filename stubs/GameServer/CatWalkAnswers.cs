@@ -387,35 +387,11 @@ namespace GameServer
         }
 
         /// <summary>
-        /// One player as AmusementPlayer.DoDecode reads it: at the origin, with its item packet and
-        /// no genes, pet, device, pose or vehicle.
+        /// One player as AmusementPlayer.DoDecode reads it; the room's first is its host.
         /// </summary>
         private void PutPlayer(NetWriteBuffer w, Role role, List<Role> room)
         {
-            Account account = m_Server.AccountOfRole(role.m_nRoleID);
-            w.PutUInt(role.m_nRoleID);
-            w.PutString(role.m_strName);
-            w.PutByte(role.m_nSex);
-            w.PutByte(role.m_nSkin);
-            w.PutString(string.Empty);
-            w.PutByte(0);
-            w.PutUShort(0);
-            w.PutUShort(0);
-            w.PutBool(room.Count > 0 && room[0] == role);
-            w.PutBool(false);
-            w.PutUShort(0);
-            w.PutByte(0);
-            w.PutFloat(0f);
-            w.PutFloat(0f);
-            w.PutFloat(0f);
-            w.PutFloat(0f);
-            w.PutUShort(0);
-            RoleOut.PutLooks(w, m_Server, account);
-            w.PutInt(0);
-            w.PutInt(0);
-            w.PutUInt(0);
-            w.PutUInt(0);
-            w.PutInt(0);
+            RoleOut.PutAmusementPlayer(w, m_Server, role, m_Server.AccountOfRole(role.m_nRoleID), room.Count > 0 && room[0] == role, 0, 0);
         }
 
         /// <summary>

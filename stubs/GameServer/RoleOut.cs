@@ -17,5 +17,36 @@ namespace GameServer
             w.PutFixLenBytes(new byte[2]);
             w.PutBool(false);
         }
+
+        /// <summary>
+        /// One player as AmusementPlayer.DoDecode reads it: at the origin, with its looks, device and
+        /// pose, and no vehicle.
+        /// </summary>
+        public static void PutAmusementPlayer(NetWriteBuffer w, GameServer server, Role role, Account account, bool host, int device, int pose)
+        {
+            w.PutUInt(role.m_nRoleID);
+            w.PutString(role.m_strName);
+            w.PutByte(role.m_nSex);
+            w.PutByte(role.m_nSkin);
+            w.PutString(string.Empty);
+            w.PutByte(0);
+            w.PutUShort(0);
+            w.PutUShort(0);
+            w.PutBool(host);
+            w.PutBool(false);
+            w.PutUShort(0);
+            w.PutByte(0);
+            w.PutFloat(0f);
+            w.PutFloat(0f);
+            w.PutFloat(0f);
+            w.PutFloat(0f);
+            w.PutUShort(0);
+            PutLooks(w, server, account);
+            w.PutInt(device);
+            w.PutInt(pose);
+            w.PutUInt(0);
+            w.PutUInt(0);
+            w.PutInt(0);
+        }
     }
 }
