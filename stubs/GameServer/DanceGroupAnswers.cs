@@ -1,4 +1,4 @@
-// Stand-in for the game server's dance groups: the hall's list and search, founding, joining (applications, the reply, invitations), a group's and one's own group's info, its members and their management, resources, upgrades, records and the group's shop.
+// Stand-in for the game server's dance groups: the hall's list and search, founding, joining (applications, the reply, invitations), a group's and one's own group's info, its members and their management, resources, upgrades, records, the group's shop and its activities (the fire star in DanceGroupAnswers.Star.cs).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -19,7 +19,7 @@ namespace GameServer
     /// GameMsg_S2C_DanceGroupInfo and GameMsg_S2C_SendDanceGroupInfo read; each change goes to the
     /// members online.
     /// </summary>
-    public class DanceGroupAnswers
+    public partial class DanceGroupAnswers
     {
         public const uint DanceGroupCard = 31010;
         public const uint ResourceA = 31012;
@@ -83,6 +83,11 @@ namespace GameServer
             public int m_nCeremonyCount;
             /// <summary>The members who joined and have not yet been welcomed in a ceremony.</summary>
             public HashSet<uint> m_Newcomers = new HashSet<uint>();
+            /// <summary>The fire star's current star (past the last one once all are lit) and its power.</summary>
+            public ushort m_nStarLevel = 1;
+            public uint m_nStarPower;
+            /// <summary>The lit stars whose packet each member has opened.</summary>
+            public Dictionary<uint, List<ushort>> m_OpenedPackets = new Dictionary<uint, List<ushort>>();
 
             public Member Leader
             {
@@ -172,6 +177,8 @@ namespace GameServer
             server.Register(GameMsgType.MSG_C2S_DanceGroupGetRecords, groups.OnGetRecords);
             server.Register(GameMsgType.MSG_C2S_OpenDanceGroupActivity, groups.OnOpenActivity);
             server.Register(GameMsgType.MSG_C2S_DanceGroupActivityStarGetInfo, groups.OnStarInfo);
+            server.Register(GameMsgType.MSG_C2S_DanceGroupActivityStarAddPower, groups.OnStarAddPower);
+            server.Register(GameMsgType.MSG_C2S_DanceGroupActivityStarOpenPacket, groups.OnStarOpenPacket);
             server.Register(GameMsgType.MSG_C2S_DanceGroupShopGetInfo, groups.OnShopGetInfo);
             server.Register(GameMsgType.MSG_C2S_DanceGroupShopExchange, groups.OnShopExchange);
             return groups;
@@ -322,7 +329,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The group (MyDanceGroupInfo.doDecodeAll), its applications, its members, the dance star
+        /// The group (MyDanceGroupInfo.doDecodeAll), its applications, its members, the fire star
         /// activity's base info.
         /// </summary>
         private void PutGroupAll(NetWriteBuffer w, Group group)
@@ -338,9 +345,9 @@ namespace GameServer
             {
                 PutMember(w, member);
             }
-            w.PutUShort(0);
-            w.PutUShort(0);
-            w.PutUInt(0);
+            w.PutUShort(StarDay);
+            w.PutUShort(group.m_nStarLevel);
+            w.PutUInt(group.m_nStarPower);
         }
 
         private void WriteDanceGroupInfo(Account account, NetWriteBuffer w)
@@ -1167,10 +1174,8 @@ namespace GameServer
 
         #region the activities and the shop
 
-        /// <summary>The activities a member opens from the group's page: big mama and the fairy.</summary>
-        public static readonly DanceGroupActivityType[] Activities = { DanceGroupActivityType.BigMama, DanceGroupActivityType.Fairy };
-        /// <summary>The fire star activity's info refused: the activity is not running.</summary>
-        public const ushort StarNotRunning = 1;
+        /// <summary>The activities a member opens from the group's page: the fire star, big mama and the fairy.</summary>
+        public static readonly DanceGroupActivityType[] Activities = { DanceGroupActivityType.Fire, DanceGroupActivityType.BigMama, DanceGroupActivityType.Fairy };
 
         private void OnOpenActivity(Session session, GameMsgType msgType, byte[] body)
         {
@@ -1191,38 +1196,6 @@ namespace GameServer
             }));
             // The client waits on the fire star's info after opening the list.
             SendStarInfo(session);
-        }
-
-        private void OnStarInfo(Session session, GameMsgType msgType, byte[] body)
-        {
-            if (m_Server.Read<GameMsg_C2S_DanceGroupActivityStarGetInfo>(session, body) != null)
-            {
-                SendStarInfo(session);
-            }
-        }
-
-        /// <summary>
-        /// The fire star activity (DanceGroupActivityType.Fire) is not running: its info is refused,
-        /// with nothing in it.
-        /// </summary>
-        private static void SendStarInfo(Session session)
-        {
-            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_DanceGroupActivityStarGetInfoResult, w =>
-            {
-                w.PutUShort(StarNotRunning);
-                w.PutUShort(0);
-                w.PutUShort(0);
-                w.PutUInt(0);
-                for (int i = 0; i < 8; i++)
-                {
-                    w.PutUShort(0);
-                }
-                w.PutString(string.Empty);
-                w.PutUShort(0);
-                w.PutUShort(0);
-                w.PutUShort(0);
-                w.PutUShort(0);
-            }));
         }
 
         private void OnShopGetInfo(Session session, GameMsgType msgType, byte[] body)

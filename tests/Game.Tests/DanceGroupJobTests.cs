@@ -889,5 +889,40 @@ namespace Game.Tests
             Job.Click(fairy, "OnClickBack");
             DanceGroupJobTests.BackInTheWorld("the role is still in the fairy land");
         }
+
+        /// <summary>
+        /// The fire star from the group's activity list: power added for free and then for gold
+        /// lights the first star (the gold taken, the star's contribution earned), power for M coins
+        /// is refused for want of them; the lit star's packet opened shows its reward, its item in
+        /// the bag.
+        /// </summary>
+        [Fact]
+        public void LightTheFireStarAndOpenItsPacket()
+        {
+            MyDanceGroupUI_Control my = MyGroup();
+            Job.Click((MyDanceGroupUI_Post)Job.Field(my, "m_Post"), "OnClickActivityBtn");
+            Job.Click(Row<MyDanceGroupUI_ActivityItem>(r => (DanceGroupActivityType)Job.Field(r, "m_ActivityType") == DanceGroupActivityType.Fire), "OnClickItem");
+            MyDanceGroupUI_Activity fire = (MyDanceGroupUI_Activity)Job.Field(my, "m_Activity");
+            DanceGroupHanllUI_ActivityPacketItem first = ((DanceGroupHanllUI_ActivityPacketItem[])Job.Field(fire, "m_starList"))[0];
+            UILabel progress = (UILabel)Job.Field(first, "m_ProgressLabel");
+            Assert.True(Job.RunUntil(() => fire.gameObject.activeSelf && first.gameObject.activeSelf && progress.text == "0/20"), "the first star is not shown");
+            uint contribution = MyDanceGroupData.m_MyContribution;
+            Job.Click(fire, "OnNormalBtn");
+            Assert.True(Job.RunUntil(() => progress.text == "10/20" && MyDanceGroupData.m_MyContribution == contribution + 1), "no power added");
+            uint money = CommonLogicData.MainPlayer.RoleAttr.Money;
+            Job.Click(fire, "OnMoneyBtn");
+            Assert.True(Job.RunUntil(() => MyDanceGroupData.m_activityInfo.m_nStarLevel == 2 && progress.text == "20/20"), "the star was not lit");
+            Assert.Equal(money - 50, CommonLogicData.MainPlayer.RoleAttr.Money);
+            Assert.True(Job.RunUntil(() => MyDanceGroupData.m_MyContribution == contribution + 3));
+            Job.Click(fire, "OnMCoinBtn");
+            TipShown(SystemTips.GetTipsContent("DanceGroup_ActivtyStar_NoEnoughMCoin"));
+
+            uint resources = CommonLogicData.MainPlayer.RoleItem.GetAllItemTotalCount(31012);
+            Job.Click(first, "OnOpenPacket");
+            UIMgr.CloseUI(Job.Shown<RewardUI_Control>(UIFlag.ui_reward));
+            Assert.True(((UILabel)Job.Field(first, "m_HasGainReward")).gameObject.activeSelf);
+            Assert.Equal(resources + 1, CommonLogicData.MainPlayer.RoleItem.GetAllItemTotalCount(31012));
+            UIMgr.CloseUI(my);
+        }
     }
 }
