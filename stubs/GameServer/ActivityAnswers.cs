@@ -48,6 +48,14 @@ namespace GameServer
             public int m_nRequire;
             public int m_nMoney;
             public string m_strDes;
+
+            /// <summary>
+            /// The money a VIP gets besides (the list's second reward).
+            /// </summary>
+            public int VipMoney
+            {
+                get { return m_nMoney * 2; }
+            }
         }
 
         /// <summary>
@@ -478,7 +486,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Only the next day may be signed, once a calendar day.
+        /// Only the next day may be signed, once a calendar day; the day's gold is paid.
         /// </summary>
         private void OnCheck(Session session, GameMsgType msgType, byte[] body)
         {
@@ -495,13 +503,15 @@ namespace GameServer
             }
             role.m_nSigned++;
             role.m_LastSign = DateTime.Now;
+            int money = SignMoney * (int)(req.m_nDayId + 1);
+            m_Items.Mall.Pay(session, -money);
             session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_CheckInSuc, w =>
             {
                 w.PutUInt(req.m_nDayId);
                 w.PutUInt(0);
                 w.PutUShort(0);
                 w.PutInt(0);
-                w.PutUInt((uint)(SignMoney * (req.m_nDayId + 1)));
+                w.PutUInt((uint)money);
                 w.PutUInt(0);
             }));
         }
@@ -618,11 +628,15 @@ namespace GameServer
                     w.PutInt(q.m_nRequire);
                     w.PutString(q.m_strDes);
                     PutMoneyReward(w, q.m_nMoney);
-                    PutMoneyReward(w, q.m_nMoney * 2);
+                    PutMoneyReward(w, q.VipMoney);
                 }
             }));
         }
 
+        /// <summary>
+        /// A done quest's reward is paid once: its money, and its VIP money to a VIP (the two
+        /// rewards the list shows).
+        /// </summary>
         private void OnGetFresherQuestReward(Session session, GameMsgType msgType, byte[] body)
         {
             FresherQuestRewardIn req = m_Server.Read<FresherQuestRewardIn>(session, body);
@@ -637,6 +651,8 @@ namespace GameServer
                 if (q.m_nID == req.m_nQuestID && FresherQuestState(role, q, out done) == QuestState.UnAward)
                 {
                     role.m_QuestsTaken.Add(q.m_nID);
+                    VipAnswers vip = m_Items.Profiles != null ? m_Items.Profiles.Vip : null;
+                    m_Items.Mall.Pay(session, -(q.m_nMoney + (vip != null && vip.IsVip(session.Role) ? q.VipMoney : 0)));
                     session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_GetFresherQuestRewardSuc, w => w.PutUShort(q.m_nID)));
                     return;
                 }

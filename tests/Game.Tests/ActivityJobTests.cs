@@ -170,7 +170,7 @@ namespace Game.Tests
         /// <summary>
         /// A second role in the world who becomes the role's friend (it asks, the role accepts).
         /// </summary>
-        private static SecondClient Friend()
+        internal static SecondClient Friend()
         {
             string account = "fr" + Environment.TickCount;
             SecondClient other = new SecondClient(account, account);
@@ -305,6 +305,38 @@ namespace Game.Tests
             Job.Click(puzzle, "OnClickPiece", ((PuzzleUI_Piece[])Job.Field(puzzle, "m_Pieces"))[piece].gameObject);
             Assert.True(Job.RunUntil(() => PuzzleData.m_PuzzleList[0].m_PieceState[piece] == PuzzleData.PieceOpened && Count(global::GameServer.PuzzleAnswers.PieceItem) == items - 1));
             UIMgr.CloseUI(UIMgr.GetUIWnd(UIFlag.ui_puzzle));
+            Job.Frames(5);
+        }
+
+        /// <summary>
+        /// The day's tile of the sign-in screen pays the day's gold; the fresher quest of signing in,
+        /// selected in the quest window, then pays the money its list shows.
+        /// </summary>
+        [Fact]
+        public void SignInAndItsFresherQuestPayTheirGold()
+        {
+            SigninUI_Control signin = Open<SigninUI_Control>(UIFlag.ui_signin);
+            SigninUI_DayItem today = null;
+            Assert.True(Job.RunUntil(() => (today = Array.Find(UnityEngine.Object.FindObjectsOfType<SigninUI_DayItem>(), d => (int)Job.Field(d, "m_DayItemIndex") == 0)) != null), "no day tiles");
+            uint before = Money;
+            Job.Click(today, "OnClickDay");
+            TipShown("Signin Get Daily Gift Suc");
+            Assert.True(Job.RunUntil(() => Money == before + global::GameServer.ActivityAnswers.SignMoney));
+            UIMgr.CloseUI(signin);
+
+            Job.Click(UnityEngine.Object.FindObjectOfType<WorldUI_MainCut>(), "OnClickFresherQuestBtn");
+            UIFresherQuest_Ctrl quests = Job.Shown<UIFresherQuest_Ctrl>(UIFlag.ui_fresherquest);
+            FresherQuestItem signQuest = null;
+            Assert.True(Job.RunUntil(() => (signQuest = Array.Find(quests.GetComponentsInChildren<FresherQuestItem>(), q => q.GetQuestItem != null && q.GetQuestItem.m_nQuestID == 1)) != null), "no fresher quests");
+            Assert.Equal((byte)PrideLor.Client.Data.Quest.QuestState.UnAward, signQuest.GetQuestItem.m_nState);
+            int money = FresherQuestData.GetQuestRewards(signQuest.GetQuestItem)[0].m_nMoney;
+            before = Money;
+            signQuest.OnClickEvent(true);
+            Job.Click(quests, "OnStateBtnClickEvent");
+            Job.Shown<UIWnd>(UIFlag.ui_rewardwithvip);
+            Assert.True(Job.RunUntil(() => Money == before + money));
+            UIMgr.CloseUI(UIMgr.GetUIWnd(UIFlag.ui_rewardwithvip));
+            UIMgr.CloseUI(quests);
             Job.Frames(5);
         }
     }
