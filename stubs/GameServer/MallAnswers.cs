@@ -11,19 +11,21 @@ using PrideLor.Client.Network.Mall;
 namespace GameServer
 {
     /// <summary>
-    /// The mall: its goods are the first items of the item table (clothes and expendables), each
-    /// priced in gold (pay type 3). A role starts with StartMoney gold, sent in its attributes; a
-    /// purchase takes the price from it, puts the items in the bag through ItemAnswers and sends
-    /// the changed places and the new money. Other pay types (M coins come from real-money
-    /// recharge) are refused. A role may ask another role online for goods; the one asked may
-    /// buy them for it, with its own gold, and the asker gets them in its bag. A role may wish for
-    /// goods; another role may give it a wished good, paid with the giver's gold.
+    /// The mall: its goods are the first items of the item table (clothes and expendables) and the
+    /// VIP cards of the table, each priced in gold (pay type 3). A role starts with StartMoney gold,
+    /// sent in its attributes; a purchase takes the price from it, puts the items in the bag through
+    /// ItemAnswers and sends the changed places and the new money. Other pay types (M coins come
+    /// from real-money recharge) are refused. A role may give goods to another role, paid with its
+    /// gold, or ask another role online for goods; the one asked may buy them for it, with its own
+    /// gold, and the asker gets them in its bag. A role may wish for goods; another role may give
+    /// it a wished good, paid with the giver's gold.
     /// </summary>
     public class MallAnswers
     {
         public const uint StartMoney = 10000;
         public const byte PayGold = 3;
         public const int GoodsCount = 6;
+        public const uint VipCardMonthPrice = 1000;
 
         private readonly GameServer m_Server;
         private readonly ItemAnswers m_Items;
@@ -45,10 +47,12 @@ namespace GameServer
             server.MallGoodsWriter = mall.WriteAllGoods;
             server.Wishes = mall.WishesOf;
             server.Register(GameMsgType.MSG_C2S_MALL_EnterMall, mall.OnEnterMall);
+            server.Register(GameMsgType.MSG_C2S_MALLAction_EnterMall, mall.OnEnterMall);
             server.Register(GameMsgType.MSG_C2S_MALL_GETGOODS, mall.OnGetGoods);
             server.Register(GameMsgType.MSG_C2S_MALL_BUY, mall.OnBuy);
+            server.Register(GameMsgType.MSG_C2S_MALL_SEND, (s, t, b) => mall.OnSend(s, b, GameMsgType.MSG_S2C_MALL_SENDRESULT));
             server.Register(GameMsgType.MSG_C2S_MALL_ASKFOR, mall.OnAskFor);
-            server.Register(GameMsgType.MSG_C2S_MALL_BEASKED_SEND, mall.OnBeAskedSend);
+            server.Register(GameMsgType.MSG_C2S_MALL_BEASKED_SEND, (s, t, b) => mall.OnSend(s, b, GameMsgType.MSG_S2C_MALL_BEASKED_SENDRESULT));
             server.Register(GameMsgType.MSG_C2S_MALL_GETSOMEGOODS, mall.OnGetSomeGoods);
             server.Register(GameMsgType.MSG_C2S_MALL_DESIRE, mall.OnDesire);
             server.Register(GameMsgType.MSG_C2S_SendFriendDesire, mall.OnSendFriendDesire);
@@ -68,6 +72,14 @@ namespace GameServer
                         {
                             uint price = info.IsCloth() ? 500u : 100u;
                             m_Goods.Add(new MallGood() { m_nType = info.m_nType, m_nPayType = PayGold, m_nIsNew = 1, m_nPrice = price, m_ItemInfo = info });
+                        }
+                    }
+                    for (int i = 0; i < VipAnswers.CardTypes.Length; i++)
+                    {
+                        CItemInfo info = m_Items.GetInfo(VipAnswers.CardTypes[i]);
+                        if (info != null)
+                        {
+                            m_Goods.Add(new MallGood() { m_nType = info.m_nType, m_nPayType = PayGold, m_nPrice = VipCardMonthPrice * (uint)VipAnswers.CardMonths[i], m_ItemInfo = info });
                         }
                     }
                 }
@@ -108,6 +120,16 @@ namespace GameServer
             m_Money[role.m_nRoleID] = (uint)money;
             session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_RefreshMoney, w => w.PutUInt((uint)money)));
             return true;
+        }
+
+        /// <summary>
+        /// Takes the price of one of the good (the mall's, in gold) from the role: MALL_OK, or why
+        /// not (nothing taken).
+        /// </summary>
+        public MallReturnType PayFor(Session session, uint type)
+        {
+            MallGood good = GetGood(type);
+            return good == null ? MallReturnType.MALL_NOTSELL : !Pay(session, (int)(good.m_nPrice * good.m_nDiscount / 100)) ? MallReturnType.MALL_BILL_CHANGE_NOTENOUGH : MallReturnType.MALL_OK;
         }
 
         /// <summary>
@@ -301,21 +323,13 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Source byte, count, then PeddleGoods: each must be one of the goods, paid in gold at its
-        /// price; the whole bill must be covered by the role's gold.
+        /// A count, then PeddleGoods: each must be one of the goods, paid in gold at its price. The
+        /// goods and their bill, or the refusal.
         /// </summary>
-        private void OnBuy(Session session, GameMsgType msgType, byte[] body)
+        private MallReturnType ReadBill(NetReadBuffer r, List<MallGood> goods, out uint bill)
         {
-            if (session.m_Account == null || session.m_Account.m_Role == null)
-            {
-                return;
-            }
-            Role role = session.m_Account.m_Role;
-            NetReadBuffer r = new NetReadBuffer(body);
-            byte from = r.GetByte();
+            bill = 0;
             ushort count = r.GetUShort();
-            List<MallGood> bought = new List<MallGood>();
-            uint bill = 0;
             for (int i = 0; i < count; i++)
             {
                 PeddleGood peddle = new PeddleGood();
@@ -323,34 +337,90 @@ namespace GameServer
                 MallGood good = GetGood(peddle.m_nType);
                 if (r.ReadError || good == null)
                 {
-                    SendBuyResult(session, from, MallReturnType.MALL_NOTSELL);
-                    return;
+                    return MallReturnType.MALL_NOTSELL;
                 }
                 if (peddle.m_nPayType != good.m_nPayType || peddle.m_nPayType != PayGold)
                 {
-                    SendBuyResult(session, from, MallReturnType.MALL_PAYTYPE_INCONFORMITY);
-                    return;
+                    return MallReturnType.MALL_PAYTYPE_INCONFORMITY;
                 }
                 uint cost = good.m_nPrice * good.m_nDiscount / 100;
                 if (peddle.m_nCost != cost)
                 {
-                    SendBuyResult(session, from, MallReturnType.MALL_BILL_INCONFORMITY);
-                    return;
+                    return MallReturnType.MALL_BILL_INCONFORMITY;
                 }
                 bill += cost;
-                bought.Add(good);
+                goods.Add(good);
             }
-            if (bought.Count == 0 || !Pay(session, (int)bill))
-            {
-                SendBuyResult(session, from, bought.Count == 0 ? MallReturnType.MALL_PARAM_ERROR : MallReturnType.MALL_BILL_CHANGE_NOTENOUGH);
-                return;
-            }
-            foreach (MallGood good in bought)
+            return goods.Count == 0 ? MallReturnType.MALL_PARAM_ERROR : MallReturnType.MALL_OK;
+        }
+
+        /// <summary>
+        /// Puts one of each good in the role's bag, telling its client (when online) each place.
+        /// </summary>
+        public void GiveGoods(Role role, List<MallGood> goods)
+        {
+            Session session = m_Server.SessionOfRole(role.m_nRoleID);
+            foreach (MallGood good in goods)
             {
                 ushort index = m_Items.AddItem(role, good.m_ItemInfo, 1);
-                m_Items.SendPlace(session, (ushort)CItemBase.GetColumn(good.m_ItemInfo), index);
+                if (session != null)
+                {
+                    m_Items.SendPlace(session, (ushort)CItemBase.GetColumn(good.m_ItemInfo), index);
+                }
             }
-            SendBuyResult(session, from, MallReturnType.MALL_OK);
+        }
+
+        /// <summary>
+        /// Source byte, then the bill (ReadBill); the whole bill must be covered by the role's gold.
+        /// </summary>
+        private void OnBuy(Session session, GameMsgType msgType, byte[] body)
+        {
+            if (session.m_Account == null || session.m_Account.m_Role == null)
+            {
+                return;
+            }
+            NetReadBuffer r = new NetReadBuffer(body);
+            byte from = r.GetByte();
+            List<MallGood> bought = new List<MallGood>();
+            uint bill;
+            MallReturnType result = ReadBill(r, bought, out bill);
+            if (result == MallReturnType.MALL_OK && !Pay(session, (int)bill))
+            {
+                result = MallReturnType.MALL_BILL_CHANGE_NOTENOUGH;
+            }
+            if (result == MallReturnType.MALL_OK)
+            {
+                GiveGoods(session.m_Account.m_Role, bought);
+            }
+            SendBuyResult(session, from, result);
+        }
+
+        /// <summary>
+        /// The receiver, the bill (ReadBill), the note: goods given to a friend, or bought for the
+        /// role that asked for them, paid with the giver's gold, go into the receiver's bag; the
+        /// answer is the result with its tip.
+        /// </summary>
+        private void OnSend(Session session, byte[] body, GameMsgType answer)
+        {
+            if (session.m_Account == null || session.m_Account.m_Role == null)
+            {
+                return;
+            }
+            NetReadBuffer r = new NetReadBuffer(body);
+            Account receiver = m_Server.AccountOfRole(r.GetUInt());
+            List<MallGood> goods = new List<MallGood>();
+            uint bill = 0;
+            MallReturnType result = receiver == null || receiver == session.m_Account ? MallReturnType.MALL_PARAM_ERROR : ReadBill(r, goods, out bill);
+            if (result == MallReturnType.MALL_OK && !Pay(session, (int)bill))
+            {
+                result = MallReturnType.MALL_BILL_CHANGE_NOTENOUGH;
+            }
+            if (result == MallReturnType.MALL_OK)
+            {
+                GiveGoods(receiver.m_Role, goods);
+            }
+            string tip = result == MallReturnType.MALL_OK ? "Mall_AskFor_SendOk" : TipOf(result);
+            session.Send(new GameServer.BodyOut(answer, w => { w.PutByte((byte)result); w.PutString(tip); }));
         }
 
         /// <summary>
@@ -401,55 +471,6 @@ namespace GameServer
                 w.PutString(note);
             }));
             session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_MALL_ASKFORRESULT, w => { w.PutByte(0); w.PutString("Mall_AskFor_Sent"); }));
-        }
-
-        /// <summary>
-        /// The asker, a count of PeddleGoods, the note: the goods at their gold price, paid by the
-        /// sender, go into the asker's bag.
-        /// </summary>
-        private void OnBeAskedSend(Session session, GameMsgType msgType, byte[] body)
-        {
-            if (session.m_Account == null || session.m_Account.m_Role == null)
-            {
-                return;
-            }
-            NetReadBuffer r = new NetReadBuffer(body);
-            Session asker = m_Server.SessionOfRole(r.GetUInt());
-            ushort count = r.GetUShort();
-            List<MallGood> goods = new List<MallGood>();
-            uint bill = 0;
-            MallReturnType result = MallReturnType.MALL_OK;
-            for (int i = 0; i < count; i++)
-            {
-                PeddleGood peddle = new PeddleGood();
-                peddle.doDecode(r);
-                MallGood good = GetGood(peddle.m_nType);
-                if (good == null || peddle.m_nPayType != PayGold || peddle.m_nCost != good.m_nPrice * good.m_nDiscount / 100)
-                {
-                    result = MallReturnType.MALL_BILL_INCONFORMITY;
-                    break;
-                }
-                bill += peddle.m_nCost;
-                goods.Add(good);
-            }
-            if (asker == null)
-            {
-                result = MallReturnType.MALL_PARAM_ERROR;
-            }
-            else if (result == MallReturnType.MALL_OK && (goods.Count == 0 || !Pay(session, (int)bill)))
-            {
-                result = goods.Count == 0 ? MallReturnType.MALL_PARAM_ERROR : MallReturnType.MALL_BILL_CHANGE_NOTENOUGH;
-            }
-            if (result == MallReturnType.MALL_OK)
-            {
-                foreach (MallGood good in goods)
-                {
-                    ushort index = m_Items.AddItem(asker.m_Account.m_Role, good.m_ItemInfo, 1);
-                    m_Items.SendPlace(asker, (ushort)CItemBase.GetColumn(good.m_ItemInfo), index);
-                }
-            }
-            string tip = result == MallReturnType.MALL_OK ? "Mall_AskFor_SendOk" : TipOf(result);
-            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_MALL_BEASKED_SENDRESULT, w => { w.PutByte((byte)result); w.PutString(tip); }));
         }
     }
 }

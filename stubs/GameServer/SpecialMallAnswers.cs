@@ -9,8 +9,8 @@ using PrideLor.Client.Network.Item;
 namespace GameServer
 {
     /// <summary>
-    /// The three sections are on sale. Their goods are the item table's clothes and expendables,
-    /// paid in gold: group buying sells any count at a lower price and counts its buyers, the
+    /// The three sections are on sale. Each has its own goods, the item table's clothes and
+    /// expendables, paid in gold, and its own buyers: group buying sells any count at a lower price and counts its buyers, the
     /// limited edition sells one to each role while its stock lasts, the auction takes bids (each
     /// at least the current price and its markup; the bid gold is held and given back to the
     /// bidder it outdoes). Lists are pages of the goods whose names hold the search keyword.
@@ -42,46 +42,48 @@ namespace GameServer
         private readonly GameServer m_Server;
         private readonly ItemAnswers m_Items;
         private readonly MallAnswers m_Mall;
-        private List<Good> m_Goods;
+        private readonly List<Good> m_GroupBuying;
+        private readonly List<Good> m_LimitedEdition;
+        private readonly List<Good> m_Auction;
 
         public SpecialMallAnswers(GameServer server, ItemAnswers items, MallAnswers mall)
         {
             m_Server = server;
             m_Items = items;
             m_Mall = mall;
+            m_GroupBuying = MakeGoods();
+            m_LimitedEdition = MakeGoods();
+            m_Auction = MakeGoods();
         }
 
         public static SpecialMallAnswers Attach(GameServer server, ItemAnswers items, MallAnswers mall)
         {
             SpecialMallAnswers special = new SpecialMallAnswers(server, items, mall);
             server.Register(GameMsgType.MSG_C2S_RequestSpecialMallState, special.OnRequestState);
-            server.Register(GameMsgType.MSG_C2S_RequestGroupBuyingList, (s, t, b) => special.OnList(s, b, GameMsgType.MSG_S2C_RequestGroupBuyingListRes, special.WriteGroupBuying));
-            server.Register(GameMsgType.MSG_C2S_RequestLimitedEditionList, (s, t, b) => special.OnList(s, b, GameMsgType.MSG_S2C_RequestLimitedEditionListRes, special.WriteLimitedEdition));
-            server.Register(GameMsgType.MSG_C2S_RequestAuctionList, (s, t, b) => special.OnList(s, b, GameMsgType.MSG_S2C_RequestAuctionListRes, special.WriteAuction));
+            server.Register(GameMsgType.MSG_C2S_RequestGroupBuyingList, (s, t, b) => special.OnList(s, b, special.m_GroupBuying, GameMsgType.MSG_S2C_RequestGroupBuyingListRes, special.WriteGroupBuying));
+            server.Register(GameMsgType.MSG_C2S_RequestLimitedEditionList, (s, t, b) => special.OnList(s, b, special.m_LimitedEdition, GameMsgType.MSG_S2C_RequestLimitedEditionListRes, special.WriteLimitedEdition));
+            server.Register(GameMsgType.MSG_C2S_RequestAuctionList, (s, t, b) => special.OnList(s, b, special.m_Auction, GameMsgType.MSG_S2C_RequestAuctionListRes, special.WriteAuction));
             server.Register(GameMsgType.MSG_C2S_RequestGroupBuyingBuyItem, special.OnGroupBuyingBuy);
             server.Register(GameMsgType.MSG_C2S_RequestLimitedEditionBuyItem, special.OnLimitedEditionBuy);
             server.Register(GameMsgType.MSG_C2S_RequestAuctionBid, special.OnAuctionBid);
             return special;
         }
 
-        public List<Good> Goods
+        /// <summary>
+        /// A section's goods: the item table's clothes and expendables.
+        /// </summary>
+        private List<Good> MakeGoods()
         {
-            get
+            List<Good> goods = new List<Good>();
+            foreach (CItemInfo info in m_Items.Table)
             {
-                if (m_Goods == null)
+                if (info.m_nType >= ItemAnswers.FirstTableItem && (info.IsCloth() || info.IsExpendable()))
                 {
-                    m_Goods = new List<Good>();
-                    foreach (CItemInfo info in m_Items.Table)
-                    {
-                        if (info.m_nType >= ItemAnswers.FirstTableItem && (info.IsCloth() || info.IsExpendable()))
-                        {
-                            uint price = info.IsCloth() ? 400u : 80u;
-                            m_Goods.Add(new Good() { m_Index = (ushort)m_Goods.Count, m_Info = info, m_OrgPrice = price * 2, m_SalePrice = price, m_Count = LimitedStock, m_AuctionEnd = DateTime.UtcNow.AddSeconds(AuctionSeconds) });
-                        }
-                    }
+                    uint price = info.IsCloth() ? 400u : 80u;
+                    goods.Add(new Good() { m_Index = (ushort)goods.Count, m_Info = info, m_OrgPrice = price * 2, m_SalePrice = price, m_Count = LimitedStock, m_AuctionEnd = DateTime.UtcNow.AddSeconds(AuctionSeconds) });
                 }
-                return m_Goods;
             }
+            return goods;
         }
 
         private void OnRequestState(Session session, GameMsgType msgType, byte[] body)
@@ -104,7 +106,7 @@ namespace GameServer
         /// served (the last one when the asked one is past it), the count of all matching goods and
         /// the page's goods.
         /// </summary>
-        private void OnList(Session session, byte[] body, GameMsgType answer, Action<NetWriteBuffer, Good, Role> write)
+        private void OnList(Session session, byte[] body, List<Good> goods, GameMsgType answer, Action<NetWriteBuffer, Good, Role> write)
         {
             Role role = session.Role;
             if (role == null)
@@ -116,7 +118,7 @@ namespace GameServer
             string keyword = r.GetPerfixString();
             ushort page = r.GetUShort();
             ushort perPage = Math.Max((ushort)1, r.GetUShort());
-            List<Good> found = Goods.FindAll(g => !search || g.m_Info.m_strName.IndexOf(keyword, StringComparison.OrdinalIgnoreCase) >= 0);
+            List<Good> found = goods.FindAll(g => !search || g.m_Info.m_strName.IndexOf(keyword, StringComparison.OrdinalIgnoreCase) >= 0);
             int lastPage = Math.Max(0, (found.Count - 1) / perPage);
             ushort served = (ushort)Math.Min((int)page, lastPage);
             List<Good> shown = found.GetRange(Math.Min(found.Count, served * perPage), Math.Min(perPage, Math.Max(0, found.Count - served * perPage)));
@@ -180,9 +182,9 @@ namespace GameServer
             w.PutBool(false);
         }
 
-        private Good GoodAt(ushort index, uint itemID)
+        private static Good GoodAt(List<Good> goods, ushort index, uint itemID)
         {
-            return index < Goods.Count && Goods[index].m_Info.m_nType == itemID ? Goods[index] : null;
+            return index < goods.Count && goods[index].m_Info.m_nType == itemID ? goods[index] : null;
         }
 
         private void GiveItem(Session session, Good good, uint count)
@@ -198,7 +200,7 @@ namespace GameServer
         {
             Role role = session.Role;
             NetReadBuffer r = new NetReadBuffer(body);
-            Good good = GoodAt(r.GetUShort(), r.GetUInt());
+            Good good = GoodAt(m_GroupBuying, r.GetUShort(), r.GetUInt());
             uint count = r.GetUInt();
             if (role == null || good == null)
             {
@@ -220,7 +222,7 @@ namespace GameServer
         {
             Role role = session.Role;
             NetReadBuffer r = new NetReadBuffer(body);
-            Good good = GoodAt(r.GetUShort(), r.GetUInt());
+            Good good = GoodAt(m_LimitedEdition, r.GetUShort(), r.GetUInt());
             if (role == null || good == null)
             {
                 return;
@@ -243,7 +245,7 @@ namespace GameServer
         {
             Role role = session.Role;
             NetReadBuffer r = new NetReadBuffer(body);
-            Good good = GoodAt(r.GetUShort(), r.GetUInt());
+            Good good = GoodAt(m_Auction, r.GetUShort(), r.GetUInt());
             uint price = r.GetUInt();
             if (role == null || good == null)
             {

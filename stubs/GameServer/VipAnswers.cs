@@ -1,17 +1,19 @@
-// Stand-in for the game server's VIP: each role's VIP state, opened with a VIP card item, and its daily growth reward.
+// Stand-in for the game server's VIP: each role's VIP state, opened with a VIP card item or one bought, and its daily growth reward.
 using System;
 using System.Collections.Generic;
 using PrideLor.Client.Data.Item;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Login;
+using PrideLor.Client.Network.Mall;
 using PrideLor.Client.Network.VIP;
 
 namespace GameServer
 {
     /// <summary>
     /// A new role is no VIP. Using one of the VIP cards that the VIP window names (item types
-    /// 31005 to 31008: a month, three, six and twelve) makes it a VIP of level 1 for that long, or
-    /// lengthens its VIP; a VIP takes its daily growth once a day. The role data's "VIP" block and
+    /// 31005 to 31008: a month, three, six and twelve), or buying one at the mall's price (in gold)
+    /// from the VIP window, makes it a VIP of level 1 for that long, or lengthens its VIP; a VIP
+    /// takes its daily growth once a day. The role data's "VIP" block and
     /// each change (UpdateVIPInfo) carry the state. Each level reward has a VIP part (LevelUpItem):
     /// a VIP gets it with the level; a role that is no VIP takes it once it opens its VIP from the
     /// level-up window (RewardFrom.LevelUp, as SendOpenVipFrom names it): the client then hears
@@ -24,6 +26,7 @@ namespace GameServer
         public const int DailyGrowth = 10;
         public const uint LevelUpItem = 50001;
         public const byte ExtraRewardNone = 1;
+        public const byte BuyVipRefused = 1;
 
         /// <summary>
         /// The VIP exp each level starts at; a level's bonus rate is ten times its number.
@@ -57,6 +60,7 @@ namespace GameServer
             items.Profiles.Vip = vip;
             server.RolePacketWriters.Add(vip.WriteVipBlock);
             items.ItemUses.Add(vip.UseCard);
+            server.Register(GameMsgType.MSG_C2S_RequestBuyVip, vip.OnRequestBuyVip);
             server.Register(GameMsgType.MSG_C2S_SendOpenVipFrom, vip.OnSendOpenVipFrom);
             server.Register(GameMsgType.MSG_C2S_GetVIPExpReward, vip.OnGetVIPExpReward);
             server.Register(GameMsgType.MSG_C2S_RequestVipExtraReward, vip.OnRequestVipExtraReward);
@@ -72,6 +76,11 @@ namespace GameServer
                 m_Vips[role.m_nRoleID] = vip;
             }
             return vip;
+        }
+
+        public bool IsVip(Role role)
+        {
+            return Of(role).m_Expired > DateTime.UtcNow;
         }
 
         private static void WriteInfo(NetWriteBuffer w, RoleVip vip)
@@ -145,16 +154,47 @@ namespace GameServer
                 return false;
             }
             RoleVip vip = Of(session.m_Account.m_Role);
-            DateTime from = vip.m_Expired > DateTime.UtcNow ? vip.m_Expired : DateTime.UtcNow;
-            vip.m_Expired = from.AddMonths(CardMonths[card] * count);
-            vip.m_nLevel = Math.Max(vip.m_nLevel, (ushort)1);
-            SendInfo(session);
+            Lengthen(session, card, count);
             if (vip.m_OpenFrom.Count > 0)
             {
                 List<byte> opened = new List<byte>(vip.m_OpenFrom);
                 session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_GetOpenVipFrom, w => { w.PutUShort((ushort)opened.Count); opened.ForEach(w.PutByte); }));
             }
             return true;
+        }
+
+        /// <summary>
+        /// count of the card add their months to the VIP time left (from now when it has ended),
+        /// at least level 1; the client hears the VIP state.
+        /// </summary>
+        private void Lengthen(Session session, int card, int count)
+        {
+            RoleVip vip = Of(session.m_Account.m_Role);
+            DateTime from = vip.m_Expired > DateTime.UtcNow ? vip.m_Expired : DateTime.UtcNow;
+            vip.m_Expired = from.AddMonths(CardMonths[card] * count);
+            vip.m_nLevel = Math.Max(vip.m_nLevel, (ushort)1);
+            SendInfo(session);
+        }
+
+        /// <summary>
+        /// A VIP card bought at the mall's price for it: paid, it makes the role a VIP as the card
+        /// does; a card the mall does not sell, or a role that cannot pay, is refused.
+        /// </summary>
+        private void OnRequestBuyVip(Session session, GameMsgType msgType, byte[] body)
+        {
+            if (session.Role == null || body.Length < 4)
+            {
+                return;
+            }
+            uint cardID = new NetReadBuffer(body).GetUInt();
+            int card = Array.IndexOf(CardTypes, cardID);
+            MallReturnType paid = card < 0 ? MallReturnType.MALL_NOTSELL : m_Items.Mall.PayFor(session, cardID);
+            if (paid == MallReturnType.MALL_OK)
+            {
+                Lengthen(session, card, 1);
+            }
+            string tip = paid == MallReturnType.MALL_OK ? string.Empty : paid == MallReturnType.MALL_BILL_CHANGE_NOTENOUGH ? "VIP_BuyVIP_NotEnoughMoney" : MallAnswers.TipOf(paid);
+            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_RequestBuyVipRes, w => { w.PutByte(paid == MallReturnType.MALL_OK ? (byte)0 : BuyVipRefused); w.PutString(tip); }));
         }
 
         /// <summary>

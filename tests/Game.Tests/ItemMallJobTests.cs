@@ -320,5 +320,124 @@ namespace Game.Tests
             Job.Click(vip, "OnClick_Close");
             Job.Frames(10);
         }
+
+        /// <summary>
+        /// Each section of the special mall keeps its own buyers: a good bought in group buying is
+        /// still sold once in the limited edition.
+        /// </summary>
+        [Fact]
+        public void SpecialMallSectionsKeepTheirOwnBuyers()
+        {
+            UIMgr.ShowUISync(UIFlag.ui_specialmall);
+            MallSpecialUI_Control mall = Job.Shown<MallSpecialUI_Control>(UIFlag.ui_specialmall);
+            Assert.True(Job.RunUntil(() => MallSpecialData.m_GroupBuyingState == (byte)MallSpecialOpenState.ShowTime));
+            mall.ShowLimitedEdition();
+            MallSpecialUI_LimitedEditionItem limited = null;
+            Assert.True(Job.RunUntil(() => (limited = Array.Find(UnityEngine.Object.FindObjectsOfType<MallSpecialUI_LimitedEditionItem>(), r => Job.Field(r, "m_ItemInfo") != null && !((LimitedEditionItem)Job.Field(r, "m_ItemInfo")).m_AlreadyBuy)) != null));
+            ushort index = ((LimitedEditionItem)Job.Field(limited, "m_ItemInfo")).m_Index;
+
+            mall.ShowGroupBuying();
+            MallSpecialUI_GroupBuyingItem group = null;
+            Assert.True(Job.RunUntil(() => (group = Array.Find(UnityEngine.Object.FindObjectsOfType<MallSpecialUI_GroupBuyingItem>(), r => Job.Field(r, "m_ItemInfo") != null && ((GroupBuyingItem)Job.Field(r, "m_ItemInfo")).m_Index == index)) != null));
+            Job.Click(group, "OnClickBuyBtn");
+            Job.Click(Box, "OnClickYes");
+            TipShown("You bought");
+            CloseBoxes();
+
+            mall.ShowLimitedEdition();
+            Assert.True(Job.RunUntil(() => (limited = Array.Find(UnityEngine.Object.FindObjectsOfType<MallSpecialUI_LimitedEditionItem>(), r => Job.Field(r, "m_ItemInfo") != null && ((LimitedEditionItem)Job.Field(r, "m_ItemInfo")).m_Index == index)) != null));
+            Assert.False(((LimitedEditionItem)Job.Field(limited, "m_ItemInfo")).m_AlreadyBuy);
+            uint gold = CommonLogicData.MainPlayer.RoleAttr.Money;
+            Job.Click(limited, "OnClickBuyBtn");
+            Job.Click(Box, "OnClickYes");
+            TipShown("You bought");
+            CloseBoxes();
+            Assert.True(Job.RunUntil(() => CommonLogicData.MainPlayer.RoleAttr.Money < gold));
+            Job.Click(mall, "OnClickCloseBtn");
+            Job.Frames(10);
+        }
+
+        /// <summary>
+        /// The VIP window's buy dialog uses the bag's VIP cards while the role holds one; with none
+        /// left, its confirm offers the card at the mall's gold price, and the card bought makes the
+        /// role a VIP for its month.
+        /// </summary>
+        [Fact]
+        public void AVipCardBoughtAtTheMallsPriceMakesTheRoleAVip()
+        {
+            UIMgr.ShowUISync(UIFlag.ui_vip);
+            VIPUI_Control vip = Job.Shown<VIPUI_Control>(UIFlag.ui_vip);
+            VIPUI_BuyCard buy = (VIPUI_BuyCard)Job.Field(vip, "m_UIBuyCard");
+            Func<uint> cards = () => CommonLogicData.MainPlayer.RoleItem.GetAllItemTotalCount(31005);
+            while (cards() > 0)
+            {
+                uint held = cards();
+                Job.Click(vip, "OnClick_BuyVIP");
+                Job.Click(buy, "OnConfirmClick", buy.gameObject);
+                Assert.True(Job.RunUntil(() => cards() == held - 1));
+                Job.Frames(5);
+                CloseBoxes();
+            }
+
+            long expiry = VIPData.Instance.VIPInfo.m_nExpiredTime;
+            uint gold = CommonLogicData.MainPlayer.RoleAttr.Money;
+            MallGood card = MallGoodsData.GetMallGoods(31005);
+            Job.Click(vip, "OnClick_BuyVIP");
+            Job.Click(buy, "OnConfirmClick", buy.gameObject);
+            TipShown("VIP Buy VIP Tips");
+            Job.Click(Box, "OnClickYes");
+            TipShown("VIP Buy VIP Success");
+            CloseBoxes();
+            Assert.True(Job.RunUntil(() => CommonLogicData.MainPlayer.RoleAttr.Money == gold - card.m_nPrice));
+            Assert.True(VIPData.Instance.VIPInfo.m_bValid);
+            Assert.True(VIPData.Instance.VIPInfo.m_nExpiredTime > expiry);
+            Job.Click(vip, "OnClick_Close");
+            Job.Frames(10);
+        }
+
+        /// <summary>
+        /// A good put in the cart from its mall row is given to a friend from the cart's present
+        /// panel (the friend picked from the panel's list, the gift confirmed): the giver pays its
+        /// gold price and the friend gets it in its bag.
+        /// </summary>
+        [Fact]
+        public void AGiftFromTheCartIsPaidWithGoldAndReachesTheFriend()
+        {
+            using (SecondClient friend = ActivityJobTests.Friend())
+            {
+                UnityEngine.Object.FindObjectOfType<WorldScene>().gameObject.SendMessage("OnShopClick");
+                UIMallControl mall = Job.Shown<UIMallControl>(UIFlag.ui_mall);
+                MallGoodsGrid grid = (MallGoodsGrid)Job.Field(mall, "m_MallGoodsGrid");
+                MallGoodsItem row = null;
+                Assert.True(Job.RunUntil(() => (row = Array.Find(grid.GetComponentsInChildren<MallGoodsItem>(), r => r.GoodsData != null)) != null, 60), "the mall shows no goods");
+                MallGood good = row.GoodsData;
+                MallCartData.Clear();
+                Job.Click(row, "OnClickBuy");
+                Job.Click(mall, "OnClick_UICart");
+                CartControl cart = Job.Shown<CartControl>(UIFlag.ui_mallcart);
+                Job.Click(cart, "OnClickPresent");
+                CloseBoxes();
+                GoodsPresent present = (GoodsPresent)Job.Field(cart, "presentCtl");
+                Job.Click(present, "OnClickChooseFriend");
+                FriendUI_SimpleItem pick = null;
+                Assert.True(Job.RunUntil(() => (pick = Array.Find(present.GetComponentsInChildren<FriendUI_SimpleItem>(), i => i.m_FriendInfo != null && i.m_FriendInfo.m_nRoleID == friend.Role.RoleID)) != null), "the friend is not listed");
+                Job.Click(pick, "OnClickEvent");
+
+                uint gold = CommonLogicData.MainPlayer.RoleAttr.Money;
+                Job.Click(present, "OnClickSend");
+                Job.Click(Box, "OnClickYes");
+                TipShown("The gift was sent.");
+                CloseBoxes();
+                Assert.True(Job.RunUntil(() => CommonLogicData.MainPlayer.RoleAttr.Money == gold - good.m_nPrice));
+                Assert.Equal(good.m_nType, friend.WaitFor<GameMsg_S2C_RefreshItem>(GameMsgType.MSG_S2C_RefreshItem).nItemType);
+                UIMgr.CloseUI(cart);
+                Job.Click(mall, "OnClick_Return");
+                if (Job.RunUntil(() => Box != null && Box.gameObject.activeSelf, 10))
+                {
+                    Job.Click(Box, "OnClickYes");
+                }
+                Assert.True(Job.RunUntil(() => UIMgr.IsUIShowing(UIFlag.ui_world) && !UIMgr.IsUIShowing(UIFlag.ui_mall)), "not back in the world");
+            }
+        }
     }
 }
