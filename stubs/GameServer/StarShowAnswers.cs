@@ -1,10 +1,11 @@
-// Stand-in for the game server's star show: its settings and the role's model level as a role enters the
-// world, the headline (the sign-up stage), the outfit kept for the show and the sign-up.
+// Stand-in for the game server's star show: its settings, shop and the role's model level as a role enters
+// the world, the headline (the sign-up stage), the outfit kept for the show, the sign-up and the shop's exchange.
 using System;
 using System.Collections.Generic;
 using PrideLor.Client.Common;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Item;
+using PrideLor.Client.Network.Mall;
 using PrideLor.Client.Network.StarShow;
 
 namespace GameServer
@@ -12,7 +13,8 @@ namespace GameServer
     /// <summary>
     /// One star show season, signing up: a role saves an outfit of clothes from its bag for the
     /// show (in the slots the settings allow) and signs up with it; its place is its turn in the
-    /// sign-up, its score 0 until voting, which this stand-in does not hold.
+    /// sign-up, its score 0 until voting, which this stand-in does not hold. The show's shop sells
+    /// the mall's goods at their gold prices (no medals: none are won without voting).
     /// </summary>
     public class StarShowAnswers
     {
@@ -51,6 +53,7 @@ namespace GameServer
             server.Register(GameMsgType.MSG_C2S_StarShow_GetHeadlineInfo, show.OnGetHeadlineInfo);
             server.Register(GameMsgType.MSG_C2S_StarShow_SaveCloth, show.OnSaveCloth);
             server.Register(GameMsgType.MSG_C2S_StarShow_GetSignUpInfo, show.OnGetSignUpInfo);
+            server.Register(GameMsgType.MSG_C2S_StarShow_ExchangeItem, show.OnExchangeItem);
             return show;
         }
 
@@ -60,7 +63,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The settings (no passport or friendship card items, no help texts) and the
+        /// The settings (no passport or friendship card items, no help texts), the shop and the
         /// role's model level.
         /// </summary>
         private void OnRoleEntered(Session session, Account account)
@@ -78,6 +81,22 @@ namespace GameServer
                     w.PutByte((byte)slot);
                 }
                 w.PutUShort(0);
+            }));
+            List<MallGood> goods = m_Items.Mall.Goods;
+            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_StarShow_SyncShopData, w =>
+            {
+                w.PutUInt(0);
+                w.PutUShort((ushort)goods.Count);
+                for (int i = 0; i < goods.Count; i++)
+                {
+                    w.PutUInt((uint)(i + 1));
+                    w.PutUInt(goods[i].m_nType);
+                    w.PutUShort(1);
+                    w.PutInt(goods[i].m_ItemInfo.m_nMatune);
+                    w.PutUShort(0);
+                    w.PutInt((int)goods[i].m_nPrice);
+                    w.PutUInt(0);
+                }
             }));
             session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_StarShow_SyncRoleData, w =>
             {
@@ -182,6 +201,29 @@ namespace GameServer
                     }
                 }));
             }
+        }
+
+        /// <summary>
+        /// The shop's good (1-based): one of it for its gold price, for the role's sex.
+        /// </summary>
+        private void OnExchangeItem(Session session, GameMsgType msgType, byte[] body)
+        {
+            Role role = session.Role;
+            if (role == null || body.Length < 4)
+            {
+                return;
+            }
+            uint index = new NetReadBuffer(body).GetUInt();
+            List<MallGood> goods = m_Items.Mall.Goods;
+            MallGood good = index >= 1 && index <= goods.Count ? goods[(int)index - 1] : null;
+            StarShowExchangeItemRes res = good == null ? StarShowExchangeItemRes.NotFound
+                : good.m_ItemInfo.m_SexNeed != Sex_Type.None && (byte)good.m_ItemInfo.m_SexNeed != role.m_nSex ? StarShowExchangeItemRes.SexNotRight
+                : !m_Items.Mall.Pay(session, (int)good.m_nPrice) ? StarShowExchangeItemRes.NotEnoughRes : StarShowExchangeItemRes.Success;
+            if (res == StarShowExchangeItemRes.Success)
+            {
+                m_Items.Mall.GiveGoods(role, new List<MallGood>() { good });
+            }
+            session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_StarShow_ExchangeItemRes, w => { w.PutByte((byte)res); w.PutUInt(index); }));
         }
 
         public class SaveClothIn : GameMsg_C2S_StarShow_SaveCloth

@@ -9,6 +9,7 @@ using PrideLor.Client.Network;
 using PrideLor.Client.Network.CatWalk;
 using PrideLor.Client.Network.DanceGroup;
 using PrideLor.Client.Network.Item;
+using PrideLor.Client.Network.StarShow;
 using PrideLor.Client.Network.Studio;
 using UnityEngine;
 using Xunit;
@@ -304,6 +305,35 @@ namespace Game.Tests
                 Job.Click(UIMgr.GetUIWnd(UIFlag.ui_catwalkmain), "OnClickClose");
             }
             Assert.True(Job.RunUntil(() => UIMgr.IsUIShowing(UIFlag.ui_world) && !UIMgr.IsUIShowing(UIFlag.ui_catwalkmain) && !UIMgr.IsUIShowing(UIFlag.ui_amusementroom), 900), "not back in the world");
+        }
+
+        /// <summary>
+        /// The mall's switch opens the star show mall, which lists the show's shop; a good's exchange
+        /// button, the detail's exchange and its yes: the good is in the bag and its gold paid.
+        /// </summary>
+        [Fact]
+        public void StarShowMallExchangesAGoodForGold()
+        {
+            UnityEngine.Object.FindObjectOfType<WorldScene>().gameObject.SendMessage("OnShopClick");
+            UIMallControl mall = Job.Shown<UIMallControl>(UIFlag.ui_mall);
+            Job.Click((MallSwitchControl)Job.Field(mall, "m_SwitchControl"), "OnClickStarShowMall");
+            StarShowMallCtrl shop = Job.Shown<StarShowMallCtrl>(UIFlag.ui_starshow_mall);
+            StarShowMallItem row = null;
+            Assert.True(Job.RunUntil(() => (row = Array.Find(shop.GetComponentsInChildren<StarShowMallItem>(), r => Job.Field(r, "m_Info") != null
+                && !PrideLor.Client.Data.StaticData.ItemDataMgr.GetByID(((StarShowMallInfo)Job.Field(r, "m_Info")).m_ExchangeItem.m_nItemID).IsCloth())) != null), "the shop shows no goods");
+            StarShowMallInfo good = (StarShowMallInfo)Job.Field(row, "m_Info");
+            uint gold = CommonLogicData.MainPlayer.RoleAttr.Money;
+            uint count = CommonLogicData.MainPlayer.RoleItem.GetAllItemTotalCount(good.m_ExchangeItem.m_nItemID);
+            Job.Click(row, "OnClickExchangeBtn");
+            Job.Click((ShopExchangeDetial)Job.Field(shop, "m_ExchangeDetial"), "OnClickExchangeBtn");
+            TipsBoxControl box = UnityEngine.Object.FindObjectOfType<TipsBoxControl>();
+            Job.Click(box, "OnClickYes");
+            Assert.True(Job.RunUntil(() => box.gameObject.activeSelf && ((UILabel)Job.Field(box, "m_TipsLabel")).text == PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("StarShow_Exchange_Success")), "no exchange result");
+            Assert.Equal(gold - good.m_nGoldCoin, CommonLogicData.MainPlayer.RoleAttr.Money);
+            Assert.True(Job.RunUntil(() => CommonLogicData.MainPlayer.RoleItem.GetAllItemTotalCount(good.m_ExchangeItem.m_nItemID) == count + 1), "the good is not in the bag");
+            TipsBoxControl.HideAllTipsBox();
+            Job.Click(shop, "OnClickClose");
+            Assert.True(Job.RunUntil(() => UIMgr.IsUIShowing(UIFlag.ui_world) && !UIMgr.IsUIShowing(UIFlag.ui_starshow_mall)), "not back in the world");
         }
     }
 }

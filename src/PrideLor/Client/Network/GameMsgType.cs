@@ -1387,7 +1387,7 @@ namespace PrideLor.Client.Network
         S2C_TShow_AckTeamList = 0x2C6B,
 
         // NetMsgTypeDef.MSG_TYPE_STARSHOW = 0x2D00
-        C2S_StarShow_ExchangeItem = 0x2D01,
+        C2S_StarShow_ExchangeItem = MSG_S2C_StarShow_ExchangeItemRes,
         MSG_C2S_StarShow_ExchangeItem = 0x2D02,
         MSG_C2S_StarShow_Execute = 0x2D03,
         MSG_C2S_StarShow_GetAgentInfo = 0x2D04,
