@@ -545,8 +545,8 @@ namespace GameServer
 
         /// <summary>
         /// The "SystemSetting" block (SystemManager.LoadSystemSetInfo's layout): recharge and first
-        /// recharge open, walking as the default move, no limits, the guides' music file, and every
-        /// function switch at the client's default (on, except the hiding switches).
+        /// recharge open, walking as the default move, a red envelope's worth, no limits, the guides'
+        /// music file, and every function switch at the client's default (on, except the hiding switches).
         /// </summary>
         private void WriteSystemSetting(Account account, GameMsg_S2C_CreateRoleSuc msg)
         {
@@ -556,7 +556,7 @@ namespace GameServer
             w.PutByte((byte)PlayerMoveType.Walk);
             w.PutString(string.Empty);
             w.PutUInt(0);
-            w.PutUInt(0);
+            w.PutUInt(RedEnvelopeAnswers.RedEnvelopeValue);
             w.PutUInt(0);
             w.PutUInt(0);
             w.PutUShort(0);

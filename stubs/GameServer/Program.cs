@@ -23,7 +23,7 @@ namespace GameServer
             FriendAnswers friends = FriendAnswers.Attach(server);
             MailAnswers.Attach(server, friends, items);
             AmusementAnswers.Attach(server, items);
-            SocialAnswers social = SocialAnswers.Attach(server);
+            SocialAnswers social = SocialAnswers.Attach(server, mall);
             ActivityAnswers activities = ActivityAnswers.Attach(server, items);
             QuestAnswers.Attach(server, items);
             FestivalAnswers.Attach(server, items);

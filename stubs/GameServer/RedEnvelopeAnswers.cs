@@ -13,17 +13,17 @@ namespace GameServer
     /// the list reads closed and empty, and an envelope to open or to detail is not found. Each
     /// role's anonymity is kept. A money blessing sends red envelopes to a couple (a pair of
     /// SocialAnswers) other than the sender's own, each worth RedEnvelopeValue M coins, paid from the
-    /// role's M coins; the couple's red envelope count grows by them.
+    /// role's M coins, which come from recharge only: a blessing is refused for want of them (the
+    /// couple's red envelope count would grow by the red envelopes paid).
     /// </summary>
     public class RedEnvelopeAnswers
     {
         public const uint DetailNotExist = 1;
 
         /// <summary>
-        /// The value the client reads from the role data's SystemSetting block, which this server
-        /// does not send.
+        /// A red envelope's worth in M coins, sent in the role data's SystemSetting block.
         /// </summary>
-        public const uint RedEnvelopeValue = 0;
+        public const uint RedEnvelopeValue = 10;
 
         /// <summary>
         /// A role's M coins: they come from real-money recharge only, which is never paid.

@@ -92,19 +92,21 @@ namespace GameServer
         }
 
         private readonly GameServer m_Server;
+        private readonly MallAnswers m_Mall;
         private readonly Dictionary<uint, Pair> m_PairOf = new Dictionary<uint, Pair>();
         private readonly Dictionary<uint, Divorce> m_DivorceOf = new Dictionary<uint, Divorce>();
         private readonly Dictionary<uint, HashSet<uint>> m_AppliedBy = new Dictionary<uint, HashSet<uint>>();
         private uint m_nNextPairID = 1;
 
-        public SocialAnswers(GameServer server)
+        public SocialAnswers(GameServer server, MallAnswers mall)
         {
             m_Server = server;
+            m_Mall = mall;
         }
 
-        public static SocialAnswers Attach(GameServer server)
+        public static SocialAnswers Attach(GameServer server, MallAnswers mall)
         {
-            SocialAnswers social = new SocialAnswers(server);
+            SocialAnswers social = new SocialAnswers(server, mall);
             server.Register(GameMsgType.MSG_C2S_SendCoupleApply, social.OnSendApply);
             server.Register(GameMsgType.MSG_C2S_AcceptCoupleApply, social.OnAccept);
             server.Register(GameMsgType.MSG_C2S_RefuseCoupleApply, social.OnRefuse);
@@ -509,7 +511,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A farewell gift of the first chosen good, heard by both as an action.
+        /// A farewell gift of the first chosen good: paid by the sender at the mall's price, it goes
+        /// into the partner's bag; both hear it as an action.
         /// </summary>
         private void OnDivorceSendGift(Session session, GameMsgType msgType, byte[] body)
         {
@@ -520,11 +523,13 @@ namespace GameServer
             }
             Divorce divorce = DivorceOf(session);
             Role me = session.Role;
-            if (divorce == null || req.m_Goods.Count == 0 || !divorce.m_Pair.Has(req.m_TargetId) || req.m_TargetId == me.m_nRoleID)
+            if (divorce == null || req.m_Goods.Count == 0 || !divorce.m_Pair.Has(req.m_TargetId) || req.m_TargetId == me.m_nRoleID
+                || m_Mall.PayFor(session, req.m_Goods[0].m_nType) != MallReturnType.MALL_OK)
             {
                 session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_DivorceSendGiftFail, w => w.PutByte(DivorceNone)));
                 return;
             }
+            m_Mall.GiveGoods(divorce.m_Pair.Other(me.m_nRoleID).m_Role, new List<MallGood>() { m_Mall.GetGood(req.m_Goods[0].m_nType) });
             session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_DivorceSendGiftSuc, w => { }));
             AddAction(divorce, me, divorce.m_Pair.Other(me.m_nRoleID).m_Role, DivorceActionType.SendGift, string.Empty, req.m_Goods[0].m_nType, 1);
         }

@@ -345,11 +345,12 @@ namespace Game.Tests
 
         /// <summary>
         /// Red envelopes blessed to another couple from the send screen (opened with the couple's
-        /// pair, as the wedding hall's row opens it): after the confirmation the server counts them
-        /// for the couple, and the screen closes on the success box.
+        /// pair, as the wedding hall's row opens it): each is worth M coins, which the role has not
+        /// (payments are never paid), so after the confirmation the blessing is refused for want of
+        /// them and the couple gets none.
         /// </summary>
         [Fact]
-        public void RedEnvelopesBlessedToACouple()
+        public void RedEnvelopesBlessedToACoupleAreRefusedForWantOfMCoins()
         {
             using (SecondClient groom = NewSecond("gr"))
             using (SecondClient bride = NewSecond("br"))
@@ -360,17 +361,18 @@ namespace Game.Tests
 
                 UIMgr.ShowUISync(UIFlag.ui_sendredenvelope, pairID);
                 SendRedEnvelope_Control send = Job.Shown<SendRedEnvelope_Control>(UIFlag.ui_sendredenvelope);
+                Assert.Equal(global::GameServer.RedEnvelopeAnswers.RedEnvelopeValue, PrideLor.Client.Network.SystemSetting.SystemManager.SysMgr.m_nRedEnvelopeValue);
                 ((UIInput)Job.Field(send, "m_input")).text = "3";
                 Job.Click(send, "OnClickSend");
                 TipsBoxControl box = UnityEngine.Object.FindObjectOfType<TipsBoxControl>();
+                Assert.Equal((3 * global::GameServer.RedEnvelopeAnswers.RedEnvelopeValue).ToString(), ((UILabel)Job.Field(send, "m_totalMoney")).text);
                 Job.Click(box, "OnClickYes");
-                Assert.True(Job.RunUntil(() =>
-                {
-                    groom.Send(new GameMsg_C2S_GetCoupleRedEnvelopeGiftInfo() { m_PairID = pairID });
-                    return groom.WaitFor<GameMsg_S2C_GetCoupleRedEnvelopeGiftInfoResult>(GameMsgType.MSG_S2C_GetCoupleRedEnvelopeGiftInfoResult).m_nRedEnvelopeCount == 3;
-                }, 60));
-                Job.Frames(10);
+                Assert.True(Job.RunUntil(() => (box = UnityEngine.Object.FindObjectOfType<TipsBoxControl>()) != null && box.gameObject.activeSelf
+                    && ((UILabel)Job.Field(box, "m_TipsLabel")).text == PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("Mall_Bill_Cash_Not_Enough")));
+                groom.Send(new GameMsg_C2S_GetCoupleRedEnvelopeGiftInfo() { m_PairID = pairID });
+                Assert.Equal(0u, groom.WaitFor<GameMsg_S2C_GetCoupleRedEnvelopeGiftInfoResult>(GameMsgType.MSG_S2C_GetCoupleRedEnvelopeGiftInfoResult).m_nRedEnvelopeCount);
                 Job.Click(box, "OnClickOK");
+                Job.Click(send, "OnClickCloseBtn");
                 Assert.True(Job.RunUntil(() => !UIMgr.IsUIShowing(UIFlag.ui_sendredenvelope)));
             }
         }

@@ -319,7 +319,8 @@ namespace Game.Tests
 
         /// <summary>
         /// The gift button lists the partner's wishes; one picked and sent asks the mall for the
-        /// good (the waiting mark goes as it comes) and opens the send panel; sent, both panels close.
+        /// good (the waiting mark goes as it comes) and opens the send panel; sent, both panels
+        /// close, the sender has paid the good's gold and the partner has it in its bag.
         /// </summary>
         [Fact]
         public void DivorceGiftOfAWish()
@@ -339,8 +340,12 @@ namespace Game.Tests
                 Job.Click(info, "OnClickSendBtn");
                 DivorceUI_GiftSend send = (DivorceUI_GiftSend)Job.Field(divorce, "m_GiftSend");
                 Assert.True(Job.RunUntil(() => send.gameObject.activeSelf && !((GameObject)Job.Field(UnityEngine.Object.FindObjectOfType<MsgWaitControl>(), "m_ShowArea")).activeSelf));
+                uint gold = CommonLogicData.MainPlayer.RoleAttr.Money;
+                uint price = ((PrideLor.Client.Network.Mall.MallGood)Job.Field(send, "m_SendItem")).m_nPrice;
                 Job.Click(send, "OnClickSendGiftBtn");
                 Assert.True(Job.RunUntil(() => !send.gameObject.activeSelf && !info.gameObject.activeSelf));
+                Assert.True(Job.RunUntil(() => CommonLogicData.MainPlayer.RoleAttr.Money == gold - price));
+                Assert.Equal(10801u, partner.WaitFor<PrideLor.Client.Network.Item.GameMsg_S2C_RefreshItem>(GameMsgType.MSG_S2C_RefreshItem).nItemType);
             }
         }
     }
