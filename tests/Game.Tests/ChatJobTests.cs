@@ -374,5 +374,47 @@ namespace Game.Tests
                 Assert.True(Job.RunUntil(() => !UIMgr.IsUIShowing(UIFlag.ui_sendredenvelope)));
             }
         }
+
+        /// <summary>
+        /// A friend's row in the friend screen opens the friend menu, whose notes option shows the
+        /// notes panel; the notes written there and confirmed reach the server with the friend, and
+        /// the friend is listed by them.
+        /// </summary>
+        [Fact]
+        public void FriendNotesWrittenFromTheFriendMenu()
+        {
+            using (SecondClient other = NewSecond("nt"))
+            {
+                BecomeFriends(other);
+                GameMsg_C2S_ReworkFriendNotes saved = null;
+                Action<global::GameServer.Session, GameMsgBase> read = (session, msg) => saved = msg as GameMsg_C2S_ReworkFriendNotes ?? saved;
+                m_World.Server.RequestReceived += read;
+                try
+                {
+                    UIMgr.ShowUISync(UIFlag.ui_friend);
+                    FriendUI_Ctrl friends = Job.Shown<FriendUI_Ctrl>(UIFlag.ui_friend);
+                    FriendUI_Item row = null;
+                    Assert.True(Job.RunUntil(() => (row = Array.Find(friends.GetComponentsInChildren<FriendUI_Item>(), r => ((UILabel)Job.Field(r, "nameUILabel")).text == other.Role.RoleName)) != null), "no row for the friend");
+                    Job.Click(row, "OnClickEvent");
+                    FriendUI_OptionList menu = (FriendUI_OptionList)Job.Field(friends, "friendUI_OptionList");
+                    Assert.True(menu.gameObject.activeInHierarchy);
+                    Job.Click(menu, "OnReworkNotesClickEvent");
+                    FriendUI_Notes notes = (FriendUI_Notes)Job.Field(menu, "friendUI_reworkNotes");
+                    Assert.True(notes.gameObject.activeInHierarchy, "the notes panel is not shown");
+                    ((UIInput)Job.Field(notes, "FriendNotes")).text = "Dance partner";
+                    Job.Click(notes, "OnOKClickEvent");
+                    Assert.True(Job.RunUntil(() => saved != null), "the notes did not reach the server");
+                    Assert.Equal(other.Role.RoleID, saved.m_nSelectRoleID);
+                    Assert.Equal("Dance partner", saved.m_strNotes);
+                    Assert.False(notes.gameObject.activeSelf);
+                    Assert.True(Job.RunUntil(() => Array.Exists(friends.GetComponentsInChildren<FriendUI_Item>(), r => ((UILabel)Job.Field(r, "nameUILabel")).text == "Dance partner")), "the friend is not listed by the notes");
+                    UIMgr.CloseUI(friends);
+                }
+                finally
+                {
+                    m_World.Server.RequestReceived -= read;
+                }
+            }
+        }
     }
 }

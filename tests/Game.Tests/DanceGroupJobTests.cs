@@ -889,5 +889,46 @@ namespace Game.Tests
             Job.Click(fairy, "OnClickBack");
             DanceGroupJobTests.BackInTheWorld("the role is still in the fairy land");
         }
+
+        /// <summary>
+        /// A list longer than its panel builds the rows in view and a few more: the records of a group
+        /// with more records than fit (a member's joining, nine contributions of one resource and its
+        /// leaving) show their last, the member's leaving, once the rows are dragged up.
+        /// </summary>
+        [Fact]
+        public void TheRecordsShowTheirLastRowOnceDragged()
+        {
+            using (SecondClient second = DanceGroupJobTests.Second("Rec"))
+            {
+                MyDanceGroupUI_Control my = MyGroup();
+                Admit(my, second);
+                for (int i = 0; i < 9; i++)
+                {
+                    second.Send(new GameMsg_C2S_RequestContribute() { m_nResACount = i / 3 == 0 ? 1u : 0u, m_nResBCount = i / 3 == 1 ? 1u : 0u, m_nResCCount = i / 3 == 2 ? 1u : 0u });
+                    Assert.Equal(0, second.WaitFor<GameMsg_S2C_RequestContributeResult>(GameMsgType.MSG_S2C_RequestContributeResult).m_nResult);
+                }
+                second.Send(new GameMsg_C2S_ExitDanceGroup());
+                Assert.True(Job.RunUntil(() => MyDanceGroupData.GetMemberCount() == 1), "the member did not leave");
+
+                Manage(my, "OnClickRecordBtn");
+                string last = string.Format(global::GameServer.DanceGroupAnswers.LeaveRecord, second.Role.RoleName);
+                Func<MyDanceGroupUI_RecordItem[]> rows = () => Array.FindAll(UnityEngine.Object.FindObjectsOfType<MyDanceGroupUI_RecordItem>(), r => r.gameObject.activeInHierarchy);
+                Func<bool> lastShown = () => Array.Exists(rows(), r => ((UILabel)Job.Field(r, "m_des")).text == last);
+                Assert.True(Job.RunUntil(() => rows().Length > 0), "no records");
+                Assert.True(MyDanceGroupData.m_firstDayRecords.Count > rows().Length);
+                Assert.False(lastShown());
+                // A drag of the panel's height at a time on a row, as a touch drags the list.
+                for (int drag = 0; drag < MyDanceGroupData.m_firstDayRecords.Count && !lastShown(); drag++)
+                {
+                    UIDragPanelContents contents = (UIDragPanelContents)Job.Field(rows()[0], "m_DragContent");
+                    contents.gameObject.SendMessage("OnPress", true);
+                    contents.gameObject.SendMessage("OnDrag", new Vector2(0f, contents.draggablePanel.panel.clipRange.w));
+                    contents.gameObject.SendMessage("OnPress", false);
+                    Job.Frames(2);
+                }
+                Assert.True(lastShown(), "the last record is not shown");
+                UIMgr.CloseUI(my);
+            }
+        }
     }
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using PrideLor.Client.Common;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Logic.Charge;
+using PrideLor.Client.Logic.Friend;
 using PrideLor.Client.Logic.Itembag;
 using PrideLor.Client.Logic.Mall;
 using PrideLor.Client.Logic.MsgBox;
@@ -10,6 +11,7 @@ using PrideLor.Client.Logic.Role;
 using PrideLor.Client.Logic.VIP;
 using PrideLor.Client.Logic.PlayerBuff;
 using PrideLor.Client.Network;
+using PrideLor.Client.Network.Friend;
 using PrideLor.Client.Network.Item;
 using PrideLor.Client.Network.Mall;
 using UnityEngine;
@@ -319,6 +321,51 @@ namespace Game.Tests
             CloseBoxes();
             Job.Click(vip, "OnClick_Close");
             Job.Frames(10);
+        }
+
+        /// <summary>
+        /// The cart's ask-for window opens its friend chooser, whose rows are the role's friends; the
+        /// friend picked there is asked for the cart's goods.
+        /// </summary>
+        [Fact]
+        public void TheCartAsksAFriendPickedInItsChooserForTheGoods()
+        {
+            string name = "af" + Environment.TickCount % 100000;
+            using (SecondClient friend = new SecondClient(name, name))
+            {
+                friend.Send(new GameMsg_C2S_FriendApplication() { m_nRoleID = CommonLogicData.MainPlayerID, m_callTo = 1, m_callBy = 1 });
+                Predicate<MsgBoxInfo> applied = m => m.m_UIFlag == UIFlag.ui_friend_accept && ((FriendUIAcceptData)m.m_WndData).m_nRoleId == friend.Role.RoleID;
+                Assert.True(Job.RunUntil(() => MsgBoxData.ListMsg.Exists(applied)));
+                MsgBoxInfo entry = MsgBoxData.ListMsg.Find(applied);
+                UIMgr.ShowUISync(entry.m_UIFlag, entry.m_WndData);
+                Job.Click(Job.Shown<UIWnd>(UIFlag.ui_friend_accept), "OnClickAccept");
+                Assert.True(Job.RunUntil(() => FriendData.IsInFriendList(friend.Role.RoleID)));
+
+                UnityEngine.Object.FindObjectOfType<WorldScene>().gameObject.SendMessage("OnShopClick");
+                UIMallControl mall = Job.Shown<UIMallControl>(UIFlag.ui_mall);
+                MallGoodsGrid grid = (MallGoodsGrid)Job.Field(mall, "m_MallGoodsGrid");
+                MallGoodsItem good = null;
+                Assert.True(Job.RunUntil(() => (good = Array.Find(grid.GetComponentsInChildren<MallGoodsItem>(), r => r.GoodsData != null)) != null), "no goods");
+                MallCartData.Clear();
+                Job.Click(good, "OnClickBuy");
+                Job.Click(mall, "OnClick_UICart");
+                CartControl cart = Job.Shown<CartControl>(UIFlag.ui_mallcart);
+                Job.Click(cart, "OnClickAskFor");
+                GoodsPresent askFor = (GoodsPresent)Job.Field(cart, "askForCtl");
+                Job.Click(askFor, "OnClickChooseFriend");
+                FriendUI_SimpleItem row = null;
+                Assert.True(Job.RunUntil(() => (row = Array.Find(askFor.GetComponentsInChildren<FriendUI_SimpleItem>(), r => r.m_FriendInfo != null && r.m_FriendInfo.m_nRoleID == friend.Role.RoleID)) != null), "the chooser has no row for the friend");
+                Job.Click(row, "OnClickEvent");
+                Job.Click(askFor, "OnClickSend");
+                GameMsg_S2C_MallMallBeAskedFor asked = friend.WaitFor<GameMsg_S2C_MallMallBeAskedFor>(GameMsgType.MSG_S2C_MALL_BEASKED);
+                Assert.Equal(CommonLogicData.MainPlayerID, asked.nAskForRoleID);
+                Assert.True(asked.dSelIndices.ContainsKey(good.GoodsData.m_nType));
+                Assert.True(Job.RunUntil(() => !askFor.gameObject.activeSelf), "the ask-for window stayed open");
+                CloseBoxes();
+                Job.Click(cart, "OnClickClose");
+                Job.Click(mall, "OnClick_Return");
+                Assert.True(Job.RunUntil(() => UIMgr.IsUIShowing(UIFlag.ui_world)), "not back in the world");
+            }
         }
     }
 }

@@ -305,5 +305,24 @@ namespace Game.Tests
             }
             Assert.True(Job.RunUntil(() => UIMgr.IsUIShowing(UIFlag.ui_world) && !UIMgr.IsUIShowing(UIFlag.ui_catwalkmain) && !UIMgr.IsUIShowing(UIFlag.ui_amusementroom), 900), "not back in the world");
         }
+
+        /// <summary>
+        /// The studio window's theme rows carry their theme: the group studio's row opens the role's
+        /// group studio (made by the click when the role has none yet, entered when it has).
+        /// </summary>
+        [Fact]
+        public void AThemeRowOpensAStudioOfItsTheme()
+        {
+            UIMgr.ShowUISync(UIFlag.ui_studio_create);
+            StudioUI_CreateCtrl create = Job.Shown<StudioUI_CreateCtrl>(UIFlag.ui_studio_create);
+            StudioUI_CreateItem row = Array.Find((StudioUI_CreateItem[])Job.Field(create, "m_CreateItems"), r => r.GetStudioType() == StudioType.Multiple);
+            Assert.NotNull(row);
+            Job.Click(row, "OnClick");
+            StudioUI_InteriorCtrl interior = Job.Shown<StudioUI_InteriorCtrl>(UIFlag.ui_studio_interior, 900);
+            Assert.Equal(StudioType.Multiple, StudioData.m_StudioType);
+            Assert.True(StudioData.m_Me.m_bHost);
+            Job.Click(interior, "OnBackYesCallback");
+            Job.Shown<StudioUI_CreateCtrl>(UIFlag.ui_studio_create, 900);
+        }
     }
 }

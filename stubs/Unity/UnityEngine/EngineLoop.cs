@@ -29,6 +29,8 @@ namespace UnityEngine
 
         // Set while Views builds a prefab from its file: the references it leaves null are filled once all is built.
         internal static bool s_NoPlaceholderFill;
+        // The scripts whose Awake, OnEnable or Start runs now, the innermost last (see RunningMaker).
+        static List<Component> s_Making = new List<Component>();
         static List<GameObject> s_Objects = new List<GameObject>();
         static List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
         static List<Coroutine> s_Coroutines = new List<Coroutine>();
@@ -544,13 +546,28 @@ namespace UnityEngine
             {
                 Log("  " + c.GetType().Name + "." + method + " on " + c.name);
             }
-            object r = Invoke(c, m, null);
-            IEnumerator e = r as IEnumerator;
-            if (e != null && method == "Start")
+            bool making = method == "Awake" || method == "OnEnable" || method == "Start";
+            if (making)
             {
-                StartCoroutine((MonoBehaviour)c, e, method);
+                s_Making.Add(c);
             }
-            return r;
+            try
+            {
+                object r = Invoke(c, m, null);
+                IEnumerator e = r as IEnumerator;
+                if (e != null && method == "Start")
+                {
+                    StartCoroutine((MonoBehaviour)c, e, method);
+                }
+                return r;
+            }
+            finally
+            {
+                if (making)
+                {
+                    s_Making.RemoveAt(s_Making.Count - 1);
+                }
+            }
         }
 
         static object Invoke(object target, MethodInfo m, object[] args)
@@ -1076,6 +1093,21 @@ namespace UnityEngine
             return null;
         }
 
+        // A part that a project script makes as it wakes or starts (a row copied from a blank prefab, not yet put under
+        // the script's object) refers back to that script where it holds a field of its type, as a part of its prefab
+        // does (ProjectComponentAbove): a second copy of the script would wake, make the part again, and so without end.
+        static Component RunningMaker(Type ft)
+        {
+            for (int i = s_Making.Count - 1; i >= 0 && ft.Assembly != typeof(EngineLoop).Assembly; i--)
+            {
+                if (ft.IsInstanceOfType(s_Making[i]) && !s_Making[i].m_Destroyed)
+                {
+                    return s_Making[i];
+                }
+            }
+            return null;
+        }
+
         // A child already set up under the field's name (the code put the prefab's part there) that holds the type.
         // Else a blank child of that name made for no other field (a part views.txt names) is the field's object.
         static Component NamedChildComponent(GameObject go, string name, Type ft)
@@ -1184,7 +1216,7 @@ namespace UnityEngine
                     }
                     else if (CanAdd(ft))
                     {
-                        value = ProjectComponentAbove(go, ft) ?? NamedChildComponent(go, f.Name, ft) ?? AddComponent(NewPlaceholderChild(go, f.Name, f), ft);
+                        value = ProjectComponentAbove(go, ft) ?? NamedChildComponent(go, f.Name, ft) ?? RunningMaker(ft) ?? AddComponent(NewPlaceholderChild(go, f.Name, f), ft);
                     }
                     else if (typeof(Object).IsAssignableFrom(ft) && !typeof(Component).IsAssignableFrom(ft) && ft.Assembly == typeof(EngineLoop).Assembly && t.Assembly != typeof(EngineLoop).Assembly)
                     {
@@ -1220,6 +1252,12 @@ namespace UnityEngine
                             if (art)
                             {
                                 a.SetValue(Resources.Placeholder(f.Name, et), i);
+                                continue;
+                            }
+                            Component maker = CanAdd(et) ? RunningMaker(et) : null;
+                            if (maker != null)
+                            {
+                                a.SetValue(maker, i);
                                 continue;
                             }
                             GameObject child = NewPlaceholderChild(go, f.Name, f);
