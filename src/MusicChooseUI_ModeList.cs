@@ -1,5 +1,7 @@
 using System;
 using PrideLor.Client.Common;
+using PrideLor.Client.Data.Model;
+using static PrideLor.Client.Data.StaticData;
 using UnityEngine;
 
 /// <summary>
@@ -47,6 +49,44 @@ public class MusicChooseUI_ModeList : MonoBehaviour
     //最后一个模式
     private SongMode mLastMode = SongMode.None;
     
+    /// <summary>
+    /// A row per mode of the mode table; the mode asked for before this goes to the dock.
+    /// </summary>
+    void Start()
+    {
+        mStart = true;
+
+        if (m_ElemPreb != null && m_Grid != null)
+        {
+            foreach (CModelInfo model in ModelDataMgr.GetAllModel().Values)
+            {
+                if (model.m_nModelID == (byte)SongMode.None)
+                {
+                    continue;
+                }
+
+                GameObject elem = (GameObject)Instantiate(m_ElemPreb, m_ElemPreb.transform.position, m_ElemPreb.transform.rotation);
+                var item = elem.GetComponent<MusicChooseUI_ModeItem>();
+                if (item != null)
+                {
+                    m_Grid.AddItemToGrid(elem);
+                    item.InitMode(model);
+                }
+                else
+                {
+                    Destroy(elem);
+                }
+            }
+
+            SetMode();
+
+            if (mIgnore)
+            {
+                MoveToMode(mStartMode);
+            }
+        }
+    }
+
     /// <summary>
     /// 设置mode列表模式
     /// </summary>

@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 using PrideLor.Client.Common;
+using PrideLor.Client.Data.Scene;
+using static PrideLor.Client.Data.StaticData;
 
 /// <summary>
 /// Scrollable strip of stage items whose edge arrows reflect the selected stage's position, and
@@ -30,6 +32,39 @@ public class MusicChooseUI_SceneList : MonoBehaviour
     private int mDockSceneID = 0; //展示台的场景ID
     private int mFirstScene = 0; //第一个场景ID
     private int mLastScene = 0; //最后一个场景ID
+
+    /// <summary>
+    /// A row per scene of the scene table; the scene asked for before this goes to the dock.
+    /// </summary>
+    void Start()
+    {
+        mStart = true;
+
+        if (m_ElemPreb != null && m_Grid != null)
+        {
+            foreach (CSceneInfo scene in SceneDataMgr.GetAllScene())
+            {
+                GameObject elem = (GameObject)Instantiate(m_ElemPreb, m_ElemPreb.transform.position, m_ElemPreb.transform.rotation);
+                MusicChooseUI_SceneItem item = elem.GetComponent<MusicChooseUI_SceneItem>();
+                if (item != null)
+                {
+                    m_Grid.AddItemToGrid(elem);
+                    item.InitScene(scene);
+                }
+                else
+                {
+                    Destroy(elem);
+                }
+            }
+
+            SetScene();
+
+            if (mIgnore)
+            {
+                MoveToScene(mStartSceneID);
+            }
+        }
+    }
 
     /// <summary>
     /// Caches the scene IDs of the first and last grid items so CheckScene can tell the ends apart;

@@ -368,5 +368,52 @@ namespace Game.Tests
         {
             Messenger<string, CallBKNoData>.RemoveListener("TIPBOX_SHOW_OK_PARAM2", OnTip);
         }
+
+        /// <summary>
+        /// The room's host opens the music window from the room's set button: the window shows the
+        /// room's mode, scene and level; the host drags the mode strip and the scene strip until the
+        /// wanted row is at each strip's dock, clicks a song row and confirms: the room plays that song
+        /// in that mode and scene.
+        /// </summary>
+        [Fact]
+        public void AHostChoosesAModeASceneAndASongInTheMusicWindow()
+        {
+            RoomUI_Control room = CreateRoom();
+            Job.Click(room, "OnClickSetBtn");
+            MusicChooseUI_Control music = Job.Shown<MusicChooseUI_Control>(UIFlag.ui_musicchoose);
+            Assert.True(Job.RunUntil(() => music.ReadyShow), "the music window did not get ready");
+            Assert.Equal(RoomData.ChoosedSongMode, music.mTempMode);
+
+            SongMode mode = RoomData.ChoosedSongMode == SongMode.Osu ? SongMode.Taiko : SongMode.Osu;
+            MusicChooseUI_ModeList modes = (MusicChooseUI_ModeList)Job.Field(music, "m_ModeList");
+            DragToDock((UIDraggablePanel)Job.Field(modes, "m_ParentPanel"), Array.Find(modes.GetComponentsInChildren<MusicChooseUI_ModeItem>(), r => r.Mode == mode).transform, (Transform)Job.Field(modes, "m_Dock"));
+            Assert.True(Job.RunUntil(() => music.mTempMode == mode), "the mode at the dock was not chosen");
+
+            int scene = RoomData.ChoosedScene == 3 ? 2 : 3;
+            MusicChooseUI_SceneList scenes = (MusicChooseUI_SceneList)Job.Field(music, "m_SceneList");
+            DragToDock((UIDraggablePanel)Job.Field(scenes, "m_ParentPanel"), Array.Find(scenes.GetComponentsInChildren<MusicChooseUI_SceneItem>(), r => r.SceneID == scene).transform, (Transform)Job.Field(scenes, "m_Dock"));
+            Assert.True(Job.RunUntil(() => (int)Job.Field(music, "mTempScene") == scene), "the scene at the dock was not chosen");
+
+            MusicChooseUI_SongItem song = null;
+            Assert.True(Job.RunUntil(() => (song = Array.Find(music.GetComponentsInChildren<MusicChooseUI_SongItem>(), r => r.ID != 0 && r.ID != RoomData.ChoosedSongID)) != null), "no song row");
+            Job.Click((UIButtonMessage)Job.Field(song, "m_MusicButton"), "OnClick");
+            Job.Click(music, "OnClickConfirmBtn");
+            Assert.True(Job.RunUntil(() => !UIMgr.IsUIShowing(UIFlag.ui_musicchoose)), "the music window did not close");
+            Assert.Equal(mode, RoomData.ChoosedSongMode);
+            Assert.Equal(scene, RoomData.ChoosedScene);
+            Assert.Equal(song.ID, RoomData.ChoosedSongID);
+            Leave();
+        }
+
+        /// <summary>
+        /// A drag of the strip's panel that brings the row to the dock, as a touch drags it.
+        /// </summary>
+        private static void DragToDock(UIDraggablePanel panel, Transform row, Transform dock)
+        {
+            Vector3 move = panel.transform.parent.InverseTransformPoint(dock.position) - panel.transform.parent.InverseTransformPoint(row.position);
+            panel.Press(true);
+            panel.Drag(new Vector2(move.x, move.y));
+            panel.Press(false);
+        }
     }
 }

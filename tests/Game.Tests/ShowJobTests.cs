@@ -308,7 +308,8 @@ namespace Game.Tests
 
         /// <summary>
         /// The studio window's theme rows carry their theme: the group studio's row opens the role's
-        /// group studio (made by the click when the role has none yet, entered when it has).
+        /// group studio (made by the click when the role has none yet, entered when it has); its host
+        /// closes it and is back at the studio window with no studio.
         /// </summary>
         [Fact]
         public void AThemeRowOpensAStudioOfItsTheme()
@@ -321,8 +322,10 @@ namespace Game.Tests
             StudioUI_InteriorCtrl interior = Job.Shown<StudioUI_InteriorCtrl>(UIFlag.ui_studio_interior, 900);
             Assert.Equal(StudioType.Multiple, StudioData.m_StudioType);
             Assert.True(StudioData.m_Me.m_bHost);
-            Job.Click(interior, "OnBackYesCallback");
+            Job.Click(interior, "OnCloseSutdioClickEvent");
+            Job.Click(UnityEngine.Object.FindObjectOfType<TipsBoxControl>(), "OnClickYes");
             Job.Shown<StudioUI_CreateCtrl>(UIFlag.ui_studio_create, 900);
+            Assert.True(Job.RunUntil(() => (StudioType)Job.Field(UIMgr.GetUIWnd(UIFlag.ui_studio_create), "m_StudioType") == StudioType.None), "the studio is still the role's");
         }
     }
 }

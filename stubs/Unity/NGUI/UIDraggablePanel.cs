@@ -151,7 +151,8 @@ public class UIDragObject : MonoBehaviour
     }
 }
 
-/// <summary>Springs a panel's position to a target over frames, moving its clip area with it, then calls onFinished.</summary>
+/// <summary>Springs a panel's position to a target over frames, moving its clip area with it, then calls onFinished. Only
+/// Begin starts it: one found on a blank object that the code asks for (to stop a running spring) has no target and stays still.</summary>
 public class SpringPanel : MonoBehaviour
 {
     public delegate void OnFinished();
@@ -161,9 +162,15 @@ public class SpringPanel : MonoBehaviour
     public OnFinished onFinished;
 
     float mThreshold = 0f;
+    bool mBegun = false;
 
     void Update()
     {
+        if (!mBegun)
+        {
+            enabled = false;
+            return;
+        }
         Vector3 before = transform.localPosition;
         if (mThreshold == 0f) mThreshold = (target - before).magnitude * 0.005f;
         Vector3 after = Vector3.Lerp(before, target, SpringPosition.SpringLerp(strength, Time.deltaTime));
@@ -194,12 +201,14 @@ public class SpringPanel : MonoBehaviour
         sp.strength = strength;
         sp.mThreshold = 0f;
         sp.onFinished = null;
+        sp.mBegun = true;
         sp.enabled = true;
         return sp;
     }
 }
 
-/// <summary>Springs an object's position to a target over frames, then tells onFinished and eventReceiver.</summary>
+/// <summary>Springs an object's position to a target over frames, then tells onFinished and eventReceiver. Only Begin starts
+/// it, as a panel's spring.</summary>
 public class SpringPosition : MonoBehaviour
 {
     public delegate void OnFinished(SpringPosition spring);
@@ -213,9 +222,15 @@ public class SpringPosition : MonoBehaviour
     public OnFinished onFinished;
 
     float mThreshold = 0f;
+    bool mBegun = false;
 
     void Update()
     {
+        if (!mBegun)
+        {
+            enabled = false;
+            return;
+        }
         float delta = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
         Vector3 before = worldSpace ? transform.position : transform.localPosition;
         if (mThreshold == 0f) mThreshold = (target - before).magnitude * 0.001f;
@@ -240,6 +255,7 @@ public class SpringPosition : MonoBehaviour
         sp.strength = strength;
         sp.mThreshold = 0f;
         sp.onFinished = null;
+        sp.mBegun = true;
         if (!sp.enabled) sp.enabled = true;
         return sp;
     }

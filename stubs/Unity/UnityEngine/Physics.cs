@@ -1,5 +1,5 @@
-// Stand-in for the engine's physics (colliders, rigidbodies, rays, Physics): they hold what is set; nothing is simulated
-// and ray casts hit nothing.
+// Stand-in for the engine's physics (colliders, rigidbodies, rays, Physics): they hold what is set; nothing is simulated.
+// Ray casts hit the enabled box colliders of the active objects (the nearest first); other collider shapes are not hit.
 using System;
 
 namespace UnityEngine
@@ -37,6 +37,47 @@ namespace UnityEngine
         public Vector3 center { get; set; }
         public Vector3 size { get; set; }
         public Vector3 extents { get { return size * 0.5f; } set { size = value * 2f; } }
+
+        /// <summary>
+        /// The distance along the ray (direction of length 1) at which it enters the box; a ray starting inside the box or
+        /// pointing away from it does not enter it.
+        /// </summary>
+        internal bool Enter(Vector3 origin, Vector3 direction, out float distance)
+        {
+            distance = 0f;
+            Vector3 scale = transform.lossyScale;
+            if (scale.x == 0f || scale.y == 0f || scale.z == 0f)
+            {
+                return false;
+            }
+            // In the box's own space the ray keeps its parameter, so the distance found there is the world distance.
+            Vector3 o = transform.InverseTransformPoint(origin) - center;
+            Vector3 d = transform.InverseTransformVector(direction);
+            Vector3 half = extents;
+            float near = float.NegativeInfinity;
+            float far = float.PositiveInfinity;
+            for (int i = 0; i < 3; i++)
+            {
+                if (Mathf.Abs(d[i]) < 1e-6f)
+                {
+                    if (o[i] < -half[i] || o[i] > half[i])
+                    {
+                        return false;
+                    }
+                    continue;
+                }
+                float a = (-half[i] - o[i]) / d[i];
+                float b = (half[i] - o[i]) / d[i];
+                near = Mathf.Max(near, Mathf.Min(a, b));
+                far = Mathf.Min(far, Mathf.Max(a, b));
+            }
+            if (near > far || near < 0f)
+            {
+                return false;
+            }
+            distance = near;
+            return true;
+        }
     }
 
     public class SphereCollider : Collider
@@ -289,18 +330,47 @@ namespace UnityEngine
             gravity = new Vector3(0f, -9.81f, 0f);
         }
 
-        public static bool Raycast(Vector3 origin, Vector3 direction) { return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, float distance) { return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int layerMask) { return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { hitInfo = new RaycastHit(); return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance) { hitInfo = new RaycastHit(); return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask) { hitInfo = new RaycastHit(); return false; }
-        public static bool Raycast(Ray ray) { return false; }
-        public static bool Raycast(Ray ray, float distance) { return false; }
-        public static bool Raycast(Ray ray, float distance, int layerMask) { return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { hitInfo = new RaycastHit(); return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { hitInfo = new RaycastHit(); return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask) { hitInfo = new RaycastHit(); return false; }
+        public static bool Raycast(Vector3 origin, Vector3 direction) { RaycastHit hit; return Raycast(origin, direction, out hit, float.PositiveInfinity, DefaultRaycastLayers); }
+        public static bool Raycast(Vector3 origin, Vector3 direction, float distance) { RaycastHit hit; return Raycast(origin, direction, out hit, distance, DefaultRaycastLayers); }
+        public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int layerMask) { RaycastHit hit; return Raycast(origin, direction, out hit, distance, layerMask); }
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { return Raycast(origin, direction, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers); }
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance) { return Raycast(origin, direction, out hitInfo, distance, DefaultRaycastLayers); }
+
+        /// <summary>
+        /// The nearest enabled box collider of an active object in the mask's layers that the ray enters within the distance.
+        /// </summary>
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask)
+        {
+            hitInfo = new RaycastHit();
+            Vector3 dir = direction.normalized;
+            bool found = false;
+            float nearest = distance;
+            foreach (GameObject go in EngineLoop.SceneObjects())
+            {
+                if (!go.activeInHierarchy || (layerMask & (1 << go.layer)) == 0)
+                {
+                    continue;
+                }
+                foreach (BoxCollider box in go.GetComponents<BoxCollider>())
+                {
+                    float d;
+                    if (box.enabled && box.Enter(origin, dir, out d) && d <= nearest)
+                    {
+                        nearest = d;
+                        found = true;
+                        hitInfo = new RaycastHit() { point = origin + dir * d, distance = d, collider = box };
+                    }
+                }
+            }
+            return found;
+        }
+
+        public static bool Raycast(Ray ray) { return Raycast(ray.origin, ray.direction); }
+        public static bool Raycast(Ray ray, float distance) { return Raycast(ray.origin, ray.direction, distance); }
+        public static bool Raycast(Ray ray, float distance, int layerMask) { return Raycast(ray.origin, ray.direction, distance, layerMask); }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray.origin, ray.direction, out hitInfo); }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { return Raycast(ray.origin, ray.direction, out hitInfo, distance); }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask) { return Raycast(ray.origin, ray.direction, out hitInfo, distance, layerMask); }
         public static RaycastHit[] RaycastAll(Ray ray) { return new RaycastHit[0]; }
         public static RaycastHit[] RaycastAll(Ray ray, float distance) { return new RaycastHit[0]; }
         public static RaycastHit[] RaycastAll(Ray ray, float distance, int layerMask) { return new RaycastHit[0]; }

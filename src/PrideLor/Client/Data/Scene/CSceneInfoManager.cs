@@ -18,6 +18,14 @@ namespace PrideLor.Client.Data.Scene
             return !file.IsFailed;
         }
 
+        /// <summary>
+        /// The scenes in the table's order.
+        /// </summary>
+        public List<CSceneInfo> GetAllScene()
+        {
+            return new List<CSceneInfo>(m_Scenes.Values);
+        }
+
         public CSceneInfo GetSceneByID(byte nSceneID)
         {
             CSceneInfo info;
