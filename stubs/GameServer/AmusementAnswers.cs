@@ -64,7 +64,21 @@ namespace GameServer
             server.Register(GameMsgType.MSG_C2S_PlayMakerSync, amuse.OnPlayMakerSync);
             server.Register(GameMsgType.MSG_C2S_QueryTimeEggReward, amuse.OnQueryTimeEggReward);
             server.RoleEntered.Add(amuse.SendTimeEggs);
+            server.RoomMates.Add(amuse.MatesOf);
             return amuse;
+        }
+
+        /// <summary>
+        /// The guests of the amusement room the role walks in; null when it is in none.
+        /// </summary>
+        private IEnumerable<uint> MatesOf(Session session, SceneMove scene)
+        {
+            AmuseRoom room;
+            if (scene != SceneMove.Amusement || !m_RoomOf.TryGetValue(session, out room))
+            {
+                return null;
+            }
+            return room.m_Guests.ConvertAll(guest => guest.m_Account.m_Role.m_nRoleID);
         }
 
         private void OnGetRoomList(Session session, GameMsgType msgType, byte[] body)

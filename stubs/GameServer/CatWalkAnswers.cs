@@ -110,6 +110,7 @@ namespace GameServer
             server.Register(GameMsgType.MSG_C2S_TShow_SyncRoleScore, cw.OnSyncRoleScore);
             server.Register(GameMsgType.MSG_C2S_TShow_Like, cw.OnLike);
             server.Register(GameMsgType.MSG_C2S_TShow_ExitFighting, cw.OnExitFighting);
+            server.RoomMates.Add(cw.MatesOf);
             return cw;
         }
 
@@ -298,6 +299,23 @@ namespace GameServer
         #endregion
 
         #region the back stage rooms
+
+        /// <summary>
+        /// The members in the back stage room the role walks in; null when it is in none.
+        /// </summary>
+        private IEnumerable<uint> MatesOf(Session session, SceneMove scene)
+        {
+            Role role = session.Role;
+            if (scene != SceneMove.CatWalkBackStage || role == null)
+            {
+                return null;
+            }
+            lock (m_Lock)
+            {
+                List<Role> room = BackroomOf(m_Groups.GroupOf(role.m_nRoleID));
+                return room.Contains(role) ? room.ConvertAll(member => member.m_nRoleID) : null;
+            }
+        }
 
         private List<Role> BackroomOf(uint groupID)
         {

@@ -123,6 +123,7 @@ namespace GameServer
             });
             groups.Joined += a.SendState;
             groups.Left += a.OnLeftGroup;
+            server.RoomMates.Add(a.MatesOf);
             return a;
         }
 
@@ -142,6 +143,16 @@ namespace GameServer
             group = role != null ? m_Groups.GroupOfRole(role.m_nRoleID) : null;
             Ceremony ceremony = CeremonyOf(group);
             return ceremony != null && ceremony.m_Guests.Contains(role.m_nRoleID) ? ceremony : null;
+        }
+
+        /// <summary>
+        /// The guests of the ceremony square the role walks in; null when it is in none.
+        /// </summary>
+        private IEnumerable<uint> MatesOf(Session session, SceneMove scene)
+        {
+            DanceGroupAnswers.Group group;
+            Ceremony ceremony = scene == SceneMove.CeremonyOut ? RoomOf(session.Role, out group) : null;
+            return ceremony != null ? new List<uint>(ceremony.m_Guests) : null;
         }
 
         private void SendConfig(Session session)

@@ -178,6 +178,7 @@ namespace GameServer
             Register(GameMsgType.MSG_C2S_SelectFace, OnSelectFace);
             Register(GameMsgType.MSG_C2S_CompleteTeachGuide, OnCompleteTeachGuide);
             Register(GameMsgType.MSG_C2S_OptionSetting, OnOptionSetting);
+            Register(GameMsgType.MSG_C2S_PlayerMoveTo, OnPlayerMoveTo);
             RolePacketWriters.Add(WriteRoleAttr);
             RolePacketWriters.Add(WriteSystemSetting);
         }
@@ -788,6 +789,59 @@ namespace GameServer
             {
                 m_nOption = DataIn.GetByte();
                 m_bState = DataIn.GetByte();
+                return true;
+            }
+        }
+
+        /// <summary>
+        /// The rooms roles walk in, one entry per area: the roles in the room that holds the
+        /// session's role in the scene (SceneMove) it walks in; null when none of the area's rooms does.
+        /// </summary>
+        public List<Func<Session, SceneMove, IEnumerable<uint>>> RoomMates = new List<Func<Session, SceneMove, IEnumerable<uint>>>();
+
+        /// <summary>
+        /// A role's move goes to the other roles in its room, with the role and in the request's layout.
+        /// </summary>
+        private void OnPlayerMoveTo(Session session, GameMsgType msgType, byte[] body)
+        {
+            PlayerMoveToIn req = Read<PlayerMoveToIn>(session, body);
+            Role role = session.Role;
+            if (req == null || role == null)
+            {
+                return;
+            }
+            foreach (Func<Session, SceneMove, IEnumerable<uint>> mates in RoomMates)
+            {
+                IEnumerable<uint> roles = mates(session, (SceneMove)req.m_SceneId);
+                if (roles != null)
+                {
+                    SendToRoles(roles, role.m_nRoleID, new BodyOut(GameMsgType.MSG_S2C_PlayerMoveTo, w =>
+                    {
+                        w.PutUInt(role.m_nRoleID);
+                        w.PutByte(req.m_SceneId);
+                        w.PutFloat(req.m_fOrient);
+                        w.PutFloat(req.m_fDirectionX);
+                        w.PutFloat(req.m_fDirectionZ);
+                        w.PutFloat(req.m_fPosX);
+                        w.PutFloat(req.m_fPosY);
+                        w.PutFloat(req.m_fPosZ);
+                    }));
+                    return;
+                }
+            }
+        }
+
+        public class PlayerMoveToIn : GameMsg_C2S_PlayerMoveTo
+        {
+            public override bool doDecode(NetReadBuffer DataIn)
+            {
+                m_SceneId = DataIn.GetByte();
+                m_fOrient = DataIn.GetFloat();
+                m_fDirectionX = DataIn.GetFloat();
+                m_fDirectionZ = DataIn.GetFloat();
+                m_fPosX = DataIn.GetFloat();
+                m_fPosY = DataIn.GetFloat();
+                m_fPosZ = DataIn.GetFloat();
                 return true;
             }
         }

@@ -69,6 +69,7 @@ namespace GameServer
             server.Register(GameMsgType.MSG_C2S_GetBlessingValue, wedding.OnGetBlessingValue);
             server.Register(GameMsgType.MSG_C2S_GetCoupleInfo, wedding.OnGetCoupleInfo);
             server.Register(GameMsgType.MSG_C2S_GetPersonInfo, wedding.OnGetPersonInfo);
+            server.RoomMates.Add(wedding.MatesOf);
             return wedding;
         }
 
@@ -89,6 +90,15 @@ namespace GameServer
         {
             Room room = RoomOfPlayer(roleId);
             return room != null ? new List<Account>(room.m_Players) : new List<Account>();
+        }
+
+        /// <summary>
+        /// The roles in the wedding room the role walks in; null when it is in none.
+        /// </summary>
+        private IEnumerable<uint> MatesOf(Session session, SceneMove scene)
+        {
+            Room room = scene == SceneMove.WeddingHall && session.Role != null ? RoomOfPlayer(session.Role.m_nRoleID) : null;
+            return room != null ? room.m_Players.ConvertAll(a => a.m_Role.m_nRoleID) : null;
         }
 
         #region the hall's lists

@@ -14,6 +14,7 @@ using PrideLor.Client.Logic.Tips;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Amusement;
 using PrideLor.Client.Network.PlayMakerExtend;
+using PrideLor.Client.Network.Player;
 using Stage.Enum;
 using UnityEngine;
 using Xunit;
@@ -178,6 +179,42 @@ namespace Game.Tests
                 GameMsg_S2C_PlayMakerBroadcast heard = guest.WaitFor<GameMsg_S2C_PlayMakerBroadcast>(GameMsgType.MSG_S2C_PlayMakerBroadcast);
                 Assert.Equal(instance.m_PlayMakerData.m_FSM_ID, heard.m_FSM_ID);
                 Assert.Equal(instance.m_MainEvent, heard.m_FSM_EventName);
+            }
+            Leave(room);
+        }
+
+        /// <summary>
+        /// With a second role in the room: the role walks with the room's joystick and the second
+        /// role hears the move; the second role's move puts its player where it went.
+        /// </summary>
+        [Fact]
+        public void MovesInTheRoomReachTheOtherRole()
+        {
+            AmusementUI_Control room = CreateRoom();
+            using (SecondClient guest = Second())
+            {
+                guest.Send(new GameMsg_C2S_TryEnterAmusementRoom() { m_RoomId = AmusementData.m_RoomId });
+                guest.WaitFor<GameMsgBase>(GameMsgType.MSG_S2C_CreateAmuseRoomSuc);
+                Assert.True(Job.RunUntil(() => AmusementData.GetAmusementPlayerById(guest.Role.RoleID) != null), "the second role's player did not come");
+
+                bool moved = false;
+                Action<global::GameServer.Session, GameMsgBase> heard = (session, msg) => moved |= msg is GameMsg_C2S_PlayerMoveTo;
+                m_World.Server.RequestReceived += heard;
+                JoystickControl stick = JoystickControl.Singletion;
+                UICamera.lastTouchPosition = new Vector2(400, 0);
+                stick.gameObject.SendMessage("OnPress", true);
+                Assert.True(Job.RunUntil(() => moved), "the walk was not sent");
+                m_World.Server.RequestReceived -= heard;
+                stick.gameObject.SendMessage("OnPress", false);
+                GameMsg_S2C_PlayerMoveTo walk = guest.WaitFor<GameMsg_S2C_PlayerMoveTo>(GameMsgType.MSG_S2C_PlayerMoveTo);
+                Assert.Equal(CommonLogicData.MainPlayerID, walk.m_nRoleID);
+                Assert.Equal((byte)SceneMove.Amusement, walk.m_nSceneID);
+                Assert.NotEqual(0f, walk.m_fDirectionX * walk.m_fDirectionX + walk.m_fDirectionZ * walk.m_fDirectionZ);
+
+                guest.Send(new GameMsg_C2S_PlayerMoveTo() { m_SceneId = (byte)SceneMove.Amusement, m_fPosX = 2, m_fPosZ = 3 });
+                PlayerBase player = AmusementData.GetAmusementPlayerById(guest.Role.RoleID);
+                Assert.True(Job.RunUntil(() => player.transform.position == new Vector3(2, 0, 3)), "the second role's player did not move");
+                Assert.Equal(2f, AmusementData.GetAmusementGuestById(guest.Role.RoleID).m_fPosX);
             }
             Leave(room);
         }
