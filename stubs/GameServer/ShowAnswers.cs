@@ -336,6 +336,10 @@ namespace GameServer
             SendOthers(studio, null, GameMsgType.MSG_S2C_QuitStudioPlayer, w => w.PutUInt(member.m_Role.m_nRoleID));
         }
 
+        /// <summary>
+        /// The host puts a guest out: the host hears it was done, the guest who did it, and everyone
+        /// left in the studio (the host too) who left.
+        /// </summary>
         private void OnKick(Session session, GameMsgType msgType, byte[] body)
         {
             KickIn req = m_Server.Read<KickIn>(session, body);
@@ -354,10 +358,8 @@ namespace GameServer
                     session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_StudioKickOutPlayerFail, w => w.PutByte((byte)KickStudioPlayerError.NotHost)));
                     return;
                 }
-                studio.m_Members.Remove(kicked);
-                Send(kicked.m_Role, GameMsgType.MSG_S2C_QuitStudioSuc, w => w.PutUInt(role.m_nRoleID));
                 session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_StudioKickOutPlayerSuc, w => w.PutUInt(req.m_PlayerRoleId)));
-                SendOthers(studio, role, GameMsgType.MSG_S2C_QuitStudioPlayer, w => w.PutUInt(req.m_PlayerRoleId));
+                Leave(studio, kicked, role.m_nRoleID);
             }
         }
 

@@ -305,5 +305,39 @@ namespace Game.Tests
             }
             Assert.True(Job.RunUntil(() => UIMgr.IsUIShowing(UIFlag.ui_world) && !UIMgr.IsUIShowing(UIFlag.ui_catwalkmain) && !UIMgr.IsUIShowing(UIFlag.ui_amusementroom), 900), "not back in the world");
         }
+
+        /// <summary>
+        /// The host puts an invited guest out from the guest's slot (its options' kick): the guest
+        /// is told the host did it, and the host's player list no longer holds the guest.
+        /// </summary>
+        [Fact]
+        public void StudioHostKicksAGuestOutOfItsList()
+        {
+            using (SecondClient guest = Second())
+            {
+                UIMgr.ShowUISync(UIFlag.ui_studio_create);
+                Job.Shown<StudioUI_CreateCtrl>(UIFlag.ui_studio_create).OnItemClickEvent(StudioType.Multiple, false);
+                StudioUI_InteriorCtrl interior = Job.Shown<StudioUI_InteriorCtrl>(UIFlag.ui_studio_interior, 900);
+                Job.Click(interior, "OnInviteClickEvent");
+                RoomUI_Invite invite = (RoomUI_Invite)Job.Field(interior, "m_InviteCtrl");
+                Job.Click(invite, "OnClickFriend", true);
+                invite.ChooseInvitee(guest.Role.RoleID);
+                Job.Click(invite, "OnClickInviteTick");
+                GameMsg_S2C_InviteeStudioNotice notice = guest.WaitFor<GameMsg_S2C_InviteeStudioNotice>(GameMsgType.MSG_S2C_InviteeStudioNotice);
+                guest.Send(new GameMsg_C2S_InviteeStudioResponse() { m_bAccept = true, m_nRoomID = notice.m_nRoomID });
+                Assert.True(Job.RunUntil(() => StudioData.GetStudioPlayer(guest.Role.RoleID) != null), "the guest did not come in");
+                StudioUI_PlayerItem slot = ((StudioUI_PlayerItem[])Job.Field(Job.Field(interior, "m_PlayerList"), "m_PlayerItems"))[0];
+                Assert.Equal(guest.Role.RoleName, ((UILabel)Job.Field(slot, "m_NameLabel")).text);
+
+                Job.Click(slot, "OnItemClickEvent");
+                Job.Click((StudioUI_PlayerOptions)Job.Field(slot, "mOptionList"), "OnOutClickEvent");
+                Assert.Equal(CommonLogicData.MainPlayer.RoleAttr.RoleID, guest.WaitFor<GameMsg_S2C_QuitStudioSuc>(GameMsgType.MSG_S2C_QuitStudioSuc).m_nRoleID);
+                Assert.True(Job.RunUntil(() => StudioData.GetStudioPlayer(guest.Role.RoleID) == null && ((UILabel)Job.Field(slot, "m_NameLabel")).text != guest.Role.RoleName), "the guest is still in the host's list");
+                // The studio closed (the interior's close button, confirmed) and its window's back button: the world again.
+                Job.Click(interior, "OnCloseStudioYesCallback");
+                Job.Click(Job.Shown<StudioUI_CreateCtrl>(UIFlag.ui_studio_create, 900), "OnBackBtnClickEvent");
+                Assert.True(Job.RunUntil(() => UIMgr.IsUIShowing(UIFlag.ui_world) && !UIMgr.IsUIShowing(UIFlag.ui_studio_create)), "not back in the world");
+            }
+        }
     }
 }
