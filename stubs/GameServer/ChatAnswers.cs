@@ -1,4 +1,4 @@
-// Stand-in for the game server's chat: a line said on a public channel goes to every role that hears it, a whisper to its receiver.
+// Stand-in for the game server's chat: a line said on a public channel goes to every role that hears it, a whisper to its receiver; a dance group's last lines are kept for its members.
 using System;
 using System.Collections.Generic;
 using PrideLor.Client.Common;
@@ -13,7 +13,8 @@ namespace GameServer
     /// member of the sender's group (see GroupOf), the sender included each time, as the client's
     /// GameMsg_S2C_Chat reads it. A whisper reaches its receiver when online and comes back to the
     /// sender (GameMsg_S2C_Chat_Private2Self, failed when the receiver is offline); the two become
-    /// each other's chat mates.
+    /// each other's chat mates. The last lines of each dance group's channel are kept and sent
+    /// again to a member who asks for them on entering the world.
     /// </summary>
     public class ChatAnswers
     {
@@ -25,6 +26,12 @@ namespace GameServer
         public Func<uint, uint> GroupOf;
 
         public const byte WhisperFailed = 1;
+        public const int GroupHistoryLines = 20;
+
+        /// <summary>
+        /// The last lines said on each dance group's channel (by group id), oldest first, with their senders.
+        /// </summary>
+        private readonly Dictionary<uint, List<KeyValuePair<Role, ChatIn>>> m_GroupLines = new Dictionary<uint, List<KeyValuePair<Role, ChatIn>>>();
 
         private readonly FriendAnswers m_Friends;
 
@@ -38,6 +45,7 @@ namespace GameServer
         {
             ChatAnswers chat = new ChatAnswers(server, friends) { GroupOf = groupOf };
             server.Register(GameMsgType.MSG_C2S_CHAT, chat.OnChat);
+            server.Register(GameMsgType.MSG_C2S_GroupDanceChatHistory, chat.OnGroupHistory);
             return chat;
         }
 
@@ -56,6 +64,10 @@ namespace GameServer
                 return;
             }
             uint group = GroupOf != null ? GroupOf(sender.m_nRoleID) : 0;
+            if (channel == ChatChannel.DanceGroup && group != 0)
+            {
+                KeepGroupLine(group, sender, req);
+            }
             foreach (Session other in m_Server.Sessions)
             {
                 Role role = other.Role;
@@ -83,6 +95,40 @@ namespace GameServer
                 if (hears)
                 {
                     SendLine(other, sender, channel, req);
+                }
+            }
+        }
+
+        private void KeepGroupLine(uint group, Role sender, ChatIn req)
+        {
+            List<KeyValuePair<Role, ChatIn>> lines;
+            if (!m_GroupLines.TryGetValue(group, out lines))
+            {
+                lines = m_GroupLines[group] = new List<KeyValuePair<Role, ChatIn>>();
+            }
+            lines.Add(new KeyValuePair<Role, ChatIn>(sender, req));
+            if (lines.Count > GroupHistoryLines)
+            {
+                lines.RemoveAt(0);
+            }
+        }
+
+        /// <summary>
+        /// The role's dance group's kept lines, each as the line was heard on the group's channel.
+        /// </summary>
+        private void OnGroupHistory(Session session, GameMsgType msgType, byte[] body)
+        {
+            Role role = session.Role;
+            if (m_Server.Read<GameMsg_C2S_GroupDanceChatHistory>(session, body) == null || role == null || GroupOf == null)
+            {
+                return;
+            }
+            List<KeyValuePair<Role, ChatIn>> lines;
+            if (m_GroupLines.TryGetValue(GroupOf(role.m_nRoleID), out lines))
+            {
+                foreach (KeyValuePair<Role, ChatIn> line in lines)
+                {
+                    SendLine(session, line.Key, ChatChannel.DanceGroup, line.Value);
                 }
             }
         }

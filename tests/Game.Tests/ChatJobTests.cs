@@ -374,5 +374,47 @@ namespace Game.Tests
                 Assert.True(Job.RunUntil(() => !UIMgr.IsUIShowing(UIFlag.ui_sendredenvelope)));
             }
         }
+
+        /// <summary>
+        /// A line said on the dance group's channel is there again after a new login: the connection
+        /// drops, the disconnect box's button brings back the login screen (the chat is cleared),
+        /// and the role logs in with its account: its group's lines come back with the world.
+        /// </summary>
+        [Fact]
+        public void DanceGroupLineRestoredAfterANewLogin()
+        {
+            if (!MyDanceGroupData.HasDanceGroup)
+            {
+                UIMgr.ShowUISync(UIFlag.ui_dancegrouphall, null);
+                Job.Shown<DanceGroupHallUI_Control>(UIFlag.ui_dancegrouphall).RequestCreateDanceGroup("Crew" + (++s_nSecond), "We dance", 1);
+                Assert.True(Job.RunUntil(() => MyDanceGroupData.HasDanceGroup));
+            }
+            UIMgr.ShowUISync(UIFlag.ui_mydancegroup, null);
+            MyDanceGroupUI_Control group = Job.Shown<MyDanceGroupUI_Control>(UIFlag.ui_mydancegroup);
+            Job.Click((MyDanceGroupUI_Post)Job.Field(group, "m_Post"), "OnClickChatBtn");
+            ChatUI_Ctrl chat = Job.Shown<ChatUI_Ctrl>(UIFlag.ui_chat);
+            string line = "kept line " + Environment.TickCount;
+            Say(chat, line);
+            Assert.True(Job.RunUntil(() => Heard(ChatChannel.DanceGroup, line)));
+            UIMgr.CloseUI(chat);
+            UIMgr.CloseUI(group);
+
+            m_World.Server.Sessions.Find(s => s.m_Account != null && s.m_Account.m_strName == m_World.Account).Close();
+            GameExitControl exit = UnityEngine.Object.FindObjectOfType<GameExitControl>();
+            Assert.True(Job.RunUntil(() => ((GameObject)Job.Field(exit, "m_HideObject")).activeSelf));
+            Job.Click(exit, "OnYesClickEvent");
+            OwnLoginControl own = Job.Shown<OwnLoginControl>(UIFlag.ui_ownlogin, 900);
+            Assert.False(Heard(ChatChannel.DanceGroup, line));
+            ((UIInput)Job.Field(own, "m_InputAccount")).text = m_World.Account;
+            ((UIInput)Job.Field(own, "m_InputPwd")).text = "secret1";
+            Job.Click(own, "OnLoginBtnClick");
+            Assert.True(Job.RunUntil(() => Heard(ChatChannel.DanceGroup, line), 900), "the group's line was not restored");
+            Assert.True(Job.RunUntil(() => UIMgr.IsUIShowing(UIFlag.ui_world) || UIMgr.IsUIShowing(UIFlag.ui_signin), 900));
+            if (UIMgr.IsUIShowing(UIFlag.ui_signin))
+            {
+                Job.Click(UIMgr.GetUIWnd(UIFlag.ui_signin), "OnClickCloseBtn");
+            }
+            Assert.True(Job.RunUntil(() => UIMgr.IsUIShowing(UIFlag.ui_world), 900));
+        }
     }
 }
