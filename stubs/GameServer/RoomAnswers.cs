@@ -80,6 +80,8 @@ namespace GameServer
             server.Register(GameMsgType.MSG_C2S_ReportRoundMark, rooms.OnReportRoundMark);
             server.Register(GameMsgType.MSG_C2S_EndRoom, rooms.OnEndRoom);
             server.Register(GameMsgType.MSG_C2S_GetRoomList, rooms.OnGetRoomList);
+            server.Register(GameMsgType.MSG_C2S_GetLanternRoomList, rooms.OnGetLanternRoomList);
+            server.Register(GameMsgType.MSG_C2S_ReportEffectChange, rooms.OnReportEffectChange);
             server.Register(GameMsgType.MSG_C2S_CreateRoom, rooms.OnLobbyCreateRoom);
             server.Register(GameMsgType.MSG_C2S_ChangeMusicInfo, rooms.OnChangeMusicInfo);
             server.Register(GameMsgType.MSG_C2S_LoadingStartRoomProgress, rooms.OnLoadingProgress);
@@ -157,6 +159,57 @@ namespace GameServer
                     res.m_RoomInfoList.Add(Brief(found[i]));
                 }
                 session.Send(res);
+            }
+        }
+
+        /// <summary>
+        /// The lobby's page of lantern rooms (6 to a page) of the asked zone (0: all); with m_bAll
+        /// false only the rooms not playing. Each tells zone 1, stage 1 and its dancers, as its room
+        /// data does (WriteLanternRoom).
+        /// </summary>
+        private void OnGetLanternRoomList(Session session, GameMsgType msgType, byte[] body)
+        {
+            LanternRoomListIn req = m_Server.Read<LanternRoomListIn>(session, body);
+            if (req == null)
+            {
+                return;
+            }
+            lock (m_Lock)
+            {
+                List<ServerRoom> found = new List<ServerRoom>();
+                foreach (ServerRoom room in m_Rooms.Values)
+                {
+                    if (room.m_Info.m_nRoomType == (byte)CreateRoomType.Lantern && (req.m_nZoneID == 0 || req.m_nZoneID == 1) && (req.m_bAll || !Started(room)))
+                    {
+                        found.Add(room);
+                    }
+                }
+                int first = req.m_nPage * PageSize;
+                int count = Math.Max(0, Math.Min(PageSize, found.Count - first));
+                session.Send(new BodyOut(GameMsgType.MSG_S2C_GetLanternRoomListRes, w =>
+                {
+                    w.PutUShort(req.m_nPage);
+                    w.PutUShort((ushort)found.Count);
+                    w.PutUShort((ushort)count);
+                    for (int i = first; i < first + count; ++i)
+                    {
+                        ServerRoom room = found[i];
+                        w.PutUInt(room.m_nRoomID);
+                        w.PutString(room.m_Info.m_strRoomName);
+                        w.PutBool(room.m_Info.m_bHasPwd);
+                        w.PutBool(Started(room));
+                        w.PutByte(1);
+                        w.PutByte(1);
+                        w.PutByte(MaxPos);
+                        w.PutBool(false);
+                        w.PutBool(false);
+                        w.PutBool(false);
+                        foreach (byte sex in Brief(room).m_szPlayerSex)
+                        {
+                            w.PutByte(sex);
+                        }
+                    }
+                }));
             }
         }
 
@@ -343,6 +396,41 @@ namespace GameServer
                 sync.m_nRound = req.m_nRound;
                 sync.m_nMark = req.m_nMark;
                 sync.m_nRank = req.m_nKeyRank;
+                foreach (Session other in room.m_Players.Keys)
+                {
+                    if (other != session)
+                    {
+                        other.Send(sync);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// A dancer's combo level changed: the room's others see its effect, with its mark so far in
+        /// the round (its total less the rounds' marks it reported).
+        /// </summary>
+        private void OnReportEffectChange(Session session, GameMsgType msgType, byte[] body)
+        {
+            GameMsg_C2S_ReportEffectChange req = m_Server.Read<GameMsg_C2S_ReportEffectChange>(session, body);
+            if (req == null)
+            {
+                return;
+            }
+            lock (m_Lock)
+            {
+                ServerRoom room = RoomOf(session);
+                if (room == null)
+                {
+                    return;
+                }
+                uint reported = 0;
+                room.m_Marks.TryGetValue(session, out reported);
+                GameMsg_S2C_SyncEffectState sync = new GameMsg_S2C_SyncEffectState();
+                sync.m_nDancerPos = room.m_Players[session].m_nRolePos;
+                sync.m_nRound = req.m_nRound;
+                sync.m_nMark = req.m_nMark > reported ? req.m_nMark - reported : 0;
+                sync.m_nSpecial = req.m_nSpecial;
                 foreach (Session other in room.m_Players.Keys)
                 {
                     if (other != session)
@@ -1373,6 +1461,17 @@ namespace GameServer
                 m_StrRoomPwd = DataIn.GetPerfixString();
                 m_nRoomType = DataIn.GetByte();
                 m_nPhoneOS = DataIn.GetByte();
+                return true;
+            }
+        }
+
+        public class LanternRoomListIn : GameMsg_C2S_GetLanternRoomList
+        {
+            public override bool doDecode(NetReadBuffer DataIn)
+            {
+                m_bAll = DataIn.GetBool();
+                m_nZoneID = DataIn.GetByte();
+                m_nPage = DataIn.GetUShort();
                 return true;
             }
         }
