@@ -73,6 +73,14 @@ namespace Game.Tests
             return row;
         }
 
+        /// <summary>
+        /// The cells of the bag's storage page.
+        /// </summary>
+        private static ItemBagStoreItem[] StoreCells(ItemBagControl bag)
+        {
+            return (ItemBagStoreItem[])Job.Field((ItemBagStoreGrid)Job.Field(bag, "m_StoreGrid"), "m_Cells");
+        }
+
         private static void ClickBagItem(ItemBagControl bag, uint itemType)
         {
             Job.Click(BagRow(bag, itemType), "OnClickItem");
@@ -123,10 +131,10 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void StorageTakesAnItemInAndGivesItBackAndGrowsForGold()
+        public void StorageTakesAnItemInAndGivesItBack()
         {
             ItemBagControl bag = OpenBag();
-            Assert.True(Job.RunUntil(() => ItemBagData.m_StorageCapacity == 10));
+            Assert.True(Job.RunUntil(() => ItemBagData.m_StorageCapacity > 0));
             MainPlayerItem roleItem = (MainPlayerItem)CommonLogicData.MainPlayer.RoleItem;
             Func<int> stored = () => roleItem.GetItemList(Item_Column.ItemBagColumn_Storage).FindAll(i => i != null && i.ItemInfo != null).Count;
             Func<bool> inBag = () => roleItem.GetItemList(Item_Column.ItemBagColumn_Expandable).Exists(i => i != null && i.ItemInfo != null && i.ItemInfo.m_nType == 50002);
@@ -143,19 +151,11 @@ namespace Game.Tests
             bag.OnPressItem(true);
             Assert.True(Job.RunUntil(() => bag.InArrange));
             bag.OnPressItem(false);
-            ItemBagStoreItem cell = EngineLoop.CreatePlaceholder("ItemBagStoreItem").AddComponent<ItemBagStoreItem>();
-            cell.InitItem(bag, roleItem.GetItemList(Item_Column.ItemBagColumn_Storage).Find(i => i != null && i.ItemInfo != null));
+            ItemBagStoreItem cell = Array.Find(StoreCells(bag), c => c.ItemBase != null && c.ItemBase.ItemInfo != null && c.ItemBase.ItemInfo.m_nType == 50002);
             Job.Click(cell, "OnClickToBag");
             Job.Click(bag, "OnClickArrangeFinish");
             Assert.True(Job.RunUntil(() => stored() == 0));
             Assert.True(Job.RunUntil(() => inBag()));
-
-            uint gold = CommonLogicData.MainPlayer.RoleAttr.Money;
-            cell.InitItem(bag, null);
-            Job.Click(cell, "OnClick");
-            Job.Click(Box, "OnClickYes");
-            Assert.True(Job.RunUntil(() => ItemBagData.m_StorageCapacity == 20));
-            Assert.True(Job.RunUntil(() => CommonLogicData.MainPlayer.RoleAttr.Money == gold - 100));
             Job.Click(bag, "OnClickSwitch");
             Job.Click(bag, "OnClickReturn");
             Job.Frames(10);
@@ -318,6 +318,32 @@ namespace Game.Tests
             Assert.True(Job.RunUntil(() => VIPData.Instance.VIPInfo.m_nExp > exp && !VIPData.Instance.VIPInfo.m_bCanGetGrowth));
             CloseBoxes();
             Job.Click(vip, "OnClick_Close");
+            Job.Frames(10);
+        }
+
+        /// <summary>
+        /// The storage page shows a free cell for each place the storage holds and locked cells after
+        /// them; a locked cell clicked and its cost agreed, the server grows the storage for gold and the
+        /// page shows the new free cells.
+        /// </summary>
+        [Fact]
+        public void StorageGrowsForGoldFromALockedCellOfItsPage()
+        {
+            ItemBagControl bag = OpenBag();
+            Assert.True(Job.RunUntil(() => ItemBagData.m_StorageCapacity > 0));
+            int capacity = ItemBagData.m_StorageCapacity;
+            Job.Click(bag, "OnClickSwitch");
+            ItemBagStoreItem[] cells = StoreCells(bag);
+            Assert.Equal(capacity, Array.FindAll(cells, c => c.ItemBase != null).Length);
+
+            uint gold = CommonLogicData.MainPlayer.RoleAttr.Money;
+            Job.Click(Array.Find(cells, c => c.ItemBase == null), "OnClick");
+            Job.Click(Box, "OnClickYes");
+            Assert.True(Job.RunUntil(() => ItemBagData.m_StorageCapacity == capacity + 10));
+            Assert.True(Job.RunUntil(() => CommonLogicData.MainPlayer.RoleAttr.Money == gold - 100));
+            Assert.True(Job.RunUntil(() => Array.FindAll(cells, c => c.ItemBase != null).Length == Math.Min(capacity + 10, cells.Length)));
+            Job.Click(bag, "OnClickSwitch");
+            Job.Click(bag, "OnClickReturn");
             Job.Frames(10);
         }
     }
