@@ -14,9 +14,9 @@ namespace GameServer
     /// <summary>
     /// The roles' items by column and index. A new role gets the clothes of the item table that
     /// fit its sex (in the cloth bag) and the table's expendables (a few of each). The item packet
-    /// sent with the role lists them in the layout PlayerItem.SerializeItem reads; wearing a cloth
-    /// moves it to the equip column (its slot) and what the slot held back to its place, and the
-    /// client gets each changed place as a RefreshItem. Using an item acts by its kind in the item
+    /// sent with the role lists them in the layout PlayerItem.SerializeItem reads; a worn cloth is
+    /// in the equip column (its slot) and stays at its place in the bag, and the client gets each
+    /// changed place as a RefreshItem. Using an item acts by its kind in the item
     /// table (see UseItems); the storage holds what the role moves there, up to the capacity it
     /// bought with gold.
     /// </summary>
@@ -225,12 +225,42 @@ namespace GameServer
         }
 
         /// <summary>
-        /// One place of the role's items as the client's RefreshItem reads it (empty or not).
+        /// One place of the role's items as the client's RefreshItem reads it (empty or not); a worn
+        /// cloth's other place (its bag place, or its slot) goes with it.
         /// </summary>
         public void SendPlace(Session session, ushort column, ushort index)
         {
             ServerItem item;
-            GetItems(session.m_Account.m_Role).TryGetValue(Key(column, index), out item);
+            SortedDictionary<uint, ServerItem> items = GetItems(session.m_Account.m_Role);
+            items.TryGetValue(Key(column, index), out item);
+            SendOnePlace(session, column, index, item);
+            foreach (uint key in PlacesOf(items, item))
+            {
+                if (key != Key(column, index))
+                {
+                    SendOnePlace(session, (ushort)(key >> 16), (ushort)(key & 0xFFFF), item);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The places that hold the item: a worn cloth is at its slot and at its place in the bag.
+        /// </summary>
+        private static List<uint> PlacesOf(SortedDictionary<uint, ServerItem> items, ServerItem item)
+        {
+            List<uint> places = new List<uint>();
+            foreach (KeyValuePair<uint, ServerItem> kv in items)
+            {
+                if (item != null && kv.Value == item)
+                {
+                    places.Add(kv.Key);
+                }
+            }
+            return places;
+        }
+
+        private static void SendOnePlace(Session session, ushort column, ushort index, ServerItem item)
+        {
             session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_RefreshItem, w =>
             {
                 w.PutUInt(item != null ? item.m_Info.m_nType : 0);
@@ -247,7 +277,8 @@ namespace GameServer
 
         /// <summary>
         /// Entries of (slot, column, index), each three shorts: wear the item at the place in the
-        /// slot, or take the slot off (column 5, index the slot).
+        /// slot, or take the slot off (column 5, index the slot). A worn cloth stays at its place in
+        /// the bag (the bag lists it, marked as worn, and takes it off from there).
         /// </summary>
         private void OnChangeEquip(Session session, GameMsgType msgType, byte[] body)
         {
@@ -270,10 +301,8 @@ namespace GameServer
                     if (worn != null)
                     {
                         items.Remove(Key(equip, slot));
-                        ushort free = AddItem(session.m_Account.m_Role, worn.m_Info, worn.m_nCount);
-                        items[Key((ushort)Item_Column.ItemBagColumn_ClothCapsule, free)].m_nEffectId = worn.m_nEffectId;
                         SendPlace(session, equip, slot);
-                        SendPlace(session, (ushort)Item_Column.ItemBagColumn_ClothCapsule, free);
+                        SendPlaces(session, items, worn);
                     }
                     continue;
                 }
@@ -284,16 +313,19 @@ namespace GameServer
                     return;
                 }
                 items[Key(equip, slot)] = item;
-                if (worn != null)
-                {
-                    items[Key(column, index)] = worn;
-                }
-                else
-                {
-                    items.Remove(Key(column, index));
-                }
-                SendPlace(session, column, index);
                 SendPlace(session, equip, slot);
+                if (worn != null && worn != item)
+                {
+                    SendPlaces(session, items, worn);
+                }
+            }
+        }
+
+        private static void SendPlaces(Session session, SortedDictionary<uint, ServerItem> items, ServerItem item)
+        {
+            foreach (uint key in PlacesOf(items, item))
+            {
+                SendOnePlace(session, (ushort)(key >> 16), (ushort)(key & 0xFFFF), item);
             }
         }
 
@@ -392,6 +424,12 @@ namespace GameServer
             {
                 ServerItem item = items[Key(place.mColumn, place.mIndex)];
                 items.Remove(Key(place.mColumn, place.mIndex));
+                // A worn cloth put in the storage is taken off.
+                foreach (uint worn in PlacesOf(items, item))
+                {
+                    items.Remove(worn);
+                    SendPlace(session, (ushort)(worn >> 16), (ushort)(worn & 0xFFFF));
+                }
                 ushort column = place.mColumn == storage ? (ushort)PrideLor.Client.Network.Item.CItemBase.GetColumn(item.m_Info) : storage;
                 ushort index = 0;
                 while (items.ContainsKey(Key(column, index)))

@@ -346,5 +346,32 @@ namespace Game.Tests
             Job.Click(bag, "OnClickReturn");
             Job.Frames(10);
         }
+    
+
+        /// <summary>
+        /// Two clothes put on from their bag rows and saved are worn; the worn hair keeps its row in the
+        /// bag (found by its name), and that row clicked and saved takes it off, the shoes still worn.
+        /// </summary>
+        [Fact]
+        public void AWornClothIsTakenOffFromItsBagRow()
+        {
+            ItemBagControl bag = OpenBag();
+            PlayerItem roleItem = CommonLogicData.MainPlayer.RoleItem;
+            ItemCloth_Type hair = (ItemCloth_Type)((CEquipItem)roleItem.GetItemByType(10001)).GetClothPos();
+            ItemCloth_Type shoes = (ItemCloth_Type)((CEquipItem)roleItem.GetItemByType(11201)).GetClothPos();
+            ClickBagItem(bag, 10001);
+            ClickBagItem(bag, 11201);
+            Assert.True(Job.RunUntil(() => bag.Fitting.FittingCloths[hair] != null && bag.Fitting.FittingCloths[shoes] != null));
+            Job.Click(bag, "OnClickSave");
+            Assert.True(Job.RunUntil(() => roleItem.GetCurrentEquip(hair) != null && roleItem.GetCurrentEquip(shoes) != null));
+
+            ClickBagItem(bag, 10001);
+            Assert.True(Job.RunUntil(() => bag.Fitting.FittingCloths[hair] == null));
+            Job.Click(bag, "OnClickSave");
+            Assert.True(Job.RunUntil(() => roleItem.GetCurrentEquip(hair) == null));
+            Assert.Equal(11201u, roleItem.GetCurrentEquip(shoes).ItemInfo.m_nType);
+            Job.Click(bag, "OnClickReturn");
+            Job.Frames(10);
+        }
     }
 }
