@@ -373,5 +373,40 @@ namespace Game.Tests
             Job.Click(bag, "OnClickReturn");
             Job.Frames(10);
         }
+    
+
+        /// <summary>
+        /// The mall's search panel: a name typed and searched shows only the goods whose name holds it,
+        /// another name its own goods, and a name no good holds shows none and tells so.
+        /// </summary>
+        [Fact]
+        public void MallSearchByNameShowsOnlyTheGoodsNamed()
+        {
+            UnityEngine.Object.FindObjectOfType<WorldScene>().gameObject.SendMessage("OnShopClick");
+            UIMallControl mall = Job.Shown<UIMallControl>(UIFlag.ui_mall);
+            MallGoodsGrid grid = (MallGoodsGrid)Job.Field(mall, "m_MallGoodsGrid");
+            Func<List<uint>> rows = () => new List<MallGoodsItem>(grid.GetComponentsInChildren<MallGoodsItem>()).FindAll(r => r.GoodsData != null).ConvertAll(r => r.GoodsData.m_nType);
+            Assert.True(Job.RunUntil(() => rows().Count > 2));
+
+            foreach (uint good in new uint[] { 10801, 11201 })
+            {
+                SearchMall(mall, MallGoodsData.GetMallGoods(good).m_ItemInfo.m_strName);
+                Assert.True(Job.RunUntil(() => rows().Count == 1 && rows()[0] == good), "rows for " + good + ": " + string.Join(",", rows()));
+            }
+            SearchMall(mall, "No such goods");
+            TipShown("Goods Search Goods Null");
+            CloseBoxes();
+            Assert.Empty(rows());
+            Job.Click(mall, "OnClick_Return");
+            Job.Shown<UIWnd>(UIFlag.ui_world);
+        }
+
+        private static void SearchMall(UIMallControl mall, string name)
+        {
+            Job.Click(mall, "OnClick_SearchGoods");
+            SearchUI search = mall.GetComponentInChildren<SearchUI>();
+            ((UIInput)Job.Field(search, "m_InputText")).text = name;
+            Job.Click(search, "OnClickSearchName");
+        }
     }
 }
