@@ -150,7 +150,7 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// A traditional, audition or heart-beat room from the lobby played without a beat: its rounds pass
+        /// A traditional, audition, heart-beat or super osu room from the lobby played without a beat: its rounds pass
         /// to the end of the music and the result screen shows the server's results in place of the match
         /// (the heart-beat's dancer in the team the server made).
         /// </summary>
@@ -158,6 +158,7 @@ namespace Game.Tests
         [InlineData(SongMode.Tradition)]
         [InlineData(SongMode.Audition)]
         [InlineData(SongMode.HeartBeat)]
+        [InlineData(SongMode.SuperOsu)]
         public void MatchOfTheModePlaysToTheResult(SongMode mode)
         {
             PlayToResult(mode, match => { });
