@@ -4,8 +4,10 @@ using PrideLor.Client.Common;
 using PrideLor.Client.Logic;
 
 /// <summary>
-/// The scene behaviour of the scene loaded last; Current is set when it wakes and cleared when it
-/// is destroyed. The camera can follow a target (CameraInFocus) or stay where it is (CameraFixed).
+/// The scene behaviour of the scene loaded last; Current (and the scene's camera, the current scene
+/// camera) is set when it wakes and cleared when it is destroyed. The camera can follow a target
+/// (CameraInFocus) or stay where it is (CameraFixed). The matches tell it the show time's begin and
+/// end, which the scene's dance effect graphs play.
 /// </summary>
 public class CSceneBehaviour : SceneBehaviourBase
 {
@@ -36,6 +38,7 @@ public class CSceneBehaviour : SceneBehaviourBase
     {
         Current = this;
         CommonLogicData.CurrentSceneBehaviour = this;
+        CommonLogicData.CurrentSceneCamera = CameraControl.TargetCamera;
     }
 
     void OnDestroy()
@@ -47,6 +50,28 @@ public class CSceneBehaviour : SceneBehaviourBase
         if (CommonLogicData.CurrentSceneBehaviour == this)
         {
             CommonLogicData.CurrentSceneBehaviour = null;
+            CommonLogicData.CurrentSceneCamera = null;
+        }
+    }
+
+    void OnBeginShowTime()
+    {
+        SendDanceEffectEvent("OnBeginShowTime");
+    }
+
+    void OnEndShowTime()
+    {
+        SendDanceEffectEvent("OnEndShowTime");
+    }
+
+    private void SendDanceEffectEvent(string fsmEvent)
+    {
+        for (int i = 0; i < m_DanceEffect.Length; i++)
+        {
+            if (m_DanceEffect[i] != null)
+            {
+                m_DanceEffect[i].SendEvent(fsmEvent);
+            }
         }
     }
 
