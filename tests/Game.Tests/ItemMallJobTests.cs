@@ -75,6 +75,14 @@ namespace Game.Tests
             return row;
         }
 
+        /// <summary>
+        /// The cells of the bag's storage page.
+        /// </summary>
+        private static ItemBagStoreItem[] StoreCells(ItemBagControl bag)
+        {
+            return (ItemBagStoreItem[])Job.Field((ItemBagStoreGrid)Job.Field(bag, "m_StoreGrid"), "m_Cells");
+        }
+
         private static void ClickBagItem(ItemBagControl bag, uint itemType)
         {
             Job.Click(BagRow(bag, itemType), "OnClickItem");
@@ -125,10 +133,10 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void StorageTakesAnItemInAndGivesItBackAndGrowsForGold()
+        public void StorageTakesAnItemInAndGivesItBack()
         {
             ItemBagControl bag = OpenBag();
-            Assert.True(Job.RunUntil(() => ItemBagData.m_StorageCapacity == 10));
+            Assert.True(Job.RunUntil(() => ItemBagData.m_StorageCapacity > 0));
             MainPlayerItem roleItem = (MainPlayerItem)CommonLogicData.MainPlayer.RoleItem;
             Func<int> stored = () => roleItem.GetItemList(Item_Column.ItemBagColumn_Storage).FindAll(i => i != null && i.ItemInfo != null).Count;
             Func<bool> inBag = () => roleItem.GetItemList(Item_Column.ItemBagColumn_Expandable).Exists(i => i != null && i.ItemInfo != null && i.ItemInfo.m_nType == 50002);
@@ -145,19 +153,11 @@ namespace Game.Tests
             bag.OnPressItem(true);
             Assert.True(Job.RunUntil(() => bag.InArrange));
             bag.OnPressItem(false);
-            ItemBagStoreItem cell = EngineLoop.CreatePlaceholder("ItemBagStoreItem").AddComponent<ItemBagStoreItem>();
-            cell.InitItem(bag, roleItem.GetItemList(Item_Column.ItemBagColumn_Storage).Find(i => i != null && i.ItemInfo != null));
+            ItemBagStoreItem cell = Array.Find(StoreCells(bag), c => c.ItemBase != null && c.ItemBase.ItemInfo != null && c.ItemBase.ItemInfo.m_nType == 50002);
             Job.Click(cell, "OnClickToBag");
             Job.Click(bag, "OnClickArrangeFinish");
             Assert.True(Job.RunUntil(() => stored() == 0));
             Assert.True(Job.RunUntil(() => inBag()));
-
-            uint gold = CommonLogicData.MainPlayer.RoleAttr.Money;
-            cell.InitItem(bag, null);
-            Job.Click(cell, "OnClick");
-            Job.Click(Box, "OnClickYes");
-            Assert.True(Job.RunUntil(() => ItemBagData.m_StorageCapacity == 20));
-            Assert.True(Job.RunUntil(() => CommonLogicData.MainPlayer.RoleAttr.Money == gold - 100));
             Job.Click(bag, "OnClickSwitch");
             Job.Click(bag, "OnClickReturn");
             Job.Frames(10);
@@ -485,6 +485,94 @@ namespace Game.Tests
                 Job.Click(mall, "OnClick_Return");
                 Assert.True(Job.RunUntil(() => UIMgr.IsUIShowing(UIFlag.ui_world)), "not back in the world");
             }
+        }
+
+        /// <summary>
+        /// The storage page shows a free cell for each place the storage holds and locked cells after
+        /// them; a locked cell clicked and its cost agreed, the server grows the storage for gold and the
+        /// page shows the new free cells.
+        /// </summary>
+        [Fact]
+        public void StorageGrowsForGoldFromALockedCellOfItsPage()
+        {
+            ItemBagControl bag = OpenBag();
+            Assert.True(Job.RunUntil(() => ItemBagData.m_StorageCapacity > 0));
+            int capacity = ItemBagData.m_StorageCapacity;
+            Job.Click(bag, "OnClickSwitch");
+            ItemBagStoreItem[] cells = StoreCells(bag);
+            Assert.Equal(capacity, Array.FindAll(cells, c => c.ItemBase != null).Length);
+
+            uint gold = CommonLogicData.MainPlayer.RoleAttr.Money;
+            Job.Click(Array.Find(cells, c => c.ItemBase == null), "OnClick");
+            Job.Click(Box, "OnClickYes");
+            Assert.True(Job.RunUntil(() => ItemBagData.m_StorageCapacity == capacity + 10));
+            Assert.True(Job.RunUntil(() => CommonLogicData.MainPlayer.RoleAttr.Money == gold - 100));
+            Assert.True(Job.RunUntil(() => Array.FindAll(cells, c => c.ItemBase != null).Length == Math.Min(capacity + 10, cells.Length)));
+            Job.Click(bag, "OnClickSwitch");
+            Job.Click(bag, "OnClickReturn");
+            Job.Frames(10);
+        }
+    
+
+        /// <summary>
+        /// Two clothes put on from their bag rows and saved are worn; the worn hair keeps its row in the
+        /// bag (found by its name), and that row clicked and saved takes it off, the shoes still worn.
+        /// </summary>
+        [Fact]
+        public void AWornClothIsTakenOffFromItsBagRow()
+        {
+            ItemBagControl bag = OpenBag();
+            PlayerItem roleItem = CommonLogicData.MainPlayer.RoleItem;
+            ItemCloth_Type hair = (ItemCloth_Type)((CEquipItem)roleItem.GetItemByType(10001)).GetClothPos();
+            ItemCloth_Type shoes = (ItemCloth_Type)((CEquipItem)roleItem.GetItemByType(11201)).GetClothPos();
+            ClickBagItem(bag, 10001);
+            ClickBagItem(bag, 11201);
+            Assert.True(Job.RunUntil(() => bag.Fitting.FittingCloths[hair] != null && bag.Fitting.FittingCloths[shoes] != null));
+            Job.Click(bag, "OnClickSave");
+            Assert.True(Job.RunUntil(() => roleItem.GetCurrentEquip(hair) != null && roleItem.GetCurrentEquip(shoes) != null));
+
+            ClickBagItem(bag, 10001);
+            Assert.True(Job.RunUntil(() => bag.Fitting.FittingCloths[hair] == null));
+            Job.Click(bag, "OnClickSave");
+            Assert.True(Job.RunUntil(() => roleItem.GetCurrentEquip(hair) == null));
+            Assert.Equal(11201u, roleItem.GetCurrentEquip(shoes).ItemInfo.m_nType);
+            Job.Click(bag, "OnClickReturn");
+            Job.Frames(10);
+        }
+    
+
+        /// <summary>
+        /// The mall's search panel: a name typed and searched shows only the goods whose name holds it,
+        /// another name its own goods, and a name no good holds shows none and tells so.
+        /// </summary>
+        [Fact]
+        public void MallSearchByNameShowsOnlyTheGoodsNamed()
+        {
+            UnityEngine.Object.FindObjectOfType<WorldScene>().gameObject.SendMessage("OnShopClick");
+            UIMallControl mall = Job.Shown<UIMallControl>(UIFlag.ui_mall);
+            MallGoodsGrid grid = (MallGoodsGrid)Job.Field(mall, "m_MallGoodsGrid");
+            Func<List<uint>> rows = () => new List<MallGoodsItem>(grid.GetComponentsInChildren<MallGoodsItem>()).FindAll(r => r.GoodsData != null).ConvertAll(r => r.GoodsData.m_nType);
+            Assert.True(Job.RunUntil(() => rows().Count > 2));
+
+            foreach (uint good in new uint[] { 10801, 11201 })
+            {
+                SearchMall(mall, MallGoodsData.GetMallGoods(good).m_ItemInfo.m_strName);
+                Assert.True(Job.RunUntil(() => rows().Count == 1 && rows()[0] == good), "rows for " + good + ": " + string.Join(",", rows()));
+            }
+            SearchMall(mall, "No such goods");
+            TipShown("Goods Search Goods Null");
+            CloseBoxes();
+            Assert.Empty(rows());
+            Job.Click(mall, "OnClick_Return");
+            Job.Shown<UIWnd>(UIFlag.ui_world);
+        }
+
+        private static void SearchMall(UIMallControl mall, string name)
+        {
+            Job.Click(mall, "OnClick_SearchGoods");
+            SearchUI search = mall.GetComponentInChildren<SearchUI>();
+            ((UIInput)Job.Field(search, "m_InputText")).text = name;
+            Job.Click(search, "OnClickSearchName");
         }
     }
 }
