@@ -320,5 +320,28 @@ namespace Game.Tests
             Job.Click(vip, "OnClick_Close");
             Job.Frames(10);
         }
+
+        /// <summary>
+        /// The mall's photo button takes a shot of the screen: the capture effect plays, and at its end the
+        /// sharing window opens with the shot; closing it leaves the mall, whose return goes back to the world.
+        /// </summary>
+        [Fact]
+        public void TheMallsPhotoButtonOpensTheSharingWindowWithTheShot()
+        {
+            UnityEngine.Object.FindObjectOfType<WorldScene>().gameObject.SendMessage("OnShopClick");
+            UIMallControl mall = Job.Shown<UIMallControl>(UIFlag.ui_mall);
+            PhotoCaptureControl photo = UnityEngine.Object.FindObjectOfType<PhotoCaptureControl>();
+            Job.Click(photo, "OnClickPhotoBtn");
+            Assert.True(Job.RunUntil(() => ((GameObject)Job.Field(photo, "m_AniCamera")).activeSelf), "no capture effect");
+            Assert.False(UIMgr.IsUIShowing(UIFlag.ui_communitysharing));
+            CommunitySharingUI_Ctrl sharing = Job.Shown<CommunitySharingUI_Ctrl>(UIFlag.ui_communitysharing);
+            Assert.NotNull(((UITexture)Job.Field(sharing, "m_PhotoTexture")).mainTexture);
+
+            Job.Click(sharing, "OnCloseClickEvent");
+            Assert.False(UIMgr.IsUIShowing(UIFlag.ui_communitysharing));
+            MallCartData.Clear();
+            Job.Click(mall, "OnClick_Return");
+            Assert.True(Job.RunUntil(() => UIMgr.IsUIShowing(UIFlag.ui_world)));
+        }
     }
 }

@@ -109,19 +109,6 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// A missing animation clip is a blank clip that ends on time: the capture effect that a role photo
-        /// shows (PHOTOCAPTURE_SHOW_EFFECT) opens the sharing window at its end, not before.
-        /// </summary>
-        [Fact]
-        public void CaptureEffectOpensSharingAtItsEnd()
-        {
-            PrideLor.Client.Common.Messengers.Messenger.Broadcast("PHOTOCAPTURE_SHOW_EFFECT");
-            Job.Frames(10);
-            Assert.False(UIMgr.IsUIShowing(UIFlag.ui_communitysharing));
-            Job.Shown<UIWnd>(UIFlag.ui_communitysharing, 60);
-        }
-
-        /// <summary>
         /// Placeholder references do not run out where the code follows them: every list grid of the dance
         /// group window, however deep, has its drag panel and row.
         /// </summary>

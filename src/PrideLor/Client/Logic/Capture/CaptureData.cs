@@ -1,5 +1,6 @@
 using System.Collections;
 using PrideLor.Client.Common;
+using PrideLor.Client.Common.Messengers;
 using UnityEngine;
 
 namespace PrideLor.Client.Logic.Capture
@@ -41,6 +42,10 @@ namespace PrideLor.Client.Logic.Capture
             m_Texture = new Texture2D(width, height, TextureFormat.RGB24, false);
             m_Texture.ReadPixels(new Rect(0, 0, width, height), 0, 0);
             m_Texture.Apply();
+
+            // The capture effect plays and, at its end, opens the sharing window with the shot
+            // (PhotoCaptureControl), as after a role's photo.
+            Messenger.Broadcast("PHOTOCAPTURE_SHOW_EFFECT");
 
             if (endCB != null)
             {
