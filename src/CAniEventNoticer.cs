@@ -55,7 +55,14 @@ public class CAniEventNoticer : MonoBehaviour
         {
             if (!m_Ani.IsPlaying(clip.Key))
             {
-                // A new play of the clip fires its events again.
+                // The frame in which the clip ran to its end fires the events due up to its end (one
+                // at the clip's length too); a new play of the clip fires its events again.
+                float played;
+                AnimationState ended = m_Ani[clip.Key];
+                if (m_PlayTime.TryGetValue(clip.Key, out played) && ended != null)
+                {
+                    Fire(clip.Value, Mathf.Min(played + Time.deltaTime * ended.speed, ended.length));
+                }
                 m_PlayTime.Remove(clip.Key);
                 for (int i = 0; i < clip.Value.Count; i++)
                 {
@@ -72,14 +79,19 @@ public class CAniEventNoticer : MonoBehaviour
                 time = state.time;
             }
             m_PlayTime[clip.Key] = time;
-            for (int i = 0; i < clip.Value.Count; i++)
+            Fire(clip.Value, time);
+        }
+    }
+
+    private void Fire(List<ClipEvent> events, float time)
+    {
+        for (int i = 0; i < events.Count; i++)
+        {
+            ClipEvent clipEvent = events[i];
+            if (!clipEvent.m_Fired && time >= clipEvent.m_Event.time)
             {
-                ClipEvent clipEvent = clip.Value[i];
-                if (!clipEvent.m_Fired && time >= clipEvent.m_Event.time)
-                {
-                    clipEvent.m_Fired = true;
-                    Notice(clipEvent.m_Event);
-                }
+                clipEvent.m_Fired = true;
+                Notice(clipEvent.m_Event);
             }
         }
     }
