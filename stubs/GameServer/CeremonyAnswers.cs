@@ -24,7 +24,7 @@ namespace GameServer
     {
         public const byte FreeCeremonies = 1;
         /// <summary>The money type the ceremony windows read as gold.</summary>
-        public const byte MoneyGold = 2;
+        public const byte MoneyGold = (byte)Money_Type.GoldCoin;
         public const uint ApplyPrice = 100;
         public const byte FreePraises = 1;
         public const uint PraisePrice = 10;

@@ -24,7 +24,7 @@ namespace GameServer
         public const uint InspirePrice = 50;
         public const uint ChancePrice = 100;
         /// <summary>The money type the challenge window reads as gold.</summary>
-        public const byte MoneyGold = 2;
+        public const byte MoneyGold = (byte)Money_Type.GoldCoin;
         public const SongMode Mode = SongMode.Rhythm;
         public static readonly uint[] Reward = { 50003 };
         public const uint BossID = 1;

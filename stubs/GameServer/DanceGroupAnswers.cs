@@ -101,7 +101,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A good of the group's shop: an item for gold (money type 2) and the contribution it takes.
+        /// A good of the group's shop: an item for gold and the contribution it takes.
         /// </summary>
         public class ShopGood
         {
@@ -116,7 +116,7 @@ namespace GameServer
             new ShopGood() { m_nIndex = 1, m_nItemType = 50005, m_nGold = 100 },
             new ShopGood() { m_nIndex = 2, m_nItemType = 50001, m_nGold = 200, m_nContribution = 3 },
         };
-        public const byte ShopMoneyGold = 2;
+        public const byte ShopMoneyGold = (byte)Money_Type.GoldCoin;
 
         /// <summary>The music and scene the activities' matches are danced to.</summary>
         public const short MatchMusic = 101;

@@ -14,10 +14,11 @@ namespace GameServer
 {
     /// <summary>
     /// Each role's lantern progress: crystals, the highest open stage of each zone (stage 1 of zone 1
-    /// at first) and the stars of each stage played. A stage costs its crystals to the role who enters
-    /// it; its players' round marks add up to the stage's score, and when they have all ended, a score
-    /// reaching the stage's target wins it: the next stage opens (after a zone's last stage, the next
-    /// zone), with a star for each whole target reached (one for a stage without a target), up to three.
+    /// at first), the stars of each stage played and the lantern pieces. A stage costs its crystals to
+    /// the role who enters it; its players' round marks add up to the stage's score, and when they have
+    /// all ended, a score reaching the stage's target wins it: the next stage opens (after a zone's last
+    /// stage, the next zone), with a star for each whole target reached (one for a stage without a
+    /// target), up to three, and the role who entered it gets the stage's piece.
     /// </summary>
     public partial class LanternAnswers
     {
@@ -45,6 +46,7 @@ namespace GameServer
             public uint m_nVitTaken;
             public Dictionary<byte, byte> m_OpenStage = new Dictionary<byte, byte>() { { 1, 1 } };
             public Dictionary<int, byte> m_Stars = new Dictionary<int, byte>();
+            public Dictionary<uint, uint> m_Pieces = new Dictionary<uint, uint>();
 
             public byte OpenStage(byte zone)
             {
@@ -425,6 +427,12 @@ namespace GameServer
                     progress.m_OpenStage[(byte)(stage.m_nZone + 1)] = 1;
                 }
             }
+            if (win)
+            {
+                uint pieces;
+                progress.m_Pieces.TryGetValue(Pieces[0].m_nIndex, out pieces);
+                progress.m_Pieces[Pieces[0].m_nIndex] = pieces + 1;
+            }
             foreach (Session player in stage.m_Players)
             {
                 m_StageOf.Remove(player);
@@ -456,7 +464,11 @@ namespace GameServer
                     w.PutUShort(progress.TotalStars);
                     w.PutUInt(score / 100);
                     w.PutUShort(0);
-                    w.PutUShort(0);
+                    w.PutUShort((ushort)(win && player == stage.m_Players[0] ? 1 : 0));
+                    if (win && player == stage.m_Players[0])
+                    {
+                        PutStagePiece(w);
+                    }
                     w.PutBool(false);
                 }));
             }

@@ -346,5 +346,28 @@ namespace Game.Tests
             Job.Click(lobby, "OnBackBtnClick");
             Assert.True(Job.RunUntil(() => UIMgr.IsUIShowing(UIFlag.ui_world) && !UIMgr.IsUIShowing(UIFlag.ui_lobby), 900), "did not get back to the world");
         }
+
+        /// <summary>
+        /// The lantern world's pieces button: the lantern piece, priced in gold, shows gold as its money
+        /// and the role's gold against its price.
+        /// </summary>
+        [Fact]
+        public void LanternPieceShowsItsPriceInGold()
+        {
+            LanternControl world = ToLanternWorld();
+            Assert.True(Job.RunUntil(() => LanternData.m_ListPiece.Count > 0), "no pieces");
+            LanternInfomation info = (LanternInfomation)Job.Field(world, "m_LanternInfo");
+            Job.Click(info, "OnClickPiecesBtn");
+            LanternPiece panel = (LanternPiece)Job.Field(info, "m_Piece");
+            LanternPieceItem row = null;
+            Assert.True(Job.RunUntil(() => (row = Array.Find(panel.GetComponentsInChildren<LanternPieceItem>(), r => r.gameObject.activeInHierarchy)) != null), "no piece row");
+            Job.Click(row, "OnCheckPiece", true);
+            LanternPieceInfo piece = LanternData.m_ListPiece[0];
+            GlobUI_GoodsItem money = (GlobUI_GoodsItem)Job.Field(panel, "m_MoneyItem");
+            Assert.True(Job.RunUntil(() => Job.Field(money, "m_CurItemInfo") != null), "no money shown");
+            Assert.Same(PrideLor.Client.Data.StaticData.ItemDataMgr.GetByNumType(ItemNumerical_Type.Money), Job.Field(money, "m_CurItemInfo"));
+            Job.Click(panel, "OnClickCloseBtn");
+            BackToWorld();
+        }
     }
 }
