@@ -28,6 +28,10 @@ namespace GameServer
             public string m_strName = string.Empty;
             public string m_strPwd = string.Empty;
             public byte m_nScene;
+            /// <summary>
+            /// The theme (cloth effect transform) of a theme room switched to this room; 0: none.
+            /// </summary>
+            public uint m_nTheme;
             public Session m_Host;
             public List<Session> m_Guests = new List<Session>();
             public Dictionary<Session, byte> m_Device = new Dictionary<Session, byte>();
@@ -114,6 +118,24 @@ namespace GameServer
             AmuseRoom room = new AmuseRoom() { m_nRoomID = m_nNextRoomID++, m_strName = req.m_RoomName, m_strPwd = req.m_Password, m_nScene = req.m_SceneID, m_Host = session };
             m_Rooms.Add(room);
             Join(session, room);
+        }
+
+        /// <summary>
+        /// A theme room switched to an amusement room of its theme's scene: its host hosts it, and its
+        /// other players enter it.
+        /// </summary>
+        public void OpenThemeRoom(List<Session> players, Session host, string name, byte scene, uint theme)
+        {
+            AmuseRoom room = new AmuseRoom() { m_nRoomID = m_nNextRoomID++, m_strName = name, m_nScene = scene, m_nTheme = theme, m_Host = host };
+            m_Rooms.Add(room);
+            Join(host, room);
+            foreach (Session player in players)
+            {
+                if (player != host && !m_RoomOf.ContainsKey(player))
+                {
+                    Join(player, room);
+                }
+            }
         }
 
         private void OnTryEnterRoom(Session session, GameMsgType msgType, byte[] body)
@@ -204,7 +226,7 @@ namespace GameServer
                 w.PutByte(room.m_nScene);
                 w.PutByte(Capacity);
                 w.PutByte(0);
-                w.PutInt(0);
+                w.PutInt((int)room.m_nTheme);
                 w.PutUShort((ushort)room.m_Guests.Count);
                 foreach (Session guest in room.m_Guests)
                 {

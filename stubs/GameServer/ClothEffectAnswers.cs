@@ -1,11 +1,12 @@
-// Stand-in for the game server's cloth effects: raising a cloth's effect a level, putting a seal's effect on a cloth, and
-// each role's handbook progress of the effect suits.
+// Stand-in for the game server's cloth effects: raising a cloth's effect a level, putting a seal's effect on a cloth,
+// each role's handbook progress of the effect suits, and the effect suits' themes a role has (theme rooms).
 using System;
 using System.Collections.Generic;
 using System.IO;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data.Cloth;
 using PrideLor.Client.Data.GeneEffect;
+using PrideLor.Client.Data.Transform;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Player;
 
@@ -16,8 +17,12 @@ namespace GameServer
     /// (ItemAnswers). A level-up takes the cost the effect table names (items, then gold) and puts
     /// the next level's effect on the cloth; a seal (the item an effect is tied to) puts its
     /// effect for the cloth's part on the cloth, taking as many seals as the effect uses. A role's
-    /// handbook progress of a suit is the share of the suit's effects its clothes carry; the role
-    /// hears it on entering the world and after each change.
+    /// handbook progress of a suit is the share of the suit's effects its clothes carry. A role has
+    /// an effect suit's theme (a cloth effect transform of StaticData/clotheffecttransform.bytes,
+    /// with its powers) when its clothes carry an effect of the suit on each of the suit's parts; a
+    /// theme with the create-room power makes the role's theme rooms, switched to an amusement room
+    /// of the theme's scene. The role hears its progress and its suits on entering the world and
+    /// after each change.
     /// </summary>
     public class ClothEffectAnswers
     {
@@ -29,6 +34,7 @@ namespace GameServer
         private readonly GameServer m_Server;
         private readonly ItemAnswers m_Items;
         private ClothEffectStaticDataMgr m_Table;
+        private CTransfomrInfoMgr m_Themes;
 
         public ClothEffectAnswers(GameServer server, ItemAnswers items)
         {
@@ -36,9 +42,11 @@ namespace GameServer
             m_Items = items;
         }
 
-        public static ClothEffectAnswers Attach(GameServer server, ItemAnswers items)
+        public static ClothEffectAnswers Attach(GameServer server, ItemAnswers items, RoomAnswers rooms, AmusementAnswers amusement)
         {
             ClothEffectAnswers effects = new ClothEffectAnswers(server, items);
+            rooms.ThemeOf = effects.CreateRoomTheme;
+            rooms.ToThemeAmusementRoom = (players, host, name, theme) => amusement.OpenThemeRoom(players, host, name, effects.SceneOf(theme), theme);
             server.RoleEntered.Add(effects.OnRoleEntered);
             server.Register(GameMsgType.MSG_C2S_LevelUpEffect, effects.OnLevelUpEffect);
             server.Register(GameMsgType.MSG_C2S_ReplaceClothEffect, effects.OnReplaceClothEffect);
@@ -65,6 +73,96 @@ namespace GameServer
                 }
                 return m_Table;
             }
+        }
+
+        /// <summary>
+        /// The effect suits' themes of StaticData/clotheffecttransform.bytes.
+        /// </summary>
+        public CTransfomrInfoMgr Themes
+        {
+            get
+            {
+                if (m_Themes == null)
+                {
+                    CTransfomrInfoMgr themes = new CTransfomrInfoMgr();
+                    string path = Path.Combine(Path.Combine(m_Items.DataFolder, "StaticData"), "clotheffecttransform.bytes");
+                    XQFileStream file = new XQFileStream();
+                    if (File.Exists(path) && file.Open(File.ReadAllBytes(path)))
+                    {
+                        themes.LoadEffectTransfrom(file);
+                    }
+                    m_Themes = themes;
+                }
+                return m_Themes;
+            }
+        }
+
+        /// <summary>
+        /// The themes whose effect suit has each of its parts carried by a cloth of the role, with
+        /// their powers.
+        /// </summary>
+        public List<PlayerClothEffectSuit> SuitsOf(Role role)
+        {
+            HashSet<uint> carried = new HashSet<uint>();
+            foreach (ItemAnswers.ServerItem item in m_Items.GetItems(role).Values)
+            {
+                carried.Add(item.m_nEffectId);
+            }
+            List<PlayerClothEffectSuit> suits = new List<PlayerClothEffectSuit>();
+            foreach (CClothEffectTransformInfo theme in Themes.DicEffectTransfromInfo.Values)
+            {
+                ClothEffectSuitMgr suitEffects = Table.GetSuitMgr(theme.EffectSuitID);
+                if (suitEffects == null)
+                {
+                    continue;
+                }
+                HashSet<ushort> parts = new HashSet<ushort>();
+                HashSet<ushort> partsCarried = new HashSet<ushort>();
+                foreach (List<ClothEffectInfo> level in suitEffects.DicClothEffectInfo.Values)
+                {
+                    foreach (ClothEffectInfo effect in level)
+                    {
+                        parts.Add(effect.m_ItemClothType);
+                        if (carried.Contains(effect.m_EffectID))
+                        {
+                            partsCarried.Add(effect.m_ItemClothType);
+                        }
+                    }
+                }
+                if (parts.Count > 0 && partsCarried.SetEquals(parts))
+                {
+                    PlayerClothEffectSuit suit = new PlayerClothEffectSuit();
+                    suit.m_ClothEffectTransformID = theme.ID;
+                    suit.m_ListPowerID.AddRange(theme.ListPowerID);
+                    suits.Add(suit);
+                }
+            }
+            return suits;
+        }
+
+        private void SendSuits(Session session)
+        {
+            GameMsg_S2C_SyncClothEffectTransformInfo msg = new GameMsg_S2C_SyncClothEffectTransformInfo();
+            msg.m_ListSuit = SuitsOf(session.m_Account.m_Role);
+            session.Send(msg);
+        }
+
+        /// <summary>
+        /// The theme of the role's first suit with the create-room power; 0: none.
+        /// </summary>
+        public uint CreateRoomTheme(Session session)
+        {
+            PlayerClothEffectSuit suit = session.Role != null ? SuitsOf(session.Role).Find(s => s.HasPower(EClothEffectPower.CreateRoom)) : null;
+            return suit != null ? suit.m_ClothEffectTransformID : 0;
+        }
+
+        /// <summary>
+        /// The amusement scene of the theme.
+        /// </summary>
+        public byte SceneOf(uint theme)
+        {
+            CClothEffectTransformInfo info = Themes.GetClothEffectTransform(theme);
+            return info != null ? (byte)info.AmusementID : (byte)0;
         }
 
         private ItemAnswers.ServerItem ClothAt(Role role, ushort column, ushort index)
@@ -116,6 +214,7 @@ namespace GameServer
             {
                 SendProgress(session, suit.m_SuitID);
             }
+            SendSuits(session);
         }
 
         /// <summary>
@@ -157,6 +256,7 @@ namespace GameServer
             m_Items.SendPlace(session, column, slot);
             session.Send(new GameMsg_S2C_LevelUpEffectResult() { m_nColumn = column, m_nSlot = slot, m_EffectId = cloth.m_nEffectId });
             SendProgress(session, effect.m_SuitID);
+            SendSuits(session);
         }
 
         /// <summary>
@@ -187,6 +287,7 @@ namespace GameServer
             m_Items.SendPlace(session, column, slot);
             session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_ReplaceClothEffectResult, w => { }));
             SendProgress(session, effect.m_SuitID);
+            SendSuits(session);
         }
     }
 }

@@ -22,7 +22,7 @@ namespace GameServer
             VipAnswers.Attach(server, items);
             FriendAnswers friends = FriendAnswers.Attach(server);
             MailAnswers.Attach(server, friends, items);
-            AmusementAnswers.Attach(server, items);
+            AmusementAnswers amusement = AmusementAnswers.Attach(server, items);
             SocialAnswers social = SocialAnswers.Attach(server);
             ActivityAnswers activities = ActivityAnswers.Attach(server, items);
             QuestAnswers.Attach(server, items);
@@ -48,7 +48,7 @@ namespace GameServer
             RankingAnswers.Attach(server, rooms);
             MedalAnswers.Attach(server, items);
             HandbookAnswers.Attach(server, items);
-            ClothEffectAnswers.Attach(server, items);
+            ClothEffectAnswers.Attach(server, items, rooms, amusement);
             VehicleAnswers.Attach(server, items, weddings);
             ExchangeSealAnswers.Attach(server, items, activities);
             return server;

@@ -55,6 +55,13 @@ namespace GameServer
         public Func<ServerRoom, bool> EndsElsewhere;
 
         /// <summary>
+        /// The theme a role's theme room takes (0: none), and the switch of a theme room to an
+        /// amusement room of its theme (its players, its host, its name, the theme); null: none.
+        /// </summary>
+        public Func<Session, uint> ThemeOf;
+        public Action<List<Session>, Session, string, uint> ToThemeAmusementRoom;
+
+        /// <summary>
         /// The folder holding Stage/; by default the working folder's StreamingAssets.
         /// </summary>
         public string DataFolder = Path.Combine(Directory.GetCurrentDirectory(), "StreamingAssets");
@@ -170,6 +177,10 @@ namespace GameServer
             lock (m_Lock)
             {
                 ServerRoom room = NewRoom(session, req.m_strRoomName, req.m_strRoomPwd, req.m_nRoomType);
+                if (req.m_ThemeRoom && ThemeOf != null)
+                {
+                    room.m_Info.m_nClothEffectTransformID = ThemeOf(session);
+                }
                 session.Send(new GameMsg_S2C_CreateRoomSuc() { m_RoomInfo = Snapshot(room) });
             }
         }
@@ -925,13 +936,14 @@ namespace GameServer
             }
         }
 
+        public const byte SwitchToAmusement = 3;
         public const byte SwitchToLantern = 4;
         public const int SwitchSeconds = 3;
 
         /// <summary>
-        /// The host moves the room to a lantern room: everyone sees the countdown, then is in a
-        /// lantern room of the same number. The switch of a theme room to an amusement room (3)
-        /// needs a theme that no room here has (code 1).
+        /// The host moves the room to a lantern room, or a theme room to an amusement room of its
+        /// theme (code 1 for a room without): everyone sees the countdown, then is in a lantern room
+        /// of the same number, or in the amusement room.
         /// </summary>
         private void OnSwitchToOtherRoom(Session session, GameMsgType msgType, byte[] body)
         {
@@ -947,14 +959,35 @@ namespace GameServer
                 {
                     return;
                 }
-                byte error = req.m_nOtherRoomType == SwitchToLantern && room.m_Info.m_nRoomType == (byte)CreateRoomType.Normal ? (byte)0 : (byte)1;
+                bool theme = req.m_nOtherRoomType == SwitchToAmusement && room.m_Info.m_nClothEffectTransformID != 0 && ToThemeAmusementRoom != null;
+                byte error = theme || req.m_nOtherRoomType == SwitchToLantern && room.m_Info.m_nRoomType == (byte)CreateRoomType.Normal ? (byte)0 : (byte)1;
                 session.Send(new BodyOut(GameMsgType.MSG_S2C_SwitchToOtherRoomResult, w => w.PutByte(error)));
                 if (error != 0)
                 {
                     return;
                 }
                 SendAll(room, new BodyOut(GameMsgType.MSG_S2C_SwitchToOtherRoomTimeBegin, w => w.PutUInt(SwitchSeconds)));
-                room.m_SwitchTimer = new Timer(state => SwitchToLanternRoom(room), null, SwitchSeconds * 1000, Timeout.Infinite);
+                room.m_SwitchTimer = new Timer(state => { if (theme) SwitchToAmusementRoom(room); else SwitchToLanternRoom(room); }, null, SwitchSeconds * 1000, Timeout.Infinite);
+            }
+        }
+
+        private void SwitchToAmusementRoom(ServerRoom room)
+        {
+            lock (m_Lock)
+            {
+                room.m_SwitchTimer.Dispose();
+                room.m_SwitchTimer = null;
+                if (!m_Rooms.ContainsKey(room.m_nRoomID) || Started(room))
+                {
+                    return;
+                }
+                m_Rooms.Remove(room.m_nRoomID);
+                Session host = null;
+                foreach (KeyValuePair<Session, RoomPlayerInfo> player in room.m_Players)
+                {
+                    host = player.Value.m_bIsHost ? player.Key : host;
+                }
+                ToThemeAmusementRoom(new List<Session>(room.m_Players.Keys), host, room.m_Info.m_strRoomName, room.m_Info.m_nClothEffectTransformID);
             }
         }
 

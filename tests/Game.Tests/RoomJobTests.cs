@@ -368,5 +368,48 @@ namespace Game.Tests
         {
             Messenger<string, CallBKNoData>.RemoveListener("TIPBOX_SHOW_OK_PARAM2", OnTip);
         }
+
+        /// <summary>
+        /// A role whose clothes carry the Starlight suit's effects on each of its parts (the jeans take the
+        /// suit's seal) has its theme, with the create-room power: the create dialog offers the theme room,
+        /// the room made with it carries the theme, and its switch button, after the countdown of the room
+        /// switch window, takes the room to an amusement room of the theme.
+        /// </summary>
+        [Fact]
+        public void AThemeRoomMadeWithTheSuitsThemeSwitchesToItsAmusementRoom()
+        {
+            PrideLor.Client.Network.Item.CItemBase jeans = CommonLogicData.MainPlayer.RoleItem.GetItemByType(10901);
+            NetworkMgr.SendMsg(new PrideLor.Client.Network.Player.GameMsg_C2S_ReplaceClothEffect() { m_nClothColumn = jeans.m_nColumn, m_nClothSlot = jeans.m_nIndex, m_nEffectId = 1201 });
+            Assert.True(Job.RunUntil(() => new PrideLor.Client.Logic.ThemeCheck.ThemeCheckBase().GetHasPowerCount(EClothEffectPower.CreateRoom) > 0), "no suit");
+
+            LobbyUI_Ctrl lobby = ToLobby();
+            Job.Click(lobby, "OnCreateBtnClick");
+            LobbyUI_DCreateRoom create = (LobbyUI_DCreateRoom)Job.Field(lobby, "m_CreateRoomUI");
+            UICheckbox theme = (UICheckbox)Job.Field(create, "m_CreateThemeCheck");
+            Assert.True(theme.gameObject.activeSelf, "no theme room offered");
+            theme.isChecked = true;
+            Job.Click(create, "OnConfirmClick");
+            RoomUI_Control room = Job.Shown<RoomUI_Control>(UIFlag.ui_room);
+            uint themeID = RoomData.ClothEffectTransformID;
+            Assert.NotEqual(0u, themeID);
+
+            CallBKNoData yes = null;
+            Callback<string, CallBKNoData, CallBKNoData> ask = (tip, y, n) => yes = y;
+            Messenger<string, CallBKNoData, CallBKNoData>.AddListener("TIPBOX_SHOW_YRSNO_PARAM3", ask);
+            Job.Click(room, "OnClickBtnSwitch");
+            Messenger<string, CallBKNoData, CallBKNoData>.RemoveListener("TIPBOX_SHOW_YRSNO_PARAM3", ask);
+            yes();
+            Job.Shown<UI_ThemeRoomSwitchCtrl>(UIFlag.ui_themeroomswitch);
+            AmusementUI_Control amusement = Job.Shown<AmusementUI_Control>(UIFlag.ui_amusementroom, 1500);
+            Assert.Equal((int)themeID, PrideLor.Client.Logic.Amusement.AmusementData.m_ClothEffectTransformID);
+            Assert.True(PrideLor.Client.Logic.Amusement.AmusementData.m_IsHost);
+
+            ask = (tip, y, n) => yes = y;
+            Messenger<string, CallBKNoData, CallBKNoData>.AddListener("TIPBOX_SHOW_YRSNO_PARAM3", ask);
+            Job.Click(amusement, "OnClickBackBtn");
+            Messenger<string, CallBKNoData, CallBKNoData>.RemoveListener("TIPBOX_SHOW_YRSNO_PARAM3", ask);
+            yes();
+            Assert.True(Job.RunUntil(() => UIMgr.IsUIShowing(UIFlag.ui_world) && !UIMgr.IsUIShowing(UIFlag.ui_amusementroom), 1500), "did not get back to the world");
+        }
     }
 }

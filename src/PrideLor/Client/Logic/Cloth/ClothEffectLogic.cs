@@ -2,12 +2,14 @@ using PrideLor.Client.Common;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Item;
 using PrideLor.Client.Network.Player;
+using PrideLor.Client.Logic.ThemeCheck;
 
 namespace PrideLor.Client.Logic.Cloth
 {
     /// <summary>
-    /// Keeps the main player's cloth effects, handbook progress and colour progress in step with
-    /// what the server reports, before the screens listening to the same replies redraw.
+    /// Keeps the main player's cloth effects, handbook progress, colour progress and effect suits
+    /// (the theme checks') in step with what the server reports, before the screens listening to
+    /// the same replies redraw.
     /// </summary>
     public class ClothEffectLogic : BaseLogic
     {
@@ -27,6 +29,7 @@ namespace PrideLor.Client.Logic.Cloth
             NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_LevelUpEffectResult, OnLevelUpEffectResult);
             NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_RefreshClothEffectHandbookProgress, OnRefreshHandbookProgress);
             NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_RefreshSevenColorProgress, OnRefreshSevenColorProgress);
+            NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_SyncClothEffectTransformInfo, OnSyncClothEffectTransformInfo);
         }
 
         private void OnLevelUpEffectResult(GameMsgBase msg)
@@ -60,6 +63,15 @@ namespace PrideLor.Client.Logic.Cloth
             if (m != null && player != null && player.RoleItem != null)
             {
                 player.RoleItem.SetClothEffectSevenColorProgress(m.m_Progress);
+            }
+        }
+
+        private void OnSyncClothEffectTransformInfo(GameMsgBase msg)
+        {
+            GameMsg_S2C_SyncClothEffectTransformInfo m = msg as GameMsg_S2C_SyncClothEffectTransformInfo;
+            if (m != null)
+            {
+                ThemeCheckBase.SetClothEffectSuits(m.m_ListSuit);
             }
         }
     }

@@ -54,6 +54,7 @@ namespace PrideLor.Client.Logic.Ress
             tables.Add("studio", StaticData.StudioInfoMgr.LoadStudioInfo);
             tables.Add("handbook", StaticData.HandbookInfoMgr.Load);
             tables.Add("effect", StaticData.EffectInfoMgr.Load);
+            tables.Add("clotheffecttransform", StaticData.TransfomrInfoMgr.LoadEffectTransfrom);
             return tables;
         }
 

@@ -173,6 +173,7 @@ namespace PrideLor.Client.Logic.Room
             RoomColor = roomInfo.m_nRoomColor;
             RoomStatus = (LiveRoomStatus)roomInfo.m_nRoomState;
             DanceMode = (RoomDanceMode)roomInfo.m_nDanceMode;
+            ClothEffectTransformID = roomInfo.m_nClothEffectTransformID;
             ChangeChoosedMusic(roomInfo.m_nScene, roomInfo.m_nMusic, (SongMode)roomInfo.m_nMode, (SongLevel)roomInfo.m_nLevel);
             for (int i = 0; i < MaxDancerCount && i < roomInfo.m_szPosDancer.Length; ++i)
             {

@@ -31,6 +31,10 @@ namespace PrideLor.Client.Network.Lantern
         /// </summary>
         public byte m_nDanceMode;
         /// <summary>
+        /// The theme of a theme room: the cloth effect transform of its host's suit; 0: none.
+        /// </summary>
+        public uint m_nClothEffectTransformID;
+        /// <summary>
         /// RoomPosState of each dancer and audience position.
         /// </summary>
         public byte[] m_szPosDancer = new byte[MaxDancerPos];
@@ -45,7 +49,7 @@ namespace PrideLor.Client.Network.Lantern
 
         /// <summary>
         /// Wire order: id, name, password, password flag, room type, state, colour, scene, music
-        /// (short), mode, level, dance mode, 4 dancer position states, 4 audience position states,
+        /// (short), mode, level, dance mode, theme (uint), 4 dancer position states, 4 audience position states,
         /// then the dancers and the audience, each a ushort count and that many players.
         /// </summary>
         public void doDecode(NetReadBuffer DataIn)
@@ -62,6 +66,7 @@ namespace PrideLor.Client.Network.Lantern
             m_nMode = DataIn.GetByte();
             m_nLevel = DataIn.GetByte();
             m_nDanceMode = DataIn.GetByte();
+            m_nClothEffectTransformID = DataIn.GetUInt();
             for (int i = 0; i < MaxDancerPos; ++i)
             {
                 m_szPosDancer[i] = DataIn.GetByte();
@@ -107,6 +112,7 @@ namespace PrideLor.Client.Network.Lantern
             DataOut.PutByte(m_nMode);
             DataOut.PutByte(m_nLevel);
             DataOut.PutByte(m_nDanceMode);
+            DataOut.PutUInt(m_nClothEffectTransformID);
             for (int i = 0; i < MaxDancerPos; ++i)
             {
                 DataOut.PutByte(m_szPosDancer[i]);
