@@ -618,7 +618,8 @@ namespace Game.Tests
             Job.Click(Box, "OnClickYes");
             TipShown(SystemTips.GetTipsContent("DanceGroup_DismissGroupRes_0"));
             Assert.True(((UIImageButton)Job.Field(dismiss, "m_CancelBtn")).gameObject.activeSelf);
-            Assert.NotEqual(string.Empty, ((UILabel)Job.Field(dismiss, "m_TimeCount")).text);
+            // The countdown's time (days of the week left) is in the text, at the place its caller fills.
+            Assert.Matches(" [0-9]+" + SystemTips.GetTipsContent("ItemBag_Day"), ((UILabel)Job.Field(dismiss, "m_TimeCount")).text);
 
             Job.Click(dismiss, "OnClickCancelBtn");
             TipShown(SystemTips.GetTipsContent("DanceGroup_CancelDismissGroupRes_0"));

@@ -88,9 +88,9 @@ public class WindowTests : IDisposable
     [Fact]
     public void TipArgumentsAreFilledIn()
     {
-        string text = SystemTips.GetTipsContent("DanceGroup_EnterGroup", "Ann");
+        string text = SystemTips.GetTipsContent("DanceGroup_EnterGroup", string.Empty, "Ann");
         Assert.Contains("Ann", text);
-        Assert.DoesNotContain("{0}", text);
+        Assert.DoesNotContain("{1}", text);
         Assert.NotEqual("DanceGroup_EnterGroup", SystemTips.GetTipsContent("DanceGroup_EnterGroup"));
     }
 
