@@ -18,9 +18,13 @@ namespace PrideLor.Client.Data.Amusement
             return !file.IsFailed;
         }
 
+        /// <summary>
+        /// The table's scenes, in a list of the caller's own (the create dialog's type list sorts and
+        /// filters it in place).
+        /// </summary>
         public List<AmusementSceneData> GetAllAmusementSceneList()
         {
-            return m_Scenes;
+            return new List<AmusementSceneData>(m_Scenes);
         }
 
         public AmusementSceneData GetCrossLineAmusementSceneByID(int nSceneID)
