@@ -9,6 +9,7 @@ using PrideLor.Client.Logic.Role;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Guide;
 using PrideLor.Client.Network.HeartBeat;
+using PrideLor.Client.Network.Item;
 using PrideLor.Client.Network.Login;
 using PrideLor.Client.Network.Player;
 using PrideLor.Client.Network.SwitchLine;
@@ -32,6 +33,10 @@ namespace GameServer
         public byte m_nConstellation;
         public bool m_bCompleteDanceAni;
         public bool m_bCompleteTeachGuide;
+        /// <summary>
+        /// The function guides the role finished, as the client told them (RequestGuideFinish).
+        /// </summary>
+        public HashSet<GuideType> m_FinishedGuides = new HashSet<GuideType>();
         public byte m_nFaceStyle;
         /// <summary>
         /// The role's server-kept options (GameSettingType), each 0 or 1.
@@ -177,6 +182,7 @@ namespace GameServer
             Register(GameMsgType.MSG_C2S_CompleteDanceAni, OnCompleteDanceAni);
             Register(GameMsgType.MSG_C2S_SelectFace, OnSelectFace);
             Register(GameMsgType.MSG_C2S_CompleteTeachGuide, OnCompleteTeachGuide);
+            Register(GameMsgType.MSG_C2S_RequestGuideFinish, OnRequestGuideFinish);
             Register(GameMsgType.MSG_C2S_OptionSetting, OnOptionSetting);
             Register(GameMsgType.MSG_C2S_PlayerMoveTo, OnPlayerMoveTo);
             RolePacketWriters.Add(WriteRoleAttr);
@@ -539,6 +545,10 @@ namespace GameServer
             // A new role has seen neither the welcome clip nor the teaching.
             attr.CompleteDanceAni = role.m_bCompleteDanceAni;
             attr.CompleteTeachGuide = role.m_bCompleteTeachGuide;
+            foreach (GuideType guide in role.m_FinishedGuides)
+            {
+                attr.SetFinishGuide(guide, true);
+            }
             NetWriteBuffer buf = new NetWriteBuffer();
             attr.WriteAttr(buf);
             msg.m_Packets["RoleAttr"] = buf.ToArray();
@@ -755,6 +765,30 @@ namespace GameServer
             }
             role.m_bCompleteTeachGuide = true;
             session.Send(new GameMsg_S2C_CompleteTeachGuideSec());
+        }
+
+        /// <summary>
+        /// A function guide the client shows for the first time is kept as finished (the client
+        /// waits for no answer).
+        /// </summary>
+        private void OnRequestGuideFinish(Session session, GameMsgType msgType, byte[] body)
+        {
+            RequestGuideFinishIn req = Read<RequestGuideFinishIn>(session, body);
+            Role role = session.Role;
+            if (req == null || role == null)
+            {
+                return;
+            }
+            role.m_FinishedGuides.Add((GuideType)req.mGuideType);
+        }
+
+        public class RequestGuideFinishIn : GameMsg_C2S_RequestGuideFinish
+        {
+            public override bool doDecode(NetReadBuffer DataIn)
+            {
+                mGuideType = DataIn.GetUInt();
+                return true;
+            }
         }
 
         private void OnOptionSetting(Session session, GameMsgType msgType, byte[] body)

@@ -255,5 +255,23 @@ namespace Game.Tests
             Job.Click(row, "OnLineClick");
             Assert.True(Job.RunUntil(() => SwitchLineData.m_CurrentLineID == line && UIMgr.IsUIShowing(UIFlag.ui_world), 900), "not in the world on the line");
         }
+
+        /// <summary>
+        /// The room's guide, shown as the role first stands in a room, tells the server it is done:
+        /// the role data that comes again with a line switch knows it finished, so rooms show it no more.
+        /// </summary>
+        [Fact]
+        public void RoomGuideShownOnceStaysFinishedAfterALineSwitch()
+        {
+            UnityEngine.Object.FindObjectOfType<WorldScene>().gameObject.SendMessage("OnHallClick");
+            LobbyUI_Ctrl lobby = Job.Shown<LobbyUI_Ctrl>(UIFlag.ui_lobby);
+            Job.Click(lobby, "OnCreateBtnClick");
+            Job.Click((LobbyUI_DCreateRoom)Job.Field(lobby, "m_CreateRoomUI"), "OnConfirmClick");
+            Job.Click(Job.Shown<RoomUI_Control>(UIFlag.ui_room), "ClickLobbyBtn");
+            Job.Click(Job.Shown<LobbyUI_Ctrl>(UIFlag.ui_lobby), "OnBackBtnClick");
+            Assert.True(Job.RunUntil(() => UIMgr.IsUIShowing(UIFlag.ui_world)), "not in the world");
+            SwitchLine();
+            Assert.True(Me.RoleAttr.HasFinishGuide(PrideLor.Client.Network.Item.GuideType.RoomGuide));
+        }
     }
 }
