@@ -458,5 +458,30 @@ namespace Game.Tests
             yes();
             Assert.True(Job.RunUntil(() => UIMgr.IsUIShowing(UIFlag.ui_world) && !UIMgr.IsUIShowing(UIFlag.ui_amusementroom), 1500), "did not get back to the world");
         }
+
+        /// <summary>
+        /// The music window's mode strip: each mode brought to the dock is named in the window's brief
+        /// by its own row of the mode table.
+        /// </summary>
+        [Fact]
+        public void TheMusicWindowNamesTheModeAtTheDock()
+        {
+            RoomUI_Control room = CreateRoom();
+            Job.Click(room, "OnClickSetBtn");
+            MusicChooseUI_Control music = Job.Shown<MusicChooseUI_Control>(UIFlag.ui_musicchoose);
+            Assert.True(Job.RunUntil(() => music.ReadyShow), "the music window did not get ready");
+            MusicChooseUI_ModeList modes = (MusicChooseUI_ModeList)Job.Field(music, "m_ModeList");
+            UILabel name = (UILabel)Job.Field((MusicChooseUI_Briefing)Job.Field(music, "m_Brief"), "m_ModeName");
+            string[] names = { "Heartbeat", "Audition", "Rainbow", "Super Osu" };
+            for (SongMode mode = SongMode.HeartBeat; mode <= SongMode.SuperOsu; mode++)
+            {
+                DragToDock((UIDraggablePanel)Job.Field(modes, "m_ParentPanel"), Array.Find(modes.GetComponentsInChildren<MusicChooseUI_ModeItem>(), r => r.Mode == mode).transform, (Transform)Job.Field(modes, "m_Dock"));
+                Assert.True(Job.RunUntil(() => music.mTempMode == mode), "the mode at the dock was not chosen");
+                Assert.Equal(names[mode - SongMode.HeartBeat], name.text);
+            }
+            Job.Click(music, "OnClickCloseBtn");
+            Assert.True(Job.RunUntil(() => !UIMgr.IsUIShowing(UIFlag.ui_musicchoose)), "the music window did not close");
+            Leave();
+        }
     }
 }
