@@ -628,7 +628,8 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// A member buys a good of the group's shop, opened from the post page, with gold.
+        /// A member buys a good of the group's shop, opened from the post page, with gold (the detail names
+        /// gold as its price).
         /// </summary>
         [Fact]
         public void BuyInTheGroupShop()
@@ -640,6 +641,8 @@ namespace Game.Tests
             uint money = CommonLogicData.MainPlayer.RoleAttr.Money;
             DanceGroup_ShopExchangeItem row = Row<DanceGroup_ShopExchangeItem>(r => Job.Field(r, "m_ExchangeInfo") != null && ((DanceGroupShopExchangeInfo)Job.Field(r, "m_ExchangeInfo")).m_ExchangeItem.m_nItemID == 50005);
             Job.Click(row, "OnClickExchangeBtn");
+            GlobUI_GoodsItem price = ((List<GlobUI_GoodsItem>)Job.Field((ShopExchangeDetial)Job.Field(shop, "m_ExchangeDetial"), "m_ListItemRequest"))[0];
+            Assert.Equal("Gold", ((UILabel)Job.Field(price, "m_NameLabel")).text);
             Job.Click((ShopExchangeDetial)Job.Field(shop, "m_ExchangeDetial"), "OnClickExchangeBtn");
             Job.Click(Box, "OnClickYes");
             TipShown(SystemTips.GetTipsContent("DanceGroup_ShopExchangeRes_0"));

@@ -1,17 +1,18 @@
 namespace PrideLor.Client.Common
 {
     /// <summary>
-    /// Values that rewards and prices carry besides items. Alternative spellings share a value.
+    /// Values that rewards and prices carry besides items. Alternative spellings share a value; the
+    /// currencies are numbered as the messages number them (Money_Type): 1 M coin, 2 gold, 3 bound M coin.
     /// </summary>
     public enum ItemNumerical_Type : byte
     {
         None = 0,
-        Money = 1,
+        Money = 2,
         Mcoin = 1,
-        MBCoin = 2,
-        Mbcoin = 2,
-        Pt = 3,
-        PtBind = 4,
+        MBCoin = 3,
+        Mbcoin = 3,
+        Pt = 1,
+        PtBind = 3,
         EXP = 5,
         Exp = 5,
         Contribution = 6,
