@@ -349,7 +349,7 @@ namespace Game.Tests
 
         /// <summary>
         /// The lantern world's pieces button: the lantern piece, priced in gold, shows gold as its money
-        /// and the role's gold against its price.
+        /// and the role's gold against its price, and the pieces the role has against those it needs.
         /// </summary>
         [Fact]
         public void LanternPieceShowsItsPriceInGold()
@@ -366,6 +366,13 @@ namespace Game.Tests
             GlobUI_GoodsItem money = (GlobUI_GoodsItem)Job.Field(panel, "m_MoneyItem");
             Assert.True(Job.RunUntil(() => Job.Field(money, "m_CurItemInfo") != null), "no money shown");
             Assert.Same(PrideLor.Client.Data.StaticData.ItemDataMgr.GetByNumType(ItemNumerical_Type.Money), Job.Field(money, "m_CurItemInfo"));
+            Assert.Equal("Gold", ((UILabel)Job.Field(money, "m_NameLabel")).text);
+            string gold = ((UILabel)Job.Field(panel, "m_LabelMoneyCount")).text;
+            Assert.Contains(CommonLogicData.MainPlayer.RoleAttr.Money.ToString(), gold);
+            Assert.Contains(piece.m_MoneyCount.ToString(), gold);
+            string pieces = ((UILabel)Job.Field(panel, "m_LabelPieceCount")).text;
+            Assert.Contains(piece.m_PieceCount.ToString(), pieces);
+            Assert.Contains(piece.m_PieceDemanded.ToString(), pieces);
             Job.Click(panel, "OnClickCloseBtn");
             BackToWorld();
         }
