@@ -6,6 +6,7 @@ using PrideLor.Client.Logic.Divorce;
 using PrideLor.Client.Logic.Wedding;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Couple;
+using PrideLor.Client.Network.Player;
 using PrideLor.Client.Network.Wedding;
 using UnityEngine;
 using Xunit;
@@ -82,6 +83,37 @@ namespace Game.Tests
                 Assert.True(CoupleData.m_HasCouple);
                 Assert.Equal(partner.Role.RoleID, CoupleData.m_MyCoupleInfo.m_CoupleRoleId);
                 Assert.Equal(partner.Role.RoleName, CoupleData.m_MyCoupleInfo.m_CoupleName);
+                partner.Send(new GameMsg_C2S_RequestSeparate() { m_TargetId = CommonLogicData.MainPlayerID });
+                Assert.True(Job.RunUntil(() => !CoupleData.m_HasCouple));
+            }
+        }
+
+        /// <summary>
+        /// In the wedding room the role walks with the room screen's joystick: the partner hears the walk.
+        /// </summary>
+        [Fact]
+        public void AWalkInTheWeddingRoomReachesThePartner()
+        {
+            using (SecondClient partner = Partner("Walk"))
+            {
+                WeddingRoomUI_Control room = WeddingRoomJobTests.CreateRoom(partner);
+                PlayerMoveController walker = null;
+                Assert.True(Job.RunUntil(() => (walker = CommonLogicData.MainPlayer.GetComponent<PlayerMoveController>()) != null && JoystickControl.Singletion != null), "no joystick");
+                UICamera.lastTouchPosition = new Vector2(400, 0);
+                JoystickControl.Singletion.gameObject.SendMessage("OnPress", true);
+                Assert.True(Job.RunUntil(() => (Vector3)Job.Field(walker, "m_MoveDirection") != Vector3.zero), "the walk was not sent");
+                JoystickControl.Singletion.gameObject.SendMessage("OnPress", false);
+                GameMsg_S2C_PlayerMoveTo walk;
+                while ((walk = partner.WaitFor<GameMsg_S2C_PlayerMoveTo>(GameMsgType.MSG_S2C_PlayerMoveTo)).m_fDirectionX == 0 && walk.m_fDirectionZ == 0)
+                {
+                }
+                Assert.Equal(CommonLogicData.MainPlayerID, walk.m_nRoleID);
+                Assert.Equal((byte)SceneMove.WeddingOut, walk.m_nSceneID);
+
+                Job.Click(room, "OnClickBackBtn");
+                Job.Click(UnityEngine.Object.FindObjectOfType<TipsBoxControl>(), "OnClickYes");
+                Job.Click(Job.Shown<WeddingHallUI_Control>(UIFlag.ui_weddinghall), "OnClickBackBtn");
+                Assert.True(Job.RunUntil(() => UIMgr.IsUIShowing(UIFlag.ui_world)), "did not get back to the world");
                 partner.Send(new GameMsg_C2S_RequestSeparate() { m_TargetId = CommonLogicData.MainPlayerID });
                 Assert.True(Job.RunUntil(() => !CoupleData.m_HasCouple));
             }

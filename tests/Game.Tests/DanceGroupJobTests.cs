@@ -12,6 +12,7 @@ using PrideLor.Client.Logic.Room;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Activity;
 using PrideLor.Client.Network.DanceGroup;
+using PrideLor.Client.Network.Player;
 using PrideLor.Client.Network.Room;
 using UnityEngine;
 using Xunit;
@@ -335,6 +336,43 @@ namespace Game.Tests
                 // The reward's answer comes after its item.
                 Assert.True(Job.RunUntil(() => row.CurrentRewardInfo.m_nReceivedFlag == (byte)RecruitRewardFlag.UnReward), "the reward is not marked taken");
                 Job.Click(recruit, "OnCloseClickEvent");
+            }
+        }
+
+        /// <summary>
+        /// In the group's square the role walks with the square screen's joystick: the leader, in the
+        /// square since applying for the ceremony, hears the walk.
+        /// </summary>
+        [Fact]
+        public void AWalkInTheCeremonySquareReachesTheLeader()
+        {
+            using (SecondClient leader = Second("Walk"))
+            {
+                JoinByInvitation(leader, "Walk" + Environment.TickCount);
+                leader.Send(new GameMsg_C2S_RequestApplyCeremony());
+                Assert.Equal(0, leader.WaitFor<GameMsg_S2C_RequestApplyCeremonyRes>(GameMsgType.MSG_S2C_RequestApplyCeremonyRes).m_nErrorType);
+                OpenNotice("ShowCeremonyNotice");
+                TipShown(SystemTips.GetTipsContent("Ceremony_MsgBoxTipsCurLine"));
+                Job.Click(Box, "OnClickYes");
+                DanceGroup_CeremonyRoomWnd square = Job.Shown<DanceGroup_CeremonyRoomWnd>(UIFlag.ui_dancegroupceremonyroom, 1500);
+                PlayerMoveController walker = null;
+                Assert.True(Job.RunUntil(() => (walker = CommonLogicData.MainPlayer.GetComponent<PlayerMoveController>()) != null && JoystickControl.Singletion != null), "no joystick");
+                UICamera.lastTouchPosition = new Vector2(400, 0);
+                JoystickControl.Singletion.gameObject.SendMessage("OnPress", true);
+                Assert.True(Job.RunUntil(() => (Vector3)Job.Field(walker, "m_MoveDirection") != Vector3.zero), "the walk was not sent");
+                JoystickControl.Singletion.gameObject.SendMessage("OnPress", false);
+                GameMsg_S2C_PlayerMoveTo walk;
+                while ((walk = leader.WaitFor<GameMsg_S2C_PlayerMoveTo>(GameMsgType.MSG_S2C_PlayerMoveTo)).m_fDirectionX == 0 && walk.m_fDirectionZ == 0)
+                {
+                }
+                Assert.Equal(CommonLogicData.MainPlayerID, walk.m_nRoleID);
+                Assert.Equal((byte)SceneMove.CeremonyOut, walk.m_nSceneID);
+
+                Job.Click(square, "OnClickBackBtn");
+                TipShown(SystemTips.GetTipsContent("Ceremony_LeaveRoom"));
+                Job.Click(Box, "OnClickYes");
+                BackInTheWorld("the role is still in the square");
+                LeaveGroup();
             }
         }
     }
