@@ -18,6 +18,11 @@ namespace GameServer
         public const int MonthCardMCoin = 300;
 
         /// <summary>
+        /// A role's M coins: they come from real-money recharge only, which is never paid.
+        /// </summary>
+        public const uint MCoins = 0;
+
+        /// <summary>
         /// Recharge ranges (M coins) and the bound M coins given back per hundred in each.
         /// </summary>
         public static readonly int[][] Rules = new int[][] { new int[] { 1, 99, 5 }, new int[] { 100, 999, 10 }, new int[] { 1000, 99999, 15 } };

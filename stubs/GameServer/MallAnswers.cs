@@ -397,8 +397,10 @@ namespace GameServer
 
         /// <summary>
         /// The receiver, the bill (ReadBill), the note: goods given to a friend, or bought for the
-        /// role that asked for them, paid with the giver's gold, go into the receiver's bag; the
-        /// answer is the result with its tip.
+        /// role that asked for them, are paid in M coins (the gift must use M: the client shows its
+        /// bill in M coins only), which no role has, as payments are never paid: refused for want of
+        /// them; a bill they cover would put the goods into the receiver's bag. The answer is the
+        /// result with its tip.
         /// </summary>
         private void OnSend(Session session, byte[] body, GameMsgType answer)
         {
@@ -411,9 +413,9 @@ namespace GameServer
             List<MallGood> goods = new List<MallGood>();
             uint bill = 0;
             MallReturnType result = receiver == null || receiver == session.m_Account ? MallReturnType.MALL_PARAM_ERROR : ReadBill(r, goods, out bill);
-            if (result == MallReturnType.MALL_OK && !Pay(session, (int)bill))
+            if (result == MallReturnType.MALL_OK && bill > ChargeAnswers.MCoins)
             {
-                result = MallReturnType.MALL_BILL_CHANGE_NOTENOUGH;
+                result = MallReturnType.MALL_BILL_CASH_NOTENOUGH;
             }
             if (result == MallReturnType.MALL_OK)
             {

@@ -25,11 +25,6 @@ namespace GameServer
         /// </summary>
         public const uint RedEnvelopeValue = 10;
 
-        /// <summary>
-        /// A role's M coins: they come from real-money recharge only, which is never paid.
-        /// </summary>
-        public const uint MCoins = 0;
-
         private readonly GameServer m_Server;
         private readonly SocialAnswers m_Social;
         private readonly HashSet<uint> m_Anonymous = new HashSet<uint>();
@@ -131,7 +126,7 @@ namespace GameServer
             string error = pair == null ? "Blessing_NoCouple"
                 : pair.Has(self.m_nRoleID) ? "Blessing_Self"
                 : req.m_nRedEnvelopeValue == 0 ? "RedEnvelopeCount_Null"
-                : (ulong)req.m_nRedEnvelopeValue * RedEnvelopeValue > MCoins ? "Mall_Bill_Cash_Not_Enough" : null;
+                : (ulong)req.m_nRedEnvelopeValue * RedEnvelopeValue > ChargeAnswers.MCoins ? "Mall_Bill_Cash_Not_Enough" : null;
             if (error != null)
             {
                 session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_BlessingError, w => w.PutString(error)));

@@ -253,8 +253,13 @@ namespace Game.Tests
             Job.Frames(10);
         }
 
+        /// <summary>
+        /// Goods asked for by another role, bought for it from the message box's ask-for window: the
+        /// bill is in M coins, which the role has none of (payments are never paid), so the purchase
+        /// is refused, its gold kept and nothing given.
+        /// </summary>
         [Fact]
-        public void AFriendAskedForGoodsBuysThemForTheAskerWithItsGold()
+        public void GoodsAskedForByAFriendAreRefusedForWantOfMCoins()
         {
             using (SecondClient asker = new SecondClient("ask" + Environment.TickCount, "Asker" + Environment.TickCount))
             {
@@ -271,11 +276,11 @@ namespace Game.Tests
                 UIMgr.ShowUISync(asked.m_UIFlag, asked.m_WndData);
                 GoodsAskForBy window = Job.Shown<GoodsAskForBy>(UIFlag.ui_askforby);
                 Job.Click(window, "OnClickSend");
-                TipShown("The gift was sent.");
+                TipShown("Mall Bill Cash Not Enough");
                 CloseBoxes();
-                Assert.True(Job.RunUntil(() => CommonLogicData.MainPlayer.RoleAttr.Money == gold - 500));
-                GameMsg_S2C_RefreshItem got = asker.WaitFor<GameMsg_S2C_RefreshItem>(GameMsgType.MSG_S2C_RefreshItem);
-                Assert.Equal(10801u, got.nItemType);
+                Assert.Equal(gold, CommonLogicData.MainPlayer.RoleAttr.Money);
+                Assert.True(UIMgr.IsUIShowing(UIFlag.ui_askforby), "the ask-for window closed as after a purchase");
+                UIMgr.CloseUI(window);
             }
         }
 
@@ -399,11 +404,12 @@ namespace Game.Tests
 
         /// <summary>
         /// A good put in the cart from its mall row is given to a friend from the cart's present
-        /// panel (the friend picked from the panel's list, the gift confirmed): the giver pays its
-        /// gold price and the friend gets it in its bag.
+        /// panel (the friend picked from the panel's list, the gift confirmed though it must use M
+        /// coins): the role has none (payments are never paid), so the gift is refused, the giver's
+        /// gold kept and nothing given.
         /// </summary>
         [Fact]
-        public void AGiftFromTheCartIsPaidWithGoldAndReachesTheFriend()
+        public void AGiftFromTheCartIsRefusedForWantOfMCoins()
         {
             using (SecondClient friend = ActivityJobTests.Friend())
             {
@@ -428,10 +434,10 @@ namespace Game.Tests
                 uint gold = CommonLogicData.MainPlayer.RoleAttr.Money;
                 Job.Click(present, "OnClickSend");
                 Job.Click(Box, "OnClickYes");
-                TipShown("The gift was sent.");
+                TipShown("Mall Bill Cash Not Enough");
                 CloseBoxes();
-                Assert.True(Job.RunUntil(() => CommonLogicData.MainPlayer.RoleAttr.Money == gold - good.m_nPrice));
-                Assert.Equal(good.m_nType, friend.WaitFor<GameMsg_S2C_RefreshItem>(GameMsgType.MSG_S2C_RefreshItem).nItemType);
+                Assert.Equal(gold, CommonLogicData.MainPlayer.RoleAttr.Money);
+                Assert.True(MallCartData.ContainsKey(good.m_nType), "the cart was emptied as after a gift");
                 UIMgr.CloseUI(cart);
                 Job.Click(mall, "OnClick_Return");
                 if (Job.RunUntil(() => Box != null && Box.gameObject.activeSelf, 10))
