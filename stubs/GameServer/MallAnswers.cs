@@ -15,10 +15,10 @@ namespace GameServer
     /// VIP cards of the table, each priced in gold (pay type 3). A role starts with StartMoney gold,
     /// sent in its attributes; a purchase takes the price from it, puts the items in the bag through
     /// ItemAnswers and sends the changed places and the new money. Other pay types (M coins come
-    /// from real-money recharge) are refused. A role may give goods to another role, paid with its
-    /// gold, or ask another role online for goods; the one asked may buy them for it, with its own
-    /// gold, and the asker gets them in its bag. A role may wish for goods; another role may give
-    /// it a wished good, paid with the giver's gold.
+    /// from real-money recharge) are refused. A role may give goods to another role, or ask another
+    /// role online for goods, which the one asked may buy for it: both cost the giver M coins (see
+    /// OnSend), so they are refused. A role may wish for goods; another role may give it a wished
+    /// good, paid with the giver's gold.
     /// </summary>
     public class MallAnswers
     {

@@ -256,7 +256,7 @@ namespace Game.Tests
         /// <summary>
         /// Goods asked for by another role, bought for it from the message box's ask-for window: the
         /// bill is in M coins, which the role has none of (payments are never paid), so the purchase
-        /// is refused, its gold kept and nothing given.
+        /// is refused, its gold kept and the window left open.
         /// </summary>
         [Fact]
         public void GoodsAskedForByAFriendAreRefusedForWantOfMCoins()
