@@ -23,11 +23,11 @@ public partial class MainLogic : NetMonoBehaviour
     /// <summary>
     /// Stand-in for the platform's share of a photo file with its text to a social platform
     /// (platform and share window given as numbers). No social platform is present here, so
-    /// nothing is posted and no share reward follows.
+    /// nothing is posted (the log tells the text) and no share reward follows.
     /// </summary>
     public static void SharePhoto(string filePath, string content, string platform, string shareUI)
     {
-        Debug.LogWarning("MainLogic SharePhoto: no social platform, " + filePath + " not shared to " + platform + ".");
+        Debug.LogWarning("MainLogic SharePhoto: no social platform, " + filePath + " not shared to " + platform + ": " + content);
     }
 
     /// <summary>

@@ -1,5 +1,8 @@
 using System;
+using System.Buffers.Binary;
 using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
 using PrideLor.Client.Common;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Logic.Charge;
@@ -599,6 +602,39 @@ namespace Game.Tests
 
             Job.Click(sharing, "OnCloseClickEvent");
             Assert.False(UIMgr.IsUIShowing(UIFlag.ui_communitysharing));
+            MallCartData.Clear();
+            Job.Click(mall, "OnClick_Return");
+            Assert.True(Job.RunUntil(() => UIMgr.IsUIShowing(UIFlag.ui_world)));
+        }
+
+        /// <summary>
+        /// A shot shared from the sharing window: its file is a PNG of the shot's size, and the text passed on to
+        /// the social platform is not empty.
+        /// </summary>
+        [Fact]
+        public void ASharedPhotosFileIsAPictureAndItsTextIsNotEmpty()
+        {
+            UnityEngine.Object.FindObjectOfType<WorldScene>().gameObject.SendMessage("OnShopClick");
+            UIMallControl mall = Job.Shown<UIMallControl>(UIFlag.ui_mall);
+            Job.Click(UnityEngine.Object.FindObjectOfType<PhotoCaptureControl>(), "OnClickPhotoBtn");
+            CommunitySharingUI_Ctrl sharing = Job.Shown<CommunitySharingUI_Ctrl>(UIFlag.ui_communitysharing);
+            Texture shot = ((UITexture)Job.Field(sharing, "m_PhotoTexture")).mainTexture;
+            TextWriter console = Console.Out;
+            StringWriter shared = new StringWriter();
+            Console.SetOut(shared);
+            Job.Click(sharing, "OnWechatClick");
+            Console.SetOut(console);
+            Assert.False(UIMgr.IsUIShowing(UIFlag.ui_communitysharing));
+
+            byte[] png = File.ReadAllBytes((string)Job.Field(sharing, "m_FilePathTemp"));
+            Assert.Equal(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }, png[..8]);
+            Assert.Equal(shot.width, BinaryPrimitives.ReadInt32BigEndian(png.AsSpan(16)));
+            Assert.Equal(shot.height, BinaryPrimitives.ReadInt32BigEndian(png.AsSpan(20)));
+            MemoryStream rows = new MemoryStream();
+            new ZLibStream(new MemoryStream(png, 41, BinaryPrimitives.ReadInt32BigEndian(png.AsSpan(33))), CompressionMode.Decompress).CopyTo(rows);
+            Assert.Equal(shot.height * (shot.width * 4 + 1), rows.Length);
+            Assert.Matches(" not shared to 2: .", shared.ToString());
+
             MallCartData.Clear();
             Job.Click(mall, "OnClick_Return");
             Assert.True(Job.RunUntil(() => UIMgr.IsUIShowing(UIFlag.ui_world)));

@@ -1,6 +1,10 @@
 // Stand-in for the engine's cameras, renderers, meshes, materials, shaders and textures: they hold what is set and draw nothing.
 using System;
+using System.Buffers.Binary;
 using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Text;
 
 namespace UnityEngine
 {
@@ -640,7 +644,61 @@ namespace UnityEngine
         }
 
         public void LoadRawTextureData(byte[] data) { }
-        public byte[] EncodeToPNG() { return new byte[0]; }
+        /// <summary>
+        /// The pixels as a PNG (8-bit RGBA, top row first); a pixel never drawn is clear.
+        /// </summary>
+        public byte[] EncodeToPNG()
+        {
+            byte[] rows = new byte[height * (width * 4 + 1)];
+            for (int y = 0; y < height; y++)
+            {
+                for (int x = 0; x < width; x++)
+                {
+                    Color32 c = m_Pixels[(height - 1 - y) * width + x];
+                    int i = y * (width * 4 + 1) + 1 + x * 4;
+                    rows[i] = c.r;
+                    rows[i + 1] = c.g;
+                    rows[i + 2] = c.b;
+                    rows[i + 3] = c.a;
+                }
+            }
+            MemoryStream idat = new MemoryStream();
+            using (ZLibStream z = new ZLibStream(idat, CompressionLevel.Fastest, true))
+            {
+                z.Write(rows, 0, rows.Length);
+            }
+            byte[] ihdr = new byte[13];
+            BinaryPrimitives.WriteInt32BigEndian(ihdr, width);
+            BinaryPrimitives.WriteInt32BigEndian(ihdr.AsSpan(4), height);
+            ihdr[8] = 8;
+            ihdr[9] = 6;
+            MemoryStream png = new MemoryStream();
+            png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }, 0, 8);
+            WritePngChunk(png, "IHDR", ihdr);
+            WritePngChunk(png, "IDAT", idat.ToArray());
+            WritePngChunk(png, "IEND", new byte[0]);
+            return png.ToArray();
+        }
+
+        static void WritePngChunk(MemoryStream png, string type, byte[] data)
+        {
+            byte[] chunk = new byte[data.Length + 12];
+            BinaryPrimitives.WriteInt32BigEndian(chunk, data.Length);
+            Encoding.ASCII.GetBytes(type, 0, 4, chunk, 4);
+            data.CopyTo(chunk, 8);
+            uint crc = 0xFFFFFFFF;
+            for (int i = 4; i < chunk.Length - 4; i++)
+            {
+                crc ^= chunk[i];
+                for (int k = 0; k < 8; k++)
+                {
+                    crc = (crc & 1) != 0 ? (crc >> 1) ^ 0xEDB88320 : crc >> 1;
+                }
+            }
+            BinaryPrimitives.WriteUInt32BigEndian(chunk.AsSpan(chunk.Length - 4), ~crc);
+            png.Write(chunk, 0, chunk.Length);
+        }
+
         public byte[] EncodeToJPG() { return new byte[0]; }
         public byte[] EncodeToJPG(int quality) { return new byte[0]; }
         public void Compress(bool highQuality) { }

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data;
+using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Network.Music;
 using UnityEngine;
@@ -13,8 +14,8 @@ namespace PrideLor.Client.Logic.Ress
     /// <summary>
     /// Loads the static tables shipped with the client
     /// (CommonValue.InStaDataDir = StreamingAssets/StaticData/&lt;table&gt;.bytes).
-    /// The tables the login and create-role screens need load before login; the rest load once the
-    /// role is in. A table whose file is missing stays empty.
+    /// The tables the login and create-role screens need load before login; the rest, and the share
+    /// texts (StreamingAssets/Data/share.txt), load once the role is in. A table whose file is missing stays empty.
     /// </summary>
     public class ClientResourcesMgr
     {
@@ -93,6 +94,11 @@ namespace PrideLor.Client.Logic.Ress
                     yield return null;
                 }
                 LoadTable("chatmotion", new ChatMotionLoader());
+                string share = CommonValue.InDataDir + "Data/share.txt";
+                if (File.Exists(share))
+                {
+                    ShareContentMgr.ParseShareConfig(File.OpenRead(share));
+                }
             }
         }
 
