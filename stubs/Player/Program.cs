@@ -12,7 +12,8 @@ static class Program
 {
     const string StartScene = "GameStart";
     static readonly string[] s_StartScripts = { "MainCoroutine", "GameStart", "MainGame", "MainLogic", "LoginUI_Control",
-        "MsgWaitControl", "TipsBoxControl", "GameExitControl", "LoadingControl", "GuideBlockControl", "CommonUI", "PhotoCaptureControl" };
+        "MsgWaitControl", "TipsBoxControl", "GameExitControl", "LoadingControl", "GuideBlockControl", "CommonUI", "PhotoCaptureControl",
+        "ChatUI_ScrollAnCtrl", "ProcGuideControl" };
 
     static int Main(string[] args)
     {

@@ -483,5 +483,23 @@ namespace Game.Tests
             Assert.True(Job.RunUntil(() => !UIMgr.IsUIShowing(UIFlag.ui_musicchoose)), "the music window did not close");
             Leave();
         }
+
+        /// <summary>
+        /// A photo taken in a room window by the photo button it holds: the broadcast scroller is hidden for
+        /// the shot and shown again, and the sharing window opens with the shot.
+        /// </summary>
+        [Fact]
+        public void APhotoTakenInARoomWindow()
+        {
+            CreateRoom();
+            GameObject scroller = ((Camera)Job.Field(ChatUI_ScrollAnCtrl.Instance, "m_MainCamera")).gameObject;
+            Job.Click(UnityEngine.Object.FindObjectOfType<PhotoCaptureControl>(), "OnClickPhotoBtn");
+            Assert.False(scroller.activeSelf);
+            CommunitySharingUI_Ctrl sharing = Job.Shown<CommunitySharingUI_Ctrl>(UIFlag.ui_communitysharing);
+            Assert.NotNull(((UITexture)Job.Field(sharing, "m_PhotoTexture")).mainTexture);
+            Assert.True(scroller.activeSelf);
+            Job.Click(sharing, "OnCloseClickEvent");
+            Leave();
+        }
     }
 }
