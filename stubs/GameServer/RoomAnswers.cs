@@ -1104,8 +1104,8 @@ namespace GameServer
         public const int PageSize = 6;
 
         /// <summary>
-        /// Opens a room hosted by the player (who leaves any room first): rhythm, easy, scene and
-        /// music 1.
+        /// Opens a room hosted by the player (who leaves any room first): rhythm, easy, scene 1 and
+        /// music 101 (the music table's first song).
         /// </summary>
         private ServerRoom NewRoom(Session session, string name, string pwd, byte roomType)
         {
@@ -1118,7 +1118,7 @@ namespace GameServer
             room.m_Info.m_bHasPwd = room.m_Info.m_strRoomPwd.Length > 0;
             room.m_Info.m_nRoomType = roomType != 0 ? roomType : (byte)CreateRoomType.Normal;
             room.m_Info.m_nScene = 1;
-            room.m_Info.m_nMusic = 1;
+            room.m_Info.m_nMusic = 101;
             room.m_Info.m_nMode = (byte)SongMode.Rhythm;
             room.m_Info.m_nLevel = (byte)SongLevel.Easy;
             m_Rooms[room.m_nRoomID] = room;

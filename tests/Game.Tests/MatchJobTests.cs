@@ -37,13 +37,7 @@ namespace Game.Tests
             }
             if (!UIMgr.IsUIShowing(UIFlag.ui_room))
             {
-                Job.Click(UnityEngine.Object.FindObjectOfType<WorldScene>(), "OnHallClick");
-                LobbyUI_Ctrl lobby = Job.Shown<LobbyUI_Ctrl>(UIFlag.ui_lobby);
-                Job.Click(lobby, "OnCheckNormalRoom", true);
-                Job.Click(lobby, "OnCreateBtnClick");
-                LobbyUI_DCreateRoom create = (LobbyUI_DCreateRoom)Job.Field(lobby, "m_CreateRoomUI");
-                ((UIInput)Job.Field(create, "m_RoomName")).text = "Match room";
-                Job.Click(create, "OnConfirmClick");
+                CreateRoom();
             }
             Job.Click(Job.Shown<RoomUI_Control>(UIFlag.ui_room), "OnClickSetBtn");
             MusicChooseUI_Control music = Job.Shown<MusicChooseUI_Control>(UIFlag.ui_musicchoose);
@@ -62,6 +56,39 @@ namespace Game.Tests
                 play(match);
                 return UIMgr.IsUIShowing(UIFlag.ui_score);
             }, 1200), "no result");
+        }
+
+        /// <summary>
+        /// A new normal room from the world's hall, its lobby's create dialog.
+        /// </summary>
+        private static void CreateRoom()
+        {
+            Job.Click(UnityEngine.Object.FindObjectOfType<WorldScene>(), "OnHallClick");
+            LobbyUI_Ctrl lobby = Job.Shown<LobbyUI_Ctrl>(UIFlag.ui_lobby);
+            Job.Click(lobby, "OnCheckNormalRoom", true);
+            Job.Click(lobby, "OnCreateBtnClick");
+            LobbyUI_DCreateRoom create = (LobbyUI_DCreateRoom)Job.Field(lobby, "m_CreateRoomUI");
+            ((UIInput)Job.Field(create, "m_RoomName")).text = "Match room";
+            Job.Click(create, "OnConfirmClick");
+        }
+
+        /// <summary>
+        /// Back to the world from the result of an earlier match or its room, through the lobby.
+        /// </summary>
+        private static void BackToTheWorld()
+        {
+            if (UIMgr.IsUIShowing(UIFlag.ui_score))
+            {
+                MatchResultUI_Control result = (MatchResultUI_Control)UIMgr.GetUIWnd(UIFlag.ui_score);
+                Job.Click(result, "OnBackClick", result.gameObject);
+                Job.Shown<RoomUI_Control>(UIFlag.ui_room, 900);
+            }
+            if (UIMgr.IsUIShowing(UIFlag.ui_room))
+            {
+                Job.Click(UIMgr.GetUIWnd(UIFlag.ui_room), "ClickLobbyBtn");
+                Job.Click(Job.Shown<LobbyUI_Ctrl>(UIFlag.ui_lobby, 900), "ClickWorldBtn");
+            }
+            Job.Shown<WorldUI_Control>(UIFlag.ui_world, 900);
         }
 
         /// <summary>
@@ -180,18 +207,7 @@ namespace Game.Tests
         [Fact]
         public void OsuGuidePlaysThroughToTheWorld()
         {
-            if (UIMgr.IsUIShowing(UIFlag.ui_score))
-            {
-                MatchResultUI_Control result = (MatchResultUI_Control)UIMgr.GetUIWnd(UIFlag.ui_score);
-                Job.Click(result, "OnBackClick", result.gameObject);
-                Job.Shown<RoomUI_Control>(UIFlag.ui_room, 900);
-            }
-            if (UIMgr.IsUIShowing(UIFlag.ui_room))
-            {
-                Job.Click(UIMgr.GetUIWnd(UIFlag.ui_room), "ClickLobbyBtn");
-                Job.Click(Job.Shown<LobbyUI_Ctrl>(UIFlag.ui_lobby, 900), "ClickWorldBtn");
-            }
-            Job.Shown<WorldUI_Control>(UIFlag.ui_world, 900);
+            BackToTheWorld();
             Job.Click(UnityEngine.Object.FindObjectOfType<WorldUI_Control>(), "OnClick_GameSetting");
             AllSettingUI_Control setting = Job.Shown<AllSettingUI_Control>(UIFlag.ui_allgamesetting);
             Job.Click(setting, "OnViewGuid", true);
@@ -240,6 +256,38 @@ namespace Game.Tests
             Job.Shown<WorldUI_Control>(UIFlag.ui_world, 900);
             Assert.Equal(new byte[] { 0, 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13, 14 }, lines);
             Assert.Null(CommonLogicData.NpcPlayer);
+        }
+
+        /// <summary>
+        /// A new room's song is a song of the music table, kept as the music window opens; the host brings Super Osu
+        /// to the window's dock, clicks a song row of the mode and confirms: the server answers with that song.
+        /// </summary>
+        [Fact]
+        public void ASuperOsuSongChosenByItsRow()
+        {
+            BackToTheWorld();
+            CreateRoom();
+            Job.Click(Job.Shown<RoomUI_Control>(UIFlag.ui_room), "OnClickSetBtn");
+            MusicChooseUI_Control music = Job.Shown<MusicChooseUI_Control>(UIFlag.ui_musicchoose);
+            Assert.True(Job.RunUntil(() => music.ReadyShow), "the music window did not get ready");
+            Assert.Equal(RoomData.ChoosedSongID, music.mTempSong);
+
+            MusicChooseUI_ModeList modes = (MusicChooseUI_ModeList)Job.Field(music, "m_ModeList");
+            UIDraggablePanel panel = (UIDraggablePanel)Job.Field(modes, "m_ParentPanel");
+            Transform row = Array.Find(modes.GetComponentsInChildren<MusicChooseUI_ModeItem>(), r => r.Mode == SongMode.SuperOsu).transform;
+            Vector3 move = panel.transform.parent.InverseTransformPoint(((Transform)Job.Field(modes, "m_Dock")).position) - panel.transform.parent.InverseTransformPoint(row.position);
+            panel.Press(true);
+            panel.Drag(new Vector2(move.x, move.y));
+            panel.Press(false);
+            Assert.True(Job.RunUntil(() => music.mTempMode == SongMode.SuperOsu), "Super Osu was not chosen");
+
+            MusicChooseUI_SongItem song = null;
+            Assert.True(Job.RunUntil(() => (song = Array.Find(music.GetComponentsInChildren<MusicChooseUI_SongItem>(), r => r.ID != 0)) != null), "no song row");
+            Job.Click((UIButtonMessage)Job.Field(song, "m_MusicButton"), "OnClick");
+            Job.Click(music, "OnClickConfirmBtn");
+            Assert.True(Job.RunUntil(() => !UIMgr.IsUIShowing(UIFlag.ui_musicchoose)), "the music window did not close");
+            Assert.Equal(SongMode.SuperOsu, RoomData.ChoosedSongMode);
+            Assert.Equal(song.ID, RoomData.ChoosedSongID);
         }
     }
 }
