@@ -1007,5 +1007,34 @@ namespace Game.Tests
                 UIMgr.CloseUI(my);
             }
         }
+
+        /// <summary>
+        /// The records dragged far past their end on a row and let go spring back within the panel's
+        /// clip area: as many rows show in it as before the drag.
+        /// </summary>
+        [Fact]
+        public void TheRecordsDraggedPastTheirEndAndReleasedShowTheirRows()
+        {
+            using (SecondClient second = DanceGroupJobTests.Second("Back"))
+            {
+                MyDanceGroupUI_Control my = MyGroup();
+                Admit(my, second);
+                second.Send(new GameMsg_C2S_ExitDanceGroup());
+                Assert.True(Job.RunUntil(() => MyDanceGroupData.GetMemberCount() == 1), "the member did not leave");
+
+                Manage(my, "OnClickRecordBtn");
+                Func<MyDanceGroupUI_RecordItem[]> rows = () => Array.FindAll(UnityEngine.Object.FindObjectsOfType<MyDanceGroupUI_RecordItem>(), r => r.gameObject.activeInHierarchy);
+                Assert.True(Job.RunUntil(() => rows().Length > 1), "no records");
+                UIDragPanelContents contents = (UIDragPanelContents)Job.Field(rows()[0], "m_DragContent");
+                UIPanel panel = contents.draggablePanel.panel;
+                Func<int> inClip = () => Array.FindAll(rows(), r => Mathf.Abs(panel.transform.InverseTransformPoint(r.transform.position).y - panel.clipRange.y) <= panel.clipRange.w * 0.5f).Length;
+                int before = inClip();
+                contents.gameObject.SendMessage("OnPress", true);
+                contents.gameObject.SendMessage("OnDrag", new Vector2(0f, panel.clipRange.w * 10f));
+                contents.gameObject.SendMessage("OnPress", false);
+                Assert.True(Job.RunUntil(() => inClip() == before && !contents.draggablePanel.GetComponent<SpringPanel>().enabled), "the rows are not shown again: " + inClip() + " of " + before);
+                UIMgr.CloseUI(my);
+            }
+        }
     }
 }

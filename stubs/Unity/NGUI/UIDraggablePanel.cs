@@ -77,10 +77,30 @@ public class UIDraggablePanel : MonoBehaviour
         if (verticalScrollBar != null) verticalScrollBar.scrollValue = 0f;
     }
 
-    /// <summary>The contents are not measured here, so they always count as inside the bounds.</summary>
+    /// <summary>Brings the contents (the panel's active widgets) back within the clip area on the axes the panel moves on, at
+    /// once or by a spring; false if they were within.</summary>
     public bool RestrictWithinBounds(bool instant)
     {
-        return false;
+        if (panel == null) return false;
+        Vector2 min, max;
+        UITable.CalculateBounds(transform, transform, Vector3.zero, out min, out max);
+        Vector4 cr = panel.clipRange;
+        Vector3 constraint = new Vector3(shouldMoveHorizontally ? Constrain(min.x, max.x, cr.x, cr.z) : 0f, shouldMoveVertically ? Constrain(min.y, max.y, cr.y, cr.w) : 0f, 0f);
+        if (constraint.magnitude <= 0.001f) return false;
+        if (instant) MoveRelative(constraint);
+        else SpringPanel.Begin(gameObject, transform.localPosition + constraint, 13f);
+        return true;
+    }
+
+    /// <summary>The move that brings min..max within the clip area of centre and size on one axis; contents larger than the
+    /// area need only cover it.</summary>
+    static float Constrain(float min, float max, float centre, float size)
+    {
+        float spare = Mathf.Max(0f, max - min - size);
+        float low = centre - size * 0.5f - spare;
+        float high = centre + size * 0.5f + spare;
+        if (min < low) return low - min;
+        return max > high ? high - max : 0f;
     }
 
     public void DisableSpring()
@@ -98,6 +118,7 @@ public class UIDraggablePanel : MonoBehaviour
     {
         mPressed = pressed && enabled;
         if (mPressed) DisableSpring();
+        else if (enabled) RestrictWithinBounds(false);
     }
 
     public void Drag(Vector2 delta)

@@ -89,7 +89,7 @@ public class UITable : MonoBehaviour
         {
             Transform t = list[i];
             Vector2 min, max;
-            CalculateBounds(t, out min, out max);
+            CalculateBounds(t, t.parent, t.localPosition, out min, out max);
             Vector3 pos = t.localPosition;
             // Puts the top-left corner of the child's widgets at the current cell corner.
             pos.x += xOffset + padding.x - min.x;
@@ -119,13 +119,13 @@ public class UITable : MonoBehaviour
         return list;
     }
 
-    /// <summary>The rectangle the widgets under child cover, in child's parent space relative to child's position.</summary>
-    static void CalculateBounds(Transform child, out Vector2 min, out Vector2 max)
+    /// <summary>The rectangle the active widgets under child cover, in space's space relative to origin (none: a point at
+    /// origin).</summary>
+    internal static void CalculateBounds(Transform child, Transform space, Vector3 origin, out Vector2 min, out Vector2 max)
     {
         min = Vector2.zero;
         max = Vector2.zero;
         bool first = true;
-        Transform parent = child.parent;
         UIWidget[] widgets = child.GetComponentsInChildren<UIWidget>();
         for (int i = 0; i < widgets.Length; ++i)
         {
@@ -138,7 +138,7 @@ public class UITable : MonoBehaviour
             {
                 Vector3 corner = new Vector3(cx + (c == 0 ? -0.5f : 0.5f) * size.x, cy + (c == 0 ? -0.5f : 0.5f) * size.y, 0f);
                 Vector3 world = w.cachedTransform.TransformPoint(corner);
-                Vector3 local = (parent != null ? parent.InverseTransformPoint(world) : world) - child.localPosition;
+                Vector3 local = (space != null ? space.InverseTransformPoint(world) : world) - origin;
                 if (first)
                 {
                     min = new Vector2(local.x, local.y);
