@@ -19,10 +19,10 @@ namespace GameServer
         }
 
         /// <summary>
-        /// One player as AmusementPlayer.DoDecode reads it: at the origin, with its looks, device and
-        /// pose, and no vehicle.
+        /// The head of a player in a room as AmusementPlayer, StudioMsgPlayer and WeddingRoomPlayer read it: id, name,
+        /// sex and skin, with no dance group (name, position, badge, effect).
         /// </summary>
-        public static void PutAmusementPlayer(NetWriteBuffer w, GameServer server, Role role, Account account, bool host, int device, int pose)
+        public static void PutHead(NetWriteBuffer w, Role role)
         {
             w.PutUInt(role.m_nRoleID);
             w.PutString(role.m_strName);
@@ -32,6 +32,15 @@ namespace GameServer
             w.PutByte(0);
             w.PutUShort(0);
             w.PutUShort(0);
+        }
+
+        /// <summary>
+        /// One player as AmusementPlayer.DoDecode reads it: at the origin, with its looks, device and
+        /// pose, and no vehicle.
+        /// </summary>
+        public static void PutAmusementPlayer(NetWriteBuffer w, GameServer server, Role role, Account account, bool host, int device, int pose)
+        {
+            PutHead(w, role);
             w.PutBool(host);
             w.PutBool(false);
             w.PutUShort(0);

@@ -528,14 +528,7 @@ namespace GameServer
         {
             Role role = member.m_Role;
             Account account = m_Server.AccountOfRole(role.m_nRoleID);
-            w.PutUInt(role.m_nRoleID);
-            w.PutString(role.m_strName);
-            w.PutByte(role.m_nSex);
-            w.PutByte(role.m_nSkin);
-            w.PutString(string.Empty);
-            w.PutByte(0);
-            w.PutUShort(0);
-            w.PutUShort(0);
+            RoleOut.PutHead(w, role);
             w.PutBool(studio.m_Members[0] == member);
             w.PutByte(member.m_nState);
             w.PutBool(false);

@@ -369,14 +369,7 @@ namespace GameServer
         {
             Role role = account.m_Role;
             WeddingPlayerType type = room.m_Pair.Groom == account ? WeddingPlayerType.Groom : room.m_Pair.Bride == account ? WeddingPlayerType.Bride : WeddingPlayerType.Guest;
-            w.PutUInt(role.m_nRoleID);
-            w.PutString(role.m_strName);
-            w.PutByte(role.m_nSex);
-            w.PutByte(role.m_nSkin);
-            w.PutString(string.Empty);
-            w.PutByte(0);
-            w.PutUShort(0);
-            w.PutUShort(0);
+            RoleOut.PutHead(w, role);
             w.PutBool(room.m_nHostID == role.m_nRoleID);
             w.PutByte((byte)type);
             w.PutBool(false);
