@@ -104,7 +104,8 @@ namespace Game.Tests
 
             // The ticker's row of the hot announcement opens it too.
             tab.gameObject.SetActive(false);
-            ActivityUI_BriefItem brief = Array.Find(board.GetComponentsInChildren<ActivityUI_BriefItem>(), b => b.m_Info != null && b.m_Info.m_strAnnounceTitle == "Welcome");
+            ActivityUI_BriefItem brief = null;
+            Assert.True(Job.RunUntil(() => (brief = Array.Find(board.GetComponentsInChildren<ActivityUI_BriefItem>(), b => b.m_Info != null && b.m_Info.m_strAnnounceTitle == "Welcome")) != null), "the ticker has no row for the announcement");
             brief.gameObject.SendMessage("OnClick");
             Assert.True(tab.gameObject.activeSelf);
             UIMgr.CloseUI(board);

@@ -926,7 +926,9 @@ namespace Game.Tests
             room = Job.Shown<RoomUI_Control>(UIFlag.ui_room, 1500);
             Job.Click(room, "OnClickBackBtn");
             Job.Click(Box, "OnClickYes");
-            fairy = Job.Shown<DanceGroupFairyCtrl>(UIFlag.ui_dancegroup_fairy, 1500);
+            // The way back passes the world, which asks for the fairy land's config; its answer takes the role there.
+            Assert.True(Job.RunUntil(() => UIMgr.MainUI == UIFlag.ui_dancegroup_fairy && !PrideLor.Client.Logic.Scene.SceneSwitchMgr.IsSwitching, 1500), "not back in the fairy land");
+            fairy = Job.Shown<DanceGroupFairyCtrl>(UIFlag.ui_dancegroup_fairy);
             Assert.Equal(0u, RoomData.RoomID);
             Job.Click(fairy, "OnClickBack");
             DanceGroupJobTests.BackInTheWorld("the role is still in the fairy land");

@@ -489,6 +489,7 @@ namespace Game.Tests
                 Assert.Equal(CommonLogicData.MainPlayerID, asked.nAskForRoleID);
                 Assert.True(asked.dSelIndices.ContainsKey(good.GoodsData.m_nType));
                 Assert.True(Job.RunUntil(() => !askFor.gameObject.activeSelf), "the ask-for window stayed open");
+                Assert.True(Job.RunUntil(() => MallCartData.Data.Count == 0), "the ask-for's result did not empty the cart");
                 CloseBoxes();
                 Job.Click(cart, "OnClickClose");
                 Job.Click(mall, "OnClick_Return");

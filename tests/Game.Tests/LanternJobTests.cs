@@ -128,7 +128,8 @@ namespace Game.Tests
             Job.Click((LanternRoom_WndControl)Job.Field(room, "m_LanternRoom"), "OnClickLanternStageBtn");
             LanternMultiCtrl choose = Job.Shown<LanternMultiCtrl>(UIFlag.ui_lantern_multi_choose);
             Assert.True(Job.RunUntil(() => LanternData.m_CurZoneInfo != null && LanternData.m_CurZoneInfo.m_ZoneIndex == RoomData.CurZoneID), "no zone");
-            LanternMultiItem first = Array.Find(choose.GetComponentsInChildren<LanternMultiItem>(), i => i.StageIndex == 1);
+            LanternMultiItem first = null;
+            Assert.True(Job.RunUntil(() => (first = Array.Find(choose.GetComponentsInChildren<LanternMultiItem>(), i => i.StageIndex == 1)) != null), "no first stage");
             Job.Click(first, "OnClick");
             LanternStageInfoCtrl info = Job.Shown<LanternStageInfoCtrl>(UIFlag.ui_lantern_stage_info);
             Job.Click((LanternZone_StageInfo)Job.Field(info, "m_StageInfo"), "OnClickNextBtn");

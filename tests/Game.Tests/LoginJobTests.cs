@@ -180,7 +180,7 @@ namespace Game.Tests
                 Assert.True(role.m_bCompleteDanceAni);
                 Assert.True(role.m_bCompleteTeachGuide);
                 Assert.True(CommonLogicData.MainPlayer.RoleAttr.CompleteDanceAni);
-                Assert.True(CommonLogicData.MainPlayer.RoleAttr.CompleteTeachGuide);
+                Assert.True(Job.RunUntil(() => CommonLogicData.MainPlayer.RoleAttr.CompleteTeachGuide), "the client does not know the guide is done");
             }
             finally
             {
