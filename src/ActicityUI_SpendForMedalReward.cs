@@ -66,8 +66,8 @@ public class ActicityUI_SpendForMedalReward : NetMonoBehaviour
     /// </summary>
     public void InitMedalPackage()
     {
-        // These lines read the info before the null check below, so a null activity info throws
-        // here first.
+        // Nothing is shown until the activity info has arrived.
+        if (AllActivityData.m_MedalSpendActivitiInfo == null) return;
         m_ActiveTitle.text = AllActivityData.m_MedalSpendActivitiInfo.m_strTitle;
         m_ActiveContent.text = AllActivityData.m_MedalSpendActivitiInfo.m_strContent;
         m_ActiveTime.text = SystemTips.GetTipsContent("SpendReward_AcitveTime",
