@@ -219,6 +219,7 @@ public class ActivenessUI_Controller : UIMenuWnd
             System.Type type = msgBase.GetType();
             if (type == typeof(GameMsg_S2C_GetActivenessDataRes))
             {
+                ClearActiveness();
                 // 创建活跃度条目列表
                 InitItemsViewList();
                 // 创建活跃度奖励列表
@@ -384,8 +385,8 @@ public class ActivenessUI_Controller : UIMenuWnd
             {
                 ActivenessRewardInfo rewardInfo = rewardInfoList[i];
                 m_MinActivenessList.Add(rewardInfo.MinActiveness);
-                // There is no clearing here, so InitWnd replies arriving without a hide in between
-                // would add duplicate keys and throw.
+                // There is no clearing here; the data reply handler clears the old entries before
+                // this list is rebuilt.
                 GameObject itemObj = (GameObject)Instantiate(m_RewardItemObj);
                 if (itemObj != null)
                 {
