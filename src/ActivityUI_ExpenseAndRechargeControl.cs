@@ -76,8 +76,8 @@ public class ActivityUI_ExpenseAndRechargeControl : MonoBehaviour
 			return;
 		}
         string[] timestrdata = new string[3];
-        timestrdata[1] = global::PrideLor.Client.Common.CommonFunc.GetDateTimeByUnsignedInt32From1970(PrideLor.Client.Logic.Activity.AllActivityData.m_ExpenseAndRechargeDay.m_StartTime).ToString("yyyy-MM-dd hh:mm");
-        timestrdata[2] = global::PrideLor.Client.Common.CommonFunc.GetDateTimeByUnsignedInt32From1970(PrideLor.Client.Logic.Activity.AllActivityData.m_ExpenseAndRechargeDay.m_EndTime).ToString("yyyy-MM-dd hh:mm");
+        timestrdata[1] = global::PrideLor.Client.Common.CommonFunc.GetDateTimeByUnsignedInt32From1970(PrideLor.Client.Logic.Activity.AllActivityData.m_ExpenseAndRechargeDay.m_StartTime).ToString("yyyy-MM-dd HH:mm");
+        timestrdata[2] = global::PrideLor.Client.Common.CommonFunc.GetDateTimeByUnsignedInt32From1970(PrideLor.Client.Logic.Activity.AllActivityData.m_ExpenseAndRechargeDay.m_EndTime).ToString("yyyy-MM-dd HH:mm");
         m_ActiveTitle.text = PrideLor.Client.Logic.Activity.AllActivityData.m_ExpenseAndRechargeDay.m_strActivityName;
         m_ActiveTime.text = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("SpendReward_AcitveTime", timestrdata);
         // Line count of the rendered time text, used to push the content block down by one font

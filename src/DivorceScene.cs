@@ -82,9 +82,9 @@ public class DivorceScene : IDivorceScene
             if (actionInfo != null)
             {
                 string stateName = string.Empty;
-                // The action date is treated as seconds from 1970 and shown as a 12-hour clock
-                // with no AM or PM, for example 14:05 shows as 02:05.
-                string dateStr = CommonFunc.GetDateTimeByUnsignedInt32From1970(actionInfo.m_ActionDate).ToString("yyyy-MM-dd hh:mm");
+                // The action date is treated as seconds from 1970 and shown as a 24-hour clock,
+                // for example 14:05.
+                string dateStr = CommonFunc.GetDateTimeByUnsignedInt32From1970(actionInfo.m_ActionDate).ToString("yyyy-MM-dd HH:mm");
                 m_DivorceFSM.FsmVariables.GetFsmString("t").Value = dateStr;
 
                 switch (actionInfo.m_ActionType)

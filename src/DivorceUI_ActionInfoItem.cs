@@ -26,8 +26,8 @@ using System.Text;
         return;
       }
       m_Control = control;
-      // The hh format is a 12-hour clock with no AM/PM marker.
-      string dateStr = CommonFunc.GetDateTimeByUnsignedInt32From1970(actionInfo.m_ActionDate).ToString("yyyy-MM-dd hh:mm");
+      // The HH format is a 24-hour clock.
+      string dateStr = CommonFunc.GetDateTimeByUnsignedInt32From1970(actionInfo.m_ActionDate).ToString("yyyy-MM-dd HH:mm");
       string SenderInfo = string.Empty;
       if (!string.IsNullOrEmpty(actionInfo.m_SenderName))
       {

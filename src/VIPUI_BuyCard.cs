@@ -241,11 +241,10 @@ public class VIPUI_BuyCard : NetMonoBehaviour
         if (!m_bIsBuyVip)
         {
             CVIPInfo info = VIPData.Instance.VIPInfo;
-            // The expiry is shown in 12-hour "hh" format here, unlike the 24-hour countdown in
-            // VIPUI_Control.
+            // The expiry is shown on a 24-hour clock, like the countdown in VIPUI_Control.
             System.DateTime dt = PrideLor.Client.Common.CommonFunc.GetDateTimeByInt64From1970(info.m_nExpiredTime);
 
-            string strTips = SystemTips.GetTipsContent("VIP_BuyVIP_Success", new string[4] { string.Empty, m_lblTitleText.text, info.m_nLevel.ToString(), dt.ToString("yyyy-MM-dd hh:mm") });
+            string strTips = SystemTips.GetTipsContent("VIP_BuyVIP_Success", new string[4] { string.Empty, m_lblTitleText.text, info.m_nLevel.ToString(), dt.ToString("yyyy-MM-dd HH:mm") });
             TipsBoxMgr.ShowOKTipsBox(strTips, delegate { HideUIOnly(); });
             m_bIsBuyVip = true;
         }
@@ -263,7 +262,7 @@ public class VIPUI_BuyCard : NetMonoBehaviour
                 CVIPInfo info = VIPData.Instance.VIPInfo;
                 System.DateTime dt = PrideLor.Client.Common.CommonFunc.GetDateTimeByInt64From1970(info.m_nExpiredTime);
 
-                string strTips = SystemTips.GetTipsContent("VIP_BuyVIP_Success", new string[4] { string.Empty, m_lblTitleText.text, info.m_nLevel.ToString(), dt.ToString("yyyy-MM-dd hh:mm") });
+                string strTips = SystemTips.GetTipsContent("VIP_BuyVIP_Success", new string[4] { string.Empty, m_lblTitleText.text, info.m_nLevel.ToString(), dt.ToString("yyyy-MM-dd HH:mm") });
                 TipsBoxMgr.ShowOKTipsBox(strTips, delegate { HideUIOnly(); });
             }
             else
