@@ -210,6 +210,12 @@ public class ActivityUI_PictureList : MonoBehaviour
 				}
 			}
 			
+			// resume a spring that was halted by the drag
+			if ( m_IsMoving == true && m_sp != null && m_sp.enabled == false )
+			{
+				m_sp.enabled = true;
+			}
+
 			// unselect
 			m_IsDrag = false;
 			m_DragDuration = 0f;
