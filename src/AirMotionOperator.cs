@@ -121,7 +121,7 @@ public class TranditionalSingleOp : TranditionalOperator
         }
 
         mOpElem.End(rank);
-        if (rank == BeatResultRank.None)
+        if (rank == BeatResultRank.Miss || rank == BeatResultRank.None)
         {
             if (Ani != null)
             {
