@@ -91,11 +91,14 @@ public class AmusementInvite_Control : UIWnd
 
     void ResponseInvite(bool accept)
     {
-        NetworkMgr.SendMsg(new GameMsg_C2S_AmusementInviteResponse()
+        if (m_InviteData != null)
         {
-            m_bAccept = accept,
-            m_nRoomID = m_InviteData.m_RoomID,
-        });
+            NetworkMgr.SendMsg(new GameMsg_C2S_AmusementInviteResponse()
+            {
+                m_bAccept = accept,
+                m_nRoomID = m_InviteData.m_RoomID,
+            });
+        }
         UIMgr.HideUI(UIID);
     }
 }
