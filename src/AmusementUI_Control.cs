@@ -908,7 +908,6 @@ public class AmusementUI_Control : UIMenuWnd, ISingleActionHandler
             }
         }
 
-        m_RequestCoupleBtn.gameObject.SetActive(false);
     }
 
     private void OnClickArrowBtn()
