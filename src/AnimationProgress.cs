@@ -99,7 +99,7 @@ public class AnimationProgress : MonoBehaviour
 
             // Playing at speed 0 holds the first frame while isPlaying stays true for Update to
             // watch.
-            m_Animation.Play(PlayMode.StopAll);
+            m_Animation.Play(m_strClipName, PlayMode.StopAll);
         }
         else
         {
