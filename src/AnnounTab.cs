@@ -157,11 +157,15 @@ public class AnnounTab : MonoBehaviour
                     pItem.transform.localPosition = orgPosition + position;
                     pItem.transform.localScale = new Vector3(1, 1, 1);
 
-                    // The link moves down by the current row each time, so the moves add up over
-                    // all pictures, not once for each row.
+                    // The link moves down by one row height at the first picture of each new row.
                     Vector3 pos = hyperlinkPos;
-                    pos.y -= line * 110;
+                    if (index == 0 && line > 0)
+                    {
+                        pos.y -= 110;
+                    }
                     hyperlinkPos = pos;
+                    m_HyperMallBtn.transform.localPosition = hyperlinkPos;
+                    m_HyperRechargeBtn.transform.localPosition = hyperlinkPos;
 
                     // Icons load one after another, so each picture waits on the load before it.
                     IEnumerator itor = pItem.SetIcon(pList[i]);
