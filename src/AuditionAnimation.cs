@@ -551,6 +551,10 @@ public class AuditionAnimation : MonoBehaviour {
 		// 求计算的位置差
 		float distance = m_TimeLine.position.x - m_CheckLine.position.x;
 
+		// 未按空格或未完成按键序列，按失误处理
+		if (!mBeatValid || m_QueueCurRoundBall.Count > 0)
+			distance = float.MaxValue;
+
 		// 得到深度值和本轮评级   
 		mResult.AddRoundCheck(distance, mRoundBallCount);
 
