@@ -25,6 +25,8 @@ public class AuditionDrumBeat : MonoBehaviour
     }
     void OnPress(bool isPressed)
     {
+        if (!isPressed)
+            return;
         m_AuditionAnimation.OnDrumDown(m_BeatType);
     }
 
