@@ -52,7 +52,7 @@ public class AuditionResult
 	}
 
 	/// <summary>
-	/// Every branch increases the combo count. The rank value minus one indexes mBasePercent, so
+	/// Every in-window branch increases the combo count; an offset outside the window counts as a miss. The rank value minus one indexes mBasePercent, so
 	/// rank values must stay within 1 to 5.
 	/// </summary>
 	public void AddRoundCheck(float offset, int ballCount)
@@ -81,8 +81,8 @@ public class AuditionResult
 		}
 		else 
 		{
-			rank = BeatResultRank.Perfect;
-			mContinuousPCount.Value += 1;
+			AddRoundMiss(ballCount);
+			return;
 		}
 
         int _iBaseMark = _CalcuBaseMark(ballCount);

@@ -104,8 +104,8 @@ public class CRainbowBeatResult
         }
         else
         {
-            rank = BeatResultRank.Perfect;
-            mComboCount.Value += 1;
+            AddBeatMiss();
+            return;
         }
         // The combo already includes this beat. The multiplier is combo/10 in integer steps, and
         // 10 once the combo exceeds 100. The bonus is that multiplier times 10 percent, e.g. base

@@ -67,7 +67,8 @@ public class TranditionalResult
     }
 
     /// <summary>
-    /// Every checked round adds one to the streak. Only AddRoundMiss resets it.
+    /// Every checked round within the window adds one to the streak; an offset outside it counts as a
+    /// miss, and only AddRoundMiss resets the streak.
     /// </summary>
     public void AddRoundCheck(float offset, int ballCount)
     {
@@ -94,7 +95,8 @@ public class TranditionalResult
             }
             else
             {
-                resultRank = BeatResultRank.Perfect;
+                AddRoundMiss(ballCount);
+                return;
             }
             mContinuousPCount.Value += 1;
         }
