@@ -631,8 +631,8 @@ public class CMatchMarkBoard : MonoBehaviour
                 int selfPos = mTeamDancerMark[(int)roomPlayer.HBTeam].Pos;
                 if (selfPos == mTeamDancerMark.Length - 1 && selfPos != 0)
                 {
-                    // Returns false on both branches of this path.
-                    return false;
+                    // Returns true when this team holds the last position.
+                    return true;
                 }
             }
         }
