@@ -374,7 +374,8 @@ public class COsuAnimation : MonoBehaviour {
       
             
         }
-        StartCoroutine(PlayRankFx(go.transform, eRank));
+        if (eRank != default(BeatResultRank))
+            StartCoroutine(PlayRankFx(go.transform, eRank));
 
         // A key ball ends its round, so round scoring runs right after this note.
         if (coo.IsKeyBall)
@@ -491,13 +492,14 @@ public class COsuAnimation : MonoBehaviour {
 	void OnOsuRoundBeginCount(TimeLineElement tle)
 	{
 		int nRound = (int)tle.GetParamByIndex(1);
-		// The timeline parameter is zero-based, so it is shifted to a one-based round number.
+		// The timeline parameter is the round the tag closes, so the next round is one more;
+		// RoundCount is one past the last round, as the stage info counts on after each tag.
 		++nRound;
 
 		if ( m_RoundBeginCount != null )
 		{
-            // Example: with RoundCount 4, raw index 2 becomes nRound 3, and 4 == 3 + 1 shows the
-            // final-round banner instead of "Round 3".
+            // Example: with RoundCount 4 (three rounds), round 2's tag gives nRound 3, and
+            // 4 == 3 + 1 shows the final-round banner instead of "Round 3".
             if (Match.OsuStageInfo.RoundCount == nRound + 1)
             {
                 m_RoundBeginCount.ReBeginRoundCount(-1, false);
