@@ -150,7 +150,7 @@ public class COsuOpBaseMono : MonoBehaviour
     {
         if (!m_bEnd)
         {
-            OnEnd(BeatResultRank.Perfect);
+            OnEnd(BeatResultRank.Miss);
         }
     }
     void Update()

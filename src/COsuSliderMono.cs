@@ -117,7 +117,11 @@ public class COsuSliderMono : COsuOpBaseMono
             }
             else //timeGetFactor()ֵsliderϾڻŻᴦ
             {
-                OnFailed();
+                // A pressed slider that reached its end is Perfect; one never pressed is failed.
+                if (m_bPress)
+                    OnEnd(PrideLor.Client.Common.BeatResultRank.Perfect);
+                else
+                    OnFailed();
             }
         }
     }
