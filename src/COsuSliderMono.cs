@@ -142,7 +142,7 @@ public class COsuSliderMono : COsuOpBaseMono
     //ǰ˴˫ηص
     void OnPress(bool isPressed)
     {
-        if (!IsEnd)
+        if (!IsEnd && isPressed)
         {
             //1ûѹ״
             m_bPress = true;
