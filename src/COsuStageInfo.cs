@@ -331,9 +331,10 @@ public class COsuStageInfo : CMatchStageInfo
         else if (splitResult.Length == 8)//判断Hitobject个数为8
         {
             string[] subsplitResult = splitResult[5].Split('|');
+            int nCountBefore = m_OperatorList.Count;
 
-            // Line sliders with more than one target point are dropped, yet a Perfect is still
-            // added to the combo total below.
+            // Line sliders with more than one target point are dropped and add nothing to the
+            // combo total below.
             if (subsplitResult[0] == "L")
             {
                 if (subsplitResult.Length == 2)
@@ -367,6 +368,11 @@ public class COsuStageInfo : CMatchStageInfo
 
                 COsuOperatorSlide osuSlide = _CreateSlide(splitResult, subsplitResult, len);
                 AddOperatorToList(osuSlide);
+            }
+
+            if (m_OperatorList.Count == nCountBefore)
+            {
+                return;
             }
 
             if (allComboResult != null)

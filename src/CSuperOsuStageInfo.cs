@@ -282,13 +282,11 @@ public class CSuperOsuStageInfo : CMatchStageInfo
                     // the countdown equals end minus start in seconds.
                     longpress.CountDownTime = LongPressEndPosition - longpress.BeginTime;
                     AddOperatorToList( longpress );
+                    allComboResult.AddRank( BeatResultRank.Perfect );
+                    allCombo += allComboResult.LatestBeatMark.Value;
                 } else {
                     Debug.LogError( "Can not find the begin op,op positon is : " + longpress.Position );
                 }
-
-                // The combo counts even when no start was found and nothing was added.
-                allComboResult.AddRank( BeatResultRank.Perfect );
-                allCombo += allComboResult.LatestBeatMark.Value;
             }
         }
         else if ( s.Length == 7 )
@@ -325,7 +323,8 @@ public class CSuperOsuStageInfo : CMatchStageInfo
         else if ( s.Length == 8 )
         {
             string[] subResult = s[5].Split( new char[] { '|' } );
-            // Straight sliders with any number of points other than one are skipped but still add
+            int countBefore = m_OperatorList.Count;
+            // Straight sliders with any number of points other than one are skipped and add no
             // combo below.
             if ( subResult[0] == "L" )
             {
@@ -356,7 +355,7 @@ public class CSuperOsuStageInfo : CMatchStageInfo
             }
             // One combo for each pair of path entries, for example "B|1:2|3:4" has 3 parts, giving
             // 1 combo.
-            int combo = subResult.Length / 2;
+            int combo = m_OperatorList.Count == countBefore ? 0 : subResult.Length / 2;
             for ( int i = 0; i < combo; ++i )
             {
                 allComboResult.AddRank( BeatResultRank.Perfect );
