@@ -294,11 +294,10 @@ public class CSuperOsuAnimation : MonoBehaviour
     CSuperOsuRankFx GetRanks(BeatResultRank eRank)
     {
         CSuperOsuRankFx rank = null;
-        // For a Null rank the index is -1. That passes this check and then fails on the array
-        // lookup.
+        // For a Null rank the index is -1, so it gets no effect.
         int curIdx = (int)eRank - 1;
-        // Ranks beyond m_Ranks return null, and PlayRankFx then dereferences it.
-        if (curIdx < m_Ranks.Length)
+        // Ranks outside m_Ranks return null.
+        if (curIdx >= 0 && curIdx < m_Ranks.Length)
         {
             GameObject go = null;
             List<CSuperOsuRankFx> oRankFxs = m_oRanks[curIdx];
@@ -415,6 +414,10 @@ public class CSuperOsuAnimation : MonoBehaviour
     IEnumerator PlayRankFx(Transform t, BeatResultRank eRank)
     {
         CSuperOsuRankFx fx = GetRanks(eRank);
+        if (fx == null)
+        {
+            yield break;
+        }
 
         fx.PlayInPostion(t.position);
 
@@ -469,7 +472,8 @@ public class CSuperOsuAnimation : MonoBehaviour
     void OnOsuRoundBeginCount(TimeLineElement tle)
     {
         int nAccount = (int)tle.GetParamByIndex(1);
-        // The timeline index is 0-based and the banner number is 1-based.
+        // The timeline parameter is the round the tag closes, so the next round is one more;
+        // RoundCount is one past the last round, as the stage info counts on after each tag.
         nAccount += 1;
         if (m_RoundBeginCount != null)
         {
