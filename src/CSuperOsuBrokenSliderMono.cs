@@ -116,6 +116,7 @@ public class CSuperOsuBrokenSliderMono : CSuperOsuOpBaseMono
 
         m_PlayRing = false;
         m_bHasRelease = false;
+        m_bHasFail = false;
 
         PlayBeginAni();
     }
@@ -379,6 +380,12 @@ public class CSuperOsuBrokenSliderMono : CSuperOsuOpBaseMono
         // Presses are ignored until every link has spread.
         if (m_InBeginAni) return;
 
+        if (!isPress)
+        {
+            m_bHasRelease = true;
+            return;
+        }
+
         //be sure not in time offset
 
         if (!IsEnd)
@@ -565,6 +572,7 @@ public class CSuperOsuBrokenSliderMono : CSuperOsuOpBaseMono
         // Guards against double reporting; both the timeout path and the Miss rank can reach this.
         if (IsEnd) return;
         IsEnd = true;
+        m_bHasFail = true;
 
         if (m_MatchAni != null)
         {
