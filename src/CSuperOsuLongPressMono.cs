@@ -110,7 +110,16 @@ public class CSuperOsuLongPressMono : CSuperOsuOpBaseMono
     {
         if (!IsEnd)
         {
-            StartPress();
+            if (isPress)
+            {
+                StartPress();
+            }
+            else
+            {
+                BeatResultRank rank = CalutRankLongPress();
+                EndPress();
+                OnEnd(rank);
+            }
         }
     }
 
@@ -134,7 +143,7 @@ public class CSuperOsuLongPressMono : CSuperOsuOpBaseMono
         m_bStartSetTime = false;
 
         m_TimeRoot.SetActive(false);
-        SetEffect(true);
+        SetEffect(false);
     }
 
     //according to t to change the fillAmount
