@@ -27,8 +27,8 @@ public class COsuShortSliderMono : COsuOpBaseMono
             //дȡط
             //ʧЧķ
             this.gameObject.SetActive(true);
-            // This handler ends the note as Perfect, not as a failure.
-            OnEnd(BeatResultRank.Perfect);
+            // This handler ends the note as a failure, a Miss.
+            OnEnd(BeatResultRank.Miss);
         }
     }
 

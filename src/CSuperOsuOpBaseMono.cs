@@ -151,8 +151,8 @@ public class CSuperOsuOpBaseMono: MonoBehaviour
     }
 
     /// <summary>
-    /// Timeout path. It passes Perfect as the rank, so the Perfect effects play and m_MatchAni is
-    /// told Perfect.
+    /// Timeout path. It passes Miss as the rank, so the note is released and m_MatchAni is
+    /// told Miss.
     /// </summary>
     public void OnFailed()
     {
@@ -160,7 +160,7 @@ public class CSuperOsuOpBaseMono: MonoBehaviour
         {
             return;
         }
-        OnEnd(PrideLor.Client.Common.BeatResultRank.Perfect);
+        OnEnd(PrideLor.Client.Common.BeatResultRank.Miss);
     }
 
     void Update()
@@ -177,7 +177,7 @@ public class CSuperOsuOpBaseMono: MonoBehaviour
             {
                 // Guide starts GuideOffsetTime before the late edge of the Bad window, e.g. ring
                 // 0.75, offset 0, Bad 0.30, guide 0.2 gives 0.85s.
-                return m_RingTime + PrideLor.Client.Data.Setting.SystemSetting.Model3PerfectOffset() - m_Guide.GuideOffsetTime - OverallDifficulty[CSuperOsuOpBaseMono.s_nDifficultyLevel, 3];
+                return m_RingTime + PrideLor.Client.Data.Setting.SystemSetting.Model3PerfectOffset() - m_Guide.GuideOffsetTime + OverallDifficulty[CSuperOsuOpBaseMono.s_nDifficultyLevel, 3];
             }
             return 0;
         }
