@@ -317,11 +317,11 @@ public class COsuStageInfo : CMatchStageInfo
             float fBeginTime = 0.0f;
             float.TryParse(splitResult[2], out fBeginTime);
             rtOp.BeginTime = AdjustBeginTime(fBeginTime);
-            float.TryParse(splitResult[5], out fBeginTime);
-            // Field 5 is a raw end time in ms, turned into seconds after the adjusted begin time.
-            // It is not offset by the first-operator time as begin times are, so the two are
-            // measured differently.
-            rtOp.m_Duration = fBeginTime / 1000 - rtOp.BeginTime;
+            float fEndTime = 0.0f;
+            float.TryParse(splitResult[5], out fEndTime);
+            // Field 5 is the round's raw end time in ms; the duration is taken from the raw begin
+            // and end times of the tag.
+            rtOp.m_Duration = (fEndTime - fBeginTime) / 1000;
 
             AddOperatorToList(rtOp);
 

@@ -293,8 +293,8 @@ public class CSuperOsuStageInfo : CMatchStageInfo
         {
             // RoundTag
             bool bShowTime = false;
-            // This throws if no Metadata "Source" line came before the first round tag.
-            for ( int i = 0; i < mShowtimeRound.Length; ++i )
+            // No round gets a showtime if no Metadata "Source" line came before the first round tag.
+            for ( int i = 0; null != mShowtimeRound && i < mShowtimeRound.Length; ++i )
             {
                 int showRound = mShowtimeRound[i];
                 if ( m_nRoundCount == showRound )
@@ -310,10 +310,11 @@ public class CSuperOsuStageInfo : CMatchStageInfo
             float time = 0;
             float.TryParse( s[2], out time );
             roundTag.BeginTime = AdjustBeginTime( time );
-            float.TryParse( s[5], out time );
-            // The sixth field holds the round's end time in milliseconds but is not shifted by the
-            // first-operator offset as BeginTime is, so it only lines up when that offset is zero.
-            roundTag.m_Duration = time / 1000f - roundTag.BeginTime;
+            float endTime = 0;
+            float.TryParse( s[5], out endTime );
+            // The sixth field holds the round's end time in milliseconds; the duration is taken
+            // from the raw begin and end times of the tag.
+            roundTag.m_Duration = ( endTime - time ) / 1000f;
             AddOperatorToList( roundTag );
             ++m_nRoundCount;
             m_nCurrentRoundOperatorCount = 0;
