@@ -611,12 +611,12 @@ public class CartUnit :MonoBehaviour
         if (MallUtil.IsCoupon(m_mallGoods))
         {
             // The coupon share is paid in gold and the remainder in bound M. For example, 200 at a
-            // 30% rate gives 60 gold and 140 bound M. The original price keeps the full 200
-            // alongside the coupon part.
+            // 30% rate gives 60 gold and 140 bound M. The original price is split the same way,
+            // so its parts add up to the full 200.
             this.nCouponPrice = (uint)(this.nActualPrice * this.CouponRate / 100.0f);
             this.nActualPrice = this.nActualPrice - this.nCouponPrice;
             this.actualGP = new GoodsPrice(0, this.nCouponPrice, this.nActualPrice);
-            this.originGP = new GoodsPrice(0, this.nCouponPrice, this.nOriginPrice);
+            this.originGP = new GoodsPrice(0, this.nCouponPrice, this.nOriginPrice - this.nCouponPrice);
             uint vipCouponPriceM = (uint)(vipPriceM * this.CouponRate / 100.0f);
             vipPriceM -= vipCouponPriceM;
             this.vipGP = new GoodsPrice(0, vipCouponPriceM, vipPriceM);
