@@ -667,7 +667,7 @@ public class CatTreasure_Control : UIWnd
                 m_CurAniState = palyAnimation[m_CurAniClip.name];
                 if (null != m_CurAniState)
                 {
-                    if (null != eventsName)
+                    if (null != eventsName && !System.Array.Exists(m_CurAniClip.events, e => e.functionName == eventsName))
                     {
                         AnimationEvent eventHandle = new AnimationEvent();
                         eventHandle.functionName = eventsName;

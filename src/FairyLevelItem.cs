@@ -59,14 +59,21 @@ public class FairyLevelItem : MonoBehaviour
                 aniEvent.messageOptions = SendMessageOptions.RequireReceiver;
                 aniEvent.time = 0;
                 // Events at the start and end of the clip drive level changes. RequireReceiver
-                // means this object must handle OnFirstFrame and OnLastFrame.
-                clip.AddEvent(aniEvent);
+                // means this object must handle OnFirstFrame and OnLastFrame. The clip is shared by
+                // the level items, so each event is added once.
+                if (!System.Array.Exists(clip.events, e => e.functionName == "OnFirstFrame"))
+                {
+                    clip.AddEvent(aniEvent);
+                }
 				
                 aniEvent = new AnimationEvent();
                 aniEvent.functionName = "OnLastFrame";
                 aniEvent.messageOptions = SendMessageOptions.RequireReceiver;
                 aniEvent.time = m_CurAniState.length;
-                clip.AddEvent(aniEvent);
+                if (!System.Array.Exists(clip.events, e => e.functionName == "OnLastFrame"))
+                {
+                    clip.AddEvent(aniEvent);
+                }
             }
             else
             {
