@@ -122,7 +122,7 @@ public class CatWalkAmuseUI_RankControl : UIWnd {
                         m_headIcon1.InitHeadIcon(rankInfo1.m_nRoleID, rankInfo1.m_isBoy);
                     }
 
-                    m_rankItem1.InitRankListItem(rankInfo1, 1);
+                    m_rankItem1.InitRankListItem(rankInfo1, 0);
                 }
                 else
                 {
@@ -138,7 +138,7 @@ public class CatWalkAmuseUI_RankControl : UIWnd {
                         m_headIcon2.InitHeadIcon(rankInfo2.m_nRoleID, rankInfo2.m_isBoy);
                     }
 
-                    m_rankItem2.InitRankListItem(rankInfo2, 2);   
+                    m_rankItem2.InitRankListItem(rankInfo2, 1);   
                 }
                 else
                 {
@@ -154,7 +154,7 @@ public class CatWalkAmuseUI_RankControl : UIWnd {
                         m_headIcon3.InitHeadIcon(rankInfo3.m_nRoleID, rankInfo3.m_isBoy);
                     }
 
-                    m_rankItem3.InitRankListItem(rankInfo3, 3);
+                    m_rankItem3.InitRankListItem(rankInfo3, 2);
                 }
                 else
                 {
