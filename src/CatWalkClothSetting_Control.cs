@@ -323,6 +323,7 @@ public class CatWalkClothSetting_Control : UIWnd
             // Destruction runs on the global coroutine host because this window's coroutines were
             // just stopped and it may be hiding.
             MainCoroutine.mainCoroutine.StartCoroutine(m_playerBase.DestroyPlayer());
+            m_playerBase = null;
         }
         for (int i = 0; i < m_listSettingItems.Length; i++)
         {
