@@ -119,6 +119,7 @@ public class CatWalkClothSetting_Item : MonoBehaviour
         // A grid entry without clothes shows the create button instead of a portrait.
         if (m_dicCloths == null)
         {
+            m_isClothView = false;
             m_BtnCreateSetting.SetActive(true);
         }
         else if (m_RenderClothPhoto != null)
