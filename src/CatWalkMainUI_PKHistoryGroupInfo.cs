@@ -88,6 +88,7 @@ public class CatWalkMainUI_PKHistoryGroupInfo : MonoBehaviour
         if(!string.IsNullOrEmpty(m_strGroupIcon))
         {
             IconLoader.ReleaseTexture(m_strGroupIcon, DownLoadIconFinish);
+            m_strGroupIcon = null;
         }
         m_LeaderHeadIcon.ReleaseHeadIcon();
     }

@@ -225,6 +225,7 @@ public class CatWalkMainUI_RankItem : MonoBehaviour
         if (!string.IsNullOrEmpty(m_strGroupIcon))
         {
             IconLoader.ReleaseTexture(m_strGroupIcon, DownLoadIconFinish);
+            m_strGroupIcon = null;
         }
 
         HideAllItem();
