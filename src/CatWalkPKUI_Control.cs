@@ -355,10 +355,10 @@ public class CatWalkPKUI_Control : UIWnd
 		{
 			Debug.LogError("CatWalkPKUI_Control OnMessengerShowRoundResult, m_curRoundResult can not be null");
 		}
-		// The score panel stays disabled here as well as in ShowRoundResult.
+		// The score panel is enabled again once the result is hidden.
 		if (m_panelScoreNode != null)
 		{
-			m_panelScoreNode.enabled = false;
+			m_panelScoreNode.enabled = true;
 		}
 	}
 
