@@ -142,6 +142,11 @@ public class CatWalkPhotoUI_Control : UIWnd
 				// Stopping by name first keeps a repeated show from running two creation passes
 				// into the same list.
 				StopCoroutine("CreateAllPlayer");
+				for (int i = 0; i < m_listPlayerBase.Count; ++i)
+				{
+					MainCoroutine.mainCoroutine.StartCoroutine(m_listPlayerBase[i].DestroyPlayer());
+				}
+				m_listPlayerBase.Clear();
 				StartCoroutine("CreateAllPlayer", wndData);
 			}
 			else
@@ -427,6 +432,7 @@ public class CatWalkPhotoUI_Control : UIWnd
 		{
 			MainCoroutine.mainCoroutine.StartCoroutine(m_listPlayerBase[i].DestroyPlayer());
 		}
+		m_listPlayerBase.Clear();
 
 		if (CatWalkData.TimeStage == CatWalkTimeStage.End)
 		{
