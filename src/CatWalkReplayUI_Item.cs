@@ -100,8 +100,7 @@ public class CatWalkReplayUI_Item : MonoBehaviour
     }
 
     /// <summary>
-    /// Releases head icons and empties both lists. The icon GameObjects are not destroyed, so later
-    /// calls instantiate new icons beside them.
+    /// Releases head icons, destroys the icon GameObjects and empties both lists.
     /// </summary>
     public void     ReleaseReplayItem()
     {
@@ -109,12 +108,14 @@ public class CatWalkReplayUI_Item : MonoBehaviour
         {
             m_ListItemLeft[i].ReleaseReplayPlayerIcon();
         }
+        m_selfGridLeft.DestoryItems();
         m_ListItemLeft.Clear();
 
         for (int i = 0; i < m_ListItemRight.Count; ++i)
         {
             m_ListItemRight[i].ReleaseReplayPlayerIcon();
         }
+        m_selfGridRight.DestoryItems();
         m_ListItemRight.Clear();
     }
 
