@@ -85,8 +85,8 @@ public class CatWalkReplayUI_Unit : UIOverlappedCell
     }
 
     /// <summary>
-    /// Ids whose replay info is missing are skipped, but FreeEmptyItemNode uses the full id count,
-    /// so rows past the filled ones that should be hidden may remain active.
+    /// Ids whose replay info is missing are skipped, and FreeEmptyItemNode uses the filled row count,
+    /// so rows past the filled ones are hidden.
     /// </summary>
     public void CreateItems(List<int> idList, int nPage, int nMaxPage)
     {
@@ -103,7 +103,7 @@ public class CatWalkReplayUI_Unit : UIOverlappedCell
                 }
             }
         }
-        FreeEmptyItemNode(idList.Count);
+        FreeEmptyItemNode(m_nUsePos);
         // The parent grid is synced only after all rows for the page are populated.
         mParentGrid.SyncCell(nPage, nMaxPage);
     }
