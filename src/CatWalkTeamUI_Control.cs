@@ -81,8 +81,8 @@ public class CatWalkTeamUI_Control : UIWnd
     }
 
     /// <summary>
-    /// Equals TeamCount / ItemCount + 1, which is always one page more than a full division. For
-    /// example, 8 teams with 4 per page gives 3; 0 teams gives 1.
+    /// Equals TeamCount / ItemCount rounded up. For
+    /// example, 8 teams with 4 per page gives 2; 0 teams gives 0.
     /// </summary>
     void MathMaxPage()
     {
@@ -93,7 +93,7 @@ public class CatWalkTeamUI_Control : UIWnd
         }
         else
         {
-            m_nMaxCount = (CatWalkTeamData.TeamCount + ItemCount - 1 + 1) / ItemCount;
+            m_nMaxCount = (CatWalkTeamData.TeamCount + ItemCount - 1) / ItemCount;
         }
     }
 
