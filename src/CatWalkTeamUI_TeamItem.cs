@@ -240,9 +240,9 @@ public class CatWalkTeamUI_TeamItem : NetMonoBehaviour
 
         m_txtScore.text = nTotalScore.ToString();
 
-        // Only icons past the member count are hidden; info rows are not freed here, so rows from
-        // a larger earlier team stay active.
+        // Icons and info rows past the member count are hidden.
         FreeEmptyIconItemNode(m_CurPlayerList.Count);
+        FreeEmptyInfoItemNode(m_CurPlayerList.Count);
     }
 
     public void OnClickJoinTeam()
