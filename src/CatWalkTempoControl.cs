@@ -65,14 +65,26 @@ public class CatWalkTempoControl : UIWnd
         CatWalkStageTempoModeManage.Instance.InitCatWalkStageInfo(127, m_nItemSpace);
         m_objParent.SetActive(false);
         CatWalkStageTempoModeManage.Instance.CallBackBegin = OnCallBackItemBegin;
-        // Added with += while CallBackBegin is assigned with =, so each repeated show adds one
-        // more handler for click and group end.
+        // Added with += while CallBackBegin is assigned with =, so any earlier handler is removed
+        // first to keep one handler for click and group end.
+        CatWalkStageTempoModeManage.Instance.CallBackClick -= OnCallBackItemEnd;
         CatWalkStageTempoModeManage.Instance.CallBackClick += OnCallBackItemEnd;
+        CatWalkStageTempoModeManage.Instance.CallBackGroupEnd -= OnCallBackGroupEnd;
         CatWalkStageTempoModeManage.Instance.CallBackGroupEnd += OnCallBackGroupEnd;
 
         m_tweenBackGround.duration = CatWalkStageTempoModeManage.Instance.UnitTime;
         // Every marker slot is instantiated; a missing data entry only logs, so the list can end
         // up shorter than count and list indices no longer match data indices.
+        for (int i = 0; i < m_listTempoItem.Count; i++)
+        {
+            if (m_listTempoItem[i] != null)
+            {
+                m_listTempoItem[i].transform.parent = null;
+                Destroy(m_listTempoItem[i].gameObject);
+            }
+        }
+        m_listTempoItem.Clear();
+        m_SimpleGridItem.GridItems.Clear();
         int count = CatWalkStageTempoModeManage.Instance.LineCount * CatWalkStageTempoModeManage.Instance.ItemCount;
         for (int index = 0; index < count; index++)
         {
