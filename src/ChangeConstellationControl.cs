@@ -113,13 +113,13 @@ public class ChangeConstellationControl : UIWnd
         // 13.dd to keep the table ascending.
         if (month == 1 && day < 20)
         {
-            number = float.Parse(string.Format("13.{0:D2}", day));
+            number = float.Parse(string.Format("13.{0:D2}", day), System.Globalization.CultureInfo.InvariantCulture);
         }
         else
         {
             // Encodes the date as month.day, e.g. March 5 becomes 3.05; the D2 pad keeps 3.05
             // below 3.21.
-            number = float.Parse(string.Format("{0}.{1:D2}", month, day));
+            number = float.Parse(string.Format("{0}.{1:D2}", month, day), System.Globalization.CultureInfo.InvariantCulture);
         }
         // Start date of each sign as month.day, ascending; 13.20 only closes the last range.
         float[] constellation = { 1.20f, 2.19f, 3.21f, 4.20f, 5.21f, 6.22f, 7.23f, 8.23f, 9.23f, 10.24f,
