@@ -362,12 +362,14 @@ public class ChatUI_ChatList : MonoBehaviour
                 // Scrolling toward older messages: walk from the previous top toward higher
                 // indices, subtracting each height until the running top height reaches the new
                 // offset. If no index satisfies it, the top index stays unchanged.
+                float topHeight = m_LastTopHeight;
                 for (int index = (m_LastTopIndex + 1); index < m_RefreshData.Count; ++index)
                 {
-                    m_LastTopHeight -= GetChatHeight(m_RefreshData[index]);
-                    if (m_CurTopHeight >= m_LastTopHeight)
+                    topHeight -= GetChatHeight(m_RefreshData[index]);
+                    if (m_CurTopHeight >= topHeight)
                     {
                         m_CurTopIndex = index;
+                        m_LastTopHeight = topHeight;
                         m_CurTopHeight = m_LastTopHeight;
                         break;
                     }
@@ -378,16 +380,18 @@ public class ChatUI_ChatList : MonoBehaviour
                 // Scrolling back toward newer messages: walk toward lower indices, adding heights
                 // until the previous top height covers the new offset. The loop stops before index
                 // 0, so index 0 is never chosen as the top here.
+                float topHeight = m_LastTopHeight;
                 for (int index = m_LastTopIndex; index > 0; --index)
                 {
-                    if (m_CurTopHeight <= m_LastTopHeight)
+                    if (m_CurTopHeight <= topHeight)
                     {
                         m_CurTopIndex = index;
+                        m_LastTopHeight = topHeight;
                         m_CurTopHeight = m_LastTopHeight;
                         break;
                     }
 
-                    m_LastTopHeight += GetChatHeight(m_RefreshData[index]);
+                    topHeight += GetChatHeight(m_RefreshData[index]);
                 }
             }
 
