@@ -41,6 +41,13 @@ public class ChatUI_HornTypeItem : MonoBehaviour
             // Pre-checks the entry matching the current type when the list opens.
             m_CheckBox.CheckedInstantly = true;
         }
+        else
+        {
+            // A started radio button ignores unchecking, so the root is left out while it is cleared.
+            m_CheckBox.radioButtonRoot = null;
+            m_CheckBox.CheckedInstantly = false;
+            m_CheckBox.radioButtonRoot = hornTypeList.transform;
+        }
      
         m_HornInfo = info;
     }
