@@ -859,10 +859,10 @@ public class ChatUI_ScreenList : MonoBehaviour
             
             item.VoiceBg.gameObject.SetActive(true);
 
-            item.VoiceBg.cachedTransform.localPosition = new Vector3(lineWidth + GetVoiceBgWidth(int.Parse(voiceSec)) * tempScaleFactor / 2 + item.ContentLabel.cachedTransform.localPosition.x, (lineCount - 1) * fontScale / 2 - lineNum * fontScale, 0);
+            item.VoiceBg.cachedTransform.localPosition = new Vector3(lineWidth + GetVoiceBgWidth(voiceSecond) * tempScaleFactor / 2 + item.ContentLabel.cachedTransform.localPosition.x, (lineCount - 1) * fontScale / 2 - lineNum * fontScale, 0);
             // The voice sprite and animation are moved to the left inner edge of the background,
             // inset by the sprite's own width.
-            item.VoiceBg.cachedTransform.localScale = new Vector3(GetVoiceBgWidth(int.Parse(voiceSec)) * tempScaleFactor, 26f * tempScaleFactor, 1);
+            item.VoiceBg.cachedTransform.localScale = new Vector3(GetVoiceBgWidth(voiceSecond) * tempScaleFactor, 26f * tempScaleFactor, 1);
             item.VoiceBg.pivot = UIWidget.Pivot.Center;
 
             Vector3 tempPostion = item.VoiceBg.cachedTransform.localPosition;
