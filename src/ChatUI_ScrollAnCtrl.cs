@@ -94,8 +94,8 @@ public class ChatUI_ScrollAnCtrl : MonoBehaviour {
     }
 
     /// <summary>
-    /// Only the Default type starts a scroll; for any other type m_Displaying stays false, so the
-    /// same head entry is fetched again every frame.
+    /// Only the Default type starts a scroll; any other type is dropped from the head of the queue
+    /// without being shown.
     /// </summary>
     private void DisplayScrollAn(ChatInfo info) {
         ScrollAnType type = (ScrollAnType)info.ExtraType;
@@ -123,6 +123,9 @@ public class ChatUI_ScrollAnCtrl : MonoBehaviour {
                         m_CurBackground = GetCurrentBG(type);
                     }
                 }
+                break;
+            default:
+                ChatData.RemoveAdminChat(0);
                 break;
         }
 
