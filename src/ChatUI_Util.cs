@@ -222,9 +222,12 @@ public class ChatUI_Util
                 {
                     strSubTemp = normalContent.Substring(i + 1, endCharPos - i - 1);
                     isMotion = short.TryParse(strSubTemp, out emotion);
-                    // The index skips past the closing '#' even when the number fails to parse, so
-                    // an unparsable "#...#" is dropped and only its closing '#' is drawn as text.
-                    i = endCharPos;
+                    // The index skips past the closing '#' only when the number parses, so an
+                    // unparsable "#...#" is laid out as plain text.
+                    if (isMotion)
+                    {
+                        i = endCharPos;
+                    }
                 }
             }
             else if (ch == '@' && i + 1 < normalContent.Length && strVoiceSecond != string.Empty && info.m_nIsVoice == true)
