@@ -448,6 +448,7 @@ public class Vehicle_ChooseWnd : UIWnd
     private bool m_bListInit = false;
     private Vehicle_ChooseUnit m_ChooseUnit;
     private PlayerBase m_MainPlayer = null;
+    private int m_nInitListSerial = 0;
 
     private SceneMove m_SceneID = SceneMove.None;
     public uint m_nCurVehicleID = 0;
@@ -664,18 +665,23 @@ public class Vehicle_ChooseWnd : UIWnd
             // 载具信息
             List<CItemBase> vehicleItemList = VehicleData.GetVehicleItemListByPage(page, count);
 
-            // This stops every coroutine on the window, which includes ShowPlayer and TryOnVehicle
-            // if they are still running, not only an earlier InitList.
-            StopAllCoroutines();
+            // Only the newest InitList fills the cell; an earlier one still waiting ends itself,
+            // while ShowPlayer and TryOnVehicle keep running.
+            ++m_nInitListSerial;
             StartCoroutine(InitList(page, totle, vehicleItemList));
         }
     }
     private IEnumerator InitList(int page, int totle, List<CItemBase> vehicleItemList)
     {
+        int serial = m_nInitListSerial;
         // Waits until OnShowWnd has initialised the list before filling the cell.
         while (!m_bListInit)
         {
             yield return null;
+        }
+        if (serial != m_nInitListSerial)
+        {
+            yield break;
         }
 
         m_ChooseUnit.InitVehicles(page, totle, vehicleItemList);
