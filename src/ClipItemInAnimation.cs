@@ -75,15 +75,15 @@ public class ClipItemInAnimation : MonoBehaviour {
 			m_bInputing = true;
 		}
 		// The speed is applied when the field loses focus, not on each keystroke. Empty text or
-		// any value below 0.1 is stored as 0.1. Convert.ToSingle throws on text that is not a
-		// number.
+		// any value below 0.1 is stored as 0.1. Text that is not a number is treated like empty
+		// text.
 		if(!input.selected && m_bInputing)
 		{
 			string str = input.text;
 			float v = 0f;
 			if(!string.IsNullOrEmpty(str))
 			{
-				v = System.Convert.ToSingle(str);
+				float.TryParse(str, out v);
 			}
 			if(v < 0.1f)
 			{
