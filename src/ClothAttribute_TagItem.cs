@@ -24,9 +24,10 @@ public class ClothAttribute_TagItem : UnityEngine.MonoBehaviour
         }
         if (m_LabelValue != null)
         {
-            // attrValue is never written to the label; only the label's visibility changes.
+            // attrValue is written to the label when it is shown.
             if (showValue)
             {
+                m_LabelValue.text = attrValue.ToString();
                 m_LabelValue.gameObject.SetActive(true);
             }
             else
