@@ -451,7 +451,7 @@ public class ClothEffect_DetailPreview : NetMonoBehaviour
     }
 
     /// <summary>
-    /// Drops effects for parts the main player's gender does not wear: the suit part for boys,
+    /// Drops effects for parts the preview model's gender does not wear: the suit part for boys,
     /// gloves and face for girls. With no main player nothing is removed.
     /// </summary>
     private void HandleClothEffectList(List<ClothEffectInfo> clothEffectList)
@@ -462,7 +462,7 @@ public class ClothEffect_DetailPreview : NetMonoBehaviour
         {
             for (int i = 0; i < clothEffectList.Count; ++i)
             {
-                if (mainPlayer.RoleAttr.IsBoy == true)
+                if (m_IsBoy == true)
                 {
                     if (clothEffectList[i].m_ItemClothType == (ushort)ItemCloth_Type.ItemCloth_Type_Suit)
                     {
@@ -759,7 +759,7 @@ public class ClothEffect_DetailPreview : NetMonoBehaviour
     {
         m_ListRelatedItemID.Clear();
         List<ClothEffectInfo> listClothEffect = GetCurClothEffectInfo(level);
-        for (int i = 0; i < listClothEffect.Count; ++i)
+        for (int i = 0; listClothEffect != null && i < listClothEffect.Count; ++i)
         {
             ClothEffectInfo clothEI = listClothEffect[i];
             if (clothEI != null && clothEI.m_RelatedItemId != 0)
