@@ -205,9 +205,9 @@ public class ClothEffect_LevelUpCtrl : NetMonoBehaviour, IClothEffectPickItemLis
 				m_CurSelectItemType = 0;
 			}
 
-			// Refreshes with zero, not with the stored selection. RefreshWnd therefore finds no
-			// equipped item and clears the preview.
-			RefreshStuff(0);	// 刷新自己
+			// Refreshes with the stored selection, which is zero only when the piece has no next
+			// level.
+			RefreshStuff(m_CurSelectItemType);	// 刷新自己
 		}
 	}
 
