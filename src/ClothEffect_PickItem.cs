@@ -81,6 +81,11 @@ public class ClothEffect_PickItem : MonoBehaviour
 
     private void LoadTexFinish(string strKey)
     {
+        if (null == m_ItemBase || m_ItemBase.m_ItemInfo.m_strIcon != strKey)
+        {
+            return;
+        }
+
         Texture pTex = IconLoader.GetTexture( strKey );
         if (null != pTex)
         {
@@ -98,6 +103,12 @@ public class ClothEffect_PickItem : MonoBehaviour
 
     private void InitGoodItemSelf( CItemBase itemBase , bool inGuide)
     {
+        DestroyGoodItem();
+
+        // m_ItemBase is set before the load request, so the load callback and the state, label
+        // and effect refreshes below read the new item.
+        m_ItemBase = itemBase;
+
         if (null != m_iconGoods)
         {
             EnableLoadingTexture(true);
@@ -105,10 +116,6 @@ public class ClothEffect_PickItem : MonoBehaviour
             // be used for both.
             IconLoader.LoadTextureAsync(itemBase.m_ItemInfo.m_strIcon, LoadTexFinish);
         }
-
-        // m_ItemBase is set after the load request, so the state, label and effect refreshes below
-        // read the new item.
-        m_ItemBase = itemBase;
 
         m_InGuide = inGuide;
 
