@@ -332,14 +332,15 @@ public class ClothEffect_ReplaceCtrl : NetMonoBehaviour, IClothEffectPickItemLis
             
             // effectId stays 0 when the seal has no effect for this cloth position; the preview is
             // then released instead of loaded.
+            m_ShowClothType = clothPos;
             if (chooseSealEffectInfo != null && chooseClothItemBase != null)
             {
                 effectId = chooseSealEffectInfo.GetEffectId(clothPos);
-                if(effectId != 0)
+                if(effectId == 0)
                 {
-                    // m_ShowClothType is only updated when a valid effect is found, so EnoughSeal
-                    // and RequestReplace keep using the last previewed position otherwise.
-                    m_ShowClothType = clothPos;
+                    // A seal with no effect for this cloth position is cleared, so replace is
+                    // disabled for it.
+                    m_ChooseSealItemType = 0;
                 }
             }
         }
