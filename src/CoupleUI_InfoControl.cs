@@ -133,9 +133,10 @@ public class CoupleUI_InfoControl : UIWnd
             // 136 is the full bar width: 50 of 100 gives a scale of 68. A total of 0 with nonzero
             // intimacy would divide by zero.
             barLen = (float)intimacy / (float)totalInti * 136.0f;
+            m_IntimacyExp.gameObject.SetActive(true);
         }
 
-        // The bar is never re-shown here after being hidden at zero intimacy.
+        // The bar is shown again here once intimacy rises above zero.
         m_IntimacyExp.transform.localScale = new Vector3((barLen), 4, 1);
     }
 
