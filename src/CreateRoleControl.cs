@@ -600,9 +600,9 @@ public class CreateRoleControl : UIWnd
 		{
 			m_AudioSourceBg.Stop();
 			
-			// Nulled here but never recreated (it is added only in Start), so a second show would
-			// hit a null source in PrepareWnd.
-			m_AudioSourceBg = null;
+			// Only the clip is cleared; the source is added once in Start and reused on the next
+			// show.
+			m_AudioSourceBg.clip = null;
 		}
 	}
 	
