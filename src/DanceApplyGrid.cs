@@ -76,11 +76,29 @@ public class DanceApplyGrid : MonoBehaviour
 
             // The cover and the input block stay up for m_FlashTime seconds only, whether or not
             // the page has finished filling.
-            yield return new WaitForSeconds(m_FlashTime);
-            //停止显示加载进度条
-            m_LoadingAni.gameObject.SetActive(false);
-            m_LoadingBlock.gameObject.SetActive(false);
-            m_Loading = false;
+            yield return StartCoroutine(HideLoadingAfterFlash());
+        }
+    }
+
+    private IEnumerator HideLoadingAfterFlash()
+    {
+        yield return new WaitForSeconds(m_FlashTime);
+        HideLoadingCover();
+    }
+
+    private void HideLoadingCover()
+    {
+        //停止显示加载进度条
+        m_LoadingAni.gameObject.SetActive(false);
+        m_LoadingBlock.gameObject.SetActive(false);
+        m_Loading = false;
+    }
+
+    void OnDisable()
+    {
+        if (m_Loading)
+        {
+            HideLoadingCover();
         }
     }
 
