@@ -175,10 +175,14 @@ public class DanceData
 	public
 	void Serialize(StreamWriter s)
 	{		
-		// m_Pases must not be null here. The line order must match the reader above.
-		string count = "Count:" + m_Pases.Length;
+		// A null m_Pases is written as an empty list. The line order must match the reader above.
+		string count = "Count:" + (m_Pases == null ? 0 : m_Pases.Length);
 		s.WriteLine(count);
 		s.WriteLine(string.Empty);	
+		if(m_Pases == null)
+		{
+			return;
+		}
 		foreach(Pas ps in m_Pases)
 		{
 			ps.Serialize(s);
