@@ -173,7 +173,7 @@ public class DanceEditorUIControl : MonoBehaviour {
 		FileInfo fi = new FileInfo(file);		
 		// For example, "Jump.assetbundle" becomes "Jump", which ResLoad then resolves as
 		// Dir/Jump.assetbundle.
-		Pas p = new Pas(fi.Name.Replace(fi.Extension,string.Empty));
+		Pas p = new Pas(string.IsNullOrEmpty(fi.Extension) ? fi.Name : fi.Name.Replace(fi.Extension,string.Empty));
 		p.LoadPas ();
 		return p;
 	}
@@ -350,7 +350,11 @@ public class DanceEditorUIControl : MonoBehaviour {
 			m_Data.RemovePas(cia.pas);
 			Animation aniamtion = m_DanceRole.GetComponent<Animation>();
 			
-		    aniamtion.RemoveClip(cia.pas.Clip);
+			Pas[] rest = m_Data.Pases;
+			if(rest == null || !Array.Exists(rest, p => p.Clip == cia.pas.Clip))
+			{
+		    	aniamtion.RemoveClip(cia.pas.Clip);
+			}
 			RefreshClipsInAnimation();
 		}
 	}
