@@ -56,7 +56,7 @@ public class DanceGroupFairyGuide : MonoBehaviour,IFunctionHandler
     #region  interface IFunctionHandler
 
     /// <summary>
-    /// These four steps go through GoToNextGuide so the next hint is shown and any finish report is
+    /// These five steps go through GoToNextGuide so the next hint is shown and any finish report is
     /// sent; every other step only advances the state without showing anything.
     /// </summary>
     public void OnGuideContinue()
@@ -66,6 +66,10 @@ public class DanceGroupFairyGuide : MonoBehaviour,IFunctionHandler
             GoToNextGuide();
         }
         else if (DanceGroupFairyData.m_CurGuideStep == FairyGuideStep.StayRoom)
+        {
+            GoToNextGuide();
+        }
+        else if (DanceGroupFairyData.m_CurGuideStep == FairyGuideStep.QuitRoom)
         {
             GoToNextGuide();
         }
