@@ -34,9 +34,10 @@ public class DanceGroupFairyRankItem : DragpanelItem {
 		m_LblName.text = name;
 		m_LblScore.text = score;
 
-		// When the rank name is empty the sprite is hidden, but a later call with a name never
-		// turns it back on, so a reused row may stay without its badge.
+		// When the rank name is empty the sprite is hidden; a call with a name
+		// shows it again, so a reused row keeps its badge.
 		if (!string.IsNullOrEmpty (rank)) {
+			m_SprRank.gameObject.SetActive (true);
 			m_SprRank.spriteName = rank;
 			// The sprite is scaled to match the size of its atlas frame.
 			m_SprRank.cachedTransform.localScale = GlobalFunc.SpriteScale (m_SprRank.atlas, rank);
