@@ -220,6 +220,7 @@ public class DanceGroupFairyScoreCtrl : UIWnd
 				    m_LblDrawTips.text = null;
 				    if(m_CurState == FairyScoreState.ShowingScore)
 				    {
+                        m_CurState = FairyScoreState.None;
                         OnQuit();
                     }
                     else
