@@ -159,7 +159,7 @@ public class DanceGroupFairyStage : NetMonoBehaviour
         string strPercent = null;
         string strName = null;
         // Once the event is not running, any chosen stage shows unknown progress.
-        if(m_ShowingId != 0 && DanceGroupFairyData.m_FairyState != FairyState.Start)
+        if(m_ShowingId == 0 || DanceGroupFairyData.m_FairyState != FairyState.Start)
         {
             strPercent = SystemTips.GetTipsContent("All_Unknow");
             strName = SystemTips.GetTipsContent("All_Unknow");
