@@ -115,6 +115,12 @@ public class DanceGroup_BigMamaRoomWnd : UIMenuWnd
 
 		m_StoryCtrl.ClearStory();
 
+		if (DanceGroupBigMamaData.m_bInGuide)
+		{
+			m_GuideCtrl.ClearGuide();
+			DanceGroupBigMamaData.m_bInGuide = false;
+		}
+
 		base.OnHideWnd();
 	}
 
