@@ -27,6 +27,8 @@ public class DanceGroup_BigMamaStoryCtrl : UnityEngine.MonoBehaviour
 	private PlayerBase m_curNpcPlayer;
 	private int m_nMaxLine;
 	private int m_nLineIndex;
+	private bool m_bLoadingNpc;
+	private PlayerBase m_LoadingNpcPlayer;
 	/// <summary>
 	/// Loads the characters over several frames before the first line shows; a null story leaves
 	/// the panel untouched.
@@ -62,6 +64,16 @@ public class DanceGroup_BigMamaStoryCtrl : UnityEngine.MonoBehaviour
 		// Stops PrepareNpc first so a half-finished load cannot add characters after the
 		// dictionary is cleared.
 		base.StopAllCoroutines();
+		if (this.m_bLoadingNpc)
+		{
+			this.m_bLoadingNpc = false;
+			PrideLor.Client.Logic.Loading.LoadingMgr.ShowLoading(false);
+		}
+		if (this.m_LoadingNpcPlayer != null)
+		{
+			MainCoroutine.mainCoroutine.StartCoroutine(this.m_LoadingNpcPlayer.DestroyPlayer());
+			this.m_LoadingNpcPlayer = null;
+		}
 		this.m_SpriteBlock.gameObject.SetActive(false);
 		this.m_StoryData = null;
 		this.m_CallBack = null;
@@ -203,6 +215,7 @@ public class DanceGroup_BigMamaStoryCtrl : UnityEngine.MonoBehaviour
 	private System.Collections.IEnumerator PrepareNpc()
 	{
 		PrideLor.Client.Logic.Loading.LoadingMgr.ShowLoading(true);
+		this.m_bLoadingNpc = true;
 		System.Collections.IEnumerator itor = null;
 		// Each character loads one after another; the coroutine yields once per step of
 		// CreatePhysics.
@@ -213,6 +226,7 @@ public class DanceGroup_BigMamaStoryCtrl : UnityEngine.MonoBehaviour
 				// The player is shown through a dressed copy, so the real main player is never
 				// moved or destroyed.
 				PlayerBase tempPlayer = PlayerManager.CopyLogicDress(PrideLor.Client.Logic.CommonLogicData.MainPlayer, true);
+				this.m_LoadingNpcPlayer = tempPlayer;
 				itor = tempPlayer.CreatePhysics(false, PrideLor.Client.Common.PhysicsType.PLAYER);
 				while (itor.MoveNext())
 				{
@@ -225,6 +239,7 @@ public class DanceGroup_BigMamaStoryCtrl : UnityEngine.MonoBehaviour
 				// Add throws on a repeated id, so m_ListNpcID must not hold duplicates; an NPC id
 				// missing from the data is skipped.
 				this.m_DicNpcPlayer.Add(0, tempPlayer);
+				this.m_LoadingNpcPlayer = null;
 			}
 			else
 			{
@@ -237,6 +252,7 @@ public class DanceGroup_BigMamaStoryCtrl : UnityEngine.MonoBehaviour
 						m_bIsBoy = (tempNpcInfo.m_nNpcSex == 1)
 					};
 					PlayerBase tempPlayer = PlayerManager.CreateLogic(roleInfo, true, null, null);
+					this.m_LoadingNpcPlayer = tempPlayer;
 					itor = tempPlayer.CreatePhysics(false, PrideLor.Client.Common.PhysicsType.BIGMAMANPC, tempID);
 					while (itor.MoveNext())
 					{
@@ -249,11 +265,13 @@ public class DanceGroup_BigMamaStoryCtrl : UnityEngine.MonoBehaviour
 					tempPlayer.cachedTransform.position = tempPos;
 					tempPlayer.CurrentStyle = PrideLor.Client.Common.PlayerStyleType.World;
 					this.m_DicNpcPlayer.Add(tempID, tempPlayer);
+					this.m_LoadingNpcPlayer = null;
 				}
 			}
 		}
 		// Lines start only once every character has loaded; the loading screen is hidden last.
 		this.PrepareLine();
+		this.m_bLoadingNpc = false;
 		PrideLor.Client.Logic.Loading.LoadingMgr.ShowLoading(false);
 		yield break;
 	}
