@@ -42,7 +42,7 @@ public class DanceGroup_CeremonyPraiseShow : MonoBehaviour
         // active.
         if (m_ShowPlayer != null)
         {
-            m_ShowPlayer.DestroyUIRoleCamera();
+            m_ShowPlayer.DestroyCeremonyRoleCamera();
             m_ShowPlayer = null;
         }
 
