@@ -43,16 +43,13 @@ public class DanceGroup_CeremonySetRookie : MonoBehaviour
 
 		m_LabelSelectIndex.text = m_nSelectIndex.ToString();
 
-		// Slots that are already taken are hidden here, but this loop never re-enables them, so a
-		// hidden slot stays hidden on later opens.
+		// Slots that are already taken are hidden here, and free slots are shown again on each
+		// open.
 		for(int i = 0; i < m_IndexItemArray.Length; ++i)
 		{
 			bool bHasChoosed = DanceGroupCeremonyData.CheckRookieIndex(m_IndexItemArray[i].RookieIndex);
 
-			if (bHasChoosed)
-			{
-				m_IndexItemArray[i].gameObject.SetActive(false);
-			}
+			m_IndexItemArray[i].gameObject.SetActive(!bHasChoosed);
 		}
 
 		// Grid repositioning must follow the hiding so the remaining numbers close up without
