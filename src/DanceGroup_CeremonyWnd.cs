@@ -74,6 +74,10 @@ public class DanceGroup_CeremonyWnd : UIWnd
 		// The cooldown restarts from the configured value each time the window is shown.
 		m_nCDTime = DanceGroupCeremonyData.m_nPraiseCDTime;
 
+		m_bTimeUp = false;
+
+		m_bCeremonyFinish = false;
+
 		m_LabelCDTime.text = string.Empty;
 
 		m_nPraiseCount = 0;
