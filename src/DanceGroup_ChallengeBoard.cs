@@ -51,7 +51,10 @@ public class DanceGroup_ChallengeBoard : NetMonoBehaviour
 
 	public void DestorySearch(DanceGroup_ChallengeBoardUnit boardUnit)
 	{
-		m_BoardUnit = null;
+		if (m_BoardUnit == boardUnit)
+		{
+			m_BoardUnit = null;
+		}
 	}
 
 	public void RequestSearch(DanceGroup_ChallengeBoardUnit boardUnit)

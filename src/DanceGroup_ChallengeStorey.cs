@@ -50,7 +50,10 @@ public class DanceGroup_ChallengeStorey : NetMonoBehaviour
 
 	public void DestorySearch(DanceGroup_ChallengeStoreyUnit boardUnit)
 	{
-		m_StoreyUnit = null;
+		if (m_StoreyUnit == boardUnit)
+		{
+			m_StoreyUnit = null;
+		}
 	}
 
 	public void RequestSearch(DanceGroup_ChallengeStoreyUnit storeyUnit)
