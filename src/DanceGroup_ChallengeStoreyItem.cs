@@ -36,6 +36,7 @@ public class DanceGroup_ChallengeStoreyItem : DragpanelItem
 		{
 			m_Control = control;
 			m_nCurIndex = storeyInfo.m_nStoreyIndex;
+			m_LabelIndex.text = m_nCurIndex.ToString();
 			m_Checkbox.radioButtonRoot = rootTrans;
 			if (m_nCurIndex == control.m_nChoosedIndex)
 			{
