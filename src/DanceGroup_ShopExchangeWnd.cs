@@ -157,10 +157,12 @@ public class DanceGroup_ShopExchangeWnd : UIMenuWnd, IUISearchHandler
 
         ShowPlayerMoney();
 
-        // The preview coroutine is restarted by name so that only one PreparePlayer runs at a
-        // time. If m_Player already exists, it returns at once.
-        StopCoroutine("PreparePlayer");
-        StartCoroutine("PreparePlayer");
+        // The preview coroutine is started only when no PreparePlayer is running, so a load in
+        // progress is not cut off. If m_Player already exists, it returns at once.
+        if (!m_bIsPerparePlayer)
+        {
+            StartCoroutine("PreparePlayer");
+        }
     }
 
     public override void OnHideWnd()
@@ -311,6 +313,7 @@ public class DanceGroup_ShopExchangeWnd : UIMenuWnd, IUISearchHandler
         // This also stops ProcDressPlayer. m_LastItemInfo is reset so that the same item can be
         // previewed again after the window reopens.
         StopAllCoroutines();
+        m_bIsPerparePlayer = false;
         m_LastItemInfo = null;
         m_SpriteLoading.gameObject.SetActive(false);
 
@@ -381,12 +384,15 @@ public class DanceGroup_ShopExchangeWnd : UIMenuWnd, IUISearchHandler
         m_bShowFirstPage = false;
         List<DanceGroupShopExchangeInfo> exchangeList = DanceGroupShopData.GetExchangListBytePage(page, count);
 
-        // This stops every coroutine on the window, including PreparePlayer and ProcDressPlayer if
-        // they are still running. A page request during loading can therefore leave the preview
-        // half built, with the loading sprite still shown.
-        StopAllCoroutines();
-        StartCoroutine(InitList(page, DanceGroupShopData.m_ListSortExchangeList.Count, exchangeList));
+        // Only an earlier list fill is stopped, so the preview coroutines keep running.
+        if (m_InitListCoroutine != null)
+        {
+            StopCoroutine(m_InitListCoroutine);
+        }
+        m_InitListCoroutine = StartCoroutine(InitList(page, DanceGroupShopData.m_ListSortExchangeList.Count, exchangeList));
     }
+
+    private Coroutine m_InitListCoroutine = null;
 
     IEnumerator InitList(int page, int totle, List<DanceGroupShopExchangeInfo> exchangeList)
     {
