@@ -119,6 +119,8 @@ public class DesireControl : NetMonoBehaviour
     /// </summary>
     void OnClickDesire()
     {
+        if (desire == null) return;
+
         GameMsg_C2S_MallDesire msg = new GameMsg_C2S_MallDesire();
         msg.nTypeID = desire.GoodsId;
         NetworkMgr.SendMsg(msg);
