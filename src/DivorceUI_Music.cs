@@ -49,6 +49,8 @@ public class DivorceUI_Music : MonoBehaviour
 
     public void StopDivorceMusic()
     {
+        StopAllCoroutines();
+
         ReleaseMusic();
     }
 
