@@ -302,8 +302,8 @@ public class FairyLevelItem : MonoBehaviour
                             if (null != rend)
                             {
                                 rend.material.SetTextureOffset("_MainTex", uvOffsetArr[curNum]);                               
-                                rendererList.Add(rend);
-                                posList.Add(numWidth[curNum]);
+                                rendererList.Insert(0, rend);
+                                posList.Insert(0, numWidth[curNum]);
                                 // Accumulates minus half the total width so the row is centered on
                                 // zero.
                                 posX -= numWidth[curNum] / 2;
