@@ -396,9 +396,14 @@ public class FairyOperation : MonoBehaviour
     private Vector3 GetTouchWorldPos()
     {
         m_TouchScrPos = Input.touches[0].position;
-        if (!Physics.Raycast(m_Camera.ScreenPointToRay(m_TouchScrPos), out m_Hit))
+        RaycastHit hit;
+        if (!Physics.Raycast(m_Camera.ScreenPointToRay(m_TouchScrPos), out hit))
         {
             Debug.LogError("FairyScene.GetTouchWorldPos ray doesn't intersect any collider");
+        }
+        else
+        {
+            m_Hit = hit;
         }
 
         return m_Hit.point;
