@@ -171,6 +171,7 @@ public class FairyRotateCamera : MonoBehaviour
         {
             // A new press stops any running spring so the touch takes over the camera at once.
             iTween.Stop(m_TransRound.gameObject);
+            m_IsVerticalMoving = false;
         }
 
         m_LastDirection = FairyRotateCamera.MoveDirection.None;
