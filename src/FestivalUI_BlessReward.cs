@@ -21,6 +21,7 @@ public class FestivalUI_BlessReward : MonoBehaviour
     private Transform m_Dock;
 
     private DragpanelItemCache<FestivalUI_BlessRewardItem> m_ItemCache;
+    private Vector3 m_RewardStartPos;
 
     /// <summary>
     /// Starting local position for each new tier; each tier's SetRewardItem lowers it by that
@@ -33,9 +34,11 @@ public class FestivalUI_BlessReward : MonoBehaviour
         if (m_ItemCache == null)
         {
             m_ItemCache = new DragpanelItemCache<FestivalUI_BlessRewardItem>(m_RewardPrefab, m_RewardGrid);
+            m_RewardStartPos = m_RewardPos;
         }
 
         m_ItemCache.ResetCache();
+        m_RewardPos = m_RewardStartPos;
         bool firstGetFlag = false;
         Vector3 firstGetPos = Vector3.zero;
 
