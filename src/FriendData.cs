@@ -116,7 +116,7 @@ public class FriendUI_SimpleCtrl : MonoBehaviour
     public void Show(GameObject target)
     {
         // The object is activated even when there are no friends, and in that case Init is
-        // skipped, so items from the last call stay on screen.
+        // skipped and the items from the last call are released.
         gameObject.SetActive(true);
         List<FriendInfo> onlineFriends = new List<FriendInfo>();
         List<FriendInfo> offlineFriends = new List<FriendInfo>();
@@ -145,6 +145,8 @@ public class FriendUI_SimpleCtrl : MonoBehaviour
         onlineFriends.AddRange(offlineFriends);
         if (onlineFriends.Count > 0)
             Init(onlineFriends, target);
+        else
+            DisableList();
     }
 
     //选中指定好友
