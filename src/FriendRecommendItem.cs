@@ -75,6 +75,8 @@ public class FriendRecommendItem : DragpanelItem
     /// </summary>
     public void ClearFriendItem()
     {
+        StopAllCoroutines();
+
         if(m_nRoleID != 0)
         {
             m_TexturePhoto.mainTexture = null;
