@@ -33,6 +33,7 @@ public class GlobUI_GoodsItem : DragpanelItem
 
 	private CItemInfo m_CurItemInfo;
 	private bool m_IsVipReward = false;
+	private string m_CurIconName;
 	
 
 	public CItemInfo CurItemInfo {
@@ -325,6 +326,7 @@ public class GlobUI_GoodsItem : DragpanelItem
 		FreeResourcesAll();
 		
 		EnableLoadingTexture(true);
+		m_CurIconName = iconName;
 		IconLoader.LoadTextureAsync(iconName, LoadIconFinish);
 		SetName(describeName);
 		SetOther(itemCount.ToString() + SystemTips.GetTipsContent("ItemBag_Unit"));
@@ -400,6 +402,12 @@ public class GlobUI_GoodsItem : DragpanelItem
 			IconLoader.ReleaseTexture(m_CurItemInfo.m_strIcon, LoadIconFinish);
 			EnableLoadingTexture(false);
 			m_CurItemInfo = null;
+		}
+		if (m_CurIconName != null) {
+			SetIcon(m_DefaultTexture);
+			IconLoader.ReleaseTexture(m_CurIconName, LoadIconFinish);
+			EnableLoadingTexture(false);
+			m_CurIconName = null;
 		}
 	}
 
