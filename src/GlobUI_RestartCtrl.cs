@@ -37,6 +37,7 @@ public class GlobUI_RestartCtrl : MonoBehaviour {
 			backData.m_strTips = RoomData.QuitTips();
 			RoomData.DestroyRoom();
 			SceneSwitchMgr.TrySwitch(new WorldSceneSwitch(UIFlag.ui_lobby, backData));
+			return;
 		}
 		else {
 			GameMsg_C2S_QuitMarkAward msg = new GameMsg_C2S_QuitMarkAward();
