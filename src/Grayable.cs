@@ -87,7 +87,7 @@ public class Grayable : MonoBehaviour {
             rOfPlane.w = 0f;
 
             Vector3 vOfPlane = Vector3.zero;
-            vOfPlane.x = 270;
+            vOfPlane.x = 0;
             rOfPlane.eulerAngles = vOfPlane;
 
 
