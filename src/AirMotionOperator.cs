@@ -147,6 +147,10 @@ public class TranditionalSingleOp : TranditionalOperator
 
     public override void OnElementPress(TranditionalElement e, bool bPress)
     {
+        if (!bPress)
+        {
+            return;
+        }
         TranditionalBall ball = e as TranditionalBall;
         if (Sound != null)
         {
@@ -339,7 +343,7 @@ public class TranditionalMultiOp : TranditionalOperator
     /// </summary>
     public override void OnElementPress(TranditionalElement e, bool bPress)
     {
-        if (mElemStep == -1 &&
+        if (bPress && mElemStep == -1 &&
             (Object)e == mOpElements[0] &&
             e.Type == TranditionalElement.ElemType.Ball)
         {

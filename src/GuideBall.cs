@@ -94,9 +94,9 @@ public class GuideBall : GuideElement
             m_ps.Play();
         }
 
-        // Reports a press even on release, since bPress is ignored; ElementOp must be set or this
+        // Reports the press or release state; ElementOp must be set or this
         // throws.
-        ElementOp.OnElementPress(this,true);
+        ElementOp.OnElementPress(this,bPress);
     }
 
     private void OnDrag()

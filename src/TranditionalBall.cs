@@ -90,8 +90,8 @@ public class TranditionalBall : TranditionalElement
     }
 
     /// <summary>
-    /// bPress is not checked, so both press and release fire the FSM event, the particles and the
-    /// operator.
+    /// Both press and release fire the FSM event and the particles; the operator is told which
+    /// one it is.
     /// </summary>
     void OnPress(bool bPress)
     {
@@ -101,7 +101,7 @@ public class TranditionalBall : TranditionalElement
         {
             m_ps.Play();
         }
-        ElementOp.OnElementPress(this, true);
+        ElementOp.OnElementPress(this, bPress);
     }
 
     void OnDrag()
