@@ -24,7 +24,8 @@ public class GuideDrumBeat : MonoBehaviour
 
     public void OnPress(bool bPress)
     {
-        // Any press, down or up, is forwarded as a drum beat.
+        // Only the press down is forwarded as a drum beat.
+        if (!bPress) return;
         m_Match.gameObject.SendMessage("OnDrumBeat", SendMessageOptions.DontRequireReceiver);
     }
 

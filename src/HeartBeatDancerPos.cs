@@ -148,8 +148,9 @@ public class HeartBeatDrumBeat : MonoBehaviour
     #region 事件
     public void OnPress(bool bPress)
     {
-        // Every press event is forwarded as a beat; whether it counts depends on the collider
+        // Only the press down is forwarded as a beat; whether it counts depends on the collider
         // being enabled and on the round state.
+        if (!bPress) return;
         m_Match.gameObject.SendMessage("OnDrumBeat", null, SendMessageOptions.DontRequireReceiver);
     }
     #endregion

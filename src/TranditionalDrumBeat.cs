@@ -17,10 +17,11 @@ public class TranditionalDrumBeat : MonoBehaviour
     }
 
 	/// <summary>
-	/// bPress is not checked, so press and release each send OnDrumBeat.
+	/// Only the press down sends OnDrumBeat.
 	/// </summary>
 	public void OnPress(bool bPress)
     {
+        if (!bPress) return;
         m_Match.gameObject.SendMessage("OnDrumBeat", null, SendMessageOptions.DontRequireReceiver);
     }
 
