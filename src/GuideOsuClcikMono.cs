@@ -55,6 +55,10 @@ public class GuideOsuClcikMono : MonoBehaviour
 
     private void OnPress(bool pressed)
     {
+        if (!pressed)
+        {
+            return;
+        }
         //禁用碰撞器,只响应一次
         m_ClickCollider.enabled = false;
 
