@@ -288,6 +288,7 @@ public class HUDText : MonoBehaviour
 		}
 
 		// Update existing text positions
+		offset = 0f;
 		for (int i = mList.Count; i > 0; )
 		{
 			Entry ent = mList[--i];
