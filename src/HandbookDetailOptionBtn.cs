@@ -34,9 +34,9 @@ public class HandbookDetailOptionBtn
     public void SetOptionState(bool state)
     {
         mState = state;
-        // Setting the state true shows the mDisabel object and hides mEnable; false does the
+        // Setting the state true shows the mEnable object and hides mDisabel; false does the
         // reverse.
-        mEnable.SetActive(!state);
-        mDisabel.SetActive(state);
+        mEnable.SetActive(state);
+        mDisabel.SetActive(!state);
     }
 }
