@@ -334,6 +334,18 @@ public class HandbookUI_DetailCtrl : NetMonoBehaviour
 
         CHandbookInfo preHandbookInfo = (CHandbookInfo)o;
 
+        if (mRingObj != null)
+        {
+            Destroy(mRingObj);
+        }
+        mRingObj = null;
+
+        if (mRingEffectName != string.Empty)
+        {
+            EffectLoader.ReleaseEffect(mRingEffectName);
+        }
+        mRingEffectName = string.Empty;
+
         if (mHandbookInfo != null)
         {
             //构造搭配服装列表
@@ -344,8 +356,8 @@ public class HandbookUI_DetailCtrl : NetMonoBehaviour
 
             if (itemInfo != null)
             {
-                // A ring entry does not take off the previous clothes, and a ring from an earlier
-                // entry is not destroyed here.
+                // A ring entry does not take off the previous clothes; a ring from an earlier
+                // entry has already been removed above.
                 if (itemInfo.IsWeddingRing())
                 {
                     itor = LoadWeddingRing(mHandbookInfo.mItemType);
