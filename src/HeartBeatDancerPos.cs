@@ -109,14 +109,20 @@ public class HeartBeatDancerPos
                         ++chkCnt;
                     }
                 }
+                else if (player != null)
+                {
+                    ++chkCnt;
+                }
             }
-            // chkCnt counts only the dancers that arrive this frame, so the callback fires only
-            // when all of them land on the same frame.
+            // chkCnt counts the dancers that are at their spots, so the callback fires once
+            // all of them have arrived.
             if (chkCnt >= RoomData.DancerCount())
             {
                 if (onFinished != null)
                 {
-                    onFinished();
+                    OnFinished finished = onFinished;
+                    onFinished = null;
+                    finished();
                 }
             }
         }
