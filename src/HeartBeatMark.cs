@@ -57,6 +57,8 @@ public class HeartBeatMark : MonoBehaviour {
         }
         m_LeftMark = 0;
         m_RightMark = 0;
+        m_LeftLev = 0;
+        m_RightLev = 0;
         this.gameObject.SetActive(true);    
 	}
     public void SetHeartBeatMark()
