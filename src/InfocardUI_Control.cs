@@ -179,6 +179,17 @@ public class InfocardUI_Control : UIMenuWnd
 	
 	public override void OnRefreshWnd()
 	{
+		StopCoroutine("ShowCoupleModel");
+		StopCoroutine("PrepareAllInfo");
+		StopCoroutine("LoadingHeadImage");
+		
+		HidePlayerModel();
+		
+		m_playerPosition = ObjectPositionData.UnRegistModelPosition(m_playerPosition);
+		
+        Messenger.RemoveListener("NewGuide_ShowGuideArrow_BackToInfoCard", new Callback(ShowNewGuideArrow));
+        Messenger.RemoveListener("NewGuide_ShowGuideArrow_InfoCardClose", new Callback(ShowNewGuideArrow));
+		
 		_InitWnd(m_PlayerInfo);
 	}
 	
@@ -812,7 +823,9 @@ public class InfocardUI_Control : UIMenuWnd
         GameMsg_S2C_GetPersonInfoResult netWork = msg as GameMsg_S2C_GetPersonInfoResult;
         // A reply with role id 0 is ignored, which leaves ReadyShow unset for a card whose partner
         // lookup came back empty.
-        if (netWork != null && netWork.personInfo != null && netWork.personInfo.m_nRoleId != 0)
+        if (netWork != null && netWork.personInfo != null && netWork.personInfo.m_nRoleId != 0
+            && m_ModelPlayer != null && m_CouplePlayer == null && m_PlayerInfo != null
+            && netWork.personInfo.m_nRoleId == m_PlayerInfo.m_nCoupleRoleId)
         {
             // The coroutine is started by name so that OnHideWnd can stop it with
             // StopCoroutine("ShowCoupleModel").
