@@ -153,8 +153,9 @@ public class InfocardUI_Infomation : MonoBehaviour
     private void SetExpBarLength(float exp, float totalExp)
     {
         float len = 0;
-        // Zero exp hides the bar altogether. Nothing here turns it back on, so it stays hidden for
-        // later players in the same panel.
+        m_ExpBar.gameObject.SetActive(true);
+        // Zero exp hides the bar altogether. It is shown again for the next player with nonzero
+        // exp.
         if (exp == 0)
         {
             len = 0.01f;
