@@ -379,6 +379,9 @@ public class ItemBagControl : UIMenuWnd , IUISearchHandler
             case EItemSearchFilter.OTHER:
                 result = ItemBagFilter.OTHER;
                 break;
+            case EItemSearchFilter.TATTOO:
+                result = ItemBagFilter.TATTOO;
+                break;
             default:
                 result = ItemBagFilter.ALL;
                 Debug.Log("On Choose Item Filter Error!");
@@ -704,7 +707,7 @@ public class ItemBagControl : UIMenuWnd , IUISearchHandler
 
                 if (!needRefreshPage && recvMsg.nColumn == (ushort)Item_Column.ItemPlayerColumn_Bag)
                 {
-                    needRefreshPagByItemType = m_ItemBagGrid.CheckItemOnCurrentPage(_kv.Value.ItemInfo.m_nType);
+                    needRefreshPagByItemType = needRefreshPagByItemType || m_ItemBagGrid.CheckItemOnCurrentPage(_kv.Value.ItemInfo.m_nType);
                 }
             }
 
