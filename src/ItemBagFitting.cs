@@ -181,7 +181,7 @@ public class ItemBagFitting {
 			for (int i = 0; i < 21; ++i) {
 				part = (ItemCloth_Type)i;
 				if (part != ItemCloth_Type.ItemCloth_Type_Transform
-                    && ItemCloth_Type.ItemCloth_Type_Skin != partType
+                    && ItemCloth_Type.ItemCloth_Type_Skin != part
 					&& part != partType) {
 					coroutine = LoadClothPart(part);
 					while(coroutine.MoveNext()) {
