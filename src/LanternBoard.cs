@@ -57,7 +57,10 @@ public class LanternBoard : NetMonoBehaviour
 
     public void DestorySearch(LanternBoardUnit rankUnit)
     {
-        m_RankUnit = null;
+        if (m_RankUnit == rankUnit)
+        {
+            m_RankUnit = null;
+        }
     }
 
     /// <summary>
