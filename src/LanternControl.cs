@@ -140,9 +140,9 @@ public class LanternControl : UIMenuWnd
             //游戏故事
             else if (mStoryType == 2 && LanternData.m_CurZoneInfo != null)
             {
-                // m_bIsMainPlot is only set by the branches above, so if neither storyline was
-                // remembered it still holds its value from the last time the window was shown.
-                if (m_bIsMainPlot)
+                // The remembered main plot flag is checked, since m_bIsMainPlot may still hold its
+                // value from the last time the window was shown.
+                if (LanternData.m_IsChooseMainPlot)
                 {
                     List<LanternTweenAlphaType> typeList = new List<LanternTweenAlphaType> { LanternTweenAlphaType.Alpha_Director, LanternTweenAlphaType.Alpha_Book, LanternTweenAlphaType.Alpha_ExistBtn };
                     DoFadeOutToSection(typeList, false);
