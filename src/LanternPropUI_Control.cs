@@ -33,6 +33,7 @@ public class LanternPropUI_Control : UIWnd
 	public override void OnShowWnd(WndData wndData)
 	{
 		m_ChoosedPropList.Clear();
+		m_ChoosedFriend		= 0;
 
 		// With no help items the prop step is skipped and the window opens on the friend list.
 		if(LanternData.m_StageHelpPropList.Count > 0)
