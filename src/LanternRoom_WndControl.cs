@@ -152,7 +152,7 @@ public class LanternRoom_WndControl : NetMonoBehaviour
 			// to the origin when the lantern view is turned off.
 			m_GoOtherBtn.transform.localPosition = new Vector3(-76f, 0f, 0f);
 			// Whether the lantern view is on or off, the lantern objects are shown or hidden; the
-			// other objects are hidden only for lantern and are never shown again here.
+			// other objects are hidden for lantern and shown again for the normal view.
 			LanternData.m_IsChooseMainPlot = true;
 			InitTenTimeInfo();
 			InitPlayerInfo();
@@ -171,6 +171,14 @@ public class LanternRoom_WndControl : NetMonoBehaviour
 				if (gameObject != null)
 				{
 					gameObject.SetActive(false);
+				}
+			}
+			for (int l = 0; l < m_GoArrayOthers.Length; l++)
+			{
+				gameObject = m_GoArrayOthers[l];
+				if (gameObject != null)
+				{
+					gameObject.SetActive(true);
 				}
 			}
 			m_GoOtherBtn.transform.localPosition = Vector3.zero;
