@@ -82,6 +82,7 @@ public class LanternShop_Control:UIMenuWnd,IUISearchHandler
     private MallFitting m_Fitting = new MallFitting();
     private CItemInfo m_LastItemInfo;
     private MallSwitchControl m_SwitchControl;
+    private int m_nListRequestId = 0;
     private string m_FSMEventsName = "OnClick";
     private string m_FSMEventsIn = "in";
 
@@ -312,7 +313,10 @@ public class LanternShop_Control:UIMenuWnd,IUISearchHandler
     {
         // The guide is finished and the quit message is broadcast before the window closes.
         // DONT_REQUIRE_LISTENER keeps the broadcast from failing when nothing is listening.
-        m_LanternMallGuide.CheckFinish();
+        if (m_LanternMallGuide != null)
+        {
+            m_LanternMallGuide.CheckFinish();
+        }
         Messenger.Broadcast("LanternGuide_QuitLanternMall", MessengerMode.DONT_REQUIRE_LISTENER);
         UIMgr.CloseUI(this);
     }
@@ -425,9 +429,8 @@ public class LanternShop_Control:UIMenuWnd,IUISearchHandler
         m_bShowFirstPage = false;
 
         List<LanternShopItemInfo> exchangeList = LanternShopData.GetExchangListBytePage(page, count);
-        // Stops earlier coroutines so an older InitList cannot fill the unit after a newer one.
-        // This also stops PreparePlayer and ProcDressPlayer.
-        StopAllCoroutines();
+        // Each request gets a new id so an older InitList cannot fill the unit after a newer one.
+        m_nListRequestId++;
         StartCoroutine(InitList(page, LanternShopData.m_SortShopInfoList.Count, exchangeList));
     }
 
@@ -436,9 +439,15 @@ public class LanternShop_Control:UIMenuWnd,IUISearchHandler
     /// </summary>
     IEnumerator InitList(int page, int totle, List<LanternShopItemInfo> exchangeList)
     {
+        int requestId = m_nListRequestId;
         while (!m_bListInit)
         {
             yield return null;
+        }
+
+        if (requestId != m_nListRequestId)
+        {
+            yield break;
         }
 
        
