@@ -386,7 +386,7 @@ public class LanternStageScoreUI_Control : UIWnd
     private void OnSkipStageFail(GameMsgBase msg)
     {
         GameMsg_S2C_SkipStageFail msgR = msg as GameMsg_S2C_SkipStageFail;
-        if (msgR != null)
+        if (msgR == null)
         {
             string strRefuse = SystemTips.GetTipsContent("LanternStage_FriendRefuse");
             TipsBoxControl.ShowOKTipsBox(strRefuse);
