@@ -53,7 +53,7 @@ public class LanternVit_FriendItem : DragpanelItem
                     isEnable = true;
                     break;
                 case ELanternVitType.LANTERN_VIT_SEND:
-                    strInfo = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent(userName);
+                    strInfo = userName;
                     // In send mode the gift button shows only while nothing has been given to this
                     // friend yet; otherwise the already-sent label replaces it.
                     isEnable = (info.m_nGiveVitNum == 0);
