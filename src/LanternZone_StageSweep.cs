@@ -97,11 +97,13 @@ public class LanternZone_StageSweep : MonoBehaviour {
             }
         }
 
-        bool isCanSweep = true;
+        // A stage not passed or a missing VIP keeps the button on, so a click tells why; a ready
+        // or started player cannot sweep.
+        bool isCanSweep = canSweep;
         // do/while(false) is used so that each failed check can leave early with break.
         do 
         {
-            if (canSweep && !IsStagePass())
+            if (!canSweep || !IsStagePass())
             {
                 break;
             }
