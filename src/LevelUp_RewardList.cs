@@ -90,8 +90,8 @@ public class LevelUp_RewardList : MonoBehaviour
 	/// </summary>
 	public void CreateRewardItems( List<RewardItemElem> listItems,int nMoney,int nMCoin, string strTitle )
 	{
-		// ClearAll empties the list held from the previous call, which may be the caller's own
-		// list.
+		// ClearAll drops the reference to the list held from the previous call, which may be the
+		// caller's own list.
 		ClearAll();
 		
 		m_Rewards = listItems;
@@ -189,7 +189,7 @@ public class LevelUp_RewardList : MonoBehaviour
 	{
 		if (m_Rewards != null)
 		{
-			m_Rewards.Clear();
+			m_Rewards = null;
 		}
 		
 		m_nMoney = 0;
