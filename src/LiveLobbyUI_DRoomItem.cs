@@ -17,9 +17,17 @@ public class LiveLobbyUI_DRoomPlayerItem
         mRoleName.text = roleName;
     }
 
+    private bool mVisible;
+
     public void SetVisible(bool isActive)
     {
+        mVisible = isActive;
         mParent.SetActive(isActive);
+    }
+
+    public void RestoreVisible()
+    {
+        mParent.SetActive(mVisible);
     }
 }
 
@@ -63,13 +71,13 @@ public class LiveLobbyUI_DRoomItem : MonoBehaviour
     //初始化房间
     public void ShowRoom()
     {
-        // Only a room filled by UpdateRoom is shown again; its status is reapplied and all player
-        // slots are made visible.
+        // Only a room filled by UpdateRoom is shown again; its status is reapplied and each player
+        // slot gets back the visibility UpdateRoom gave it.
         if (m_bValid)
         {
             SetStatus(mRoomStatus);
             for (int i = 0; i < mPlayerItem.Length; ++i)
-                mPlayerItem[i].SetVisible(true);
+                mPlayerItem[i].RestoreVisible();
         }
     }
     void SetStatus(LiveRoomStatus status)
