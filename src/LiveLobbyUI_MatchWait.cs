@@ -33,11 +33,13 @@ public class LiveLobbyUI_MatchWait : MonoBehaviour
 		m_MinuteLabel.text = nWaitMin.ToString("D2");
 		m_SecondLabel.text = nWaitSec.ToString("D2");
 
-		// This check runs every frame while the wait stays above 300 seconds, until
-		// ProcCancelClick closes the panel and resets the time.
+		// Once the wait passes 300 seconds the match is cancelled and the panel is closed,
+		// which resets the time, so this runs only once.
 		if (m_fWaitTime > 300)
 		{
-			TipsBoxControl.ShowOKTipsBox(SystemTips.GetTipsContent("MatchWait_TimeOut"), ProcCancelClick);
+			m_LiveLobbyCtrl.RequestCancelMatch();
+			TipsBoxControl.ShowOKTipsBox(SystemTips.GetTipsContent("MatchWait_TimeOut"));
+			CloseUI();
 		}
 	}
 

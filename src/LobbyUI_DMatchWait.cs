@@ -52,7 +52,8 @@ public class LobbyUI_DMatchWait : MonoBehaviour
         // 设置超时操作
         if(m_fWaitTime > 300)
         {
-            TipsBoxControl.ShowOKTipsBox(SystemTips.GetTipsContent("MatchWait_TimeOut"), OnCancelClick);
+            OnCancelClick();
+            TipsBoxControl.ShowOKTipsBox(SystemTips.GetTipsContent("MatchWait_TimeOut"));
         }
     }
 
