@@ -65,8 +65,7 @@ public class LiveRoomUI_Ctrl : UIWnd
                     if (playerListeners[i] != null)
                     {
                         // These handlers are added with += on the listeners of the scene object,
-                        // and nothing here ever removes them. Another Awake on the same scene
-                        // therefore stacks a second handler on each listener.
+                        // and OnDestroy removes them again.
                         UIEventListener.Get(playerListeners[i]).onClick += OnPlayerClick;
                         UIEventListener.Get(playerListeners[i]).onDrag += OnDragPlayer;
                     }
@@ -79,6 +78,22 @@ public class LiveRoomUI_Ctrl : UIWnd
     {
         base.OnDestroy();
         roomcontrol = null;
+        RoomScene roomScene = GetRoomScene();
+        if (roomScene != null)
+        {
+            GameObject[] playerListeners = roomScene.GetEventListeners();
+            if (playerListeners != null)
+            {
+                for (int i = 0; i < playerListeners.Length; i++)
+                {
+                    if (playerListeners[i] != null)
+                    {
+                        UIEventListener.Get(playerListeners[i]).onClick -= OnPlayerClick;
+                        UIEventListener.Get(playerListeners[i]).onDrag -= OnDragPlayer;
+                    }
+                }
+            }
+        }
     }
 
 

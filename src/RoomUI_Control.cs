@@ -316,6 +316,22 @@ public class RoomUI_Control : UIMenuWnd
     {
         base.OnDestroy();
         s_RoomControl = null;
+        RoomScene roomScene = GetRoomScene();
+        if (roomScene != null)
+        {
+            GameObject[] PlayerLis = roomScene.GetEventListeners();
+            if (PlayerLis != null)
+            {
+                for (int i = 0; i < PlayerLis.Length; i++)
+                {
+                    if (PlayerLis[i] != null)
+                    {
+                        UIEventListener.Get(PlayerLis[i]).onClick -= OnPlayerClick;
+                        UIEventListener.Get(PlayerLis[i]).onDrag -= OnDragPlayer;
+                    }
+                }
+            }
+        }
     }
     void CreatePrefab()
     {
