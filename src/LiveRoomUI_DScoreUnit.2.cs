@@ -42,7 +42,7 @@ public class LiveRoomUI_DScoreUnit : UIOverlappedCell
         }
     }
 
-    private void OnDestory()
+    private void OnDestroy()
     {
         if( mLiveRoomScoreControl != null )
         {

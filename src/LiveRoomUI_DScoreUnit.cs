@@ -43,7 +43,7 @@ public class LiveRoomUI_DScoreUnit : UIOverlappedCell
 		}
     }
 
-    void OnDestory()
+    void OnDestroy()
     {
         if (mLiveRoomScoreCtrl != null)
         {
