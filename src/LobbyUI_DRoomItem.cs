@@ -59,6 +59,10 @@ public class LobbyUI_DRoomItem : MonoBehaviour
 
 	bool m_bHasLock = false;
 
+	bool m_bShowStatus = false;
+
+	int m_nShownPlayerSlots = 0;
+
     uint m_nRoomID = 0;
 
     byte m_RoomColor = 0;
@@ -107,11 +111,11 @@ public class LobbyUI_DRoomItem : MonoBehaviour
 			m_RoomID.gameObject.SetActive(true);
 			m_RoomName.gameObject.SetActive(true);
 			m_RoomLock.gameObject.SetActive(m_bHasLock);
-			m_RoomStatus.gameObject.SetActive(false);
+			m_RoomStatus.gameObject.SetActive(m_bShowStatus);
 			m_RoomMode.gameObject.SetActive(true);
 			for(int index = 0; index < m_RoomPlayer.Length; index ++)
 			{
-				m_RoomPlayer[index].gameObject.SetActive(true);
+				m_RoomPlayer[index].gameObject.SetActive(index < m_nShownPlayerSlots);
 			}
 		}
 	}
@@ -320,6 +324,7 @@ public class LobbyUI_DRoomItem : MonoBehaviour
 			m_nRoomID = roomInfo.m_nRoomID;
 			m_RoomID.text = roomInfo.m_nRoomID.ToString("D3");
 			m_RoomName.text = roomInfo.m_strRoomName;
+			m_bShowStatus = roomInfo.m_bHasStart;
 			m_RoomStatus.gameObject.SetActive(roomInfo.m_bHasStart);
 			m_TopSprite.gameObject.SetActive(roomInfo.m_bTop);
 			// Normal rooms never show the ten-times marker; only lantern rooms set it.
@@ -398,6 +403,7 @@ public class LobbyUI_DRoomItem : MonoBehaviour
             {
                 m_RoomStatus.gameObject.SetActive(false);
             }
+			m_bShowStatus = roomInfo.m_bHasStart || roomInfo.m_bSingle;
 			m_TopSprite.gameObject.SetActive(roomInfo.m_bTop);
 			m_SpriteTenTimes.gameObject.SetActive(roomInfo.m_bTenTimes);
 			// Stage ids map to 1 to 18 within a zone: stage 36 shows 18, stage 37 shows 1.
@@ -443,12 +449,14 @@ public class LobbyUI_DRoomItem : MonoBehaviour
 				nCurrentPlayerCount++;
 			}
 		}
+		m_nShownPlayerSlots = nCurrentPlayerCount;
 		for (; nCurrentPlayerCount < m_RoomPlayer.Length; nCurrentPlayerCount++)
 		{
 			if (nCurrentPlayerCount < capacity)
 			{
 				m_RoomPlayer[nCurrentPlayerCount].gameObject.SetActive(true);
 				m_RoomPlayer[nCurrentPlayerCount].spriteName = "dating_huiren";
+				m_nShownPlayerSlots = nCurrentPlayerCount + 1;
 				Vector3 pos = m_RoomPlayer[nCurrentPlayerCount].transform.localPosition;
 				// Empty seat icons sit slightly lower than player icons, at -9.3 instead of -8.
 				m_RoomPlayer[nCurrentPlayerCount].transform.localPosition = new Vector3(pos.x, -9.3f, pos.z);
