@@ -207,10 +207,14 @@ public class MailUI_Ctrl : UIMenuWnd
             foreach (MailItem item in mail.m_mapItems.Values)
             {
                 GlobUI_GoodsItemInMail itemUI = null;
-                // Only the first item gets a slot; for any later item itemUI stays null.
+                // Only the first item gets a slot; later items are not shown.
                 if (index == 0)
                 {
                     itemUI = m_AdditionalItem0;
+                }
+                if (itemUI == null)
+                {
+                    break;
                 }
                 itemUI.InitData(item.m_nType, item.m_nCount, item.m_nValiodTime);
                 itemUI.gameObject.SetActive(true);
