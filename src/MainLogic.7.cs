@@ -254,11 +254,11 @@ public partial class MainLogic : NetMonoBehaviour
 
         {
 
-            // float.Parse uses the current culture, so the decimal separator of the device locale
-            // applies.
-            newX = float.Parse(sVal[0]);
+            // float.Parse uses the invariant culture, so a dot is the decimal separator whatever
+            // the device locale.
+            newX = float.Parse(sVal[0], System.Globalization.CultureInfo.InvariantCulture);
 
-            newY = float.Parse(sVal[1]);
+            newY = float.Parse(sVal[1], System.Globalization.CultureInfo.InvariantCulture);
 
         }
 
