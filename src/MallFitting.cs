@@ -476,12 +476,13 @@ public class MallFitting
                         {
                             continue;
                         }
+                        uint usLaterBadge   = CurrentFittingBadges[nPos];
                         var itor            = TryOffBadge(nPos);
                         while (itor.MoveNext())
                         {
                             yield return null;
                         }
-                        itor                = TryOnBadge(usBadgeType);
+                        itor                = TryOnBadge(usLaterBadge);
                         while (itor.MoveNext())
                         {
                             yield return null;
