@@ -288,14 +288,12 @@ public class MallGoodsGrid : MonoBehaviour
     }
     
     /// <summary>
-    /// Sorts by ShowPrice, highest first, and equal prices by type id, highest first. This comparer
-    /// never returns 0, and when both goods are precious it always returns -1. Because of that,
-    /// compare(x, x) and swapped arguments give inconsistent answers, and List.Sort may order
-    /// precious goods in any way.
+    /// Sorts by ShowPrice, highest first, and equal prices by type id, highest first. Two precious
+    /// goods compare as equal, as do goods with the same price and type id.
     /// </summary>
     static int CompareGoodsPriceDown(MallGood x, MallGood y)
     {
-        int comp = -1;
+        int comp = 0;
         if (x.IsPrecious && y.IsPrecious)
         {
             return comp;
@@ -315,17 +313,17 @@ public class MallGoodsGrid : MonoBehaviour
             {
                 return -1;
             }
-            return 1;
+            return x.m_nType < y.m_nType ? 1 : 0;
         }
     }
 
     /// <summary>
     /// Sorts by ShowPrice, lowest first, but equal prices still go by type id, highest first. It
-    /// shares CompareGoodsPriceDown's handling of precious goods and also never returns 0.
+    /// shares CompareGoodsPriceDown's handling of precious goods and of equal goods.
     /// </summary>
     static int CompareGoodsPriceUP(MallGood x, MallGood y)
     {
-        int comp = -1;
+        int comp = 0;
         if (x.IsPrecious && y.IsPrecious)
         {
             return comp;
@@ -346,7 +344,7 @@ public class MallGoodsGrid : MonoBehaviour
                 return -1;
             }
 
-            return 1;
+            return x.m_nType < y.m_nType ? 1 : 0;
         }
     }
 
