@@ -218,10 +218,18 @@ public class MallGoodsItem : MonoBehaviour
     }
 
     /// <summary>
-    /// The new icon load starts before the previous goods' icon is released.
+    /// The previous goods' icon is released before the new icon load starts.
     /// </summary>
     private void InitGoodItemSelf(MallGood mg, bool showRightTips)
     {
+        if (m_mallGood != null)
+        {
+            // The old goods' texture is released, since this cell will now show the new goods'
+            // texture. The icon goes back to the default first, and the pending callback is removed.
+            SetToDefaultMallItem();
+            IconLoader.ReleaseTexture(m_mallGood.m_ItemInfo.m_strIcon, CallBackLoadIconFinish);
+        }
+
         if (null != m_iconGoods)
         {
             EnableLoadingTexture(true);
@@ -243,13 +251,6 @@ public class MallGoodsItem : MonoBehaviour
                 m_NoRes.SetActive(!hasRes);
             }
             #endregion
-        }
-
-        if (m_mallGood != null)
-        {
-            // The old goods' texture is released, since this cell will now show the new goods'
-            // texture.
-            IconLoader.ReleaseTexture(m_mallGood.m_ItemInfo.m_strIcon, null);
         }
 
         if (null != m_iconTag)
