@@ -129,7 +129,7 @@ public class MallSpecialUI_AuctionUnit : UIOverlappedCell
         // list stays at page 0.
         if ( nCurPage > 0 && nCurPage >= nTotalPage )
         {
-            nCurPage = nTotalPage - 1;
+            nCurPage = Mathf.Max( nTotalPage - 1, 0 );
         }
         if ( mParentGrid != null )
         {

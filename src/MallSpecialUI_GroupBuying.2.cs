@@ -442,12 +442,12 @@ public class MallSpecialUI_GroupBuyingUnit : UIOverlappedCell
 
         mCellIndex = nCurPage;
         // Rounded-up page count. For example, 9 items at 4 per page gives 3 pages. With 0 items
-        // the page count is 0, and the current page is clamped to -1.
+        // the page count is 0, and the current page is clamped to 0.
         int pageCount = nTotalCount % m_GroupBuyingItemCount == 0 ?
             nTotalCount / m_GroupBuyingItemCount : nTotalCount / m_GroupBuyingItemCount + 1;
         if (nCurPage >= pageCount)
         {
-            nCurPage = pageCount - 1;
+            nCurPage = Mathf.Max(pageCount - 1, 0);
         }
         if (mParentGrid != null)
         {

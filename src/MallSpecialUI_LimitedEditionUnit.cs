@@ -137,10 +137,10 @@ public class MallSpecialUI_LimitedEditionUnit : UIOverlappedCell {
         mCellIndex = nCurPage;   
         // Ceiling division, e.g. 9 items at 4 per page gives 3 pages, 8 gives 2.
         int nTotalPageCount = nTotalCount % m_LimitedEditionItemCount == 0 ? nTotalCount / m_LimitedEditionItemCount : nTotalCount / m_LimitedEditionItemCount + 1;
-        // Clamps a page past the end to the last page; with zero total items this yields -1.
+        // Clamps a page past the end to the last page; with zero total items it stays at 0.
         if(nCurPage >= nTotalPageCount)
         {
-            nCurPage = nTotalPageCount - 1;
+            nCurPage = Mathf.Max(nTotalPageCount - 1, 0);
         }
         if(mParentGrid != null)
         {
