@@ -98,7 +98,10 @@ public class MallSpecialUI_Auction : NetMonoBehaviour
 
     public void DestorySearch( MallSpecialUI_AuctionUnit aUnit )
     {
-        m_RequestUnit = null;
+        if ( m_RequestUnit == aUnit )
+        {
+            m_RequestUnit = null;
+        }
     }
 
     public void RequestSearch( MallSpecialUI_AuctionUnit aUnit )

@@ -101,7 +101,10 @@ public class MallSpecialUI_GroupBuying : NetMonoBehaviour
 
     public void DestorySearch(MallSpecialUI_GroupBuyingUnit gbUnit)
     {
-        m_RequestUnit = null;
+        if (m_RequestUnit == gbUnit)
+        {
+            m_RequestUnit = null;
+        }
     }
 
     public void RequestSearch(MallSpecialUI_GroupBuyingUnit gbUnit)

@@ -98,12 +98,14 @@ public class MallSpecialUI_LimitedEdition : NetMonoBehaviour
     }
 
     /// <summary>
-    /// Clears the pending unit whatever unit is passed in, so any hidden unit cancels the current
-    /// request.
+    /// Clears the pending unit only when the unit passed in is the one awaiting a reply.
     /// </summary>
     public void DestorySearch(MallSpecialUI_LimitedEditionUnit leUnit)
     {
-        m_RequestUnit = null;
+        if (m_RequestUnit == leUnit)
+        {
+            m_RequestUnit = null;
+        }
     }
 
     /// <summary>
