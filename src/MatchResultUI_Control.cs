@@ -134,6 +134,7 @@ public class MatchResultUI_Control : UIWnd
         if (RoomData.PlaySongMode != SongMode.HeartBeat)
         {
             int m = 0;
+            bool[] shownSlots = new bool[m_MatchRank.Length];
             RoomDanceMode danceMode = RoomData.DanceMode;
             if (danceMode == RoomDanceMode.NORMAL)
             {
@@ -150,6 +151,7 @@ public class MatchResultUI_Control : UIWnd
                         // than m_MatchRank.Length. Place 0 is skipped because it means the player
                         // has no result.
                         m_MatchRank[info.MarkInfo.Place - 1].gameObject.SetActive(true);
+                        shownSlots[info.MarkInfo.Place - 1] = true;
                         m_MatchRank[info.MarkInfo.Place - 1].RefreshResult(info, isMe);
                         if (info == RoomData.Me)
                         {
@@ -157,11 +159,14 @@ public class MatchResultUI_Control : UIWnd
                         }
                     }
                 }
-                // Hides the slots from index m upward, with m being the number of shown players.
-                // This assumes the places shown are exactly 1..m.
-                for (; m < m_MatchRank.Length; m++)
+                // Hides every slot that holds no shown player's place, so gaps in the places are
+                // allowed.
+                for (m = 0; m < m_MatchRank.Length; m++)
                 {
-                    m_MatchRank[m].gameObject.SetActive(false);
+                    if (!shownSlots[m])
+                    {
+                        m_MatchRank[m].gameObject.SetActive(false);
+                    }
                 }
 
                 if (RoomData.Me != null && RoomData.Me.RoleType == RoleRoomType.Dancer)
