@@ -289,7 +289,7 @@ public class MediaPlayerControl : MonoBehaviour
         		    m_bIsPlay = true;
                 }
 		    }
-		    else
+		    else if(MediaPlayerData.PlayMusic)
 		    {
 				PlayNext();
 			}
@@ -427,9 +427,14 @@ public class MediaPlayerControl : MonoBehaviour
             {	
                 // Waits until the loader's clip is ready. It also stops waiting if the loader is
                 // released meanwhile, such as by another PlayMusic started by a skip.
-                while(m_MusicLoader != null && m_MusicLoader.audioClip != null && !m_MusicLoader.audioClip.isReadyToPlay)
+                MusicLoader loader = m_MusicLoader;
+                while(m_MusicLoader == loader && loader.audioClip != null && !loader.audioClip.isReadyToPlay)
                 {
                     yield return null;
+                }
+                if(m_MusicLoader != loader)
+                {
+                    yield break;
                 }
                 
 	            m_Audio.clip = m_MusicLoader.audioClip;
