@@ -53,8 +53,6 @@ public class MusicChooseUI_ModeItem : MonoBehaviour
     }
     public void InitMode(CModelInfo modeInfo)
     {
-        // Keeps the previous name so the next atlas broadcast can release it.
-        m_strLastModeName = mModeName;
         // The mode enum is cast straight from the model ID, so model IDs must match SongMode
         // values.
         mMode = (SongMode)modeInfo.m_nModelID;
@@ -63,9 +61,10 @@ public class MusicChooseUI_ModeItem : MonoBehaviour
     }
     void LoadModeAtlas(bool isLoad)
     {
-        if (string.IsNullOrEmpty(m_strLastModeName))
+        if (!string.IsNullOrEmpty(m_strLastModeName))
         {
             IconLoader.ReleaseTexture(m_strLastModeName, LoadIconFinish);
+            m_strLastModeName = string.Empty;
         }
         
         if(isLoad)
@@ -125,6 +124,8 @@ public class MusicChooseUI_ModeItem : MonoBehaviour
             EnableLoadingTexture(true);
             //设置模式图标
             IconLoader.LoadTextureAsync(m_ModeInfo.m_strChooseMusicIcon, LoadIconFinish);
+            // Keeps the loaded icon's name so the next atlas broadcast can release it.
+            m_strLastModeName = m_ModeInfo.m_strChooseMusicIcon;
         }
         else
         {
