@@ -97,14 +97,13 @@ public class MusicChooseUI_SongGrid : MonoBehaviour
                 CMusicBoard mb = CMusicInfoManager.MusicDataMgr.GetMusicBoard(mmlist[i].m_nMusicID);
                 if (mb != null)
                 {
-                    // SortedDictionary.Add throws on a duplicate key, so two songs sharing a name
-                    // in one bucket would fail here. Board values must lie in 0..2 to index the
-                    // array.
-                    m_sorteDic[(byte)mb.Board].Add(mii.m_strMusicName, mmlist[i]);
+                    // Songs sharing a name in one bucket are kept side by side. Board values must
+                    // lie in 0..2 to index the array.
+                    AddSorted(m_sorteDic[(byte)mb.Board], mii.m_strMusicName, mmlist[i]);
                 }
                 else
                 {
-                    m_sorteDic[0].Add(mii.m_strMusicName, mmlist[i]);
+                    AddSorted(m_sorteDic[0], mii.m_strMusicName, mmlist[i]);
                 }
             }
         }
@@ -184,6 +183,14 @@ public class MusicChooseUI_SongGrid : MonoBehaviour
         }
     }
 
+    private static void AddSorted(SortedDictionary<string, CMusicEX> dic, string name, CMusicEX ex)
+    {
+        string key = name;
+        while (dic.ContainsKey(key))
+            key += " ";
+        dic.Add(key, ex);
+    }
+
     //添加歌曲项内容
     private void AddSongItem(int musicID, string musicName, string singer, int duration, int bpm,
         SongLevel level, SongStar star, string icon, string atlas)
@@ -230,7 +237,7 @@ public class MusicChooseUI_SongGrid : MonoBehaviour
     public void ResetSongList(int song, SongMode mode, SongLevel level)
     {
         //跳舞台中间的按钮不动，则在返回歌曲选择界面时，不建新的item，使dragpanel不变
-        if (mSongMode != mode || mSongLevel != level || mSongId != song)
+        if (!m_HasInit || mSongMode != mode || mSongLevel != level || mSongId != song)
         {
             BuildSongList(song, mode, level);
         }
