@@ -86,7 +86,7 @@ public class MyDanceGroupUI_Activity : MonoBehaviour
     {
         // The forced path only refreshes the labels and hides the star objects. It does not read
         // m_activityInfo, so it is the only path that works without activity data.
-        if(PrideLor.Client.Logic.DanceGroup.MyDanceGroupData.m_HasActivity && bForce)
+        if(!PrideLor.Client.Logic.DanceGroup.MyDanceGroupData.m_HasActivity || bForce)
         {
             m_ContributionLabel.text = PrideLor.Client.Logic.DanceGroup.MyDanceGroupData.m_MyContribution.ToString();
             m_CareerLabel.text = PrideLor.Client.Logic.DanceGroup.MyDanceGroupData.GetPositionTitle(PrideLor.Client.Logic.DanceGroup.MyDanceGroupData.m_MyPosition);
