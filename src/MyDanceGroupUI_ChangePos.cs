@@ -18,13 +18,14 @@ public class MyDanceGroupUI_ChangePos : MonoBehaviour {
 
 	private DanceGroupMember m_MemberInfo;
 	/// <summary>
-	/// Holds the last picked position; it is not reset on cancel, so confirming without picking
-	/// sends the previous choice, or 0 on first use.
+	/// Holds the picked position; each open starts from the member's current position, so
+	/// confirming without picking keeps it.
 	/// </summary>
 	private uint m_NewPosId;
 	
 	public void InitChangePos(DanceGroupMember info) {
 		m_MemberInfo = info;
+		m_NewPosId = (uint)info.m_nPosition;
 		m_RoleName.text = info.m_strRoleName;
 		m_PosTitle.text = MyDanceGroupData.GetPositionTitle(m_MemberInfo.m_nPosition);
 		m_PosList.InitPosList();
