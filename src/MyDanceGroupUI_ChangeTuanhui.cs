@@ -210,9 +210,9 @@ public class MyDanceGroupUI_ChangeTuanhui:MonoBehaviour
     {
         bool bRequest = true;
 
-        // No null check is made here, so a pending emblem id that is not in the table throws.
+        // A pending emblem id that is not in the table has no unlock level to check.
         CTuanhuiBadgeInfo badgeBase = EffectInfoMgr.GetTuanhuiBadgeInfoById(m_newBadgeId);
-        if (badgeBase.m_nUnlockLevel > MyDanceGroupData.m_MyGroupInfo.m_nLevel) //说明等级不够
+        if (badgeBase != null && badgeBase.m_nUnlockLevel > MyDanceGroupData.m_MyGroupInfo.m_nLevel) //说明等级不够
         {
             String showText = SystemTips.GetTipsContent("DanceGroup_TanhuiBadgeBadgeLockDes_1");
             TipsBoxMgr.ShowOKTipsBox(showText);
