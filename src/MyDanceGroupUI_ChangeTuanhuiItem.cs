@@ -36,8 +36,8 @@ public class MyDanceGroupUI_ChangeTuanhuiItem : MonoBehaviour
 
 
     /// <summary>
-    /// This is only ever set to true, never cleared, so a reused cell stays marked locked after
-    /// showing a locked emblem.
+    /// Set to true when the shown emblem is locked, and cleared when the shown emblem is
+    /// unlocked.
     /// </summary>
     [HideInInspector]
     public bool m_bLock = false; //锁定按钮
@@ -151,6 +151,7 @@ public class MyDanceGroupUI_ChangeTuanhuiItem : MonoBehaviour
                 m_LockSprite.gameObject.SetActive(false);
                 m_ConLabel.gameObject.SetActive(false);
                 m_ConSprite.gameObject.SetActive(false);
+                m_bLock = false;
             }
             else //未解锁
             {
