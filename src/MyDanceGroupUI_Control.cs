@@ -253,6 +253,7 @@ public class MyDanceGroupUI_Control : UIMenuWnd
 	public void RequestSelectDanceGroupTuanhui(ushort nType)
 	{
 		GameMsg_C2S_SelectDanceGroupTuanhui req = new GameMsg_C2S_SelectDanceGroupTuanhui();
+		req.m_nType = nType;
 		NetworkMgr.SendMsg(req);
 	}
 
