@@ -148,6 +148,7 @@ public class PartPlayer : MonoBehaviour
     {
         // Release also destroys the UI camera, so the caller must call CreateUIRoleCamera again
         // after each Load.
+        ReleaseLoadingBodyLoader();
         Release();
         IEnumerator itor = LoadBodyPart(partResName, clothType, isBoy);
         while(itor.MoveNext()) yield return null;
@@ -199,13 +200,12 @@ public class PartPlayer : MonoBehaviour
     {
         //锁定列表防止迭代错误
         List<RoleBodyLoader> roleBodyLoaders = new List<RoleBodyLoader>();
-        // The loaders are copied and the dictionary is cleared before starting, because a callback
-        // can run GetRoleBodyLoader again and change the dictionary while it is being iterated.
+        // The loaders are copied before starting, because a callback can run GetRoleBodyLoader
+        // again and change the dictionary while it is being iterated. They stay tracked until they finish.
         foreach (KeyValuePair<ItemCloth_Type, RoleBodyLoader> kvp in m_dicAsyncBodyLoader)
         {
             roleBodyLoaders.Add(kvp.Value);
         }
-        m_dicAsyncBodyLoader.Clear();
 
         for (int i = 0; i < roleBodyLoaders.Count; ++i)
         {
@@ -221,6 +221,19 @@ public class PartPlayer : MonoBehaviour
     {
         // On success, the stock part is dropped and the downloaded part replaces it. On failure,
         // the stock part stays.
+        ItemCloth_Type? trackedType = null;
+        foreach (KeyValuePair<ItemCloth_Type, RoleBodyLoader> kvp in m_dicAsyncBodyLoader)
+        {
+            if (kvp.Value == roleBodyLoader)
+            {
+                trackedType = kvp.Key;
+            }
+        }
+        if (trackedType == null)
+        {
+            return;
+        }
+        m_dicAsyncBodyLoader.Remove(trackedType.Value);
         if (isLoadSuc)
         {
             ReleaseBodyPart();
