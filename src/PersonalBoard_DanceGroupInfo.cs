@@ -56,6 +56,8 @@ public class PersonalBoard_DanceGroupInfo : MonoBehaviour
     private EffectElemTuanhui m_EffectBase;
     // 舞团特效类型
     private ushort m_nEffectType = 0;
+    // 特效加载中是否显示了加载提示
+    private bool m_bEffectLoading = false;
 
 
 
@@ -88,6 +90,11 @@ public class PersonalBoard_DanceGroupInfo : MonoBehaviour
 
         // Any pending effect load is stopped before the effect is unloaded.
         StopAllCoroutines();
+        if (m_bEffectLoading)
+        {
+            m_bEffectLoading = false;
+            LoadingMgr.ShowLoading(false);
+        }
         UnloadEffectSync(m_EffectBase);
 
         m_DanceGroupInfo = null;
@@ -142,6 +149,11 @@ public class PersonalBoard_DanceGroupInfo : MonoBehaviour
         if (m_nEffectType == 0 || m_nEffectType != m_DanceGroupInfo.m_nEffect)
         {
             StopAllCoroutines();
+            if (m_bEffectLoading)
+            {
+                m_bEffectLoading = false;
+                LoadingMgr.ShowLoading(false);
+            }
             UnloadEffectSync(m_EffectBase);
             m_EffectBase = new EffectElemTuanhui();
             m_EffectBase.tf = m_SpriteBadge.transform;
@@ -155,6 +167,7 @@ public class PersonalBoard_DanceGroupInfo : MonoBehaviour
     private IEnumerator LoadEffectPartAsyn(EffectBase effectBase, ushort effectId)
     {
         LoadingMgr.ShowLoading(true);
+        m_bEffectLoading = true;
 
         CTuanhuiEffectInfo tempEffectInfo = PrideLor.Client.Data.StaticData.EffectInfoMgr.GetTuanhuiEffectInfoById(effectId);
         if (tempEffectInfo != null)
@@ -171,6 +184,7 @@ public class PersonalBoard_DanceGroupInfo : MonoBehaviour
             m_nEffectType = effectId;
         }
 
+        m_bEffectLoading = false;
         LoadingMgr.ShowLoading(false);
     }
 
