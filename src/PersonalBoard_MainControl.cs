@@ -201,6 +201,7 @@ public class PersonalBoard_MainControl : NetMonoBehaviour
         {
             m_BoardControl.ClearBoard();
             m_BoardControl.ClearTexture();
+            m_bAlreadyShowInfo = false;
 
 			if(m_Player!=null)
 			{
