@@ -344,6 +344,7 @@ public class PersonalBoard_PersonInfo : MonoBehaviour {
 		{
 			if(totalExp >0)
 			{
+				m_SpriteExpBar.gameObject.SetActive(true);
 				if(exp > totalExp)
 				{
 					exp = totalExp;
@@ -502,7 +503,7 @@ public class PersonalBoard_PersonInfo : MonoBehaviour {
 		if (PhotoLoader.JudgeHasTextureLocal (roleId, PhotoType.Small) == true)
 		{
 			//加载本地图片
-			itor = PhotoLoader.LoadTextureLocal(roleId, PhotoType.Big);
+			itor = PhotoLoader.LoadTextureLocal(roleId, PhotoType.Small);
 			while (itor.MoveNext()) 
 			{
 				yield return null;
@@ -540,8 +541,7 @@ public class PersonalBoard_PersonInfo : MonoBehaviour {
 		}
 		if(m_Player != null && m_Player.RoleAttr != null)
 		{
-			// Only the Small photo is released. Whatever LoadTextureLocal loaded as Big is not
-			// released here.
+			// Only the Small photo, as loaded by LoadTextureLocal, is released here.
 			PhotoLoader.ReleaseLocalTexture(m_Player.RoleAttr.RoleID, PhotoType.Small);
 		}
 	}
