@@ -313,6 +313,8 @@ public class PhotoCaptureControl : NetMonoBehaviour
         m_AttachDock = null;
         m_StartCB = null;
         m_FinishCB = null;
+        m_ButtonCB = null;
+        m_ButtonCBParam = null;
     }
 
     // ================================================================= 
