@@ -214,8 +214,9 @@ public class PhotoLoaderHelper : InstanceBase<PhotoLoaderHelper>
 						if(cbList != null)
 						{
 							Callback<uint, Texture2D> cb;
-							// An indexed loop tolerates a callback removing entries from cbList,
-							// which foreach would reject.
+							// Iterating a copy tolerates a callback removing entries from the
+							// registered list, which foreach would reject.
+							cbList = new List<Callback<uint, Texture2D>>(cbList);
 							for(int i = 0; i < cbList.Count; i++)
 							{
 								cb = cbList[i];
