@@ -93,7 +93,7 @@ public class PlayMakerFSMInfo
         {
             DataOut.PutString(item.Key);
             // Values travel as ToString text, so their type is not kept.
-            DataOut.PutString(item.Value.ToString());
+            DataOut.PutString(item.Value == null ? string.Empty : item.Value.ToString());
         }
     }
 }
