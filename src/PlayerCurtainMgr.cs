@@ -66,9 +66,11 @@ public class PlayerCurtainMgr : PlayerCurtainMgrBase
             }
             StopCurtainAni();
             SetCurtainState(false);
-            // This assumes the camera was created; if the role camera was missing at prepare and
-            // start, mCamera is still null here.
-            mCamera.gameObject.SetActive(false);
+            // If the role camera was missing at prepare and start, mCamera is still null here.
+            if (mCamera != null)
+            {
+                mCamera.gameObject.SetActive(false);
+            }
         }
     }
     //子类处理
@@ -88,9 +90,12 @@ public class PlayerCurtainMgr : PlayerCurtainMgrBase
         CreateRoleCamera();
         if (mCurtainCtrl != null)
         {
-            // mCamera is dereferenced here, so CreateRoleCamera must have found a role camera and
+            // The look-at target is set here only if CreateRoleCamera found a role camera and
             // a curtain instance.
-            mCurtainCtrl.SetLookAtTarget(mCamera.transform);
+            if (mCamera != null)
+            {
+                mCurtainCtrl.SetLookAtTarget(mCamera.transform);
+            }
         }
     }
     protected override bool CheckMessenger(object param)
@@ -157,6 +162,10 @@ public class PlayerCurtainMgr : PlayerCurtainMgrBase
             if (mCamera == null)
             {
                 CreateRoleCamera();
+                if (mCamera != null && mCurtainCtrl != null)
+                {
+                    mCurtainCtrl.SetLookAtTarget(mCamera.transform);
+                }
             }
             if (mCamera != null)
             {
