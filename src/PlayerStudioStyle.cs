@@ -186,11 +186,10 @@ public class PlayerStudioStyle : PlayerStyle
     public void AddIndividualAnimation()
     {
         List<string> studioSingleIdList = StaticData.StudioInfoMgr.GetSingleActionList();
-        // Sex is taken from the main player, not the owner, so every avatar gets the clip set of
-        // the main player's sex.
+        // Sex is taken from the owner, so every avatar gets the clip set of its own sex.
         for (int i = 0; i < studioSingleIdList.Count; i++)
         {
-            string aniType = CommonLogicData.MainPlayer.RoleAttr.IsBoy ? AnimationLoader.StudioSingleBoy : AnimationLoader.StudioSingleGirl;
+            string aniType = OwnerPlayer.RoleAttr.IsBoy ? AnimationLoader.StudioSingleBoy : AnimationLoader.StudioSingleGirl;
             string aniName = aniType + studioSingleIdList[i];
             AddAnimation(aniName, aniName, StudioActionType.Individual);
         }

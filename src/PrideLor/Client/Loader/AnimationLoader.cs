@@ -125,9 +125,10 @@ namespace PrideLor.Client.Loader
         }
 
         /// <summary>
-        /// Replaces the solo studio clips with the given action ids for the sex.
+        /// Replaces the solo studio clips with the given action ids for the sex, and for the other
+        /// sex as well when bothSexes is set.
         /// </summary>
-        public static IEnumerator LoadStudioSceneSingleAnimation(List<string> actionIds, bool isBoy)
+        public static IEnumerator LoadStudioSceneSingleAnimation(List<string> actionIds, bool isBoy, bool bothSexes)
         {
             List<string> names = new List<string>();
             if (actionIds != null)
@@ -136,6 +137,10 @@ namespace PrideLor.Client.Loader
                 for (int i = 0; i < actionIds.Count; i++)
                 {
                     names.Add(prefix + actionIds[i]);
+                    if (bothSexes)
+                    {
+                        names.Add((isBoy ? StudioSingleGirl : StudioSingleBoy) + actionIds[i]);
+                    }
                 }
             }
             return LoadSet(AniSet.StudioSingle, names);

@@ -595,7 +595,7 @@ namespace PrideLor.Client.Logic.Studio
 
             List<string> singleAction = StudioInfoMgr.GetSingleActionList();
             
-            IEnumerator itor = AnimationLoader.LoadStudioSceneSingleAnimation(singleAction, isBoy);
+            IEnumerator itor = AnimationLoader.LoadStudioSceneSingleAnimation(singleAction, isBoy, m_StudioType == StudioType.Star);
             while (itor.MoveNext())
             {
                 yield return null;
