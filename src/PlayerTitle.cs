@@ -808,8 +808,8 @@ public class PlayerTitle : MonoBehaviour,PlayerTitleBase
     void UnloadMedal()
     {
         FreeEmptyMedalItemNode(0);
-        // Destroys the pooled objects but keeps their entries in the list. A later SetMedalIcon
-        // would then use destroyed nodes.
+        // Destroys the pooled objects and clears the list, so a later SetMedalIcon creates new
+        // nodes.
         for (int i = 0; i < m_ListMedalItem.Count; i++)
         {
             if (m_ListMedalItem[i] != null)
@@ -817,6 +817,7 @@ public class PlayerTitle : MonoBehaviour,PlayerTitleBase
                 DestroyObject(m_ListMedalItem[i].gameObject);
             }
         }
+        m_ListMedalItem.Clear();
     }
 
     void UnLoadWeddingRing()
