@@ -27,7 +27,7 @@ namespace PrideLor.Client.Data.Quest
         }
 
         /// <summary>
-        /// Reads a full 4-byte uint, even though the Value setter narrows the value.
+        /// Reads a full 4-byte uint, the same width the Value setter stores.
         /// </summary>
         public override void Load(XQFileStream xFs)
         {
@@ -40,10 +40,10 @@ namespace PrideLor.Client.Data.Quest
             {
                 return m_ComponentID;
             }
-            // The unboxing cast succeeds only for a boxed UInt16. Other boxed types throw.
+            // Converts any boxed numeric value that fits a uint. Other values throw.
             set
             {
-                m_ComponentID = (UInt16)value; 
+                m_ComponentID = Convert.ToUInt32(value); 
             }
         }
 
