@@ -34,6 +34,7 @@ namespace PrideLor.Client.Data.Setting
                 {
                     m_nVSyncCount = nVSyncCount;
                 }
+                QualitySettings.vSyncCount = m_nVSyncCount;
             }
         }
 
