@@ -245,9 +245,18 @@ namespace PrideLor.Client.Logic.CatWalk
         /// <returns></returns>
         public static bool CheckGroupIDCanBeUse(byte nGroupID)
         {
-            // Checks only against the base maximum, so VIP bonus slots that GetFreeGroupID can
-            // hand out are rejected here.
-            if (nGroupID >= m_nMaxGroups)
+            // Checks against the base maximum plus the VIP level's bonus, matching GetFreeGroupID.
+            byte nMaxCanUse = m_nMaxGroups;
+            if (CommonLogicData.MainPlayer.RoleAttr.IsVIP)
+            {
+                CVIPPrivilegeInfo vipPrivilege = VIPData.Instance.GetVIPPrivilegeInfoByLevel(CommonLogicData.MainPlayer.RoleAttr.VIPLevel);
+                if (vipPrivilege != null)
+                {
+                    nMaxCanUse += (byte)vipPrivilege.m_nMaxCatWalkClothCount;
+                }
+            }
+
+            if (nGroupID >= nMaxCanUse)
             {
                 Debug.LogError("CatWalkEquipData CheckGroupIDCanBeUse,nGroupID > m_nMaxGroups : " + nGroupID + "," + m_nMaxGroups);
                 return false;
