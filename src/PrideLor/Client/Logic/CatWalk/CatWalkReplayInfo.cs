@@ -55,7 +55,14 @@ namespace PrideLor.Client.Logic.CatWalk
             {
                 return false;
             }
-            return m_dicRounds.ContainsKey(nRound);
+            foreach (List<TShowRecordRound> listRounds in m_dicRounds.Values)
+            {
+                if (listRounds != null && nRound < listRounds.Count)
+                {
+                    return true;
+                }
+            }
+            return false;
         }
     }
 
