@@ -85,16 +85,16 @@ namespace PrideLor.Client.Logic.CatWalk
 		/// </summary>
 		public static void SetTeamList(bool hasTeam, uint nMyTeamID, Dictionary<uint, uint> dicCreateTime)
 		{
-			// Flags and ID are stored first; when dicCreateTime is null the old ID list is kept
-			// but the time table becomes null, so ArrageTeamList then fails on its lookups.
+			// Flags and ID are stored first; when dicCreateTime is null the old ID list and
+			// the old time table are both kept.
 			CatWalkTeamData.m_hasTeam = hasTeam;
 			CatWalkTeamData.m_nMyTeamID = nMyTeamID;
 
 			// The caller's dictionary is kept by reference, so RemoveTeamList later removes
 			// entries from the caller's own instance.
-			CatWalkTeamData.m_dicIDtoTime = dicCreateTime;
 			if(dicCreateTime != null)
 			{
+				CatWalkTeamData.m_dicIDtoTime = dicCreateTime;
 				if(m_listTeamIDs == null)
 				{
 					m_listTeamIDs = new List<uint>();
@@ -132,8 +132,8 @@ namespace PrideLor.Client.Logic.CatWalk
 		/// <param name="nTeamID">N team I.</param>
 		public static void RemoveTeamInfo(uint nTeamID)
 		{
-			// Throws if no cloth group info was ever added, since m_dicTeamsInfo starts null.
-			if(m_dicTeamsInfo.ContainsKey(nTeamID))
+			// Only logs if no cloth group info was ever added, since m_dicTeamsInfo starts null.
+			if(m_dicTeamsInfo != null && m_dicTeamsInfo.ContainsKey(nTeamID))
 			{
 				m_dicTeamsInfo.Remove(nTeamID);
 			}
@@ -275,7 +275,7 @@ namespace PrideLor.Client.Logic.CatWalk
 			{
 				// The first member of the team's profile list counts as leader; nRoleID is not
 				// used, only the main player is checked.
-				if(m_dicTeamsInfo.ContainsKey(CatWalkTeamData.m_nMyTeamID))
+				if(m_dicTeamsInfo != null && m_dicTeamsInfo.ContainsKey(CatWalkTeamData.m_nMyTeamID))
 				{
 					List<TShowPlayerClothGroupProfile> gtTeamInfo = m_dicTeamsInfo[CatWalkTeamData.m_nMyTeamID];
 					if(gtTeamInfo != null)
