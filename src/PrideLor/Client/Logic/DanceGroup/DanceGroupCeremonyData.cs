@@ -1245,9 +1245,12 @@ namespace PrideLor.Client.Logic.DanceGroup
         {
             for (int i = 0; i < m_ListShowPlayers.Count; i++)
             {
-                // No null check: m_ListShowPlayers can hold nulls (see SerializeCeremonyRoom),
-                // which would throw here.
-                m_ListShowPlayers[i].HideChatBubble();
+                // m_ListShowPlayers can hold nulls (see SerializeCeremonyRoom), so those slots are
+                // skipped.
+                if (m_ListShowPlayers[i] != null)
+                {
+                    m_ListShowPlayers[i].HideChatBubble();
+                }
             }
         }
 
