@@ -655,9 +655,9 @@ namespace PrideLor.Client.Logic.Mall
             // This flag makes the next InitGoods clear every price choice.
             m_NeedResetChecked = true;
 
-            Clear();
-
             ReleaseAllAtlas();
+
+            Clear();
 
             UIMgr.CloseUI(this);
 
