@@ -51,6 +51,7 @@ namespace PrideLor.Client.Logic.Mall
                         if (!cartGoods.ContainsKey(id))
                             Add(id);
                     }
+                    tempIds.Clear();
                 }
                 return cartGoods;
             }
