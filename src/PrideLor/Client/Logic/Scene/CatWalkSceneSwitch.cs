@@ -64,7 +64,7 @@ namespace PrideLor.Client.Logic.Scene
             {
                 scene = gtul.AddCompent(ScenceType.CatWalkPK);
             }
-            return null;
+            return scene;
         }
 
         public override IEnumerator PrepareUIAndData()
