@@ -153,11 +153,11 @@ namespace PrideLor.Client.Logic.Share
             // the top-left corner giving x and width and the bottom-right giving y, since screen y
             // grows upward.
             Rect newCameraRect = new Rect(start.x / Screen.width, end.y / Screen.height, (end.x - start.x) / Screen.width, (start.y - end.y) / Screen.height);
-            // The computed rect is never assigned; when it differs from the default, the camera is
-            // set to full screen, so the capture always uses the whole viewport.
+            // The computed rect is assigned when it differs from the default, so the role is
+            // rendered into its region of the viewport.
             if (!newCameraRect.Equals(camera.rect))
             {
-                camera.rect = new Rect(0, 0, 1, 1);
+                camera.rect = newCameraRect;
             }
 
             camera.clearFlags = CameraClearFlags.Depth;
