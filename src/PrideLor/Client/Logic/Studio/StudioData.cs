@@ -225,8 +225,16 @@ namespace PrideLor.Client.Logic.Studio
                 if (isMainPlayerBoy)
                 {
                     StudioPlayerInfo player = GetFirstOppositeSexNPC(isMainPlayerBoy);
-                    if (player != null && !isMainPlayerBoy)
+                    if (player != null)
                     {
+                        // Whoever holds seat 1 takes the partner's old seat, so no two share one.
+                        foreach (StudioPlayerInfo info in mStudioPlayerDic.Values)
+                        {
+                            if (info != null && info != m_Me && info.m_Position == 1)
+                            {
+                                info.m_Position = player.m_Position;
+                            }
+                        }
                         m_Me.m_Position = (byte)1;
                         player.m_Position = (byte)0;
                     }
@@ -243,7 +251,7 @@ namespace PrideLor.Client.Logic.Studio
         {
             foreach (KeyValuePair<uint, StudioPlayerInfo> pair in mStudioPlayerDic)
             {
-                if (pair.Value.m_PlayerType == StudioPlayerType.NPC && pair.Value.m_Player.RoleAttr.IsBoy != hostSex)
+                if (pair.Value.m_PlayerType == StudioPlayerType.NPC && pair.Value.m_Player != null && pair.Value.m_Player.RoleAttr.IsBoy != hostSex)
                 {
                     return pair.Value;
                 }
@@ -448,7 +456,7 @@ namespace PrideLor.Client.Logic.Studio
             }
             // When a group performance is running, the group dance is reloaded for the members who
             // remain, since the clip for each position depends on who is still there.
-            if (m_StudioBegin)
+            if (m_StudioBegin && mGroupActionIndex != 0)
             {
                 MainCoroutine.mainCoroutine.StartCoroutine(PlayGroupAnimation(mGroupActionIndex));
             }
@@ -1153,7 +1161,7 @@ namespace PrideLor.Client.Logic.Studio
             {
                 foreach (KeyValuePair<uint, StudioPlayerInfo> kvp in mStudioPlayerDic)
                 {
-                    if (kvp.Value != null)
+                    if (kvp.Value != null && kvp.Value.m_Player != null)
                     {
                         kvp.Value.m_Player.SetBodyScale(m_RoleScale);
                         kvp.Value.m_Player.RoleTitle.ResetTransformTitleScale(m_RoleScale);
