@@ -417,7 +417,7 @@ namespace PrideLor.Client.Logic.Vehicle
 		                playerOwner = DanceGroupCeremonyData.GetCeremonyPlayerById(ownerID);
 					}
                     // playerOwner may be null if the owner is not found; OnOtherVehicle
-                    // dereferences it when the player has a MovementMotor.
+                    // then skips the follow step.
                     OnOtherVehicle(vehicleID, vehiclePos, ownerID, player, playerOwner);
                 }
             }
@@ -596,7 +596,8 @@ namespace PrideLor.Client.Logic.Vehicle
                 && player.RoleAttr != null)
             {
                 player.RoleAttr.VehiclePos = (int)vehiclePos;
-                if (player.MovementMotor != null)
+                if (player.MovementMotor != null
+                    && owner != null)
                 {
                     // The passenger follows the owner's transform instead of moving by itself.
                     player.MovementMotor.SetFollowTarget(owner.transform, 0, 0);
