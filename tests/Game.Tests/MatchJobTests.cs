@@ -199,6 +199,18 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// A super osu room played without a touch: every note times out as a Miss, none is
+        /// reported Perfect.
+        /// </summary>
+        [Fact]
+        public void SuperOsuNotesLeftUntouchedAreMissed()
+        {
+            PlayToResult(SongMode.SuperOsu, match => { });
+            Assert.Equal(0, RoomData.Me.MarkInfo.Perfect);
+            Assert.True(RoomData.Me.MarkInfo.Miss > 0, "no miss");
+        }
+
+        /// <summary>
         /// The osu guide from the settings' guide list, its guide music playing, through every line of the
         /// teacher to the world: the tap round's bubbles pressed and the slide round's bubbles swiped down.
         /// What the guide's graph (its operator hints) and the dancers' show-dance clips would call is called
