@@ -222,6 +222,29 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// The festival's bless reward panel opened a second time lays its tiers out where the first
+        /// opening did.
+        /// </summary>
+        [Fact]
+        public void FestivalBlessRewardTiersKeepTheirPlaceWhenReopened()
+        {
+            UnityEngine.Object.FindObjectOfType<WorldScene>().gameObject.SendMessage("OnXmasTreeClick");
+            FestivalUI_Control festival = Job.Shown<FestivalUI_Control>(UIFlag.ui_festival);
+            Assert.True(Job.RunUntil(() => festival.ReadyShow));
+            FestivalUI_BlessReward panel = (FestivalUI_BlessReward)Job.Field(festival, "m_BlessReward");
+            Func<string> tiers = () => string.Join(";", Array.ConvertAll(Array.FindAll(UnityEngine.Object.FindObjectsOfType<FestivalUI_BlessRewardItem>(), i => i.gameObject.activeInHierarchy),
+                i => ((FestivalBlessGiftItem)Job.Field(i, "m_info")).m_Index + "@" + i.transform.localPosition.y));
+            Job.Click(festival, "OnClickBlessRewardBtn");
+            string first = tiers();
+            Assert.Equal(global::GameServer.FestivalAnswers.BlessTierNeeded.Length, first.Split(';').Length);
+            Job.Click(panel, "OnClickCloseBtn");
+            Job.Click(festival, "OnClickBlessRewardBtn");
+            Assert.Equal(first, tiers());
+            Job.Click(festival, "OnClickCloseBtn");
+            Job.Frames(5);
+        }
+
+        /// <summary>
         /// The magic array as the activeness screen's magic entry opens it, its gold circle chosen.
         /// </summary>
         private static MagicArray_ControlWnd OpenGoldArray()
