@@ -121,6 +121,30 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// An audition room from the lobby: Space beaten as the marker crosses the check line, but without the
+        /// round's keys entered first; each round is judged a miss and no combo builds up.
+        /// </summary>
+        [Fact]
+        public void AuditionSpaceBeatenWithoutTheRoundsKeysIsAMiss()
+        {
+            List<BeatResultRank> ranks = new List<BeatResultRank>();
+            PlayToResult(SongMode.Audition, match =>
+            {
+                AuditionAnimation ani = (AuditionAnimation)Job.Field(match, "m_Animation");
+                Transform line = (Transform)Job.Field(ani, "m_TimeLine");
+                Transform check = (Transform)Job.Field(ani, "m_CheckLine");
+                if ((bool)Job.Field(ani, "mRoundOpen") && line.position.x >= check.position.x)
+                {
+                    ani.OnDrumDown(AuditionBeatType.Space);
+                    AuditionResult result = (AuditionResult)Job.Field(ani, "mResult");
+                    ranks.Add((BeatResultRank)result.LatestRoundRank.Value);
+                    Assert.Equal(0, result.ContinuousPCount.Value);
+                }
+            });
+            Assert.Equal(new[] { BeatResultRank.Miss, BeatResultRank.Miss, BeatResultRank.Miss, BeatResultRank.Miss }, ranks);
+        }
+
+        /// <summary>
         /// Two roles in a room of the stand-in server report their rounds' marks and beat ranks: places
         /// follow the marks and grades the ranks (all Perfect SS, mostly Perfect and Cool S, mostly Miss D).
         /// </summary>
