@@ -257,6 +257,29 @@ namespace Game.Tests
             return array;
         }
 
+        /// <summary>
+        /// The activeness screen shown again while it is open: its refresh asks for the data again, and the
+        /// answer builds the rows in place of the old ones, one row per activeness item.
+        /// </summary>
+        [Fact]
+        public void ActivenessShownAgainBuildsItsRowsInPlaceOfTheOld()
+        {
+            ActivenessUI_Controller activeness = Open<ActivenessUI_Controller>(UIFlag.ui_activeness);
+            UIGrid grid = (UIGrid)Job.Field(activeness, "m_ItemsListGrid");
+            System.Collections.Generic.Dictionary<EActivenessCondition, ActivenessItem> rows =
+                (System.Collections.Generic.Dictionary<EActivenessCondition, ActivenessItem>)Job.Field(activeness, "m_ItemCtrlsDic");
+            Assert.True(Job.RunUntil(() => rows.Count > 0));
+            ActivenessItem first = System.Linq.Enumerable.First(rows.Values);
+            Open<ActivenessUI_Controller>(UIFlag.ui_activeness);
+            Assert.True(Job.RunUntil(() => rows.Count > 0 && !rows.ContainsValue(first)));
+            Job.Frames(2);
+            int items = PrideLor.Client.Logic.Activeness.ActivenessData.GetActivenessItemsList().Count;
+            Assert.Equal(items, rows.Count);
+            Assert.Equal(items, grid.GetComponentsInChildren<ActivenessItem>().Length);
+            Job.Click(activeness, "HandleCloseEvent");
+            Job.Frames(5);
+        }
+
         [Fact]
         public void MagicArrayFreeDrawPutsItsItemAndCoinInTheBag()
         {
