@@ -134,7 +134,7 @@ public class DanceGroupHallUI_OptionList : MonoBehaviour
 
     private void SetManageMemberOption(byte position)
     {
-        // A lower position value outranks a higher one; members at or above the player's own rank
+        // A higher position value outranks a lower one; members at or above the player's own rank
         // cannot be managed.
         if (position >= MyDanceGroupData.m_MyPosition)
         {

@@ -222,8 +222,8 @@ public class MagicArray_RewardControl : MonoBehaviour
     }
 
     /// <summary>
-    /// level indexes the effect array directly, so element 0 is never picked by InitReward, which
-    /// passes at least... 1 or lower.
+    /// level indexes the effect array directly; InitReward passes 0 when an advanced prize is among
+    /// the rewards, else 1.
     /// </summary>
     private void PlayEffect(GameObject[] effect, byte level)
     {
