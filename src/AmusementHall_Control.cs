@@ -71,7 +71,10 @@ public class AmusementHall_Control : UIWnd
     }
     public void DestorySearch(AmusementHall_RoomUnit roomUnit)
     {
-        m_RequestRoomUnit = null;
+        if (m_RequestRoomUnit == roomUnit)
+        {
+            m_RequestRoomUnit = null;
+        }
     }
     public void RequestSearch(AmusementHall_RoomUnit roomUnit)
     {

@@ -88,7 +88,7 @@ public class AmusementHall_RoomUnit : UIOverlappedCell
         m_ShowCount = 0;
         if (m_Control != null)
         {
-            // Unregisters any pending search so late replies do not fill a hidden cell.
+            // Unregisters its pending search so late replies do not fill a hidden cell.
             m_Control.DestorySearch(this);
         }
         HideAllRoom();

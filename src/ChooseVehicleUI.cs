@@ -512,7 +512,10 @@ public class Vehicle_ChooseWnd : UIWnd
     #region 站位的搜索
     public void DestorySearch(Vehicle_ChooseUnit chooseUnit)
     {
-        m_ChooseUnit = null;
+        if (m_ChooseUnit == chooseUnit)
+        {
+            m_ChooseUnit = null;
+        }
     }
     /// <summary>
     /// The last cell to ask becomes the only target; RequestVehicleInfo does nothing when no cell

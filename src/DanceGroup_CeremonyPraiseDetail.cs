@@ -53,7 +53,10 @@ public class DanceGroup_CeremonyPraiseDetail : NetMonoBehaviour
 
     public void DestorySearch(DanceGroup_CeremonyPraiseUnit praiseUnit)
     {
-        m_PraiseUnit = null;
+        if (m_PraiseUnit == praiseUnit)
+        {
+            m_PraiseUnit = null;
+        }
     }
 
     /// <summary>

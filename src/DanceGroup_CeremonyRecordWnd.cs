@@ -294,8 +294,11 @@ public class DanceGroup_CeremonyRecordWnd : UIWnd
     //记录栏控制器摧毁
     public void DestorySearch(DanceGroup_CeremonyRecordUnit recordUnit)
     {
-        // Clears the tracked unit whichever unit calls it, so pending replies are dropped.
-        m_RecordUnit = null;
+        // Clears the tracked unit only when the unit calling it is the one awaiting a reply.
+        if (m_RecordUnit == recordUnit)
+        {
+            m_RecordUnit = null;
+        }
     }
 
     //请求显示

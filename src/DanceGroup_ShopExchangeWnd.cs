@@ -229,7 +229,10 @@ public class DanceGroup_ShopExchangeWnd : UIMenuWnd, IUISearchHandler
 
     public void DestorySearch(DanceGroup_ShopExchangeUnit exchangeUnit)
     {
-        m_ExchangeUnit = null;
+        if (m_ExchangeUnit == exchangeUnit)
+        {
+            m_ExchangeUnit = null;
+        }
     }
 
     public void RequestSearch(DanceGroup_ShopExchangeUnit exchangeUnit)

@@ -267,7 +267,7 @@ public class DanceGroup_ShopExchangeUnit : UIOverlappedCell
         m_nShowCount = 0;
         if (m_ExchangeControl != null)
         {
-            // Drops any pending search so a late reply does not fill a hidden cell.
+            // Drops its pending search so a late reply does not fill a hidden cell.
             m_ExchangeControl.DestorySearch(this);
         }
         HideAllExchange();

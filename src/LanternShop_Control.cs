@@ -254,7 +254,10 @@ public class LanternShop_Control:UIMenuWnd,IUISearchHandler
 
     public void DestorySearch(LanternShop_Unit exchangeUnit)
     {
-        m_ExchangeUnit = null;
+        if (m_ExchangeUnit == exchangeUnit)
+        {
+            m_ExchangeUnit = null;
+        }
     }
 
     /// <summary>

@@ -58,7 +58,7 @@ public class LanternVit_FriendGrid : MonoBehaviour
 
     public void DestorySearch(LanternVit_FriendUnit unit)
     {
-        if (m_RequestUnit != null)
+        if (m_RequestUnit == unit)
         {
             m_RequestUnit = null;
         }

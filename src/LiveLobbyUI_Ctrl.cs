@@ -231,9 +231,12 @@ public class LiveLobbyUI_Ctrl : UIWnd
         m_RequestRoomUnit = roomUnit;
         RequestServerRoom(roomUnit.RoomPage);
     }
-    public void DestorySearch()
+    public void DestorySearch(LiveLobbyUI_DRoomUnit roomUnit)
     {
-        m_RequestRoomUnit = null;
+        if (m_RequestRoomUnit == roomUnit)
+        {
+            m_RequestRoomUnit = null;
+        }
     }
     //请求进入房间
     public void RequestTryEnterRoom(uint roomId)

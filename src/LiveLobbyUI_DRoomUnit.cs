@@ -48,7 +48,7 @@ public class LiveLobbyUI_DRoomUnit : UIOverlappedCell
 	{
 		if (mLobbyControl != null)
 		{
-			mLobbyControl.DestorySearch();
+			mLobbyControl.DestorySearch(this);
 		}
 	}
 
@@ -206,7 +206,7 @@ public class LiveLobbyUI_DRoomUnit : UIOverlappedCell
 		mShowCount = 0;
 		if (mLobbyControl != null)
 		{
-			mLobbyControl.DestorySearch();
+			mLobbyControl.DestorySearch(this);
 		}
 		for (int i = 0; i < m_RoomCount; i++)
 		{

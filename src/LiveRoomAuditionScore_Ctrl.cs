@@ -160,9 +160,12 @@ public class LiveRoomAuditionScore_Ctrl : UIWnd
         NetworkMgr.SendMsg(msg);
     }
 
-    public void DestorySearch()
+    public void DestorySearch(LiveRoomAuditionScoreUnit unit)
     {
-        mAuditionScoreUnit = null;
+        if (mAuditionScoreUnit == unit)
+        {
+            mAuditionScoreUnit = null;
+        }
     }
 
     private void OnClickCloseBtn()

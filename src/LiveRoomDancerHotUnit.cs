@@ -40,7 +40,7 @@ public class LiveRoomDancerHotUnit : UIOverlappedCell
     {
         if (mLiveRoomDancerHotCtrl != null)
         {
-            mLiveRoomDancerHotCtrl.DestorySearch();
+            mLiveRoomDancerHotCtrl.DestorySearch(this);
         }
         m_ItemPrefab = null;
     }
@@ -201,7 +201,7 @@ public class LiveRoomDancerHotUnit : UIOverlappedCell
         mShowCount = 0;
         if (mLiveRoomDancerHotCtrl != null)
         {
-            mLiveRoomDancerHotCtrl.DestorySearch();
+            mLiveRoomDancerHotCtrl.DestorySearch(this);
         }
 
         for (int idx = 0; idx < m_HotCount; ++idx)

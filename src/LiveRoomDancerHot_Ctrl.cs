@@ -136,9 +136,12 @@ public class LiveRoomDancerHot_Ctrl : UIWnd
         NetworkMgr.SendMsg(msg);
     }
 
-    public void DestorySearch()
+    public void DestorySearch(LiveRoomDancerHotUnit unit)
     {
-        mHotUnit = null;
+        if (mHotUnit == unit)
+        {
+            mHotUnit = null;
+        }
     }
 
     private void OnClickCloseBtn()

@@ -54,9 +54,12 @@ public class LiveRoomScoreUI_Ctrl : UIWnd
         base.OnHideWnd();
     }
 
-    public void DestorySearch()
+    public void DestorySearch(LiveRoomUI_DScoreUnit unit)
     {
-        mScoreUnit = null;
+        if (mScoreUnit == unit)
+        {
+            mScoreUnit = null;
+        }
     }
 
     public void RequestSearch(LiveRoomUI_DScoreUnit unit)

@@ -172,7 +172,7 @@ public class LiveRoomAuditionScoreUnit : UIOverlappedCell
     {
         if (mLiveRoomAuditionScoreCtrl != null)
         {
-            mLiveRoomAuditionScoreCtrl.DestorySearch();
+            mLiveRoomAuditionScoreCtrl.DestorySearch(this);
         }
     }
 
@@ -316,7 +316,7 @@ public class LiveRoomAuditionScoreUnit : UIOverlappedCell
     }
 
     /// <summary>
-    /// Leaving the page cancels any pending search and clears all rows.
+    /// Leaving the page cancels its pending search and clears all rows.
     /// </summary>
     public override void OnCellHide()
     {
@@ -325,7 +325,7 @@ public class LiveRoomAuditionScoreUnit : UIOverlappedCell
 
         if (mLiveRoomAuditionScoreCtrl != null)
         {
-            mLiveRoomAuditionScoreCtrl.DestorySearch();
+            mLiveRoomAuditionScoreCtrl.DestorySearch(this);
         }
 
         for (int i = 0; i < m_ScoreCount; i++)

@@ -46,7 +46,7 @@ public class LiveRoomUI_DScoreUnit : UIOverlappedCell
     {
         if( mLiveRoomScoreControl != null )
         {
-            mLiveRoomScoreControl.DestorySearch();
+            mLiveRoomScoreControl.DestorySearch(this);
         }
     }
 
@@ -203,7 +203,7 @@ public class LiveRoomUI_DScoreUnit : UIOverlappedCell
 
         if( mLiveRoomScoreControl != null )
         {
-            mLiveRoomScoreControl.DestorySearch();
+            mLiveRoomScoreControl.DestorySearch(this);
         }
 
         for( int i = 0; i < ScoreCount; ++i )

@@ -47,7 +47,7 @@ public class LiveRoomUI_DScoreUnit : UIOverlappedCell
     {
         if (mLiveRoomScoreCtrl != null)
         {
-            mLiveRoomScoreCtrl.DestorySearch();
+            mLiveRoomScoreCtrl.DestorySearch(this);
         }
         m_ScorePrefab = null;
     }
@@ -205,7 +205,7 @@ public class LiveRoomUI_DScoreUnit : UIOverlappedCell
         mShowCount = 0;
         if (mLiveRoomScoreCtrl != null)
         {
-            mLiveRoomScoreCtrl.DestorySearch();
+            mLiveRoomScoreCtrl.DestorySearch(this);
         }
 
         for (int idx = 0; idx < m_ScoreCount; ++idx)

@@ -649,7 +649,10 @@ public class LobbyUI_Ctrl : UIMenuWnd
 
     public void DestorySearch(LobbyUI_DRoomUnit roomUnit)
     {
-        m_RequestRoomUnit = null;
+        if (m_RequestRoomUnit == roomUnit)
+        {
+            m_RequestRoomUnit = null;
+        }
     }
 
     public void RequestSearch(LobbyUI_DRoomUnit roomUnit)

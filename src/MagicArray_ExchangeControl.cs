@@ -103,7 +103,10 @@ public class MagicArray_ExchangeControl :  NetMonoBehaviour
 
 	public void DestorySearch(MagicArray_ExchangeUnit exchangeUnit)
 	{
-		m_ExchangeUnit = null;
+		if(m_ExchangeUnit == exchangeUnit)
+		{
+			m_ExchangeUnit = null;
+		}
 	}
 
 	/// <summary>

@@ -113,16 +113,22 @@ public class MagicArray_PreviewControl : NetMonoBehaviour
     }
 
     /// <summary>
-    /// The argument is not checked; any caller clears the current top cell.
+    /// Clears the current top cell only when it is the cell passed in.
     /// </summary>
     public void DestorySearch(MagicArray_PreviewUnitTop previewUnitTop)
     {
-        m_PreviewUnitTop = null;
+        if (m_PreviewUnitTop == previewUnitTop)
+        {
+            m_PreviewUnitTop = null;
+        }
     }
 
     public void DestorySearch(MagicArray_PreviewUnit previewUnit)
     {
-        m_PreviewUnit = null;
+        if (m_PreviewUnit == previewUnit)
+        {
+            m_PreviewUnit = null;
+        }
     }
 
     public void RequestSearchTop(MagicArray_PreviewUnitTop previewUnitTop)

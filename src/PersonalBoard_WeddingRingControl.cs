@@ -51,11 +51,14 @@ public class PersonalBoard_WeddingRingControl : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Drops the reference to the unit, whichever unit is passed in.
+	/// Drops the reference to the unit only when it is the unit passed in.
 	/// </summary>
 	public void DestorySearch(PersonalBoard_WeddingRingUnit ringUnit)
 	{
-		m_RingUnit=null;
+		if(m_RingUnit==ringUnit)
+		{
+			m_RingUnit=null;
+		}
 	}
 	
 	public void RequestSearch(PersonalBoard_WeddingRingUnit ringUnit)

@@ -66,7 +66,10 @@ public class PersonalBoard_WishControl : NetMonoBehaviour
 	
 	public void DestorySearch(PersonalBoard_WishUnit wishUnit)
 	{
-		m_WishUnit=null;
+		if(m_WishUnit==wishUnit)
+		{
+			m_WishUnit=null;
+		}
 	}
 	
 	public void RequestSearch(PersonalBoard_WishUnit wishUnit)

@@ -231,8 +231,11 @@ public class WeddingHallUI_Control : UIWnd
 
 	public void DestorySearch(WeddingHallUI_RankingUnit rankUnit)
 	{
-		// The argument is ignored; any unit clears the current target.
-		m_RankUnit = null;
+		// Only the unit that is the current target clears it.
+		if (m_RankUnit == rankUnit)
+		{
+			m_RankUnit = null;
+		}
 	}
 
 	/// <summary>

@@ -39,10 +39,12 @@ public class WeddingHallUI_Wedding : NetMonoBehaviour {
     }
 
     /// <summary>
-    /// Always clears the pending unit, whatever unit is passed.
+    /// Clears the pending unit only when it is the unit passed.
     /// </summary>
     public void DestorySearch(WeddingHallUI_WeddingRoomUnit roomUnit) {
-        m_RequestRoomUnit = null;
+        if (m_RequestRoomUnit == roomUnit) {
+            m_RequestRoomUnit = null;
+        }
     }
 
     public void RequestSearch(WeddingHallUI_WeddingRoomUnit roomUnit) {
