@@ -393,7 +393,7 @@ public class Vehicle_ChooseUnit : UIOverlappedCell
             m_nVehicleCount = 1;
         }
     }
-    void OnDestory()
+    void OnDestroy()
     {
         if (null != m_VehicleControl)
         {

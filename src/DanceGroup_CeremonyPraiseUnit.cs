@@ -154,7 +154,7 @@ public class DanceGroup_CeremonyPraiseUnit : UIOverlappedCell
         }
     }
 
-    void OnDestory()
+    void OnDestroy()
     {
         if (m_PraiseControl != null)
         {

@@ -198,7 +198,7 @@ public class DanceGroup_CeremonyRecordUnit : UIOverlappedCell
         m_LabelCeremonyName.font = GlobalValue.s_UIFont;
     }
 
-    void OnDestory()
+    void OnDestroy()
     {
         if (m_RecordControl != null)
         {

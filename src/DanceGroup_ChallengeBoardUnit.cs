@@ -174,7 +174,7 @@ public class DanceGroup_ChallengeBoardUnit : UIOverlappedCell
 		}
 	}
 
-	private void OnDestory()
+	private void OnDestroy()
 	{
 		if (m_BoardControl != null)
 		{

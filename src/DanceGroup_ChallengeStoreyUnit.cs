@@ -152,7 +152,7 @@ public class DanceGroup_ChallengeStoreyUnit : UIOverlappedCell
 		}
 	}
 
-	private void OnDestory()
+	private void OnDestroy()
 	{
 		if (m_StoreyControl != null)
 		{

@@ -317,7 +317,7 @@ public class DanceGroup_ShopExchangeUnit : UIOverlappedCell
         }
     }
 
-    void OnDestory()
+    void OnDestroy()
     {
         if (m_ExchangeControl != null)
         {

@@ -142,7 +142,7 @@ public class LanternBoardUnit : UIOverlappedCell
         }
     }
 
-    private void OnDestory()
+    private void OnDestroy()
     {
         if (m_BoardControl != null)
         {

@@ -177,7 +177,7 @@ public class LanternShop_Unit : UIOverlappedCell
         if (m_nExchangeCount < 1) m_nExchangeCount = 1;
     }
 
-    private void OnDestory()
+    private void OnDestroy()
     {
         if(m_ExchangeControl != null)
         {

@@ -36,7 +36,7 @@ public class LiveRoomDancerHotUnit : UIOverlappedCell
         }
     }
 
-	void OnDestory()
+	void OnDestroy()
     {
         if (mLiveRoomDancerHotCtrl != null)
         {

@@ -168,7 +168,7 @@ public class LiveRoomAuditionScoreUnit : UIOverlappedCell
         }
     }
 
-    void OnDestory()
+    void OnDestroy()
     {
         if (mLiveRoomAuditionScoreCtrl != null)
         {

@@ -39,7 +39,7 @@ public class LobbyUI_DRoomUnit : UIOverlappedCell
         }
     }
 
-    void OnDestory()
+    void OnDestroy()
     {
         if (null != mLobbyControl)
         {

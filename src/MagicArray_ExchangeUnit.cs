@@ -157,7 +157,7 @@ public class MagicArray_ExchangeUnit : UIOverlappedCell
 		}
 	}
 
-	void OnDestory()
+	void OnDestroy()
 	{
 		if(m_ExchangeControl != null)
 		{

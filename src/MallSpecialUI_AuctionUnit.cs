@@ -158,7 +158,7 @@ public class MallSpecialUI_AuctionUnit : UIOverlappedCell
         OnCellHide();
     }
 
-    void OnDestory()
+    void OnDestroy()
     {
         if ( m_Control != null )
         {

@@ -479,7 +479,7 @@ public class MallSpecialUI_GroupBuyingUnit : UIOverlappedCell
         OnCellHide();
     }
 
-    private void OnDestory()
+    private void OnDestroy()
     {
         if (m_Control != null)
         {

@@ -42,7 +42,7 @@ public class MallSpecialUI_LimitedEditionUnit : UIOverlappedCell {
 	void OnDisable(){
         OnCellHide();
 	}
-	void OnDestory(){
+	void OnDestroy(){
         if (m_Control != null)
             m_Control.DestorySearch(this);
 	}

@@ -154,7 +154,7 @@ public class PersonalBoard_WeddingRingUnit : UIOverlappedCell
 
 	}
 
-	private void OnDestory()
+	private void OnDestroy()
 	{
 		if(m_RingControl!=null)
 		{

@@ -152,7 +152,7 @@ public class PersonalBoard_WishUnit : UIOverlappedCell
         }
     }
 
-    private void OnDestory()
+    private void OnDestroy()
     {
         if (m_WishControl != null)
         {

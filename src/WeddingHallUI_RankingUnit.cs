@@ -35,7 +35,7 @@ public class WeddingHallUI_RankingUnit : UIOverlappedCell {
         if (m_RankCount < 1) m_RankCount = 1;
     }
 
-    void OnDestory() {
+    void OnDestroy() {
         if (m_Control != null) m_Control.DestorySearch(this);
     }
 

@@ -120,7 +120,7 @@ public class WeddingHallUI_WeddingRoomUnit : UIOverlappedCell
         }
     }
 
-    void OnDestory() 
+    void OnDestroy() 
     {
         if (m_Wedding != null)
         {
