@@ -117,7 +117,11 @@ public class COsuSliderMono : COsuOpBaseMono
             }
             else //timeGetFactor()ֵsliderϾڻŻᴦ
             {
-                OnFailed();
+                // A pressed slider that reached its end is Perfect; one never pressed is failed.
+                if (m_bPress)
+                    OnEnd(PrideLor.Client.Common.BeatResultRank.Perfect);
+                else
+                    OnFailed();
             }
         }
     }
@@ -138,7 +142,7 @@ public class COsuSliderMono : COsuOpBaseMono
     //ǰ˴˫ηص
     void OnPress(bool isPressed)
     {
-        if (!IsEnd)
+        if (!IsEnd && isPressed)
         {
             //1ûѹ״
             m_bPress = true;

@@ -317,11 +317,11 @@ public class COsuStageInfo : CMatchStageInfo
             float fBeginTime = 0.0f;
             float.TryParse(splitResult[2], out fBeginTime);
             rtOp.BeginTime = AdjustBeginTime(fBeginTime);
-            float.TryParse(splitResult[5], out fBeginTime);
-            // Field 5 is a raw end time in ms, turned into seconds after the adjusted begin time.
-            // It is not offset by the first-operator time as begin times are, so the two are
-            // measured differently.
-            rtOp.m_Duration = fBeginTime / 1000 - rtOp.BeginTime;
+            float fEndTime = 0.0f;
+            float.TryParse(splitResult[5], out fEndTime);
+            // Field 5 is the round's raw end time in ms; the duration is taken from the raw begin
+            // and end times of the tag.
+            rtOp.m_Duration = (fEndTime - fBeginTime) / 1000;
 
             AddOperatorToList(rtOp);
 
@@ -331,9 +331,10 @@ public class COsuStageInfo : CMatchStageInfo
         else if (splitResult.Length == 8)//判断Hitobject个数为8
         {
             string[] subsplitResult = splitResult[5].Split('|');
+            int nCountBefore = m_OperatorList.Count;
 
-            // Line sliders with more than one target point are dropped, yet a Perfect is still
-            // added to the combo total below.
+            // Line sliders with more than one target point are dropped and add nothing to the
+            // combo total below.
             if (subsplitResult[0] == "L")
             {
                 if (subsplitResult.Length == 2)
@@ -367,6 +368,11 @@ public class COsuStageInfo : CMatchStageInfo
 
                 COsuOperatorSlide osuSlide = _CreateSlide(splitResult, subsplitResult, len);
                 AddOperatorToList(osuSlide);
+            }
+
+            if (m_OperatorList.Count == nCountBefore)
+            {
+                return;
             }
 
             if (allComboResult != null)

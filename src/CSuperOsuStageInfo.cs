@@ -282,21 +282,19 @@ public class CSuperOsuStageInfo : CMatchStageInfo
                     // the countdown equals end minus start in seconds.
                     longpress.CountDownTime = LongPressEndPosition - longpress.BeginTime;
                     AddOperatorToList( longpress );
+                    allComboResult.AddRank( BeatResultRank.Perfect );
+                    allCombo += allComboResult.LatestBeatMark.Value;
                 } else {
                     Debug.LogError( "Can not find the begin op,op positon is : " + longpress.Position );
                 }
-
-                // The combo counts even when no start was found and nothing was added.
-                allComboResult.AddRank( BeatResultRank.Perfect );
-                allCombo += allComboResult.LatestBeatMark.Value;
             }
         }
         else if ( s.Length == 7 )
         {
             // RoundTag
             bool bShowTime = false;
-            // This throws if no Metadata "Source" line came before the first round tag.
-            for ( int i = 0; i < mShowtimeRound.Length; ++i )
+            // No round gets a showtime if no Metadata "Source" line came before the first round tag.
+            for ( int i = 0; null != mShowtimeRound && i < mShowtimeRound.Length; ++i )
             {
                 int showRound = mShowtimeRound[i];
                 if ( m_nRoundCount == showRound )
@@ -312,10 +310,11 @@ public class CSuperOsuStageInfo : CMatchStageInfo
             float time = 0;
             float.TryParse( s[2], out time );
             roundTag.BeginTime = AdjustBeginTime( time );
-            float.TryParse( s[5], out time );
-            // The sixth field holds the round's end time in milliseconds but is not shifted by the
-            // first-operator offset as BeginTime is, so it only lines up when that offset is zero.
-            roundTag.m_Duration = time / 1000f - roundTag.BeginTime;
+            float endTime = 0;
+            float.TryParse( s[5], out endTime );
+            // The sixth field holds the round's end time in milliseconds; the duration is taken
+            // from the raw begin and end times of the tag.
+            roundTag.m_Duration = ( endTime - time ) / 1000f;
             AddOperatorToList( roundTag );
             ++m_nRoundCount;
             m_nCurrentRoundOperatorCount = 0;
@@ -325,7 +324,8 @@ public class CSuperOsuStageInfo : CMatchStageInfo
         else if ( s.Length == 8 )
         {
             string[] subResult = s[5].Split( new char[] { '|' } );
-            // Straight sliders with any number of points other than one are skipped but still add
+            int countBefore = m_OperatorList.Count;
+            // Straight sliders with any number of points other than one are skipped and add no
             // combo below.
             if ( subResult[0] == "L" )
             {
@@ -356,7 +356,7 @@ public class CSuperOsuStageInfo : CMatchStageInfo
             }
             // One combo for each pair of path entries, for example "B|1:2|3:4" has 3 parts, giving
             // 1 combo.
-            int combo = subResult.Length / 2;
+            int combo = m_OperatorList.Count == countBefore ? 0 : subResult.Length / 2;
             for ( int i = 0; i < combo; ++i )
             {
                 allComboResult.AddRank( BeatResultRank.Perfect );

@@ -109,14 +109,20 @@ public class HeartBeatDancerPos
                         ++chkCnt;
                     }
                 }
+                else if (player != null)
+                {
+                    ++chkCnt;
+                }
             }
-            // chkCnt counts only the dancers that arrive this frame, so the callback fires only
-            // when all of them land on the same frame.
+            // chkCnt counts the dancers that are at their spots, so the callback fires once
+            // all of them have arrived.
             if (chkCnt >= RoomData.DancerCount())
             {
                 if (onFinished != null)
                 {
-                    onFinished();
+                    OnFinished finished = onFinished;
+                    onFinished = null;
+                    finished();
                 }
             }
         }
@@ -148,8 +154,9 @@ public class HeartBeatDrumBeat : MonoBehaviour
     #region 事件
     public void OnPress(bool bPress)
     {
-        // Every press event is forwarded as a beat; whether it counts depends on the collider
+        // Only the press down is forwarded as a beat; whether it counts depends on the collider
         // being enabled and on the round state.
+        if (!bPress) return;
         m_Match.gameObject.SendMessage("OnDrumBeat", null, SendMessageOptions.DontRequireReceiver);
     }
     #endregion

@@ -42,11 +42,11 @@ public class LiveRoomUI_DScoreUnit : UIOverlappedCell
         }
     }
 
-    private void OnDestory()
+    private void OnDestroy()
     {
         if( mLiveRoomScoreControl != null )
         {
-            mLiveRoomScoreControl.DestorySearch();
+            mLiveRoomScoreControl.DestorySearch(this);
         }
     }
 
@@ -203,7 +203,7 @@ public class LiveRoomUI_DScoreUnit : UIOverlappedCell
 
         if( mLiveRoomScoreControl != null )
         {
-            mLiveRoomScoreControl.DestorySearch();
+            mLiveRoomScoreControl.DestorySearch(this);
         }
 
         for( int i = 0; i < ScoreCount; ++i )

@@ -222,6 +222,29 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// The festival's bless reward panel opened a second time lays its tiers out where the first
+        /// opening did.
+        /// </summary>
+        [Fact]
+        public void FestivalBlessRewardTiersKeepTheirPlaceWhenReopened()
+        {
+            UnityEngine.Object.FindObjectOfType<WorldScene>().gameObject.SendMessage("OnXmasTreeClick");
+            FestivalUI_Control festival = Job.Shown<FestivalUI_Control>(UIFlag.ui_festival);
+            Assert.True(Job.RunUntil(() => festival.ReadyShow));
+            FestivalUI_BlessReward panel = (FestivalUI_BlessReward)Job.Field(festival, "m_BlessReward");
+            Func<string> tiers = () => string.Join(";", Array.ConvertAll(Array.FindAll(UnityEngine.Object.FindObjectsOfType<FestivalUI_BlessRewardItem>(), i => i.gameObject.activeInHierarchy),
+                i => ((FestivalBlessGiftItem)Job.Field(i, "m_info")).m_Index + "@" + i.transform.localPosition.y));
+            Job.Click(festival, "OnClickBlessRewardBtn");
+            string first = tiers();
+            Assert.Equal(global::GameServer.FestivalAnswers.BlessTierNeeded.Length, first.Split(';').Length);
+            Job.Click(panel, "OnClickCloseBtn");
+            Job.Click(festival, "OnClickBlessRewardBtn");
+            Assert.Equal(first, tiers());
+            Job.Click(festival, "OnClickCloseBtn");
+            Job.Frames(5);
+        }
+
+        /// <summary>
         /// The magic array as the activeness screen's magic entry opens it, its gold circle chosen.
         /// </summary>
         private static MagicArray_ControlWnd OpenGoldArray()
@@ -232,6 +255,29 @@ namespace Game.Tests
             Job.Click((MagicArray_MagicList)Job.Field(array, "m_MagicList"), "OnClickGoldArrayBtn");
             Assert.True(Job.RunUntil(() => Job.Field(array, "m_CurMagicArray") != null));
             return array;
+        }
+
+        /// <summary>
+        /// The activeness screen shown again while it is open: its refresh asks for the data again, and the
+        /// answer builds the rows in place of the old ones, one row per activeness item.
+        /// </summary>
+        [Fact]
+        public void ActivenessShownAgainBuildsItsRowsInPlaceOfTheOld()
+        {
+            ActivenessUI_Controller activeness = Open<ActivenessUI_Controller>(UIFlag.ui_activeness);
+            UIGrid grid = (UIGrid)Job.Field(activeness, "m_ItemsListGrid");
+            System.Collections.Generic.Dictionary<EActivenessCondition, ActivenessItem> rows =
+                (System.Collections.Generic.Dictionary<EActivenessCondition, ActivenessItem>)Job.Field(activeness, "m_ItemCtrlsDic");
+            Assert.True(Job.RunUntil(() => rows.Count > 0));
+            ActivenessItem first = System.Linq.Enumerable.First(rows.Values);
+            Open<ActivenessUI_Controller>(UIFlag.ui_activeness);
+            Assert.True(Job.RunUntil(() => rows.Count > 0 && !rows.ContainsValue(first)));
+            Job.Frames(2);
+            int items = PrideLor.Client.Logic.Activeness.ActivenessData.GetActivenessItemsList().Count;
+            Assert.Equal(items, rows.Count);
+            Assert.Equal(items, grid.GetComponentsInChildren<ActivenessItem>().Length);
+            Job.Click(activeness, "HandleCloseEvent");
+            Job.Frames(5);
         }
 
         [Fact]
