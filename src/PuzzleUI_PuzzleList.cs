@@ -92,7 +92,7 @@ public class PuzzleUI_PuzzleList : MonoBehaviour
 			PuzzleUI_PuzzleItem item = gridItems[i];
 			if (item != null)
 			{
-				if (puzzle == item.m_PuzzleInfo.m_PuzzleID)
+				if (item.m_PuzzleInfo != null && puzzle == item.m_PuzzleInfo.m_PuzzleID)
 				{
 					item.OpenPiece(piece);
 					break;
