@@ -52,6 +52,10 @@ public class RainbowSound : MonoBehaviour
                 mBeatAudio.PlayOneShot(m_ComboClip[index]);
             }
         }
+        else if (comboBonus <= ContinuousBeatBonus.None)
+        {
+            m_BeatBouns = ContinuousBeatBonus.None;
+        }
     }
 
     public void OnBeatResult(BeatResultRank rank, RainbowBallType ballType)
