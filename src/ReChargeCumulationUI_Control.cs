@@ -164,6 +164,11 @@ public class ReChargeCumulationUI_Control : UIWnd
 
         HideTry();
 
+        if (m_BtnTry != null)
+        {
+            m_BtnTry.gameObject.SetActive(true);
+        }
+
         // Hides the labels and stops rolling; the label objects stay pooled for the next show.
         m_RollTextList.DestroyAllItem();
 
@@ -581,7 +586,7 @@ public class ReChargeCumulationUI_Control : UIWnd
     private void OnClickTry()
     {
         // Claimed tiers cannot be previewed; the try button is hidden while the preview runs and
-        // shown again by OnCloseTry.
+        // shown again by OnCloseTry or OnHideWnd.
         if (m_nShowIndex < ReChargeCumulationData.CurLevel)
         {
             TipsBoxMgr.ShowOKTipsBox(SystemTips.GetTipsContent("ReChargeCumulation_HaveReward"), null);
