@@ -215,12 +215,19 @@ public class RecruitUI_Ctrl : UIWnd
 			}
 			catch (System.Exception ex)
 			{
-				using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+				try
 				{
-					using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+					using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 					{
-                        jo.Call("showToast", SystemTips.GetTipsContent("CapturePhoto_Tip_Fail"));
+						using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+						{
+	                        jo.Call("showToast", SystemTips.GetTipsContent("CapturePhoto_Tip_Fail"));
+						}
 					}
+				}
+				catch (System.Exception toastEx)
+				{
+					Debug.LogWarning("Show toast failed." + toastEx);
 				}
 				Debug.LogWarning("Save screenShot image failed." + ex);
 			}
