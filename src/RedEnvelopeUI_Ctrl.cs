@@ -10,8 +10,8 @@ using PrideLor.Client.Network;
 using PrideLor.Client.Logic.DanceGroup;
 
 /// <summary>
-/// Window listing the dance group's red envelopes five per page; a list result is applied only once
-/// per showing, and later refreshes go through Refresh on the page already shown.
+/// Window listing the dance group's red envelopes five per page; the first list result of a showing
+/// builds the list, and later refreshes go through Refresh on the page already shown.
 /// </summary>
 public class RedEnvelopeUI_Ctrl : UIWnd
 {
@@ -92,15 +92,16 @@ public class RedEnvelopeUI_Ctrl : UIWnd
     {
         m_InOpenAnimation = false;
 
+        if (m_CurRedEnvelopeItem != null)
+        {
+            // The tween is stopped before the reference is dropped; otherwise the pop
+            // animation could keep moving the item after the list redraws into it.
+            iTween.Stop(m_CurRedEnvelopeItem.gameObject);//该item可能在开包动画下就被删除了，这里动画被停止
+            m_CurRedEnvelopeItem = null;
+        }
+
         if (!m_NeedRequestData)
         {
-            if (m_CurRedEnvelopeItem != null)
-            {
-                // The tween is stopped before the reference is dropped; otherwise the pop
-                // animation could keep moving the item after the list redraws into it.
-                iTween.Stop(m_CurRedEnvelopeItem.gameObject);//该item可能在开包动画下就被删除了，这里动画被停止
-                m_CurRedEnvelopeItem = null;
-            }
             Refresh();
         }
         else
@@ -200,8 +201,8 @@ public class RedEnvelopeUI_Ctrl : UIWnd
 
     /// <summary>
     /// Only the first result after OnShowWnd builds the list, and results during the open animation
-    /// are dropped. Once m_HasInitList is set, later results in this showing do not redraw, so new
-    /// envelopes appear only via Refresh.
+    /// are dropped. Once m_HasInitList is set, later results in this showing redraw the current
+    /// page via Refresh.
     /// </summary>
     private void OnGetRedEnvelopListResult(GameMsgBase msg)
     {
@@ -232,6 +233,10 @@ public class RedEnvelopeUI_Ctrl : UIWnd
                 {
                     ShowRedEnvelopeFail(SystemTips.GetTipsContent("RedEnvelope_NoOpen"));
                 }
+            }
+            else
+            {
+                Refresh();
             }
         }
     }
