@@ -27,9 +27,9 @@ public class RewardUI_Control : UIWnd
 			// the previous parameter and label texts stay as they were.
 			this.m_RewardParam = (RewardWndParam)wndData.ExData;
 			this.m_RewardType = this.m_RewardParam.m_type;
-			// Hands the screen back to the UI camera before the texts are filled. Otherwise a
-			// camera state left over from an earlier showing could persist.
-			this.FinishPlayAnimation();
+			// Starts the reward animation, if the type has one, before the texts are filled. Other
+			// types hand the screen back to the UI camera, so no earlier camera state persists.
+			this.PlayAnimation(true);
 			this.InitInfo();
 		}
 		base.OnShowWnd(wndData);
