@@ -37,6 +37,7 @@ public class RewardWithVipUIControl : UIWnd
     private bool m_bPlayerIsVip;
     private DragpanelItemCache<RewardWithVipItem> m_ItemCache;
     private bool m_hasMedal;
+    private bool m_bWaitMedalInfo;
 
     public override UIFlag UIID
     {
@@ -52,6 +53,11 @@ public class RewardWithVipUIControl : UIWnd
 
     void OnMsgGetMedalInfo(GameMsgBase msg)
     {
+        if (!m_bWaitMedalInfo)
+        {
+            return;
+        }
+        m_bWaitMedalInfo = false;
         CreateWnd();
     }
 
@@ -69,6 +75,7 @@ public class RewardWithVipUIControl : UIWnd
 
     public override void OnHideWnd()
     {
+        m_bWaitMedalInfo = false;
         base.OnHideWnd();
     }
 
@@ -101,6 +108,7 @@ public class RewardWithVipUIControl : UIWnd
 
         if (medalList.Count > 0)
         {
+            m_bWaitMedalInfo = true;
             NetworkMgr.SendMsg(new GameMsg_C2S_GetMedalInfo { m_ListIDs = medalList });
             MsgWaitMgr.StartWaiting(GameMsgType.MSG_S2C_GET_MEDALINFO);
         }
