@@ -576,7 +576,7 @@ public class RhythmAnimation : MonoBehaviour
             return;
         }
 
-        // A round ends on a key marker, and also on any beat that leaves its marker alive.
+        // A round ends on a key marker, once a beat removes that marker.
         bool bRoundOver = ball.IsKeyBall;
         if (overInfo.m_bKillBall)
         {
@@ -586,7 +586,7 @@ public class RhythmAnimation : MonoBehaviour
         else
         {
             // 长音符不删除
-            bRoundOver = true;
+            bRoundOver = false;
         }
 
         // 判断每拍的分数
