@@ -34,9 +34,9 @@ public class SceneAdjustCamera : MonoBehaviour {
 		if(w0 < h0)
 		{
 			if(m_CameraMode == TransparencySortMode.Perspective){
-				// On an 800x600 screen, w0=1 and h0=1.25, so the value grows by 1.25 and the
+				// On an 800x600 screen, w0=1 and h0=1.25, so the half-angle tangent grows by 1.25 and the
 				// 800-unit width is kept.
-				m_Camera.fieldOfView = m_fOrthFov * h0 / w0;
+				m_Camera.fieldOfView = 2f * Mathf.Atan(Mathf.Tan(m_fOrthFov * 0.5f * Mathf.Deg2Rad) * h0 / w0) * Mathf.Rad2Deg;
 			}else{
 				m_Camera.orthographicSize = m_fOrthSize * h0 / w0;
 			}
