@@ -102,6 +102,7 @@ public class SceneEvent_MerryGoRound : MonoBehaviour {
                     // if they get on.
                     if(!NeedPlayMusic()) {
                         m_IsMusic = false;
+                        MediaPlayerMgr.StartMusic();
                         ReleaseMusic(); // 离开了旋转木马，停止播放音乐
                     }
                 } else {
