@@ -160,6 +160,7 @@ public class StarShowCtrl : UIMenuWnd
         {
             m_StarShowGuideMgr.RemoveHideGuideDialogListener();
         }
+        m_CurTabType = StarShowTabType.None;
     }
 
     public override void OnRefreshWnd ()
