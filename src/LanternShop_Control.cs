@@ -178,10 +178,12 @@ public class LanternShop_Control:UIMenuWnd,IUISearchHandler
         }
         ShowPlayerMoney();
 
-        // Stopped before it is started so a refresh never runs two PreparePlayer coroutines on the
-        // same character.
-        StopCoroutine("PreparePlayer");
-        StartCoroutine("PreparePlayer");
+        // Started only when no PreparePlayer is running, so a refresh never runs two on the same
+        // character nor cuts off a load in progress.
+        if (!m_bIsPerparePlayer)
+        {
+            StartCoroutine("PreparePlayer");
+        }
     }
 
     /// <summary>
@@ -357,6 +359,7 @@ public class LanternShop_Control:UIMenuWnd,IUISearchHandler
         // Stops the preview and list coroutines first, so none can touch the character or the unit
         // after they are released.
         StopAllCoroutines();
+        m_bIsPerparePlayer = false;
         m_LastItemInfo = null;
         m_SpriteLoading.gameObject.SetActive(false);
         m_ExchangeDetial.ClearExchangeDetial();

@@ -161,7 +161,10 @@ public class StarShowMallCtrl : UIMenuWnd, IOnSortHandle<SortType>, IUISearchHan
         RefreshPlayerInfo();
         // Started by name so that StopAllCoroutines in OnHideWnd can end it if the window closes
         // while the model is still loading.
-        StartCoroutine("PreparePlayer");
+        if (!m_bIsPerparePlayer)
+        {
+            StartCoroutine("PreparePlayer");
+        }
     }
 
     public override void OnRefreshWnd()
@@ -193,6 +196,7 @@ public class StarShowMallCtrl : UIMenuWnd, IOnSortHandle<SortType>, IUISearchHan
         }
         Messenger.Broadcast("STAR_SHOW_MALL_CLOSE", MessengerMode.DONT_REQUIRE_LISTENER);
         this.StopAllCoroutines();
+        m_bIsPerparePlayer = false;
         // Clearing this means the first item clicked after reopening always re-dresses the new
         // preview model.
         m_LastItemInfo = null;
