@@ -63,11 +63,11 @@ public class StarShowMallItem : OverlappedItemBase
                 m_Item.InitGlobItem(briefInfo);
             }
             #endregion
-            // m_LblCount is set only when the item is already owned. It is not reset otherwise, so
-            // a recycled cell may keep text from an earlier item.
-            if (m_Info.m_nAlreadyHave && m_LblCount != null)
+            // m_LblCount shows the owned text only when the item is already owned, and is cleared
+            // otherwise.
+            if (m_LblCount != null)
             {
-                m_LblCount.text = SystemTips.GetTipsContent("Medal_ExchangeBtnTxtHas");
+                m_LblCount.text = m_Info.m_nAlreadyHave ? SystemTips.GetTipsContent("Medal_ExchangeBtnTxtHas") : string.Empty;
             }
             var isLock = StarShowMallData.IsLock(m_Info);
             if (m_GoLock)
