@@ -40,6 +40,7 @@ public class StarShowPresentCtrl : MonoBehaviour {
 
     private void Hide() {
         m_CheckedList = null;
+        this.m_ChkAll.CheckedWithoutSendMsg = false;
         this.gameObject.SetActive(false);
         
         if(m_StarShowGuideMgr != null) {
