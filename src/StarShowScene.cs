@@ -614,6 +614,7 @@ public class StarShowScene : IScenceType
         bool isAgentTabShow = type == StarShowTabType.Agent;   //经纪人tab展示
         if (isAgentTabShow)
         {
+            StopCoroutine("RefreshNpc");
             StartCoroutine("RefreshNpc");
         }
         else 
