@@ -156,6 +156,7 @@ public class StudioScene : IStudioScene
         if ( studioType != m_StudioType )
         {
             m_StudioType = studioType;
+            mListBgInfo = StudioInfoMgr.GetThemeListBGInfo( m_StudioType );
             nIndex = 0;
         }
         else
