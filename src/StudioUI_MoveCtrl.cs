@@ -89,6 +89,10 @@ public class StudioUI_MoveCtrl : MonoBehaviour
     void OnDestroy()
     {
          StudioData.CallBackEvent -= ResetAnchorPoint;
+         if (m_TempCamera != null)
+         {
+             Destroy(m_TempCamera.gameObject);
+         }
     }
     private Vector3 GetAnchorPos()
     {
