@@ -194,9 +194,8 @@ public class CSuperOsuBrokenSlideTouch : MonoBehaviour
     {
         if ( null != m_BrokenSlide )
         {
-            // Forwards true even on release, so the slide never gets a release from this
-            // component.
-            m_BrokenSlide.OnPress( true );
+            // Forwards both press and release to the slide.
+            m_BrokenSlide.OnPress( isPress );
         }
     }
 
