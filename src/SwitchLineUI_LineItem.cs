@@ -23,6 +23,9 @@ public class SwitchLineUI_LineItem : DragpanelItem
     public SwitchLineUI_Controle m_EventReciv;
     private int m_LineId;
     private byte m_LineStateLev;
+    private Color m_NameColor;
+    private Color m_StateColor;
+    private bool m_ColorSaved;
     
     /// <summary>
     /// The item may be reused from a cache, so all state icons are hidden first.
@@ -30,6 +33,12 @@ public class SwitchLineUI_LineItem : DragpanelItem
     public void SetLineInfo(CGameServerInfo info)
     {
         HideAllState();
+        if (!m_ColorSaved)
+        {
+            m_NameColor = m_LineName.color;
+            m_StateColor = m_LineState.color;
+            m_ColorSaved = true;
+        }
         m_LineId = info.m_nLineId;
         m_LineName.text = info.m_strServerName;
         ShowState(info.m_nOnlinePlayersNum, info.m_nLimitNum);
@@ -37,6 +46,12 @@ public class SwitchLineUI_LineItem : DragpanelItem
         {
             // Disables the button, so the current line cannot be clicked.
             SetAsCurrentLine();
+        }
+        else
+        {
+            m_LineName.color = m_NameColor;
+            m_LineState.color = m_StateColor;
+            m_LineButton.isEnabled = true;
         }
         m_AuditionLine.SetActive(info.m_bIsAuditionLine);
     }
