@@ -82,9 +82,6 @@ public class TeamMatchResultUI_Control : MonoBehaviour
         }
         
         PrideLor.Client.Common.RoomTeamColor teamShow = PrideLor.Client.Common.RoomTeamColor.NONE;
-        // Colours start at 1 after NONE, so subtract 1 to index mOwnPos. This reads the list
-        // before the null check matters, so it needs at least one entry.
-        mOwnGo.transform.localPosition = mOwnPos[sortTeamMark[0].m_eRoomTeamColor - 1];//需要减去一个team none
         //同步团队得分
         if (sortTeamMark.Count < 2)
         {
@@ -101,6 +98,9 @@ public class TeamMatchResultUI_Control : MonoBehaviour
             }
         }
        
+        // Colours start at 1 after NONE, so subtract 1 to index mOwnPos. The list is padded
+        // above, so it has at least one entry.
+        mOwnGo.transform.localPosition = mOwnPos[sortTeamMark[0].m_eRoomTeamColor - 1];//需要减去一个team none
         int index = 0;
         for (int i = 0; i < sortTeamMark.Count; i++)
         {
