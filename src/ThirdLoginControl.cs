@@ -743,7 +743,7 @@ public class ThirdLoginControl : NetMonoBehaviour
         string strToken = strArray[1];
         string phoneNumber = strArray[2];
 
-        OnMessageHandle(Platform_Type.YYGAME, strUserId, string.Empty, strToken, phoneNumber);
+        OnMessageHandle(Platform_Type.YYGAME, strUserId, strToken, string.Empty, phoneNumber);
     }
 
     void OnMessageYOUYOU(string strParam)
@@ -759,7 +759,7 @@ public class ThirdLoginControl : NetMonoBehaviour
         string puid = strArray[1];
         string ptoken = strArray[2];
 
-        OnMessageHandle(Platform_Type.YOUYOU, phoneNumber, string.Empty, puid, ptoken);
+        OnMessageHandle(Platform_Type.YOUYOU, phoneNumber, puid, string.Empty, ptoken);
     }
 
     void OnMessagePPS(string strParam)
