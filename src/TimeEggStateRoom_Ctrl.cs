@@ -25,6 +25,7 @@ public class TimeEggStateRoom_Ctrl : UnityEngine.MonoBehaviour
 
     public void Init(TimeEggInfo eggInfo)
     {
+        RemoveEvent();
         m_EggInfo = eggInfo;
         if (m_EggInfo != null)
         {
@@ -63,8 +64,8 @@ public class TimeEggStateRoom_Ctrl : UnityEngine.MonoBehaviour
             m_CreateingEgg.SetActive(false);
             m_OpenEgg.SetActive(false);
         }
-        // Init runs again from RefreshTime when the countdown ends, and each run subscribes again.
-        // OnDisable removes only one subscription.
+        // Init runs again from RefreshTime when the countdown ends. Each run drops the previous
+        // subscription first, so OnDisable has only one subscription to remove.
         AddEvent(); 
     }
 
