@@ -49,6 +49,7 @@ public class TimeEggUI_EggItem : DragpanelItem
         {
             return;
         }
+        RemoveEvent();
         m_EggInfo = info;
         // Only non-cross-line scenes are found. With no scene the image stays unloaded and
         // clicking does nothing.
