@@ -33,7 +33,7 @@ public class UIAdjustCamera : MonoBehaviour
         }
         else
         {
-            m_Camera.orthographicSize = 1f;
+            m_Camera.orthographicSize = m_fOrthSize;
         }
     }
   
