@@ -46,7 +46,7 @@ public class UICenterGrid : MonoBehaviour
 		}
 		else
 		{
-			yLength = (m_nCellHeight * LineCount) / 2;
+			yLength = (m_nCellHeight * (LineCount - 1)) / 2;
 		}
 		
 		// Starts one cell above the first row because the loop subtracts a cell height before
@@ -71,17 +71,17 @@ public class UICenterGrid : MonoBehaviour
 				}
 				else
 				{
-					// BackNum is the number of items after this row; a positive value means the
-					// row is full. Otherwise the short last row is centred on its own count, e.g.
-					// 2 items with width 200 start at x = -100.
+					// BackNum is one less than the number of items after this row; zero or more
+					// means the row is full. Otherwise the last row is centred on its own count,
+					// e.g. 2 items with width 200 start at x = -100.
 					int BackNum = m_listObjs.Count - 1 - ((LineCount + 1) * m_nMaxPerLine);
-					if (BackNum > 0)
+					if (BackNum >= 0)
 					{
-						xLength = - m_nMaxPerLine * m_nCellWidth / 2;
+						xLength = - (m_nMaxPerLine - 1) * m_nCellWidth / 2;
 					}
 					else
 					{
-						xLength = BackNum * m_nCellWidth / 2;
+						xLength = - (BackNum + m_nMaxPerLine) * m_nCellWidth / 2;
 					}
 				}
 			}
