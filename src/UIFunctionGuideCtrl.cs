@@ -143,8 +143,7 @@ public class UIFunctionGuideCtrl : MonoBehaviour
                         {
                             showClickTip = true;
                             // The finger is re-parented to the target so it moves with it. Dettach
-                            // puts back only the click finger; the long-press finger stays under
-                            // its last target.
+                            // puts back both the click finger and the long-press finger.
                             m_ClickFinger.transform.parent = fingerNode;
                             m_ClickFinger.transform.localScale = Vector3.one;
                             m_ClickFinger.transform.localPosition = new Vector3(0f, -10f, -20f);
@@ -189,6 +188,7 @@ public class UIFunctionGuideCtrl : MonoBehaviour
         }
 
         m_ClickFinger.transform.parent = m_parentTrans;
+        m_LongPressFinger.transform.parent = m_parentTrans;
         m_Blocking.SetActive(false);
         m_ClickFinger.SetActive(false);
         m_LongPressFinger.SetActive(false);
