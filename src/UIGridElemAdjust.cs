@@ -17,6 +17,7 @@ public class UIGridElemAdjust : MonoBehaviour
     public Vector3 GetDockOffset()
     {
         Vector3 ret = Vector3.zero;
+        bool seeded = false;
         if (m_DockPos != null)
         {
             Vector3 posDock = m_DockPos.transform.position;
@@ -29,10 +30,12 @@ public class UIGridElemAdjust : MonoBehaviour
                 {
                     Vector3 posCen = child.TransformPoint(col.center);
 
-                    // The nearest pick is seeded only at child 0; if child 0 has no BoxCollider,
-                    // ret stays zero and no later magnitude is smaller, so zero is returned.
-                    if (i == 0)
+                    // The nearest pick is seeded at the first child that has a BoxCollider.
+                    if (!seeded)
+                    {
                         ret = posDock - posCen;
+                        seeded = true;
+                    }
                     else
                     {
                         Vector3 vec = posDock - posCen;
@@ -64,9 +67,8 @@ public class UIGridElemAdjust : MonoBehaviour
                 if (col != null)
                 {
                     Vector3 posCen = child.TransformPoint(col.center);
-                    // As in GetDockOffset, seeding depends on child 0 having a BoxCollider;
-                    // otherwise minDist stays 0 and no later child can win.
-                    if (i == 0)
+                    // As in GetDockOffset, seeding happens at the first child with a BoxCollider.
+                    if (fixedObj == null)
                     {
                         fixedObj = obj;
                         minDist = Vector3.Distance(posCen, posDock);
