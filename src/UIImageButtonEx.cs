@@ -70,8 +70,8 @@ public class UIImageButtonEx : MonoBehaviour
             }
             else
             {
-                // On release the disabled sprite is shown, not the normal or hover one.
-                target.spriteName = disabledSprite;
+                // On release the normal or hover sprite is shown.
+                target.spriteName = UICamera.IsHighlighted(gameObject) ? hoverSprite : normalSprite;
 
             }
             target.MakePixelPerfect();
