@@ -189,6 +189,9 @@ public class UIItemBagPickGrid_ItemCtrl: MonoBehaviour, IUISearchHandler, IUpdat
             case EItemSearchFilter.WEDDINGRING:
                 itemFilter = ItemBagFilter.WEDDINGRING;
                 break;
+            case EItemSearchFilter.TATTOO:
+                itemFilter = ItemBagFilter.TATTOO;
+                break;
             case EItemSearchFilter.OTHER:
                 itemFilter = ItemBagFilter.OTHER;
                 break;

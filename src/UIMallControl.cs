@@ -449,6 +449,11 @@ public class UIMallControl : UIMenuWnd ,IUISearchHandler
                     type = GoodsType.WEDDINGRING;
                     break;
                 }
+            case EItemSearchFilter.TATTOO:
+                {
+                    type = GoodsType.TATTOO;
+                    break;
+                }
             case EItemSearchFilter.OTHER:
                 {
                     type = GoodsType.OTHER;
