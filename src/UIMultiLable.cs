@@ -123,7 +123,7 @@ public class UIMultiLable : MonoBehaviour
                         case UIWidget.Pivot.BottomLeft:
                         case UIWidget.Pivot.Bottom:
                         case UIWidget.Pivot.BottomRight:
-                            label.transform.localPosition = m_LineHeight * i * Vector3.up;
+                            label.transform.localPosition = m_LineHeight * (nLines - 1 - i) * Vector3.up;
                             break;
                         default:
                             // Other pivots centre the block: with 3 lines and height 10, offsets
