@@ -92,7 +92,7 @@ public class UIScrollOnCenter : MonoBehaviour
 
         if (m_nCurIndex > m_nHideCount)
         {
-            m_nCurIndex = m_nHideCount;
+            m_nCurIndex = Mathf.Max(m_nHideCount, 0);
         }
 
         ScrollToIndex(m_nCurIndex);
@@ -116,7 +116,7 @@ public class UIScrollOnCenter : MonoBehaviour
         // iTween animates one float, so the 0..1 scroll value is scaled by 1000 and
         // AnimationUpdate scales it back.
         table["from"] = m_ScrollBar.scrollValue * 1000.0f;
-        table["to"] = nIndex * nPer * 1000.0f;
+        table["to"] = m_nHideCount > 0 ? nIndex * nPer * 1000.0f : 0f;
         iTween.ValueTo(gameObject, table);
     }
 
