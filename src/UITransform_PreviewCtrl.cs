@@ -19,6 +19,8 @@ public class UITransform_PreviewCtrl : MonoBehaviour
 
 	private List<string> m_ListAni;
 
+	private bool mIsShowingLoading;
+
 	/// <summary>
 	/// The player is created synchronously so Hide can destroy it even if the loading coroutine is
 	/// still running.
@@ -41,6 +43,19 @@ public class UITransform_PreviewCtrl : MonoBehaviour
 		base.gameObject.SetActive(false);
 		this.ReleaseTransformAni();
 		this.DestroyPlayer();
+	}
+
+	/// <summary>
+	/// Deactivation (Hide, or the panel hidden) stops ShowPreview, so the loading indicator it
+	/// turned on is turned off here.
+	/// </summary>
+	private void OnDisable()
+	{
+		if (this.mIsShowingLoading)
+		{
+			this.mIsShowingLoading = false;
+			LoadingMgr.ShowLoading(false);
+		}
 	}
 
 	private void ReleaseTransformAni()
@@ -86,6 +101,7 @@ public class UITransform_PreviewCtrl : MonoBehaviour
 		if (this.mPreviewPlayer != null)
 		{
 			LoadingMgr.ShowLoading(true);
+			this.mIsShowingLoading = true;
 			CItemInfo itemInfo = this.GetTransformInfo(clothEffectTransformID);
 			if (itemInfo != null)
 			{
@@ -126,6 +142,7 @@ public class UITransform_PreviewCtrl : MonoBehaviour
 			}
 			// The loading indicator is turned off even when no item info is found, but not if the
 			// player was null at start.
+			this.mIsShowingLoading = false;
 			LoadingMgr.ShowLoading(false);
 		}
 		yield break;
