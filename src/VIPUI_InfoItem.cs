@@ -396,6 +396,11 @@ public class VIPUI_InfoItem : MonoBehaviour
 	/// <returns></returns>
 	private float CalcGridHeight(UISimpleGrid grid, int itemCount)
 	{
+		// A grid without a per-line limit lays all its items in one row.
+		if (grid.MaxPerLine <= 0)
+		{
+			return itemCount > 0 ? grid.CellHeight : 0f;
+		}
 		int line = ((itemCount % grid.MaxPerLine) == 0) ? 0 : 1;
 		line += (itemCount / grid.MaxPerLine);//所占的行数
 		return line * grid.CellHeight;//计算所占高度
@@ -408,8 +413,9 @@ public class VIPUI_InfoItem : MonoBehaviour
 	{
 		if (m_PrivilegeArea != null)
 		{
-			// Both areas are placed at the same y: the privilege label's bottom, moved into the
-			// parent space by the privilege area's offset, minus the spacing gap.
+			// The daily area is placed at the privilege label's bottom, moved into the parent space
+			// by the privilege area's offset, minus the spacing gap. The reward area sits below the
+			// daily-reward grid.
 			float newPosY = m_PrivilegeArea.localPosition.y + CalcPosYOfLabelBottom(m_lblPrivilege) - m_SpaceHeight;
 			if (m_DailyRewardArea != null)
 			{
@@ -421,6 +427,10 @@ public class VIPUI_InfoItem : MonoBehaviour
 			{
 				Vector3 vecPos = m_RewardArea.transform.localPosition;
 			    vecPos.y = newPosY;
+				if (m_DailyRewardGrid != null)
+				{
+					vecPos.y -= CalcGridHeight(m_DailyRewardGrid, dailyRewardsCount);
+				}
 				m_RewardArea.transform.localPosition = vecPos;
 			}
 		}
