@@ -68,11 +68,13 @@ public class WeddingHallUI_WeddingRoomItem : MonoBehaviour
                 }
             }
 
-            // This pass starts at the count of filled seats rather than at the empty seats
-            // themselves, so with seats {0,1,2} the first two get grey icons and seat 1's female
-            // icon is overwritten.
-            for (int n = nGuestIndex; n < roomInfo.m_szPlayerSex.Length; ++n)
+            // This pass gives the grey icon to every seat whose sex is neither 1 nor 2.
+            for (int n = 0; n < roomInfo.m_szPlayerSex.Length; ++n)
             {
+                if (roomInfo.m_szPlayerSex[n] == 1 || roomInfo.m_szPlayerSex[n] == 2)
+                {
+                    continue;
+                }
                 m_GuestSprite[n].gameObject.SetActive(true);
                 m_GuestSprite[n].spriteName = "dating_huiren";
                 m_GuestSprite[n].transform.localScale = GlobalFunc.SpriteScale(m_GuestSprite[n].atlas, m_GuestSprite[n].spriteName);
