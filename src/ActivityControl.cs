@@ -75,6 +75,9 @@ public class ActivityControl : UIMenuWnd
     /// </summary>
     public override void OnRefreshWnd()
     {
+        // _InitWnd adds these again.
+        Messenger.RemoveListener("ACTIVITY_CONTROL_UI_REFRESH_ACTIVITY", RefreshActivityNotRead);
+        Messenger.RemoveListener("ACTIVITY_CONTROL_UI_REFRESH_ANNOUN", RefreshAnnounNotRead);
         _InitWnd();
         base.OnRefreshWnd();
     }

@@ -347,6 +347,9 @@ public class AmusementUI_Control : UIMenuWnd, ISingleActionHandler
     /// </summary>
     public override void OnRefreshWnd()
     {
+        // _InitWnd adds these again.
+        JoystickControl.Singletion.CancelMoveCallBack(OnJoystickMoved);
+        StarShowData.UnRegistOnChangeTips(ShowStarShowTips);
         _InitWnd();
 
         base.OnRefreshWnd();

@@ -66,6 +66,8 @@ public class FriendRecommendControl : UIMenuWnd
 
     public override void OnRefreshWnd()
     {
+        // _InitWnd adds it again.
+        Messenger.RemoveListener("NewGuide_ShowGuideArrow_OnCloseInfoCard", ShowNewGuideArrow);
         this._InitWnd();
         base.OnRefreshWnd();
     }

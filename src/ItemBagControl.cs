@@ -444,11 +444,15 @@ public class ItemBagControl : UIMenuWnd , IUISearchHandler
 
     public override void OnRefreshWnd()
     {
+        Messenger.RemoveListener("NewGuide_ShowGuideArrow_BagUseItem", ShowNewGuideArrow);
+        Messenger.RemoveListener("NewGuide_ShowGuideArrow_BagTryOnCloth", ShowNewGuideArrow);
+        Messenger<ItemBagGuide.ItemBagGuideStep>.RemoveListener("ItemBagShowGuide", ShowBagGuide);
         InitWnd();
     }
 
     /// <summary>
-    /// Runs on both show and refresh. Listeners added here are removed in OnHideWnd.
+    /// Runs on both show and refresh. Listeners added here are removed in OnHideWnd, and before a
+    /// refresh adds them again.
     /// </summary>
     private void InitWnd()
     {

@@ -223,6 +223,10 @@ public class LobbyUI_Ctrl : UIMenuWnd
 
     public override void OnRefreshWnd()
     {
+        // _InitWnd adds these again.
+        Messengers.Messenger.RemoveListener("NewGuide_ShowGuideArrow", ShowNewGuideArrow);
+        Messengers.Messenger.RemoveListener("NewGuide_ShowGuideArrow_LobbyCreate", ShowNewGuideArrow);
+        StarShowData.UnRegistOnChangeTips(ShowStarShowTips);
         _InitWnd();
         base.OnRefreshWnd();
     }

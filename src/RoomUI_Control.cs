@@ -359,6 +359,10 @@ public class RoomUI_Control : UIMenuWnd
 
     public override void OnRefreshWnd()
     {
+        // _InitWnd adds these again.
+        Messenger.RemoveListener("NewGuide_ShowGuideArrow", ShowNewGuideArrow);
+        Messenger.RemoveListener("NewGuide_ShowGuideArrow_MusicChoose", ShowNewGuideArrow);
+        StarShowData.UnRegistOnChangeTips(ShowStarShowTips);
         _InitWnd();
 
         base.OnRefreshWnd();
@@ -366,12 +370,11 @@ public class RoomUI_Control : UIMenuWnd
 
     void _InitWnd()
     {
-        // Listeners are added on each show and each refresh but removed only on hide. A refresh
-        // without a hide in between registers the handler twice.
+        // Listeners are added on each show and each refresh; OnHideWnd removes them, and
+        // OnRefreshWnd before adding them again.
         Messenger.AddListener("NewGuide_ShowGuideArrow", ShowNewGuideArrow);
 		Messenger.AddListener("NewGuide_ShowGuideArrow_MusicChoose", ShowNewGuideArrow);
-        // This is paired with UnRegistOnChangeTips in OnHideWnd. The same show-and-refresh
-        // imbalance applies.
+        // This is paired with UnRegistOnChangeTips in OnHideWnd and OnRefreshWnd.
         StarShowData.RegistOnChangeTips(ShowStarShowTips);
 
         m_RoomInfoSet.gameObject.SetActive(false);

@@ -584,6 +584,8 @@ public class UIMallControl : UIMenuWnd ,IUISearchHandler
     public override void OnRefreshWnd()
     {
         // A refresh reuses the ExData stored at show time; it stays until OnHideWnd clears it.
+        // _InitWnd adds the listeners again.
+        RemoveEventListener();
         _InitWnd();
         base.OnRefreshWnd();
     }
@@ -670,8 +672,8 @@ public class UIMallControl : UIMenuWnd ,IUISearchHandler
         // Run by name so OnHideWnd can stop it with StopCoroutine("InitSharePhoto").
         InitPhotoCaptureControl();
 
-        // Paired with RemoveEventListener in OnHideWnd. Listeners are added on each show, so every
-        // show needs a matching hide to avoid duplicate callbacks.
+        // Paired with RemoveEventListener in OnHideWnd, and in OnRefreshWnd before a refresh
+        // adds them again.
         AddEventListerer();
 
         // Unlike the first-entry message above, this action is sent on every show.

@@ -116,6 +116,7 @@ public class WorldUI_Control : UIMenuWnd
     [SerializeField]
     private Transform[] m_TergetFuncPos = null;
     private bool m_bNeedHideGuide = false;
+    private bool m_bListenersAdded = false;
 
     [SerializeField]
     private GameObject m_BtnCallGoddess = null;
@@ -185,17 +186,24 @@ public class WorldUI_Control : UIMenuWnd
         m_UIControl_TW.InitData();
 
         // This subscription is removed in OnHideWnd.
-        ThirdData.m_AdultCallBk += SetAdultBtn;
-        Messenger<bool>.AddListener("Feedback", ShowFeedbackMark);
+        if (!m_bListenersAdded)
+        {
+            ThirdData.m_AdultCallBk += SetAdultBtn;
+            Messenger<bool>.AddListener("Feedback", ShowFeedbackMark);
+        }
         // The initial state comes from settings; later changes arrive through the "Feedback"
         // message.
         m_FeedBack.gameObject.SetActive(GameSettingData.IsShowFeedback);
 
         // All three events re-run the arrow check, so the arrow reappears once a blocking dialog
         // or toast has closed.
-        Messenger.AddListener("NewGuide_ShowGuideArrow", ShowNewGuideArrow);
-        Messenger.AddListener("NewGuide_FresherRewardClose", ShowNewGuideArrow);
-        Messenger.AddListener("NewGuide_OpenSortCutArea", ShowNewGuideArrow);
+        if (!m_bListenersAdded)
+        {
+            m_bListenersAdded = true;
+            Messenger.AddListener("NewGuide_ShowGuideArrow", ShowNewGuideArrow);
+            Messenger.AddListener("NewGuide_FresherRewardClose", ShowNewGuideArrow);
+            Messenger.AddListener("NewGuide_OpenSortCutArea", ShowNewGuideArrow);
+        }
     }
 
     public override void OnHideWnd()
@@ -210,6 +218,7 @@ public class WorldUI_Control : UIMenuWnd
         }
 
         ThirdData.m_AdultCallBk -= SetAdultBtn;
+        m_bListenersAdded = false;
         HideNewGuideArrow();
 
         Messenger<bool>.RemoveListener("Feedback", ShowFeedbackMark);
@@ -852,7 +861,7 @@ public class WorldUI_Control : UIMenuWnd
                     if (positionList[1].PlayerPosition.Length > 2)
                     {
                         Transform transTarget = positionList[1].PlayerPosition[2];
-                        if (NewGuideData.m_GuideBlocking)
+                        if (NewGuideData.m_GuideBlocking && positionList.Length > 2 && positionList[2].PlayerPosition.Length > 3)
                         {
                             Transform tl = positionList[2].PlayerPosition[2];
                             Transform br = positionList[2].PlayerPosition[3];
@@ -931,7 +940,7 @@ public class WorldUI_Control : UIMenuWnd
                     if (positionList[1].PlayerPosition.Length > 0)
                     {
                         Transform transTarget = positionList[1].PlayerPosition[0];
-                        if (NewGuideData.m_GuideBlocking)
+                        if (NewGuideData.m_GuideBlocking && positionList.Length > 2 && positionList[2].PlayerPosition.Length > 1)
                         {
                             Transform tl = positionList[2].PlayerPosition[0];
                             Transform br = positionList[2].PlayerPosition[1];
