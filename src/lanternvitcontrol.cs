@@ -347,6 +347,7 @@ public class LanternVitControl : NetMonoBehaviour
 
     void OnClickClose()
     {
+        m_Blocking.gameObject.SetActive(false);
         RefreshState(ELanternVitType.LANTERN_VIT_NONE);
         Vector3 destPos = m_VitGridOutPos.position;
         iTween.MoveTo(m_VitFriendGird.gameObject, destPos, m_VitGirdToggleTime);
