@@ -337,6 +337,34 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// The star show mall sorted by fashion moves its goods between cells: a cell tells "owned"
+        /// only while its good is owned, the role's own clothes, not the goods it has not.
+        /// </summary>
+        [Fact]
+        public void StarShowMallSortedByFashionTellsOnlyOwnedGoodsOwned()
+        {
+            UnityEngine.Object.FindObjectOfType<WorldScene>().gameObject.SendMessage("OnShopClick");
+            UIMallControl mall = Job.Shown<UIMallControl>(UIFlag.ui_mall);
+            Job.Click((MallSwitchControl)Job.Field(mall, "m_SwitchControl"), "OnClickStarShowMall");
+            StarShowMallCtrl shop = Job.Shown<StarShowMallCtrl>(UIFlag.ui_starshow_mall);
+            StarShowMallItem[] rows = null;
+            Func<bool> allShown = () => (rows = Array.FindAll(shop.GetComponentsInChildren<StarShowMallItem>(), r => Job.Field(r, "m_Info") != null)).Length
+                == PrideLor.Client.Logic.StarShow.StarShowMallData.SortShopInfoList.Count;
+            Assert.True(Job.RunUntil(allShown), "the shop shows no goods");
+            shop.OnSort(PrideLor.Client.Logic.Mall.SortType.SortType_Fashion_Down);
+            Assert.True(Job.RunUntil(allShown), "the sorted goods are not shown");
+            Assert.Contains(rows, r => !((StarShowMallInfo)Job.Field(r, "m_Info")).m_nAlreadyHave);
+            string owned = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("Medal_ExchangeBtnTxtHas");
+            foreach (StarShowMallItem row in rows)
+            {
+                StarShowMallInfo good = (StarShowMallInfo)Job.Field(row, "m_Info");
+                Assert.Equal(good.m_nAlreadyHave ? owned : string.Empty, ((UILabel)Job.Field(row, "m_LblCount")).text);
+            }
+            Job.Click(shop, "OnClickClose");
+            Assert.True(Job.RunUntil(() => UIMgr.IsUIShowing(UIFlag.ui_world) && !UIMgr.IsUIShowing(UIFlag.ui_starshow_mall)), "not back in the world");
+        }
+
+        /// <summary>
         /// The studio window's theme rows carry their theme: the group studio's row opens the role's
         /// group studio (made by the click when the role has none yet, entered when it has); its host
         /// closes it and is back at the studio window with no studio.
