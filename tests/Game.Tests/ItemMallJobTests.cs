@@ -257,6 +257,32 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// The bag pick's search panel, tattoos of attribute 1: the Sailor Top (a top of attribute 1)
+        /// is no tattoo, so the search lists it no more.
+        /// </summary>
+        [Fact]
+        public void TheBagPicksTattooSearchListsNoTop()
+        {
+            ItemBagPickParam param = new ItemBagPickParam();
+            param.m_ClothTypeArr = new ItemCloth_Type[] { ItemCloth_Type.ItemCloth_Type_Body, ItemCloth_Type.ItemCloth_Type_TattooBody };
+            UIMgr.ShowUISync(UIFlag.ui_itembagpick, param);
+            ItemBagPickCtrl pick = Job.Shown<ItemBagPickCtrl>(UIFlag.ui_itembagpick);
+            UIItemBagPickGrid_ItemCtrl grid = (UIItemBagPickGrid_ItemCtrl)Job.Field(pick, "m_ItemBagGrid");
+            Func<UI_ItemBagPickItem> top = () => Array.Find(pick.GetComponentsInChildren<UI_ItemBagPickItem>(), r => r.ItemBase != null && r.ItemBase.ItemInfo.m_nType == 10801);
+            Assert.True(Job.RunUntil(() => top() != null), "no row for 10801");
+
+            Job.Click(grid, "OnClickSearch");
+            SearchUI search = pick.GetComponentInChildren<SearchUI>();
+            Job.Click(Array.Find(search.GetComponentsInChildren<SearchFilterItem>(), f => f.FilterType == EItemSearchFilter.TATTOO), "OnClick");
+            search.ChooseAttr(1);
+            Job.Click(search, "OnClickSearchAttribute");
+            Job.Frames(30);
+            Assert.Null(top());
+            Job.Click(pick, "OnClickReturn");
+            Job.Frames(10);
+        }
+
+        /// <summary>
         /// Goods asked for by another role, bought for it from the message box's ask-for window: the
         /// bill is in M coins, which the role has none of (payments are never paid), so the purchase
         /// is refused, its gold kept and the window left open.
