@@ -186,6 +186,24 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>
+        /// The crystal panel opened from its icon blocks the lantern world behind it; its close button
+        /// slides it out and lets the world's clicks through again.
+        /// </summary>
+        [Fact]
+        public void CrystalPanelClosedFreesTheLanternWorld()
+        {
+            ToLanternWorld();
+            LanternVitControl vit = UnityEngine.Object.FindObjectOfType<LanternVitControl>();
+            GameObject blocking = ((BoxCollider)Job.Field(vit, "m_Blocking")).gameObject;
+            Job.Click(vit, "OnClickVitIcon");
+            Assert.True(blocking.activeSelf);
+            Job.Click(vit, "OnClickClose");
+            Assert.Equal(ELanternVitType.LANTERN_VIT_NONE, vit.VitFriendType);
+            Assert.False(blocking.activeSelf, "the closed crystal panel still blocks the lantern world");
+            BackToWorld();
+        }
+
         private static LanternVit_FriendItem FriendRow(LanternVitControl vit, uint friendID)
         {
             LanternVit_FriendItem row = null;
