@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Garmenia.PlayMaker.Actions;
+using HutongGames.PlayMaker.Actions;
 using HutongGames.PlayMaker;
 using PrideLor.Client.Common;
 using PrideLor.Client.Common.Messengers;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using HutongGames.PlayMaker;
 
-namespace  Garmenia.PlayMaker.Actions
+namespace  HutongGames.PlayMaker.Actions
 {
 
     [ActionCategory(ActionCategory.ScriptControl)]

@@ -1,6 +1,6 @@
 using UnityEngine;
 using HutongGames.PlayMaker;
-namespace  Garmenia.PlayMaker.Actions
+namespace  HutongGames.PlayMaker.Actions
 {
 
     [ActionCategory(ActionCategory.ScriptControl)]
