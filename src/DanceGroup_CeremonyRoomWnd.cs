@@ -140,7 +140,7 @@ public class DanceGroup_CeremonyRoomWnd : UIWnd
 	{
 		ShowScreenChatWindow();
 		MsgBoxUI_BoxCtrl.AttachMsgBox(m_TransMsgBoxDock);
-		PhotoCaptureControl.AttachPhotoCapture(m_TransPhotoDock, false, OnStartPhotoCallback, OnEndPhotoCallback, ShareUIFlag.buqq);
+		PhotoCaptureControl.AttachPhotoCapture(m_TransPhotoDock, false, OnStartPhotoCallback, OnEndPhotoCallback, ShareUIFlag.None);
 		
 		InitRoom();
 

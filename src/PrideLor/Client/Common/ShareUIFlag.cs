@@ -13,7 +13,6 @@ namespace PrideLor.Client.Common
         Studio = 2,
         Max = 3,
         // Other names callers give the no-share window.
-        eShareUI_None = None,
-        buqq = None
+        eShareUI_None = None
       }
 }
