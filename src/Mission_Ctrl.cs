@@ -881,13 +881,13 @@ public class Mission_Ctrl : UIWnd
 		if(isUp)
 		{
 			DynamicPrefabMgr.Instance.GuideArrow.AttachGuideArrow(m_NewGuideScrollUpDock,
-                                                                  GuideArrowDir.GUIDE_ARROW_DIR1,
+                                                                  GuideArrowDir.R2L,
 			                                                      m_MainCamera, m_NewGuideScrollUpTL, m_NewGuideScrollUpBR);
 		}
 		else
 		{
 			DynamicPrefabMgr.Instance.GuideArrow.AttachGuideArrow(m_NewGuideScrollDownDock,
-                                                                  GuideArrowDir.GUIDE_ARROW_DIR1,
+                                                                  GuideArrowDir.R2L,
 			                                                      m_MainCamera, m_NewGuideScrollDownTL, m_NewGuideScrollDownBR);
 		}
     }
@@ -901,7 +901,7 @@ public class Mission_Ctrl : UIWnd
         }
 
         DynamicPrefabMgr.Instance.GuideArrow.AttachGuideArrow(kindNode.NewGuideDock,
-                                                              GuideArrowDir.GUIDE_ARROW_DIR1,
+                                                              GuideArrowDir.R2L,
                                                               m_MainCamera, kindNode.NewGuideTL, kindNode.NewGuideBR);
     }
 
@@ -917,13 +917,13 @@ public class Mission_Ctrl : UIWnd
                 if (NewGuideData.m_GuideBlocking)
                 {
                     DynamicPrefabMgr.Instance.GuideArrow.AttachGuideArrow(m_NewGuideRewardDock,
-                                                                          GuideArrowDir.GUIDE_ARROW_DIR2,
+                                                                          GuideArrowDir.T2B,
                                                                           m_MainCamera, m_NewGuideRewardTL, m_NewGuideRewardBR);
                 }
                 else
                 {
                     DynamicPrefabMgr.Instance.GuideArrow.AttachGuideArrow(m_NewGuideRewardDock,
-                                                                          GuideArrowDir.GUIDE_ARROW_DIR2);
+                                                                          GuideArrowDir.T2B);
                 }
             }
             else if (state == (byte)QuestState.QuestState_Claimed || state == (byte)QuestState.QuestState_Active)
@@ -931,13 +931,13 @@ public class Mission_Ctrl : UIWnd
                 if (NewGuideData.m_GuideBlocking)
                 {
                     DynamicPrefabMgr.Instance.GuideArrow.AttachGuideArrow(m_NewGuideCloseDock,
-                                                                          GuideArrowDir.GUIDE_ARROW_DIR0,
+                                                                          GuideArrowDir.L2R,
                                                                           m_MainCamera, m_NewGuideCloseTL, m_NewGuideCloseBR);
                 }
                 else
                 {
                     DynamicPrefabMgr.Instance.GuideArrow.AttachGuideArrow(m_NewGuideCloseDock,
-                                                                          GuideArrowDir.GUIDE_ARROW_DIR0);
+                                                                          GuideArrowDir.L2R);
                 }
             }
         }
@@ -952,13 +952,13 @@ public class Mission_Ctrl : UIWnd
                 if (NewGuideData.m_GuideBlocking)
                 {
                     DynamicPrefabMgr.Instance.GuideArrow.AttachGuideArrow(m_NewGuideCloseDock,
-                                                                          GuideArrowDir.GUIDE_ARROW_DIR0,
+                                                                          GuideArrowDir.L2R,
                                                                           m_MainCamera, m_NewGuideCloseTL, m_NewGuideCloseBR);
                 }
                 else
                 {
                     DynamicPrefabMgr.Instance.GuideArrow.AttachGuideArrow(m_NewGuideCloseDock,
-                                                                          GuideArrowDir.GUIDE_ARROW_DIR0);
+                                                                          GuideArrowDir.L2R);
                 }
             }
         }

@@ -205,6 +205,6 @@ public class UIViewGuide_Ctrl : MonoBehaviour
         }
         // Any arrow still attached from the list is removed before the scene guide shows its own.
         DynamicPrefabMgr.Instance.GuideArrow.DettachGuideArrow();
-        DynamicPrefabMgr.Instance.FunctionGuide.ShowGuideWithArrow(SystemTips.GetTipsContent("LanternGuide_FollowMe"), false, null, transform, GuideArrowDir.Top, GameLayer.Scene_UI, null, false, Vector3.zero, false);
+        DynamicPrefabMgr.Instance.FunctionGuide.ShowGuideWithArrow(SystemTips.GetTipsContent("LanternGuide_FollowMe"), false, null, transform, GuideArrowDir.T2B, GameLayer.Scene_UI, null, false, Vector3.zero, false);
     }
 }

@@ -29,12 +29,6 @@ namespace PrideLor.Client.Logic.Guide
         DIR_DOWN = T2B,
         ARR_DIR_DOWN = T2B,
         Dir_ThrowDown = T2B,
-        ARROW_UL_Dune = T2B,
-        Top = T2B,
-        // Numbered names give the directions in declaration order.
-        GUIDE_ARROW_DIR0 = L2R,
-        GUIDE_ARROW_DIR1 = R2L,
-        GUIDE_ARROW_DIR2 = T2B,
         // Directions callers name that none of the above plainly means.
         UpLeft = 5,
         L2B = 6,

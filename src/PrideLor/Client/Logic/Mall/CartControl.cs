@@ -1098,11 +1098,11 @@ namespace PrideLor.Client.Logic.Mall
                 // non-blocking guide passes only the dock.
                 if (NewGuideData.m_GuideBlocking)
                 {
-                    DynamicPrefabMgr.Instance.GuideArrow.AttachGuideArrow(m_NewGuidePayDock, GuideArrowDir.ARROW_UL_Dune, m_MainCamera, m_NewGuidePayTL, m_NewGuidePayBR);
+                    DynamicPrefabMgr.Instance.GuideArrow.AttachGuideArrow(m_NewGuidePayDock, GuideArrowDir.T2B, m_MainCamera, m_NewGuidePayTL, m_NewGuidePayBR);
                 }
                 else
                 {
-                    DynamicPrefabMgr.Instance.GuideArrow.AttachGuideArrow(m_NewGuidePayDock, GuideArrowDir.ARROW_UL_Dune);
+                    DynamicPrefabMgr.Instance.GuideArrow.AttachGuideArrow(m_NewGuidePayDock, GuideArrowDir.T2B);
                 }
             }
         }
