@@ -33,13 +33,13 @@ public class CRainbowStageInfo : CMatchStageInfo
     {
         // Each call to Add throws if LoadStageInfo runs twice on the same instance, because the
         // keys already exist.
-        m_BeatTypeDic.Add('1', RainbowBallType.Left);
-        m_BeatTypeDic.Add('2', RainbowBallType.RightHalf);
-        m_BeatTypeDic.Add('3', RainbowBallType.LeftHalf);
-        m_BeatTypeDic.Add('4', RainbowBallType.Right);
-        m_BeatTypeDic.Add('5', RainbowBallType.Mid);
-        m_BeatTypeDic.Add('6', RainbowBallType.Drop);
-        m_BeatTypeDic.Add('7', RainbowBallType.LongDrop);
+        m_BeatTypeDic.Add('1', RainbowBallType.Red);
+        m_BeatTypeDic.Add('2', RainbowBallType.Yellow);
+        m_BeatTypeDic.Add('3', RainbowBallType.RY);
+        m_BeatTypeDic.Add('4', RainbowBallType.Blue);
+        m_BeatTypeDic.Add('5', RainbowBallType.RB);
+        m_BeatTypeDic.Add('6', RainbowBallType.YB);
+        m_BeatTypeDic.Add('7', RainbowBallType.RYB);
 
         using (MemoryStream ms = new MemoryStream(stageInfo))
         {

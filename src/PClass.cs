@@ -479,7 +479,7 @@ public enum RainbowBallType : byte
     RYB = Red | Yellow | Blue,
 
     Max,
-    Empty = None, Left = Red, RightHalf = Yellow, LeftHalf = RY, Right = Blue, Mid = RB, Drop = YB, LongDrop = RYB,
+    Empty = None,
     Green = RY, Purple = RB, Orange = YB, Pink = RYB
 } 
 #endregion
