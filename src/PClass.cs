@@ -410,7 +410,7 @@ public enum RhythmBallType : byte
     Batter = 8,
 
     End = 9,
-    Null = Begin, INVALID = Begin, Arc = LongPress, Max = End, ENUM_COUNT = End
+    Null = Begin, INVALID = Begin, Max = End, ENUM_COUNT = End
 }
 
 /// <summary>

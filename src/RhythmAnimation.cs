@@ -290,9 +290,9 @@ public class RhythmAnimation : MonoBehaviour
 
             ball.transform.position = vecBallPos;
 
-            // Arc and later types with a zero width are forced to width 1; Approximately is used
+            // LongPress and later types with a zero width are forced to width 1; Approximately is used
             // because the width arrives as a float from the timeline.
-            if (Mathf.Approximately(width, 0.0f) && type >= RhythmBallType.Arc)
+            if (Mathf.Approximately(width, 0.0f) && type >= RhythmBallType.LongPress)
                 width = 1.0f;
             ball.ChangeBallWidth(width);
             ball.SetBallCount(ballCount);
@@ -526,7 +526,7 @@ public class RhythmAnimation : MonoBehaviour
     {
         if (opType == RhythmOperatorType.Begin || opType == RhythmOperatorType.Drag)
         {
-            if (ballRhythm.BallType >= RhythmBallType.Arc)
+            if (ballRhythm.BallType >= RhythmBallType.LongPress)
             {
                 m_effectLongPress.SetActive(true);
                 m_effectLongPressLine.SetActive(true);
@@ -993,11 +993,11 @@ public class RhythmAnimation : MonoBehaviour
 
         HideAllEffect();
 
-        // Ranks up to Good count as a failure. The failure effect shows only for types before Arc,
+        // Ranks up to Good count as a failure. The failure effect shows only for types before LongPress,
         // so failed holds get no effect.
         if (rank <= BeatResultRank.Good)
         {
-            if (ballRhythm.BallType < RhythmBallType.Arc)
+            if (ballRhythm.BallType < RhythmBallType.LongPress)
             {
                 m_effectFail.transform.position = uiPos;
                 m_effectFail.SetActive(true);
