@@ -732,8 +732,8 @@ public class CHeartBeatMatch : CMatchBase
             m_ShowTimeFx.Play();
         }
 
-        // Effect 2 is shown whenever team 1 has not won, including when no team has.
-        if (RoomData.IsHeartBeatWinner((byte)HeartBeatTeam.TEAM_1))
+        // Effect 2 is shown whenever the left team has not won, including when no team has.
+        if (RoomData.IsHeartBeatWinner((byte)HeartBeatTeam.LEFT))
         {
             m_EffectControl.OnShowTimeBegin(1);
         }

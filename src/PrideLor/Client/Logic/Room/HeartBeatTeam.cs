@@ -11,8 +11,6 @@ namespace PrideLor.Client.Logic.Room
         NONE = 0,
         LEFT = 1,
         RIGHT = 2,
-        MAX,
-        TEAM_1 = LEFT,
-        TEAM_2 = RIGHT
+        MAX
     }
 }
