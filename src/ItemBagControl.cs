@@ -867,7 +867,7 @@ public class ItemBagControl : UIMenuWnd , IUISearchHandler
     {
         // The argument must be a boxed uint. It is the item ID passed in by OnBadgeClick.
         uint itemId = (uint)idObj;
-        CartControl.CallMallCart(CartControl.CartType.Another, new List<uint>() { itemId });
+        CartControl.CallMallCart(CartControl.CartType.ItemBag, new List<uint>() { itemId });
     }
 
     private void OnDownPackageCallBk()

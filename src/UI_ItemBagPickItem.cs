@@ -150,8 +150,8 @@ public class UI_ItemBagPickItem : OverlappedItemBase
 
     void AddMeToCart()
     {
-        // Renewal sends only this item's type id to the player cart.
-        CartControl.CallMallCart(CartControl.CartType.PLAYER, new List<uint>() { m_Itembase.ItemInfo.m_nType });
+        // Renewal sends only this item's type id to the item bag's cart.
+        CartControl.CallMallCart(CartControl.CartType.ItemBag, new List<uint>() { m_Itembase.ItemInfo.m_nType });
     }
 
     private void RefrshItemTips()

@@ -53,8 +53,6 @@ namespace PrideLor.Client.Logic.Mall
 			StudioMultiAction,
 			Normal = Default,
 			Bag = ItemBag,
-			Another = ItemBag,
-			PLAYER = ItemBag,
 			Buy_Wish = MyWish,
 		}
 
