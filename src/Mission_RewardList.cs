@@ -281,14 +281,14 @@ public class Mission_RewardList : NetMonoBehaviour
         {
 			gui.InitGlobItem(QuestData.GetItemTypeFromRewardType(rewardType), nValue, (CommonUI.AtlasCommonUIPic != null));
 			
-			// Coin_Vip to EP_Vip and Coin_NoVip to EP_NoVip are treated as contiguous enum ranges.
+			// The VIP and the plain rewards from Exp to BindMCoin are treated as contiguous enum ranges.
 			// Types outside both keep the node's previous IsVipReward, which can carry over from
 			// reuse.
-			if (rewardType >= Quest_Reward_Type.Coin_Vip && rewardType <= Quest_Reward_Type.EP_Vip)
+			if (rewardType >= Quest_Reward_Type.Quest_VipReward_Exp && rewardType <= Quest_Reward_Type.Quest_VipReward_BindMCoin)
 			{
 				gui.IsVipReward = true;
 			}
-			else if ( rewardType >= Quest_Reward_Type.Coin_NoVip && rewardType <= Quest_Reward_Type.EP_NoVip )
+			else if ( rewardType >= Quest_Reward_Type.Quest_Reward_Exp && rewardType <= Quest_Reward_Type.Quest_Reward_BindMCoin )
 			{
 				gui.IsVipReward = false;
 			}

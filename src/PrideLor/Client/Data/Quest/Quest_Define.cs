@@ -219,12 +219,6 @@ namespace PrideLor.Client.Data.Quest
 		Quest_VipReward_Medal, //VIP的勋章奖励
 
 		Quest_Reward_MAX,
-
-		// Names of the plain and VIP numeric ranges, first and last member of each.
-		Coin_NoVip = Quest_Reward_Exp,
-		EP_NoVip = Quest_Reward_BindMCoin,
-		Coin_Vip = Quest_VipReward_Exp,
-		EP_Vip = Quest_VipReward_BindMCoin,
 	}
 
 	public enum QUESTSTARTTYPE : byte
