@@ -257,7 +257,7 @@ public class RewardWithVipUIControl : UIWnd
         // Closing during the dance group guide tells the guide that the reward step is done.
         if (DanceGroupBigMamaData.m_bInGuide)
         {
-            Messenger.Broadcast("BIGMAMA_GUIDE_SHOWREWARD", MessengerMode.DONT_CHECK_INVOKING);
+            Messenger.Broadcast("BIGMAMA_GUIDE_SHOWREWARD", MessengerMode.DONT_REQUIRE_LISTENER);
         }
             
         UIMgr.CloseUI(this);

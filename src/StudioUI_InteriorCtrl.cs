@@ -725,21 +725,21 @@ public class StudioUI_InteriorCtrl :  UIWnd
         {
             case StudioType.Lover:
                 {
-                    Messenger<uint>.Broadcast("QuestFunction", 13u, MessengerMode.DONT_CHECK_INVALID_TYPE);
+                    Messenger<uint>.Broadcast("QuestFunction", 13u, MessengerMode.DONT_REQUIRE_LISTENER);
 
                     StudioData.m_StudioType = type;
                 }
                 break;
             case StudioType.Multiple:
                 {
-                    Messenger<uint>.Broadcast("QuestFunction", 14u, MessengerMode.DONT_CHECK_INVALID_TYPE);
+                    Messenger<uint>.Broadcast("QuestFunction", 14u, MessengerMode.DONT_REQUIRE_LISTENER);
 
                     StudioData.m_StudioType = type;
                 }
                 break;
             case StudioType.Single:
                 {
-                    Messenger<uint>.Broadcast("QuestFunction", 12u, MessengerMode.DONT_CHECK_INVALID_TYPE);
+                    Messenger<uint>.Broadcast("QuestFunction", 12u, MessengerMode.DONT_REQUIRE_LISTENER);
 
                     StudioData.m_StudioType = type;
                 }

@@ -59,7 +59,7 @@ public class TimeEggBtn_Ctrl : MonoBehaviour
             else
             {     
                 m_LabelTime.text = SystemTips.GetTipsContent("TimeEgg_OpenEgg");
-                Messenger.Broadcast("TIMEEGG_TIMEOVER", MessengerMode.DONT_CHECK_LAST_INVOKER);
+                Messenger.Broadcast("TIMEEGG_TIMEOVER", MessengerMode.DONT_REQUIRE_LISTENER);
                 m_HasTimeEggOpened = false;
             }
         }

@@ -1228,7 +1228,7 @@ namespace PrideLor.Client.Logic.Quest
             // The count is overwritten, not added to. Any value above 0 means there are rewards
             // waiting.
             m_nNewQuestCount = questCount;
-            Messenger.Broadcast("QuestUpdateTips", MessengerMode.DONT_CHECK_INVOCATION);
+            Messenger.Broadcast("QuestUpdateTips", MessengerMode.DONT_REQUIRE_LISTENER);
         }
 
         /// <summary>
