@@ -227,7 +227,7 @@ public partial class MainLogic : NetMonoBehaviour
         msg.m_ClickPlace = (byte)EnumDanceGroupIconClickPlace.Amusement;
 
         NetworkMgr.SendMsg(msg);
-        MsgWaitMgr.StartWaiting(GameMsgType.C2S_RequestMyDanceGroup);
+        MsgWaitMgr.StartWaiting(GameMsgType.MSG_S2C_DanceGroupInfo);
     }
 
     public static void OnMessageBindUser(string userType)

@@ -171,7 +171,7 @@ public class MsgBoxUI_OptionList : MonoBehaviour
                 // Cat-walk opens through a dance-group request; the screen appears when the
                 // awaited reply arrives.
                 NetworkMgr.SendMsg(new GameMsg_C2S_RequestMyDanceGroup() { m_ClickPlace = 3 });
-                MsgWaitMgr.StartWaiting(GameMsgType.S2C_REQ_MY_DANCE_GROUP_BY_CARDID);
+                MsgWaitMgr.StartWaiting(GameMsgType.MSG_S2C_DanceGroupInfo);
             }
             else
             {

@@ -380,7 +380,7 @@ using UnityEngine;
         GameMsg_C2S_StarShow_ExchangeItem msg = new GameMsg_C2S_StarShow_ExchangeItem();
         msg.m_nIndex = m_nExchangeIndex;
         NetworkMgr.SendMsg(msg);
-        MsgWaitMgr.StartWaiting(GameMsgType.C2S_StarShow_ExchangeItem);
+        MsgWaitMgr.StartWaiting(GameMsgType.MSG_S2C_StarShow_ExchangeItemRes);
       }
     }
 

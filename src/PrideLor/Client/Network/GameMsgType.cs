@@ -731,7 +731,6 @@ namespace PrideLor.Client.Network
         MSG_C2S_RequestGetDailyRechargeSpendReward = 0x1A87,
 
         // NetMsgTypeDef.MSG_TYPE_DANCEGROUP = 0x1B00
-        C2S_RequestMyDanceGroup = MSG_S2C_DanceGroupInfo,
         GameMsg_S2C_MyDanceGroup = 0x1B02,
         MSG_C2S_AcceptDanceGroupMemberInvitation = 0x1B03,
         MSG_C2S_CancelCeremonyRookie = 0x1B04,
@@ -920,7 +919,6 @@ namespace PrideLor.Client.Network
         MSG_S2C_UpdateDanceGroupProfileResult = 0x1BBB,
         MSG_S2C_UpdateDanceGroupTitleNameResult = 0x1BBC,
         MSG_S2C_UpdateDanceGroupTitleNew = 0x1BBD,
-        S2C_REQ_MY_DANCE_GROUP_BY_CARDID = MSG_S2C_DanceGroupInfo,
 
         // NetMsgTypeDef.MSG_TYPE_STUDIO = 0x1C00
         MSG_C2S_ChangeCurtain = 0x1C01,
@@ -1387,7 +1385,6 @@ namespace PrideLor.Client.Network
         S2C_TShow_AckTeamList = 0x2C6B,
 
         // NetMsgTypeDef.MSG_TYPE_STARSHOW = 0x2D00
-        C2S_StarShow_ExchangeItem = MSG_S2C_StarShow_ExchangeItemRes,
         MSG_C2S_StarShow_ExchangeItem = 0x2D02,
         MSG_C2S_StarShow_Execute = 0x2D03,
         MSG_C2S_StarShow_GetAgentInfo = 0x2D04,
