@@ -204,7 +204,7 @@ namespace GameServer
                 {
                     continue;
                 }
-                int taken = Math.Min(count, (int)item.m_nCount);
+                int taken = Math.Min(count, item.m_nCount);
                 item.m_nCount -= (ushort)taken;
                 count -= taken;
                 if (item.m_nCount == 0)

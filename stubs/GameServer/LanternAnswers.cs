@@ -173,7 +173,7 @@ namespace GameServer
         /// </summary>
         private static void WriteZones(NetWriteBuffer w, Progress progress)
         {
-            w.PutUShort((ushort)ZoneCount);
+            w.PutUShort(ZoneCount);
             for (int z = 1; z <= ZoneCount; z++)
             {
                 w.PutByte((byte)z);
@@ -212,7 +212,7 @@ namespace GameServer
                 w.PutString(string.Empty);
                 w.PutInt(0);
                 w.PutByte(open);                // current stage
-                w.PutUShort((ushort)StagesPerZone);
+                w.PutUShort(StagesPerZone);
                 for (int s = 1; s <= StagesPerZone; s++)
                 {
                     w.PutByte((byte)s);

@@ -112,7 +112,7 @@ namespace GameServer
         public bool Pay(Session session, int amount)
         {
             Role role = session.m_Account.m_Role;
-            long money = (long)GetMoney(role) - amount;
+            long money = GetMoney(role) - amount;
             if (money < 0)
             {
                 return false;

@@ -1348,7 +1348,7 @@ namespace GameServer
             quit.m_nHostRoomPos = host.m_nRolePos;
             quit.m_nHostRoomState = host.m_nRoleState;
             quit.m_strRoomPwd = room.m_Info.m_strRoomPwd;
-            SendAll(room, room.m_Info.m_nRoomType == (byte)CreateRoomType.Lantern ? new BodyOut(GameMsgType.MSG_S2C_QuitLanternPlayer, w => quit.doEncode(w)) : (GameMsgBase)quit);
+            SendAll(room, room.m_Info.m_nRoomType == (byte)CreateRoomType.Lantern ? new BodyOut(GameMsgType.MSG_S2C_QuitLanternPlayer, w => quit.doEncode(w)) : quit);
         }
 
         private readonly List<KeyValuePair<Session, byte>> m_Waiting = new List<KeyValuePair<Session, byte>>();

@@ -120,7 +120,7 @@ namespace GameServer
             ushort perPage = Math.Max((ushort)1, r.GetUShort());
             List<Good> found = goods.FindAll(g => !search || g.m_Info.m_strName.IndexOf(keyword, StringComparison.OrdinalIgnoreCase) >= 0);
             int lastPage = Math.Max(0, (found.Count - 1) / perPage);
-            ushort served = (ushort)Math.Min((int)page, lastPage);
+            ushort served = (ushort)Math.Min(page, lastPage);
             List<Good> shown = found.GetRange(Math.Min(found.Count, served * perPage), Math.Min(perPage, Math.Max(0, found.Count - served * perPage)));
             session.Send(new GameServer.BodyOut(answer, w =>
             {

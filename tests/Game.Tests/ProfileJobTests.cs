@@ -125,7 +125,7 @@ namespace Game.Tests
             Job.Click(wnd, "GetAndroidMsgYear", "1995");
             Job.Click(wnd, "OnSecondChangeConstellation");
             Job.Frames(5);
-            Job.Click((Component)UnityEngine.Object.FindObjectOfType<TipsBoxControl>(), "OnClickYes");
+            Job.Click(UnityEngine.Object.FindObjectOfType<TipsBoxControl>(), "OnClickYes");
 
             Assert.True(Job.RunUntil(() => Me.RoleAttr.Birthday == "19950815"));
             Assert.Equal(6, Me.RoleAttr.Constellation);

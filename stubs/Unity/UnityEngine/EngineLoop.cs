@@ -1261,7 +1261,7 @@ namespace UnityEngine
                                 continue;
                             }
                             GameObject child = NewPlaceholderChild(go, f.Name, f);
-                            a.SetValue(et == typeof(GameObject) ? (object)child : et == typeof(Transform) ? (object)child.m_Transform : AddComponent(child, et), i);
+                            a.SetValue(et == typeof(GameObject) ? child : et == typeof(Transform) ? (object)child.m_Transform : AddComponent(child, et), i);
                         }
                         value = a;
                     }

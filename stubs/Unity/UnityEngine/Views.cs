@@ -224,7 +224,7 @@ namespace UnityEngine
             if (text.StartsWith("@"))
             {
                 GameObject go = text.StartsWith("@@") ? (GameObject)Resources.Placeholder(text.Substring(2), typeof(GameObject)) : Child(root, text.Substring(1));
-                return t == typeof(GameObject) ? (object)go : t == typeof(Transform) ? go.m_Transform : go.GetComponent(t);
+                return t == typeof(GameObject) ? go : t == typeof(Transform) ? go.m_Transform : go.GetComponent(t);
             }
             if (t == typeof(string))
             {
@@ -242,7 +242,7 @@ namespace UnityEngine
                 {
                     n[i] = float.Parse(xyz[i], CultureInfo.InvariantCulture);
                 }
-                return t == typeof(Vector2) ? (object)new Vector2(n[0], n[1]) : t == typeof(Vector3) ? (object)new Vector3(n[0], n[1], n[2]) : new Vector4(n[0], n[1], n[2], n[3]);
+                return t == typeof(Vector2) ? new Vector2(n[0], n[1]) : t == typeof(Vector3) ? (object)new Vector3(n[0], n[1], n[2]) : new Vector4(n[0], n[1], n[2], n[3]);
             }
             return Convert.ChangeType(text, t, CultureInfo.InvariantCulture);
         }
