@@ -127,7 +127,7 @@ namespace PrideLor.Client.Loader
 		
 			WWWForm form = new WWWForm ();
 			form.AddField("roleId",roleId.ToString());
-			form.AddField("textureType",(int)(byte)photoType);
+			form.AddField("textureType",(byte)photoType);
 			form.AddField("textureMD5",textureMD5);
 		    form.AddField("serverid",serverId);
 

@@ -29,11 +29,11 @@ namespace PrideLor.Client.Data.Amusement
 			file.ReadInt(ref this.m_PoseID);
 			ushort strLen = 0;
 			file.ReadUShort(ref strLen);
-			file.ReadString(ref this.m_PoseName, (int)strLen);
+			file.ReadString(ref this.m_PoseName, strLen);
 			file.ReadUShort(ref strLen);
-			file.ReadString(ref this.m_BoyAniName, (int)strLen);
+			file.ReadString(ref this.m_BoyAniName, strLen);
 			file.ReadUShort(ref strLen);
-			file.ReadString(ref this.m_GirlAniName, (int)strLen);
+			file.ReadString(ref this.m_GirlAniName, strLen);
 			return true;
 		}
 	}

@@ -37,7 +37,7 @@ namespace PrideLor.Client.Data.Handbook
 	    {
 			this.mItemType = xFs.ReadUInt();
 			ushort lenth = xFs.ReadUShort();
-			xFs.ReadString(ref this.mStrGetWay, (int)lenth);
+			xFs.ReadString(ref this.mStrGetWay, lenth);
 			
 			ushort len2 = xFs.ReadUShort();
 			for (int i = 0; i < len2; i++)
@@ -83,10 +83,10 @@ namespace PrideLor.Client.Data.Handbook
         {
             this.m_nAttrID = xFs.ReadByte();
             ushort lenth = xFs.ReadUShort();
-            xFs.ReadString(ref this.m_strAttrName, (int)lenth);
+            xFs.ReadString(ref this.m_strAttrName, lenth);
 
             lenth = xFs.ReadUShort();
-            xFs.ReadString(ref this.m_strAttrSpriteName, (int)lenth);
+            xFs.ReadString(ref this.m_strAttrSpriteName, lenth);
 
             this.m_nAttrGruop = xFs.ReadByte();
             return true;

@@ -22,9 +22,9 @@ namespace PrideLor.Client.Data.Studio
 			file.ReadUInt(ref this.m_nBGID);
 			ushort strLen = 0;
 			file.ReadUShort(ref strLen);
-			file.ReadString(ref this.m_strName, (int)strLen);
+			file.ReadString(ref this.m_strName, strLen);
 			file.ReadUShort(ref strLen);
-			file.ReadString(ref this.m_strTexture, (int)strLen);
+			file.ReadString(ref this.m_strTexture, strLen);
 			file.ReadUInt(ref this.m_nRequiredItemType);
 			file.ReadUShort(ref this.m_nRequiredItemCount);
 			return true;

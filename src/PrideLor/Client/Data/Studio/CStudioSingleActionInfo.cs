@@ -18,9 +18,9 @@ namespace PrideLor.Client.Data.Studio
 			file.ReadUInt(ref this.m_ID);
 			ushort strLen = 0;
 			file.ReadUShort(ref strLen);
-			file.ReadString2(ref this.m_Name, (int)strLen);
+			file.ReadString2(ref this.m_Name, strLen);
 			file.ReadUShort(ref strLen);
-			file.ReadString2(ref this.m_AnimationName, (int)strLen);
+			file.ReadString2(ref this.m_AnimationName, strLen);
 			return true;
 		}
 	}
