@@ -36,7 +36,7 @@ namespace PrideLor.Client.Logic
         public static uint GetFashionValue()
         {
             PlayerAttr attr = GetMainPlayerAttr();
-            return attr != null ? (uint)attr.FashionValue : 0u;
+            return attr != null ? attr.FashionValue : 0u;
         }
 
         /// <summary>

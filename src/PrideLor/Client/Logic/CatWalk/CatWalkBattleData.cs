@@ -333,8 +333,8 @@ namespace PrideLor.Client.Logic.CatWalk
             m_nLikedScore = nLikedScore;
             m_nComboScore = nComboScore;
 
-            m_nLikedClickCD = (float)nLikedClickCD;
-            m_nLikedMessageCD = (float)nLikedMessageCD;
+            m_nLikedClickCD = nLikedClickCD;
+            m_nLikedMessageCD = nLikedMessageCD;
             m_nLikedCount = nLikedCount;
             m_nMaxLikeNum = nMaxLikeNum;
             // A server time of 0 means "never used". It stays 0 because the cooldown getters treat

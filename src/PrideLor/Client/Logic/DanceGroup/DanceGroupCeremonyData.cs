@@ -77,7 +77,7 @@ namespace PrideLor.Client.Logic.DanceGroup
             {
                 // Returns 0 when no room info has arrived, which matches none of the listed
                 // states.
-                byte nState = (byte)0;
+                byte nState = 0;
                 if (m_CeremonyRoomInfo != null)
                 {
                     nState = m_CeremonyRoomInfo.m_nCeremonyState;
@@ -1357,7 +1357,7 @@ namespace PrideLor.Client.Logic.DanceGroup
         /// <summary>
         /// 记录自己的饯行状态
         /// </summary>
-        public static byte m_nMyGroupCeremonyState = (byte)0;
+        public static byte m_nMyGroupCeremonyState = 0;
 
         /// <summary>
         /// 记录我上次发言的线路ID

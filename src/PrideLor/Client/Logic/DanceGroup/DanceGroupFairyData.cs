@@ -99,7 +99,7 @@ namespace PrideLor.Client.Logic.DanceGroup
             // 150 of 200 gives "75.00"; 250 of 200 gives "100.00".
             if ( m_nCurLevelScore < m_nCurLevelMaxScore )
             {
-                per = 100 * (float)m_nCurLevelScore / (float)m_nCurLevelMaxScore;        
+                per = 100 * (float)m_nCurLevelScore / m_nCurLevelMaxScore;        
             }
             return SystemTips.GetTipsContent(systemTips, null, per.ToString("F2"));
         }

@@ -121,7 +121,7 @@ namespace PrideLor.Client.Logic.DanceGroup
             {
                 DanceGroupShopExchangeInfo info = m_ListExchangeList[i];
                 Data.Item.CItemInfo itemInfo = ItemDataMgr.GetByID(info.m_ExchangeItem.m_nItemID);
-                if (itemInfo != null && itemInfo.m_strName != null && MallGenderFilter.IsCurrentSexGood((Sex_Type)itemInfo.m_SexNeed) && itemInfo.m_strName.Contains(searchName))
+                if (itemInfo != null && itemInfo.m_strName != null && MallGenderFilter.IsCurrentSexGood(itemInfo.m_SexNeed) && itemInfo.m_strName.Contains(searchName))
                 {
                     m_ListDefaultSortList.Add(info);
                 }
@@ -236,7 +236,7 @@ namespace PrideLor.Client.Logic.DanceGroup
         private static uint GetFashionValue(DanceGroupShopExchangeInfo info)
         {
             Data.Handbook.CHandbookInfo handbook = HandbookInfoMgr.GetHandBookInfo(info.m_ExchangeItem.m_nItemID);
-            return handbook != null ? (uint)handbook.m_nFashionValue : 0;
+            return handbook != null ? handbook.m_nFashionValue : 0;
         }
 
         private static int CompareFashionUp(DanceGroupShopExchangeInfo x, DanceGroupShopExchangeInfo y)

@@ -357,7 +357,7 @@ namespace PrideLor.Client.Logic.DanceGroup
 
         void DoQuitCeremony()
         {
-            MainCoroutine.mainCoroutine.StartCoroutine(DanceGroupCeremonyData.QuitCeremonyRoom((byte)0, 0, ECeremonyRoomQuitTo.Default));
+            MainCoroutine.mainCoroutine.StartCoroutine(DanceGroupCeremonyData.QuitCeremonyRoom(0, 0, ECeremonyRoomQuitTo.Default));
         }
         #endregion
     }

@@ -695,14 +695,14 @@ namespace PrideLor.Client.Logic.DanceGroup
 			{
 				DanceGroupRecordInfo info = new DanceGroupRecordInfo();
 
-				info.m_nGroupId = infoList[(int)i].m_nGroupId;
-				info.m_nRecordTime = infoList[(int)i].m_nRecordTime;
-				info.m_nRoleId = infoList[(int)i].m_nRoleId;
-				info.m_strContent = infoList[(int)i].m_strContent;
-				info.m_nDay = infoList[(int)i].m_nDay;
+				info.m_nGroupId = infoList[i].m_nGroupId;
+				info.m_nRecordTime = infoList[i].m_nRecordTime;
+				info.m_nRoleId = infoList[i].m_nRoleId;
+				info.m_strContent = infoList[i].m_strContent;
+				info.m_nDay = infoList[i].m_nDay;
 
 
-				switch( infoList[(int)i].m_nDay )
+				switch( infoList[i].m_nDay )
 				{
 				case 1:
 					m_firstDayRecords.Add( info.m_nRecordTime , info );
@@ -1455,7 +1455,7 @@ namespace PrideLor.Client.Logic.DanceGroup
 			NetworkMgr.SendMsg( msg );
 			// The waiting state is tied to the activity info result message type, the reply
 			// handled by SerializeDanceGroupActivityInfo.
-			MsgWaitMgr.StartWaiting( (GameMsgType)GameMsgType.MSG_S2C_DanceGroupActivityStarGetInfoResult );
+			MsgWaitMgr.StartWaiting( GameMsgType.MSG_S2C_DanceGroupActivityStarGetInfoResult );
 		}
 	}
 }

@@ -632,7 +632,7 @@ namespace PrideLor.Client.Logic.Mall
                 gl.doDecode(DataIn);
 
                 // Keys run from 0 to count-1 without gaps, which GetNextHotCommend relies on.
-                mapMale.Add((UInt32)i, gl);
+                mapMale.Add(i, gl);
             }
             s_dicHotCommendGoods.Add(Sex_Type.Sex_Male, mapMale);
 
@@ -644,7 +644,7 @@ namespace PrideLor.Client.Logic.Mall
                 CHotCommend gl = new CHotCommend();
                 gl.doDecode(DataIn);
 
-                mapFemale.Add((UInt32)i, gl);
+                mapFemale.Add(i, gl);
             }
             s_dicHotCommendGoods.Add(Sex_Type.Sex_Female, mapFemale);
         }

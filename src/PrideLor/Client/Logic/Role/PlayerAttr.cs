@@ -218,14 +218,14 @@ namespace PrideLor.Client.Logic.Role
                     PtBind = AddClamped(PtBind, value);
                     break;
                 case ItemNumerical_Type.EXP:
-                    Exp = (uint)Math.Max(0, (long)Exp + value);
+                    Exp = (uint)Math.Max(0, Exp + value);
                     break;
             }
         }
 
         private static uint AddClamped(uint current, int value)
         {
-            return (uint)Math.Max(0, (long)current + value);
+            return (uint)Math.Max(0, current + value);
         }
 
         public static PlayerAttr FromBrief(BriefAttr brief)

@@ -154,7 +154,7 @@ namespace PrideLor.Client.Logic.StarShow
                 byte maxCount = 0;
                 if (s_OfficeInfo != null)
                 {
-                    maxCount = (byte)s_OfficeInfo.m_nMaxExcuteCount;
+                    maxCount = s_OfficeInfo.m_nMaxExcuteCount;
                 }
                 VIPData vipData = VIPData.Instance;
                 if (vipData != null)
@@ -165,7 +165,7 @@ namespace PrideLor.Client.Logic.StarShow
                         CVIPPrivilegeInfo privInfo = vipData.GetVIPPrivilegeInfoByLevel((uint)info.m_nLevel);
                         if (privInfo != null)
                         {
-                            maxCount += (byte)privInfo.m_nStarShowExecuteCount;
+                            maxCount += privInfo.m_nStarShowExecuteCount;
                         }
                     }
                 }
@@ -178,7 +178,7 @@ namespace PrideLor.Client.Logic.StarShow
             {
                 if (s_OfficeInfo != null)
                 {
-                    return (byte)s_OfficeInfo.m_nExecutingCount;
+                    return s_OfficeInfo.m_nExecutingCount;
                 }
                 return 0;
             }
@@ -693,7 +693,7 @@ namespace PrideLor.Client.Logic.StarShow
                 }
                 // The step goes through byte, so the condition enum values are assumed to fit in a
                 // byte.
-                type = (StarShowConditionType)((byte)type + (byte)1);
+                type = (StarShowConditionType)((byte)type + 1);
             }
         }
         public static void SerializeFashionValue(uint value)
@@ -1219,7 +1219,7 @@ namespace PrideLor.Client.Logic.StarShow
             {
                 // The executing count comes from the server here, overriding any local increments
                 // or decrements.
-                CurExcuteCount = (byte)announce.m_nExecutingNum;
+                CurExcuteCount = announce.m_nExecutingNum;
                 if (s_MyInfoList == null)
                 {
                     s_MyInfoList = new List<StarShowMyAnnounceInfo>();

@@ -235,8 +235,8 @@ namespace PrideLor.Client.Logic.Studio
                                 info.m_Position = player.m_Position;
                             }
                         }
-                        m_Me.m_Position = (byte)1;
-                        player.m_Position = (byte)0;
+                        m_Me.m_Position = 1;
+                        player.m_Position = 0;
                     }
                 }
             }

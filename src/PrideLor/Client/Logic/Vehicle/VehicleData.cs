@@ -585,7 +585,7 @@ namespace PrideLor.Client.Logic.Vehicle
                 && player.RoleAttr != null)
             {
                 player.RoleAttr.VehicleID = vehicleID;
-                player.RoleAttr.VehiclePos = (int)vehiclePos;
+                player.RoleAttr.VehiclePos = vehiclePos;
                 player.ShowVehicle(true);
             }
         }
@@ -595,7 +595,7 @@ namespace PrideLor.Client.Logic.Vehicle
             if (player != null
                 && player.RoleAttr != null)
             {
-                player.RoleAttr.VehiclePos = (int)vehiclePos;
+                player.RoleAttr.VehiclePos = vehiclePos;
                 if (player.MovementMotor != null
                     && owner != null)
                 {
