@@ -273,7 +273,7 @@ namespace PrideLor.Client.Network.Activity
                 m_strContent = DataIn.GetPerfixString();
                 m_CurIndex = DataIn.GetUShort();
                 uint time = DataIn.GetUInt();
-                m_CurTimeRemain = (float)time;
+                m_CurTimeRemain = time;
                 m_OnLineTimeList.Clear();
                 ushort nCount = DataIn.GetUShort();
                 for (int i = 0; i < nCount; ++i)

@@ -64,9 +64,9 @@ namespace PrideLor.Client.Network.Amusement
             briefAttr.m_nRoleID = m_RoleId;
             briefAttr.m_strRoleName = m_RoleName;
             briefAttr.m_bIsBoy = m_RoleSex == 1;
-            briefAttr.m_nSkinColor = (int)m_RoleSkin;
+            briefAttr.m_nSkinColor = m_RoleSkin;
             briefAttr.m_strDanceGroup = m_DanceGroupName;
-            briefAttr.m_nDanceGroupPos = (int)m_DanceGroupPos;
+            briefAttr.m_nDanceGroupPos = m_DanceGroupPos;
             briefAttr.m_nBadgeId = (byte)m_DanceGroupBadge;
             briefAttr.m_nEffectId = (byte)m_DanceGroupEffect;
             briefAttr.m_bIsVIP = m_IsVIP;

@@ -89,13 +89,13 @@ namespace PrideLor.Client.Network.CatWalk
                     uint nClothID = DataIn.GetUInt();
                     // A repeated key overwrites the earlier value instead of throwing, so the last
                     // entry sent for a key wins.
-                    if (m_dicClothEffect.ContainsKey((uint)nClothKey))
+                    if (m_dicClothEffect.ContainsKey(nClothKey))
                     {
-                        m_dicClothEffect[(uint)nClothKey] = nClothID;
+                        m_dicClothEffect[nClothKey] = nClothID;
                     }
                     else
                     {
-                        m_dicClothEffect.Add((uint)nClothKey, nClothID);
+                        m_dicClothEffect.Add(nClothKey, nClothID);
                     }
                 }
             }

@@ -225,9 +225,9 @@ namespace PrideLor.Client.Network.DanceGroup
 			// integers exactly only up to 16777216, so larger values get rounded; for example
 			// 16777217 becomes 16777216.
 			uint a = DataIn.GetUInt();
-			m_nLastDismissTime = (float)a;
+			m_nLastDismissTime = a;
 			uint b = DataIn.GetUInt();
-			m_nLastCancelDismissTime = (float)b;
+			m_nLastCancelDismissTime = b;
 
 			m_nTitleName1 = DataIn.GetPerfixString();
 			m_nTitleName2 = DataIn.GetPerfixString();
@@ -266,9 +266,9 @@ namespace PrideLor.Client.Network.DanceGroup
 			// Same uint-to-float conversion as in doDecodeAll, with the same rounding above
 			// 16777216.
 			uint a = DataIn.GetUInt();
-			m_nLastDismissTime = (float)a;
+			m_nLastDismissTime = a;
 			uint b = DataIn.GetUInt();
-			m_nLastCancelDismissTime = (float)b;
+			m_nLastCancelDismissTime = b;
 
 			m_nTitleName1 = DataIn.GetPerfixString();
 			m_nTitleName2 = DataIn.GetPerfixString();

@@ -22,7 +22,7 @@ namespace PrideLor.Client.Network.PlayMakerExtend
 			// The pair count is an unsigned 16-bit value, so at most 65535 key/value string pairs
 			// can follow.
 			ushort nLength = DataIn.GetUShort();
-			for(int i = 0; i < (int)nLength; i++)
+			for(int i = 0; i < nLength; i++)
 			{
 				string strKey = DataIn.GetPerfixString();
 				string strValue = DataIn.GetPerfixString();

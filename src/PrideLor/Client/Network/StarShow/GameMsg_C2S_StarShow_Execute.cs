@@ -21,7 +21,7 @@ namespace PrideLor.Client.Network.StarShow
 			DataOut.PutUShort(count);
 			for (ushort i = 0; i < count; i += 1)
 			{
-				DataOut.PutUInt(this.m_FriendList[(int)i]);
+				DataOut.PutUInt(this.m_FriendList[i]);
 			}
 			return true;
 		}

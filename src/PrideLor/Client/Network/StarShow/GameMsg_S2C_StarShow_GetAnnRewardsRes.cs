@@ -32,10 +32,10 @@ namespace PrideLor.Client.Network.StarShow
 			this.m_StrId = DataIn.GetPerfixString();
 			// A zero count gives an empty array, so m_FriendArr is never null after a decode.
 			ushort count = DataIn.GetUShort();
-			this.m_FriendArr = new uint[(int)count];
+			this.m_FriendArr = new uint[count];
 			for (ushort i = 0; i < count; i += 1)
 			{
-				this.m_FriendArr[(int)i] = DataIn.GetUInt();
+				this.m_FriendArr[i] = DataIn.GetUInt();
 			}
 			return true;
 		}

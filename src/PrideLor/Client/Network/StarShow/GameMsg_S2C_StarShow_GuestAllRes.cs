@@ -14,7 +14,7 @@ namespace PrideLor.Client.Network.StarShow
 			this.m_FriendIdList = new uint[(int)DataIn.GetUShort()];
 			for (ushort i = 0; i < (ushort)this.m_FriendIdList.Length; i += 1)
 			{
-				this.m_FriendIdList[(int)i] = DataIn.GetUInt();
+				this.m_FriendIdList[i] = DataIn.GetUInt();
 			}
 			return true;
 		}

@@ -14,8 +14,8 @@ namespace PrideLor.Client.Network.StarShow
 			this.m_InfoArr = new StarShowMomentReceiveInfo[(int)DataIn.GetUShort()];
 			for (ushort i = 0; i < (ushort)this.m_InfoArr.Length; i += 1)
 			{
-				this.m_InfoArr[(int)i] = new StarShowMomentReceiveInfo();
-				this.m_InfoArr[(int)i].doDecode(DataIn);
+				this.m_InfoArr[i] = new StarShowMomentReceiveInfo();
+				this.m_InfoArr[i].doDecode(DataIn);
 			}
 			return true;
 		}

@@ -15,7 +15,7 @@ namespace PrideLor.Client.Network.StarShow
 			this.m_InfoList = new List<StarShowFriendInfo>();
 			StarShowFriendInfo starShowFriendInfo = null;
 			ushort count = DataIn.GetUShort();
-			for (int i = 0; i < (int)count; i++)
+			for (int i = 0; i < count; i++)
 			{
 				starShowFriendInfo = new StarShowFriendInfo();
 				starShowFriendInfo.doDecode(DataIn);

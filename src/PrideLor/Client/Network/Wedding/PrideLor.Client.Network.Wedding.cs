@@ -81,7 +81,7 @@ namespace PrideLor.Client.Network.Wedding
 			// The remaining time arrives as whole seconds in a uint and is stored as a float, so
 			// it can count down by frame time; for example 600 becomes 600.0f.
 			uint sec = DataIn.GetUInt();
-			m_nWeddingTimeRemain = (float)sec;
+			m_nWeddingTimeRemain = sec;
 			ushort nCount = DataIn.GetUShort();
 			for (int i = 0; i < nCount; ++i)
 			{
@@ -189,9 +189,9 @@ namespace PrideLor.Client.Network.Wedding
 			briefAttr.m_strRoleName = this.m_RoleName;
 			// Only a sex value of 1 counts as boy; every other value maps to girl.
 			briefAttr.m_bIsBoy = this.m_RoleSex == 1 ? true : false;
-			briefAttr.m_nSkinColor = (int)this.m_RoleSkin;
+			briefAttr.m_nSkinColor = this.m_RoleSkin;
 			briefAttr.m_strDanceGroup = this.m_DanceGroupName;
-			briefAttr.m_nDanceGroupPos = (int)this.m_DanceGroupPos;
+			briefAttr.m_nDanceGroupPos = this.m_DanceGroupPos;
 			// Badge and effect are ushort on the wire but are cut to a byte here, so values above
 			// 255 wrap; for example 300 becomes 44.
 			briefAttr.m_nBadgeId = (byte)this.m_nDnaceGroupBadge;
