@@ -243,7 +243,7 @@ public class ActivenessUI_Controller : UIMenuWnd
 
                         // The score label would overlap a chest's label when the day activeness
                         // equals that threshold exactly.
-                        if (m_MinActivenessList.Contains((uint) ActivenessData.DayActiveness))
+                        if (m_MinActivenessList.Contains(ActivenessData.DayActiveness))
                         {
                             m_CurrentScoreObj.SetActive(false);
                         }

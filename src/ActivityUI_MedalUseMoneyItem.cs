@@ -57,7 +57,7 @@ public class ActivityUI_MedalUseMoneyItem : MonoBehaviour
         // required amount).
         string[] strParamList = new string[3];
         // The index is zero-based, so page 0 shows as level 1.
-        strParamList[1] = ((int)(nIndex+1)).ToString();
+        strParamList[1] = (nIndex+1).ToString();
         strParamList[2] = mrd.m_nRequiredNum.ToString();
         // Any cumulative type other than 1 or 2 leaves the condition label with its previous text.
         if (AllActivityData.m_MedalSpendActivitiInfo.m_nCumulativeType == 1)

@@ -77,7 +77,7 @@ public class ActivityUI_PictureItem : MonoBehaviour
         HotActivityInfo tempInfo = (HotActivityInfo)refreshData;
         // Reloads when the info object, type or picture name changed, or no texture arrived yet,
         // so a failed load is retried on the next show.
-        if (m_ActInfo == null || (object)m_ActInfo != (object)tempInfo
+        if (m_ActInfo == null || m_ActInfo != tempInfo
             || m_ActType != tempInfo.m_ActivityType
             || !(m_PicName.Equals(tempInfo.m_PictureName))
             || m_Tex.mainTexture == null)

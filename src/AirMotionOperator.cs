@@ -344,7 +344,7 @@ public class TranditionalMultiOp : TranditionalOperator
     public override void OnElementPress(TranditionalElement e, bool bPress)
     {
         if (bPress && mElemStep == -1 &&
-            (Object)e == mOpElements[0] &&
+            e == mOpElements[0] &&
             e.Type == TranditionalElement.ElemType.Ball)
         {
             mElemStep = 0;

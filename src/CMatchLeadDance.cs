@@ -176,7 +176,7 @@ public class CMatchLeadDance
 			for (int i = (int)RoomTeamColor.RED; i < (int)RoomTeamColor.MAX; i++)
 			{
 				RoomPlayer rp = null;
-				if (i == (int)(byte)teamColor) selected = true;
+				if (i == (byte)teamColor) selected = true;
 				else selected = false;
 
 				for (int j = 0; j < roomPlayers[i].Count; j++)

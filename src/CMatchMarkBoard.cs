@@ -453,7 +453,7 @@ public class CMatchMarkBoard : MonoBehaviour
 						
 						// The fairy display gets the local player's mark and the sum over all
 						// rows; it gets 0 when the local mark is missing.
-						DynamicPrefabMgr.Instance.FairyScore.RefreshScore(mark, (uint)GetAllMark());
+						DynamicPrefabMgr.Instance.FairyScore.RefreshScore(mark, GetAllMark());
 					}
 				}
 				break;

@@ -222,7 +222,7 @@ public class CartUnit :MonoBehaviour
         /// </summary>
         public string ToTextOnlyM(UILabel label, UISprite mbSprite, float spriteScale)
         {
-            float mCionPrice = (float)(this.priceM + this.priceG + this.priceMbind);
+            float mCionPrice = this.priceM + this.priceG + this.priceMbind;
             Vector3 labelLocalPos = label.cachedTransform.localPosition;
             labelLocalPos.z = mbSprite.cachedTransform.localPosition.z;
             string mPriceString = string.Empty;

@@ -36,7 +36,7 @@ public class CatWalkAmuseUI_RankItem : MonoBehaviour {
 			if (m_txtScore != null)
 			{
 				// m_nAddition is stored in hundredths of a percent, so 1250 shows as "12.5%".
-				float fScore = (float)itemInfo.m_nAddition / (float)100;
+				float fScore = (float)itemInfo.m_nAddition / 100;
 
 				m_txtScore.text = fScore.ToString() + "%";
             }

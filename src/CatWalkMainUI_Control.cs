@@ -152,7 +152,7 @@ public class CatWalkMainUI_Control : UIWnd
             m_picStyle.spriteName = "titai_" + CatWalkData.ClothType.ToString();
             m_picStyle.gameObject.SetActive(true);
 
-            m_txtSeason.SetNumValue((int)CatWalkData.Season);
+            m_txtSeason.SetNumValue(CatWalkData.Season);
             m_txtPeriod.text = System.Convert.ToString(CatWalkData.Period);
         }
 
@@ -220,7 +220,7 @@ public class CatWalkMainUI_Control : UIWnd
                     isEnable = true;
                     // The next stage time is stored as ticks, and Month, Day and "HH:mm" fill the
                     // tip's slots 1 to 3; for example 9:05 shows as "09:05".
-                    DateTime dataTime = new DateTime((long)CatWalkData.NextStageTimeTicks);
+                    DateTime dataTime = new DateTime(CatWalkData.NextStageTimeTicks);
                     txtInfo = SystemTips.GetTipsContent("CatWalkMainInfo_SignUpLeader", new string[] {string.Empty,dataTime.Month.ToString(),
                         dataTime.Day.ToString(),
                         dataTime.Hour.ToString("D2")+":"+dataTime.Minute.ToString("D2")});
@@ -238,7 +238,7 @@ public class CatWalkMainUI_Control : UIWnd
                 if (CatWalkData.HasSignUp)
                 {
                     txtBtn = SystemTips.GetTipsContent("CatWalkMainBtn_Backstage");
-                    DateTime dataTime = new DateTime((long)CatWalkData.NextStageTimeTicks);
+                    DateTime dataTime = new DateTime(CatWalkData.NextStageTimeTicks);
                     txtInfo = SystemTips.GetTipsContent("CatWalkMainInfo_BackstageNormal", new string[] { string.Empty, dataTime.Month.ToString(),
                         dataTime.Day.ToString(),
                         dataTime.Hour.ToString("D2")+":"+dataTime.Minute.ToString("D2")});

@@ -133,7 +133,7 @@ public class CatWalkMainUI_Rank : NetMonoBehaviour
     {
         // Ceiling division done in long to avoid overflow; for example 45 ranks at 10 per page
         // gives 5 pages. An item count of 0 would divide by zero.
-        m_nMaxPage = (int)(((long)CatWalkRankData.MaxRankCount + m_nItemCount - 1) / m_nItemCount);
+        m_nMaxPage = (int)((CatWalkRankData.MaxRankCount + m_nItemCount - 1) / m_nItemCount);
 
         // 设置排名
         if (CatWalkRankData.SelfGroupRank == 0)

@@ -26,7 +26,7 @@ public class CeremonyInScene : ICeremonyInScene
         m_SceneBehaviour = transform.GetComponent<CeremonySceneBehaviour>();
         if (m_SceneBehaviour != null)
         {
-            m_SceneCamera = m_SceneBehaviour.CameraControl as CSceneCamera;
+            m_SceneCamera = m_SceneBehaviour.CameraControl;
             GlobalFunc.SetFont(m_SceneBehaviour.UIRoot);
         }
         else

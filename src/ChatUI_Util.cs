@@ -331,7 +331,7 @@ public class ChatUI_Util
                     }
                     else
                     {
-                        nFillLength = Mathf.CeilToInt((float)titleInfo.m_TitleEffectWidth / fontScale / OneCharScale.x);
+                        nFillLength = Mathf.CeilToInt(titleInfo.m_TitleEffectWidth / fontScale / OneCharScale.x);
                     }
                 }
                 strAddContent = FillString(nFillLength);
@@ -514,7 +514,7 @@ public class ChatUI_Util
                 if (info.m_bIsVIP == true)
                 {
                     info.AddShowVIPTxt("[" + strPlayerName);
-                    strPlayerName = strPlayerName + '&' + ((int)(12345 + info.m_nVIPLevel)).ToString() + '&';
+                    strPlayerName = strPlayerName + '&' + (12345 + info.m_nVIPLevel).ToString() + '&';
                 }
                 strContent = "[" + strPlayerName + "]" + SystemTips.GetTipsContent("All_Colon");
                 break;
@@ -522,7 +522,7 @@ public class ChatUI_Util
                 if (info.m_bIsVIP == true)
                 {
                     info.AddShowVIPTxt("[" + strPlayerName);
-                    strPlayerName = strPlayerName + '&' + ((int)(12345 + info.m_nVIPLevel)).ToString() + '&';
+                    strPlayerName = strPlayerName + '&' + (12345 + info.m_nVIPLevel).ToString() + '&';
                 }
                 strContent = "[" + strPlayerName + "]" + SystemTips.GetTipsContent("All_Colon");
                 break;

@@ -51,7 +51,7 @@ public class CoupleUI_AppResControl : MonoBehaviour
             && !PrideLor.Client.Logic.CommonLogicData.IsMainPlayer(m_ApplyRes.m_RoleId))
         {
             // Same id-0 and own-player guard as the other view buttons.
-            MainLogic.RequestViewInfocard((uint)m_ApplyRes.m_RoleId);
+            MainLogic.RequestViewInfocard(m_ApplyRes.m_RoleId);
         }
     }
 

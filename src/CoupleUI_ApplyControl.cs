@@ -45,7 +45,7 @@ public class CoupleUI_ApplyControl : UIWnd
             && m_TargetRole.m_RoleId != 0
             && !PrideLor.Client.Logic.CommonLogicData.IsMainPlayer(m_TargetRole.m_RoleId))
         {
-            MainLogic.RequestViewInfocard((uint)m_TargetRole.m_RoleId);
+            MainLogic.RequestViewInfocard(m_TargetRole.m_RoleId);
         }
     }
 

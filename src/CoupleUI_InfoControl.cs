@@ -132,7 +132,7 @@ public class CoupleUI_InfoControl : UIWnd
         {
             // 136 is the full bar width: 50 of 100 gives a scale of 68. A total of 0 with nonzero
             // intimacy would divide by zero.
-            barLen = (float)intimacy / (float)totalInti * 136.0f;
+            barLen = (float)intimacy / totalInti * 136.0f;
             m_IntimacyExp.gameObject.SetActive(true);
         }
 

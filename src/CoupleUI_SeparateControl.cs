@@ -74,7 +74,7 @@ public class CoupleUI_SeparateControl : UIWnd
         if (m_RoleId != 0
             && !PrideLor.Client.Logic.CommonLogicData.IsMainPlayer(m_RoleId))
         {
-            MainLogic.RequestViewInfocard((uint)m_RoleId);
+            MainLogic.RequestViewInfocard(m_RoleId);
         }
     }
 

@@ -25,7 +25,7 @@ public class CreatePrefab
             com = m_Go.GetComponent<T>();
         }
         // Null when nothing was created or the instance lacks T.
-        return (T)com;
+        return com;
     }
 
     public void CreateItemPrefab()
