@@ -112,7 +112,7 @@ public class DanceGroupFairyTeamScore : MonoBehaviour
         m_CurLevelMaxScore = DanceGroupFairyData.m_nCurLevelMaxScore;
         // Splits the top total evenly across the rounds. For example, 1000 over 5 rounds gives 200
         // per round. With m_AllRound at 0 the whole total counts as one round.
-        m_PerRoundMark = m_AllRound > 0 ? (float)allComboMark / m_AllRound : (float)allComboMark;
+        m_PerRoundMark = m_AllRound > 0 ? (float)allComboMark / m_AllRound : allComboMark;
         RefreshScore(0,0);
         RefreshLevelProgress(0);
     }
@@ -134,7 +134,7 @@ public class DanceGroupFairyTeamScore : MonoBehaviour
                 // Progress is measured within the current round. For example, myMark 450 with 200
                 // per round at round 2 gives 2.25 - 2 = 0.25. It goes past 1 once the round is
                 // filled.
-                progress = (float)myMark / m_PerRoundMark - m_CurRound;
+                progress = myMark / m_PerRoundMark - m_CurRound;
             }
             RefreshMyProgress(progress);
             if (progress >= 1)

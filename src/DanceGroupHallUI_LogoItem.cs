@@ -57,7 +57,7 @@ public class DanceGroupHallUI_LogoItem : MonoBehaviour
     private void OnDisable()
     {
         IconLoader.ReleaseTexture("t_tuan_" + m_LogoId.ToString(), LoadIconFinish);
-        m_LogoId = (ushort)0;
+        m_LogoId = 0;
     }
     private void OnCellCreate(List<object> attachData)
     {

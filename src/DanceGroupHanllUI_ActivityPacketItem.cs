@@ -198,8 +198,8 @@ public class DanceGroupHanllUI_ActivityPacketItem : MonoBehaviour
     {
         if (m_StarStickSP.gameObject.activeSelf && bEnable)
         {
-            float bigOne = (float)MyDanceGroupData.m_activityInfo.m_nCurrentPowerValue * 1.0F;
-            float small = (float)m_nTotalValue * 1.0F;
+            float bigOne = MyDanceGroupData.m_activityInfo.m_nCurrentPowerValue * 1.0F;
+            float small = m_nTotalValue * 1.0F;
 
             float per = 1 - bigOne / small;
             Vector3 ss = new Vector3(m_nOriginScale.x, m_nOriginScale.y, m_nOriginScale.z);

@@ -261,7 +261,7 @@ public class DanceGroup_BigMamaStoryCtrl : UnityEngine.MonoBehaviour
 					UnityEngine.Vector3 tempPos = tempPlayer.cachedTransform.position;
 					// Each NPC gets its own x so the figures don't overlap; id 3 goes to x = 4000,
 					// and the player copy stays at 1000.
-					tempPos.x = (float)((tempID + 1) * 1000);
+					tempPos.x = (tempID + 1) * 1000;
 					tempPlayer.cachedTransform.position = tempPos;
 					tempPlayer.CurrentStyle = PrideLor.Client.Common.PlayerStyleType.World;
 					this.m_DicNpcPlayer.Add(tempID, tempPlayer);

@@ -119,7 +119,7 @@ public class DanceGroup_BigMamaTargetScore : MonoBehaviour
         m_fCurAmount = m_SpriteScoreBar.fillAmount;
         // For example, a score of 300 against a target of 600 gives 0.5. A target of 0 makes every
         // score count as reached, and 0/0 then yields NaN.
-        m_fDesAmount = (float)m_nPlayerScore / (float)m_nTargetScore;
+        m_fDesAmount = (float)m_nPlayerScore / m_nTargetScore;
     }
 
 

@@ -94,7 +94,7 @@ public class DanceGroup_CeremonyGuestItem : DragpanelItem
 		}
 
 		// 新人
-		if ((int)info.m_nPlayerType == (int)DanceGroupMemberType.RookieType)
+		if (info.m_nPlayerType == (int)DanceGroupMemberType.RookieType)
 		{
 			// Rookies get their own name color and sprite. The chosen color is also the fallback
 			// used by SetVIPColor.

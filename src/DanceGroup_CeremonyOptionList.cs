@@ -80,13 +80,13 @@ public class DanceGroup_CeremonyOptionList : MonoBehaviour
 		if (DanceGroupCeremonyData.m_MeInfo != null)
 		{
 			// 会长
-			if ((int)DanceGroupCeremonyData.m_MeInfo.m_nPlayerType == (int)DanceGroupMemberType.MasterType)
+			if (DanceGroupCeremonyData.m_MeInfo.m_nPlayerType == (int)DanceGroupMemberType.MasterType)
 			{
 				// 舞蹈组选项
-				if ((int)m_PlayerInfo.m_nDanceGroupProperty == (int)CeremonyPlayerDanceGroup.InDanceGroup)
+				if (m_PlayerInfo.m_nDanceGroupProperty == (int)CeremonyPlayerDanceGroup.InDanceGroup)
 				{
 					// 该玩家身份	新人
-					if ((int)m_PlayerInfo.m_nPlayerType == (int)DanceGroupMemberType.RookieType)
+					if (m_PlayerInfo.m_nPlayerType == (int)DanceGroupMemberType.RookieType)
 					{
 						Show(new CeremoonyOption[] { CeremoonyOption.ViewCard, CeremoonyOption.CancelRookie, CeremoonyOption.AddFriend, CeremoonyOption.Chat, CeremoonyOption.Kick });
 					}

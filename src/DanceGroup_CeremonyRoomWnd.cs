@@ -687,7 +687,7 @@ public class DanceGroup_CeremonyRoomWnd : UIWnd
 		// A fake room is left locally without messaging the server.
 		if(DanceGroupCeremonyData.IsFakeRoom)
 		{
-			MainCoroutine.mainCoroutine.StartCoroutine(DanceGroupCeremonyData.QuitCeremonyRoom((byte)0, 0, ECeremonyRoomQuitTo.Default));
+			MainCoroutine.mainCoroutine.StartCoroutine(DanceGroupCeremonyData.QuitCeremonyRoom(0, 0, ECeremonyRoomQuitTo.Default));
 		}
 		else
 		{

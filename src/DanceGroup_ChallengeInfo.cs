@@ -254,7 +254,7 @@ public class DanceGroup_ChallengeInfo : MonoBehaviour
                 curScore = targetScore;
             }
 
-            float xScale = (float)(curScore) / (float)targetScore * m_nTargetBarLength;
+            float xScale = (float)(curScore) / targetScore * m_nTargetBarLength;
 
             // A zero score hides the bar instead of drawing it at zero width.
             if (xScale > 0f)

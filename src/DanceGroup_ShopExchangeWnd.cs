@@ -223,7 +223,7 @@ public class DanceGroup_ShopExchangeWnd : UIMenuWnd, IUISearchHandler
 
         // The exchange detail takes the base exchange info, together with the contribution that
         // this shop entry needs.
-        MallExchangeInfoBase exchange = (MallExchangeInfoBase)itemInfo;
+        MallExchangeInfoBase exchange = itemInfo;
         m_ExchangeDetial.InitExchangeDetial(exchange, itemInfo.m_nRequestContribution, MallType.DanceGroupMall);
     }
 
@@ -282,7 +282,7 @@ public class DanceGroup_ShopExchangeWnd : UIMenuWnd, IUISearchHandler
         if (res != null)
         {
             // Only error type 0 rebuilds the UI. Other errors leave the window as it is.
-            if (res.m_nErrorType == (byte)0)
+            if (res.m_nErrorType == 0)
             {
                 _InitUI();
             }
@@ -301,7 +301,7 @@ public class DanceGroup_ShopExchangeWnd : UIMenuWnd, IUISearchHandler
             TipsBoxMgr.ShowOKTipsBox(strTips, null);
             // Money, list and detail are refreshed only after a successful exchange. A failed one
             // only shows the tip.
-            if (res.m_nErrorType == (byte)0)
+            if (res.m_nErrorType == 0)
             {
                 ShowPlayerMoney();
                 m_ExchangeList.RefreshCurrent();

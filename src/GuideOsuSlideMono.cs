@@ -156,7 +156,7 @@ public class GuideOsuSlideMono : MonoBehaviour
         {
             // Accepts the target direction or either adjacent one, giving a 45-degree tolerance
             // each side.
-            if (srcDir == desDir || srcDir == desDir - (byte)1 || srcDir == desDir + (byte)1)
+            if (srcDir == desDir || srcDir == desDir - 1 || srcDir == desDir + 1)
             {
                 return true;
             }

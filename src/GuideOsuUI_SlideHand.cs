@@ -16,7 +16,7 @@ public class GuideOsuUI_SlideHand : MonoBehaviour
   private void Start()
   {
     // If no sprite animation is assigned, neither the animation nor the slide ever starts.
-    if (!((UnityEngine.Object) this.m_Hand != (UnityEngine.Object) null))
+    if (!(this.m_Hand != null))
       return;
     this.m_Hand.enabled = true;
     this.m_Hand.framesPerSecond = 5;

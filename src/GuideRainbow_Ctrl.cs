@@ -31,7 +31,7 @@ public class GuideRainbow_Ctrl : UIWnd
   {
     BackToWorldData worldData = new BackToWorldData();
     worldData.m_SecondFlagToWorld = this.m_SecondFlagData;
-    SceneSwitchBase scene = (SceneSwitchBase) new WorldSceneSwitch(UIFlag.ui_world, worldData);
+    SceneSwitchBase scene = new WorldSceneSwitch(UIFlag.ui_world, worldData);
     SceneSwitchMgr.TrySwitch(scene);
   }
 }

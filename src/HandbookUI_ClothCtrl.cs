@@ -31,13 +31,13 @@ public class HandbookUI_ClothCtrl : NetMonoBehaviour
 
   private void OnClickSearch()
   {
-    if ((UnityEngine.Object) this.m_Search == (UnityEngine.Object) null)
+    if (this.m_Search == null)
       this.m_Search = this.m_PrefabSearchUI.CreateItemPrefab<SearchUI>();
-    if (!((UnityEngine.Object) this.m_Search != (UnityEngine.Object) null))
+    if (!(this.m_Search != null))
       return;
-    ((Component) this.m_Search).gameObject.SetActive(true);
+    this.m_Search.gameObject.SetActive(true);
     // The handler is set on every open, so search results always go to the library controller.
-    this.m_Search.SetHandler((IUISearchHandler) this.mLibraryCtrl);
+    this.m_Search.SetHandler(this.mLibraryCtrl);
   }
 
   private void RequestHandbookCostumeInfo()

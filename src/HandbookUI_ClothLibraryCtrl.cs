@@ -66,7 +66,7 @@ public class HandbookUI_ClothLibraryCtrl : NetMonoBehaviour, IUISearchHandler, I
 
   public void OnDragItem()
   {
-    if (!((UnityEngine.Object) this.m_ItemCountFSM != (UnityEngine.Object) null))
+    if (!(this.m_ItemCountFSM != null))
       return;
     this.m_ItemCountFSM.SendEvent("ShowPage");
   }
@@ -105,7 +105,7 @@ public class HandbookUI_ClothLibraryCtrl : NetMonoBehaviour, IUISearchHandler, I
     this.mEffectLevel = btn.Level;
     this.mLabelNoneCollect.SetActive(false);
     this.OnRefreshHandbook();
-    this.mFilterBtnEffect.Init((HandbookUI_FilterBtnBase) btn);
+    this.mFilterBtnEffect.Init(btn);
     this.mFilterCtrl.OnShowFilter(HandbookUI_FilterUI.HandbookUIClothFilterType.None);
   }
 
@@ -114,7 +114,7 @@ public class HandbookUI_ClothLibraryCtrl : NetMonoBehaviour, IUISearchHandler, I
     this.mClothType = btn.ClothType;
     this.mLabelNoneCollect.SetActive(false);
     this.OnRefreshHandbook();
-    this.mFilterBtnClothType.Init((HandbookUI_FilterBtnBase) btn);
+    this.mFilterBtnClothType.Init(btn);
     this.mFilterCtrl.OnShowFilter(HandbookUI_FilterUI.HandbookUIClothFilterType.None);
   }
 
@@ -125,7 +125,7 @@ public class HandbookUI_ClothLibraryCtrl : NetMonoBehaviour, IUISearchHandler, I
   {
     this.mSortType = btn.SortType;
     this.OnRefreshHandbook();
-    this.mFilterBtnSort.Init((HandbookUI_FilterBtnBase) btn);
+    this.mFilterBtnSort.Init(btn);
     this.mFilterCtrl.OnShowFilter(HandbookUI_FilterUI.HandbookUIClothFilterType.None);
   }
 
@@ -139,7 +139,7 @@ public class HandbookUI_ClothLibraryCtrl : NetMonoBehaviour, IUISearchHandler, I
     // Search results ignore the filters, so the filter check marks are hidden. OnRefreshHandbook
     // shows them again.
     this.SetFilterChk(false);
-    this.RefreshHandbookSeed((IHandbookSeed) handbookSeed);
+    this.RefreshHandbookSeed(handbookSeed);
   }
 
   public void OnSearchAttribute(EItemSearchFilter filter, byte nAttr)
@@ -148,7 +148,7 @@ public class HandbookUI_ClothLibraryCtrl : NetMonoBehaviour, IUISearchHandler, I
     bool isBoy = CommonLogicData.MainPlayer.RoleAttr.IsBoy;
     SearchHandbookSeed handbookSeed = new SearchHandbookSeed(clothType, nAttr, isBoy);
     this.SetFilterChk(false);
-    this.RefreshHandbookSeed((IHandbookSeed) handbookSeed);
+    this.RefreshHandbookSeed(handbookSeed);
   }
 
   /// <summary>
@@ -211,7 +211,7 @@ public class HandbookUI_ClothLibraryCtrl : NetMonoBehaviour, IUISearchHandler, I
         break;
       default:
         handbookClothTypeFilter = HandbookClothTypeFilter.Begin;
-        Debug.Log((object) "On Choose Item Filter Error!");
+        Debug.Log("On Choose Item Filter Error!");
         break;
     }
     return handbookClothTypeFilter;
@@ -221,13 +221,13 @@ public class HandbookUI_ClothLibraryCtrl : NetMonoBehaviour, IUISearchHandler, I
   {
     // The grid reports clicks and drags through this handler. It is cleared again in OnDestroy so
     // the grid stops calling this controller.
-    this.mGrid.SetHandler((IHandbookUI_LibraryHandler) this);
+    this.mGrid.SetHandler(this);
   }
 
   protected override void OnDestroy()
   {
     base.OnDestroy();
-    this.mGrid.SetHandler((IHandbookUI_LibraryHandler) null);
+    this.mGrid.SetHandler(null);
   }
 
   private void OnRefreshHandbook()
@@ -235,7 +235,7 @@ public class HandbookUI_ClothLibraryCtrl : NetMonoBehaviour, IUISearchHandler, I
     bool isBoy = CommonLogicData.MainPlayer.RoleAttr.IsBoy;
     HandbookSeed handbookSeed = new HandbookSeed(this.mEffectLevel, this.mClothType, this.mSortType, isBoy);
     this.SetFilterChk(true);
-    this.RefreshHandbookSeed((IHandbookSeed) handbookSeed);
+    this.RefreshHandbookSeed(handbookSeed);
   }
 
   /// <summary>
@@ -339,9 +339,9 @@ public class HandbookUI_ClothLibraryCtrl : NetMonoBehaviour, IUISearchHandler, I
     public void Init(HandbookUI_FilterBtnBase btn)
     {
       // Each field is optional. A null sprite or label is skipped.
-      if ((UnityEngine.Object) this.mSpriteIcon != (UnityEngine.Object) null)
+      if (this.mSpriteIcon != null)
         this.mSpriteIcon.spriteName = btn.SpriteIcon.spriteName;
-      if (!((UnityEngine.Object) this.mLabelName != (UnityEngine.Object) null))
+      if (!(this.mLabelName != null))
         return;
       this.mLabelName.text = btn.LabelName.text;
     }
