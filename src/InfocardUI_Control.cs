@@ -291,7 +291,7 @@ public class InfocardUI_Control : UIMenuWnd
 		ushort nShowVIPLevel = 0;
 		// The VIP level counts only when the VIP flag is 1. Otherwise level 0 is used for the
 		// effect, the name colour and the badge.
-		if(m_PlayerInfo.m_bVip == (byte)1)
+		if(m_PlayerInfo.m_bVip == 1)
 		{
 			nShowVIPLevel = m_PlayerInfo.m_nVipLev;
 		}

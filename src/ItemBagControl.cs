@@ -832,7 +832,7 @@ public class ItemBagControl : UIMenuWnd , IUISearchHandler
                 {//check拓展格子匹配的物品是否存在
                     if (CheckExtendItem(badge.BadgePos))
                     {//请求扩展格子
-                        RequestExtend(Item_Column.ItemPlayerColumn_Badge, (ushort)badge.BadgePos);
+                        RequestExtend(Item_Column.ItemPlayerColumn_Badge, badge.BadgePos);
                     }
                     else
                     {
@@ -893,7 +893,7 @@ public class ItemBagControl : UIMenuWnd , IUISearchHandler
             PlayerBase player = CommonLogicData.MainPlayer;
             uint keyCount = player.RoleItem.GetAllItemTotalCount(itemBase.ItemInfo.m_nTriggerType);
             uint commonCount = player.RoleItem.GetAllItemTotalCount(itemBase.ItemInfo.m_nType);
-            uint count = (uint)Math.Min(keyCount, commonCount);
+            uint count = Math.Min(keyCount, commonCount);
             if (count > 0)
             {
                 string finalTips = SystemTips.GetTipsContent("ItemBagUseItem_UseKeys", new string[] { string.Empty, count.ToString(), itemBase.ItemInfo.m_strName });
@@ -1798,7 +1798,7 @@ public class ItemBagControl : UIMenuWnd , IUISearchHandler
             string tips = SystemTips.GetTipsContent("Itembag_OnAddStorageFail");
             // Tip keys are built as "ItemError_" plus the error code. The no-money variant also
             // fills in the currency name.
-            if (recvMsg.m_ErrorCode == (byte)(int)ItemMessage_EAddStorageResult.ItemMessageAddStorageResult_NoEnoughMoney)
+            if (recvMsg.m_ErrorCode == (int)ItemMessage_EAddStorageResult.ItemMessageAddStorageResult_NoEnoughMoney)
             {
                 string currency = SystemTips.GetTipsContent(CommonFunc.GetMoneyName((Money_Type)((byte)ItemBagData.mAddStorageCapacityCurrencyType)));
                 tips += SystemTips.GetTipsContent("ItemError_" + recvMsg.m_ErrorCode, new string[] { string.Empty, currency });
@@ -1833,7 +1833,7 @@ public class ItemBagControl : UIMenuWnd , IUISearchHandler
             string tips = SystemTips.GetTipsContent("Itembag_OnMoveItemFail");
             // The free-space figure is only meaningful when moving from the bag into storage, so
             // other cases use the generic error text.
-            if (recvMsg.m_ErrorCode == (byte)(int)ItemMessage_EMoveItemResult.ItemMessageMoveItemResult_StorageMax
+            if (recvMsg.m_ErrorCode == (int)ItemMessage_EMoveItemResult.ItemMessageMoveItemResult_StorageMax
                 && mCategory == ItemBagCategory.Bag)
             {
                 int canUseCapacity = ItemBagData.m_StorageCapacity - mStorageUseCount;

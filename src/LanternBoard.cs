@@ -144,7 +144,7 @@ public class LanternBoard : NetMonoBehaviour
         m_RankUnit.InitRanks(page, totle, rankList);
         // 分页数
         int tempTotalCount = totle;
-        int tempPageCount = (int)m_RankUnit.RankCount;
+        int tempPageCount = m_RankUnit.RankCount;
         // Rounds up, e.g. 13 friends with 6 per page gives 2 full pages plus 1, so 3 pages.
         int tempTotalPage = tempTotalCount % tempPageCount == 0 ? tempTotalCount / tempPageCount : tempTotalCount / tempPageCount + 1;
         // 容错，防止totalpage为0的情况

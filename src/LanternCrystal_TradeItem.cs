@@ -93,7 +93,7 @@ public class LanternCrystal_TradeItem : MonoBehaviour
         {
             // Rebuilds only when the row is handed a different info object or a different trade
             // index, so scrolling over the same data skips the sprite and label work.
-            if (m_TradeInfo == null || ((object)m_TradeInfo != (object)info || m_TradeIndex != info.m_TradeIndex))
+            if (m_TradeInfo == null || (m_TradeInfo != info || m_TradeIndex != info.m_TradeIndex))
             {
                 SetTradeInfo(info);
             }

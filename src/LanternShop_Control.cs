@@ -249,7 +249,7 @@ public class LanternShop_Control:UIMenuWnd,IUISearchHandler
         m_ExchangeDetial.gameObject.SetActive(true);
         // The item is passed as the base type so the shared detail panel can serve this shop. The
         // 0 argument and LanternMall select its lantern behaviour.
-        MallExchangeInfoBase tempExchangeInfo = (MallExchangeInfoBase)itemInfo;
+        MallExchangeInfoBase tempExchangeInfo = itemInfo;
        
         m_ExchangeDetial.InitExchangeDetial(tempExchangeInfo, 0, MallType.LanternMall);
     }

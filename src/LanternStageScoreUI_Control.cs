@@ -94,7 +94,7 @@ public class LanternStageScoreUI_Control : UIWnd
         {
             
             FsmInt starCount = m_ResFsm.FsmVariables.GetFsmInt("StarCount");
-            starCount.Value = (int)LanternData.m_Star;
+            starCount.Value = LanternData.m_Star;
             // A win offers replay and next; a loss offers replay and skip instead.
             if (LanternData.m_IsSuc)
             {

@@ -162,7 +162,7 @@ public class LevelUp_RewardList : MonoBehaviour
 		// MaxPerLine of zero is treated as a single line, which also avoids dividing by zero.
 		if (m_Grid.MaxPerLine != 0)
 		{
-			nLineCount =(float)System.Math.Ceiling((double)m_nItemCount / (double)m_Grid.MaxPerLine);
+			nLineCount =(float)System.Math.Ceiling(m_nItemCount / (double)m_Grid.MaxPerLine);
 		}
 		
 		fGridHeight += m_Grid.CellHeight * (nLineCount - 1) + fHeight / 2;

@@ -65,7 +65,7 @@ public class LobbyUI_DMatchModeList : MonoBehaviour
         if (m_ElemPreb != null && m_SimpleGrid != null)
         {
             // The "all modes" row comes first and, as the first item, sets the dock mode to 0.
-            AddModelItem((byte)0, SystemTips.GetTipsContent("All_AllMode"), true);
+            AddModelItem(0, SystemTips.GetTipsContent("All_AllMode"), true);
 
             XQHashtable modelList = ModelDataMgr.GetAllModel();
             foreach (CModelInfo model in modelList.Values)

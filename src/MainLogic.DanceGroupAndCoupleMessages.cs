@@ -551,7 +551,7 @@ public partial class MainLogic : NetMonoBehaviour
         NetworkMgr.SendMsg(new GameMsg_C2S_RefuseCoupleApply()
             {
                 m_RoleId = applyInfo.m_RoleId,
-                m_Reason = CoupleData.GetRefuseReason((byte)1)
+                m_Reason = CoupleData.GetRefuseReason(1)
             });
     }
 

@@ -474,7 +474,7 @@ public class MallGoodsItem : MonoBehaviour
             m_iconGoods.transform.localPosition = m_OriIconGoodsPos + offSet;
             m_LoadingTexture.transform.localPosition = m_iconGoods.transform.localPosition + new Vector3(0, 0, -3);
         }
-        else if ((int)m_mallGood.m_nPayType == 2)
+        else if (m_mallGood.m_nPayType == 2)
         {
             m_iconGlodCoin.SetActive(true);
 
@@ -498,15 +498,15 @@ public class MallGoodsItem : MonoBehaviour
         }
         else
         {
-            if ((int)m_mallGood.m_nPayType == 1)
+            if (m_mallGood.m_nPayType == 1)
             {
                 m_iconMB.SetActive(true);
             }
-            else if ((int)m_mallGood.m_nPayType == 3)
+            else if (m_mallGood.m_nPayType == 3)
             {
                 m_iconGlodCoin.SetActive(true);
             }
-            else if ((int)m_mallGood.m_nPayType == 4)
+            else if (m_mallGood.m_nPayType == 4)
             {
                 m_iconMBind.SetActive(true);
             }

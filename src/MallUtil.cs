@@ -68,11 +68,11 @@ public class MallUtil
 			if (goods.m_ItemInfo.IsEquip())
 			{
 				// m_nIndexInMap picks the label, so it must fall inside the matching list.
-				return numsLabelEquip[(int)goods.m_nIndexInMap];
+				return numsLabelEquip[goods.m_nIndexInMap];
 			}
 			else
 			{
-				return numsLabelNone[(int)goods.m_nIndexInMap];
+				return numsLabelNone[goods.m_nIndexInMap];
 			}
 		}
 		return string.Empty;			

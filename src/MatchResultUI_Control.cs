@@ -297,7 +297,7 @@ public class MatchResultUI_Control : UIWnd
             }
         }
 
-        if (RoomData.Me.TeamColor != (RoomTeamColor)nWinnerTeamColor)
+        if (RoomData.Me.TeamColor != nWinnerTeamColor)
         {
             m_MatchRank[0].RankCheckbox.CheckedInstantly = true;
         }

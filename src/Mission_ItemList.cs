@@ -40,7 +40,7 @@ public class Mission_ItemList : MonoBehaviour
 			GameObject itemObj = (GameObject)GameObject.Instantiate(m_preItem.gameObject);
 			itemObj.transform.localScale = Vector3.one;
 			
-			itemNode = (Mission_ItemNode)itemObj.GetComponent<Mission_ItemNode>();
+			itemNode = itemObj.GetComponent<Mission_ItemNode>();
 			m_listNodeVector.Add(itemNode);
 			
 			m_selfGrid.AddItemToGrid(itemObj);

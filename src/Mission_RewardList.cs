@@ -85,7 +85,7 @@ public class Mission_RewardList : NetMonoBehaviour
 			itemObj.SetActive(false);
 			itemObj.transform.localScale = m_preItem.transform.localScale;
 			
-			itemNode = (GlobUI_GoodsItem)itemObj.GetComponent<GlobUI_GoodsItem>();
+			itemNode = itemObj.GetComponent<GlobUI_GoodsItem>();
 			
 			itemObj.transform.parent = m_selfGrid.transform;
 			itemObj.transform.localPosition = Vector3.zero;
@@ -116,7 +116,7 @@ public class Mission_RewardList : NetMonoBehaviour
 			GameObject itemObj = (GameObject)GameObject.Instantiate(m_preMedalIcon.gameObject);
 			itemObj.transform.localScale = m_preMedalIcon.transform.localScale;
 			
-			itemNode = (MedalUI_MedalEquipItem)itemObj.GetComponent<MedalUI_MedalEquipItem>();
+			itemNode = itemObj.GetComponent<MedalUI_MedalEquipItem>();
 			
 			itemObj.transform.parent = m_selfGrid.transform;
 			itemObj.transform.localPosition = Vector3.zero;

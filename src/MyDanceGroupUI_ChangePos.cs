@@ -25,7 +25,7 @@ public class MyDanceGroupUI_ChangePos : MonoBehaviour {
 	
 	public void InitChangePos(DanceGroupMember info) {
 		m_MemberInfo = info;
-		m_NewPosId = (uint)info.m_nPosition;
+		m_NewPosId = info.m_nPosition;
 		m_RoleName.text = info.m_strRoleName;
 		m_PosTitle.text = MyDanceGroupData.GetPositionTitle(m_MemberInfo.m_nPosition);
 		m_PosList.InitPosList();

@@ -19,7 +19,7 @@ public class ParticleShowAreaControl : MonoBehaviour {
 			float contentHeight = 480;
 			
 			float contentAspect = contentWidth / contentHeight;
-			float screenAspect = (float)width / (float)height;
+			float screenAspect = (float)width / height;
 			
 			float contentSacle = 1;
 			if(contentAspect > screenAspect)

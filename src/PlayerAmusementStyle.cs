@@ -87,7 +87,7 @@ public class PlayerAmusementStyle : PlayerStyle
                 playerRigidbody.constraints = RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationZ;
             }
 
-            OwnerPlayer.MovementMotor = ownerGO.AddComponent<PlayerMovementMotor>() as PlayerMovementMotor;
+            OwnerPlayer.MovementMotor = ownerGO.AddComponent<PlayerMovementMotor>();
             ownerGO.AddComponent<AnimationMoveController>();
 
             // Only the main player gets an input move controller. Other players get the motor and
@@ -132,7 +132,7 @@ public class PlayerAmusementStyle : PlayerStyle
                     GameObject.Destroy(animation);
                 }
 
-                PlayerMovementMotor playerMotor = ownerGO.GetComponent<PlayerMovementMotor>() as PlayerMovementMotor;
+                PlayerMovementMotor playerMotor = ownerGO.GetComponent<PlayerMovementMotor>();
                 if (playerMotor != null)
                 {
                     GameObject.Destroy(playerMotor);

@@ -80,7 +80,7 @@ public class RainbowEffect : MonoBehaviour
                     RainbowBallType btnTpye = GetRainballTypeByIndex(i);
                     // Ball types are combined as flags, so a mixed ball such as RY lights every
                     // single-colour button it contains.
-                    if ((RainbowBallType)(btnTpye & ballType) != RainbowBallType.None)
+                    if ((btnTpye & ballType) != RainbowBallType.None)
                     {
                         mEffectBeatBtn[i].SetActive(true);
                     }

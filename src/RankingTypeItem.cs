@@ -72,7 +72,7 @@ public class RankingTypeItem : MonoBehaviour
             UILabel dataLabel = m_DataLabels[childIndex];
             if (dataLabel != null)
             {
-                dataLabel.text = data as string;
+                dataLabel.text = data;
             }
 
             GameObject dataObj = m_DataObj[childIndex];

@@ -26,7 +26,7 @@ public class ReChargeRewardUI_RuleItemList : MonoBehaviour {
         if (list != null) {
             int count = list.Count;
             for (int i = 0; i < count; i++) {
-                ChargeRuleInfo info = list[i] as ChargeRuleInfo;
+                ChargeRuleInfo info = list[i];
                 if (info != null) {
                     var item = m_ItemCache.OccupyItem();
                     if (item != null) {

@@ -135,7 +135,7 @@ public class StarShowAgentCtrl : StarShowTableBase, IStarShowGreetHandle {
     void OnSendGiftRes(GameMsgBase Msg) {
         var msg = Msg as GameMsg_S2C_StarShow_SendGiftRes;
         if (msg != null) {
-            StarShowGiftRes result = (StarShowGiftRes)msg.m_Res;
+            StarShowGiftRes result = msg.m_Res;
             if (result == StarShowGiftRes.Success) {
                 // Example: favour 45 plus 12 gives 57, so p is 1, one pass is toasted and favour
                 // becomes 7.

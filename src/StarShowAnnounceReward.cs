@@ -38,14 +38,14 @@ public class StarShowAnnounceReward : MonoBehaviour {
             {
                 if (m_GoodsItem != null)
                 {
-                    m_GoodsItem.InitMbindcoin((int)itemOrMoney.m_nBindMCoin);
+                    m_GoodsItem.InitMbindcoin(itemOrMoney.m_nBindMCoin);
                 }
             }
             else if (itemOrMoney.m_nMoney > 0)
             {
                 if (m_GoodsItem != null)
                 {
-                    m_GoodsItem.InitMoney((int)itemOrMoney.m_nMoney);
+                    m_GoodsItem.InitMoney(itemOrMoney.m_nMoney);
                 }
             }
         }

@@ -171,7 +171,7 @@ public class StudioScene : IStudioScene
  
         // The ID is cut to a byte before widening, so IDs above 255 lose their high bits here,
         // unlike in GetNextCurtainID.
-        ChangeCurtain( studioType, ( ushort )( byte )mListBgInfo[nIndex].m_nBGID );
+        ChangeCurtain( studioType, ( byte )mListBgInfo[nIndex].m_nBGID );
     }
 
     public override ushort GetNextCurtainID( )

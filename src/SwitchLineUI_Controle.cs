@@ -36,7 +36,7 @@ public class SwitchLineUI_Controle : UIWnd
         GameMsg_Account_C2S_GetGameServersInfo request = new GameMsg_Account_C2S_GetGameServersInfo();
         NetworkMgr.SendMsg(request);
         // Waits on the reply to the info request; the list is rebuilt in OnGetAllLineInfo.
-        MsgWaitMgr.StartWaiting((GameMsgType)GameMsgType.MSG_Account_S2C_GetGameServersInfoRes);
+        MsgWaitMgr.StartWaiting(GameMsgType.MSG_Account_S2C_GetGameServersInfoRes);
     }
 
     public void RequestSwitchLine(int lineId)

@@ -84,7 +84,7 @@ public class SwitchLineUI_LineItem : DragpanelItem
     {
         // Fill rate is players divided by limit, e.g. 450/500 = 0.9, giving level 7. A zero limit
         // gives infinity or NaN. NaN matches no branch and keeps the previous level.
-        float linePlayerRate = (float)curLinePlayer / (float)curLineLimit;
+        float linePlayerRate = (float)curLinePlayer / curLineLimit;
 
         // The upper bands use >= and the lower ones use >, so exactly 0.55 is level 3 and exactly
         // 0.7 is level 5.

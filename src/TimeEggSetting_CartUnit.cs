@@ -294,13 +294,13 @@ public class TimeEggSetting_CartUnit : MonoBehaviour {
 
 		uint newGiftRebate = TimeEggData.GiftRebate;
 		if (MallUtil.IsRebate(m_mallGoods)) {
-			newGiftRebate = (uint)((float)newGiftRebate * (float)Rebate / 100.0f);
-			nActualPrice = (uint)((float)(nActualPrice * newGiftRebate) / 100.0f);
+			newGiftRebate = (uint)((float)newGiftRebate * Rebate / 100.0f);
+			nActualPrice = (uint)((nActualPrice * newGiftRebate) / 100.0f);
 			actualGP = new CartUnit.GoodsPrice(nActualPrice, 0, 0, true);
 			originGP = new CartUnit.GoodsPrice(nOriginPrice, 0, 0, true);
 		}
 		else {
-			nActualPrice = (uint)((float)(nActualPrice * newGiftRebate) / 100.0f);
+			nActualPrice = (uint)((nActualPrice * newGiftRebate) / 100.0f);
 			actualGP = new CartUnit.GoodsPrice(nActualPrice, 0, 0);
 			originGP = new CartUnit.GoodsPrice(0, 0, 0);
 		}

@@ -356,7 +356,7 @@ public static class UIMgr
     /// </summary>
     public static IEnumerator LoadMatch(byte[] stageInfo)
     {
-        UIFlag flag = GetMatchFlag((SongMode)RoomData.PlaySongMode);
+        UIFlag flag = GetMatchFlag(RoomData.PlaySongMode);
         IEnumerator itor = PrepareUIAsync(flag);
         while (itor.MoveNext())
         {

@@ -69,7 +69,7 @@ public class WeddingInRoomSceneSwitch : SceneSwitchBase
         IScenceType scene = null;
         if (CSceneBehaviour.Current != null)
         {
-            scene = CSceneBehaviour.Current.gameObject.AddComponent<WeddingInScene>() as IScenceType;
+            scene = CSceneBehaviour.Current.gameObject.AddComponent<WeddingInScene>();
         }
         return scene;
     }

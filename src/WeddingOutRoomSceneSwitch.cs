@@ -92,7 +92,7 @@ public class WeddingOutRoomSceneSwitch : SceneSwitchBase
         IScenceType scene = null;
         if (CSceneBehaviour.Current != null)
         {
-            scene = CSceneBehaviour.Current.gameObject.AddComponent<WeddingOutScene>() as IScenceType;
+            scene = CSceneBehaviour.Current.gameObject.AddComponent<WeddingOutScene>();
         }
         return scene;
     }

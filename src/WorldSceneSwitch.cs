@@ -61,7 +61,7 @@ public class WorldSceneSwitch : SceneSwitchBase
         IScenceType scene = null;
         if (CSceneBehaviour.Current != null)
         {
-            scene = CSceneBehaviour.Current.gameObject.AddComponent<WorldScene>() as IScenceType;
+            scene = CSceneBehaviour.Current.gameObject.AddComponent<WorldScene>();
         }
         return scene;
     }
@@ -73,7 +73,7 @@ public class WorldSceneSwitch : SceneSwitchBase
         // the main UI still run.
         if (CSceneBehaviour.Current != null)
         {
-            WorldScene scene = CSceneBehaviour.Current.gameObject.GetComponent<WorldScene>() as WorldScene;
+            WorldScene scene = CSceneBehaviour.Current.gameObject.GetComponent<WorldScene>();
             if (scene != null)
             {
                 itor = scene.InBuilding(m_Flag);
