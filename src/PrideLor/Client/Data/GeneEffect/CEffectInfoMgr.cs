@@ -35,21 +35,21 @@ namespace PrideLor.Client.Data.GeneEffect
 		{
 			if (file != null && file.IsOpen())
 			{
-				ushort num = 0;
-				file.ReadUShort(ref num);
+				ushort count = 0;
+				file.ReadUShort(ref count);
 				// A zero count skips the loop, but the count itself has already been consumed, so
 				// the next section still starts at the right offset.
-				if ((int)num > 0)
+				if (count > 0)
 				{
-					for (int i = 0; i < (int)num; i++)
+					for (int i = 0; i < count; i++)
 					{
 						EffectInfo effectInfo = new EffectInfo();
 						if (effectInfo != null)
 						{
 							file.ReadUShort(ref effectInfo.m_nEffectID);
-							ushort num2 = 0;
-							file.ReadUShort(ref num2);
-							file.ReadString(ref effectInfo.m_strEffectName, (int)num2);
+							ushort nameLength = 0;
+							file.ReadUShort(ref nameLength);
+							file.ReadString(ref effectInfo.m_strEffectName, nameLength);
 							file.ReadUShort(ref effectInfo.m_nBonIndex);
 							file.ReadInt(ref effectInfo.m_param1);
 							file.ReadInt(ref effectInfo.m_param2);
@@ -62,18 +62,18 @@ namespace PrideLor.Client.Data.GeneEffect
 						}
 					}
 				}
-				file.ReadUShort(ref num);
-				if ((int)num > 0)
+				file.ReadUShort(ref count);
+				if (count > 0)
 				{
-					for (int j = 0; j < (int)num; j++)
+					for (int j = 0; j < count; j++)
 					{
 						ChatPapawInfo chatPapawInfo = new ChatPapawInfo();
 						file.ReadUShort(ref chatPapawInfo.m_nPapawID);
-						ushort num3 = 0;
-						file.ReadUShort(ref num3);
-						file.ReadString(ref chatPapawInfo.m_strBGAtlasName, (int)num3);
-						file.ReadUShort(ref num3);
-						file.ReadString(ref chatPapawInfo.m_strGBSpriteName, (int)num3);
+						ushort length = 0;
+						file.ReadUShort(ref length);
+						file.ReadString(ref chatPapawInfo.m_strBGAtlasName, length);
+						file.ReadUShort(ref length);
+						file.ReadString(ref chatPapawInfo.m_strGBSpriteName, length);
 						file.ReadInt(ref chatPapawInfo.m_ColorR);
 						file.ReadInt(ref chatPapawInfo.m_ColorG);
 						file.ReadInt(ref chatPapawInfo.m_ColorB);
@@ -91,43 +91,43 @@ namespace PrideLor.Client.Data.GeneEffect
 						}
 					}
 				}
-				num = 0;
-				file.ReadUShort(ref num);
-				if ((int)num > 0)
+				count = 0;
+				file.ReadUShort(ref count);
+				if (count > 0)
 				{
-					for (int k = 0; k < (int)num; k++)
+					for (int k = 0; k < count; k++)
 					{
 						CRoomBadgeInfo cRoomBadgeInfo = new CRoomBadgeInfo();
-						ushort num4 = 0;
+						ushort length = 0;
 						if (cRoomBadgeInfo != null)
 						{
 							file.ReadUShort(ref cRoomBadgeInfo.m_RoomBadgeID);
 							AtlasSprite atlasSprite = new AtlasSprite();
-							file.ReadUShort(ref num4);
-							file.ReadString(ref atlasSprite.m_AtalasName, (int)num4);
-							file.ReadUShort(ref num4);
-							file.ReadString(ref atlasSprite.m_SpriteName, (int)num4);
+							file.ReadUShort(ref length);
+							file.ReadString(ref atlasSprite.m_AtalasName, length);
+							file.ReadUShort(ref length);
+							file.ReadString(ref atlasSprite.m_SpriteName, length);
 							cRoomBadgeInfo.m_Foreground = atlasSprite;
 							atlasSprite = null;
 							atlasSprite = new AtlasSprite();
-							file.ReadUShort(ref num4);
-							file.ReadString(ref atlasSprite.m_AtalasName, (int)num4);
-							file.ReadUShort(ref num4);
-							file.ReadString(ref atlasSprite.m_SpriteName, (int)num4);
+							file.ReadUShort(ref length);
+							file.ReadString(ref atlasSprite.m_AtalasName, length);
+							file.ReadUShort(ref length);
+							file.ReadString(ref atlasSprite.m_SpriteName, length);
 							cRoomBadgeInfo.m_Background = atlasSprite;
 							atlasSprite = null;
 							atlasSprite = new AtlasSprite();
-							file.ReadUShort(ref num4);
-							file.ReadString(ref atlasSprite.m_AtalasName, (int)num4);
-							file.ReadUShort(ref num4);
-							file.ReadString(ref atlasSprite.m_SpriteName, (int)num4);
+							file.ReadUShort(ref length);
+							file.ReadString(ref atlasSprite.m_AtalasName, length);
+							file.ReadUShort(ref length);
+							file.ReadString(ref atlasSprite.m_SpriteName, length);
 							cRoomBadgeInfo.m_TxtBackground = atlasSprite;
 							atlasSprite = null;
 							atlasSprite = new AtlasSprite();
-							file.ReadUShort(ref num4);
-							file.ReadString(ref atlasSprite.m_AtalasName, (int)num4);
-							file.ReadUShort(ref num4);
-							file.ReadString(ref atlasSprite.m_SpriteName, (int)num4);
+							file.ReadUShort(ref length);
+							file.ReadString(ref atlasSprite.m_AtalasName, length);
+							file.ReadUShort(ref length);
+							file.ReadString(ref atlasSprite.m_SpriteName, length);
 							cRoomBadgeInfo.m_RoomBackground = atlasSprite;
 							if (this.m_DicRoomBadgeInfo != null && !this.m_DicRoomBadgeInfo.ContainsKey(cRoomBadgeInfo.m_RoomBadgeID))
 							{
@@ -136,10 +136,10 @@ namespace PrideLor.Client.Data.GeneEffect
 						}
 					}
 				}
-				file.ReadUShort(ref num);
-				if ((int)num > 0)
+				file.ReadUShort(ref count);
+				if (count > 0)
 				{
-					for (int l = 0; l < (int)num; l++)
+					for (int l = 0; l < count; l++)
 					{
 						ChatHornInfo chatHornInfo = new ChatHornInfo();
 						// Horn strings use the ReadString overload that takes no explicit length
@@ -162,12 +162,12 @@ namespace PrideLor.Client.Data.GeneEffect
 						}
 					}
 				}
-				num = 0;
-				file.ReadUShort(ref num);
-				if ((int)num > 0)
+				count = 0;
+				file.ReadUShort(ref count);
+				if (count > 0)
 				{
 					ushort len = 0;
-					for (ushort i = 0; i < (UInt16)num; i++)
+					for (ushort i = 0; i < count; i++)
 					{
 						CTuanhuiBadgeInfo cTuanhuiBadgeInfo = new CTuanhuiBadgeInfo();
 						// The type is fixed at 1 for guild badges and 2 for guild effects, which
@@ -175,11 +175,11 @@ namespace PrideLor.Client.Data.GeneEffect
 						cTuanhuiBadgeInfo.m_nType = 1;
 						file.ReadUShort(ref cTuanhuiBadgeInfo.m_nId);
 						file.ReadUShort(ref len);
-						file.ReadString(ref cTuanhuiBadgeInfo.m_name, (int)len);
+						file.ReadString(ref cTuanhuiBadgeInfo.m_name, len);
 						file.ReadUShort(ref len);
-						file.ReadString(ref cTuanhuiBadgeInfo.m_spriteName, (int)len);
+						file.ReadString(ref cTuanhuiBadgeInfo.m_spriteName, len);
 						file.ReadUShort(ref len);
-						file.ReadString(ref cTuanhuiBadgeInfo.m_atlasName, (int)len);
+						file.ReadString(ref cTuanhuiBadgeInfo.m_atlasName, len);
 						file.ReadUShort(ref cTuanhuiBadgeInfo.m_nUnlockLevel);
 						file.ReadInt(ref cTuanhuiBadgeInfo.nParam1);
 						file.ReadInt(ref cTuanhuiBadgeInfo.nParam2);
@@ -196,22 +196,22 @@ namespace PrideLor.Client.Data.GeneEffect
 						}
 					}
 				}
-				num = 0;
-				file.ReadUShort(ref num);
-				if ((int)num > 0)
+				count = 0;
+				file.ReadUShort(ref count);
+				if (count > 0)
 				{
 					ushort len2 = 0;
-					for (ushort j = 0; j < (UInt16)num; j++)
+					for (ushort j = 0; j < count; j++)
 					{
 						CTuanhuiEffectInfo cTuanhuiEffectInfo = new CTuanhuiEffectInfo();
 						cTuanhuiEffectInfo.m_nType = 2;
 						file.ReadUShort(ref cTuanhuiEffectInfo.m_nId);
 						file.ReadUShort(ref len2);
-						file.ReadString(ref cTuanhuiEffectInfo.m_name, (int)len2);
+						file.ReadString(ref cTuanhuiEffectInfo.m_name, len2);
 						file.ReadUShort(ref len2);
-						file.ReadString(ref cTuanhuiEffectInfo.m_spriteName, (int)len2);
+						file.ReadString(ref cTuanhuiEffectInfo.m_spriteName, len2);
 						file.ReadUShort(ref len2);
-						file.ReadString(ref cTuanhuiEffectInfo.m_atlasName, (int)len2);
+						file.ReadString(ref cTuanhuiEffectInfo.m_atlasName, len2);
 						file.ReadInt(ref cTuanhuiEffectInfo.nParam1);
 						file.ReadInt(ref cTuanhuiEffectInfo.nParam2);
 						file.ReadInt(ref cTuanhuiEffectInfo.nParam3);
@@ -227,15 +227,15 @@ namespace PrideLor.Client.Data.GeneEffect
 						}
 					}
 				}
-				num = 0;
-				file.ReadUShort(ref num);
-				if ((int)num > 0)
+				count = 0;
+				file.ReadUShort(ref count);
+				if (count > 0)
 				{
 					// The table is cleared only when the section is non-empty, so an empty section
 					// on a second Load keeps the old entries. Other tables are never cleared by
 					// Load and keep earlier IDs.
 					this.m_weddingRingEffectInfo.Clear();
-					for (ushort i = 0; i < (UInt16)num; i++)
+					for (ushort i = 0; i < count; i++)
 					{
 						CWeddingRingEffectInfo cWeddingRingEffectInfo = new CWeddingRingEffectInfo();
 						cWeddingRingEffectInfo.m_RingItemID = file.ReadUInt();
@@ -246,12 +246,12 @@ namespace PrideLor.Client.Data.GeneEffect
 						}
 					}
 				}
-				num = 0;
-				file.ReadUShort(ref num);
-				if ((int)num > 0)
+				count = 0;
+				file.ReadUShort(ref count);
+				if (count > 0)
 				{
 					this.m_weddingSceneEffectInfo.Clear();
-					for (ushort i = 0; i < (UInt16)num; i++)
+					for (ushort i = 0; i < count; i++)
 					{
 						CWeddingSceneEffectInfo ce = new CWeddingSceneEffectInfo();
 						ce.m_EffectID = file.ReadInt();
@@ -318,9 +318,9 @@ namespace PrideLor.Client.Data.GeneEffect
 		public CRoomBadgeInfo GetRoomBadgeInfoByID(byte id)
 		{
 			CRoomBadgeInfo result = null;
-			if (this.m_DicRoomBadgeInfo != null && this.m_DicRoomBadgeInfo.ContainsKey((ushort)id))
+			if (this.m_DicRoomBadgeInfo != null && this.m_DicRoomBadgeInfo.ContainsKey(id))
 			{
-				result = this.m_DicRoomBadgeInfo[(ushort)id];
+				result = this.m_DicRoomBadgeInfo[id];
 			}
 			return result;
 		}
