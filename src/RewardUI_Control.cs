@@ -59,33 +59,33 @@ public class RewardUI_Control : UIWnd
 		// Argument arrays for GetTipsContent always leave slot 0 empty and carry values from slot
 		// 1. For example, m_str "Lv.10" is sent as { "", "Lv.10" }. Keep this layout when adding a
 		// branch.
-		string[] array = new string[2];
-		array[1] = this.m_RewardParam.m_str;
+		string[] tipArgs = new string[2];
+		tipArgs[1] = this.m_RewardParam.m_str;
 		// Each branch sets all three labels. If a type matches no branch, the labels keep the text
 		// from the last showing, but the item list is still rebuilt.
 		if (this.m_RewardType == RewardWndType.OnlineTime_NotYetGet)
 		{
 			this.m_Title.text = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("Rewaed_OnLineTime");
-			this.m_Content.text = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("Rewaed_TimeNotCome", array);
+			this.m_Content.text = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("Rewaed_TimeNotCome", tipArgs);
 			// Cleared rather than skipped, so a reminder from a previous reward does not linger.
 			this.m_Remind.text = string.Empty;
 		}
 		else if (this.m_RewardType == RewardWndType.OnlineTime_AlreadyGet)
 		{
 			this.m_Title.text = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("Rewaed_OnLineTime");
-			this.m_Content.text = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("Rewaed_TimeUp", array);
+			this.m_Content.text = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("Rewaed_TimeUp", tipArgs);
 			this.m_Remind.text = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("Reward_Remind");
 		}
 		else if (this.m_RewardType == RewardWndType.HourlyBasis)
 		{
 			this.m_Title.text = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("Reward_HourlyBasis");
-			this.m_Content.text = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("Reward_HBContent", array);
+			this.m_Content.text = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("Reward_HBContent", tipArgs);
 			this.m_Remind.text = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("Reward_Remind");
 		}
 		else if (this.m_RewardType == RewardWndType.LevelUp)
 		{
 			this.m_Title.text = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("Reward_LevelUp");
-			this.m_Content.text = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("Reward_NextLevelReward", array);
+			this.m_Content.text = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("Reward_NextLevelReward", tipArgs);
 			this.m_Remind.text = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("Reward_Remind");
 		}
 		else if (this.m_RewardType == RewardWndType.FirstRecharge)
@@ -97,26 +97,26 @@ public class RewardUI_Control : UIWnd
 		else if (this.m_RewardType == RewardWndType.SignInPackage)
 		{
 			this.m_Title.text = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("Signin_Package");
-			this.m_Content.text = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("Signin_PackageReward", array);
+			this.m_Content.text = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("Signin_PackageReward", tipArgs);
 			// Sign-in packages use the bag-full reminder instead of the usual one.
 			this.m_Remind.text = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("Reward_RemindBagFull");
 		}
 		else if (this.m_RewardType == RewardWndType.OpenBox)
 		{
 			this.m_Title.text = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("MsgBox_OpenBox_Title");
-			this.m_Content.text = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("MsgBox_OpenBox_Content", array);
+			this.m_Content.text = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("MsgBox_OpenBox_Content", tipArgs);
 			this.m_Remind.text = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("Reward_Remind");
 		}
 		else if (this.m_RewardType == RewardWndType.OpenPackage)
 		{
 			this.m_Title.text = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("MsgBox_OpenPackage_Title");
-			this.m_Content.text = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("MsgBox_OpenPackage_Content", array);
+			this.m_Content.text = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("MsgBox_OpenPackage_Content", tipArgs);
 			this.m_Remind.text = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("Reward_Remind");
 		}
 		else if (this.m_RewardType == RewardWndType.VIPLevelUp)
 		{
 			this.m_Title.text = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("Reward_LevelUp");
-			this.m_Content.text = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("MsgBox_VIPLevelUp_Content", array);
+			this.m_Content.text = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("MsgBox_VIPLevelUp_Content", tipArgs);
 			this.m_Remind.text = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("Reward_Remind");
 		}
 		else if (this.m_RewardType == RewardWndType.VIPDailyReward)
@@ -163,19 +163,19 @@ public class RewardUI_Control : UIWnd
 		else if (this.m_RewardType == RewardWndType.PuzzleInfo)
 		{
 			this.m_Title.text = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("Puzzle_Title");
-			this.m_Content.text = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("Puzzle_Info", array);
+			this.m_Content.text = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("Puzzle_Info", tipArgs);
 			this.m_Remind.text = string.Empty;
 		}
 		else if (this.m_RewardType == RewardWndType.PuzzleReward)
 		{
 			this.m_Title.text = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("Puzzle_Title");
-			this.m_Content.text = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("Puzzle_Reward", array);
+			this.m_Content.text = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("Puzzle_Reward", tipArgs);
 			this.m_Remind.text = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("Reward_Remind");
 		}
 		else if (this.m_RewardType == RewardWndType.SecurityQuiz)
 		{
 			this.m_Title.text = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("Security_Title");
-			this.m_Content.text = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("Security_Reward", array);
+			this.m_Content.text = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("Security_Reward", tipArgs);
 			this.m_Remind.text = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("Reward_Remind");
 		}
 		else if (this.m_RewardType == RewardWndType.FresherReward)
@@ -192,16 +192,15 @@ public class RewardUI_Control : UIWnd
 			{
 				// m_ReservedData must be null or a string[], or this cast throws. With fewer than
 				// two entries the content label is not updated.
-				string[] array2 = (string[])this.m_RewardParam.m_ReservedData;
-				if (array2 != null && array2.Length >= 2)
+				string[] vipDetail = (string[])this.m_RewardParam.m_ReservedData;
+				if (vipDetail != null && vipDetail.Length >= 2)
 				{
-					string tipsContent = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("UcVIPDetailContent", new string[]
+					this.m_Content.text = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("UcVIPDetailContent", new string[]
 					{
 						string.Empty,
-						array2[0],
-						array2[1]
+						vipDetail[0],
+						vipDetail[1]
 					});
-					this.m_Content.text = tipsContent;
 				}
 			}
 		}
@@ -209,11 +208,11 @@ public class RewardUI_Control : UIWnd
 		{
 			// The title and content are taken verbatim from m_ReservedData[0] and [1], not looked
 			// up as tips. With fewer than two entries both labels keep their previous text.
-			string[] array3 = (string[])this.m_RewardParam.m_ReservedData;
-			if (array3 != null && array3.Length >= 2)
+			string[] titleAndContent = (string[])this.m_RewardParam.m_ReservedData;
+			if (titleAndContent != null && titleAndContent.Length >= 2)
 			{
-				this.m_Title.text = array3[0];
-				this.m_Content.text = array3[1];
+				this.m_Title.text = titleAndContent[0];
+				this.m_Content.text = titleAndContent[1];
 			}
 			this.m_Remind.text = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("Reward_Remind");
 		}
