@@ -88,8 +88,8 @@ public class MyDanceGroupUI_Manage_Application : UnityEngine.MonoBehaviour
 
 	public void SetItemMark(uint roleID, bool isMarking)
 	{
-		bool flag = m_ItemMarkDic.ContainsKey(roleID);
-		if (flag)
+		bool hasMark = m_ItemMarkDic.ContainsKey(roleID);
+		if (hasMark)
 		{
 			m_ItemMarkDic[roleID] = isMarking;
 		}
@@ -101,24 +101,24 @@ public class MyDanceGroupUI_Manage_Application : UnityEngine.MonoBehaviour
 
 	public void ShowPageLabel(int curPageCount, int pageCount)
 	{
-		int num = pageCount;
+		int shownPageCount = pageCount;
 		// An empty list still shows one page, e.g. "1/1" instead of "1/0".
-		if (num == 0)
+		if (shownPageCount == 0)
 		{
-			num = 1;
+			shownPageCount = 1;
 		}
-		pagLabel.text = SystemTips.GetTipsContent("Lobby_Page", string.Empty, curPageCount.ToString(), num.ToString());
+		pagLabel.text = SystemTips.GetTipsContent("Lobby_Page", string.Empty, curPageCount.ToString(), shownPageCount.ToString());
 	}
 
 	private void OnClickApplyItem(UnityEngine.GameObject go)
 	{
 		if (go != null)
 		{
-			MyDanceGroupUI_Manage_ApplyItem component = go.GetComponent<MyDanceGroupUI_Manage_ApplyItem>();
-			if (component != null)
+			MyDanceGroupUI_Manage_ApplyItem applyItem = go.GetComponent<MyDanceGroupUI_Manage_ApplyItem>();
+			if (applyItem != null)
 			{
-				m_SelectMemberInfo = component.m_ApplyInfo;
-				m_OptionList.ShowOptionList(component.transform, OptionListType.ManageApplication);
+				m_SelectMemberInfo = applyItem.m_ApplyInfo;
+				m_OptionList.ShowOptionList(applyItem.transform, OptionListType.ManageApplication);
 			}
 		}
 	}
@@ -140,27 +140,27 @@ public class MyDanceGroupUI_Manage_Application : UnityEngine.MonoBehaviour
 	/// </summary>
 	private void OnAll_Accept()
 	{
-		string text = string.Empty;
+		string tip = string.Empty;
 		if (m_ManagerApplyItemList.Count > 0)
 		{
-			List<uint> list = new List<uint>();
+			List<uint> roleIDs = new List<uint>();
 			for (int i = 0; i < m_ManagerApplyItemList.Count; i++)
 			{
 				MyDanceGroupUI_Manage_ApplyItem myDanceGroupUI_Manage_ApplyItem = m_ManagerApplyItemList[i];
 				if (myDanceGroupUI_Manage_ApplyItem.IsChecked)
 				{
-					list.Add(myDanceGroupUI_Manage_ApplyItem.m_ApplyInfo.m_nRoleID);
+					roleIDs.Add(myDanceGroupUI_Manage_ApplyItem.m_ApplyInfo.m_nRoleID);
 				}
 			}
-			if (list.Count > 0)
+			if (roleIDs.Count > 0)
 			{
-				text = SystemTips.GetTipsContent("DanceGroup_ApplyRes_SurePermitEnter");
-				TipsBoxMgr.ShowYesNoTipsBox(text, OnAllAccept);
+				tip = SystemTips.GetTipsContent("DanceGroup_ApplyRes_SurePermitEnter");
+				TipsBoxMgr.ShowYesNoTipsBox(tip, OnAllAccept);
 			}
 			else
 			{
-				text = SystemTips.GetTipsContent("DanceGroup_Apply_NoSelected");
-				TipsBoxMgr.ShowOKTipsBox(text);
+				tip = SystemTips.GetTipsContent("DanceGroup_Apply_NoSelected");
+				TipsBoxMgr.ShowOKTipsBox(tip);
 			}
 		}
 		else
@@ -169,13 +169,13 @@ public class MyDanceGroupUI_Manage_Application : UnityEngine.MonoBehaviour
 			// requests at all".
 			if (MyDanceGroupData.m_ApplyMemberList.Count > 0)
 			{
-				text = SystemTips.GetTipsContent("DanceGroup_Apply_NoSelected");
+				tip = SystemTips.GetTipsContent("DanceGroup_Apply_NoSelected");
 			}
 			else
 			{
-				text = SystemTips.GetTipsContent("DanceGroup_Apply_NoApplication");
+				tip = SystemTips.GetTipsContent("DanceGroup_Apply_NoApplication");
 			}
-			TipsBoxMgr.ShowOKTipsBox(text);
+			TipsBoxMgr.ShowOKTipsBox(tip);
 		}
 	}
 
@@ -183,7 +183,7 @@ public class MyDanceGroupUI_Manage_Application : UnityEngine.MonoBehaviour
 	{
 		if (m_ManagerApplyItemList.Count > 0)
 		{
-			List<uint> list = new List<uint>();
+			List<uint> roleIDs = new List<uint>();
 			for (int i = 0; i < m_ManagerApplyItemList.Count; i++)
 			{
 				MyDanceGroupUI_Manage_ApplyItem myDanceGroupUI_Manage_ApplyItem = m_ManagerApplyItemList[i];
@@ -192,12 +192,12 @@ public class MyDanceGroupUI_Manage_Application : UnityEngine.MonoBehaviour
 					// Marks are removed before the reply is sent, so answered applicants are not
 					// shown as marked if they appear again.
 					DeleteItemMark(myDanceGroupUI_Manage_ApplyItem.RoleID);
-					list.Add(myDanceGroupUI_Manage_ApplyItem.m_ApplyInfo.m_nRoleID);
+					roleIDs.Add(myDanceGroupUI_Manage_ApplyItem.m_ApplyInfo.m_nRoleID);
 				}
 			}
-			if (list.Count > 0)
+			if (roleIDs.Count > 0)
 			{
-				RequestReplyListApplication(list, true);
+				RequestReplyListApplication(roleIDs, true);
 			}
 			else
 			{
@@ -211,40 +211,40 @@ public class MyDanceGroupUI_Manage_Application : UnityEngine.MonoBehaviour
 	/// </summary>
 	private void OnAll_Deny()
 	{
-		string text = string.Empty;
+		string tip = string.Empty;
 		if (m_ManagerApplyItemList.Count > 0)
 		{
-			List<uint> list = new List<uint>();
+			List<uint> roleIDs = new List<uint>();
 			for (int i = 0; i < m_ManagerApplyItemList.Count; i++)
 			{
 				MyDanceGroupUI_Manage_ApplyItem myDanceGroupUI_Manage_ApplyItem = m_ManagerApplyItemList[i];
 				if (myDanceGroupUI_Manage_ApplyItem.IsChecked)
 				{
 					DeleteItemMark(myDanceGroupUI_Manage_ApplyItem.RoleID);
-					list.Add(myDanceGroupUI_Manage_ApplyItem.m_ApplyInfo.m_nRoleID);
+					roleIDs.Add(myDanceGroupUI_Manage_ApplyItem.m_ApplyInfo.m_nRoleID);
 				}
 			}
-			if (list.Count > 0)
+			if (roleIDs.Count > 0)
 			{
-				RequestReplyListApplication(list, false);
+				RequestReplyListApplication(roleIDs, false);
 			}
 			else
 			{
-				text = SystemTips.GetTipsContent("DanceGroup_Apply_NoSelected");
-				TipsBoxMgr.ShowOKTipsBox(text);
+				tip = SystemTips.GetTipsContent("DanceGroup_Apply_NoSelected");
+				TipsBoxMgr.ShowOKTipsBox(tip);
 			}
 		}
 		else
 		{
 			if (MyDanceGroupData.m_ApplyMemberList.Count > 0)
 			{
-				text = SystemTips.GetTipsContent("DanceGroup_Apply_NoSelected");
+				tip = SystemTips.GetTipsContent("DanceGroup_Apply_NoSelected");
 			}
 			else
 			{
-				text = SystemTips.GetTipsContent("DanceGroup_Apply_NoApplication");
+				tip = SystemTips.GetTipsContent("DanceGroup_Apply_NoApplication");
 			}
-			TipsBoxMgr.ShowOKTipsBox(text);
+			TipsBoxMgr.ShowOKTipsBox(tip);
 		}
 	}
 
