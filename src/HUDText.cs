@@ -162,23 +162,23 @@ public class HUDText : MonoBehaviour
 
 		// If this is a number, see if there is an existing label to update first
 		bool isNumber = false;
-		float num = 0f;
+		float amount = 0f;
 
 		if (obj is float)
 		{
 			isNumber = true;
-			num = (float)obj;
+			amount = (float)obj;
 		}
 		else if (obj is int)
 		{
 			isNumber = true;
-			num = (int)obj;
+			amount = (int)obj;
 		}
 
 		if (isNumber)
 		{
 			// Zero amounts are never shown.
-			if (num == 0f) return;
+			if (amount == 0f) return;
 
 			for (int i = mList.Count; i > 0; )
 			{
@@ -189,15 +189,15 @@ public class HUDText : MonoBehaviour
 					
 				if (ent.val != 0f)
 				{
-					if (ent.val < 0f && num < 0f)
+					if (ent.val < 0f && amount < 0f)
 					{
-						ent.val += num;
+						ent.val += amount;
 						ent.label.text = Mathf.RoundToInt(ent.val).ToString();
 						return;
 					}
-					else if (ent.val > 0f && num > 0f)
+					else if (ent.val > 0f && amount > 0f)
 					{
-						ent.val += num;
+						ent.val += amount;
 						ent.label.text = "+" + Mathf.RoundToInt(ent.val);
 						return;
 					}
@@ -209,12 +209,12 @@ public class HUDText : MonoBehaviour
 		newEnt.stay = stayDuration;
 		newEnt.label.color = c;
  
-		newEnt.val = num;
+		newEnt.val = amount;
 
 		if (isNumber)
 		{
 			// Positive numbers get a plus sign. 12.6 shows "+13", -4.4 shows "-4".
-			newEnt.label.text = (num < 0f) ? Mathf.RoundToInt(newEnt.val).ToString() : ("+" + Mathf.RoundToInt(newEnt.val));
+			newEnt.label.text = (amount < 0f) ? Mathf.RoundToInt(newEnt.val).ToString() : ("+" + Mathf.RoundToInt(newEnt.val));
 		}
 		else
 		{
