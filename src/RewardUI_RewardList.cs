@@ -84,24 +84,24 @@ public class RewardUI_RewardList : MonoBehaviour
 				for (int j = 0; j < moneyRewardList.Count; j++)
 				{
 					RewardMoneyElem rewardMoneyElem = moneyRewardList[j];
-					int num = (int)rewardMoneyElem.m_nAmount;
+					int amount = (int)rewardMoneyElem.m_nAmount;
 					// Zero amounts take no slot.
-					if (num != 0)
+					if (amount != 0)
 					{
-						GlobUI_GoodsItem globUI_GoodsItem2 = this.m_ItemCache.OccupyItem();
-						if (globUI_GoodsItem2 != null)
+						GlobUI_GoodsItem moneyGoodsItem = this.m_ItemCache.OccupyItem();
+						if (moneyGoodsItem != null)
 						{
 							if (rewardMoneyElem.m_nCurrencyType == Money_Type.GoldCoin)
 							{
-								globUI_GoodsItem2.InitMoney(num);
+								moneyGoodsItem.InitMoney(amount);
 							}
 							else if (rewardMoneyElem.m_nCurrencyType == Money_Type.MB)
 							{
-								globUI_GoodsItem2.InitMcoin(num);
+								moneyGoodsItem.InitMcoin(amount);
 							}
 							else if (rewardMoneyElem.m_nCurrencyType == Money_Type.MBbind)
 							{
-								globUI_GoodsItem2.InitMbindcoin(num);
+								moneyGoodsItem.InitMbindcoin(amount);
 							}
 						}
 					}
