@@ -59,7 +59,7 @@ public class UITransform_TitleList : MonoBehaviour
 	{
 		this.mListTitle.Clear();
 		this.ItemCache.ResetCache();
-		int num = 0;
+		int createdCount = 0;
 		for (int i = 0; i < list.Count; i++)
 		{
 			UITransform_TitleItem uitransform_TitleItem = this.ItemCache.OccupyItem();
@@ -69,7 +69,7 @@ public class UITransform_TitleList : MonoBehaviour
 				uitransform_TitleItem.InitItem(list[i]);
 				// The first created item becomes the dock reference; unless OpenModeList already
 				// asked for an ID, it is also the start ID.
-				if (num == 0)
+				if (createdCount == 0)
 				{
 					this.m_DockID = uitransform_TitleItem.ID;
 					if (!this.m_bIgnore)
@@ -77,7 +77,7 @@ public class UITransform_TitleList : MonoBehaviour
 						this.m_StartID = this.m_DockID;
 					}
 				}
-				num++;
+				createdCount++;
 				this.mListTitle.Add(uitransform_TitleItem);
 			}
 		}
@@ -120,13 +120,13 @@ public class UITransform_TitleList : MonoBehaviour
 		{
 			foreach (object obj in base.transform)
 			{
-				Transform transform = (Transform)obj;
-				UITransform_TitleItem component = transform.GetComponent<UITransform_TitleItem>();
-				if (component != null && component.ID == transformID)
+				Transform child = (Transform)obj;
+				UITransform_TitleItem titleItem = child.GetComponent<UITransform_TitleItem>();
+				if (titleItem != null && titleItem.ID == transformID)
 				{
 					// Both points are in panel-local space, so moving by their difference brings
 					// the item onto the dock, then bounds clamp the result.
-					Vector3 from = this.m_ParentPanel.transform.InverseTransformPoint(transform.position);
+					Vector3 from = this.m_ParentPanel.transform.InverseTransformPoint(child.position);
 					Vector3 to = this.m_ParentPanel.transform.InverseTransformPoint(this.m_Dock.position);
 					Vector3 v = to - from;
 					this.m_ParentPanel.MoveRelative(v, false);
