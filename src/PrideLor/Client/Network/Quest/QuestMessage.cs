@@ -33,7 +33,7 @@ namespace PrideLor.Client.Network.Quest
 					this.m_questList.Clear();
 				}
 				this.m_nCount = DataIn.GetUShort();
-				for (int i = 0; i < (int)this.m_nCount; i++)
+				for (int i = 0; i < this.m_nCount; i++)
 				{
 					QuestInfo questInfo = new QuestInfo();
 					if (questInfo != null)
@@ -43,7 +43,7 @@ namespace PrideLor.Client.Network.Quest
 						// The target count is a single byte here, so at most 255 targets per
 						// quest, unlike the ushort count in the accept and state-change replies.
 						questInfo.m_nTargetCount = DataIn.GetByte();
-						for (int j = 0; j < (int)questInfo.m_nTargetCount; j++)
+						for (int j = 0; j < questInfo.m_nTargetCount; j++)
 						{
 							byte ntype = 0;
 							ntype = DataIn.GetByte();
@@ -182,8 +182,8 @@ namespace PrideLor.Client.Network.Quest
 			// No null check here; a null buffer throws on the first read.
 			this.m_nQuestID = DataIn.GetUShort();
 			this.m_nState = DataIn.GetByte();
-			ushort num = DataIn.GetUShort();
-			for (ushort num2 = 0; num2 < num; num2 += 1)
+			ushort count = DataIn.GetUShort();
+			for (ushort i = 0; i < count; i += 1)
 			{
 				QuestTargetSend QuestTarget = new QuestTargetSend();
 				if (QuestTarget != null)
@@ -306,7 +306,7 @@ namespace PrideLor.Client.Network.Quest
 			// The count is cast to ushort; a list over 65535 IDs would write a wrapped count
 			// followed by all IDs, and the reader would lose sync.
 			DataOut.PutUShort((ushort)m_QuestIDList.Count);
-			for (int index = m_QuestIDList.Count, i = 0; i < (int)index; ++i)
+			for (int index = m_QuestIDList.Count, i = 0; i < index; ++i)
 			{
 				DataOut.PutUShort(m_QuestIDList[i]);
 			}
@@ -324,8 +324,8 @@ namespace PrideLor.Client.Network.Quest
 
 		public override bool doDecode(NetReadBuffer DataIn)
 		{
-			ushort num = DataIn.GetUShort();
-			for (ushort num2 = 0; num2 < num; num2 += 1)
+			ushort count = DataIn.GetUShort();
+			for (ushort i = 0; i < count; i += 1)
 			{
 				ushort key = DataIn.GetUShort();
 				ushort value = DataIn.GetUShort();
