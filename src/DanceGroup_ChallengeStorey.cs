@@ -98,15 +98,15 @@ public class DanceGroup_ChallengeStorey : NetMonoBehaviour
 
 	private void RequestServerStorey(int page, int count)
 	{
-		int num = page;
+		int requestPage = page;
 		if (m_bIsInit)
 		{
 			m_bIsInit = false;
-			num = DanceGroupChallengeData.GetCurStoreyPage(count);
+			requestPage = DanceGroupChallengeData.GetCurStoreyPage(count);
 		}
 		NetworkMgr.SendMsg(new GameMsg_C2S_RequestChallengeStoreyList
 		{
-			m_nRequestPage = num,
+			m_nRequestPage = requestPage,
 			m_nRequestCount = count
 		});
 	}
