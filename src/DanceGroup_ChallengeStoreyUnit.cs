@@ -136,10 +136,10 @@ public class DanceGroup_ChallengeStoreyUnit : UIOverlappedCell
 		// Set to curPage minus 1, while curPage itself is passed to SyncCell.
 		mCellIndex = curPage - 1;
 		// Rounded up. Example: 13 floors at 6 per page give 3 pages.
-		int num = (totalCount % m_nStoreyCount != 0) ? (totalCount / m_nStoreyCount + 1) : (totalCount / m_nStoreyCount);
+		int pageCount = (totalCount % m_nStoreyCount != 0) ? (totalCount / m_nStoreyCount + 1) : (totalCount / m_nStoreyCount);
 		if (mParentGrid != null)
 		{
-			mParentGrid.SyncCell(curPage, num);
+			mParentGrid.SyncCell(curPage, pageCount);
 		}
 	}
 
