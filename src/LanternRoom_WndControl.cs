@@ -541,36 +541,36 @@ public class LanternRoom_WndControl : NetMonoBehaviour
 		if (RoomData.RoomType == CreateRoomType.Lantern)
 		{
 			m_LabelSong.text = RoomData.ChoosedSongName;
-			string text = string.Empty;
+			string modeName = string.Empty;
 			// Mode value 0 means random mode; any other value is looked up as a model ID, and an
 			// unknown ID leaves the label empty.
 			if ((byte)RoomData.ChoosedSongMode == 0)
 			{
-				text = SystemTips.GetTipsContent("Room_ModeRandom");
+				modeName = SystemTips.GetTipsContent("Room_ModeRandom");
 			}
 			else
 			{
 				CModelInfo modelByID = ModelDataMgr.GetModelByID((byte)RoomData.ChoosedSongMode);
 				if (modelByID != null)
 				{
-					text = modelByID.m_strModelName;
+					modeName = modelByID.m_strModelName;
 				}
 			}
-			m_LabelMode.text = text;
-			string text2 = string.Empty;
+			m_LabelMode.text = modeName;
+			string levelName = string.Empty;
 			if (RoomData.ChoosedSongLevel == SongLevel.Easy)
 			{
-				text2 = SystemTips.GetTipsContent("Room_LevelEasy");
+				levelName = SystemTips.GetTipsContent("Room_LevelEasy");
 			}
 			else if (RoomData.ChoosedSongLevel == SongLevel.Normal)
 			{
-				text2 = SystemTips.GetTipsContent("Room_LevelNormal");
+				levelName = SystemTips.GetTipsContent("Room_LevelNormal");
 			}
 			else if (RoomData.ChoosedSongLevel == SongLevel.Hard)
 			{
-				text2 = SystemTips.GetTipsContent("Room_LevelHard");
+				levelName = SystemTips.GetTipsContent("Room_LevelHard");
 			}
-			m_LabelLevel.text = text2;
+			m_LabelLevel.text = levelName;
 			LanternInstanceZoneBriefInfo zoneBriefInfoByIndex = LanternData.GetZoneBriefInfoByIndex(RoomData.CurZoneID);
 			// A CurStageID of 0 is treated as "no stage chosen" and falls through to the unknown
 			// label, even when the zone lookup succeeds.
@@ -579,12 +579,12 @@ public class LanternRoom_WndControl : NetMonoBehaviour
 				// Stage IDs run across zones in blocks of 18, so the label shows the position
 				// within the zone: 37 % 18 = 1 gives stage 1, and 36 % 18 = 0 is mapped to 18 so
 				// the last stage of a zone never reads as 0.
-				byte b = (byte)(RoomData.CurStageID % 18u);
-				if (b == 0)
+				byte stageInZone = (byte)(RoomData.CurStageID % 18u);
+				if (stageInZone == 0)
 				{
-					b = 18;
+					stageInZone = 18;
 				}
-				m_LabelStage.text = SystemTips.GetTipsContent("LanternRoomStage", string.Empty, zoneBriefInfoByIndex.m_ZoneName, b.ToString());
+				m_LabelStage.text = SystemTips.GetTipsContent("LanternRoomStage", string.Empty, zoneBriefInfoByIndex.m_ZoneName, stageInZone.ToString());
 			}
 			else
 			{
@@ -602,15 +602,15 @@ public class LanternRoom_WndControl : NetMonoBehaviour
 	{
 		if (RoomData.RoomType == CreateRoomType.Lantern)
 		{
-			string text = string.Empty;
+			string tenTimeSprite = string.Empty;
 			// The sprite shows whether the ten-times bonus is on; every button state uses the same
 			// sprite so hover or press never changes the look.
-			text = ((!RoomData.IsTenTimes) ? "dt_slz_a" : "dt_slz");
-			m_BtnTenTime.target.spriteName = text;
-			m_BtnTenTime.normalSprite = text;
-			m_BtnTenTime.hoverSprite = text;
-			m_BtnTenTime.pressedSprite = text;
-			m_BtnTenTime.disabledSprite = text;
+			tenTimeSprite = ((!RoomData.IsTenTimes) ? "dt_slz_a" : "dt_slz");
+			m_BtnTenTime.target.spriteName = tenTimeSprite;
+			m_BtnTenTime.normalSprite = tenTimeSprite;
+			m_BtnTenTime.hoverSprite = tenTimeSprite;
+			m_BtnTenTime.pressedSprite = tenTimeSprite;
+			m_BtnTenTime.disabledSprite = tenTimeSprite;
 		}
 		else
 		{
