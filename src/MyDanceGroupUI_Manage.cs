@@ -52,8 +52,8 @@ public class MyDanceGroupUI_Manage : UnityEngine.MonoBehaviour
 		// Filled before the tab handlers can fire, because each of them hides everything in this
 		// list first.
 		SetContentGroup();
-		int num = m_BtnGroup.Length;
-		for (int i = 0; i < num; i++)
+		int btnCount = m_BtnGroup.Length;
+		for (int i = 0; i < btnCount; i++)
 		{
 			UICheckboxExtern uICheckboxExtern = m_BtnGroup[i];
 			if (uICheckboxExtern != null)
@@ -61,23 +61,23 @@ public class MyDanceGroupUI_Manage : UnityEngine.MonoBehaviour
 				// Re-adding to the grid can change the scale, so it is reset to one afterwards.
 				m_BtnGrid.AddItemToGrid(uICheckboxExtern.gameObject);
 				uICheckboxExtern.gameObject.transform.localScale = new UnityEngine.Vector3(1f, 1f, 1f);
-				MyDanceGroupUI_Manage_MyAuthType component = uICheckboxExtern.gameObject.GetComponent<MyDanceGroupUI_Manage_MyAuthType>();
-				UIImageButton component2 = uICheckboxExtern.gameObject.GetComponent<UIImageButton>();
+				MyDanceGroupUI_Manage_MyAuthType tabAuth = uICheckboxExtern.gameObject.GetComponent<MyDanceGroupUI_Manage_MyAuthType>();
+				UIImageButton imageButton = uICheckboxExtern.gameObject.GetComponent<UIImageButton>();
 				// Tabs with no required right, or without a button, stay enabled and keep their
 				// colour.
-				if (component != null && component.AuthType != PrideLor.Client.Common.AuthorityType.Auth_None && component2 != null)
+				if (tabAuth != null && tabAuth.AuthType != PrideLor.Client.Common.AuthorityType.Auth_None && imageButton != null)
 				{
-					component2.isEnabled = MyDanceGroupData.HasPower(component.AuthType);
-					UILabel componentInChildren = component2.GetComponentInChildren<UILabel>();
-					if (componentInChildren != null)
+					imageButton.isEnabled = MyDanceGroupData.HasPower(tabAuth.AuthType);
+					UILabel btnLabel = imageButton.GetComponentInChildren<UILabel>();
+					if (btnLabel != null)
 					{
-						if (!component2.isEnabled)
+						if (!imageButton.isEnabled)
 						{
-							componentInChildren.color = UnityEngine.Color.white;
+							btnLabel.color = UnityEngine.Color.white;
 						}
 						else
 						{
-							componentInChildren.color = m_BtnColor;
+							btnLabel.color = m_BtnColor;
 						}
 					}
 				}
@@ -142,21 +142,21 @@ public class MyDanceGroupUI_Manage : UnityEngine.MonoBehaviour
 		// the tab states checked again.
 		if (isSelf)
 		{
-			int num = m_BtnGroup.Length;
-			for (int i = 0; i < num; i++)
+			int btnCount = m_BtnGroup.Length;
+			for (int i = 0; i < btnCount; i++)
 			{
 				UICheckboxExtern uICheckboxExtern = m_BtnGroup[i];
 				if (uICheckboxExtern != null)
 				{
-					MyDanceGroupUI_Manage_MyAuthType component = uICheckboxExtern.gameObject.GetComponent<MyDanceGroupUI_Manage_MyAuthType>();
-					UIImageButton component2 = uICheckboxExtern.gameObject.GetComponent<UIImageButton>();
-					if (component != null && component.AuthType != PrideLor.Client.Common.AuthorityType.Auth_None && component2 != null)
+					MyDanceGroupUI_Manage_MyAuthType tabAuth = uICheckboxExtern.gameObject.GetComponent<MyDanceGroupUI_Manage_MyAuthType>();
+					UIImageButton imageButton = uICheckboxExtern.gameObject.GetComponent<UIImageButton>();
+					if (tabAuth != null && tabAuth.AuthType != PrideLor.Client.Common.AuthorityType.Auth_None && imageButton != null)
 					{
-						component2.isEnabled = MyDanceGroupData.HasPower(component.AuthType);
-						UILabel componentInChildren = component2.GetComponentInChildren<UILabel>();
-						if (componentInChildren != null)
+						imageButton.isEnabled = MyDanceGroupData.HasPower(tabAuth.AuthType);
+						UILabel btnLabel = imageButton.GetComponentInChildren<UILabel>();
+						if (btnLabel != null)
 						{
-							if (!component2.isEnabled)
+							if (!imageButton.isEnabled)
 							{
 								// If the open tab has just lost its right, the selection jumps to
 								// the first tab so the player cannot stay in a panel they can no
@@ -165,11 +165,11 @@ public class MyDanceGroupUI_Manage : UnityEngine.MonoBehaviour
 								{
 									m_BtnGroup[0].CheckedInstantly = true;
 								}
-								componentInChildren.color = UnityEngine.Color.white;
+								btnLabel.color = UnityEngine.Color.white;
 							}
 							else
 							{
-								componentInChildren.color = m_BtnColor;
+								btnLabel.color = m_BtnColor;
 							}
 						}
 					}
