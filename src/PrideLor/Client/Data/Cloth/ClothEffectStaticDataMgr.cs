@@ -20,9 +20,9 @@ namespace PrideLor.Client.Data.Cloth
 
 		public void Load(XQFileStream file)
 		{
-			ushort num = 0;
-			file.ReadUShort(ref num);
-			for (ushort i = 0; i < num; i++)
+			ushort count = 0;
+			file.ReadUShort(ref count);
+			for (ushort i = 0; i < count; i++)
 			{
 				ClothEffectInfo info = new ClothEffectInfo();
 				info.Load(file);
@@ -48,27 +48,27 @@ namespace PrideLor.Client.Data.Cloth
 				}
 			}
 
-			num = 0;
-			file.ReadUShort(ref num);
-			for (ushort i = 0; i < num; i++)
+			count = 0;
+			file.ReadUShort(ref count);
+			for (ushort i = 0; i < count; i++)
 			{
 				ClothEffectSuitInfo info = new ClothEffectSuitInfo();
 				info.Load(file);
 				m_ListSuitInfo.Add(info);
 			}
 
-			num = 0;
-			file.ReadUShort(ref num);
-			for (ushort i = 0; i < num; i++)
+			count = 0;
+			file.ReadUShort(ref count);
+			for (ushort i = 0; i < count; i++)
 			{
 				ClothEffectColorInfo info = new ClothEffectColorInfo();
 				info.Load(file);
 				m_DicColorInfo[info.m_ColorID] = info;
 			}
 
-			num = 0;
-			file.ReadUShort(ref num);
-			for (ushort i = 0; i < num; i++)
+			count = 0;
+			file.ReadUShort(ref count);
+			for (ushort i = 0; i < count; i++)
 			{
 				ClothEffectLevelUpInfo info = new ClothEffectLevelUpInfo();
 				info.Load(file);
