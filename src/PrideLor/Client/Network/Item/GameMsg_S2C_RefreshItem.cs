@@ -357,7 +357,7 @@ namespace PrideLor.Client.Network.Item
         {
             m_RoleID = DataIn.GetUInt();
             CEquipItem equip = null;
-            byte num = 0;
+            byte changeFlag = 0;
             UInt32 type = 0;
             for (int i = 0; i < 21; ++i)
             {
@@ -365,18 +365,18 @@ namespace PrideLor.Client.Network.Item
                 // slot's item.
                 equip = null;
 
-                num = DataIn.GetByte();
+                changeFlag = DataIn.GetByte();
                 // Flag 2 is followed by an item type and body. Flag 1 has no body. Any other value
                 // means unchanged. Flags 1 and 0 both store null, so m_EquipChange is what tells
                 // them apart.
-                if (num == 2)//更换了
+                if (changeFlag == 2)//更换了
                 {
                     m_EquipChange[i] = true;
                     type = DataIn.GetUInt();
                     equip = (CEquipItem)CItemBase.CreateItem(type);
                     equip.doDecode(DataIn);
                 }
-                else if (num == 1)	// 卸下装备
+                else if (changeFlag == 1)	// 卸下装备
                     m_EquipChange[i] = true;
                 else
                     m_EquipChange[i] = false;
