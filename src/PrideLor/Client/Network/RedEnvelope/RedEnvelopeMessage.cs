@@ -82,8 +82,8 @@ namespace PrideLor.Client.Network.RedEnvelope
 			m_IsOpen = DataIn.GetBool();
 			// Entries are appended without clearing, so reusing an instance keeps earlier
 			// envelopes.
-			ushort num = DataIn.GetUShort();
-			for (int i = 0; i < (int)num; i++)
+			ushort count = DataIn.GetUShort();
+			for (int i = 0; i < count; i++)
 			{
 				RedEnvelopeInfo item = new RedEnvelopeInfo();
 				item.doDecode(DataIn);
@@ -214,8 +214,8 @@ namespace PrideLor.Client.Network.RedEnvelope
 			// Total is a signed int, while the following player count is a ushort that sizes the
 			// list.
 			m_Total = DataIn.GetInt();
-			ushort num = DataIn.GetUShort();
-			for (int i = 0; i < (int)num; i++)
+			ushort count = DataIn.GetUShort();
+			for (int i = 0; i < count; i++)
 			{
 				RedEnvelope_PlayerDetailInfo item = new RedEnvelope_PlayerDetailInfo();
 				item.doDecode(DataIn);
