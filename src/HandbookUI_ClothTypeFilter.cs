@@ -34,12 +34,12 @@ public class HandbookUI_ClothTypeFilter : MonoBehaviour
     AllTypeHandbookData allTypeHandbookData = new AllTypeHandbookData(isBoy);
     for (int index = 0; index < this.mArrayBtn.Length; ++index)
     {
-      bool flag = allTypeHandbookData.GetHandbookCountByType(this.mArrayBtn[index].ClothType) > 0;
+      bool isShown = allTypeHandbookData.GetHandbookCountByType(this.mArrayBtn[index].ClothType) > 0;
       // The "All" button is always shown, even when no entries match.
       if (this.mArrayBtn[index].ClothType == HandbookClothTypeFilter.All)
-        flag = true;
-      this.mArrayBtn[index].gameObject.SetActive(flag);
-      if (flag)
+        isShown = true;
+      this.mArrayBtn[index].gameObject.SetActive(isShown);
+      if (isShown)
       {
         this.AddItemToGrid(this.mArrayBtn[index].gameObject, count);
         ++count;
@@ -54,13 +54,13 @@ public class HandbookUI_ClothTypeFilter : MonoBehaviour
   /// </summary>
   private void AddItemToGrid(GameObject go, int count)
   {
-    int num1 = count;
-    int num2 = 0;
+    int column = count;
+    int row = 0;
     if (this.m_Grid.MaxPerLine > 0)
     {
-      num1 = count % this.m_Grid.MaxPerLine;
-      num2 = count / this.m_Grid.MaxPerLine;
+      column = count % this.m_Grid.MaxPerLine;
+      row = count / this.m_Grid.MaxPerLine;
     }
-    go.transform.localPosition = new Vector3((float) ((double) this.m_Grid.CellWidth * (double) num1), (float) -((double) this.m_Grid.CellHeight * (double) num2), 0.0f);
+    go.transform.localPosition = new Vector3((float) ((double) this.m_Grid.CellWidth * (double) column), (float) -((double) this.m_Grid.CellHeight * (double) row), 0.0f);
   }
 }
