@@ -59,7 +59,7 @@ public class GuideOsuUI_Control : UIWnd
     this.m_GuideBtnSetting.SetActive(false);
     this.m_GuideSetting.SetActive(false);
     this.GetAllGuideDescription();
-    this.m_DescripIndex = (byte) 0;
+    this.m_DescripIndex = 0;
     this.SetDescription();
     // The coroutine runs on this window, so it only plays while this component is active.
     this.StartCoroutine(this.m_MatchControl.PlayGuideMusic());
@@ -71,12 +71,12 @@ public class GuideOsuUI_Control : UIWnd
 
   public void SetDescripIndex(byte descripIndex)
   {
-    if ((int) descripIndex == 0)
+    if (descripIndex == 0)
     {
-      if ((int) this.m_Round == 1)
-        this.m_DescripIndex = (byte) 8;
-      else if ((int) this.m_Round == 2)
-        this.m_DescripIndex = (byte) 11;
+      if (this.m_Round == 1)
+        this.m_DescripIndex = 8;
+      else if (this.m_Round == 2)
+        this.m_DescripIndex = 11;
     }
     else
       this.m_DescripIndex = descripIndex;
@@ -86,12 +86,12 @@ public class GuideOsuUI_Control : UIWnd
   private void GetAllGuideDescription()
   {
     this.m_DescripList.Clear();
-    string str1 = string.Empty;
+    string roleName = string.Empty;
     PlayerBase mainPlayer = CommonLogicData.MainPlayer;
     if ((UnityEngine.Object) mainPlayer != (UnityEngine.Object) null)
-      str1 = mainPlayer.RoleAttr.RoleName;
-    string str2 = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("Guide_Descrip_Osu_0", new string[2]{ string.Empty, str1 });
-    this.m_DescripList.Add(str2);
+      roleName = mainPlayer.RoleAttr.RoleName;
+    string firstDescription = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("Guide_Descrip_Osu_0", new string[2]{ string.Empty, roleName });
+    this.m_DescripList.Add(firstDescription);
     for (int index = 1; index < 15; ++index)
       this.m_DescripList.Add(PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("Guide_Descrip_Osu_" + index.ToString()));
   }
@@ -99,18 +99,18 @@ public class GuideOsuUI_Control : UIWnd
   private void SetDescription()
   {
     // Only these indices toggle bubbles in the FSM. Every other index only changes the text.
-    if ((int) this.m_DescripIndex == 5)
+    if (this.m_DescripIndex == 5)
       this.m_Fsm.SendEvent("OnShowClickBubble");
-    else if ((int) this.m_DescripIndex == 7)
+    else if (this.m_DescripIndex == 7)
       this.m_Fsm.SendEvent("OnHideClickBubble");
-    else if ((int) this.m_DescripIndex == 9)
+    else if (this.m_DescripIndex == 9)
       this.m_Fsm.SendEvent("OnShowSlideBubble");
-    else if ((int) this.m_DescripIndex == 10)
+    else if (this.m_DescripIndex == 10)
       this.m_Fsm.SendEvent("OnHideSlideBubble");
     // Shown again each time because OnClickNext hides the box whenever the NPC dance or a round
     // starts.
     this.m_DialogBox.SetActive(true);
-    this.m_Description.text = this.m_DescripList[(int) this.m_DescripIndex];
+    this.m_Description.text = this.m_DescripList[this.m_DescripIndex];
   }
 
   /// <summary>
@@ -119,44 +119,44 @@ public class GuideOsuUI_Control : UIWnd
   /// </summary>
   private void OnClickNext()
   {
-    if ((int) this.m_DescripIndex == 1)
+    if (this.m_DescripIndex == 1)
     {
       this.m_DialogBox.SetActive(false);
       this.m_MatchControl.NpcShowDance();
     }
-    else if ((int) this.m_DescripIndex == 6)
+    else if (this.m_DescripIndex == 6)
     {
       this.m_DialogHand.SetActive(false);
       this.m_Fsm.SendEvent("OnShowClickOperator");
     }
-    else if ((int) this.m_DescripIndex == 7)
+    else if (this.m_DescripIndex == 7)
     {
-      this.m_Round = (byte) 1;
+      this.m_Round = 1;
       this.m_DialogBox.SetActive(false);
       this.m_MatchControl.StartMatch(this.m_Round);
     }
-    else if ((int) this.m_DescripIndex == 9)
+    else if (this.m_DescripIndex == 9)
     {
       this.m_DialogHand.SetActive(false);
       this.m_Fsm.SendEvent("OnShowSlideOperator");
     }
-    else if ((int) this.m_DescripIndex == 10)
+    else if (this.m_DescripIndex == 10)
     {
-      this.m_Round = (byte) 2;
+      this.m_Round = 2;
       this.m_DialogBox.SetActive(false);
       this.m_MatchControl.StartMatch(this.m_Round);
     }
-    else if ((int) this.m_DescripIndex == 14)
+    else if (this.m_DescripIndex == 14)
     {
       GameMsg_C2S_CompleteTeachGuide msg = new GameMsg_C2S_CompleteTeachGuide();
-      NetworkMgr.SendMsg((GameMsgBase) msg);
+      NetworkMgr.SendMsg(msg);
       this.GuideToWorld();
     }
     else
     {
       ++this.m_DescripIndex;
       this.SetDescription();
-      if ((int) this.m_DescripIndex != 13)
+      if (this.m_DescripIndex != 13)
         return;
       this.m_GuideBtnSetting.SetActive(true);
     }
@@ -166,9 +166,9 @@ public class GuideOsuUI_Control : UIWnd
   {
     // Moves ahead one line and removes the input block that OnShowClickHand or OnShowSlideHand put
     // up.
-    int num = (int) this.m_DescripIndex + 1;
-    this.m_DescripIndex = (byte) num;
-    this.SetDescripIndex((byte) num);
+    int nextIndex = this.m_DescripIndex + 1;
+    this.m_DescripIndex = (byte) nextIndex;
+    this.SetDescripIndex((byte) nextIndex);
     this.m_DialogBlock.gameObject.SetActive(false);
   }
 
@@ -203,14 +203,14 @@ public class GuideOsuUI_Control : UIWnd
       if (!mainPlayer.RoleAttr.CompleteTeachGuide)
       {
         GameMsg_C2S_CompleteTeachGuide msg = new GameMsg_C2S_CompleteTeachGuide();
-        NetworkMgr.SendMsg((GameMsgBase) msg);
+        NetworkMgr.SendMsg(msg);
       }
       if ((UnityEngine.Object) CommonLogicData.NpcPlayer != (UnityEngine.Object) null)
       {
         PlayerBase npcPlayer = CommonLogicData.NpcPlayer;
         // The shared reference is cleared before destruction starts, so anything reading NpcPlayer
         // sees null while the coroutine runs.
-        CommonLogicData.NpcPlayer = (PlayerBase) null;
+        CommonLogicData.NpcPlayer = null;
         // Started on MainCoroutine instead of this window, so the coroutine does not depend on
         // this component staying alive.
         MainCoroutine.mainCoroutine.StartCoroutine(npcPlayer.DestroyPlayer());
@@ -218,7 +218,7 @@ public class GuideOsuUI_Control : UIWnd
       this.m_MatchControl.ReleaseMusic();
       BackToWorldData worldData = new BackToWorldData();
       worldData.m_SecondFlagToWorld = this.m_SecondFlagData;
-      SceneSwitchBase scene = (SceneSwitchBase) new WorldSceneSwitch(UIFlag.ui_world, worldData);
+      SceneSwitchBase scene = new WorldSceneSwitch(UIFlag.ui_world, worldData);
       SceneSwitchMgr.TrySwitch(scene);
     }
   }
