@@ -45,17 +45,17 @@ namespace PrideLor.Client.Logic.Itembag
                         '\n',
                         '\t'
                     };
-                    string text;
-                    while ((text = reader.ReadLine()) != null)
+                    string storedLine;
+                    while ((storedLine = reader.ReadLine()) != null)
                     {
                         // Each line is decrypted on its own, so Save must encrypt line by line to
                         // match.
-                        string text2 = PrideLor.Client.Common.XQConvert.Decrypt(text);
-                        text2 = text2.TrimStart(trimStart);
-                        text2 = text2.TrimEnd(trimEnd);
+                        string line = PrideLor.Client.Common.XQConvert.Decrypt(storedLine);
+                        line = line.TrimStart(trimStart);
+                        line = line.TrimEnd(trimEnd);
                         // Lines without a comma are skipped. A field that fails to parse becomes
                         // zero, so "abc,5" loads as column 0, grid 5.
-                        PrideLor.Client.Network.Item.MoveItemInfo moveItemInfo = this.ParseLine(text2);
+                        PrideLor.Client.Network.Item.MoveItemInfo moveItemInfo = this.ParseLine(line);
                         if (moveItemInfo != null)
                         {
                             this.mListNewItem.Add(moveItemInfo);
@@ -204,20 +204,20 @@ namespace PrideLor.Client.Logic.Itembag
         /// </summary>
         private PrideLor.Client.Network.Item.MoveItemInfo ParseLine(string line)
         {
-            string[] array = line.Split(new char[]
+            string[] fields = line.Split(new char[]
             {
                 ','
             });
             PrideLor.Client.Network.Item.MoveItemInfo result = null;
-            if (array.Length >= 2)
+            if (fields.Length >= 2)
             {
-                ushort value = 0;
-                ushort.TryParse(array[0], out value);
-                ushort value2 = 0;
-                ushort.TryParse(array[1], out value2);
+                ushort column = 0;
+                ushort.TryParse(fields[0], out column);
+                ushort index = 0;
+                ushort.TryParse(fields[1], out index);
                 result = new PrideLor.Client.Network.Item.MoveItemInfo();
-                result.mColumn = value;
-                result.mIndex = value2;
+                result.mColumn = column;
+                result.mIndex = index;
             }
             return result;
         }
