@@ -76,23 +76,23 @@ public class ActivityUI_OnLineTimeRewardItem : DragpanelItem
 
         // 奖励设置位置
 
-        int temp = info.m_listItem.Count;
+        int goodsCount = info.m_listItem.Count;
         // Money takes a grid cell of its own, like an item.
         if (info.m_nMoney > 0)
-            temp++;
+            goodsCount++;
 
         // Rounds up to whole rows, e.g. 5 goods with 4 per line gives 2 rows.
-        int temp2 = temp / m_RewardsGrid.MaxPerLine;
-        if (temp % m_RewardsGrid.MaxPerLine != 0)
-            temp2++;
+        int rowCount = goodsCount / m_RewardsGrid.MaxPerLine;
+        if (goodsCount % m_RewardsGrid.MaxPerLine != 0)
+            rowCount++;
 
         // Tier height is 80% of the cell height per row plus 80 units, e.g. 2 rows of 100 give
         // 240.
-        Vector3 temp3 = new Vector3(0f, temp2 * m_RewardsGrid.CellHeight * 0.8f, 0f);
-        temp3.y += 80f;
+        Vector3 tierOffset = new Vector3(0f, rowCount * m_RewardsGrid.CellHeight * 0.8f, 0f);
+        tierOffset.y += 80f;
 
         // Must run before the next tier is placed, since the control's position feeds that tier.
-        m_Control.SetRewardPos(temp3);
+        m_Control.SetRewardPos(tierOffset);
 
         // 刷新奖励内容
 
