@@ -164,27 +164,27 @@ public class UIClothEffectSign : MonoBehaviour {
 
         if (mShow == true)
         {
-            // The three backgrounds are exclusive: b2 is replaceable with a level, b3 replaceable
-            // at level 0, b4 any non-replaceable item.
-            bool b1 = !(mEffectLevel == 0);
+            // The three backgrounds are exclusive: showAllBg is replaceable with a level, showClothBg
+            // replaceable at level 0, showSealBg any non-replaceable item.
+            bool hasLevel = !(mEffectLevel == 0);
 
-            bool b2 = mCanReplace == true && b1 == true;
-            bool b3 = mCanReplace == true && b1 == false;
-            bool b4 = mCanReplace == false;
+            bool showAllBg = mCanReplace == true && hasLevel == true;
+            bool showClothBg = mCanReplace == true && hasLevel == false;
+            bool showSealBg = mCanReplace == false;
 
             if (m_bgAll != null)
             {
-                m_bgAll.SetActive(b2);
+                m_bgAll.SetActive(showAllBg);
             }
 
             if (m_bgCloth != null)
             {
-                m_bgCloth.SetActive(b3);
+                m_bgCloth.SetActive(showClothBg);
             }
 
             if (m_bgSeal != null)
             {
-                m_bgSeal.SetActive(b4);
+                m_bgSeal.SetActive(showSealBg);
             }
 
             if(m_IconSeal != null)
@@ -198,8 +198,8 @@ public class UIClothEffectSign : MonoBehaviour {
 
             if (m_SpriteEffectLevel != null)
             {
-                m_SpriteEffectLevel.gameObject.SetActive(b1);
-                if(b1 == true)
+                m_SpriteEffectLevel.gameObject.SetActive(hasLevel);
+                if(hasLevel == true)
                 {
                     // The sprite name comes from the level, so level 3 gives "fys_3"; that sprite
                     // must exist in the atlas.
