@@ -313,12 +313,12 @@ namespace PrideLor.Client.Network.CatWalk
 				{
 					uint teamID = DataIn.GetUInt();
 					List<TShowPlayerClothGroupProfile> listPlayers = null;
-					ushort num2 = DataIn.GetUShort();
+					ushort playerCount = DataIn.GetUShort();
 					// A team with no players is stored with a null list, not an empty one.
-					if( num2 > 0 )
+					if( playerCount > 0 )
 					{
 						listPlayers = new List<TShowPlayerClothGroupProfile>();
-						for( int j = 0; j < num2; ++j )
+						for( int j = 0; j < playerCount; ++j )
 						{
 							TShowPlayerClothGroupProfile p = new TShowPlayerClothGroupProfile();
 							p.doDecode( DataIn );
