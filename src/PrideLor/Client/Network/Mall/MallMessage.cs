@@ -660,8 +660,8 @@ namespace PrideLor.Client.Network.Mall
             {
                 strAskForRoleName = DataIn.GetPerfixString();
                 nAskForRoleID = DataIn.GetUInt();
-                ushort num0 = DataIn.GetUShort();
-                for (ushort j = 0; j < num0; j++)   
+                ushort selCount = DataIn.GetUShort();
+                for (ushort j = 0; j < selCount; j++)   
                 {
                     uint nType = DataIn.GetUInt();
                     byte nIndex = DataIn.GetByte();
