@@ -266,14 +266,14 @@ namespace UnityEngine
 
         public static Vector3 operator *(Quaternion rotation, Vector3 point)
         {
-            float num = rotation.x * 2f, num2 = rotation.y * 2f, num3 = rotation.z * 2f;
-            float num4 = rotation.x * num, num5 = rotation.y * num2, num6 = rotation.z * num3;
-            float num7 = rotation.x * num2, num8 = rotation.x * num3, num9 = rotation.y * num3;
-            float num10 = rotation.w * num, num11 = rotation.w * num2, num12 = rotation.w * num3;
+            float twoX = rotation.x * 2f, twoY = rotation.y * 2f, twoZ = rotation.z * 2f;
+            float xx = rotation.x * twoX, yy = rotation.y * twoY, zz = rotation.z * twoZ;
+            float xy = rotation.x * twoY, xz = rotation.x * twoZ, yz = rotation.y * twoZ;
+            float wx = rotation.w * twoX, wy = rotation.w * twoY, wz = rotation.w * twoZ;
             Vector3 result;
-            result.x = (1f - (num5 + num6)) * point.x + (num7 - num12) * point.y + (num8 + num11) * point.z;
-            result.y = (num7 + num12) * point.x + (1f - (num4 + num6)) * point.y + (num9 - num10) * point.z;
-            result.z = (num8 - num11) * point.x + (num9 + num10) * point.y + (1f - (num4 + num5)) * point.z;
+            result.x = (1f - (yy + zz)) * point.x + (xy - wz) * point.y + (xz + wy) * point.z;
+            result.y = (xy + wz) * point.x + (1f - (xx + zz)) * point.y + (yz - wx) * point.z;
+            result.z = (xz - wy) * point.x + (yz + wx) * point.y + (1f - (xx + yy)) * point.z;
             return result;
         }
 
