@@ -75,10 +75,10 @@ namespace UnityEngine
 
         public static Vector3 Normalize(Vector3 value)
         {
-            float num = value.magnitude;
-            if (num > kEpsilon)
+            float mag = value.magnitude;
+            if (mag > kEpsilon)
             {
-                return value / num;
+                return value / mag;
             }
             return zero;
         }
@@ -148,12 +148,12 @@ namespace UnityEngine
 
         public static Vector3 Project(Vector3 vector, Vector3 onNormal)
         {
-            float num = Dot(onNormal, onNormal);
-            if (num < float.Epsilon)
+            float sqrMag = Dot(onNormal, onNormal);
+            if (sqrMag < float.Epsilon)
             {
                 return zero;
             }
-            return onNormal * Dot(vector, onNormal) / num;
+            return onNormal * Dot(vector, onNormal) / sqrMag;
         }
 
         public static float Angle(Vector3 from, Vector3 to)
