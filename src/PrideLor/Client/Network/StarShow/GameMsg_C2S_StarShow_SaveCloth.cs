@@ -17,16 +17,16 @@ namespace PrideLor.Client.Network.StarShow
         /// </summary>
         public override bool doEncode(NetWriteBuffer DataOut)
         {
-            ushort num = 0;
+            ushort count = 0;
             if (this.m_Cloth != null)
             {
                 // The cast keeps only the low 16 bits, so 70000 groups would be sent as a count of
                 // 4464, and only that many entries would follow.
-                num = (ushort) this.m_Cloth.Count;
+                count = (ushort) this.m_Cloth.Count;
             }
-            DataOut.PutUShort(num);
+            DataOut.PutUShort(count);
             ClothGroupItemInfo info = null;
-            for (ushort i = 0; i < num; i++)
+            for (ushort i = 0; i < count; i++)
             {
                 info = this.m_Cloth[i];
                 // A null slot is written as a default group so the number of entries written still
