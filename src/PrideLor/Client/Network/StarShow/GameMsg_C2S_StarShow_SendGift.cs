@@ -16,15 +16,15 @@ namespace PrideLor.Client.Network.StarShow
         /// </summary>
         public override bool doEncode(NetWriteBuffer DataOut)
         {
-            ushort num = 0;
+            ushort count = 0;
             if (this.m_ItemList != null)
             {
                 // The cast keeps only the low 16 bits, so a list longer than 65535 is sent with a
                 // wrapped count and only that many ids follow.
-                num = (ushort) this.m_ItemList.Count;
+                count = (ushort) this.m_ItemList.Count;
             }
-            DataOut.PutUShort(num);
-            for (ushort i = 0; i < num; i++)
+            DataOut.PutUShort(count);
+            for (ushort i = 0; i < count; i++)
             {
                 DataOut.PutUInt(this.m_ItemList[i]);
             }
