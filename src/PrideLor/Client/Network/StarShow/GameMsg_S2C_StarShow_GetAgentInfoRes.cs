@@ -22,11 +22,11 @@ namespace PrideLor.Client.Network.StarShow
             this.m_AgentInfo.doDecode(DataIn);
             this.m_nFavor = DataIn.GetByte();
             this.m_nMaxFavor = DataIn.GetByte();
-            ushort num = DataIn.GetUShort();
+            ushort count = DataIn.GetUShort();
             // The array is sized from the count, so a count of zero gives an empty array rather
             // than null.
-            this.m_FinAnnounceArr = new int[num];
-            for (int i = 0; i < num; i++)
+            this.m_FinAnnounceArr = new int[count];
+            for (int i = 0; i < count; i++)
             {
                 this.m_FinAnnounceArr[i] = DataIn.GetInt();
             }
