@@ -27,10 +27,10 @@ namespace PrideLor.Client.Network.StarShow
             this.m_nMyRank = DataIn.GetUInt();
             this.m_nMyScore = DataIn.GetUInt();
             ClothGroupItemInfo item = null;
-            ushort num = DataIn.GetUShort();
+            ushort count = DataIn.GetUShort();
             // A count of zero yields an empty list, never null.
             this.m_ClothList = new List<ClothGroupItemInfo>();
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < count; i++)
             {
                 item = new ClothGroupItemInfo();
                 item.DoDecode(DataIn);
