@@ -24,8 +24,8 @@ namespace PrideLor.Client.Network.StarShow
             this.m_NeedShowTips = DataIn.GetBool();
             this.m_nAddFavor = DataIn.GetUInt();
             this.m_ItemList = new List<uint>();
-            ushort num = DataIn.GetUShort();
-            for (ushort i = 0; i < num; i++)
+            ushort count = DataIn.GetUShort();
+            for (ushort i = 0; i < count; i++)
             {
                 this.m_ItemList.Add(DataIn.GetUInt());
             }
