@@ -19,12 +19,12 @@ namespace PrideLor.Client.Network.StarShow
         public override bool doDecode(NetReadBuffer DataIn)
         {
             this.m_nMedalId = DataIn.GetUInt();
-            ushort num = DataIn.GetUShort();
+            ushort count = DataIn.GetUShort();
             StarShowMallInfo item = null;
             // A fresh list on every decode, so a count of zero leaves an empty list rather than
             // null, and no entries from an earlier decode carry over.
             this.m_InfoList = new List<StarShowMallInfo>();
-            for (ushort i = 0; i < num; i++)
+            for (ushort i = 0; i < count; i++)
             {
                 item = new StarShowMallInfo();
                 // Each entry reads its own fields from the shared buffer, so the entries must be
