@@ -22,8 +22,8 @@ namespace PrideLor.Client.Network.Wedding
             // Clear before filling, so decoding the same instance again never appends to old
             // tiers.
             m_WeddingGiftList.Clear();
-            ushort num = DataIn.GetUShort();
-            for (int i = 0; i < (int)num; i++)
+            ushort tierCount = DataIn.GetUShort();
+            for (int i = 0; i < tierCount; i++)
             {
                 WeddingGiftInfo weddingGiftInfo = new WeddingGiftInfo();
                 weddingGiftInfo.DoDecode(DataIn);
@@ -32,9 +32,9 @@ namespace PrideLor.Client.Network.Wedding
             // The server sends only each tier's lower bound, so each upper bound is one below the
             // next tier's minimum. For minimums 10, 30, 60 this gives ranges 10-29 and 30-59, and
             // the last tier keeps maxEnvelopeCount 0.
-            for (int i = 0; i < (int)num; i++)
+            for (int i = 0; i < tierCount; i++)
             {
-                if (i < (int)(num - 1))
+                if (i < tierCount - 1)
                 {
                     WeddingGiftInfo teddingGiftInfo = m_WeddingGiftList[i];
                     teddingGiftInfo.maxEnvelopeCount = m_WeddingGiftList[i + 1].minEnvelopeCount - 1;
