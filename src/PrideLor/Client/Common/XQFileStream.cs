@@ -171,11 +171,6 @@ namespace PrideLor.Client.Common
             return true;
         }
 
-        public bool ReadString2(ref string value, int len)
-        {
-            return ReadString(ref value, len);
-        }
-
         /// <summary>
         /// Saving is not done by the client: the stream only reads, so writes are ignored.
         /// </summary>

@@ -491,9 +491,9 @@ namespace PrideLor.Client.Data.Quest
             pfs.ReadUShort(ref m_nQuestID);
             UInt16 nNameLen = 0;
             pfs.ReadUShort(ref nNameLen);
-            // Each string is prefixed by a 16-bit length that ReadString2 consumes. nNameLen is
+            // Each string is prefixed by a 16-bit length that ReadString consumes. nNameLen is
             // reused for the description, prompt and final-word strings further down.
-            pfs.ReadString2(ref m_strQuestName, nNameLen);
+            pfs.ReadString(ref m_strQuestName, nNameLen);
             pfs.ReadByte(ref m_nType);
             pfs.ReadUShort(ref m_nNeedLevel);
             pfs.ReadUShort(ref m_nEndLevel);
@@ -547,11 +547,11 @@ namespace PrideLor.Client.Data.Quest
             // read string...
 
             pfs.ReadUShort(ref nNameLen);
-            pfs.ReadString2(ref m_strDesccription, nNameLen);
+            pfs.ReadString(ref m_strDesccription, nNameLen);
             pfs.ReadUShort(ref nNameLen);
-            pfs.ReadString2(ref m_strPrompts, nNameLen);
+            pfs.ReadString(ref m_strPrompts, nNameLen);
             pfs.ReadUShort(ref nNameLen);
-            pfs.ReadString2(ref m_strFinalWord, nNameLen);
+            pfs.ReadString(ref m_strFinalWord, nNameLen);
         }
 
 		public short QuestTarget
@@ -617,7 +617,7 @@ namespace PrideLor.Client.Data.Quest
             pfs.ReadUShort(ref m_nGroupID);
             UInt16 nNameLen = 0;
             pfs.ReadUShort(ref nNameLen);
-            pfs.ReadString2(ref m_strGroupName, nNameLen);
+            pfs.ReadString(ref m_strGroupName, nNameLen);
         }
     };
 

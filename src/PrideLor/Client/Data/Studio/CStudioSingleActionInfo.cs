@@ -10,17 +10,14 @@ namespace PrideLor.Client.Data.Studio
 
 		public string m_AnimationName = string.Empty;
 
-		/// <summary>
-		/// Names are read with ReadString2, unlike the ReadString used by the background table.
-		/// </summary>
 		public bool Load(ref XQFileStream file)
 		{
 			file.ReadUInt(ref this.m_ID);
 			ushort strLen = 0;
 			file.ReadUShort(ref strLen);
-			file.ReadString2(ref this.m_Name, strLen);
+			file.ReadString(ref this.m_Name, strLen);
 			file.ReadUShort(ref strLen);
-			file.ReadString2(ref this.m_AnimationName, strLen);
+			file.ReadString(ref this.m_AnimationName, strLen);
 			return true;
 		}
 	}

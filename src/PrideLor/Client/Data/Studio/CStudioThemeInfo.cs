@@ -39,7 +39,7 @@ namespace PrideLor.Client.Data.Studio
 			file.ReadByte(ref this.m_ID);
 			ushort strLen = 0;
 			file.ReadUShort(ref strLen);
-			file.ReadString2(ref this.m_ThemeName, strLen);
+			file.ReadString(ref this.m_ThemeName, strLen);
 			file.ReadByte(ref this.m_MaxPlayerCount);
 			file.ReadByte(ref this.m_ThemeInviteeType);
 			file.ReadUInt(ref this.m_ThemeDefaultBG);

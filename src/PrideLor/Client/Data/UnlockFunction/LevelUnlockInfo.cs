@@ -33,11 +33,11 @@ namespace PrideLor.Client.Data.UnlockFunction
             }
 
             ushort desNum = file.ReadUShort();//描述数量
-            // Each description is a ushort length, followed by ReadString2 of that length.
+            // Each description is a ushort length, followed by ReadString of that length.
             for (i = 0; i < desNum; i++)
             {
                 strlen = file.ReadUShort();
-                file.ReadString2(ref str, strlen);
+                file.ReadString(ref str, strlen);
                 m_Describe.Add(str);
             }
 
