@@ -40,18 +40,18 @@ namespace PrideLor.Client.Logic.Scene
             CommonLogicData.MainPlayer.IsToShow = true;
             CommonLogicData.MainPlayer.CurrentStyle = PlayerStyleType.World;
 
-            IUnityLogic gtul = CommonLogicData.UnityLogic;
-            if (gtul != null)
+            IUnityLogic unityLogic = CommonLogicData.UnityLogic;
+            if (unityLogic != null)
             {
                 IEnumerator itor;
 
-                itor = gtul.ShowUIAsync(UIFlag.ui_catwalkswitching, null);
+                itor = unityLogic.ShowUIAsync(UIFlag.ui_catwalkswitching, null);
                 while (itor.MoveNext())
                 {
                     yield return null;
                 }
 
-                itor = gtul.ShowUIAsync(UIFlag.ui_catwalkmain, null);
+                itor = unityLogic.ShowUIAsync(UIFlag.ui_catwalkmain, null);
                 while (itor.MoveNext())
                 {
                     yield return null;

@@ -59,10 +59,10 @@ namespace PrideLor.Client.Logic.Scene
         public override IScenceType AddComponent()
         {
             IScenceType scene = null;
-            IUnityLogic gtul = CommonLogicData.UnityLogic;
-            if (gtul != null)
+            IUnityLogic unityLogic = CommonLogicData.UnityLogic;
+            if (unityLogic != null)
             {
-                scene = gtul.AddCompent(ScenceType.CatWalkPK);
+                scene = unityLogic.AddCompent(ScenceType.CatWalkPK);
             }
             return scene;
         }
@@ -71,30 +71,30 @@ namespace PrideLor.Client.Logic.Scene
         {
             CommonLogicData.MainPlayer.CurrentStyle = PlayerStyleType.World;
 
-            IUnityLogic gtul = CommonLogicData.UnityLogic;
+            IUnityLogic unityLogic = CommonLogicData.UnityLogic;
             IEnumerator itor = null;
 
             // The switching screen may already be open from the catwalk lobby, so it is shown only
             // when absent.
-            if (false == gtul.IsInShowUI(UIFlag.ui_catwalkswitching))
+            if (false == unityLogic.IsInShowUI(UIFlag.ui_catwalkswitching))
             {
-                itor = gtul.ShowUIAsync(UIFlag.ui_catwalkswitching, null);
+                itor = unityLogic.ShowUIAsync(UIFlag.ui_catwalkswitching, null);
                 while (itor.MoveNext())
                 {
                     yield return null;
                 }
             }
 
-            itor = gtul.ShowUIAsync(UIFlag.ui_catwalkpk, null);
+            itor = unityLogic.ShowUIAsync(UIFlag.ui_catwalkpk, null);
             while (itor.MoveNext())
             {
                 yield return null;
             }
 
             // The PK screen becomes the main UI before the tempo mode screen opens over it.
-            gtul.SetMainUI(UIFlag.ui_catwalkpk);
+            unityLogic.SetMainUI(UIFlag.ui_catwalkpk);
 
-            itor = gtul.ShowUIAsync(UIFlag.ui_catwalktempomode, null);
+            itor = unityLogic.ShowUIAsync(UIFlag.ui_catwalktempomode, null);
             while (itor.MoveNext())
             {
                 yield return null;

@@ -52,10 +52,10 @@ namespace PrideLor.Client.Logic.Scene
         public override IScenceType AddComponent()
         {
             IScenceType scene = null;
-            IUnityLogic gtul = CommonLogicData.UnityLogic;
-            if (gtul != null)
+            IUnityLogic unityLogic = CommonLogicData.UnityLogic;
+            if (unityLogic != null)
             {
-                scene = gtul.AddCompent(ScenceType.CeremonyIn_Scene);
+                scene = unityLogic.AddCompent(ScenceType.CeremonyIn_Scene);
             }
 
             return scene;
@@ -63,10 +63,10 @@ namespace PrideLor.Client.Logic.Scene
 
         public override IEnumerator PrepareUIAndData()
         {
-            IUnityLogic gtul = CommonLogicData.UnityLogic;
-            if (null != gtul)
+            IUnityLogic unityLogic = CommonLogicData.UnityLogic;
+            if (null != unityLogic)
             {
-                IEnumerator itor = gtul.ShowUIAsync(Client.Common.UIFlag.ui_dancegroupceremony, null);
+                IEnumerator itor = unityLogic.ShowUIAsync(Client.Common.UIFlag.ui_dancegroupceremony, null);
                 while (itor.MoveNext())
                 {
                     yield return null;

@@ -56,10 +56,10 @@ namespace PrideLor.Client.Logic.Scene
         public override IScenceType AddComponent()
         {
             IScenceType scene = null;
-            IUnityLogic gtul = CommonLogicData.UnityLogic;
-            if (gtul != null)
+            IUnityLogic unityLogic = CommonLogicData.UnityLogic;
+            if (unityLogic != null)
             {
-                scene = gtul.AddCompent(ScenceType.CeremonyOut_Scene);
+                scene = unityLogic.AddCompent(ScenceType.CeremonyOut_Scene);
             }
 
             return scene;
@@ -80,16 +80,16 @@ namespace PrideLor.Client.Logic.Scene
             // unchanged.
             if (false == DanceGroupCeremonyData.m_bIsStartCeremony)
             {
-                IUnityLogic gtul = CommonLogicData.UnityLogic;
-                if (null != gtul)
+                IUnityLogic unityLogic = CommonLogicData.UnityLogic;
+                if (null != unityLogic)
                 {
-                    IEnumerator itor = gtul.ShowUIAsync(UIFlag.ui_dancegroupceremonyroom, null);
+                    IEnumerator itor = unityLogic.ShowUIAsync(UIFlag.ui_dancegroupceremonyroom, null);
                     while (itor.MoveNext())
                     {
                         yield return null;
                     }
 
-                    gtul.SetMainUI(UIFlag.ui_dancegroupceremonyroom);
+                    unityLogic.SetMainUI(UIFlag.ui_dancegroupceremonyroom);
                 }
             }
         }

@@ -29,10 +29,10 @@ namespace PrideLor.Client.Logic.Scene
         public override IScenceType AddComponent()
         {
             IScenceType scene = null;
-            IUnityLogic gtul = CommonLogicData.UnityLogic;
-            if (gtul != null)
+            IUnityLogic unityLogic = CommonLogicData.UnityLogic;
+            if (unityLogic != null)
             {
-                scene = gtul.AddCompent(ScenceType.Fairy_Scene);
+                scene = unityLogic.AddCompent(ScenceType.Fairy_Scene);
             }
             return scene;
         }
@@ -43,16 +43,16 @@ namespace PrideLor.Client.Logic.Scene
         /// </summary>
         public override IEnumerator PrepareUIAndData()
         {
-            IUnityLogic gtul = CommonLogicData.UnityLogic;
-            if (null != gtul)
+            IUnityLogic unityLogic = CommonLogicData.UnityLogic;
+            if (null != unityLogic)
             {
-                IEnumerator itor = gtul.ShowUIAsync(UIFlag.ui_dancegroup_fairy, null);
+                IEnumerator itor = unityLogic.ShowUIAsync(UIFlag.ui_dancegroup_fairy, null);
                 while (itor.MoveNext())
                 {
                     yield return null;
                 }
 
-                gtul.SetMainUI(UIFlag.ui_dancegroup_fairy);
+                unityLogic.SetMainUI(UIFlag.ui_dancegroup_fairy);
 
                 BackToWorldData data = DanceGroupFairyData.m_DataBackToWorld;
                 if (null != data)
@@ -71,7 +71,7 @@ namespace PrideLor.Client.Logic.Scene
                             dataRoomKick.m_bIsVIP = data.m_bIsVIP;
                             dataRoomKick.m_nVIPLevel = data.m_nVIPLevel;
 
-                            itor = gtul.ShowUIAsync(UIFlag.ui_roomkick, dataRoomKick);
+                            itor = unityLogic.ShowUIAsync(UIFlag.ui_roomkick, dataRoomKick);
                             while (itor.MoveNext())
                             {
                                 yield return null;

@@ -40,10 +40,10 @@ namespace PrideLor.Client.Logic.Scene
         public override IScenceType AddComponent()
         {
             IScenceType scene = null;
-            IUnityLogic gtul = CommonLogicData.UnityLogic;
-            if (gtul != null)
+            IUnityLogic unityLogic = CommonLogicData.UnityLogic;
+            if (unityLogic != null)
             {
-                scene = gtul.AddCompent(ScenceType.StarShow_Scene);
+                scene = unityLogic.AddCompent(ScenceType.StarShow_Scene);
             }
             return scene;
         }
@@ -54,16 +54,16 @@ namespace PrideLor.Client.Logic.Scene
             // The screen is opened with m_IsShowScene set to true and then made the main UI.
             StarShowParam param = new StarShowParam();
             param.m_IsShowScene = true;
-            IUnityLogic gtul = CommonLogicData.UnityLogic;
-            if (null != gtul)
+            IUnityLogic unityLogic = CommonLogicData.UnityLogic;
+            if (null != unityLogic)
             {
-                itor = gtul.ShowUIAsync(UIFlag.ui_starshow, param);
+                itor = unityLogic.ShowUIAsync(UIFlag.ui_starshow, param);
                 while (itor.MoveNext())
                 {
                     yield return null;
                 }
 
-                gtul.SetMainUI(UIFlag.ui_starshow);
+                unityLogic.SetMainUI(UIFlag.ui_starshow);
             }
             else
             {
