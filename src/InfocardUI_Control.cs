@@ -502,22 +502,22 @@ public class InfocardUI_Control : UIMenuWnd
 		interval = 2.0f;
 		startWatch = false;
 		// 资源释放
-		List<string> darrStringa = new List<string>();
+		List<string> aniNames = new List<string>();
 		if(m_boyAniList != null)
 		{
-			darrStringa.AddRange(m_boyAniList);
+			aniNames.AddRange(m_boyAniList);
 		}
 		
 		if(m_girlAniList != null)
 		{
-			darrStringa.AddRange(m_girlAniList);
+			aniNames.AddRange(m_girlAniList);
 		}
 		
 		// Every couple animation loaded for both roles is released before the models are
 		// destroyed. Calling this twice is harmless because the lists are set to null.
-		for(int i = 0; i < darrStringa.Count; ++i)
+		for(int i = 0; i < aniNames.Count; ++i)
 		{
-			AnimationLoader.ReleaseSingleAnimation(darrStringa[i]);
+			AnimationLoader.ReleaseSingleAnimation(aniNames[i]);
 		}
 		
 		m_boyAniList = null;
