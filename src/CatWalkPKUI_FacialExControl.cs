@@ -86,8 +86,8 @@ using PrideLor.Client.Logic.CatWalk;
         {
             m_dicRoleFacial.Add(nRoleID, new Queue<byte>());
         }
-        byte ntitai = 0;
-        m_dicRoleFacial[nRoleID].Enqueue(ntitai);
+        byte facialID = 0;
+        m_dicRoleFacial[nRoleID].Enqueue(facialID);
         PlayFacialAni(nRoleID);
     }
 
