@@ -249,7 +249,7 @@ public class MusicChooseUI_SongGrid : MonoBehaviour
 
         m_DragPanel.enabled = true;
 
-        ushort specon = 0;
+        ushort guideSongID = 0;
         if (NewGuideData.m_GuideQuestState < 4 && RoomData.IsHost)
         {
             if (NewGuideData.m_CurrentGuideStep == NewGuideStep.GuideTradition)
@@ -260,7 +260,7 @@ public class MusicChooseUI_SongGrid : MonoBehaviour
                     CMusicInfo mi = CMusicInfoManager.MusicDataMgr.GetMusicByID((ushort)NewGuideData.m_GuideQuestParam);
                     if (mi != null)
                     {
-                        specon = (ushort)NewGuideData.m_GuideQuestParam;
+                        guideSongID = (ushort)NewGuideData.m_GuideQuestParam;
                         m_DragPanel.enabled = false;
                     }
                 }
@@ -272,7 +272,7 @@ public class MusicChooseUI_SongGrid : MonoBehaviour
                     CMusicInfo mi = CMusicInfoManager.MusicDataMgr.GetMusicByID((ushort)NewGuideData.m_GuideQuestParam);
                     if (mi != null)
                     {
-                        specon = (ushort)NewGuideData.m_GuideQuestParam;
+                        guideSongID = (ushort)NewGuideData.m_GuideQuestParam;
                         m_DragPanel.enabled = false;
                     }
                 }
@@ -286,9 +286,9 @@ public class MusicChooseUI_SongGrid : MonoBehaviour
             MusicShowInfo info = m_showList[i];
             m_SongGrid.AddData(info);
 
-            if (specon != 0)
+            if (guideSongID != 0)
             {
-                if (info.musicID == specon)
+                if (info.musicID == guideSongID)
                 {
                     first = i;
                 }
