@@ -260,9 +260,9 @@ public class CHeartBeatMatch : CMatchBase
             float btime_3 = mStageInfo.mOffset_2 - ballEvadePerBeatTime;
             // Lead-in bars step back one beat at a time and stop once the time is no more than one
             // beat. Example: btime_3 2.0 s and a 0.5 s beat place bars at 1.5 s and 1.0 s only.
-            for (float tsightstart = btime_3 - btime_1; tsightstart > btime_1; tsightstart -= btime_1)
+            for (float barTime = btime_3 - btime_1; barTime > btime_1; barTime -= btime_1)
             {
-                AddRoundBar(tsightstart);
+                AddRoundBar(barTime);
             }
             float fAdjust = 0.5f;
             float fdelay = 0.1f;
