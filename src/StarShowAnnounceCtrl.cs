@@ -454,8 +454,8 @@ public class StarShowAnnounceCtrl : StarShowTableBase
     private void QueryWhetherNeedCharge()
     {
         string msg = SystemTips.GetTipsContent("Goods_AskForCharge");
-        string okin = SystemTips.GetTipsContent("All_Recharge");
-        TipsBoxMgr.ShowYesNoTipsBox(msg, okin, AskForCharge,null);
+        string rechargeText = SystemTips.GetTipsContent("All_Recharge");
+        TipsBoxMgr.ShowYesNoTipsBox(msg, rechargeText, AskForCharge,null);
     }
     private void AskForCharge()
     {
