@@ -157,10 +157,10 @@ public class ChatUI_ScrollAnCtrl : MonoBehaviour {
     private void ReCalculate(string txt) {
         // Resetting first means a new message never starts from where the previous tween stopped.
         m_LabelTran.localPosition = m_orgLabelPos;
-        Vector2 Printedxz = m_ContentLabel.font.CalculatePrintedSize(txt, m_ContentLabel.supportEncoding, m_ContentLabel.symbolStyle);
+        Vector2 printedSize = m_ContentLabel.font.CalculatePrintedSize(txt, m_ContentLabel.supportEncoding, m_ContentLabel.symbolStyle);
         // The printed size is in font units, so it is multiplied by the label's X scale to get
         // local distance.
-        float _width = Printedxz.x * m_LabelTran.localScale.x;
+        float _width = printedSize.x * m_LabelTran.localScale.x;
         Vector3 to = m_orgLabelPos - Vector3.right * (_width + m_Panel.clipRange.z);
         float during = (_width + m_Panel.clipRange.z) / m_Speed;
         m_TweenPosition = TweenPosition.Begin(m_ContentLabel.gameObject, during, to);
