@@ -236,31 +236,31 @@ using UnityEngine;
       }
       if (tempIndex < m_ListLabelItemCount.Count && m_ListLabelItemCount[tempIndex] != null)
       {
-        uint num = 0;
+        uint ownedMoney = 0;
         PlayerBase mainPlayer = CommonLogicData.MainPlayer;
         if (mainPlayer != null && mainPlayer.RoleAttr != null)
         {
           if (type == Money_Type.MB)
           {
-            num = mainPlayer.RoleAttr.Pt;
+            ownedMoney = mainPlayer.RoleAttr.Pt;
           }
           else if (type == Money_Type.MBbind)
           {
-            num = mainPlayer.RoleAttr.PtBind;
+            ownedMoney = mainPlayer.RoleAttr.PtBind;
           }
           else if (type == Money_Type.GoldCoin)
           {
-            num = mainPlayer.RoleAttr.Money;
+            ownedMoney = mainPlayer.RoleAttr.Money;
           }
         }
 
-        if (num >= count)
+        if (ownedMoney >= count)
         {
-          m_ListLabelItemCount[tempIndex].text = SystemTips.GetTipsContent("DanceGroup_ShopItemEnough", string.Empty, num.ToString(), count.ToString());
+          m_ListLabelItemCount[tempIndex].text = SystemTips.GetTipsContent("DanceGroup_ShopItemEnough", string.Empty, ownedMoney.ToString(), count.ToString());
         }
         else
         {
-          m_ListLabelItemCount[tempIndex].text = SystemTips.GetTipsContent("DanceGroup_ShopItemShort", string.Empty, num.ToString(), count.ToString());
+          m_ListLabelItemCount[tempIndex].text = SystemTips.GetTipsContent("DanceGroup_ShopItemShort", string.Empty, ownedMoney.ToString(), count.ToString());
         }
       }
       if (tempIndex < m_ListSpriteForbid.Count && m_ListSpriteForbid[tempIndex] != null)
