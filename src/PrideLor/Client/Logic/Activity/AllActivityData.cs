@@ -182,10 +182,10 @@ namespace PrideLor.Client.Logic.Activity
                     {
                         // This uses the player's actual item count of the configured type.
                         // HasItemReward uses the stored m_CoinCount instead.
-                        uint num = playerBase.RoleItem.GetAllItemTotalCount((byte)m_ItemRewardInfo.m_ItemType);
+                        uint itemCount = playerBase.RoleItem.GetAllItemTotalCount((byte)m_ItemRewardInfo.m_ItemType);
                         // Only the first tier's target is checked, so m_ListRewardInfo must hold
                         // at least one entry. An empty list throws here.
-                        if (num >= m_ItemRewardInfo.m_ListRewardInfo[0].m_nTarget)
+                        if (itemCount >= m_ItemRewardInfo.m_ListRewardInfo[0].m_nTarget)
                         {
                             iNum++;
                         }
