@@ -263,9 +263,9 @@ public class MagicArray_ExchangeControl :  NetMonoBehaviour
 		{
 			string moneyName = GetMoneyName(MagicArrayData.m_nExchangeMoneyType);
 
-			string num = MagicArrayData.m_nExchangeMoneyCount.ToString();
+			string costText = MagicArrayData.m_nExchangeMoneyCount.ToString();
 
-			string strTips = SystemTips.GetTipsContent("MagicArray_RefreshExchange", new string[]{string.Empty, num, moneyName});
+			string strTips = SystemTips.GetTipsContent("MagicArray_RefreshExchange", new string[]{string.Empty, costText, moneyName});
 
 			m_TipsCtrl.gameObject.SetActive(true);
 
