@@ -1262,8 +1262,8 @@ public class RoomUI_Control : UIMenuWnd
                 {
                     // The seat's open or closed look is taken from RoomData. This assumes the room
                     // data was updated for the new player before this handler runs.
-                    roomScene.ChangePosState((RoleRoomType)msgBack.m_PlayerInfo.m_nRoleType, (int)msgBack.m_PlayerInfo.m_nRolePos, RoomData.GetRoomPosState((RoleRoomType)msgBack.m_PlayerInfo.m_nRoleType, msgBack.m_PlayerInfo.m_nRolePos));
-                    roomScene.SetLightCurtainState((int)msgBack.m_PlayerInfo.m_nRolePos, (RoomTeamColor)msgBack.m_PlayerInfo.m_nRoleTeamColor);
+                    roomScene.ChangePosState((RoleRoomType)msgBack.m_PlayerInfo.m_nRoleType, msgBack.m_PlayerInfo.m_nRolePos, RoomData.GetRoomPosState((RoleRoomType)msgBack.m_PlayerInfo.m_nRoleType, msgBack.m_PlayerInfo.m_nRolePos));
+                    roomScene.SetLightCurtainState(msgBack.m_PlayerInfo.m_nRolePos, (RoomTeamColor)msgBack.m_PlayerInfo.m_nRoleTeamColor);
                     PlayVIPSound(msgBack.m_PlayerInfo.m_bIsVIP, msgBack.m_PlayerInfo.m_nVIPLevel);
                     PlayerBase playerObj = RoomData.GetRoomPlayerByID(msgBack.m_PlayerInfo.m_nRoleID);
                     if (playerObj != null)
@@ -1301,8 +1301,8 @@ public class RoomUI_Control : UIMenuWnd
                 RoomScene roomScene = CSceneBehaviour.Current.GetComponent<RoomScene>();
                 if (roomScene != null)
                 {
-                    roomScene.ChangePosState((RoleRoomType)msgBack.m_nRoleRoomType, (int)msgBack.m_nRoleRoomPos, RoomData.GetRoomPosState((RoleRoomType)msgBack.m_nRoleRoomType, msgBack.m_nRoleRoomPos));
-                    roomScene.SetLightCurtainState((int)msgBack.m_nRoleRoomPos, RoomTeamColor.NULL);
+                    roomScene.ChangePosState((RoleRoomType)msgBack.m_nRoleRoomType, msgBack.m_nRoleRoomPos, RoomData.GetRoomPosState((RoleRoomType)msgBack.m_nRoleRoomType, msgBack.m_nRoleRoomPos));
+                    roomScene.SetLightCurtainState(msgBack.m_nRoleRoomPos, RoomTeamColor.NULL);
                 }
             }
         }
@@ -1381,18 +1381,18 @@ public class RoomUI_Control : UIMenuWnd
                 RoomScene roomScene = CSceneBehaviour.Current.GetComponent<RoomScene>();
                 if (roomScene != null)
                 {
-                    roomScene.ChangePosState((RoleRoomType)msgBack.m_nSrcRoleRoomType, (int)msgBack.m_nSrcRoleRoomPos, RoomData.GetRoomPosState((RoleRoomType)msgBack.m_nSrcRoleRoomType, msgBack.m_nSrcRoleRoomPos));
-                    roomScene.ChangePosState((RoleRoomType)msgBack.m_nDesRoleRoomType, (int)msgBack.m_nDesRoleRoomPos, RoomData.GetRoomPosState((RoleRoomType)msgBack.m_nDesRoleRoomType, msgBack.m_nDesRoleRoomPos));
+                    roomScene.ChangePosState((RoleRoomType)msgBack.m_nSrcRoleRoomType, msgBack.m_nSrcRoleRoomPos, RoomData.GetRoomPosState((RoleRoomType)msgBack.m_nSrcRoleRoomType, msgBack.m_nSrcRoleRoomPos));
+                    roomScene.ChangePosState((RoleRoomType)msgBack.m_nDesRoleRoomType, msgBack.m_nDesRoleRoomPos, RoomData.GetRoomPosState((RoleRoomType)msgBack.m_nDesRoleRoomType, msgBack.m_nDesRoleRoomPos));
 
                     // A dancer leaving the stage clears the light curtain of the seat it left. An
                     // audience member moving up lights the destination seat in its team colour.
                     if (msgBack.m_nSrcRoleRoomType == (int)RoleRoomType.Dancer)
                     {
-                        roomScene.SetLightCurtainState((int)msgBack.m_nSrcRoleRoomPos, RoomTeamColor.NULL);
+                        roomScene.SetLightCurtainState(msgBack.m_nSrcRoleRoomPos, RoomTeamColor.NULL);
                     }
                     else if (msgBack.m_nSrcRoleRoomType == (int)RoleRoomType.Audience)
                     {
-                        roomScene.SetLightCurtainState((int)msgBack.m_nDesRoleRoomPos, (RoomTeamColor)msgBack.m_nRoleTeamColor);
+                        roomScene.SetLightCurtainState(msgBack.m_nDesRoleRoomPos, (RoomTeamColor)msgBack.m_nRoleTeamColor);
                     }
                 }
             }
@@ -1438,7 +1438,7 @@ public class RoomUI_Control : UIMenuWnd
                 RoomScene roomScene = CSceneBehaviour.Current.GetComponent<RoomScene>();
                 if (roomScene != null)
                 {
-                    roomScene.ChangePosState((RoleRoomType)msgBack.m_nRoleRoomType, (int)msgBack.m_nRoleRoomPos, (RoomPosState)msgBack.m_nRoomPosState, true);
+                    roomScene.ChangePosState((RoleRoomType)msgBack.m_nRoleRoomType, msgBack.m_nRoleRoomPos, (RoomPosState)msgBack.m_nRoomPosState, true);
                 }
             }
         }
