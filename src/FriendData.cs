@@ -422,7 +422,7 @@ public class NearbyPlayerUI_Item : DragpanelItem
         nameUILabel.color = VIPData.GetVIPNameColor(info.m_nVIPLevel, new Color(0f, 0f, 0f, 1f));
         // Distances above 1000 are shown in kilometres with one decimal, so 1530 becomes "1.5KM"
         // and 1000 stays "1000M".
-        distanceLabel.text = info.m_fDist > 1000.0f? (((float)info.m_fDist) / 1000.0f).ToString("0.0") + "KM" : ((int)info.m_fDist) + "M";
+        distanceLabel.text = info.m_fDist > 1000.0f? (info.m_fDist / 1000.0f).ToString("0.0") + "KM" : ((int)info.m_fDist) + "M";
         if (info.isStranger)
         {
            relationshipLabel.text = SystemTips.GetTipsContent("Fri_Stranger");
