@@ -434,7 +434,7 @@ public class HandbookUI_DetailCtrl : NetMonoBehaviour
             {
                 // Converts the position value to ItemCloth_Type through int, so both enums must
                 // share their numbering.
-                ret.Add((ItemCloth_Type)(int)itemInfo.GetClothPos());
+                ret.Add((ItemCloth_Type)itemInfo.GetClothPos());
             }
         }
         return ret;
@@ -450,7 +450,7 @@ public class HandbookUI_DetailCtrl : NetMonoBehaviour
             if (info != null)
             {
                 // The model was created with its sex, so the part loads as the item gives it.
-                IEnumerator itor = mPlayer.LoadBodyPartAsync(info.m_nType, (ItemCloth_Type)(int)info.GetClothPos(), info.m_strAtlas + ".clh", info.ExcludeItems);
+                IEnumerator itor = mPlayer.LoadBodyPartAsync(info.m_nType, (ItemCloth_Type)info.GetClothPos(), info.m_strAtlas + ".clh", info.ExcludeItems);
                 while (itor.MoveNext())
                 {
                     yield return null;
