@@ -622,7 +622,7 @@ namespace PrideLor.Client.Logic.Activity
             }
 
             m_OnLineTimeInfo.m_CurIndex = info.m_nIndex; //当前index
-            m_OnLineTimeInfo.m_CurTimeRemain = (float)info.m_nRemainTime; //剩余时间
+            m_OnLineTimeInfo.m_CurTimeRemain = info.m_nRemainTime; //剩余时间
         }
 
         //--领取在线时间奖励成功--//
