@@ -500,7 +500,7 @@ public class ItemBag_Item : DragpanelItem
 			{
 				float fillAmt = time / m_ItemBase.ItemInfo.m_nCooldownTime;
 				int temp = (int)(fillAmt * 100.0f);
-				fillAmt = (float)(temp) * 0.01f;
+				fillAmt = temp * 0.01f;
 				this.m_SpriteCoolDown.fillAmount = fillAmt;
 			}
 			else
