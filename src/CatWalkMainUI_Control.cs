@@ -342,8 +342,7 @@ public class CatWalkMainUI_Control : UIWnd
             // 直接报名
             GameMsg_C2S_TShow_SignUp msg = new GameMsg_C2S_TShow_SignUp();
             NetworkMgr.SendMsg(msg);
-            // Waits on a message id given as a raw number rather than a named GameMsgType.
-            MsgWaitMgr.StartWaiting((GameMsgType)11268);
+            MsgWaitMgr.StartWaiting(GameMsgType.MSG_S2C_TShow_SignUpRes);
         }
         else
         {

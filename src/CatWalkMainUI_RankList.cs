@@ -141,7 +141,7 @@ public class CatWalkMainUI_RankList : MonoBehaviour
             request.m_nPage = (uint)m_nCurPage;
             request.m_nCount = (uint)m_Control.ItemCount;
             NetworkMgr.SendMsg(request);
-            MsgWaitMgr.StartWaiting((GameMsgType)11278);
+            MsgWaitMgr.StartWaiting(GameMsgType.MSG_S2C_TShow_GetRankListRes);
         }
         else
         {

@@ -183,7 +183,7 @@ public class MyDanceGroupUI_Post : NetMonoBehaviour
                                 //直接进入
                                 PrideLor.Client.Network.DanceGroup.GameMsg_C2S_RequestEnterCeremony pMsg = new PrideLor.Client.Network.DanceGroup.GameMsg_C2S_RequestEnterCeremony();
                                 PrideLor.Client.Network.NetworkMgr.SendMsg(pMsg);
-                                PrideLor.Client.Logic.Loading.MsgWaitMgr.StartWaiting((GameMsgType)7007);
+                                PrideLor.Client.Logic.Loading.MsgWaitMgr.StartWaiting(GameMsgType.MSG_S2C_EnterCeremonyRes);
                             }
                             else
                             {

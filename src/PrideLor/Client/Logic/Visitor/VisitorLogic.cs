@@ -34,8 +34,7 @@ namespace PrideLor.Client.Logic.Visitor
         {
             GameMsg_C2S_RequestTouristReward msg = new GameMsg_C2S_RequestTouristReward();
             NetworkMgr.SendMsg(msg);
-            // Waits on the numeric message type passed here; it is not named in the shown code.
-            MsgWaitMgr.StartWaiting((GameMsgType)1315);
+            MsgWaitMgr.StartWaiting(GameMsgType.MSG_S2C_GetTouristRewardSuc);
         }
 
         private void ShowBindUserReward(GameMsgBase msg)
