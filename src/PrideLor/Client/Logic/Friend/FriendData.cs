@@ -26,7 +26,7 @@ namespace PrideLor.Client.Logic.Friend
 
         public static List<SearchItemInfo> m_SearchFirst = new List<SearchItemInfo>();
         public static Dictionary<FindFriendNameType, List<SearchItemInfo>> m_DicSearchSecondLevel = new Dictionary<FindFriendNameType, List<SearchItemInfo>>();
-        public static FindFriendType m_searchCurrentType = (FindFriendType)0;
+        public static FindFriendType m_searchCurrentType = FindFriendType.RoleId;
         public static byte[] m_searchCurrentItems = new byte[(int)FindFriendNameType.Max];
 
         public static List<NearbyPlayer> m_nearbyPlayerList = new List<NearbyPlayer>();
