@@ -181,7 +181,7 @@ namespace PrideLor.Client.Data.Chat
 		public ChatChannel GetSkinChannel(short id)
 		{
 			//如果没有皮肤表为0的记录，这里的默认id传0没效果
-			return GetSkinChannel(id, (ChatChannel)0);
+			return GetSkinChannel(id, ChatChannel.None);
 		}
 		
 		/// <summary>
