@@ -64,29 +64,29 @@ public class MallSpecialUI_GroupBuyingItem : DragpanelItem
             m_SalePrice.text = itemInfo.m_SalePrice.ToString();
             m_CustomCount.text = SystemTips.GetTipsContent("SpecialMall_GroupBuyingCustomCount", new string[] { string.Empty, itemInfo.m_CustomCount.ToString() });
 
-            // Only pay types 1, 4 and 3 map to a sprite; any other value keeps whatever sprite the
-            // row showed before.
-            if (itemInfo.m_OrgPayType == 1)
+            // Only the pay types Money, MoneyBind and Vip map to a sprite; any other value keeps
+            // whatever sprite the row showed before.
+            if (itemInfo.m_OrgPayType == (int)ItemPriceType.Money)
             {
                 m_OrgPayType.spriteName = "shangcheng_M";
             }
-            else if (itemInfo.m_OrgPayType == 4)
+            else if (itemInfo.m_OrgPayType == (int)ItemPriceType.MoneyBind)
             {
                 m_OrgPayType.spriteName = "shangcheng_M_bd";
             }
-            else if (itemInfo.m_OrgPayType == 3)
+            else if (itemInfo.m_OrgPayType == (int)ItemPriceType.Vip)
             {
                 m_OrgPayType.spriteName = "shangcheng_quan";
             }
-            if (itemInfo.m_SalePayType == 1)
+            if (itemInfo.m_SalePayType == (int)ItemPriceType.Money)
             {
                 m_SalePayType.spriteName = "shangcheng_M";
             }
-            else if (itemInfo.m_SalePayType == 4)
+            else if (itemInfo.m_SalePayType == (int)ItemPriceType.MoneyBind)
             {
                 m_SalePayType.spriteName = "shangcheng_M_bd";
             }
-            else if (itemInfo.m_SalePayType == 3)
+            else if (itemInfo.m_SalePayType == (int)ItemPriceType.Vip)
             {
                 m_SalePayType.spriteName = "shangcheng_quan";
             }
