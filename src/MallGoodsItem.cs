@@ -474,7 +474,7 @@ public class MallGoodsItem : MonoBehaviour
             m_iconGoods.transform.localPosition = m_OriIconGoodsPos + offSet;
             m_LoadingTexture.transform.localPosition = m_iconGoods.transform.localPosition + new Vector3(0, 0, -3);
         }
-        else if (m_mallGood.m_nPayType == 2)
+        else if (m_mallGood.m_nPayType == (int)Pay_Type.MBbindAndGlodCoinPencent)
         {
             m_iconGlodCoin.SetActive(true);
 
@@ -498,15 +498,15 @@ public class MallGoodsItem : MonoBehaviour
         }
         else
         {
-            if (m_mallGood.m_nPayType == 1)
+            if (m_mallGood.m_nPayType == (int)Pay_Type.MB)
             {
                 m_iconMB.SetActive(true);
             }
-            else if (m_mallGood.m_nPayType == 3)
+            else if (m_mallGood.m_nPayType == (int)Pay_Type.GlodCoin)
             {
                 m_iconGlodCoin.SetActive(true);
             }
-            else if (m_mallGood.m_nPayType == 4)
+            else if (m_mallGood.m_nPayType == (int)Pay_Type.MBbind)
             {
                 m_iconMBind.SetActive(true);
             }
