@@ -186,7 +186,7 @@ public class MallUtil
 				peddleGood.m_nSelIndex = aGood.m_nIndexInMap;
 
 				//单独管理原始价格和折扣
-				if (peddleGood.m_nPayType == 2)//代金券,不打折
+				if (peddleGood.m_nPayType == (int)GOODS_PAYTYPE.GPT_COUPON)//代金券,不打折
 				{
 					if (peddleGood.m_nSelIndex == 1)
 					{
