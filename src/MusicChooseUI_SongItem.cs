@@ -197,7 +197,7 @@ public class MusicChooseUI_SongItem : MonoBehaviour
             m_LevelNormal.SetActive(false);
             m_LevelHard.SetActive(false);
 
-            if ((byte)info.musicStar == 0)
+            if (info.musicStar == SongStar.None)
             {
                 m_GoNoStarEasy.SetActive(true);
                 m_GoStarInfoEasy.SetActive(false);
@@ -231,7 +231,7 @@ public class MusicChooseUI_SongItem : MonoBehaviour
             m_LevelNormal.SetActive(true);
             m_LevelHard.SetActive(false);
 
-            if ((byte)info.musicStar == 0)
+            if (info.musicStar == SongStar.None)
             {
                 m_GoNoStarNormal.SetActive(true);
                 m_GoStarInfoNormal.SetActive(false);
@@ -265,7 +265,7 @@ public class MusicChooseUI_SongItem : MonoBehaviour
             m_LevelNormal.SetActive(false);
             m_LevelHard.SetActive(true);
 
-            if ((byte)info.musicStar == 0)
+            if (info.musicStar == SongStar.None)
             {
                 m_GoNoStarHard.SetActive(true);
                 m_GoStarInfoHard.SetActive(false);
