@@ -341,41 +341,41 @@ public class LobbyUI_DRoomItem : MonoBehaviour
                 }
             }
 
-            // Mode id 0 means random; ids 1 to 8 follow the mode order used for invitations; other
-            // ids leave the previous text.
-            if (roomInfo.m_nModeID == 0)
+            // RandomMode shows the random text; the playable modes Taiko to SuperOsu follow the mode
+            // order used for invitations; other ids leave the previous text.
+            if (roomInfo.m_nModeID == (byte)SongMode.RandomMode)
 			{
 				m_RoomMode.text = SystemTips.GetTipsContent("Room_ModeRandom");
 			}
-			else if (roomInfo.m_nModeID == 1)
+			else if (roomInfo.m_nModeID == (byte)SongMode.Taiko)
 			{
 				m_RoomMode.text = SystemTips.GetTipsContent("All_TaikoMode");
 			}
-			else if (roomInfo.m_nModeID == 2)
+			else if (roomInfo.m_nModeID == (byte)SongMode.Tradition)
 			{
 				m_RoomMode.text = SystemTips.GetTipsContent("All_TraditionMode");
 			}
-			else if (roomInfo.m_nModeID == 3)
+			else if (roomInfo.m_nModeID == (byte)SongMode.Osu)
 			{
 				m_RoomMode.text = SystemTips.GetTipsContent("All_OsuMode");
 			}
-			else if (roomInfo.m_nModeID == 4)
+			else if (roomInfo.m_nModeID == (byte)SongMode.Rhythm)
 			{
 				m_RoomMode.text = SystemTips.GetTipsContent("All_RhythmMode");
 			}
-			else if (roomInfo.m_nModeID == 5)
+			else if (roomInfo.m_nModeID == (byte)SongMode.HeartBeat)
 			{
 				m_RoomMode.text = SystemTips.GetTipsContent("All_HeartBeatMode");
 			}
-			else if (roomInfo.m_nModeID == 6)
+			else if (roomInfo.m_nModeID == (byte)SongMode.Audition)
 			{
 				m_RoomMode.text = SystemTips.GetTipsContent("All_AuditionMode");
 			}
-			else if (roomInfo.m_nModeID == 7)
+			else if (roomInfo.m_nModeID == (byte)SongMode.Rainbow)
 			{
 				m_RoomMode.text = SystemTips.GetTipsContent("All_RainbowMode");
 			}	
-			else if (roomInfo.m_nModeID == 8)
+			else if (roomInfo.m_nModeID == (byte)SongMode.SuperOsu)
 			{
 				m_RoomMode.text = SystemTips.GetTipsContent("All_SuperOsuMode");
 			}	
