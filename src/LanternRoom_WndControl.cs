@@ -542,9 +542,9 @@ public class LanternRoom_WndControl : NetMonoBehaviour
 		{
 			m_LabelSong.text = RoomData.ChoosedSongName;
 			string modeName = string.Empty;
-			// Mode value 0 means random mode; any other value is looked up as a model ID, and an
-			// unknown ID leaves the label empty.
-			if ((byte)RoomData.ChoosedSongMode == 0)
+			// SongMode.RandomMode shows the random text; any other mode is looked up as a model ID,
+			// and an unknown ID leaves the label empty.
+			if (RoomData.ChoosedSongMode == SongMode.RandomMode)
 			{
 				modeName = SystemTips.GetTipsContent("Room_ModeRandom");
 			}
