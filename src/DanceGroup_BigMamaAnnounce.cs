@@ -4,6 +4,7 @@ using PrideLor.Client.Logic.DanceGroup;
 using PrideLor.Client.Data.Tips;
 using static PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Model;
+using PrideLor.Client.Common;
 
 /// <summary>
 /// Event announcement line: centred if it fits the clip panel, otherwise scrolled left in a loop
@@ -41,7 +42,7 @@ public class DanceGroup_BigMamaAnnounce : MonoBehaviour
 		else if(DanceGroupBigMamaData.m_nCurActivityState == (int)EBigMamaActivityState.IN_PROGRESS)
 		{
 			string strModel = string.Empty;
-			if(DanceGroupBigMamaData.m_nCurStageMode == 0)
+			if(DanceGroupBigMamaData.m_nCurStageMode == (byte)SongMode.RandomMode)
 			{
 				strModel = SystemTips.GetTipsContent("Room_ModeRandom");
 			}
