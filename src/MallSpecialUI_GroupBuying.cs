@@ -354,17 +354,17 @@ public class MallSpecialUI_GroupBuying : NetMonoBehaviour
 
     private void CheckCountDown(bool startCountDown)
     {
-        // States 1 and 2 tick the countdown, 3 shows finished, and anything else shows not open.
-        // Passing false only pauses ticking for states 1 and 2.
-        if (MallSpecialData.m_GroupBuyingState == 1)
+        // BeforeShowtime and ShowTime tick the countdown, AfterShowtime shows finished, and anything
+        // else shows not open. Passing false only pauses ticking for BeforeShowtime and ShowTime.
+        if (MallSpecialData.m_GroupBuyingState == (int)MallSpecialOpenState.BeforeShowtime)
         {
             m_NeedCountDown = startCountDown;
         }
-        else if (MallSpecialData.m_GroupBuyingState == 2)
+        else if (MallSpecialData.m_GroupBuyingState == (int)MallSpecialOpenState.ShowTime)
         {
             m_NeedCountDown = startCountDown;
         }
-        else if (MallSpecialData.m_GroupBuyingState == 3)
+        else if (MallSpecialData.m_GroupBuyingState == (int)MallSpecialOpenState.AfterShowtime)
         {
             m_NeedCountDown = false;
             m_CountDown.text = SystemTips.GetTipsContent("SpecialMall_GroupBuyingFinish");
@@ -386,12 +386,12 @@ public class MallSpecialUI_GroupBuying : NetMonoBehaviour
 
 			if (mGT.Day > 0)
 			{
-				if (MallSpecialData.m_GroupBuyingState == 1)
+				if (MallSpecialData.m_GroupBuyingState == (int)MallSpecialOpenState.BeforeShowtime)
 				{
 					m_CountDown.text = SystemTips.GetTipsContent("SpecialMall_GroupBuyingComingSoonCD_1", new string[] { string.Empty,
 						mGT.Day.ToString(), mGT.Hour.ToString(), mGT.Minute.ToString() });
 				}
-				else if (MallSpecialData.m_GroupBuyingState == 2)
+				else if (MallSpecialData.m_GroupBuyingState == (int)MallSpecialOpenState.ShowTime)
 				{
 					m_CountDown.text = SystemTips.GetTipsContent("SpecialMall_GroupBuyingOnSaleCD_1", new string[] { string.Empty,
 						mGT.Day.ToString(), mGT.Hour.ToString(), mGT.Minute.ToString() });
@@ -399,12 +399,12 @@ public class MallSpecialUI_GroupBuying : NetMonoBehaviour
 			}
 			else
 			{
-				if (MallSpecialData.m_GroupBuyingState == 1)
+				if (MallSpecialData.m_GroupBuyingState == (int)MallSpecialOpenState.BeforeShowtime)
 				{
 					m_CountDown.text = SystemTips.GetTipsContent("SpecialMall_GroupBuyingComingSoonCD_2", new string[] { string.Empty,
 						mGT.Hour.ToString(), mGT.Minute.ToString(), mGT.Second.ToString() });
 				}
-				else if (MallSpecialData.m_GroupBuyingState == 2)
+				else if (MallSpecialData.m_GroupBuyingState == (int)MallSpecialOpenState.ShowTime)
 				{
 					m_CountDown.text = SystemTips.GetTipsContent("SpecialMall_GroupBuyingOnSaleCD_2", new string[] { string.Empty,
 						mGT.Hour.ToString(), mGT.Minute.ToString(), mGT.Second.ToString() });
@@ -413,10 +413,10 @@ public class MallSpecialUI_GroupBuying : NetMonoBehaviour
 		}
 		else 
 		{
-			// When the timer runs out it stops ticking. In state 1 the page is reloaded so the
-			// server can report that the sale has opened.
+			// When the timer runs out it stops ticking. In BeforeShowtime the page is reloaded so
+			// the server can report that the sale has opened.
 			m_NeedCountDown = false;
-            if (MallSpecialData.m_GroupBuyingState == 1)
+            if (MallSpecialData.m_GroupBuyingState == (int)MallSpecialOpenState.BeforeShowtime)
             {
                 RequestGroupBuyingCurPage();
             }
