@@ -130,17 +130,17 @@ public class MallSpecialUI_GroupBuying : NetMonoBehaviour
             itemInfo.m_Item.m_nItemID, (ushort)buyCount, itemInfo.m_Item.m_nMatune);
 
         string paytype = string.Empty;
-        // Pay type codes: 1 uses the SpecialMall_M tip, 4 SpecialMall_BM, 3 SpecialMall_Gold. Any
-        // other code leaves the currency text empty.
-        if (itemInfo.m_SalePayType == 1)
+        // Pay types: PayByM uses the SpecialMall_M tip, PayByBM SpecialMall_BM, PayByGold
+        // SpecialMall_Gold. Any other code leaves the currency text empty.
+        if (itemInfo.m_SalePayType == (int)MallSpecialData.SpecialGoodsUnit.PayByM)
         {
             paytype = SystemTips.GetTipsContent("SpecialMall_M");
         }
-        else if (itemInfo.m_SalePayType == 4)
+        else if (itemInfo.m_SalePayType == (int)MallSpecialData.SpecialGoodsUnit.PayByBM)
         {
             paytype = SystemTips.GetTipsContent("SpecialMall_BM");
         }
-        else if (itemInfo.m_SalePayType == 3)
+        else if (itemInfo.m_SalePayType == (int)MallSpecialData.SpecialGoodsUnit.PayByGold)
         {
             paytype = SystemTips.GetTipsContent("SpecialMall_Gold");
         }
