@@ -102,9 +102,9 @@ public class MallSpecialUI_GroupBuyingItem : DragpanelItem
             }
             else
             {
-                // The buy button is enabled only when the group-buy state equals 2; the buy-all
+                // The buy button is enabled only in the group-buy state ShowTime; the buy-all
                 // button keeps its current state here.
-                m_BtnBuy.isEnabled = MallSpecialData.m_GroupBuyingState == 2 ? true : false;
+                m_BtnBuy.isEnabled = MallSpecialData.m_GroupBuyingState == (int)MallSpecialOpenState.ShowTime ? true : false;
                 m_BtnWord.text = SystemTips.GetTipsContent("SpecialMall_NotYetBuy");
             }
 

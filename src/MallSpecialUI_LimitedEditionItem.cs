@@ -70,10 +70,10 @@ public class MallSpecialUI_LimitedEditionItem : DragpanelItem {
             }
             else
             {
-                // Buying is only enabled while stock remains and the limited-edition state equals
-                // 2; an already-bought item stays disabled whatever the stock.
+                // Buying is only enabled while stock remains and the limited-edition state is
+                // ShowTime; an already-bought item stays disabled whatever the stock.
                 if (itemInfo.m_Remainder > 0)
-                    m_BtnBuy.isEnabled = PrideLor.Client.Logic.Mall.MallSpecialData.m_LimitedEditionState == 2 ? true : false;
+                    m_BtnBuy.isEnabled = PrideLor.Client.Logic.Mall.MallSpecialData.m_LimitedEditionState == (int)PrideLor.Client.Logic.Mall.MallSpecialOpenState.ShowTime ? true : false;
                 else
                     m_BtnBuy.isEnabled = false;
                 m_BtnWord.text = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("SpecialMall_NotYetBuy");

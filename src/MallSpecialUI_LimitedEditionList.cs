@@ -22,12 +22,12 @@ public class MallSpecialUI_LimitedEditionList : MonoBehaviour {
     private bool m_Loading = false;
     public bool Loading 
     {
-        // Setting false starts a 30 second countdown only when the state is 2; setting true or any
-        // other state stops the timer, so no refresh fires mid-load.
+        // Setting false starts a 30 second countdown only when the state is ShowTime; setting true
+        // or any other state stops the timer, so no refresh fires mid-load.
         set
         {
             m_Loading = value;
-            if (!m_Loading && PrideLor.Client.Logic.Mall.MallSpecialData.m_LimitedEditionState == 2)
+            if (!m_Loading && PrideLor.Client.Logic.Mall.MallSpecialData.m_LimitedEditionState == (int)PrideLor.Client.Logic.Mall.MallSpecialOpenState.ShowTime)
                 m_RefreshTime = 30f;
             else
                 m_RefreshTime = 0f;

@@ -59,13 +59,13 @@ namespace PrideLor.Client.Logic.Mall
 
         /// <summary>
         /// elapsedTime uses the same unit as the CD fields. A countdown runs only while its state
-        /// is neither 0 nor 3 and time remains, and it stops at 0. For example, 0.5 left minus 0.8
-        /// elapsed gives 0, never a negative value.
+        /// is neither 0 nor AfterShowtime and time remains, and it stops at 0. For example, 0.5
+        /// left minus 0.8 elapsed gives 0, never a negative value.
         /// </summary>
         public static void UpdateCDTime(float elapsedTime)
         {
             if (m_GroupBuyingState != 0 &&
-                m_GroupBuyingState != 3 &&
+                m_GroupBuyingState != (int)MallSpecialOpenState.AfterShowtime &&
                 m_GroupBuyingCD > 0)
             {
                 m_GroupBuyingCD -= elapsedTime;
@@ -76,7 +76,7 @@ namespace PrideLor.Client.Logic.Mall
             }
 
             if (m_LimitedEditionState != 0 &&
-                m_LimitedEditionState != 3 &&
+                m_LimitedEditionState != (int)MallSpecialOpenState.AfterShowtime &&
                 m_LimitedEditionCD > 0)
             {
                 m_LimitedEditionCD -= elapsedTime;
