@@ -259,27 +259,28 @@ namespace PrideLor.Client.Network.Mall
         }
 
         /// <summary>
-        /// Adds m_nPrice * m_nDiscount / 100 to a currency total. Pay type 1 goes to points, types
-        /// 2 and 3 both go to money, and type 4 goes to bound points. Any other pay type adds no
-        /// cost but the good is still stored. Integer division truncates: 99 * 50 / 100 = 49.
+        /// Adds m_nPrice * m_nDiscount / 100 to a currency total. Pay type MB goes to points,
+        /// MBbindAndGlodCoinPencent and GlodCoin both go to money, and MBbind goes to bound points.
+        /// Any other pay type adds no cost but the good is still stored. Integer division
+        /// truncates: 99 * 50 / 100 = 49.
         /// </summary>
         public void Add(MallGood aGood)
         {
             if (null != aGood && null != m_aSelGoodMap)
             {
-                if (aGood.m_nPayType == 1)
+                if (aGood.m_nPayType == (byte)Pay_Type.MB)
                 {
                     m_nPt = m_nPt + aGood.m_nPrice * aGood.m_nDiscount / 100;
                 }
-                else if (aGood.m_nPayType == 2)
+                else if (aGood.m_nPayType == (byte)Pay_Type.MBbindAndGlodCoinPencent)
                 {
                     m_nMoney = m_nMoney + aGood.m_nPrice * aGood.m_nDiscount / 100;
                 }
-                else if (aGood.m_nPayType == 3)
+                else if (aGood.m_nPayType == (byte)Pay_Type.GlodCoin)
                 {
                     m_nMoney = m_nMoney + aGood.m_nPrice * aGood.m_nDiscount / 100;
                 }
-                else if (aGood.m_nPayType == 4)
+                else if (aGood.m_nPayType == (byte)Pay_Type.MBbind)
                 {
                     m_nPtBind = m_nPtBind + aGood.m_nPrice * aGood.m_nDiscount / 100;
                 }
@@ -304,19 +305,19 @@ namespace PrideLor.Client.Network.Mall
                 if (null != aGood)
                 {
                     uint nCost = aGood.m_nPrice * aGood.m_nDiscount / 100;
-                    if (aGood.m_nPayType == 1)
+                    if (aGood.m_nPayType == (byte)Pay_Type.MB)
                     {
                         m_nPt = (m_nPt > nCost) ? m_nPt - nCost : 0;
                     }
-                    else if (aGood.m_nPayType == 2)
+                    else if (aGood.m_nPayType == (byte)Pay_Type.MBbindAndGlodCoinPencent)
                     {
                         m_nMoney = (m_nMoney > nCost) ? m_nMoney - nCost : 0;
                     }
-                    else if (aGood.m_nPayType == 3)
+                    else if (aGood.m_nPayType == (byte)Pay_Type.GlodCoin)
                     {
                         m_nMoney = (m_nMoney > nCost) ? m_nMoney - nCost : 0;
                     }
-                    else if (aGood.m_nPayType == 4)
+                    else if (aGood.m_nPayType == (byte)Pay_Type.MBbind)
                     {
                         m_nPtBind = (m_nPtBind > nCost) ? m_nPtBind - nCost : 0;
                     }
