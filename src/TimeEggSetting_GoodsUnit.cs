@@ -272,10 +272,10 @@ public class TimeEggSetting_GoodsUnit : MonoBehaviour
             m_iconMB.SetActive(true);
             m_labelValue2.text = "--";
         }
-        else if (m_mallGood.m_nPayType == 2)  //绑矿和米币
+        else if (m_mallGood.m_nPayType == (byte)Pay_Type.MBbindAndGlodCoinPencent)  //绑矿和米币
         {
             m_price1.SetActive(true);
-            // Pay type 2 shows two lines: the usable bind-currency share as a percentage, and the
+            // This pay type shows two lines: the usable bind-currency share as a percentage, and the
             // full price with the gold icon raised 20 units.
             m_labelValue1.text = m_mallGood.m_nUseChangePercent + "%";
             m_price2.SetActive(true);
@@ -286,15 +286,15 @@ public class TimeEggSetting_GoodsUnit : MonoBehaviour
         }
         else
         {
-            if (m_mallGood.m_nPayType == 1) //米币
+            if (m_mallGood.m_nPayType == (byte)Pay_Type.MB) //米币
             {
                 m_iconMB.SetActive(true);
             }
-            else if (m_mallGood.m_nPayType == 4)//绑矿
+            else if (m_mallGood.m_nPayType == (byte)Pay_Type.MBbind)//绑矿
             {
                 m_iconBindMB.SetActive(true);
             }
-            else if (m_mallGood.m_nPayType == 3)//金币
+            else if (m_mallGood.m_nPayType == (byte)Pay_Type.GlodCoin)//金币
             {
                 m_iconMoney.SetActive(true);
             }
