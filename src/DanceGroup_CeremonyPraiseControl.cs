@@ -124,16 +124,17 @@ public class DanceGroup_CeremonyPraiseControl : MonoBehaviour
         // then cast to uint. For example, a cost of 10 and a count of 999 gives 9990.
         uint nCost = (uint)(m_nUnitCost * m_nInputNum);
         string strCost = string.Empty;
-        // Pay type 1, 3 and 2 each choose a currency name; any other type leaves the name empty.
-        if (m_nPayType == 1)
+        // Pay types MB, MBbind and GoldCoin each choose a currency name; any other type leaves the
+        // name empty.
+        if (m_nPayType == (byte)Money_Type.MB)
         {
             strCost = SystemTips.GetTipsContent("Goods_Mcoin");
         }
-        else if (m_nPayType == 3)
+        else if (m_nPayType == (byte)Money_Type.MBbind)
         {
             strCost = SystemTips.GetTipsContent("Goods_MbindCoin");
         }
-        else if (m_nPayType == 2)
+        else if (m_nPayType == (byte)Money_Type.GoldCoin)
         {
             strCost = SystemTips.GetTipsContent("Goods_Gold");
         }
