@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using PrideLor.Client.Network.Room;
 using PrideLor.Client.Network.Mall;
+using PrideLor.Client.Common;
 
 namespace PrideLor.Client.Network.DanceGroup
 {
@@ -470,18 +471,18 @@ namespace PrideLor.Client.Network.DanceGroup
 			m_nRequestMoneyCount = DataIn.GetUInt();
 			m_nRequestContribution = DataIn.GetUInt();
 			
-			// Copies the price into the base class's currency field that matches the type byte: 1
-			// fills m_nMBCount, 3 fills m_nBindMBCount and 2 fills m_nGoldCoin. Any other type
-			// leaves all three as the base decode set them.
-			if(m_nRequestMoneyType==1)
+			// Copies the price into the base class's currency field that matches the type byte: Pt
+			// fills m_nMBCount, PtBind fills m_nBindMBCount and Money fills m_nGoldCoin. Any other
+			// type leaves all three as the base decode set them.
+			if(m_nRequestMoneyType==(byte)ItemNumerical_Type.Pt)
 			{
 				m_nMBCount=m_nRequestMoneyCount;
 			}
-			else if(m_nRequestMoneyType==3)
+			else if(m_nRequestMoneyType==(byte)ItemNumerical_Type.PtBind)
 			{
 				m_nBindMBCount=m_nRequestMoneyCount;
 			}
-			else if(m_nRequestMoneyType==2)
+			else if(m_nRequestMoneyType==(byte)ItemNumerical_Type.Money)
 			{
 				m_nGoldCoin=m_nRequestMoneyCount;
 			}
