@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using PrideLor.Client.Network.CatWalk;
 using PrideLor.Client.Network.Pet;
+using PrideLor.Client.Common;
 
 namespace PrideLor.Client.Network.Amusement
 {
@@ -63,7 +64,7 @@ namespace PrideLor.Client.Network.Amusement
             PrideLor.Client.Common.BriefAttr briefAttr = new PrideLor.Client.Common.BriefAttr();
             briefAttr.m_nRoleID = m_RoleId;
             briefAttr.m_strRoleName = m_RoleName;
-            briefAttr.m_bIsBoy = m_RoleSex == 1;
+            briefAttr.m_bIsBoy = m_RoleSex == (byte)Sex_Type.Male;
             briefAttr.m_nSkinColor = m_RoleSkin;
             briefAttr.m_strDanceGroup = m_DanceGroupName;
             briefAttr.m_nDanceGroupPos = m_DanceGroupPos;

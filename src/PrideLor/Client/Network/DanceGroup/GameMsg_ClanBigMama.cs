@@ -183,7 +183,7 @@ namespace PrideLor.Client.Network.DanceGroup
 			NpcInfo.m_nRoleID = m_nPlayerID;
 			NpcInfo.m_strRoleName = m_strPlayerName;
 			// Only a sex value of 1 maps to boy; every other value maps to girl.
-			NpcInfo.m_bIsBoy = (m_nPlayerSex == 1) ? true : false;
+			NpcInfo.m_bIsBoy = (m_nPlayerSex == (byte)Sex_Type.Male) ? true : false;
             NpcInfo.m_nSkinColor = m_nPlayerSkin;	
             NpcInfo.m_strDanceGroup = m_strDanceGroupName;
             NpcInfo.m_nDanceGroupPos = m_nDanceGroupPos;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using PrideLor.Client.Network.Pet;
 using PrideLor.Client.Network.Mall;
+using PrideLor.Client.Common;
 
 namespace PrideLor.Client.Network.Divorce
 {
@@ -149,7 +150,7 @@ namespace PrideLor.Client.Network.Divorce
             {
                 m_nRoleID = m_RoleId,
                 m_strRoleName = m_RoleName,
-                m_bIsBoy = (m_RoleSex == 1 ? true : false),
+                m_bIsBoy = (m_RoleSex == (byte)Sex_Type.Male ? true : false),
                 m_nSkinColor = m_RoleSkin,
                 m_strDanceGroup = m_DanceGroupName,
                 m_nDanceGroupPos = m_DanceGroupPos,

@@ -56,7 +56,7 @@ namespace PrideLor.Client.Network.Studio
             briefAttr.m_strRoleName = m_strName;
 			// Only a sex byte of 1 counts as a boy. Every other value, 0 or anything else, maps to
 			// false.
-			briefAttr.m_bIsBoy = (m_nSexType == 1 ? true : false);
+			briefAttr.m_bIsBoy = (m_nSexType == (byte)Sex_Type.Male ? true : false);
             briefAttr.m_nSkinColor = m_nSkin;
 
             return briefAttr;

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using PrideLor.Client.Common;
 
 namespace PrideLor.Client.Network.Studio
 {
@@ -87,7 +88,7 @@ namespace PrideLor.Client.Network.Studio
             {
                 m_nRoleID = m_nRoleId,
                 m_strRoleName = m_strRoleName,
-                m_bIsBoy = m_nRoleSex == 1 ? true : false,
+                m_bIsBoy = m_nRoleSex == (byte)Sex_Type.Male ? true : false,
                 m_nSkinColor = m_nRoleSkin,
                 m_strDanceGroup = m_strDanceGroupName,
                 m_nDanceGroupPos = m_nDanceGroupPos,

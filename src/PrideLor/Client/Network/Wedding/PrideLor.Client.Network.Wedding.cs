@@ -188,7 +188,7 @@ namespace PrideLor.Client.Network.Wedding
 			briefAttr.m_nRoleID = this.m_RoleId;
 			briefAttr.m_strRoleName = this.m_RoleName;
 			// Only a sex value of 1 counts as boy; every other value maps to girl.
-			briefAttr.m_bIsBoy = this.m_RoleSex == 1 ? true : false;
+			briefAttr.m_bIsBoy = this.m_RoleSex == (byte)Sex_Type.Male ? true : false;
 			briefAttr.m_nSkinColor = this.m_RoleSkin;
 			briefAttr.m_strDanceGroup = this.m_DanceGroupName;
 			briefAttr.m_nDanceGroupPos = this.m_DanceGroupPos;
