@@ -6,6 +6,7 @@ using PrideLor.Client.Logic;
 using PrideLor.Client.Logic.Friend;
 using PrideLor.Client.Logic.VIP;
 using PrideLor.Client.Network.Friend;
+using PrideLor.Client.Common;
 
 /// <summary>
 /// One row of the invite list. Its checkbox reports choices to the list passed in as trans.
@@ -38,7 +39,7 @@ public class AmusementUI_InviteItem : DragpanelItem
 		m_RoleID = info.m_nRoleID;
 		m_RoleName.text = info.m_strRoleName;
 		// Only 1 counts as a boy; any other value shows the girl icon.
-		bool bIsBoy = info.m_nSex == 1 ? true : false;
+		bool bIsBoy = info.m_nSex == (byte)Sex_Type.Male ? true : false;
 		m_BoyIcon.gameObject.SetActive(bIsBoy);
 		m_GirlIcon.gameObject.SetActive(!bIsBoy);
 		SetVIPColor(info.m_bIsVIP, info.m_nVIPLevel);

@@ -841,7 +841,7 @@ public class Vehicle_InviteItem : DragpanelItem
         m_LabelName.text = info.m_strRoleName;
         // Sex 1 shows the boy sprite; any other value shows the girl sprite. This matches
         // GetInviteList, which writes 1 for boys and 2 otherwise.
-        bool isBoy = (info.m_nSex == 1) ? true : false;
+        bool isBoy = (info.m_nSex == (byte)Sex_Type.Male) ? true : false;
         m_SpriteBoy.gameObject.SetActive(isBoy);
         m_SpriteGirl.gameObject.SetActive(!isBoy);
 

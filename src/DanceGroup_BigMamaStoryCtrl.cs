@@ -249,7 +249,7 @@ public class DanceGroup_BigMamaStoryCtrl : UnityEngine.MonoBehaviour
 					PrideLor.Client.Common.BriefAttr roleInfo = new PrideLor.Client.Common.BriefAttr
 					{
 						m_strRoleName = tempNpcInfo.m_strNpcName,
-						m_bIsBoy = (tempNpcInfo.m_nNpcSex == 1)
+						m_bIsBoy = (tempNpcInfo.m_nNpcSex == (byte)PrideLor.Client.Common.Sex_Type.Male)
 					};
 					PlayerBase tempPlayer = PlayerManager.CreateLogic(roleInfo, true, null, null);
 					this.m_LoadingNpcPlayer = tempPlayer;

@@ -94,7 +94,7 @@ public class FriendUI_SimpleCtrl : MonoBehaviour
                     bool isOnline = info.IsOnLine;
                     item.SetName(info.m_strRoleName, true);
                     //性别
-                    if (info.m_nSex == 1)
+                    if (info.m_nSex == (byte)Sex_Type.Male)
                     {
                         item.SetSex(Sex_Type.Male, isOnline);
                     }
@@ -607,11 +607,11 @@ public class PlayerUI_Item : DragpanelItem
         m_IDLabel.text = info.m_nRoleID.ToString();
         m_LevelLabel.text = info.m_nLevel.ToString();
         string sex = string.Empty;
-        if (info.m_nSex== 1)
+        if (info.m_nSex== (byte)Sex_Type.Male)
         {
             sex = "Sex_Type_Male";
         }
-        else if (info.m_nSex == 2)
+        else if (info.m_nSex == (byte)Sex_Type.Female)
         {
             sex = "Sex_Type_Female";
         }

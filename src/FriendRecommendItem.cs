@@ -60,7 +60,7 @@ public class FriendRecommendItem : DragpanelItem
 
         // Sex value 1 selects the boy icon and default photo; any other value selects the girl
         // ones.
-        bool tempShowRecommender = playerInfo.m_nSex == 1 ? true : false;
+        bool tempShowRecommender = playerInfo.m_nSex == (byte)Sex_Type.Male ? true : false;
         m_SpriteBoy.gameObject.SetActive(tempShowRecommender);
         m_SpriteGirl.gameObject.SetActive(!tempShowRecommender);
 

@@ -252,7 +252,7 @@ public class FriendUI_ApplyCtrl : UIWnd
     {
         get
         {
-            return m_ApplyData.m_bSex == 1 ? true : false;
+            return m_ApplyData.m_bSex == (byte)Sex_Type.Male ? true : false;
         }
     }
 

@@ -276,7 +276,7 @@ public class FriendUI_Item : MonoBehaviour
 			SetName(info);
 
 			// Any value other than 1 is treated as female.
-			if(info.m_nSex == 1)
+			if(info.m_nSex == (byte)Sex_Type.Male)
 			{
 				//Male
 				SetSex(Sex_Type.Male, isOnline);

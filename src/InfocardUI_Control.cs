@@ -300,7 +300,7 @@ public class InfocardUI_Control : UIMenuWnd
 		m_PlayerName.color = VIPData.GetVIPNameColor(nShowVIPLevel);
 		
 		// 性别
-		bool isMan = m_PlayerInfo.m_nSex == 1 ? true : false;
+		bool isMan = m_PlayerInfo.m_nSex == (byte)Sex_Type.Male ? true : false;
 		m_PlayerSexBoy.gameObject.SetActive(isMan);
 		m_PlayerSexGirl.gameObject.SetActive(!isMan);
 		
@@ -471,7 +471,7 @@ public class InfocardUI_Control : UIMenuWnd
 			BriefAttr attr = new BriefAttr();
 			attr.m_nRoleID = m_PlayerInfo.m_nRoleID;
 			attr.m_strRoleName = m_PlayerInfo.m_strName;
-			attr.m_bIsBoy = m_PlayerInfo.m_nSex == 1 ? true:false;
+			attr.m_bIsBoy = m_PlayerInfo.m_nSex == (byte)Sex_Type.Male ? true:false;
 			attr.m_nSkinColor = m_PlayerInfo.m_bSkin;
 			
 			m_ModelPlayer = PlayerManager.CreateLogic(attr, true, m_PlayerInfo.m_ItemPacket, m_PlayerInfo.m_GenePacket);
@@ -840,7 +840,7 @@ public class InfocardUI_Control : UIMenuWnd
         IEnumerator itor = null;
         BriefAttr attr = new BriefAttr();
         attr.m_strRoleName = personInfo.m_roleName;
-        attr.m_bIsBoy = personInfo.m_cSex == 1 ? true : false;
+        attr.m_bIsBoy = personInfo.m_cSex == (byte)Sex_Type.Male ? true : false;
         attr.m_nSkinColor = personInfo.m_cSkin;
         attr.m_nRoleID = personInfo.m_nRoleId;
 

@@ -4,6 +4,7 @@ using PrideLor.Client.Logic.Friend;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Logic.VIP;
 using PrideLor.Client.Logic.Couple;
+using PrideLor.Client.Common;
 
 /// <summary>
 /// One selectable row in the lantern invite list; checking or unchecking it reports the role ID to
@@ -47,7 +48,7 @@ public class LanternProp_FriendItem : DragpanelItem {
         m_CheckBox.radioButtonRoot = control.transform;
 
         // Only a value of 1 counts as a boy; any other value shows the girl icon.
-        bool isBoy = info.m_nSex == 1 ? true : false;
+        bool isBoy = info.m_nSex == (byte)Sex_Type.Male ? true : false;
         m_BoyIcon.gameObject.SetActive(isBoy);
         m_GirlIcon.gameObject.SetActive(!isBoy);
         

@@ -84,7 +84,7 @@ public class MyDanceGroupUI_Manage_ApplyItem : DragpanelItem
     {
         // With m_nSex equal to 1 the girl icon is hidden and the boy icon shown; any other value
         // shows the girl icon.
-        bool isGirl = (info.m_nSex == 1) ? true : false;
+        bool isGirl = (info.m_nSex == (byte)Sex_Type.Male) ? true : false;
         m_GirlIcon.gameObject.SetActive(!isGirl);
         m_BoyIcon.gameObject.SetActive(isGirl);
 

@@ -145,7 +145,7 @@ public class MyDanceGroupUI_Manage_MemberItem : MonoBehaviour
 
     private void SetMemberInfo(DanceGroupMember info)
     {
-        bool isMale = m_MemberInfo.m_nSex == 1 ? true : false;
+        bool isMale = m_MemberInfo.m_nSex == (byte)Sex_Type.Male ? true : false;
         m_GirlIcon.gameObject.SetActive(!isMale);
         m_BoyIcon.gameObject.SetActive(isMale);
         m_MemberName.text = m_MemberInfo.m_strRoleName;

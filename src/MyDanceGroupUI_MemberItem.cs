@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using PrideLor.Client.Common;
 
 /// <summary>
 /// One row of the member list, filled by the draggable grid through the OnCellCreate, OnCellAdd and
@@ -71,7 +72,7 @@ public class MyDanceGroupUI_MemberItem : MonoBehaviour
     private void SetMemberInfo(PrideLor.Client.Network.DanceGroup.DanceGroupMember info)
     {
         // Sex 1 shows the boy icon; any other value shows the girl icon.
-        bool b = (info.m_nSex == 1 ? true : false);
+        bool b = (info.m_nSex == (byte)Sex_Type.Male ? true : false);
         this.m_GirlIcon.gameObject.SetActive(!b);
         this.m_BoyIcon.gameObject.SetActive(b);
 

@@ -369,7 +369,7 @@ public class WeddingBlessCard_Control : UIWnd
         BriefAttr attr = new BriefAttr();
         attr.m_strRoleName = m_PlayerInfo.m_roleName;
         // The model's own sex comes from m_cSex, independent of which slot it fills.
-        attr.m_bIsBoy = m_PlayerInfo.m_cSex == 1;
+        attr.m_bIsBoy = m_PlayerInfo.m_cSex == (byte)Sex_Type.Male;
         attr.m_nSkinColor = m_PlayerInfo.m_cSkin;
         m_GroomPlayer = PlayerManager.CreateLogic(attr, true, m_PlayerInfo.m_ItemPacket,m_PlayerInfo.m_GenePacket);
         IEnumerator itor = m_GroomPlayer.CreatePhysics(false, PhysicsType.Capsule);
@@ -390,7 +390,7 @@ public class WeddingBlessCard_Control : UIWnd
     {
         BriefAttr attr = new BriefAttr();
         attr.m_strRoleName = info.m_roleName;
-        attr.m_bIsBoy = info.m_cSex == 1;
+        attr.m_bIsBoy = info.m_cSex == (byte)Sex_Type.Male;
         attr.m_nSkinColor = info.m_cSkin;
         m_BridePlayer = PlayerManager.CreateLogic(attr, true, info.m_ItemPacket,info.m_GenePacket);
         IEnumerator itor = m_BridePlayer.CreatePhysics(false, PhysicsType.Capsule);

@@ -742,7 +742,7 @@ public class WorldUI_Control : UIMenuWnd
                 // Each nearby player becomes "name,sex,id,x,y#". A player with m_nSex 1 gets "0"
                 // and any other value gets "1", so the entry for role 42 at (3.5, 7.25) reads
                 // "A,0,42,3.5,7.25#" when m_nSex is 1.
-                tempBuilder.Append(tempPlayer.m_nSex == 1 ? "0," : "1,");
+                tempBuilder.Append(tempPlayer.m_nSex == (byte)Sex_Type.Male ? "0," : "1,");
                 tempBuilder.Append(tempPlayer.m_nRoleID.ToString() + ",");
                 tempBuilder.Append(tempPlayer.m_fX.ToString() + ",");
                 tempBuilder.Append(tempPlayer.m_fY.ToString() + "#");
