@@ -249,7 +249,7 @@ public class DivorceScene : IDivorceScene
                 string thirdClipName = string.Empty;
                 string newName = string.Empty;
 
-                if (info.m_ActionType == 6)
+                if (info.m_ActionType == (byte)DivorceActionType.NormalChat)
                 {
                     //聊天
                     if (GetSexType((Sex_Type)info.m_SenderSex, info.m_SenderID) == Sex_Type.Male)
@@ -265,7 +265,7 @@ public class DivorceScene : IDivorceScene
                         newName = "ChatGirl";
                     }
                 }
-                else if (info.m_ActionType == 7)
+                else if (info.m_ActionType == (byte)DivorceActionType.SendGift)
                 {
                     //送礼
                     if (GetSexType((Sex_Type)info.m_SenderSex, info.m_SenderID) == Sex_Type.Male)
@@ -283,7 +283,7 @@ public class DivorceScene : IDivorceScene
                         newName = "GiftGirl";
                     }
                 }
-                else if (info.m_ActionType == 1)
+                else if (info.m_ActionType == (byte)DivorceActionType.RequestDivorce)
                 {
                     //申请离婚
                     if (GetSexType((Sex_Type)info.m_SenderSex, info.m_SenderID) == Sex_Type.Male)
@@ -299,7 +299,7 @@ public class DivorceScene : IDivorceScene
                         newName = "RequestDivorceGirl";
                     }
                 }
-                else if (info.m_ActionType == 2)
+                else if (info.m_ActionType == (byte)DivorceActionType.CancelDivorce)
                 {
                     //取消离婚
                     if (GetSexType((Sex_Type)info.m_SenderSex, info.m_SenderID) == Sex_Type.Male)
@@ -315,7 +315,7 @@ public class DivorceScene : IDivorceScene
                         newName = "CancelDivorceGirl";
                     }
                 }
-                else if (info.m_ActionType == 3)
+                else if (info.m_ActionType == (byte)DivorceActionType.AgreeDivorce)
                 {
                     //同意离婚
                     if (GetSexType((Sex_Type)info.m_SenderSex, info.m_SenderID) == Sex_Type.Male)
@@ -331,7 +331,7 @@ public class DivorceScene : IDivorceScene
                         newName = "AgreeDivorceGirl";
                     }
                 }
-                else if (info.m_ActionType == 4)
+                else if (info.m_ActionType == (byte)DivorceActionType.CompulsoryDivorce)
                 {
                     //强制离婚
                     if (GetSexType((Sex_Type)info.m_SenderSex, info.m_SenderID) == Sex_Type.Male)
@@ -348,7 +348,7 @@ public class DivorceScene : IDivorceScene
                         newName = "CompulsoryDivorceGirl";
                     }
                 }
-                else if (info.m_ActionType == 5)
+                else if (info.m_ActionType == (byte)DivorceActionType.MarryWithOther)
                 {
                     //结婚
                     if (GetSexType((Sex_Type)info.m_SenderSex, info.m_SenderID) == Sex_Type.Male)
@@ -366,7 +366,7 @@ public class DivorceScene : IDivorceScene
                         newName = "MarryWithOtherGirl";
                     }
                 }
-                else if (info.m_ActionType == 8)
+                else if (info.m_ActionType == (byte)DivorceActionType.DivorceFinished)
                 {
                     //离婚完成
                     if (GetSexType((Sex_Type)info.m_SenderSex, info.m_SenderID) == Sex_Type.Male)

@@ -384,9 +384,9 @@ public class DivorceUI_Control : UIWnd
         GameMsg_S2C_ReciveDivorceAction rsp = msg as GameMsg_S2C_ReciveDivorceAction;
         if (rsp != null)
         {
-            // Action types 6 and 7 only refresh the chat list. All other types rebuild whichever
+            // NormalChat and SendGift only refresh the chat list. All other types rebuild whichever
             // panel is open.
-            if (rsp.m_ActInfo.m_ActionType == 6 || rsp.m_ActInfo.m_ActionType == 7)
+            if (rsp.m_ActInfo.m_ActionType == (byte)DivorceActionType.NormalChat || rsp.m_ActInfo.m_ActionType == (byte)DivorceActionType.SendGift)
             {
                 if (m_DetailInfo.gameObject.activeSelf)
                 {

@@ -63,9 +63,9 @@ namespace PrideLor.Client.Network.Divorce
                 DivorceActionInfo tmpInfo = new DivorceActionInfo();
                 tmpInfo.DoDecode(DataIn);
                 m_AllDivorceActList.Add(tmpInfo);
-                // Action type 5 sets the third player's sex to the opposite of the sender's:
+                // MarryWithOther sets the third player's sex to the opposite of the sender's:
                 // sender 2 gives 1, any other value gives 2.
-                if (tmpInfo.m_ActionType == 5)
+                if (tmpInfo.m_ActionType == (byte)DivorceActionType.MarryWithOther)
                 {
                     m_NeedThirdPlayer = true;
                     byte SenderSex = 2;
@@ -75,7 +75,7 @@ namespace PrideLor.Client.Network.Divorce
                     }
                     m_ThirdPlayerSex = SenderSex;
                 }
-                else if (tmpInfo.m_ActionType == 8)
+                else if (tmpInfo.m_ActionType == (byte)DivorceActionType.DivorceFinished)
                 {
                     m_NeedThirdPlayer = true;
                     byte ReciverSex = 1;
