@@ -54,7 +54,7 @@ public class CoupleUI_ApplyControl : UIWnd
     {
         // While a divorce is pending, a request to the former partner is blocked, and one to
         // anyone else needs a second yes.
-        if (PrideLor.Client.Logic.Divorce.DivorceData.m_DivorceState == 1) //离婚中
+        if (PrideLor.Client.Logic.Divorce.DivorceData.m_DivorceState == PrideLor.Client.Logic.Divorce.EDivorceState.EDCS_Divorcing) //离婚中
         {
             string str = string.Empty;
             if (PrideLor.Client.Logic.Divorce.DivorceData.m_ExRoleId == m_TargetRole.m_RoleId)//申请与前任配偶组队

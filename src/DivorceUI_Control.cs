@@ -86,7 +86,7 @@ public class DivorceUI_Control : UIWnd
             else
             {
                 // 未离婚
-                if (DivorceData.m_DivorceState == 0)
+                if (DivorceData.m_DivorceState == EDivorceState.EDCS_Normal)
                 {
                     if (CoupleData.m_MyCoupleInfo != null)
                     {

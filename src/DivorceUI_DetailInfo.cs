@@ -62,7 +62,7 @@ public class DivorceUI_DetailInfo : MonoBehaviour
         }
 
         // 未签名
-        if (DivorceData.m_DivorceState == 1)
+        if (DivorceData.m_DivorceState == EDivorceState.EDCS_Divorcing)
         {
             m_InProgress.gameObject.SetActive(true);
             m_Completed.gameObject.SetActive(false);
@@ -71,7 +71,7 @@ public class DivorceUI_DetailInfo : MonoBehaviour
             m_DestroyBtn.isEnabled = true;
         }
         // 签名
-        else if (DivorceData.m_DivorceState == 2)
+        else if (DivorceData.m_DivorceState == EDivorceState.EDCS_Divorced)
         {
             m_InProgress.gameObject.SetActive(false);
             m_Completed.gameObject.SetActive(true);
@@ -108,7 +108,7 @@ public class DivorceUI_DetailInfo : MonoBehaviour
         {
             // The live signing pad shows only in the player's own slot while the divorce is
             // pending.
-            if (GetSelfSexType() == Sex_Type.Male && DivorceData.m_DivorceState == 1)
+            if (GetSelfSexType() == Sex_Type.Male && DivorceData.m_DivorceState == EDivorceState.EDCS_Divorcing)
             {
                 m_MaleName.gameObject.SetActive(false);
                 m_MaleFingerSp.gameObject.SetActive(false);
@@ -155,7 +155,7 @@ public class DivorceUI_DetailInfo : MonoBehaviour
         }
         else
         {
-            if (GetSelfSexType() == Sex_Type.Female && DivorceData.m_DivorceState == 1)
+            if (GetSelfSexType() == Sex_Type.Female && DivorceData.m_DivorceState == EDivorceState.EDCS_Divorcing)
             {
                 m_FemaleName.gameObject.SetActive(false);
                 m_FemaleFingerSp.gameObject.SetActive(false);

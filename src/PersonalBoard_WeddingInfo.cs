@@ -203,8 +203,8 @@ public class PersonalBoard_WeddingInfo:MonoBehaviour
 			{
 				m_BoardControl.HideBoard();
 				
-				// Divorce state 1 opens the divorce UI with false instead of true.
-				if(DivorceData.m_DivorceState==1)
+				// The divorcing state opens the divorce UI with false instead of true.
+				if(DivorceData.m_DivorceState==EDivorceState.EDCS_Divorcing)
 				{
 					UIMgr.ShowUISync(UIFlag.ui_divorce,false);
 				}
