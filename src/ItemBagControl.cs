@@ -1611,10 +1611,10 @@ public class ItemBagControl : UIMenuWnd , IUISearchHandler
     /// </summary>
     private void ShowNewGuideArrow()
     {
-        // Quest states below 4 point at the cloth dock while trying on. After the guide succeeds,
-        // the arrow points at the close dock instead. The blocking variant also passes the second
-        // camera and the dock bounds.
-        if (NewGuideData.m_GuideQuestState < 4)
+        // Quest states below GuideSucceed point at the cloth dock while trying on. After the guide
+        // succeeds, the arrow points at the close dock instead. The blocking variant also passes the
+        // second camera and the dock bounds.
+        if (NewGuideData.m_GuideQuestState < (int)NewGuideQuestState.GuideSucceed)
         {
             //是否服装引导并且是否试装
             if (NewGuideData.m_CurrentGuideStep == NewGuideStep.GuideDress && NewGuideData.m_IsTryOnCloth)
