@@ -624,7 +624,7 @@ public class DanceGroupHallUI_Control : UIMenuWnd
 	private void QuitDanceGroup(GameMsgBase msg)
 	{
 		GameMsg_S2C_ExitDanceGroupResult res = msg as GameMsg_S2C_ExitDanceGroupResult;
-		if (res != null && res.m_nResult == 0)
+		if (res != null && res.m_nResult == (byte)eExitDanceGroupRes.Succ)
 		{
 			RefreshInfo();
 		}

@@ -476,7 +476,7 @@ public class DanceGroup_BigMamaRoomWnd : UIMenuWnd
 		var quitRes = msg as GameMsg_S2C_ExitDanceGroupResult;
 		if (quitRes != null)
 		{
-			if (quitRes.m_nResult == 0)
+			if (quitRes.m_nResult == (byte)eExitDanceGroupRes.Succ)
 			{
 				string str = SystemTips.GetTipsContent("DanceGroup_QuitAlready");
 				TipsBoxMgr.ShowOKTipsBox(str, DoQuitBigMamaRoomNormal);

@@ -212,9 +212,9 @@ public partial class MainLogic : NetMonoBehaviour
         GameMsg_S2C_ExitDanceGroupResult rsp = msg as GameMsg_S2C_ExitDanceGroupResult;
         if (null != rsp)
         {
-            // Group data is cleared only on result 0; any other result leaves membership in place
+            // Group data is cleared only on success; any other result leaves membership in place
             // and shows nothing.
-            if (rsp.m_nResult == 0)
+            if (rsp.m_nResult == (byte)eExitDanceGroupRes.Succ)
             {
                 MyDanceGroupData.RemoveGroupInfo();
                 DanceGroupBigMamaData.ClearBigMamaInfo();

@@ -470,7 +470,7 @@ public class MyDanceGroupUI_Control : UIMenuWnd
 			// Every reply picks its tip text by adding the numeric result code to a fixed key
 			// prefix, so each code the server can return needs a matching tips entry.
 			string strMsg = SystemTips.GetTipsContent("DanceGroup_QuitGroupRes_" + recv.m_nResult.ToString());
-			if (recv.m_nResult == 0)
+			if (recv.m_nResult == (byte)eExitDanceGroupRes.Succ)
 			{
 				// After leaving the group succeeds, pressing OK also closes this window.
 				TipsBoxMgr.ShowOKTipsBox(strMsg, OnClickCloseBtn);

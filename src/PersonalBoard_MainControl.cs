@@ -931,7 +931,7 @@ public class PersonalBoard_MainControl : NetMonoBehaviour
     void OnQuitDanceGroup(GameMsgBase msg)
     {
         GameMsg_S2C_ExitDanceGroupResult m = (GameMsg_S2C_ExitDanceGroupResult)msg;
-        if (m_bAlreadyShowInfo && m.m_nResult == 0)
+        if (m_bAlreadyShowInfo && m.m_nResult == (byte)eExitDanceGroupRes.Succ)
         {
             m_BoardControl.HideDanceGroupInfo();
         }
