@@ -460,7 +460,7 @@ public class DanceGroupHallUI_Control : UIMenuWnd
 		GameMsg_S2C_RequestEnterDanceGroupResult res = msg as GameMsg_S2C_RequestEnterDanceGroupResult;
 		if (res != null)
 		{
-			if (res.m_nResult == 0)
+			if (res.m_nResult == (byte)EApplyDanceGroupResult.SUCCESS)
 			{
 				// 请求成功
 				DanceGroupInfo danceGroupInfo = DanceGroupHallData.GetDanceGroupInfoById(m_GroupId);

@@ -1023,7 +1023,7 @@ public class InfocardUI_Control : UIMenuWnd
     void OnGetApplyResult(GameMsgBase msg)
 	{
 		GameMsg_S2C_RequestEnterDanceGroupResult netWork = msg as GameMsg_S2C_RequestEnterDanceGroupResult;
-		if (netWork != null && netWork.m_nResult != 0)
+		if (netWork != null && netWork.m_nResult != (byte)EApplyDanceGroupResult.SUCCESS)
 		{
 			string err = string.Empty;
 			// A cooldown is shown only for results 8 and 9. Days are folded into hours, so 1 day
