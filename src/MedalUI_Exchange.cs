@@ -50,9 +50,9 @@ public class MedalUI_Exchange : NetMonoBehaviour
         GameMsg_S2C_Medal_Exchange msgInfo = msg as GameMsg_S2C_Medal_Exchange;
         if (null != msgInfo)
         {
-            // Only error code 1 counts as success; every other value, including zero, shows the
-            // failure tip.
-            if (msgInfo.m_nErrorCode != 1)
+            // Only eMedalExchangeSuccess counts as success; every other value, including zero,
+            // shows the failure tip.
+            if (msgInfo.m_nErrorCode != (byte)eMedalExchangeRes.eMedalExchangeSuccess)
             {
                 TipsBoxMgr.ShowOKTipsBox(SystemTips.GetTipsContent("Medal_MedalExchangeFail"));
             }

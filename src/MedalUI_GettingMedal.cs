@@ -40,9 +40,9 @@ public class MedalUI_GettingMedal : NetMonoBehaviour {
         GameMsg_S2C_Medal_GetConditionReward gameMsg = msg as GameMsg_S2C_Medal_GetConditionReward;
         if (gameMsg != null)
         {
-            // Only error code 1 means success; any other code picks a failure tip whose key ends
-            // in that code.
-            if (gameMsg.m_nErrorCode != 1)
+            // Only eMedalGetConditionRewardSuccess means success; any other code picks a failure tip
+            // whose key ends in that code.
+            if (gameMsg.m_nErrorCode != (byte)eMedalGetConditionReward.eMedalGetConditionRewardSuccess)
             {
                 PrideLor.Client.Logic.Tips.TipsBoxMgr.ShowOKTipsBox(SystemTips.GetTipsContent("Medal_GetMedalFail" + gameMsg.m_nErrorCode), null);
                 return;
