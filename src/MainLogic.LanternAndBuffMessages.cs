@@ -109,8 +109,8 @@ public partial class MainLogic : NetMonoBehaviour
 
         GameMsg_S2C_ChangeRoleName _msg = msg as GameMsg_S2C_ChangeRoleName;
 
-        // Only a result code of 0 propagates the new name to the amusement and wedding data.
-        if(null != _msg && _msg.m_nRes == 0)
+        // Only a Success result propagates the new name to the amusement and wedding data.
+        if(null != _msg && _msg.m_nRes == (int)ChangeRoleNameResault.Success)
 
         {
 
