@@ -175,9 +175,9 @@ public class ChangeConstellationControl : UIWnd
         if (res != null)
         {
             string strTip = string.Empty;
-            // Result 0 is success; 1, 2 and 3 select specific tips, and any other code shows an
-            // empty tip.
-            if (res.m_nRes == 0)
+            // Success shows its tip and closes the window; 1, 2 and 3 select specific tips, and any
+            // other code shows an empty tip.
+            if (res.m_nRes == (byte)PrideLor.Client.Network.Player.GameMsg_S2C_ChangeConstellationRes.ChangeConstellationResault.Success)
             {
                 strTip = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("ChangeConstellation_Suc");
                 PrideLor.Client.Logic.Tips.TipsBoxMgr.ShowOKTipsBox(strTip, null);
