@@ -309,19 +309,19 @@ public class DanceGroup_BigMamaRoomWnd : UIMenuWnd
 	}
 
 	/// <summary>
-	/// Activity states are 0, 1 and 2; any other value leaves the buttons as they were. In state 2
-	/// the reward button is enabled only while reward state is 1, and the effect shows only for
-	/// beater type 2.
+	/// Activity states are NOT_OPEN, IN_PROGRESS and SUCCEED; any other value leaves the buttons as
+	/// they were. In SUCCEED the reward button is enabled only while the reward state is HasReward,
+	/// and the effect shows only for the beater type Player.
 	/// </summary>
 	private void SetButtonState()
 	{
-		if (DanceGroupBigMamaData.m_nCurActivityState == 0)	//准备
+		if (DanceGroupBigMamaData.m_nCurActivityState == (int)EBigMamaActivityState.NOT_OPEN)	//准备
 		{
 			m_BtnReward.gameObject.SetActive(false);
 			m_BtnFight.gameObject.SetActive(true);
 			m_BtnFight.isEnabled = false;
 		}
-		else if (DanceGroupBigMamaData.m_nCurActivityState == 1)	//挑战
+		else if (DanceGroupBigMamaData.m_nCurActivityState == (int)EBigMamaActivityState.IN_PROGRESS)	//挑战
 		{
 			m_BtnReward.gameObject.SetActive(true);
 			m_BtnReward.isEnabled = false;
@@ -329,13 +329,13 @@ public class DanceGroup_BigMamaRoomWnd : UIMenuWnd
 			m_BtnFight.gameObject.SetActive(true);
 			m_BtnFight.isEnabled = true;
 		}
-		else if (DanceGroupBigMamaData.m_nCurActivityState == 2)	//结束
+		else if (DanceGroupBigMamaData.m_nCurActivityState == (int)EBigMamaActivityState.SUCCEED)	//结束
 		{
 			m_BtnReward.gameObject.SetActive(true);
-			m_BtnReward.isEnabled = DanceGroupBigMamaData.m_nRewardState == 1;
-			if (DanceGroupBigMamaData.m_nBeaterType == 2)
+			m_BtnReward.isEnabled = DanceGroupBigMamaData.m_nRewardState == (int)BigMamaRewardState.HasReward;
+			if (DanceGroupBigMamaData.m_nBeaterType == (int)EBigMamaBeaterType.Player)
 			{
-				m_GoRewardEffect.SetActive(DanceGroupBigMamaData.m_nRewardState == 1);
+				m_GoRewardEffect.SetActive(DanceGroupBigMamaData.m_nRewardState == (int)BigMamaRewardState.HasReward);
 			}
 			else
 			{
@@ -355,25 +355,25 @@ public class DanceGroup_BigMamaRoomWnd : UIMenuWnd
 	}
 
 	/// <summary>
-	/// Only in stage 2. Beater type 2 claims directly; otherwise the player is told to visit the
-	/// NPC, whose name stays empty for types other than 0 and 1.
+	/// Only in stage SUCCEED. Beater type Player claims directly; otherwise the player is told to
+	/// visit the NPC, whose name stays empty for types other than XiaoLian and XiaoRuan.
 	/// </summary>
 	private void OnClickRewardBtn()
 	{
-		if (DanceGroupBigMamaData.m_nCurActivityState == 2)
+		if (DanceGroupBigMamaData.m_nCurActivityState == (int)EBigMamaActivityState.SUCCEED)
 		{
-			if (DanceGroupBigMamaData.m_nBeaterType == 2)
+			if (DanceGroupBigMamaData.m_nBeaterType == (int)EBigMamaBeaterType.Player)
 			{
 				RequestGetReward();
 			}
 			else
 			{
 				string npcname = string.Empty;
-				if (DanceGroupBigMamaData.m_nBeaterType == 0)
+				if (DanceGroupBigMamaData.m_nBeaterType == (int)EBigMamaBeaterType.XiaoLian)
 				{
 					npcname = SystemTips.GetTipsContent("BigMama_XiaoLian");
 				}
-				else if (DanceGroupBigMamaData.m_nBeaterType == 1)
+				else if (DanceGroupBigMamaData.m_nBeaterType == (int)EBigMamaBeaterType.XiaoRuan)
 				{
 					npcname = SystemTips.GetTipsContent("BigMama_XiaoRuan");
 				}
@@ -391,20 +391,20 @@ public class DanceGroup_BigMamaRoomWnd : UIMenuWnd
 
 	private void OnClickFightBtn()
 	{
-		if (DanceGroupBigMamaData.m_nCurActivityState == 1)
+		if (DanceGroupBigMamaData.m_nCurActivityState == (int)EBigMamaActivityState.IN_PROGRESS)
 		{
 			RequestFight();
 		}
-		else if (DanceGroupBigMamaData.m_nCurActivityState == 2)
+		else if (DanceGroupBigMamaData.m_nCurActivityState == (int)EBigMamaActivityState.SUCCEED)
 		{
-			if (DanceGroupBigMamaData.m_nBeaterType == 2)
+			if (DanceGroupBigMamaData.m_nBeaterType == (int)EBigMamaBeaterType.Player)
 			{
 				string strContent = string.Empty;
-				if (DanceGroupBigMamaData.m_nRewardState == 1)
+				if (DanceGroupBigMamaData.m_nRewardState == (int)BigMamaRewardState.HasReward)
 				{
 					strContent = SystemTips.GetTipsContent("BigMama_GoToReward", string.Empty, DanceGroupBigMamaData.m_strRoleName);
 				}
-				else if (DanceGroupBigMamaData.m_nRewardState == 2)
+				else if (DanceGroupBigMamaData.m_nRewardState == (int)BigMamaRewardState.AlreadyGet)
 				{
 					strContent = SystemTips.GetTipsContent("BigMama_Success", string.Empty, DanceGroupBigMamaData.m_strRoleName);
 				}
@@ -412,16 +412,16 @@ public class DanceGroup_BigMamaRoomWnd : UIMenuWnd
 			}
 			else
 			{
-				// Reward state 1 plays the story of NPC 1 for beater type 0 or NPC 2 for type 1.
+				// HasReward plays the story of NPC 1 for beater XiaoLian or NPC 2 for XiaoRuan.
 				// Any other type keeps npcid 0, and if no story is found the click does nothing.
-				if (DanceGroupBigMamaData.m_nRewardState == 1)
+				if (DanceGroupBigMamaData.m_nRewardState == (int)BigMamaRewardState.HasReward)
 				{
 					byte npcid = 0;
-					if (DanceGroupBigMamaData.m_nBeaterType == 0)
+					if (DanceGroupBigMamaData.m_nBeaterType == (int)EBigMamaBeaterType.XiaoLian)
 					{
 						npcid = 1;
 					}
-					else if (DanceGroupBigMamaData.m_nBeaterType == 1)
+					else if (DanceGroupBigMamaData.m_nBeaterType == (int)EBigMamaBeaterType.XiaoRuan)
 					{
 						npcid = 2;
 					}
@@ -433,7 +433,7 @@ public class DanceGroup_BigMamaRoomWnd : UIMenuWnd
 						m_StoryCtrl.InitStory(storydata, FinishStoryCallBack);
 					}
 				}
-				else if (DanceGroupBigMamaData.m_nRewardState == 2)
+				else if (DanceGroupBigMamaData.m_nRewardState == (int)BigMamaRewardState.AlreadyGet)
 				{
 					string str = SystemTips.GetTipsContent("BigMama_AlreadyGetReward");
 					TipsBoxMgr.ShowOKTipsBox(str, null);
