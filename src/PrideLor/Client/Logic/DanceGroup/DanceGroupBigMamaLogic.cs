@@ -98,9 +98,9 @@ namespace PrideLor.Client.Logic.DanceGroup
                     if (!res.m_bIsGuideReward)
                     {
                         // Ordinary and guide rewards are tracked separately: an ordinary claim
-                        // sets the reward state to 2, while a guide claim only sets its own flag
-                        // and leaves the reward state alone.
-                        DanceGroupBigMamaData.m_nRewardState = 2;
+                        // sets the reward state to AlreadyGet, while a guide claim only sets its own
+                        // flag and leaves the reward state alone.
+                        DanceGroupBigMamaData.m_nRewardState = (byte)BigMamaRewardState.AlreadyGet;
                     }
                     else
                     {
@@ -159,13 +159,13 @@ namespace PrideLor.Client.Logic.DanceGroup
                 // data.
                 if (info.m_bBigMamaAllLose)
                 {
-                    // The reward state becomes 1 only if the event was in state 1 when the defeat
-                    // arrived; otherwise the existing value is kept.
-                    if (DanceGroupBigMamaData.m_nCurActivityState == 1)
+                    // The reward state becomes HasReward only if the event was IN_PROGRESS when the
+                    // defeat arrived; otherwise the existing value is kept.
+                    if (DanceGroupBigMamaData.m_nCurActivityState == (int)EBigMamaActivityState.IN_PROGRESS)
                     {
-                        DanceGroupBigMamaData.m_nRewardState = 1;
+                        DanceGroupBigMamaData.m_nRewardState = (byte)BigMamaRewardState.HasReward;
                     }
-                    DanceGroupBigMamaData.NoticeBigMamaState(2);
+                    DanceGroupBigMamaData.NoticeBigMamaState((byte)EBigMamaActivityState.SUCCEED);
                     DanceGroupBigMamaData.SyncBigMamaSuccessInfo(info.m_nBeaterType, info.m_strRoleName, DanceGroupBigMamaData.m_nRewardState);
                 }
                 else
