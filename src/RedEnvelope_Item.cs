@@ -168,20 +168,20 @@ public class RedEnvelope_Item : MonoBehaviour
 		m_LabelFail.gameObject.SetActive(true);
 		m_LabelGetMoney.gameObject.SetActive(false);
 	
-        // Results 1, 2 and 4 are failures; 3 shows the amount already won with an "already opened"
-        // note; 0 is a fresh success. Any other value keeps the Suc look with an empty fail text
-        // and no money line.
-        if (msg.m_ResultType == 1)
+        // NotExist, DanceGroupError and AllBeOpen are failures; HasOpened shows the amount already
+        // won with an "already opened" note; Success is a fresh success. Any other value keeps the
+        // Suc look with an empty fail text and no money line.
+        if (msg.m_ResultType == (uint)OpenRedEnvelopeResultType.NotExist)
         {
 			state = RedEnvelopeUIState.Fail;
 			failMsg = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("RedEnvelope_NotExist");
         }
-        else if (msg.m_ResultType == 2)
+        else if (msg.m_ResultType == (uint)OpenRedEnvelopeResultType.DanceGroupError)
         {
 			state = RedEnvelopeUIState.Fail;
 			failMsg = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("RedEnvelope_DanceGroupError");
 		}
-		else if (msg.m_ResultType == 3)
+		else if (msg.m_ResultType == (uint)OpenRedEnvelopeResultType.HasOpened)
 		{
 			localPos.y = 18;
 			state = RedEnvelopeUIState.Suc;
@@ -189,12 +189,12 @@ public class RedEnvelope_Item : MonoBehaviour
             m_LabelGetMoney.gameObject.SetActive(true);
 			ShowStar(true,true);
 		}
-		else if (msg.m_ResultType == 4)
+		else if (msg.m_ResultType == (uint)OpenRedEnvelopeResultType.AllBeOpen)
 		{
 			state = RedEnvelopeUIState.Fail;
 			failMsg = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("RedEnvelope_AllBeOpen");
 		}
-		else if (msg.m_ResultType == 0)
+		else if (msg.m_ResultType == (uint)OpenRedEnvelopeResultType.Success)
 		{
             m_LabelFail.gameObject.SetActive(false);
 			m_LabelGetMoney.gameObject.SetActive(true);
