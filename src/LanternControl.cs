@@ -569,7 +569,7 @@ public class LanternControl : UIMenuWnd
         //关卡已激活并且有传记
         if (briefInfo != null && briefInfo.m_HasActivated && briefInfo.m_HasStory)
         {
-            NetworkMgr.SendMsg(new GameMsg_C2S_RequestLanternStory { m_StoryType = 2, m_IsMainStage = LanternData.m_IsChooseMainPlot, m_ZoneID = briefInfo.m_ZoneIndex });
+            NetworkMgr.SendMsg(new GameMsg_C2S_RequestLanternStory { m_StoryType = (int)LanternStroyType.ZoneEnter, m_IsMainStage = LanternData.m_IsChooseMainPlot, m_ZoneID = briefInfo.m_ZoneIndex });
             MsgWaitMgr.StartWaiting(new GameMsgType[] { GameMsgType.MSG_S2C_RequestLanternStoryRes, GameMsgType.MSG_S2C_RequestLanternStoryFail });
         }
     }
@@ -740,7 +740,7 @@ public class LanternControl : UIMenuWnd
     }
 
     /// <summary>
-    /// Type 3 stories start the zone automatically with enter type 3. Other types open at the
+    /// StageStart stories start the zone automatically with enter type 3. Other types open at the
     /// story's stage without auto start. Outside the main plot, every UI is destroyed before the
     /// story window opens.
     /// </summary>
@@ -758,7 +758,7 @@ public class LanternControl : UIMenuWnd
             LanternZoneWndParam zoneParam = new LanternZoneWndParam();
             zoneParam.m_CurStage = data.m_StageID;
             zoneParam.m_NextStage = data.m_StageID;
-            if (data.m_StoryType == 3)
+            if (data.m_StoryType == (int)LanternStroyType.StageStart)
             {
                 zoneParam.m_EnterZoneType = 3;
                 zoneParam.m_AutoStart = true;
@@ -783,13 +783,13 @@ public class LanternControl : UIMenuWnd
         if (data != null)
         {
             //星尘故事
-            if (data.m_StoryType == 1)
+            if (data.m_StoryType == (int)LanternStroyType.StarDust)
             {
                 LanternData.m_StarDustStroy = false;
                 m_LanternInfo.SendMessage("OnClickDustBtn", SendMessageOptions.DontRequireReceiver);
             }
             //游戏故事
-            else if (data.m_StoryType == 2 && LanternData.m_IsChooseThemedPlot)
+            else if (data.m_StoryType == (int)LanternStroyType.ZoneEnter && LanternData.m_IsChooseThemedPlot)
             {
                 GameMsg_C2S_RequestInstanceZoneInfo req = new GameMsg_C2S_RequestInstanceZoneInfo();
                 req.m_IsMainStage = LanternData.m_IsChooseMainPlot;

@@ -429,7 +429,7 @@ public class LanternScene : IScenceType
                 {
                     NetworkMgr.SendMsg(new GameMsg_C2S_RequestLanternStory()
                     {
-                        m_StoryType = 3,
+                        m_StoryType = (int)LanternStroyType.StageStart,
                         m_IsMainStage = true,
                         m_ZoneID = stage.m_nZone,
                         m_StageID = stage.m_nStage

@@ -195,7 +195,7 @@ public class LanternSectionItem : MonoBehaviour
             {
                 NetworkMgr.SendMsg(new GameMsg_C2S_RequestLanternStory()
                 {
-                    m_StoryType = 2,
+                    m_StoryType = (int)LanternStroyType.ZoneEnter,
                     m_IsMainStage = LanternData.m_IsChooseMainPlot,
                     m_ZoneID = m_nSectionIndex,
                 });

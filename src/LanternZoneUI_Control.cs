@@ -76,9 +76,9 @@ public class LanternZoneUI_Control : UIWnd
             if (stageInfo.m_HasStory)
             {
                 GameMsg_C2S_RequestLanternStory msg = new GameMsg_C2S_RequestLanternStory();
-                // The story type of 3 must match the check in OnGetLanternStoryFail, or the
+                // The story type StageStart must match the check in OnGetLanternStoryFail, or the
                 // fallback never runs.
-                msg.m_StoryType = 3;
+                msg.m_StoryType = (int)LanternStroyType.StageStart;
                 msg.m_IsMainStage = LanternData.m_IsChooseMainPlot;
                 // When no zone is current, the zone field keeps its default value.
                 if (LanternData.m_CurZoneInfo != null)
@@ -165,7 +165,7 @@ public class LanternZoneUI_Control : UIWnd
     private void OnGetLanternStoryFail(GameMsgBase msg)
     {
         GameMsg_S2C_RequestLanternStoryFail failMsg = msg as GameMsg_S2C_RequestLanternStoryFail;
-        if (failMsg != null && failMsg.m_StoryType == 3)
+        if (failMsg != null && failMsg.m_StoryType == (int)LanternStroyType.StageStart)
         {
             GameMsg_C2S_RequestZoneStageInfo msg2 = new GameMsg_C2S_RequestZoneStageInfo();
             msg2.m_IsMainStage = LanternData.m_IsChooseMainPlot;
