@@ -117,7 +117,7 @@ public class FriendRecommendControl : UIMenuWnd
         var gmsg = msg as GameMsg_S2C_GetRecommendFriendsResult;
         if (gmsg != null)
         {
-            if (gmsg.m_nErrorType != 0)
+            if (gmsg.m_nErrorType != (byte)RecommendFriendsError.RecommendFriendsError_Success)
             {
                 string str = SystemTips.GetTipsContent("FriendRecommend_Error_" + gmsg.m_nErrorType.ToString());
                 TipsBoxMgr.ShowOKTipsBox(str);
