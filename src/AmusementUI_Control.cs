@@ -1352,7 +1352,7 @@ public class AmusementUI_Control : UIMenuWnd, ISingleActionHandler
             FsmBool shouqi = m_FsmInvite.FsmVariables.GetFsmBool("shouqi");
             // On use, the invite FSM gets "OnClick" only while "shouqi" is false. On stop, it gets
             // it only while "shouqi" is true. Each event is sent at most once per reply.
-            if (req.m_ActionType == 1)
+            if (req.m_ActionType == (int)Client.Network.Amusement.ACTION_TYPE.USE_ITEM)
             {
                 if (!shouqi.Value)
                 {
@@ -1388,7 +1388,7 @@ public class AmusementUI_Control : UIMenuWnd, ISingleActionHandler
                     }
                 }
             }
-            else if (req.m_ActionType == 2)
+            else if (req.m_ActionType == (int)Client.Network.Amusement.ACTION_TYPE.STOP_USE_ITEM)
             {
                 if (shouqi.Value)
                 {
