@@ -1483,7 +1483,7 @@ public class AmusementUI_Control : UIMenuWnd, ISingleActionHandler
     {
         Client.Network.Vehicle.GameMsg_S2C_ReplyCarpoolVehicleRes reqMsg = msg as Client.Network.Vehicle.GameMsg_S2C_ReplyCarpoolVehicleRes;
         if (reqMsg != null
-            && reqMsg.m_nErrorType != 0)
+            && reqMsg.m_nErrorType != (byte)VehicleReplyErrorType.Vehicle_None)
         {
             string ret = SystemTips.GetTipsContent("Vehicle_ReplyCarpoolRes_" + reqMsg.m_nErrorType.ToString());
             TipsBoxMgr.ShowOKTipsBox(ret, null);
