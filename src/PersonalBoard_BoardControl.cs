@@ -393,7 +393,7 @@ public class PersonalBoard_BoardControl : MonoBehaviour
                 }
                 else
                 {
-                    PrideLor.Client.Network.NetworkMgr.SendMsg(new PrideLor.Client.Network.DanceGroup.GameMsg_C2S_RequestMyDanceGroup() { m_ClickPlace = 1 });
+                    PrideLor.Client.Network.NetworkMgr.SendMsg(new PrideLor.Client.Network.DanceGroup.GameMsg_C2S_RequestMyDanceGroup() { m_ClickPlace = (ushort)PrideLor.Client.Network.DanceGroup.EnumDanceGroupIconClickPlace.PersonalBoard });
                     PrideLor.Client.Logic.Loading.MsgWaitMgr.StartWaiting(PrideLor.Client.Network.GameMsgType.GameMsg_S2C_MyDanceGroup);
                 }
             }

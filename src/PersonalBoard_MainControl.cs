@@ -898,9 +898,9 @@ public class PersonalBoard_MainControl : NetMonoBehaviour
     void ShowDanceGroupInfo(GameMsgBase msg)
     {
         GameMsg_S2C_DanceGroupInfo m = msg as GameMsg_S2C_DanceGroupInfo;
-        // Only requests made from this board, click place 1, are handled, and only while it is
-        // open. Group data must have finished loading first, otherwise a tip is shown.
-        if (m != null && m_bAlreadyShowInfo && m.m_ClickPlace == 1)
+        // Only requests made from this board, click place PersonalBoard, are handled, and only
+        // while it is open. Group data must have finished loading first, otherwise a tip is shown.
+        if (m != null && m_bAlreadyShowInfo && m.m_ClickPlace == (ushort)EnumDanceGroupIconClickPlace.PersonalBoard)
         {
             if (MyDanceGroupData.LoadOverMyDanceInfo > 0)
             {

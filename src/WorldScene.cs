@@ -138,7 +138,7 @@ public class WorldScene : IScenceType
             }
             else
             {
-                NetworkMgr.SendMsg(new GameMsg_C2S_RequestMyDanceGroup() { m_ClickPlace = 2 });
+                NetworkMgr.SendMsg(new GameMsg_C2S_RequestMyDanceGroup() { m_ClickPlace = (ushort)EnumDanceGroupIconClickPlace.WorldScene });
                 MsgWaitMgr.StartWaiting(GameMsgType.MSG_S2C_DanceGroupInfo);
             }
         }
@@ -311,9 +311,9 @@ public class WorldScene : IScenceType
     private void ShowDanceGroupHall(GameMsgBase msg)
     {
         GameMsg_S2C_DanceGroupInfo msgDanceGroupInfo = msg as GameMsg_S2C_DanceGroupInfo;
-        // Only replies tagged with click place 2, the plaza hall click, are handled; others are
-        // ignored.
-        if (msgDanceGroupInfo != null && msgDanceGroupInfo.m_ClickPlace == 2)
+        // Only replies tagged with click place WorldScene, the plaza hall click, are handled;
+        // others are ignored.
+        if (msgDanceGroupInfo != null && msgDanceGroupInfo.m_ClickPlace == (ushort)EnumDanceGroupIconClickPlace.WorldScene)
         {
             if (MyDanceGroupData.LoadOverMyDanceInfo > 0)
             {
