@@ -722,8 +722,8 @@ public class WorldUI_Control : UIMenuWnd
     private void OnGetNearbyPlayers(GameMsgBase msg)
     {
         GameMsg_S2C_NearbyPlayers sMsg = msg as GameMsg_S2C_NearbyPlayers;
-        // Only replies of info type 0 open the map.
-        if (sMsg != null && sMsg.m_LBSGetInfoType == 0)
+        // Only replies of info type Map open the map.
+        if (sMsg != null && sMsg.m_LBSGetInfoType == (byte)NearbyPlayerInfoType.Map)
         {
             OnEnterMap();
         }
