@@ -169,8 +169,8 @@ public class MyDanceGroupUI_Manage_MemberItem : MonoBehaviour
         m_bIsVIP   = m_MemberInfo.m_bIsVIP;
         m_nVIPLevel = m_MemberInfo.m_nVIPLevel;
 
-        // State 1 is treated as online in this file, both here and in the button state below.
-        if (m_MemberInfo.m_nState == 1)
+        // The OnLine state is tested both here and in the button state below.
+        if (m_MemberInfo.m_nState == (byte)DanceGroupMemberState.OnLine)
         {
             m_LastOlTime.text = "--";
         }
@@ -288,7 +288,7 @@ public class MyDanceGroupUI_Manage_MemberItem : MonoBehaviour
             EnableItem(true);
             if (m_MemberInfo != null)
             {
-                if (m_MemberInfo.m_nState == 1)
+                if (m_MemberInfo.m_nState == (byte)DanceGroupMemberState.OnLine)
                 {
                     RefreshButtonState(BtnState.Light);
                 }

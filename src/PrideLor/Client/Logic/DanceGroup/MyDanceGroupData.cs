@@ -269,7 +269,7 @@ namespace PrideLor.Client.Logic.DanceGroup
 					}
 					else
 					{
-						if ( mem.m_nState == 1 )
+						if ( mem.m_nState == (byte)DanceGroupMemberState.OnLine )
 						{
 							listOnlineID.Add( listMemberIDs[ i ] );
 						}
@@ -370,11 +370,11 @@ namespace PrideLor.Client.Logic.DanceGroup
 			uint yOffLineTime = y.m_nLastOffLineTime;
 
 			//在线玩家离线时间设为0
-			if ( x.m_nState == 1 )
+			if ( x.m_nState == (byte)DanceGroupMemberState.OnLine )
 			{
 				xOffLineTime = 0;
 			}
-			if ( y.m_nState == 1 )
+			if ( y.m_nState == (byte)DanceGroupMemberState.OnLine )
 			{
 				yOffLineTime = 0;
 			}
