@@ -337,11 +337,11 @@ public class LanternShop_Control:UIMenuWnd,IUISearchHandler
         GameMsg_S2C_ExchangeLanternResult exchangeResultMsg = msg as GameMsg_S2C_ExchangeLanternResult;
         if (exchangeResultMsg != null)
         {
-            // Every result, success or failure, shows a tip keyed by its error type. Type 0 also
+            // Every result, success or failure, shows a tip keyed by its error type. Success also
             // refreshes balances and the list and closes the detail panel.
             string log = SystemTips.GetTipsContent("Lantern_ExchangeError_" + exchangeResultMsg.m_nErrorType);
             TipsBoxMgr.ShowOKTipsBox(log, null);
-            if (exchangeResultMsg.m_nErrorType == 0)
+            if (exchangeResultMsg.m_nErrorType == (uint)ErrorType.Success)
             {
                 ShowPlayerMoney();
                 m_ExchangeList.RefreshCurrent();
