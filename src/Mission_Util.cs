@@ -30,7 +30,7 @@ public class Mission_Util{
 		
 		uint haveItemNum = 0;
 		CItemBase useritem = roleItem.GetItemByType(item.Item.ItemID);
-		if (questItem.m_nState == 4 || questItem.m_nState == 5)
+		if (questItem.m_nState == (byte)QuestState.QuestState_Claimable || questItem.m_nState == (byte)QuestState.QuestState_Claimed)
 		{
 			haveItemNum = item.Item.QuantityRequired;
 		}

@@ -397,8 +397,8 @@ public class PersonalBoard_MainControl : NetMonoBehaviour
             PrideLor.Client.Data.Quest.QuestItem item = QuestData.GetQuestByID(NewGuideData.m_GuideQuestID);
             if (item != null)
             {
-                if (item.m_nState == 4 ||
-                    item.m_nState == 3)
+                if (item.m_nState == (byte)PrideLor.Client.Data.Quest.QuestState.QuestState_Claimable ||
+                    item.m_nState == (byte)PrideLor.Client.Data.Quest.QuestState.QuestState_Active)
                 {
                     isNeedShow = false;
                 }

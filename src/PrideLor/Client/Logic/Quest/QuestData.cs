@@ -162,7 +162,7 @@ namespace PrideLor.Client.Logic.Quest
             for (int i = 0; i < listKind.Count; ++i)
             {
                 QuestItem qItem = QuestData.GetQuestByID(listKind[i]);
-                if (qItem.m_nState == 4)
+                if (qItem.m_nState == (byte)QuestState.QuestState_Claimable)
                 {
                     return true;
                 }
@@ -198,11 +198,12 @@ namespace PrideLor.Client.Logic.Quest
 
             List<List<ushort>> missionLits = QuestData.Get_KindDoubleList(eKind);
 
-            // The default is the non-deliverable list. Only state 4 moves the ID to list 0.
+            // The default is the non-deliverable list. Only QuestState_Claimable moves the ID to
+            // list 0.
             int nIndex = 1;
 
             //已完成和可领取的任务放一起，任务栏上显示出来
-            if (qItem.m_nState == 4)
+            if (qItem.m_nState == (byte)QuestState.QuestState_Claimable)
             {
                 nIndex = 0;
             }
@@ -862,7 +863,7 @@ namespace PrideLor.Client.Logic.Quest
                 QuestInfo tInfo = msgList.m_questList[i];
                 AddQuest(tInfo, roleLevel);
 
-                if (tInfo.m_nState == 4)
+                if (tInfo.m_nState == (byte)QuestState.QuestState_Claimable)
                 {
                     nCompleteCount++;
                 }
