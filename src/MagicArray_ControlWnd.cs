@@ -674,7 +674,7 @@ public class MagicArray_ControlWnd : UIWnd {
 
     private void OnClickCallTenBtn()
     {
-        if (m_CurMagicArray.m_nMoneyType == 1)
+        if (m_CurMagicArray.m_nMoneyType == (byte)MagicArrayMoneyType.MAMT_MCoin)
         {
             GlobalFunc.SendUmengEventName("mbi_mfz_ten");
         }
