@@ -44,8 +44,8 @@ namespace GameServer
 
         private static readonly MagicArray[] s_Arrays =
         {
-            new MagicArray() { m_nIndex = 1, m_nMoneyType = 3, m_nOnce = 1000, m_nTen = 9000 },
-            new MagicArray() { m_nIndex = 2, m_nMoneyType = 2, m_nOnce = 100, m_nTen = 900 },
+            new MagicArray() { m_nIndex = 1, m_nMoneyType = (byte)PrideLor.Client.Logic.MagicArray.MagicArrayMoneyType.MAMT_Money, m_nOnce = 1000, m_nTen = 9000 },
+            new MagicArray() { m_nIndex = 2, m_nMoneyType = (byte)PrideLor.Client.Logic.MagicArray.MagicArrayMoneyType.MAMT_MBindCoin, m_nOnce = 100, m_nTen = 900 },
         };
 
         /// <summary>
