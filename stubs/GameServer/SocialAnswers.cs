@@ -84,7 +84,7 @@ namespace GameServer
         private class Divorce
         {
             public Pair m_Pair;
-            public byte m_nState = 1;
+            public byte m_nState = PrideLor.Client.Logic.Divorce.EDivorceState.EDCS_Divorcing;
             public bool m_bMaleSign;
             public bool m_bFemaleSign;
             public uint m_nDivorceeID;
@@ -383,7 +383,7 @@ namespace GameServer
         {
             Role me = session.Role;
             Divorce divorce;
-            if (me == null || !m_DivorceOf.TryGetValue(me.m_nRoleID, out divorce) || divorce.m_nState != 1)
+            if (me == null || !m_DivorceOf.TryGetValue(me.m_nRoleID, out divorce) || divorce.m_nState != PrideLor.Client.Logic.Divorce.EDivorceState.EDCS_Divorcing)
             {
                 return null;
             }
@@ -436,7 +436,7 @@ namespace GameServer
         {
             Pair pair = divorce.m_Pair;
             Role other = pair.Other(me.m_nRoleID).m_Role;
-            divorce.m_nState = 2;
+            divorce.m_nState = PrideLor.Client.Logic.Divorce.EDivorceState.EDCS_Divorced;
             m_PairOf.Remove(me.m_nRoleID);
             m_PairOf.Remove(other.m_nRoleID);
             AddAction(divorce, me, other, type, string.Empty, 0, 0);
@@ -460,7 +460,7 @@ namespace GameServer
                 session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_RequestCancelDivorceFail, w => w.PutByte(DivorceNone)));
                 return;
             }
-            divorce.m_nState = 0;
+            divorce.m_nState = PrideLor.Client.Logic.Divorce.EDivorceState.EDCS_Normal;
             divorce.m_bMaleSign = false;
             divorce.m_bFemaleSign = false;
             session.Send(new GameServer.BodyOut(GameMsgType.MSG_S2C_RequestCancelDivorceSuc, w => { }));
