@@ -416,57 +416,57 @@ public class ActivityCenterUI_Control : UIWnd
 
         switch(info.m_ActivityType)
         {
-            case 1:
+            case (byte)ActivityType.ChargeRewardActivity:
                 m_ChargeReward.gameObject.SetActive(true);
                 m_ChargeReward.InitChargeReward(true);
                 break;
-            case 2:
+            case (byte)ActivityType.ItemReward:
                 m_ItemReward.gameObject.SetActive(true);
                 m_ItemReward.InitItemReward(true);
                 break;
-            case 3:
+            case (byte)ActivityType.HourlyOnline:
                 m_HourlyOnline.gameObject.SetActive(true);
                 m_HourlyOnline.InitHourlyOnline(true);
                 break;
-            case 4:
+            case (byte)ActivityType.PlainTextActivity:
                 m_PlainText.gameObject.SetActive(true);
                 m_PlainText.InitItemReward();
                 break;
-            case 9:
+            case (byte)ActivityType.OnLineTimeReward:
                 m_OnLineTime.gameObject.SetActive(true);
                 m_OnLineTime.InitOnLineReward(true, m_NeedJump);
                 // Cleared after use so later selections in the same session do not jump again.
                 m_NeedJump = false;
                 break;
-            case 12:
+            case (byte)ActivityType.ProprietaryActivity:
                 m_proprietary.gameObject.SetActive(true);
                 m_proprietary.InitActivityInfo();
                 break;
-            case 15:
+            case (byte)ActivityType.SpendRewardActivity:
                 m_SpendReward.gameObject.SetActive(true);
                 m_SpendReward.InitSpendReward(true);
                 break;
-            case 13:
+            case (byte)ActivityType.GoldMallClothShare:
                 m_MallShare.gameObject.SetActive(true);
                 m_MallShare.InitChargeReward(true);
                 break;
-            case 14:
+            case (byte)ActivityType.StudioShare:
                 m_StudioShare.gameObject.SetActive(true);
                 m_StudioShare.InitChargeReward(true);
                 break;
-            case 16:
+            case (byte)ActivityType.CumulativeSpendForMedalActivity:
                 m_MedalUseMoney.gameObject.SetActive(true);
                 m_MedalUseMoney.InitMedalUseMoney();
                 break;
-            case 17:
+            case (byte)ActivityType.BuyItemGotMedalActivity:
                 m_MedalBuyPackage.gameObject.SetActive(true);
                 m_MedalBuyPackage.InitMedalBuyPackage();
                 break;
-            case 18:
+            case (byte)ActivityType.GroupRedEnvelopeActivity:
                 m_RedEnvelope.gameObject.SetActive(true);
                 m_RedEnvelope.InitRedEnvelope();
                 break;
-            case 20:
+            case (byte)ActivityType.ExpenseAndRechargeDayActivity:
                 m_ExpenseAndRecharge.gameObject.SetActive(true);
                 m_ExpenseAndRecharge.Init(true);
                 break;
