@@ -89,7 +89,7 @@ public class DivorceScene : IDivorceScene
 
                 switch (actionInfo.m_ActionType)
                 {
-                    case 6://{聊天}
+                    case (byte)DivorceActionType.NormalChat://{聊天}
                         // Only the first chat of an unbroken run turns on the chat camera; later
                         // chats turn it off, and any other action ends the run.
                         if (!m_IsTalking)
@@ -114,7 +114,7 @@ public class DivorceScene : IDivorceScene
                             m_DivorceFSM.FsmVariables.GetFsmString("s2").Value = actionInfo.m_Content;
                         }
                         break;
-                    case 7://{送礼}
+                    case (byte)DivorceActionType.SendGift://{送礼}
                         m_IsTalking = false;
                         if (GetSexType((Sex_Type)actionInfo.m_SenderSex, actionInfo.m_SenderID) == Sex_Type.Male)
                         {
@@ -125,7 +125,7 @@ public class DivorceScene : IDivorceScene
                             stateName = "GiftGirl";
                         }
                         break;
-                    case 1://{申请离婚}
+                    case (byte)DivorceActionType.RequestDivorce://{申请离婚}
                         m_IsTalking = false;
                         if (GetSexType((Sex_Type)actionInfo.m_SenderSex, actionInfo.m_SenderID) == Sex_Type.Male)
                         {
@@ -136,7 +136,7 @@ public class DivorceScene : IDivorceScene
                             stateName = "RequestDivorceGirl";
                         }
                         break;
-                    case 2://{取消离婚}
+                    case (byte)DivorceActionType.CancelDivorce://{取消离婚}
                         m_IsTalking = false;
                         if (GetSexType((Sex_Type)actionInfo.m_SenderSex, actionInfo.m_SenderID) == Sex_Type.Male)
                         {
@@ -147,7 +147,7 @@ public class DivorceScene : IDivorceScene
                             stateName = "CancelDivorceGirl";
                         }
                         break;
-                    case 3://{同意离婚}
+                    case (byte)DivorceActionType.AgreeDivorce://{同意离婚}
                         m_IsTalking = false;
                         if (GetSexType((Sex_Type)actionInfo.m_SenderSex, actionInfo.m_SenderID) == Sex_Type.Male)
                         {
@@ -158,7 +158,7 @@ public class DivorceScene : IDivorceScene
                             stateName = "AgreeDivorceGirl";
                         }
                         break;
-                    case 4://{强制离婚}
+                    case (byte)DivorceActionType.CompulsoryDivorce://{强制离婚}
                         m_IsTalking = false;
                         if (GetSexType((Sex_Type)actionInfo.m_SenderSex, actionInfo.m_SenderID) == Sex_Type.Male)
                         {
@@ -169,7 +169,7 @@ public class DivorceScene : IDivorceScene
                             stateName = "CompulsoryDivorceGirl";
                         }
                         break;
-                    case 5://{与别人结婚}
+                    case (byte)DivorceActionType.MarryWithOther://{与别人结婚}
                         m_IsTalking = false;
                         if (GetSexType((Sex_Type)actionInfo.m_SenderSex, actionInfo.m_SenderID) == Sex_Type.Male)
                         {
@@ -182,7 +182,7 @@ public class DivorceScene : IDivorceScene
                         break;
                     // A finished divorce reuses the marriage-to-another states, matching the clips
                     // LoadDivorceAnimation registers for the same type.
-                    case 8://{离婚已完成}
+                    case (byte)DivorceActionType.DivorceFinished://{离婚已完成}
                         m_IsTalking = false;
                         if (GetSexType((Sex_Type)actionInfo.m_SenderSex, actionInfo.m_SenderID) == Sex_Type.Male)
                         {
