@@ -33,16 +33,16 @@ public class ChatUI_PlayerItem : MonoBehaviour
 	}
 	public void SetSex(byte sex)
 	{
-		// Any sex value other than 1 keeps this default sprite, so unknown values show the same
-		// icon as 2.
+		// Any sex value other than Male keeps this default sprite, so unknown values show the same
+		// icon as Female.
 		string sexStr = "dating_nv";
 
 		switch(sex)
 		{
-		case 1:
+		case (byte)PrideLor.Client.Common.Sex_Type.Male:
 			sexStr = "dating_nan";
 			break;
-		case 2:
+		case (byte)PrideLor.Client.Common.Sex_Type.Female:
 			sexStr = "dating_nv";
 			break;
 		}
