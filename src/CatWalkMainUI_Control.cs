@@ -212,9 +212,9 @@ public class CatWalkMainUI_Control : UIWnd
         {
             case CatWalkTimeStage.SigningUp:
                 txtBtn = SystemTips.GetTipsContent("CatWalkMainBtn_SigningUp");
-                // Positions 4 and 3 are treated as leaders who may sign up; every other position
-                // only sees the member notice with the button disabled.
-                if (MyDanceGroupData.m_MyPosition == 4 || MyDanceGroupData.m_MyPosition == 3)
+                // Leader and ViceLeader are treated as leaders who may sign up; every other
+                // position only sees the member notice with the button disabled.
+                if (MyDanceGroupData.m_MyPosition == (byte)PositionLev.Leader || MyDanceGroupData.m_MyPosition == (byte)PositionLev.ViceLeader)
                 {
                     // 团长
                     isEnable = true;

@@ -64,9 +64,9 @@ public class CatWalkPKUI_Liked : NetMonoBehaviour
                 this.m_btnLiked.enabled = false;
             }
 
-            // Only positions 3 and 4 may cheer; everyone else gets a frozen overlay over the cheer
-            // button.
-            if (MyDanceGroupData.m_MyPosition == 4 || MyDanceGroupData.m_MyPosition == 3)
+            // Only ViceLeader and Leader may cheer; everyone else gets a frozen overlay over the
+            // cheer button.
+            if (MyDanceGroupData.m_MyPosition == (byte)PositionLev.Leader || MyDanceGroupData.m_MyPosition == (byte)PositionLev.ViceLeader)
             {
                 float gtMessageCD = CatWalkBattleData.GetCurrentMessageCD();
                 if (gtMessageCD != 0)
