@@ -164,8 +164,8 @@ public partial class MainLogic : NetMonoBehaviour
                 MyDanceGroupData.UpdateApplyInfo(applyMemberList[nIndex]);
             }
 
-            // Every position except 4 gets a chat line announcing entry into the group.
-            if (MyDanceGroupData.m_MyPosition != 4)
+            // Every position except Leader gets a chat line announcing entry into the group.
+            if (MyDanceGroupData.m_MyPosition != (byte)PositionLev.Leader)
             {
                 string[] param1 = { null, MyDanceGroupData.m_MyGroupInfo.m_strGroupName };
                 string strContent =SystemTips.GetTipsContent("DanceGroup_EnterGroup", param1);
