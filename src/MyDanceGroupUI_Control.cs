@@ -370,7 +370,7 @@ public class MyDanceGroupUI_Control : UIMenuWnd
 		m_ActivityList.gameObject.SetActive(false);
 
 		// 判断是否开启管理页
-		if (MyDanceGroupData.m_MyPosition < 2)
+		if (MyDanceGroupData.m_MyPosition < (byte)PositionLev.Operater)
 		{
 			m_ManageCheckbox.gameObject.SetActive(false);
 			m_BtnFakeManageBtn.gameObject.SetActive(false);
@@ -790,7 +790,7 @@ public class MyDanceGroupUI_Control : UIMenuWnd
 					m_Infomation.SetMyDanceGroupInfo();
 				}
 				// 判断是否开启管理页
-				if (MyDanceGroupData.m_MyPosition < 2)
+				if (MyDanceGroupData.m_MyPosition < (byte)PositionLev.Operater)
 				{
 					// If the player's own position drops while the manage tab is open, the view
 					// switches to the info tab before the manage tab is hidden, so the player is
