@@ -162,9 +162,9 @@ public class DanceGroup_ChallengeScoreWnd : UIWnd
 		if (DanceGroupChallengeData.m_ScoreInfo != null)
 		{
 			string text = string.Empty;
-			// Target type 0 is a total score and type 1 a Perfect count. Any other type leaves the
-			// label empty.
-			if (DanceGroupChallengeData.m_ScoreInfo.m_nTargetType == 0)
+			// Target type TOTAL_SCORE is a total score and PERFECT_COUNT a Perfect count. Any other
+			// type leaves the label empty.
+			if (DanceGroupChallengeData.m_ScoreInfo.m_nTargetType == (byte)DanceGroupChallengeTargetType.TOTAL_SCORE)
 			{
 				text = SystemTips.GetTipsContent("Challenge_TotalScore", new string[2]
 				{
@@ -172,7 +172,7 @@ public class DanceGroup_ChallengeScoreWnd : UIWnd
 					DanceGroupChallengeData.m_ScoreInfo.m_nTargetScore.ToString()
 				});
 			}
-			else if (DanceGroupChallengeData.m_ScoreInfo.m_nTargetType == 1)
+			else if (DanceGroupChallengeData.m_ScoreInfo.m_nTargetType == (byte)DanceGroupChallengeTargetType.PERFECT_COUNT)
 			{
 				text = SystemTips.GetTipsContent("Challenge_PerfectCount", new string[2]
 				{
@@ -218,11 +218,11 @@ public class DanceGroup_ChallengeScoreWnd : UIWnd
 		m_LabelTargetScore.text = m_nOrgScore.ToString() + "/" + m_nTargetScore.ToString();
 		if (DanceGroupChallengeData.m_ScoreInfo != null)
 		{
-			if (DanceGroupChallengeData.m_ScoreInfo.m_nTargetType == 0)
+			if (DanceGroupChallengeData.m_ScoreInfo.m_nTargetType == (byte)DanceGroupChallengeTargetType.TOTAL_SCORE)
 			{
 				m_LabelPlayerScore.text = m_nPlayerScore.ToString();
 			}
-			else if (DanceGroupChallengeData.m_ScoreInfo.m_nTargetType == 1)
+			else if (DanceGroupChallengeData.m_ScoreInfo.m_nTargetType == (byte)DanceGroupChallengeTargetType.PERFECT_COUNT)
 			{
 				m_LabelPlayerScore.text = m_nPlayerScore.ToString() + " x Perfect";
 			}
