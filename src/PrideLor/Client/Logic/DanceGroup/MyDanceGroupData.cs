@@ -661,17 +661,17 @@ namespace PrideLor.Client.Logic.DanceGroup
 				m_activityInfo.m_nStarLevel = returnMsg.m_nStarLevel;
 				m_activityInfo.m_nCurrentPowerValue = returnMsg.m_nCurrentPowerValue;
 
-				// Types 1, 2 and 3 each bump their own use counter. Any other type only updates
-				// star level and power.
-				if( returnMsg.m_nType == 1 )
+				// Types Normal, Money and MCoin each bump their own use counter. Any other type only
+				// updates star level and power.
+				if( returnMsg.m_nType == (ushort)DanceGroupAddPowerType.Normal )
 				{
 						m_activityInfo.m_nNormalCount ++;
 				}
-				else if ( returnMsg.m_nType == 2 )
+				else if ( returnMsg.m_nType == (ushort)DanceGroupAddPowerType.Money )
 				{
 						m_activityInfo.m_nMoneyCount ++;
 				}
-				else if ( returnMsg.m_nType == 3 )
+				else if ( returnMsg.m_nType == (ushort)DanceGroupAddPowerType.MCoin )
 				{
 						m_activityInfo.m_nMCoinCount ++;
 				}
