@@ -147,8 +147,8 @@ namespace PrideLor.Client.Logic.Itembag
         }
 
         /// <summary>
-        /// For each recorded item type now found in a column other than 3, its slot stops being new
-        /// and the type is dropped. Types not yet found stay for a later call.
+        /// For each recorded item type now found in a column other than ItemBagColumn_Expandable, its
+        /// slot stops being new and the type is dropped. Types not yet found stay for a later call.
         /// </summary>
         public void RemoveUnEquipItemFromNew(PrideLor.Client.Logic.Role.PlayerItem item)
         {
@@ -158,7 +158,7 @@ namespace PrideLor.Client.Logic.Itembag
             for (i = 0; i < this.mListEquipItem.Count; i++)
             {
                 cItemBase = item.GetItemByType(this.mListEquipItem[i]);
-                if (cItemBase != null && cItemBase.m_nColumn != 3)
+                if (cItemBase != null && cItemBase.m_nColumn != (ushort)PrideLor.Client.Common.Item_Column.ItemBagColumn_Expandable)
                 {
                     this.RemoveItem(cItemBase.m_nColumn, cItemBase.m_nIndex);
                     mRem.Add(this.mListEquipItem[i]);
