@@ -43,7 +43,7 @@ namespace PrideLor.Client.Logic.Pose
             {
                 return;
             }
-            if (response.m_nResult == 0)
+            if (response.m_nResult == (byte)PrideLor.Client.Common.UnlockPoseRes.Success)
             {
                 PoseData.AddUnlockedPose(response.m_PoseId);
             }
