@@ -119,10 +119,11 @@ namespace PrideLor.Client.Network.MsgBox
             m_nError = DataIn.GetByte();
 
             // 出现错误信息， 得到 一条 信息
-            if (m_nError == 1)
+            if (m_nError == (byte)EInfoCenterErr.EInfoCenter_MissID)
                 return true;
 
-            // Any error value other than 1 still carries a count and that many entries.
+            // Any error value other than EInfoCenter_MissID still carries a count and that many
+            // entries.
             ushort nLenth = DataIn.GetUShort();
             for (int nIdx = 0; nIdx < nLenth; ++nIdx)
             {
