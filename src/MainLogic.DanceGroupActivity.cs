@@ -16,7 +16,7 @@ public partial class MainLogic : NetMonoBehaviour
     private void OnSelectDanceGroupTuanhui(GameMsgBase msg)
     {
         GameMsg_S2C_SelectDanceGroupTuanhuiResult res = msg as GameMsg_S2C_SelectDanceGroupTuanhuiResult;
-        if (res != null && res.m_nErrorCode == 0)
+        if (res != null && res.m_nErrorCode == (byte)EDanceGroupBadgeResult.EDanceGroupBadgeResult_Success)
         {
             MyDanceGroupData.SerializeDanceGroupTuanhuiLockState(res);
         }

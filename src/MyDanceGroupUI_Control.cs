@@ -839,7 +839,7 @@ public class MyDanceGroupUI_Control : UIMenuWnd
 			if (recv != null)
 			{
 				// Any error on select closes the badge panel without showing a tip.
-				if (recv.m_nErrorCode == 0)
+				if (recv.m_nErrorCode == (byte)EDanceGroupBadgeResult.EDanceGroupBadgeResult_Success)
 				{
 					m_ChangeTuanhui.ShowTuanhuiInfo(MyDanceGroupUI_ChangeTuanhui.TuanhuiAreaType.BadgePart, true);
 				}
@@ -858,11 +858,11 @@ public class MyDanceGroupUI_Control : UIMenuWnd
 			GameMsg_S2C_UnlockDanceGroupTuanhuiResult recv = msg as GameMsg_S2C_UnlockDanceGroupTuanhuiResult;
 			if (recv != null)
 			{
-				if (recv.m_nErrorCode == 0)
+				if (recv.m_nErrorCode == (byte)EDanceGroupBadgeResult.EDanceGroupBadgeResult_Success)
 				{
 					// In an unlock result, type 1 refreshes the badge area and any other type
-					// refreshes the effect area. Error codes other than 5 and 8 are ignored
-					// without a message.
+					// refreshes the effect area. Error codes other than NoEnoughRes and
+					// EffectHasUnlock are ignored without a message.
 					if (recv.m_nType == 1)
 					{
 						m_ChangeTuanhui.ShowTuanhuiInfo(MyDanceGroupUI_ChangeTuanhui.TuanhuiAreaType.BadgePart, false);
@@ -876,11 +876,11 @@ public class MyDanceGroupUI_Control : UIMenuWnd
 				{
 					switch (recv.m_nErrorCode)
 					{
-					case 5:
+					case (byte)EDanceGroupBadgeResult.EDanceGroupBadgeResult_NoEnoughRes:
 						string str1 = SystemTips.GetTipsContent("DanceGroup_TanhuiEffectUnlock_NoEnoughRes");
 						TipsBoxMgr.ShowOKTipsBox(str1, null);
 						break;
-					case 8:
+					case (byte)EDanceGroupBadgeResult.EDanceGroupBadgeResult_EffectHasUnlock:
 						string str2 = SystemTips.GetTipsContent("DanceGroup_TanhuiEffectUnlock_HasUnlocked");
 						TipsBoxMgr.ShowOKTipsBox(str2, null);
 						break;

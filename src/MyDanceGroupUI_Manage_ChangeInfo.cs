@@ -493,8 +493,9 @@ public class MyDanceGroupUI_Manage_ChangeInfo : MonoBehaviour
     /// <param name="nErrorCode"></param>
     public void ChangeLogoBtnState(ushort nErrorCode)
     {
-        // Code 0 is success and code 5 shows the save error; other codes change nothing.
-        if (nErrorCode == 0)
+        // EDanceGroupBadgeResult_Success is success and code 5 shows the save error; other codes
+        // change nothing.
+        if (nErrorCode == (byte)EDanceGroupBadgeResult.EDanceGroupBadgeResult_Success)
         {
             m_ChangeLogoBtn.isEnabled = false;
 

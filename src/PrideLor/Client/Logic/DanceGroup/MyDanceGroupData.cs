@@ -564,7 +564,7 @@ namespace PrideLor.Client.Logic.DanceGroup
 		{
 			GameMsg_S2C_UnlockDanceGroupTuanhuiResult returnMsg = (GameMsg_S2C_UnlockDanceGroupTuanhuiResult)msg;
 						
-			if ( returnMsg.m_nErrorCode == 0 )
+			if ( returnMsg.m_nErrorCode == (byte)EDanceGroupBadgeResult.EDanceGroupBadgeResult_Success )
 			{
 				// Only an id already known from the lock-state list is marked unlocked. An unknown
 				// id is ignored.
