@@ -135,11 +135,11 @@ public class WriteMail : UIWnd
         GameMsg_S2C_SendMail response = msg as GameMsg_S2C_SendMail;
         if (response!=null)
         {
-            if (response.nResult == 0)
+            if (response.nResult == (byte)SendMailResult.SendMailSuc)
             {
                 TipsBoxMgr.ShowOKTipsBox(SystemTips.GetTipsContent("Mail_SendSuc"), OnClickClose);
             }
-            else if(response.nResult == 37)
+            else if(response.nResult == (byte)SendMailResult.CannotSend)
             {
                 TipsBoxMgr.ShowOKTipsBox(SystemTips.GetTipsContent("StrangersMail_RejectTips"), OnClickClose);
             }
