@@ -109,7 +109,7 @@ public class StarShowMallCtrl : UIMenuWnd, IOnSortHandle<SortType>, IUISearchHan
                 TipsBoxMgr.ShowOKTipsBox(strTips);
             // Balances and the list are reloaded only after the server confirms. Until then, the
             // shown medal count and the owned flags keep their old values.
-            if (obj.m_ExchangeItemRes == 0)
+            if (obj.m_ExchangeItemRes == (byte)StarShowExchangeItemRes.Success)
             {
                 RefreshPlayerInfo();
                 RefreshCurrent();
