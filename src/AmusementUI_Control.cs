@@ -1352,7 +1352,7 @@ public class AmusementUI_Control : UIMenuWnd, ISingleActionHandler
             FsmBool shouqi = m_FsmInvite.FsmVariables.GetFsmBool("shouqi");
             // On use, the invite FSM gets "OnClick" only while "shouqi" is false. On stop, it gets
             // it only while "shouqi" is true. Each event is sent at most once per reply.
-            if (req.m_ActionType == 1)
+            if (req.m_ActionType == (int)Client.Network.Amusement.ACTION_TYPE.USE_ITEM)
             {
                 if (!shouqi.Value)
                 {
@@ -1388,7 +1388,7 @@ public class AmusementUI_Control : UIMenuWnd, ISingleActionHandler
                     }
                 }
             }
-            else if (req.m_ActionType == 2)
+            else if (req.m_ActionType == (int)Client.Network.Amusement.ACTION_TYPE.STOP_USE_ITEM)
             {
                 if (shouqi.Value)
                 {
@@ -1483,7 +1483,7 @@ public class AmusementUI_Control : UIMenuWnd, ISingleActionHandler
     {
         Client.Network.Vehicle.GameMsg_S2C_ReplyCarpoolVehicleRes reqMsg = msg as Client.Network.Vehicle.GameMsg_S2C_ReplyCarpoolVehicleRes;
         if (reqMsg != null
-            && reqMsg.m_nErrorType != 0)
+            && reqMsg.m_nErrorType != (byte)VehicleReplyErrorType.Vehicle_None)
         {
             string ret = SystemTips.GetTipsContent("Vehicle_ReplyCarpoolRes_" + reqMsg.m_nErrorType.ToString());
             TipsBoxMgr.ShowOKTipsBox(ret, null);

@@ -152,7 +152,7 @@ public class CatWalkMainUI_Control : UIWnd
             m_picStyle.spriteName = "titai_" + CatWalkData.ClothType.ToString();
             m_picStyle.gameObject.SetActive(true);
 
-            m_txtSeason.SetNumValue((int)CatWalkData.Season);
+            m_txtSeason.SetNumValue(CatWalkData.Season);
             m_txtPeriod.text = System.Convert.ToString(CatWalkData.Period);
         }
 
@@ -212,15 +212,15 @@ public class CatWalkMainUI_Control : UIWnd
         {
             case CatWalkTimeStage.SigningUp:
                 txtBtn = SystemTips.GetTipsContent("CatWalkMainBtn_SigningUp");
-                // Positions 4 and 3 are treated as leaders who may sign up; every other position
-                // only sees the member notice with the button disabled.
-                if (MyDanceGroupData.m_MyPosition == 4 || MyDanceGroupData.m_MyPosition == 3)
+                // Leader and ViceLeader are treated as leaders who may sign up; every other
+                // position only sees the member notice with the button disabled.
+                if (MyDanceGroupData.m_MyPosition == (byte)PositionLev.Leader || MyDanceGroupData.m_MyPosition == (byte)PositionLev.ViceLeader)
                 {
                     // 团长
                     isEnable = true;
                     // The next stage time is stored as ticks, and Month, Day and "HH:mm" fill the
                     // tip's slots 1 to 3; for example 9:05 shows as "09:05".
-                    DateTime dataTime = new DateTime((long)CatWalkData.NextStageTimeTicks);
+                    DateTime dataTime = new DateTime(CatWalkData.NextStageTimeTicks);
                     txtInfo = SystemTips.GetTipsContent("CatWalkMainInfo_SignUpLeader", new string[] {string.Empty,dataTime.Month.ToString(),
                         dataTime.Day.ToString(),
                         dataTime.Hour.ToString("D2")+":"+dataTime.Minute.ToString("D2")});
@@ -238,7 +238,7 @@ public class CatWalkMainUI_Control : UIWnd
                 if (CatWalkData.HasSignUp)
                 {
                     txtBtn = SystemTips.GetTipsContent("CatWalkMainBtn_Backstage");
-                    DateTime dataTime = new DateTime((long)CatWalkData.NextStageTimeTicks);
+                    DateTime dataTime = new DateTime(CatWalkData.NextStageTimeTicks);
                     txtInfo = SystemTips.GetTipsContent("CatWalkMainInfo_BackstageNormal", new string[] { string.Empty, dataTime.Month.ToString(),
                         dataTime.Day.ToString(),
                         dataTime.Hour.ToString("D2")+":"+dataTime.Minute.ToString("D2")});
@@ -342,8 +342,7 @@ public class CatWalkMainUI_Control : UIWnd
             // 直接报名
             GameMsg_C2S_TShow_SignUp msg = new GameMsg_C2S_TShow_SignUp();
             NetworkMgr.SendMsg(msg);
-            // Waits on a message id given as a raw number rather than a named GameMsgType.
-            MsgWaitMgr.StartWaiting((GameMsgType)11268);
+            MsgWaitMgr.StartWaiting(GameMsgType.MSG_S2C_TShow_SignUpRes);
         }
         else
         {

@@ -460,7 +460,7 @@ public class DanceGroupHallUI_Control : UIMenuWnd
 		GameMsg_S2C_RequestEnterDanceGroupResult res = msg as GameMsg_S2C_RequestEnterDanceGroupResult;
 		if (res != null)
 		{
-			if (res.m_nResult == 0)
+			if (res.m_nResult == (byte)EApplyDanceGroupResult.SUCCESS)
 			{
 				// 请求成功
 				DanceGroupInfo danceGroupInfo = DanceGroupHallData.GetDanceGroupInfoById(m_GroupId);
@@ -624,7 +624,7 @@ public class DanceGroupHallUI_Control : UIMenuWnd
 	private void QuitDanceGroup(GameMsgBase msg)
 	{
 		GameMsg_S2C_ExitDanceGroupResult res = msg as GameMsg_S2C_ExitDanceGroupResult;
-		if (res != null && res.m_nResult == 0)
+		if (res != null && res.m_nResult == (byte)eExitDanceGroupRes.Succ)
 		{
 			RefreshInfo();
 		}

@@ -140,7 +140,7 @@ public class DanceGroup_CeremonyRoomWnd : UIWnd
 	{
 		ShowScreenChatWindow();
 		MsgBoxUI_BoxCtrl.AttachMsgBox(m_TransMsgBoxDock);
-		PhotoCaptureControl.AttachPhotoCapture(m_TransPhotoDock, false, OnStartPhotoCallback, OnEndPhotoCallback, ShareUIFlag.buqq);
+		PhotoCaptureControl.AttachPhotoCapture(m_TransPhotoDock, false, OnStartPhotoCallback, OnEndPhotoCallback, ShareUIFlag.None);
 		
 		InitRoom();
 
@@ -687,7 +687,7 @@ public class DanceGroup_CeremonyRoomWnd : UIWnd
 		// A fake room is left locally without messaging the server.
 		if(DanceGroupCeremonyData.IsFakeRoom)
 		{
-			MainCoroutine.mainCoroutine.StartCoroutine(DanceGroupCeremonyData.QuitCeremonyRoom((byte)0, 0, ECeremonyRoomQuitTo.Default));
+			MainCoroutine.mainCoroutine.StartCoroutine(DanceGroupCeremonyData.QuitCeremonyRoom(0, 0, ECeremonyRoomQuitTo.Default));
 		}
 		else
 		{

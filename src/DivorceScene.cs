@@ -89,7 +89,7 @@ public class DivorceScene : IDivorceScene
 
                 switch (actionInfo.m_ActionType)
                 {
-                    case 6://{聊天}
+                    case (byte)DivorceActionType.NormalChat://{聊天}
                         // Only the first chat of an unbroken run turns on the chat camera; later
                         // chats turn it off, and any other action ends the run.
                         if (!m_IsTalking)
@@ -114,7 +114,7 @@ public class DivorceScene : IDivorceScene
                             m_DivorceFSM.FsmVariables.GetFsmString("s2").Value = actionInfo.m_Content;
                         }
                         break;
-                    case 7://{送礼}
+                    case (byte)DivorceActionType.SendGift://{送礼}
                         m_IsTalking = false;
                         if (GetSexType((Sex_Type)actionInfo.m_SenderSex, actionInfo.m_SenderID) == Sex_Type.Male)
                         {
@@ -125,7 +125,7 @@ public class DivorceScene : IDivorceScene
                             stateName = "GiftGirl";
                         }
                         break;
-                    case 1://{申请离婚}
+                    case (byte)DivorceActionType.RequestDivorce://{申请离婚}
                         m_IsTalking = false;
                         if (GetSexType((Sex_Type)actionInfo.m_SenderSex, actionInfo.m_SenderID) == Sex_Type.Male)
                         {
@@ -136,7 +136,7 @@ public class DivorceScene : IDivorceScene
                             stateName = "RequestDivorceGirl";
                         }
                         break;
-                    case 2://{取消离婚}
+                    case (byte)DivorceActionType.CancelDivorce://{取消离婚}
                         m_IsTalking = false;
                         if (GetSexType((Sex_Type)actionInfo.m_SenderSex, actionInfo.m_SenderID) == Sex_Type.Male)
                         {
@@ -147,7 +147,7 @@ public class DivorceScene : IDivorceScene
                             stateName = "CancelDivorceGirl";
                         }
                         break;
-                    case 3://{同意离婚}
+                    case (byte)DivorceActionType.AgreeDivorce://{同意离婚}
                         m_IsTalking = false;
                         if (GetSexType((Sex_Type)actionInfo.m_SenderSex, actionInfo.m_SenderID) == Sex_Type.Male)
                         {
@@ -158,7 +158,7 @@ public class DivorceScene : IDivorceScene
                             stateName = "AgreeDivorceGirl";
                         }
                         break;
-                    case 4://{强制离婚}
+                    case (byte)DivorceActionType.CompulsoryDivorce://{强制离婚}
                         m_IsTalking = false;
                         if (GetSexType((Sex_Type)actionInfo.m_SenderSex, actionInfo.m_SenderID) == Sex_Type.Male)
                         {
@@ -169,7 +169,7 @@ public class DivorceScene : IDivorceScene
                             stateName = "CompulsoryDivorceGirl";
                         }
                         break;
-                    case 5://{与别人结婚}
+                    case (byte)DivorceActionType.MarryWithOther://{与别人结婚}
                         m_IsTalking = false;
                         if (GetSexType((Sex_Type)actionInfo.m_SenderSex, actionInfo.m_SenderID) == Sex_Type.Male)
                         {
@@ -182,7 +182,7 @@ public class DivorceScene : IDivorceScene
                         break;
                     // A finished divorce reuses the marriage-to-another states, matching the clips
                     // LoadDivorceAnimation registers for the same type.
-                    case 8://{离婚已完成}
+                    case (byte)DivorceActionType.DivorceFinished://{离婚已完成}
                         m_IsTalking = false;
                         if (GetSexType((Sex_Type)actionInfo.m_SenderSex, actionInfo.m_SenderID) == Sex_Type.Male)
                         {
@@ -249,7 +249,7 @@ public class DivorceScene : IDivorceScene
                 string thirdClipName = string.Empty;
                 string newName = string.Empty;
 
-                if (info.m_ActionType == 6)
+                if (info.m_ActionType == (byte)DivorceActionType.NormalChat)
                 {
                     //聊天
                     if (GetSexType((Sex_Type)info.m_SenderSex, info.m_SenderID) == Sex_Type.Male)
@@ -265,7 +265,7 @@ public class DivorceScene : IDivorceScene
                         newName = "ChatGirl";
                     }
                 }
-                else if (info.m_ActionType == 7)
+                else if (info.m_ActionType == (byte)DivorceActionType.SendGift)
                 {
                     //送礼
                     if (GetSexType((Sex_Type)info.m_SenderSex, info.m_SenderID) == Sex_Type.Male)
@@ -283,7 +283,7 @@ public class DivorceScene : IDivorceScene
                         newName = "GiftGirl";
                     }
                 }
-                else if (info.m_ActionType == 1)
+                else if (info.m_ActionType == (byte)DivorceActionType.RequestDivorce)
                 {
                     //申请离婚
                     if (GetSexType((Sex_Type)info.m_SenderSex, info.m_SenderID) == Sex_Type.Male)
@@ -299,7 +299,7 @@ public class DivorceScene : IDivorceScene
                         newName = "RequestDivorceGirl";
                     }
                 }
-                else if (info.m_ActionType == 2)
+                else if (info.m_ActionType == (byte)DivorceActionType.CancelDivorce)
                 {
                     //取消离婚
                     if (GetSexType((Sex_Type)info.m_SenderSex, info.m_SenderID) == Sex_Type.Male)
@@ -315,7 +315,7 @@ public class DivorceScene : IDivorceScene
                         newName = "CancelDivorceGirl";
                     }
                 }
-                else if (info.m_ActionType == 3)
+                else if (info.m_ActionType == (byte)DivorceActionType.AgreeDivorce)
                 {
                     //同意离婚
                     if (GetSexType((Sex_Type)info.m_SenderSex, info.m_SenderID) == Sex_Type.Male)
@@ -331,7 +331,7 @@ public class DivorceScene : IDivorceScene
                         newName = "AgreeDivorceGirl";
                     }
                 }
-                else if (info.m_ActionType == 4)
+                else if (info.m_ActionType == (byte)DivorceActionType.CompulsoryDivorce)
                 {
                     //强制离婚
                     if (GetSexType((Sex_Type)info.m_SenderSex, info.m_SenderID) == Sex_Type.Male)
@@ -348,7 +348,7 @@ public class DivorceScene : IDivorceScene
                         newName = "CompulsoryDivorceGirl";
                     }
                 }
-                else if (info.m_ActionType == 5)
+                else if (info.m_ActionType == (byte)DivorceActionType.MarryWithOther)
                 {
                     //结婚
                     if (GetSexType((Sex_Type)info.m_SenderSex, info.m_SenderID) == Sex_Type.Male)
@@ -366,7 +366,7 @@ public class DivorceScene : IDivorceScene
                         newName = "MarryWithOtherGirl";
                     }
                 }
-                else if (info.m_ActionType == 8)
+                else if (info.m_ActionType == (byte)DivorceActionType.DivorceFinished)
                 {
                     //离婚完成
                     if (GetSexType((Sex_Type)info.m_SenderSex, info.m_SenderID) == Sex_Type.Male)

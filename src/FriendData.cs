@@ -94,7 +94,7 @@ public class FriendUI_SimpleCtrl : MonoBehaviour
                     bool isOnline = info.IsOnLine;
                     item.SetName(info.m_strRoleName, true);
                     //性别
-                    if (info.m_nSex == 1)
+                    if (info.m_nSex == (byte)Sex_Type.Male)
                     {
                         item.SetSex(Sex_Type.Male, isOnline);
                     }
@@ -422,7 +422,7 @@ public class NearbyPlayerUI_Item : DragpanelItem
         nameUILabel.color = VIPData.GetVIPNameColor(info.m_nVIPLevel, new Color(0f, 0f, 0f, 1f));
         // Distances above 1000 are shown in kilometres with one decimal, so 1530 becomes "1.5KM"
         // and 1000 stays "1000M".
-        distanceLabel.text = info.m_fDist > 1000.0f? (((float)info.m_fDist) / 1000.0f).ToString("0.0") + "KM" : ((int)info.m_fDist) + "M";
+        distanceLabel.text = info.m_fDist > 1000.0f? (info.m_fDist / 1000.0f).ToString("0.0") + "KM" : ((int)info.m_fDist) + "M";
         if (info.isStranger)
         {
            relationshipLabel.text = SystemTips.GetTipsContent("Fri_Stranger");
@@ -607,11 +607,11 @@ public class PlayerUI_Item : DragpanelItem
         m_IDLabel.text = info.m_nRoleID.ToString();
         m_LevelLabel.text = info.m_nLevel.ToString();
         string sex = string.Empty;
-        if (info.m_nSex== 1)
+        if (info.m_nSex== (byte)Sex_Type.Male)
         {
             sex = "Sex_Type_Male";
         }
-        else if (info.m_nSex == 2)
+        else if (info.m_nSex == (byte)Sex_Type.Female)
         {
             sex = "Sex_Type_Female";
         }

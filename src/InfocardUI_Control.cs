@@ -291,7 +291,7 @@ public class InfocardUI_Control : UIMenuWnd
 		ushort nShowVIPLevel = 0;
 		// The VIP level counts only when the VIP flag is 1. Otherwise level 0 is used for the
 		// effect, the name colour and the badge.
-		if(m_PlayerInfo.m_bVip == (byte)1)
+		if(m_PlayerInfo.m_bVip == 1)
 		{
 			nShowVIPLevel = m_PlayerInfo.m_nVipLev;
 		}
@@ -300,7 +300,7 @@ public class InfocardUI_Control : UIMenuWnd
 		m_PlayerName.color = VIPData.GetVIPNameColor(nShowVIPLevel);
 		
 		// 性别
-		bool isMan = m_PlayerInfo.m_nSex == 1 ? true : false;
+		bool isMan = m_PlayerInfo.m_nSex == (byte)Sex_Type.Male ? true : false;
 		m_PlayerSexBoy.gameObject.SetActive(isMan);
 		m_PlayerSexGirl.gameObject.SetActive(!isMan);
 		
@@ -471,7 +471,7 @@ public class InfocardUI_Control : UIMenuWnd
 			BriefAttr attr = new BriefAttr();
 			attr.m_nRoleID = m_PlayerInfo.m_nRoleID;
 			attr.m_strRoleName = m_PlayerInfo.m_strName;
-			attr.m_bIsBoy = m_PlayerInfo.m_nSex == 1 ? true:false;
+			attr.m_bIsBoy = m_PlayerInfo.m_nSex == (byte)Sex_Type.Male ? true:false;
 			attr.m_nSkinColor = m_PlayerInfo.m_bSkin;
 			
 			m_ModelPlayer = PlayerManager.CreateLogic(attr, true, m_PlayerInfo.m_ItemPacket, m_PlayerInfo.m_GenePacket);
@@ -502,22 +502,22 @@ public class InfocardUI_Control : UIMenuWnd
 		interval = 2.0f;
 		startWatch = false;
 		// 资源释放
-		List<string> darrStringa = new List<string>();
+		List<string> aniNames = new List<string>();
 		if(m_boyAniList != null)
 		{
-			darrStringa.AddRange(m_boyAniList);
+			aniNames.AddRange(m_boyAniList);
 		}
 		
 		if(m_girlAniList != null)
 		{
-			darrStringa.AddRange(m_girlAniList);
+			aniNames.AddRange(m_girlAniList);
 		}
 		
 		// Every couple animation loaded for both roles is released before the models are
 		// destroyed. Calling this twice is harmless because the lists are set to null.
-		for(int i = 0; i < darrStringa.Count; ++i)
+		for(int i = 0; i < aniNames.Count; ++i)
 		{
-			AnimationLoader.ReleaseSingleAnimation(darrStringa[i]);
+			AnimationLoader.ReleaseSingleAnimation(aniNames[i]);
 		}
 		
 		m_boyAniList = null;
@@ -840,7 +840,7 @@ public class InfocardUI_Control : UIMenuWnd
         IEnumerator itor = null;
         BriefAttr attr = new BriefAttr();
         attr.m_strRoleName = personInfo.m_roleName;
-        attr.m_bIsBoy = personInfo.m_cSex == 1 ? true : false;
+        attr.m_bIsBoy = personInfo.m_cSex == (byte)Sex_Type.Male ? true : false;
         attr.m_nSkinColor = personInfo.m_cSkin;
         attr.m_nRoleID = personInfo.m_nRoleId;
 
@@ -1023,7 +1023,7 @@ public class InfocardUI_Control : UIMenuWnd
     void OnGetApplyResult(GameMsgBase msg)
 	{
 		GameMsg_S2C_RequestEnterDanceGroupResult netWork = msg as GameMsg_S2C_RequestEnterDanceGroupResult;
-		if (netWork != null && netWork.m_nResult != 0)
+		if (netWork != null && netWork.m_nResult != (byte)EApplyDanceGroupResult.SUCCESS)
 		{
 			string err = string.Empty;
 			// A cooldown is shown only for results 8 and 9. Days are folded into hours, so 1 day

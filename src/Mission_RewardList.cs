@@ -85,7 +85,7 @@ public class Mission_RewardList : NetMonoBehaviour
 			itemObj.SetActive(false);
 			itemObj.transform.localScale = m_preItem.transform.localScale;
 			
-			itemNode = (GlobUI_GoodsItem)itemObj.GetComponent<GlobUI_GoodsItem>();
+			itemNode = itemObj.GetComponent<GlobUI_GoodsItem>();
 			
 			itemObj.transform.parent = m_selfGrid.transform;
 			itemObj.transform.localPosition = Vector3.zero;
@@ -116,7 +116,7 @@ public class Mission_RewardList : NetMonoBehaviour
 			GameObject itemObj = (GameObject)GameObject.Instantiate(m_preMedalIcon.gameObject);
 			itemObj.transform.localScale = m_preMedalIcon.transform.localScale;
 			
-			itemNode = (MedalUI_MedalEquipItem)itemObj.GetComponent<MedalUI_MedalEquipItem>();
+			itemNode = itemObj.GetComponent<MedalUI_MedalEquipItem>();
 			
 			itemObj.transform.parent = m_selfGrid.transform;
 			itemObj.transform.localPosition = Vector3.zero;
@@ -281,14 +281,14 @@ public class Mission_RewardList : NetMonoBehaviour
         {
 			gui.InitGlobItem(QuestData.GetItemTypeFromRewardType(rewardType), nValue, (CommonUI.AtlasCommonUIPic != null));
 			
-			// Coin_Vip to EP_Vip and Coin_NoVip to EP_NoVip are treated as contiguous enum ranges.
+			// The VIP and the plain rewards from Exp to BindMCoin are treated as contiguous enum ranges.
 			// Types outside both keep the node's previous IsVipReward, which can carry over from
 			// reuse.
-			if (rewardType >= Quest_Reward_Type.Coin_Vip && rewardType <= Quest_Reward_Type.EP_Vip)
+			if (rewardType >= Quest_Reward_Type.Quest_VipReward_Exp && rewardType <= Quest_Reward_Type.Quest_VipReward_BindMCoin)
 			{
 				gui.IsVipReward = true;
 			}
-			else if ( rewardType >= Quest_Reward_Type.Coin_NoVip && rewardType <= Quest_Reward_Type.EP_NoVip )
+			else if ( rewardType >= Quest_Reward_Type.Quest_Reward_Exp && rewardType <= Quest_Reward_Type.Quest_Reward_BindMCoin )
 			{
 				gui.IsVipReward = false;
 			}

@@ -410,7 +410,7 @@ public enum RhythmBallType : byte
     Batter = 8,
 
     End = 9,
-    Null = Begin, INVALID = Begin, Arc = LongPress, Max = End, ENUM_COUNT = End
+    Null = Begin, INVALID = Begin, Max = End, ENUM_COUNT = End
 }
 
 /// <summary>
@@ -479,7 +479,7 @@ public enum RainbowBallType : byte
     RYB = Red | Yellow | Blue,
 
     Max,
-    Empty = None, Left = Red, RightHalf = Yellow, LeftHalf = RY, Right = Blue, Mid = RB, Drop = YB, LongDrop = RYB,
+    Empty = None,
     Green = RY, Purple = RB, Orange = YB, Pink = RYB
 } 
 #endregion

@@ -397,8 +397,8 @@ public class PersonalBoard_MainControl : NetMonoBehaviour
             PrideLor.Client.Data.Quest.QuestItem item = QuestData.GetQuestByID(NewGuideData.m_GuideQuestID);
             if (item != null)
             {
-                if (item.m_nState == 4 ||
-                    item.m_nState == 3)
+                if (item.m_nState == (byte)PrideLor.Client.Data.Quest.QuestState.QuestState_Claimable ||
+                    item.m_nState == (byte)PrideLor.Client.Data.Quest.QuestState.QuestState_Active)
                 {
                     isNeedShow = false;
                 }
@@ -898,9 +898,9 @@ public class PersonalBoard_MainControl : NetMonoBehaviour
     void ShowDanceGroupInfo(GameMsgBase msg)
     {
         GameMsg_S2C_DanceGroupInfo m = msg as GameMsg_S2C_DanceGroupInfo;
-        // Only requests made from this board, click place 1, are handled, and only while it is
-        // open. Group data must have finished loading first, otherwise a tip is shown.
-        if (m != null && m_bAlreadyShowInfo && m.m_ClickPlace == 1)
+        // Only requests made from this board, click place PersonalBoard, are handled, and only
+        // while it is open. Group data must have finished loading first, otherwise a tip is shown.
+        if (m != null && m_bAlreadyShowInfo && m.m_ClickPlace == (ushort)EnumDanceGroupIconClickPlace.PersonalBoard)
         {
             if (MyDanceGroupData.LoadOverMyDanceInfo > 0)
             {
@@ -931,7 +931,7 @@ public class PersonalBoard_MainControl : NetMonoBehaviour
     void OnQuitDanceGroup(GameMsgBase msg)
     {
         GameMsg_S2C_ExitDanceGroupResult m = (GameMsg_S2C_ExitDanceGroupResult)msg;
-        if (m_bAlreadyShowInfo && m.m_nResult == 0)
+        if (m_bAlreadyShowInfo && m.m_nResult == (byte)eExitDanceGroupRes.Succ)
         {
             m_BoardControl.HideDanceGroupInfo();
         }

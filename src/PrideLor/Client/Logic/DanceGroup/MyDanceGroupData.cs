@@ -269,7 +269,7 @@ namespace PrideLor.Client.Logic.DanceGroup
 					}
 					else
 					{
-						if ( mem.m_nState == 1 )
+						if ( mem.m_nState == (byte)DanceGroupMemberState.OnLine )
 						{
 							listOnlineID.Add( listMemberIDs[ i ] );
 						}
@@ -370,11 +370,11 @@ namespace PrideLor.Client.Logic.DanceGroup
 			uint yOffLineTime = y.m_nLastOffLineTime;
 
 			//在线玩家离线时间设为0
-			if ( x.m_nState == 1 )
+			if ( x.m_nState == (byte)DanceGroupMemberState.OnLine )
 			{
 				xOffLineTime = 0;
 			}
-			if ( y.m_nState == 1 )
+			if ( y.m_nState == (byte)DanceGroupMemberState.OnLine )
 			{
 				yOffLineTime = 0;
 			}
@@ -564,7 +564,7 @@ namespace PrideLor.Client.Logic.DanceGroup
 		{
 			GameMsg_S2C_UnlockDanceGroupTuanhuiResult returnMsg = (GameMsg_S2C_UnlockDanceGroupTuanhuiResult)msg;
 						
-			if ( returnMsg.m_nErrorCode == 0 )
+			if ( returnMsg.m_nErrorCode == (byte)EDanceGroupBadgeResult.EDanceGroupBadgeResult_Success )
 			{
 				// Only an id already known from the lock-state list is marked unlocked. An unknown
 				// id is ignored.
@@ -661,17 +661,17 @@ namespace PrideLor.Client.Logic.DanceGroup
 				m_activityInfo.m_nStarLevel = returnMsg.m_nStarLevel;
 				m_activityInfo.m_nCurrentPowerValue = returnMsg.m_nCurrentPowerValue;
 
-				// Types 1, 2 and 3 each bump their own use counter. Any other type only updates
-				// star level and power.
-				if( returnMsg.m_nType == 1 )
+				// Types Normal, Money and MCoin each bump their own use counter. Any other type only
+				// updates star level and power.
+				if( returnMsg.m_nType == (ushort)DanceGroupAddPowerType.Normal )
 				{
 						m_activityInfo.m_nNormalCount ++;
 				}
-				else if ( returnMsg.m_nType == 2 )
+				else if ( returnMsg.m_nType == (ushort)DanceGroupAddPowerType.Money )
 				{
 						m_activityInfo.m_nMoneyCount ++;
 				}
-				else if ( returnMsg.m_nType == 3 )
+				else if ( returnMsg.m_nType == (ushort)DanceGroupAddPowerType.MCoin )
 				{
 						m_activityInfo.m_nMCoinCount ++;
 				}
@@ -695,14 +695,14 @@ namespace PrideLor.Client.Logic.DanceGroup
 			{
 				DanceGroupRecordInfo info = new DanceGroupRecordInfo();
 
-				info.m_nGroupId = infoList[(int)i].m_nGroupId;
-				info.m_nRecordTime = infoList[(int)i].m_nRecordTime;
-				info.m_nRoleId = infoList[(int)i].m_nRoleId;
-				info.m_strContent = infoList[(int)i].m_strContent;
-				info.m_nDay = infoList[(int)i].m_nDay;
+				info.m_nGroupId = infoList[i].m_nGroupId;
+				info.m_nRecordTime = infoList[i].m_nRecordTime;
+				info.m_nRoleId = infoList[i].m_nRoleId;
+				info.m_strContent = infoList[i].m_strContent;
+				info.m_nDay = infoList[i].m_nDay;
 
 
-				switch( infoList[(int)i].m_nDay )
+				switch( infoList[i].m_nDay )
 				{
 				case 1:
 					m_firstDayRecords.Add( info.m_nRecordTime , info );
@@ -1455,7 +1455,7 @@ namespace PrideLor.Client.Logic.DanceGroup
 			NetworkMgr.SendMsg( msg );
 			// The waiting state is tied to the activity info result message type, the reply
 			// handled by SerializeDanceGroupActivityInfo.
-			MsgWaitMgr.StartWaiting( (GameMsgType)GameMsgType.MSG_S2C_DanceGroupActivityStarGetInfoResult );
+			MsgWaitMgr.StartWaiting( GameMsgType.MSG_S2C_DanceGroupActivityStarGetInfoResult );
 		}
 	}
 }

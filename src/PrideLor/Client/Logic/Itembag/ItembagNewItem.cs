@@ -45,17 +45,17 @@ namespace PrideLor.Client.Logic.Itembag
                         '\n',
                         '\t'
                     };
-                    string text;
-                    while ((text = reader.ReadLine()) != null)
+                    string storedLine;
+                    while ((storedLine = reader.ReadLine()) != null)
                     {
                         // Each line is decrypted on its own, so Save must encrypt line by line to
                         // match.
-                        string text2 = PrideLor.Client.Common.XQConvert.Decrypt(text);
-                        text2 = text2.TrimStart(trimStart);
-                        text2 = text2.TrimEnd(trimEnd);
+                        string line = PrideLor.Client.Common.XQConvert.Decrypt(storedLine);
+                        line = line.TrimStart(trimStart);
+                        line = line.TrimEnd(trimEnd);
                         // Lines without a comma are skipped. A field that fails to parse becomes
                         // zero, so "abc,5" loads as column 0, grid 5.
-                        PrideLor.Client.Network.Item.MoveItemInfo moveItemInfo = this.ParseLine(text2);
+                        PrideLor.Client.Network.Item.MoveItemInfo moveItemInfo = this.ParseLine(line);
                         if (moveItemInfo != null)
                         {
                             this.mListNewItem.Add(moveItemInfo);
@@ -147,8 +147,8 @@ namespace PrideLor.Client.Logic.Itembag
         }
 
         /// <summary>
-        /// For each recorded item type now found in a column other than 3, its slot stops being new
-        /// and the type is dropped. Types not yet found stay for a later call.
+        /// For each recorded item type now found in a column other than ItemBagColumn_Expandable, its
+        /// slot stops being new and the type is dropped. Types not yet found stay for a later call.
         /// </summary>
         public void RemoveUnEquipItemFromNew(PrideLor.Client.Logic.Role.PlayerItem item)
         {
@@ -158,7 +158,7 @@ namespace PrideLor.Client.Logic.Itembag
             for (i = 0; i < this.mListEquipItem.Count; i++)
             {
                 cItemBase = item.GetItemByType(this.mListEquipItem[i]);
-                if (cItemBase != null && cItemBase.m_nColumn != 3)
+                if (cItemBase != null && cItemBase.m_nColumn != (ushort)PrideLor.Client.Common.Item_Column.ItemBagColumn_Expandable)
                 {
                     this.RemoveItem(cItemBase.m_nColumn, cItemBase.m_nIndex);
                     mRem.Add(this.mListEquipItem[i]);
@@ -204,20 +204,20 @@ namespace PrideLor.Client.Logic.Itembag
         /// </summary>
         private PrideLor.Client.Network.Item.MoveItemInfo ParseLine(string line)
         {
-            string[] array = line.Split(new char[]
+            string[] fields = line.Split(new char[]
             {
                 ','
             });
             PrideLor.Client.Network.Item.MoveItemInfo result = null;
-            if (array.Length >= 2)
+            if (fields.Length >= 2)
             {
-                ushort value = 0;
-                ushort.TryParse(array[0], out value);
-                ushort value2 = 0;
-                ushort.TryParse(array[1], out value2);
+                ushort column = 0;
+                ushort.TryParse(fields[0], out column);
+                ushort index = 0;
+                ushort.TryParse(fields[1], out index);
                 result = new PrideLor.Client.Network.Item.MoveItemInfo();
-                result.mColumn = value;
-                result.mIndex = value2;
+                result.mColumn = column;
+                result.mIndex = index;
             }
             return result;
         }

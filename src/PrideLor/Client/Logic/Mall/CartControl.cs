@@ -53,8 +53,6 @@ namespace PrideLor.Client.Logic.Mall
 			StudioMultiAction,
 			Normal = Default,
 			Bag = ItemBag,
-			Another = ItemBag,
-			PLAYER = ItemBag,
 			Buy_Wish = MyWish,
 		}
 
@@ -1098,11 +1096,11 @@ namespace PrideLor.Client.Logic.Mall
                 // non-blocking guide passes only the dock.
                 if (NewGuideData.m_GuideBlocking)
                 {
-                    DynamicPrefabMgr.Instance.GuideArrow.AttachGuideArrow(m_NewGuidePayDock, GuideArrowDir.ARROW_UL_Dune, m_MainCamera, m_NewGuidePayTL, m_NewGuidePayBR);
+                    DynamicPrefabMgr.Instance.GuideArrow.AttachGuideArrow(m_NewGuidePayDock, GuideArrowDir.T2B, m_MainCamera, m_NewGuidePayTL, m_NewGuidePayBR);
                 }
                 else
                 {
-                    DynamicPrefabMgr.Instance.GuideArrow.AttachGuideArrow(m_NewGuidePayDock, GuideArrowDir.ARROW_UL_Dune);
+                    DynamicPrefabMgr.Instance.GuideArrow.AttachGuideArrow(m_NewGuidePayDock, GuideArrowDir.T2B);
                 }
             }
         }

@@ -164,8 +164,8 @@ public partial class MainLogic : NetMonoBehaviour
                 MyDanceGroupData.UpdateApplyInfo(applyMemberList[nIndex]);
             }
 
-            // Every position except 4 gets a chat line announcing entry into the group.
-            if (MyDanceGroupData.m_MyPosition != 4)
+            // Every position except Leader gets a chat line announcing entry into the group.
+            if (MyDanceGroupData.m_MyPosition != (byte)PositionLev.Leader)
             {
                 string[] param1 = { null, MyDanceGroupData.m_MyGroupInfo.m_strGroupName };
                 string strContent =SystemTips.GetTipsContent("DanceGroup_EnterGroup", param1);
@@ -212,9 +212,9 @@ public partial class MainLogic : NetMonoBehaviour
         GameMsg_S2C_ExitDanceGroupResult rsp = msg as GameMsg_S2C_ExitDanceGroupResult;
         if (null != rsp)
         {
-            // Group data is cleared only on result 0; any other result leaves membership in place
+            // Group data is cleared only on success; any other result leaves membership in place
             // and shows nothing.
-            if (rsp.m_nResult == 0)
+            if (rsp.m_nResult == (byte)eExitDanceGroupRes.Succ)
             {
                 MyDanceGroupData.RemoveGroupInfo();
                 DanceGroupBigMamaData.ClearBigMamaInfo();
@@ -551,7 +551,7 @@ public partial class MainLogic : NetMonoBehaviour
         NetworkMgr.SendMsg(new GameMsg_C2S_RefuseCoupleApply()
             {
                 m_RoleId = applyInfo.m_RoleId,
-                m_Reason = CoupleData.GetRefuseReason((byte)1)
+                m_Reason = CoupleData.GetRefuseReason(1)
             });
     }
 
