@@ -22,17 +22,16 @@ public class UIProgressWithText : MonoBehaviour {
 			// The speed is one full bar per m_FillTime seconds, e.g. full 200 over 1s at 0.02s a
 			// frame adds 4.
 			float tempAddCount = Time.deltaTime * m_FullCount / m_FillTime;
-			// This wraps only on the next frame after going past full, so a bar can show 100% for
-			// one frame.
-			if(m_CurCount > m_FullCount)
-			{
-				m_CurCount -= m_FullCount;
-			}
 			if(tempAddCount > m_AddCount)
 			{
 				tempAddCount = m_AddCount;
 			}
 			m_CurCount  += tempAddCount;
+			// This wraps in the frame that goes past full, the add's last frame too.
+			if(m_CurCount > m_FullCount)
+			{
+				m_CurCount -= m_FullCount;
+			}
 			RefreshCount();
 			m_AddCount -= tempAddCount;
 		}
