@@ -201,8 +201,7 @@ public class TweenMaterialColor : MonoBehaviour
     }
 
     /// <summary>
-    /// Calls DoUpdate on every item, so each call moves playing items forward by this frame's
-    /// delta.
+    /// Reads the items' current values; Update alone moves playing items forward.
     /// </summary>
     private Color GetCurrentColor()
     {
@@ -211,8 +210,6 @@ public class TweenMaterialColor : MonoBehaviour
 
         for (int i = 0; i < m_TweenMatColorItem.Length; i++)
         {
-            m_TweenMatColorItem[i].DoUpdate();
-
             // Maps the 0–255 range to Unity's 0–1, so 255 becomes 1.0.
             float curValue = m_TweenMatColorItem[i].CurValue / 255.0f;
 
