@@ -46,7 +46,7 @@ public class CatWalkPKRoundResultNode
 	{
 		if (!string.IsNullOrEmpty(m_strGroupIcon))
 		{
-			PrideLor.Client.Loader.IconLoader.LoadTextureAsync(m_strGroupIcon, LoadIconFinish);
+			PrideLor.Client.Loader.IconLoader.ReleaseTexture(m_strGroupIcon, LoadIconFinish);
 			// The name is cleared after this call, so a second release does nothing until the node
 			// is initialised again.
 			m_strGroupIcon = null;
