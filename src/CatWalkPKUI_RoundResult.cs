@@ -88,7 +88,7 @@ public class CatWalkPKResultNode
         // Clearing the name makes a second release a no-op.
         if (!string.IsNullOrEmpty(m_strGroupIcon))
         {
-            IconLoader.LoadTextureAsync(m_strGroupIcon, LoadIconFinish);
+            IconLoader.ReleaseTexture(m_strGroupIcon, LoadIconFinish);
             m_strGroupIcon = null;
         }
     }
