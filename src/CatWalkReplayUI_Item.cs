@@ -28,7 +28,7 @@ public class CatWalkReplayUI_Item : MonoBehaviour
     int     m_nUsePosRight;
 
     /// <summary>
-    /// Never assigned in this class, so it stays 0 and OnClickReplay always selects replay index 0.
+    /// The row's replay index in CatWalkReplayData, set by InitItem; OnClickReplay selects it.
     /// </summary>
     int     m_nPageIndex;
 
@@ -39,8 +39,9 @@ public class CatWalkReplayUI_Item : MonoBehaviour
     /// Exactly one of the win or lose badges is shown. Icons are reused across calls, so a shorter
     /// team hides the leftover icons instead of destroying them.
     /// </summary>
-    public void InitItem(CatWalkReplayInfo roomInfo)
+    public void InitItem(int nIndex, CatWalkReplayInfo roomInfo)
     {
+        m_nPageIndex = nIndex;
         m_picWin.gameObject.SetActive(roomInfo.m_isWin);
         m_picLose.gameObject.SetActive(!roomInfo.m_isWin);
 

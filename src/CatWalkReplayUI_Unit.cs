@@ -99,7 +99,7 @@ public class CatWalkReplayUI_Unit : UIOverlappedCell
                 CatWalkReplayUI_Item uiCurItem = GetEmptyItemNode();
                 if (uiCurItem != null)
                 {
-                    uiCurItem.InitItem(roomInfo);
+                    uiCurItem.InitItem(idList[i], roomInfo);
                 }
             }
         }
