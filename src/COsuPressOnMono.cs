@@ -131,7 +131,7 @@ public class COsuPressOnMono : COsuOpBaseMono
                 else
                 {
                     //ʱŷÿ׷дֱӷߡ
-                    OnEnd(BeatResultRank.Miss);
+                    OnEnd(BeatResultRank.Perfect);
                 }
             }
         }
