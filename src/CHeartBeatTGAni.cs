@@ -351,9 +351,12 @@ public class CHeartBeatTGAni : MonoBehaviour {
         // The key flag, type and position are read before recycling, because recycling clears
         // IsKeyBall and moves the ball into the cache.
         RecycleDrumBall(ball);
-        PlayHitAni(ballType, ballPos);
-
-        mBeatResult.AddBeatCheck(checkOffset);
+        if (isValid) {
+            PlayHitAni(ballType, ballPos);
+            mBeatResult.AddBeatCheck(checkOffset);
+        } else {
+            mBeatResult.AddBeatMiss();
+        }
 
         // RoundIndex is read after recycling; recycling does not reset it, so it still holds the
         // ball's round.

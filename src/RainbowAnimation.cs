@@ -192,8 +192,8 @@ public class RainbowAnimation : MonoBehaviour
     }
 
     /// <summary>
-    /// Anything past the right edge is out of the check window. A ball there is judged with its
-    /// offset instead of waiting for a press.
+    /// Anything past the right edge is out of the check window. A ball there is judged a miss
+    /// instead of waiting for a press.
     /// </summary>
     private void CheckExceed()
     {
@@ -229,9 +229,16 @@ public class RainbowAnimation : MonoBehaviour
         RainbowBallType ballType = ball.BallType;
         RecycleDrumBall(ball);
         //更新结果
-        mBeatResult.AddBeatCheck(checkOffset);
-        //显示成功消除动画
-        m_RainbowEffect.OnBeatSuc(ballType);
+        if (isValid)
+        {
+            mBeatResult.AddBeatCheck(checkOffset);
+            //显示成功消除动画
+            m_RainbowEffect.OnBeatSuc(ballType);
+        }
+        else
+        {
+            mBeatResult.AddBeatMiss();
+        }
 
         //小节结算
         mLastBeatTime = 0f;
