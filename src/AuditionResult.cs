@@ -52,7 +52,7 @@ public class AuditionResult
 	}
 
 	/// <summary>
-	/// Every in-window branch increases the combo count; an offset outside the window counts as a miss. The rank value minus one indexes mBasePercent, so
+	/// A Perfect increases the combo count and any other in-window rank resets it; an offset outside the window counts as a miss. The rank value minus one indexes mBasePercent, so
 	/// rank values must stay within 1 to 5.
 	/// </summary>
 	public void AddRoundCheck(float offset, int ballCount)
@@ -67,17 +67,17 @@ public class AuditionResult
 		else if (offset >= -mCoolRange && offset <= mCoolRange)
 		{
 			rank = BeatResultRank.Cool;
-			mContinuousPCount.Value += 1;
+			mContinuousPCount.Value = 0;
 		}
 		else if (offset >= -mGoodRange && offset <= mGoodRange)
 		{
 			rank = BeatResultRank.Good;
-			mContinuousPCount.Value += 1;
+			mContinuousPCount.Value = 0;
 		}
 		else if (offset >= -mTotalRange && offset <= mTotalRange)
 		{
 			rank = BeatResultRank.Bad;
-			mContinuousPCount.Value += 1;
+			mContinuousPCount.Value = 0;
 		}
 		else 
 		{

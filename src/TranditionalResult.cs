@@ -67,8 +67,8 @@ public class TranditionalResult
     }
 
     /// <summary>
-    /// Every checked round within the window adds one to the streak; an offset outside it counts as a
-    /// miss, and only AddRoundMiss resets the streak.
+    /// A Perfect round adds one to the streak; any other rank within the window resets it, and an offset
+    /// outside it counts as a miss, which resets it too.
     /// </summary>
     public void AddRoundCheck(float offset, int ballCount)
     {
@@ -98,7 +98,7 @@ public class TranditionalResult
                 AddRoundMiss(ballCount);
                 return;
             }
-            mContinuousPCount.Value += 1;
+            mContinuousPCount.Value = 0;
         }
         
         int baseMark = _CalcuBaseMark(ballCount);

@@ -211,6 +211,31 @@ namespace Game.Tests
             Assert.Equal(550, result.LatestBeatMark.Value);
         }
 
+        /// <summary>
+        /// Perfect rounds build the perfect streak and its bonus; a Cool round ends it and scores its plain mark
+        /// (a traditional round, and an audition round alike).
+        /// </summary>
+        [Fact]
+        public void CoolRoundEndsThePerfectStreak()
+        {
+            TranditionalResult tradition = new TranditionalResult();
+            tradition.InitResult(13f);
+            tradition.AddRoundCheck(0f, 1);
+            tradition.AddRoundCheck(0f, 1);
+            Assert.Equal(2, tradition.ContinuousPCount.Value);
+            tradition.AddRoundCheck(5f, 1);
+            Assert.Equal((int)BeatResultRank.Cool, tradition.LatestRoundRank.Value);
+            Assert.Equal(0, tradition.ContinuousPCount.Value);
+            Assert.Equal(350, tradition.LatestRoundMark.Value);
+
+            AuditionResult audition = new AuditionResult();
+            audition.InitResult(13f);
+            audition.AddRoundCheck(0f, 1);
+            audition.AddRoundCheck(5f, 1);
+            Assert.Equal(0, audition.ContinuousPCount.Value);
+            Assert.Equal(350, audition.LatestRoundMark.Value);
+        }
+
         [Fact]
         public void RhythmBallJudgedByItsOperatorAddsMarkAndCombo()
         {
