@@ -165,9 +165,6 @@ public class MyDanceGroupUI_ActivityList : NetMonoBehaviour {
 			// 新包需要下载整包
 			ShowDownWholeTips();
 		} else {
-			// 记录是否点击妈妈俱乐部大按钮
-			m_bIsClickBigMama = true;
-			
 			// 判断功能
 			if (SystemManager.SysMgr.GetFunctionState(FunctionSwitch.DanceGroupBigMama)) {
 				bool bCanIn = true;
@@ -208,6 +205,8 @@ public class MyDanceGroupUI_ActivityList : NetMonoBehaviour {
 				}
 				
 				if (bCanIn) {
+					// 记录是否点击妈妈俱乐部大按钮
+					m_bIsClickBigMama = true;
 					GameMsg_C2S_RequestBigMamaStageInfo msg = new GameMsg_C2S_RequestBigMamaStageInfo();
 					NetworkMgr.SendMsg(msg);
 					// Blocks input until the stage-info reply arrives; the scene switch happens in

@@ -235,7 +235,7 @@ namespace Game.Tests
         /// <summary>
         /// From the world: the hall's create panel, the park's row picked, confirmed.
         /// </summary>
-        private static AmusementUI_Control CreateRoom()
+        internal static AmusementUI_Control CreateRoom()
         {
             Assert.True(Job.RunUntil(() => UIMgr.IsUIShowing(UIFlag.ui_world), 900), "not in the world");
             UnityEngine.Object.FindObjectOfType<WorldScene>().gameObject.SendMessage("OnAmusementClick");
@@ -251,7 +251,7 @@ namespace Game.Tests
         /// <summary>
         /// The room's back button and its yes: back to the world.
         /// </summary>
-        private static void Leave(AmusementUI_Control room)
+        internal static void Leave(AmusementUI_Control room)
         {
             CallBKNoData yes = null;
             Callback<string, CallBKNoData, CallBKNoData> ask = (tip, y, n) => yes = y;

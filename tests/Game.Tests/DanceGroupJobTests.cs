@@ -9,6 +9,7 @@ using PrideLor.Client.Logic.DanceGroup;
 using PrideLor.Client.Logic.Activity;
 using PrideLor.Client.Logic.MsgBox;
 using PrideLor.Client.Logic.Room;
+using PrideLor.Client.Logic.Scene;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Activity;
 using PrideLor.Client.Network.DanceGroup;
@@ -228,6 +229,46 @@ namespace Game.Tests
             using (SecondClient leader = Second("Invi"))
             {
                 JoinByInvitation(leader, "Invi" + Environment.TickCount);
+                LeaveGroup();
+            }
+        }
+
+        /// <summary>
+        /// In an amusement room the role opens its group from the personal board and clicks big
+        /// mama: refused with the tip; when another member then beats big mama's stage, the new
+        /// stage told to the group does not take the role into big mama.
+        /// </summary>
+        [Fact]
+        public void BigMamaRefusedInARoomIsNotEnteredOnTheNextStage()
+        {
+            using (SecondClient leader = Second("Mama"))
+            {
+                JoinByInvitation(leader, "Mama" + Environment.TickCount);
+                AmusementUI_Control room = AmusementJobTests.CreateRoom();
+                PersonalBoard_BoardControl board = UnityEngine.Object.FindObjectOfType<PersonalBoard_BoardControl>();
+                Job.Click(board, "OnClickShowBtn");
+                Job.Click(board, "OnCheckDanceGroup", true);
+                Job.Click(Row<PersonalBoard_DanceGroupInfo>(i => true), "OnClickDanceGroupBtn");
+                MyDanceGroupUI_Control my = Job.Shown<MyDanceGroupUI_Control>(UIFlag.ui_mydancegroup);
+                Job.Click((MyDanceGroupUI_Post)Job.Field(my, "m_Post"), "OnClickActivityBtn");
+                Job.Click(Row<MyDanceGroupUI_ActivityItem>(r => (DanceGroupActivityType)Job.Field(r, "m_ActivityType") == DanceGroupActivityType.BigMama), "OnClickItem");
+                TipShown(SystemTips.GetTipsContent("BigMama_InAmuse"));
+                TipsBoxControl.HideAllTipsBox();
+
+                bool told = false;
+                NetMsgObserver heard = new NetMsgObserver();
+                heard.AddNetMsgProcessor(GameMsgType.MSG_S2C_SyncBigMamaStageInfo, msg => told = true);
+                heard.Enable();
+                leader.Send(new GameMsg_C2S_RequestFightBigMama());
+                leader.Send(new GameMsg_C2S_ReportRoundMark() { m_nRound = 1, m_nMark = 1000 });
+                leader.Send(new GameMsg_C2S_EndRoom());
+                Assert.True(Job.RunUntil(() => told), "the new stage was not told");
+                heard.Disable();
+                heard.ClearNetMsgProcessor();
+                Job.Frames(5);
+                Assert.False(SceneSwitchMgr.IsSwitching || UIMgr.IsUIShowing(UIFlag.ui_dancegroupbigmama), "the role was taken into big mama");
+                UIMgr.CloseUI(my);
+                AmusementJobTests.Leave((AmusementUI_Control)UIMgr.GetUIWnd(UIFlag.ui_amusementroom));
                 LeaveGroup();
             }
         }
