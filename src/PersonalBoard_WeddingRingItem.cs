@@ -59,13 +59,13 @@ public class PersonalBoard_WeddingRingItem : DragpanelItem
 
 	public void SetRingItemInfo(PrideLor.Client.Data.Couple.WeddingRingInfo ringInfo)
 	{
-		// The icon stays hidden until LoadIconFinish receives the texture.
-		m_SpriteRingIcon.gameObject.SetActive(false);
-		
 		// Loads again only when the item id changes, so refreshing the same ring does not load its
 		// icon twice.
 		if (m_RingInfo == null || m_nItemID == 0 || m_nItemID != ringInfo.m_nItemID)
 		{
+			// The icon stays hidden until LoadIconFinish receives the texture.
+			m_SpriteRingIcon.gameObject.SetActive(false);
+			
 			// 获取物品信息
 			PrideLor.Client.Data.Item.CItemInfo itemInfo = PrideLor.Client.Data.StaticData.ItemDataMgr.GetByID(ringInfo.m_nItemID);
 			if (itemInfo!=null)
