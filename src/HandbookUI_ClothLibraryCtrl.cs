@@ -209,6 +209,9 @@ public class HandbookUI_ClothLibraryCtrl : NetMonoBehaviour, IUISearchHandler, I
       case EItemSearchFilter.OTHER:
         handbookClothTypeFilter = HandbookClothTypeFilter.Other;
         break;
+      case EItemSearchFilter.TATTOO:
+        handbookClothTypeFilter = HandbookClothTypeFilter.Tattoo;
+        break;
       default:
         handbookClothTypeFilter = HandbookClothTypeFilter.Begin;
         Debug.Log("On Choose Item Filter Error!");

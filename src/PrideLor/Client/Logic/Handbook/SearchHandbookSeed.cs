@@ -196,8 +196,8 @@ namespace PrideLor.Client.Logic.Handbook
         }
 
         /// <summary>
-        /// Same category mapping as HandbookSeed, but without a Tattoo branch. A null item, or one
-        /// with no matching category, maps to Begin.
+        /// Same category mapping as HandbookSeed. A null item, or one with no matching category,
+        /// maps to Begin.
         /// </summary>
         private bool CheckFilter(CItemInfo itemInfo)
         {
@@ -244,6 +244,10 @@ namespace PrideLor.Client.Logic.Handbook
                 else if (itemInfo.IsWeddingRing())
                 {
                     itemType = HandbookClothTypeFilter.WeddingRing;
+                }
+                else if (itemInfo.IsItemCloth_Type_Tattoo())
+                {
+                    itemType = HandbookClothTypeFilter.Tattoo;
                 }
             }
 
