@@ -828,11 +828,15 @@ namespace PrideLor.Client.Logic.Quest
             m_UseClothQuestDic.Clear();
             m_FunctionQuestDic.Clear();
             m_LocaltionQuestDic.Clear();
+            m_FriendQuestList.Clear();
+            m_AddDanceGroupQuestList.Clear();
             RemoveQuestEvent<uint>("ChangeCloth", OnClothChangedCall);
             RemoveQuestEvent<uint>("QuestFunction", OnUseFunctionCall);
             RemoveQuestEvent<uint>("ChangeLocaltion", OnLocaltionChangedCall);
-            // This clears every registration record, including events that were not unsubscribed
-            // above, so the next classify pass can register them again.
+            RemoveQuestEvent<uint>("QuestFriend", OnAddFriendCountCall);
+            RemoveQuestEvent<uint>("QuestAddDanceGroup", OnAddDanceGroupCall);
+            // Every event is unsubscribed above; the records are cleared so the next classify pass
+            // can register them again.
             m_EventList.Clear();
         }
 
