@@ -374,7 +374,9 @@ namespace PrideLor.Client.Network.Item
                     m_EquipChange[i] = true;
                     type = DataIn.GetUInt();
                     equip = (CEquipItem)CItemBase.CreateItem(type);
-                    equip.doDecode(DataIn);
+                    // An item type missing from the local item table leaves the slot empty; its
+                    // body is still read, so the slots after it stay lined up.
+                    (equip ?? new CEquipItem()).doDecode(DataIn);
                 }
                 else if (changeFlag == 1)	// 卸下装备
                     m_EquipChange[i] = true;
