@@ -321,10 +321,9 @@ public class Mission_Ctrl : UIWnd
         List<Quest_Reward_Type> listRwdType;
         List<CQuestItem> listItem;
 
-        int medalOK = QuestData.GetMissionReward_Medal(missionID);
-        // The default argument and the explicit false may pick different medals. The popup uses
-        // false and true, while this panel uses the default and false, so the two can differ.
-        int medalOff = QuestData.GetMissionReward_Medal(missionID, false);
+        int medalOK = QuestData.GetMissionReward_Medal(missionID, false);
+        // The normal medal (false) and the VIP medal (true), as the popup asks for them.
+        int medalOff = QuestData.GetMissionReward_Medal(missionID, true);
 
         // The false pass is built before the true pass. The reward panel shows entries in the
         // order they are created, and Reposition only lays out what already exists.
@@ -391,8 +390,8 @@ public class Mission_Ctrl : UIWnd
     {
         // This reads m_nCurMissionID when the reply arrives. If the player selects another quest
         // in the meantime, the medals shown belong to that newer quest.
-        int medalOK = QuestData.GetMissionReward_Medal(m_nCurMissionID);
-        int medalOff = QuestData.GetMissionReward_Medal(m_nCurMissionID, false);
+        int medalOK = QuestData.GetMissionReward_Medal(m_nCurMissionID, false);
+        int medalOff = QuestData.GetMissionReward_Medal(m_nCurMissionID, true);
 
         m_RewardPart.Create_Medal(medalOK);
         m_RewardPart.Create_Medal(medalOff, true);

@@ -426,11 +426,11 @@ namespace PrideLor.Client.Logic.Quest
             IQuestReward objReward = null;
             if (isVip == true)
             {
-                objReward = csDoc.GetReward(Quest_Reward_Type.Quest_Reward_Medal);
+                objReward = csDoc.GetReward(Quest_Reward_Type.Quest_VipReward_Medal);
             }
             else
             {
-                objReward = csDoc.GetReward(Quest_Reward_Type.Quest_VipReward_Medal);
+                objReward = csDoc.GetReward(Quest_Reward_Type.Quest_Reward_Medal);
             }
 
             if (objReward != null)
