@@ -128,17 +128,17 @@ namespace PrideLor.Client.Data
             _Load<T>(file, list, null);
         }
 
-        protected void _Load<TKey, TValue>(XQFileStream file, Dictionary<TKey, TValue> dic)
+        protected void _Load<TKey, TValue>(XQFileStream file, ref Dictionary<TKey, TValue> dic)
             where TValue : IStaticDataBase<TKey>, new()
         {
-            _Load<TKey, TValue>(file, dic, null);
+            _Load<TKey, TValue>(file, ref dic, null);
         }
 
         /// <summary>
         /// Keyed by the row's own Key. A row is kept only when IsDataValid, in place of the ID 0
         /// test. A repeated key still keeps the first row and logs an error.
         /// </summary>
-        protected void _Load<TKey, TValue>(XQFileStream file, Dictionary<TKey, TValue> dic, Action<TValue, ushort> action) 
+        protected void _Load<TKey, TValue>(XQFileStream file, ref Dictionary<TKey, TValue> dic, Action<TValue, ushort> action) 
             where TValue : IStaticDataBase<TKey>, new()
         {
             if (null == dic)

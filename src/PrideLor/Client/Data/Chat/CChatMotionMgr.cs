@@ -90,13 +90,13 @@ namespace PrideLor.Client.Data.Chat
 				m_EmoticonDic = new Dictionary<short, CChatEmoticonInfo>();
 				// The four tables are read back to back from one stream. This order must match the
 				// file layout.
-				this._Load<short, CChatEmoticonInfo>(file, m_EmoticonDic);
+				this._Load<short, CChatEmoticonInfo>(file, ref m_EmoticonDic);
 				m_EmoticonGroupDic = new Dictionary<short, CChatEmoticonGroupInfo>();
-				this._Load<short, CChatEmoticonGroupInfo>(file, m_EmoticonGroupDic);
+				this._Load<short, CChatEmoticonGroupInfo>(file, ref m_EmoticonGroupDic);
 				m_SkinDic = new Dictionary<short, CChatSkinInfo>();
-				this._Load<short, CChatSkinInfo>(file, m_SkinDic);
+				this._Load<short, CChatSkinInfo>(file, ref m_SkinDic);
 				m_ColorDic = new Dictionary<short, CChatColorInfo>();
-				this._Load<short, CChatColorInfo>(file, m_ColorDic);
+				this._Load<short, CChatColorInfo>(file, ref m_ColorDic);
 				
 				// Must run after the emoticon table is filled, because it builds the paged list
 				// and page indexes from m_EmoticonDic.
