@@ -56,10 +56,10 @@ public class CatWalkReplayUI_Control : UIWnd
 
     void OnCatWalkReplayList(GameMsgBase msg)
     {
-        m_replayList.RefreshList();
         // Rounds up. For example, 11 records with 5 per page give (11+4)/5 = 3 pages. An item
-        // count of 0 would divide by zero.
+        // count of 0 would divide by zero. It is set first, as drawing the list reads MaxPage.
         m_nMaxPage = ((int)CatWalkReplayData.TotalCount + m_nItemCount - 1) / m_nItemCount;
+        m_replayList.RefreshList();
         RefreshPage(m_replayList.CurPage);
     }
 
